@@ -1,0 +1,365 @@
+using System.Reactive.Disposables;
+using Android.Content.Res;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.OS;
+using Android.Util;
+using Android.Views;
+using Android.Widget;
+using AndroidX.AppCompat.Widget;
+using AndroidX.Core.Content;
+using AndroidX.Core.Content.Resources;
+using GalaSoft.MvvmLight.Helpers;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Fields.Behaviors;
+using Nornetix.Core.Presentation.Extensions;
+using Nornetix.Core.Presentation.Groups.AnalyticsSection;
+using Nornetix.Core.Presentation.StudyPlans;
+using Nornetix.Shared.Helpers;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
+using Nornetix.UI.Droid.Extensions;
+using Nornetix.UI.Droid.Framework;
+using Nornetix.UI.Droid.Framework.Drawables;
+using Nornetix.UI.Droid.Helpers;
+using Math = System.Math;
+
+namespace Nornetix.UI.Droid.Features.SmartLearning
+{
+    /// <summary>
+    /// Ring meter with an outer bar (bar1) and an inner bar (bar2) drawn as arcs, two stacked
+    /// percentage labels centred in the rings, and a spinner that replaces the labels while
+    /// loading.
+    /// </summary>
+    public class MeterView : ViewGroup, IBindable<MeterView, Meter>
+    {
+        private const int DefaultSizeDp = 166;
+        private const int BarLineWidthDp = 9;
+
+        private int size;
+        private int barLineWidth;
+        private int barSpacing;
+
+        private ProgressBar bar1;
+        private ProgressBar bar2;
+        private AppCompatTextView label1;
+        private AppCompatTextView label2;
+        private ProgressBar loader;
+
+        public MeterView(Android.Content.Context context) : base(context)
+        {
+            Initialize(context, null);
+        }
+
+        public MeterView(Android.Content.Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+            Initialize(context, attrs);
+        }
+
+        public ProgressBar Bar1 => bar1;
+
+        public ProgressBar Bar2 => bar2;
+
+        public AppCompatTextView Label1 => label1;
+
+        public AppCompatTextView Label2 => label2;
+
+        public int Size
+        {
+            get => size;
+            set
+            {
+                size = value;
+                RequestLayout();
+            }
+        }
+
+        public int BarLineWidth
+        {
+            get => barLineWidth;
+            set
+            {
+                barLineWidth = value;
+                SetBarLineWidth(bar1, barLineWidth);
+                SetBarLineWidth(bar2, barLineWidth);
+                RequestLayout();
+            }
+        }
+
+        public int BarSpacing
+        {
+            get => barSpacing;
+            set
+            {
+                barSpacing = value;
+                RequestLayout();
+            }
+        }
+
+        private void Initialize(Android.Content.Context context, IAttributeSet attrs)
+        {
+            // Read the custom attributes before any child is built, because CreateBarDrawable uses
+            // barLineWidth when it creates the arcs.
+            TypedArray attributes = context.Theme.ObtainStyledAttributes(attrs, Resource.Styleable.MeterView, 0, 0);
+            int label1Size, label2Size;
+            try
+            {
+                size = attributes.GetDimensionPixelSize(Resource.Styleable.MeterView_mvSize, context.GetPx(DefaultSizeDp));
+                barLineWidth = attributes.GetDimensionPixelSize(Resource.Styleable.MeterView_mvBarLineWidth, context.GetPx(BarLineWidthDp));
+                // Spacing between the rings defaults to the line width, so with the 9dp default
+                // the gap matches one ring's thickness.
+                barSpacing = attributes.GetDimensionPixelSize(Resource.Styleable.MeterView_mvBarSpacing, barLineWidth);
+                label1Size = attributes.GetDimensionPixelSize(Resource.Styleable.MeterView_mvLabel1Size, context.GetPx(28));
+                label2Size = attributes.GetDimensionPixelSize(Resource.Styleable.MeterView_mvLabel2Size, context.GetPx(18));
+            }
+            finally
+            {
+                // The TypedArray is recycled even when reading fails, so it goes back to the pool.
+                attributes.Recycle();
+            }
+
+            bar1 = new ProgressBar(context, null, Android.Resource.Style.WidgetProgressBarHorizontal);
+            bar2 = new ProgressBar(context, null, Android.Resource.Style.WidgetProgressBarHorizontal);
+
+            // Each bar needs a LayerDrawable with Background and Progress ids so that SetColor and
+            // SetBarLineWidth can find the arc layers later.
+            bar1.ProgressDrawable = CreateBarDrawable(Color.ParseColor("#544aa6"));
+            bar2.ProgressDrawable = CreateBarDrawable(Color.ParseColor("#79c969"));
+
+            AddView(bar1);
+            AddView(bar2);
+
+            var typeface = ResourcesCompat.GetFont(Context, Resource.Font.slackey);
+
+            label1 = new AppCompatTextView(context);
+            label1.SetTypeface(typeface, TypefaceStyle.Normal);
+            label1.SetIncludeFontPadding(false);
+            label1.SetTextSize(ComplexUnitType.Px, label1Size);
+
+            label2 = new AppCompatTextView(context);
+            label2.SetTypeface(typeface, TypefaceStyle.Normal);
+            label2.SetIncludeFontPadding(false);
+            label2.SetTextSize(ComplexUnitType.Px, label2Size);
+
+            AddView(label1);
+            AddView(label2);
+
+            loader = new ProgressBar(Context);
+            AddView(loader);
+            // Start with the labels showing and the spinner gone, until a binding reports loading.
+            SetLoading(false);
+        }
+
+        public void SetValue1(int value, bool animated)
+        {
+            SetValue(bar1, label1, value, animated);
+        }
+
+        public void SetValue2(int value, bool animated)
+        {
+            SetValue(bar2, label2, value, animated);
+        }
+
+        public void SetColor1(Color color)
+        {
+           SetColor(bar1, label1, color);   
+        }
+
+        public void SetColor2(Color color)
+        {
+            SetColor(bar2, label2, color);
+        }
+
+        public void SetLoading(bool loading)
+        {
+            // Labels are hidden but keep their size, so the layout does not shift when loading
+            // ends. The spinner, unlike the labels, is removed from layout.
+            label1.SetVisible(!loading);
+            label2.SetVisible(!loading);
+            loader.SetVisibleOrGone(loading);
+        }
+
+        private static void SetValue(ProgressBar bar, TextView label, int value, bool animated)
+        {
+            // SetProgress with an animate flag only exists from API 24, so older devices jump
+            // straight to the value.
+            if ((int)Build.VERSION.SdkInt >= (int)BuildVersionCodes.N)
+            {
+                bar.SetProgress(value, animated);
+            }
+            else
+            {
+                bar.Progress = value;
+            }
+
+            // The label shows the raw value with no clamping, so a value above the bar's max still
+            // prints as it is.
+            label.Text = $"{value}%";
+        }
+
+        private static void SetColor(ProgressBar bar, TextView label, Color color)
+        {
+            // Only the Progress layer is recoloured, so the grey background ring keeps its colour.
+            // A drawable that is not an ArcDrawable is left as it is and only the label changes.
+            var drawable = bar.ProgressDrawable is LayerDrawable layerDrawable
+                ? layerDrawable.FindDrawableByLayerId(Android.Resource.Id.Progress)
+                : bar.ProgressDrawable;
+            if (drawable is ArcDrawable arcDrawable)
+            {
+                arcDrawable.Color = color;
+            }
+
+            label.SetTextColor(color);
+        }
+
+        private static void SetBarLineWidth(ProgressBar bar, int lineWidth)
+        {
+            // Both the background and progress layers get the new width, so the two rings stay the
+            // same thickness.
+            if (bar.ProgressDrawable is LayerDrawable layerDrawable)
+            {
+                for (var i = 0; i < layerDrawable.NumberOfLayers; i++)
+                {
+                    if (layerDrawable.GetDrawable(i) is ArcDrawable drawable)
+                        drawable.LineWidth = lineWidth;
+                }
+            }
+        }
+
+        protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
+        {
+            int width;
+            MeasureSpecMode widthMode = View.MeasureSpec.GetMode(widthMeasureSpec);
+            if (widthMode == MeasureSpecMode.Exactly)
+            {
+                width = View.MeasureSpec.GetSize(widthMeasureSpec);
+            }
+            else
+            {
+                // If the parent does not fix the width, use the configured size, capped by the
+                // AtMost limit.
+                width = size;
+                if (widthMode == MeasureSpecMode.AtMost)
+                {
+                    width = Math.Min(width, View.MeasureSpec.GetSize(widthMeasureSpec));
+                }
+            }
+
+            int height;
+            MeasureSpecMode heightMode = View.MeasureSpec.GetMode(heightMeasureSpec);
+            if (heightMode == MeasureSpecMode.Exactly)
+            {
+                height = View.MeasureSpec.GetSize(heightMeasureSpec);
+            }
+            else
+            {
+                // Height follows width, so the view is square unless the parent fixes the height.
+                height = width;
+                if (heightMode == MeasureSpecMode.AtMost)
+                {
+                    height = Math.Min(height, View.MeasureSpec.GetSize(heightMeasureSpec));
+                }
+            }
+
+            SetMeasuredDimension(width, height);
+
+            unchecked
+            {
+                // Children are measured with AtMost so each label and the spinner take their
+                // natural size within the view.
+                MeasureChildren(
+                    View.MeasureSpec.MakeMeasureSpec(width, MeasureSpecMode.AtMost),
+                    View.MeasureSpec.MakeMeasureSpec(height, MeasureSpecMode.AtMost));
+            }
+        }
+
+        protected override void OnLayout(bool changed, int l, int t, int r, int b)
+        {
+            // Both rings use the width for both sides. A view taller than it is wide lays the
+            // rings out as squares at the top, while the labels still centre on the full height.
+            int barSize = r - l;
+            int height = b - t;
+
+            bar1.Layout(0, 0, barSize, barSize);
+            // The inner ring is inset by one line width plus the spacing on every side. With 9px
+            // width and 9px spacing, a 166px view gives an inner ring from 18 to 148.
+            int offset = barLineWidth + barSpacing;
+            bar2.Layout(offset, offset, barSize - offset, barSize - offset);
+
+            var x = (barSize - label1.MeasuredWidth) / 2;
+            // The two labels are centred vertically as a stack, with label2 placed right below
+            // label1.
+            var y = (height - label1.MeasuredHeight - label2.MeasuredHeight) / 2;
+            label1.Layout(x, y, x + label1.MeasuredWidth, y + label1.MeasuredHeight);
+
+            x = (barSize - label2.MeasuredWidth) / 2;
+            y += label1.MeasuredHeight;
+            label2.Layout(x, y, x + label2.MeasuredWidth, y + label2.MeasuredHeight);
+
+            var cx = (barSize - loader.MeasuredWidth) / 2;
+            var cy = (barSize - loader.MeasuredHeight) / 2;
+
+            loader.Layout(cx, cy, cx + loader.MeasuredWidth, cy + loader.MeasuredHeight);
+        }
+
+        private LayerDrawable CreateBarDrawable(Color color, string backgroundColor = "#dedede")
+        {
+            var progress = new ArcDrawable(-90f, 360f, barLineWidth) { Color = color };
+            var background = new ArcDrawable(-90f, 360f, barLineWidth) { Color = Color.ParseColor(backgroundColor) };
+
+            // Level 0 to 10000 is the drawable level scale. The background is drawn as a full
+            // circle, and the progress arc grows from 0 as the bar sets its level.
+            progress.SetLevel(0);
+            background.SetLevel(10000);
+
+            var layer = new LayerDrawable(new Drawable[] { background, progress });
+            layer.SetId(0, Android.Resource.Id.Background);
+            layer.SetId(1, Android.Resource.Id.Progress);
+
+            return layer;
+        }
+
+        public BehaviorSet<Meter, MeterView> BehaviorFor(Meter viewModel)
+        {
+            return new BehaviorSet<Meter, MeterView>(viewModel, this)
+                .With((m, v, s) =>
+                {
+                    var binding = new MeterViewExtensions.MeterBinding(v, m);
+                    // The binding is detached when the behaviour scope is disposed, so the model
+                    // no longer pushes updates into this view.
+                    Disposable.Create(() => binding.Detach()).InScopeOf(s);
+                });
+        }
+
+        public MeterView ApplyStyle(DoubleProgressStyle style)
+        {
+            // The inner style's arc thickness is used for both rings.
+            BarLineWidth = style.Inner.ArcThickness.Dp().Px;
+            if (style.IsSmall)
+            {
+                // Only small styles change the spacing. Otherwise the spacing from the attributes
+                // or the default is kept.
+                BarSpacing = 3.Dp().Px;
+            }
+
+            ApplyStyle(Bar1, style.Outer);
+            ApplyStyle(Bar2, style.Inner);
+
+            RequestLayout();
+
+            Label1.ApplyStyle(style.Outer.Label);
+            Label2.ApplyStyle(style.Inner.Label);
+
+            return this;
+        }
+
+        public ProgressBar ApplyStyle(ProgressBar progressBar, CircularProgressStyle style)
+        {
+            // Replacing the drawable drops any colour set earlier by SetColor1 or SetColor2, so
+            // colour the view after styling it.
+            progressBar.ProgressDrawable = CreateBarDrawable(
+                color: style.Arc.Selected.BackgroundColor.AndroidColorOrTransparent(),
+                backgroundColor: "#dedede");
+            
+            return progressBar;
+        }
+    }
+}

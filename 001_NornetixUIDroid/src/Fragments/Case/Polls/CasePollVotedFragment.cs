@@ -1,0 +1,103 @@
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using AndroidX.Fragment.App;
+using AndroidX.RecyclerView.Widget;
+using Nornetix.Core.BusinessLogic.Polls;
+using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Polls;
+using Nornetix.UI.Droid.Adapters.Cases;
+using Nornetix.UI.Droid.Adapters.Polls;
+using Nornetix.UI.Droid.Controls.ContentPopUps;
+using System;
+
+namespace Nornetix.UI.Droid.Fragments.Case.Polls
+{
+    /// <summary>
+    /// Which pop-up is open over the results; None closes it.
+    /// </summary>
+    public enum PollVotedPopUps
+    {
+        None,
+        AnswerEvidence
+    }
+
+    /// <summary>
+    /// Poll results screen shown after voting; tapping an answer can open its supporting evidence.
+    /// </summary>
+    public class CasePollVotedFragment : NotPayloadedViewModelFragment<PollViewModel>
+    {
+        private TextView question;
+        private TextView positionView;
+        private RecyclerView answersList;
+        private ContentPopUps<PollVotedPopUps> popUps;
+        private AnswerEvidenceFragment answerFragment;
+
+        public CasePollVotedFragment()
+        {
+        }
+
+        public CasePollVotedFragment(PollViewModel viewModel) : base(viewModel)
+        {
+        }
+
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            base.OnCreateView(inflater, container, savedInstanceState);
+
+            var view = inflater.Inflate(Resource.Layout.fragment_case_poll_result, null);
+
+            question = view.FindViewById<TextView>(Resource.Id.question);
+            positionView = view.FindViewById<TextView>(Resource.Id.position);
+
+            answersList = view.FindViewById<RecyclerView>(Resource.Id.answersList);
+            answersList.SetLayoutManager(new LinearLayoutManager(Context));
+
+            // Pop-ups live in the parent fragment's manager so they can cover more than this
+            // fragment's own view.
+            popUps = new ContentPopUps<PollVotedPopUps>(ParentFragment.FragmentManager, Resource.Id.poll_vote_popup)
+                .Register(PollVotedPopUps.AnswerEvidence, PrepareMediaAnswerEvidencePopup);
+
+            UpdateUI();
+
+            return view;
+        }
+
+        private Fragment PrepareMediaAnswerEvidencePopup()
+        {
+            answerFragment = new AnswerEvidenceFragment(ViewModel.ActiveOption, ParentFragment.FragmentManager);
+            // Closing the evidence pop-up returns the pop-up state to None.
+            answerFragment.OnClose = () => popUps.Open(PollVotedPopUps.None);
+            return answerFragment;
+        }
+
+        private void UpdateUI()
+        {
+            question.Text = ViewModel.Definition.Question;
+            positionView.Text = (ViewModel.Index + 1).GetValueOrDefault().ToString();
+
+            var adapter = new CasePollVotedAnswerAdapter(ViewModel.Poll, PollItemClick);
+            answersList.SetAdapter(adapter);
+            adapter.NotifyDataSetChanged();
+        }
+
+        private void PollItemClick(Option option)
+        {
+            // Evidence opens only when the poll allows adding references.
+            if (ViewModel.AllowsAddingReferences)
+            {
+                // ActiveOptionId must be set before Open, because the pop-up factory reads
+                // ViewModel.ActiveOption.
+                ViewModel.ActiveOptionId.Value = option.Id;
+                popUps.Open(PollVotedPopUps.AnswerEvidence);
+                // Refreshes an evidence fragment that already exists with the newly chosen option.
+                answerFragment.UpdateViewModel(ViewModel.ActiveOption);
+            }
+        }
+
+        protected override void RecreateViewModelFromState(Bundle savedInstanceState)
+        {
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using Android.Graphics;
+using Android.Views;
+using Android.Widget;
+using AndroidX.Core.Content;
+using AndroidX.RecyclerView.Widget;
+using Nornetix.CrossCutting.Data;
+using Nornetix.Core.Presentation.Common;
+using Nornetix.UI.Droid.Controls.PassPeak;
+using Nornetix.UI.Droid.Extensions;
+using Nornetix.UI.Droid.Framework.Recycling;
+using Nornetix.UI.Droid.Views.Base;
+using System;
+using Canvas = Android.Graphics.Canvas;
+
+namespace Nornetix.UI.Droid.Maps;
+
+public class MapChapterViewHolder : PeakItemViewHolder, IExpandable
+{
+    public MapChapterViewHolder(PeakLayout layout) : base(layout)
+    {
+        // The title and toggler views are taken from the inflated chapter layout, so that layout
+        // must define both ids.
+        this.Title = this.ItemView.FindViewById<TextView>(Resource.Id.mapTitle);
+        this.Toggler = this.ItemView.FindViewById<ImageView>(Resource.Id.btnExpander);
+        this.Surface.SetBackgroundColor(new Color(ContextCompat
+            .GetColor(this.ItemView.Context, Resource.Color.map_header_start_color)));
+    }
+    
+    public TextView Title { get; }
+    public ImageView Toggler { get; }
+
+    /// <summary>
+    /// When the row is expanded the previews are hidden, and the toggler arrow rotates to match the
+    /// new state.
+    /// </summary>
+    public void SetExpanded(bool expanded, bool animated = false)
+    {
+        HidePreviews(expanded);
+        Toggler.ExpandRotate(expanded, animated);
+    }
+    
+    public static MapChapterViewHolder Create(ViewGroup parent, PassPeakInfo medicalKnowledgeInfo, PassPeakInfo patientCareInfo)
+    {
+        return new MapChapterViewHolder(
+            PeakLayout.Build(
+                Resource.Layout.layout_map_chapter,
+                new PeakLayout.Options(parent.Context,
+                    (int)parent.Resources.GetDimension(Resource.Dimension.normalMapSurfaceY))
+                {
+                    MedicalKnowledge = medicalKnowledgeInfo.Available,
+                    MedicalKnowledgePreview = medicalKnowledgeInfo.Preview,
+                    PatientCare = patientCareInfo.Available,
+                    PatientCarePreivew = patientCareInfo.Preview,
+                }));
+    }
+
+    /// <summary>
+    /// Only the chapter surface takes the click; other holder types give no surface and so receive
+    /// no expand interaction.
+    /// </summary>
+    public static ITreeNodeViewHolderDecoration CreateExpandCollapseInteraction(Action<Node> callback)
+    {
+        return new ExpandCollapseDecoration((n, h) => callback?.Invoke(n))
+        {
+            ClickSurface = h => (h as MapChapterViewHolder)?.Surface
+        };
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+using AndroidX.Fragment.App;
+using Java.Util;
+using Nornetix.CrossCutting.Extensions;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
+using Nornetix.UI.Droid.Extensions;
+using Nornetix.UI.Droid.Services;
+using Exception = System.Exception;
+
+namespace Nornetix.UI.Droid
+{
+    [Activity (Label = "UniversalFragmentHostActivity", ScreenOrientation = ScreenOrientation.Portrait, LaunchMode = Android.Content.PM.LaunchMode.Multiple, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize | ConfigChanges.KeyboardHidden)]
+    public class UniversalFragmentHostActivity : FragmentHostActivity
+    {
+        #region Overrides of FragmentHostActivity
+
+        protected override Fragment CreateContent()
+        {
+            // The fragment type name from the intent must resolve, since GetType is passed true
+            // and throws when it cannot. The type also needs a public parameterless constructor.
+            var instance = Activator.CreateInstance(Type.GetType(Intent.GetFragmentType(true), true)) as Fragment;
+
+            if (Intent.HasParametersByRef())
+            {
+                if (instance is IWithParametersByReference withParametersByReference)
+                {
+                    // By-reference parameters are only handed over when the fragment implements
+                    // IWithParametersByReference; other fragments skip them.
+                    withParametersByReference.SetParametersReference(ParametersClipboard.Instance.Extract(Intent.GetParametersByRef()));
+                }
+            }
+            if (Intent.HasParameters())
+            {
+                // Existing arguments are kept, and the two keys are added to them.
+                var data = instance.Arguments ?? new Bundle();
+
+                // The fragment later reads these two keys to build its view model, so renaming
+                // them breaks that lookup.
+                data.PutString("viewmodel.parameters", Intent.GetRawParameters());
+                data.PutString("viewmodel.type", Intent.GetModelType());
+                instance.Arguments = data;
+            }
+
+            return instance;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,7 @@
+namespace Nornetix.Core.Infrastructure.ApplicationInfo
+{
+    public interface IAppInfoService
+    {
+        AppInfo GetInfo();
+    }
+}

@@ -1,0 +1,46 @@
+namespace Nornetix.Core.Data.Common
+{
+    /// <summary>
+    /// Values are explicit and sparse, not in numeric order; a new member needs an unused number,
+    /// not the next one.
+    /// </summary>
+    public enum ItemType
+    {
+        NotSet = 0,
+        Topic = 1,
+        Question = 2,
+        Post = 3,
+        Group = 4,
+        Case = 5,
+        Video = 6,
+        User = 7,
+        Comment = 8,
+        Skill = 9,
+        Test = 10,
+
+        /// <summary>
+        /// Numbers 11 to 14 are unused here.
+        /// </summary>
+        Evidence = 15,
+        EFootPrint = 21,
+        TaskList = 22,
+        SelfMastery = 23,
+        Faculty = 24,
+        SkillStep = 25,
+        TechniqueGuide = 31,
+        JobListing = 40,
+        Event = 50,
+        EventsConnection = 60,
+        /// <summary>
+        /// 51 sits after 60 in the listing; order here does not follow value.
+        /// </summary>
+        CptCaseLog = 51,
+        Podcast = 52,
+        Image = 61,
+        Poll = 65,
+        /// <summary>
+        /// 57 lies between existing values; check for collisions before adding.
+        /// </summary>
+        FlashCard = 57
+    }
+}

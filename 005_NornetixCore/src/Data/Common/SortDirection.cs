@@ -1,0 +1,8 @@
+namespace Nornetix.Core.Data.Common
+{
+    public enum SortDirection
+    {
+        Asc,
+        Desc
+    }
+}

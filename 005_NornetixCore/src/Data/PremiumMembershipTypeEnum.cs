@@ -1,0 +1,13 @@
+namespace Nornetix.Core.Data
+{
+    /// <summary>
+    /// Undefined is 0, so a default-initialised field reads as Undefined.
+    /// </summary>
+    public enum PremiumMembershipTypeEnum
+    {
+        Undefined = 0,
+        Pass = 1,
+        Peak = 2,
+        VirtualCurriculum = 3
+    }
+}

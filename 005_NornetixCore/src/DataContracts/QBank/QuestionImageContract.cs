@@ -1,0 +1,11 @@
+// ReSharper disable CheckNamespace
+
+namespace Nornetix.Core.DataContracts.QBank
+{
+    public class QuestionImageContract
+    {
+        public string Name { get; set; }
+
+        public string Link { get; set; }
+    }
+}

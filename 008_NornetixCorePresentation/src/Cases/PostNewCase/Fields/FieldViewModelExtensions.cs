@@ -1,0 +1,19 @@
+using System.Linq;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
+
+namespace Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
+
+/// <summary>
+/// An extension class for <see cref="FieldViewModel"/>.
+/// </summary>
+public static class FieldViewModelExtensions
+{
+    /// <summary>
+    /// Set up the value by its enum ordinal value.
+    /// </summary>
+    /// <param name="field"><see cref="SelectFieldViewModel{TSourceItem}"/>.</param>
+    /// <param name="key">An enum to set.</param>
+    /// <typeparam name="T">A type of the enum.</typeparam> 
+    public static void SetKey<T>(this SelectFieldViewModel<Localizable<T>> field, T key) =>
+        field.Set(field.DataSource.Items.FirstOrDefault(x => x.Value.Equals(key)) ?? field.DataSource.Undefined);
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Nornetix.Core.Presentation.Cases.PostNewCase;
+
+/// <summary>
+/// Anything whose visibility is streamed to the view.
+/// </summary>
+public interface IVisible
+{
+    IObservable<bool> IsVisible { get; }
+}

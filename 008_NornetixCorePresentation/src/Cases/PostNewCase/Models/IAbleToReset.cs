@@ -1,0 +1,6 @@
+namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models;
+
+public interface IAbleToReset
+{
+    void Reset();
+}

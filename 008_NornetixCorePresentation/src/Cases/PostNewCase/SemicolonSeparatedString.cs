@@ -1,0 +1,58 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Nornetix.CrossCutting.Extensions;
+
+namespace Nornetix.Core.Presentation.Cases.PostNewCase;
+
+public interface ISemicolonSeparatedString : IEnumerable<string>, IString
+{
+    /// <summary>
+    /// FromString and FromArray build different classes, and only the array-backed one appears
+    /// here.
+    /// </summary>
+    public static ISemicolonSeparatedString FromString(string value) => new SemicolonSeparatedString(value);
+    public static ISemicolonSeparatedString FromArray(params string[] values) => new SemicolonSeparatedStringFromArray(values);
+
+    public static readonly SemicolonSeparatedString Empty = new(null);
+}
+
+/// <summary>
+/// Keeps the items as given; trimming happens only during enumeration.
+/// </summary>
+public class SemicolonSeparatedStringFromArray : ISemicolonSeparatedString
+{
+    readonly string[] items;
+
+    public SemicolonSeparatedStringFromArray(params string[] items)
+    {
+        this.items = items;
+    }
+
+    public IEnumerator<string> GetEnumerator()
+    {
+        foreach (var item in items)
+        {
+            // A null item throws at this point.
+            yield return item.Trim();
+        }
+    }
+
+    IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+    /// <summary>
+    /// ToString joins the raw, untrimmed items, so ToString and enumeration can differ, for example
+    /// " a" and "a".
+    /// </summary>
+    public override string ToString() => items.JoinStringsWithoutSkipping(";");
+
+    public override bool Equals(object? obj)
+    {
+        if (obj is null) return false;
+        if (ReferenceEquals(this, obj)) return true;
+
+        // Equality compares the trimmed sequences, yet GetHashCode is not overridden, so equal
+        // values may hash differently.
+        return obj is ISemicolonSeparatedString first && first.SequenceEqual(this);
+    }
+}

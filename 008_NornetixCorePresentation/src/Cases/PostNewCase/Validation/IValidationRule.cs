@@ -1,0 +1,9 @@
+namespace Nornetix.Core.Presentation.Cases.PostNewCase.Validation;
+
+/// <summary>
+/// Typed validation rule for a single value.
+/// </summary>
+public interface IValidationRule<T> : IValidationRule
+{
+    bool IsValid(T item);
+}

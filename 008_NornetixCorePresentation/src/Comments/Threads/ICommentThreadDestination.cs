@@ -1,0 +1,11 @@
+using Nornetix.Core.Data.Comments;
+
+namespace Nornetix.Core.Presentation.Comments.Threads;
+
+/// <summary>
+/// Content the thread posts to.
+/// </summary>
+public interface ICommentThreadDestination
+{
+    ContentLink Target { get; }
+}

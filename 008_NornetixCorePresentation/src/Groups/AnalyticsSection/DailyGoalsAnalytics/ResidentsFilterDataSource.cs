@@ -1,0 +1,19 @@
+using Nornetix.Core.Data.PassStatistics;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
+
+namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.DailyGoalsAnalytics;
+
+/// <summary>
+/// Fixes the order and display text of the filter choices; a new ActivityFilter value appears in
+/// the picker only once added here.
+/// </summary>
+public class ResidentsFilterDataSource : LocalizableEnumDataSource<ActivityFilter>
+{
+    public ResidentsFilterDataSource() : base(
+        new Localizable<ActivityFilter>(ActivityFilter.All, "All Residents"),
+        new Localizable<ActivityFilter>(ActivityFilter.UndoneLearn, "Undone Learn"),
+        new Localizable<ActivityFilter>(ActivityFilter.IncompleteReinforce, "Incomplete Reinforce"),
+        new Localizable<ActivityFilter>(ActivityFilter.AllIncomplete, "All Incomplete"))
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using Nornetix.Core.Presentation.Common;
+using Nornetix.Core.Presentation.Menus;
+using Nornetix.Core.Presentation.Styles;
+
+namespace Nornetix.Core.Presentation.Menus;
+
+/// <summary>
+/// Data for a menu section header node.
+/// </summary>
+public class SectionHeader 
+{
+    public string Id { get; set; }
+    
+    public string Title { get; set; }
+}

@@ -1,0 +1,29 @@
+using Nornetix.Core.Data.QBank;
+
+namespace Nornetix.Core.Presentation.QBank
+{
+    public static class TestActionResolver
+    {
+        /// <summary>
+        /// Maps test kind and run state to the main button action. States not listed fall back to
+        /// Take.
+        /// </summary>
+        public static TestAction GetExamAction(TestKind kind, UserTestState state)
+        {
+            switch (state)
+            {
+                case UserTestState.NotStarted:
+                    return TestAction.Take;
+                case UserTestState.Completed:
+                    // A completed SAE test is submitted. Other completed tests are resumed.
+                    return kind == TestKind.SAE ? TestAction.Submit : TestAction.Resume;
+                case UserTestState.ExecutionPaused:
+                case UserTestState.Running:
+                    return TestAction.Resume;
+                case UserTestState.Reviewed:
+                    return TestAction.Review;
+            }
+            return TestAction.Take;
+        }
+    }
+}

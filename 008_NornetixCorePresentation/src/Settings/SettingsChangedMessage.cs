@@ -1,0 +1,6 @@
+namespace Nornetix.Core.Presentation.Settings
+{
+    public class SettingsChangedMessage
+    {
+    }
+}

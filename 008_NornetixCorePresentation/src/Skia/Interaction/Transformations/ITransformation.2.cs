@@ -1,0 +1,12 @@
+using SkiaSharp;
+
+namespace Nornetix.Core.Presentation.Skia.Interaction.Transformations
+{
+    public interface ITransformation
+    {
+        /// <summary>
+        /// Matrix that applies the transformation.
+        /// </summary>
+        SKMatrix Matrix { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Nornetix.Core.Presentation.Skia.Interaction.Transformations;
+
+/// <summary>
+/// Marker interface with no members.
+/// </summary>
+public interface ITransformation
+{
+    
+}

@@ -1,0 +1,10 @@
+namespace Nornetix.Core.Presentation.Videos.EventLog
+{
+    public interface IVideoPlaybackEventLogFactory
+    {
+        /// <summary>
+        /// Creates a new log for each use.
+        /// </summary>
+        IVideoPlaybackEventLog CreateLog();
+    }
+}

@@ -1,0 +1,5 @@
+using Nornetix.Core.Data.Common;
+
+namespace Nornetix.Core.BusinessLogic.Content
+{
+}

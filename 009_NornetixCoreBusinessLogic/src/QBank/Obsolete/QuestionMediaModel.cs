@@ -1,0 +1,27 @@
+using Nornetix.Core.Data.QBank.Annotations;
+using Nornetix.Core.Data.QBank;
+using Nornetix.Core.Data.Common;
+using Nornetix.Core.Data.QBank.Lookup;
+using Nornetix.Core.Data.Extensions;
+using Nornetix.Core.Data;
+using Nornetix.Core.Data.QBank.Enumerators;
+using Nornetix.Core.BusinessLogic;
+using Nornetix.Core.BusinessLogic.Extensions;
+using Nornetix.Core.BusinessLogic.Annotations;
+using System;
+
+namespace Nornetix.Core.BusinessLogic.QBank.Obsolete
+{
+	/// <summary>
+	/// Shared name and link for image and video question media.
+	/// </summary>
+	public class QuestionMediaModel : Model
+	{
+        #region Data properties
+
+        public string Name { get; set; }
+        public string Link { get; set; }
+
+		#endregion
+	}
+}

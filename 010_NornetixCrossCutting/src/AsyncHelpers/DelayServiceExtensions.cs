@@ -1,6 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using static ObjectFactoryExtensions;
+using static Nornetix.CrossCutting.ObjectFactoryExtensions;
 
 namespace Nornetix.CrossCutting.AsyncHelpers
 {

@@ -292,7 +292,7 @@ public partial struct Color
 		// last (#RRGGBBAA), unlike FromHexString.
 		Span<byte> span = new byte[] { 0, 0, 0, 255 };
 		CaptureCollection captures = match.Groups[1].Captures;
-		int num = Math.Min(captures.Count, 4);
+		int num = System.Math.Min(captures.Count, 4);
 		for (int i = 0; i < num; i++)
 		{
 			span[i] = System.Convert.ToByte(captures[i].Value, 16);
@@ -304,7 +304,7 @@ public partial struct Color
 	private static float MixComponent(float background, float color, float alpha)
 	{
 		// Linear blend clamped to 0–1.
-		return Math.Min(1f, Math.Max(0f, background * (1f - alpha) + color * alpha));
+		return System.Math.Min(1f, System.Math.Max(0f, background * (1f - alpha) + color * alpha));
 	}
 
 	[GeneratedRegex("^#([0-9a-zA-z]{2}){3,4}$")]

@@ -21,8 +21,8 @@ namespace Nornetix.CrossCutting.Colors
         {
             // Progress is clamped to 0..1 so the blended channel stays within the two endpoints
             // and fits a byte.
-            progress = Math.Max(0, progress);
-            progress = Math.Min(progress, 1);
+            progress = System.Math.Max(0, progress);
+            progress = System.Math.Min(progress, 1);
 
             var r = GetInterimValue(
                 from: From.R,

@@ -1,5 +1,4 @@
 using Nornetix.Core.Presentation.Cases.PostNewCase;
-using Nornetix.Core.Presentation.Skia.Math;
 
 namespace Nornetix.CrossCutting.Data.Primitives;
 

@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Nornetix.CrossCutting.Extensions
+{
+    public static class EnumerableExtensions
+    {
+        /// <summary>
+        /// Pairs each item with its zero-based position.
+        /// </summary>
+        public static IEnumerable<(T, int)> Indexed<T>(this IEnumerable<T> self) => self.Select((x, i) => (x, i));
+
+        /// <summary>
+        /// The position of the first item that matches, or null when none does.
+        /// </summary>
+        public static int? IndexOfOrDefault<T>(this IEnumerable<T> self, Func<T, bool> predicate)
+        {
+            var index = 0;
+            foreach (var item in self)
+            {
+                if (predicate(item))
+                {
+                    return index;
+                }
+
+                index++;
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Formats the items as "[a, b, c]".
+        /// </summary>
+        public static string ToFormattedString<T>(this IEnumerable<T> self) => $"[{string.Join(", ", self)}]";
+    }
+}

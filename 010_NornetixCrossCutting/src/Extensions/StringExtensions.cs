@@ -1,0 +1,7 @@
+namespace Nornetix.CrossCutting.Extensions
+{
+    public static class StringExtensions
+    {
+        public static bool IsNullOrWhiteSpaceString(this string self) => string.IsNullOrWhiteSpace(self);
+    }
+}

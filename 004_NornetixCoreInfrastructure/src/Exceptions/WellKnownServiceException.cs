@@ -18,6 +18,12 @@ namespace Nornetix.Core.Infrastructure.Exceptions
             StatusCode = statusCode;
         }
 
+        public WellKnownServiceException(HttpStatusCode statusCode, HttpError error)
+            : this(statusCode)
+        {
+            Error = error;
+        }
+
         /// <summary>
         /// Puts the status code first, e.g. "NotFound. " then the usual exception text.
         /// </summary>

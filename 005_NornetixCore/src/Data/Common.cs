@@ -128,7 +128,7 @@ public readonly record struct ObjectId
     /// </summary>
     public bool IsValid()
     {
-        return (ItemId != 0 || ItemGuid != Guid.Empty) && ItemType != ItemType.Undefined;
+        return (ItemId != 0 || ItemGuid != Guid.Empty) && ItemType != ItemType.NotSet;
     }
 }
 

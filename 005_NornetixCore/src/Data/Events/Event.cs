@@ -35,7 +35,7 @@ public class Attachments
 
     public List<ObjectLink> Articles { get; } = new List<ObjectLink>();
 
-    public List<File> Documents { get; } = new List<File>();
+    public List<Files.File> Documents { get; } = new List<Files.File>();
 
     public List<ExternalLink> Links { get; } = new List<ExternalLink>();
 

@@ -1,4 +1,3 @@
-using Nornetix.Core.Data.Time;
 using Newtonsoft.Json;
 
 namespace Nornetix.Core.Data.PassPeak

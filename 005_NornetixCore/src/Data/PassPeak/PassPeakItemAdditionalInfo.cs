@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Evidence;
-using Nornetix.Core.Data.Time;
 using Newtonsoft.Json;
 
 namespace Nornetix.Core.Data.PassPeak

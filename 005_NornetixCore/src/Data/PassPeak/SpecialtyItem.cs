@@ -1,4 +1,3 @@
-using Nornetix.Core.Data.Time;
 
 namespace Nornetix.Core.Data.PassPeak
 {

@@ -33,7 +33,7 @@ namespace Nornetix.Core.DataContracts.Comments
         private List<SocialMediaLink> _socialMediaLinks;
         private List<Poll> _commentPolls;
         private List<CaseBrief> _commentCases;
-        private ContentRating _rating;
+        private Data.Content.ContentRating _rating;
         private int _descendantCount;
         private UserCommentInfo _info;
 
@@ -133,7 +133,7 @@ namespace Nornetix.Core.DataContracts.Comments
             set => _commentCases = value;
         }
 
-        public ContentRating Rating
+        public Data.Content.ContentRating Rating
         {
             get => _rating;
             set => _rating = value;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Nornetix.Core.Data;
-using Nornetix.Core.Utilities;
 
 using Newtonsoft.Json;
 

@@ -1,0 +1,6 @@
+namespace Nornetix.Core.Data.SmartLearning;
+
+public record LearningSession
+{
+    public string Id { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace Nornetix.Core.Data.SmartLearning;
+
+public record LearningStats
+{
+    public TimeSpan TargetTime { get; set; }
+    public TimeSpan TimeSpent { get; set; }
+}

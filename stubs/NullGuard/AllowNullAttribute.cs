@@ -2,7 +2,7 @@
 // may be null. Nothing weaves null checks here, so it only documents that.
 namespace NullGuard;
 
-[AttributeUsage(AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.ReturnValue)]
+[AttributeUsage(AttributeTargets.Parameter)]
 public sealed class AllowNullAttribute : Attribute
 {
 }

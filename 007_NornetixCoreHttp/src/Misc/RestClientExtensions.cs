@@ -35,7 +35,7 @@ internal static class RestClientExtensions
     }
     
     public static async Task<IRestResponse<T>> RunRequest<T>(
-        this IRestClient client, IRestRequest request, IHttpResponseHandler handler, CancellationToken ct)
+        this IRestClient client, IRestRequest request, IHttpResponseHandler handler, CancellationToken ct = default)
     {
         IRestResponse<T> response;
         try

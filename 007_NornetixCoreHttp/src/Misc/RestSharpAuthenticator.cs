@@ -10,9 +10,9 @@ namespace Nornetix.Core.Http.Misc
     /// </summary>
     internal class RestSharpAuthenticator : AsyncAuthenticator, IAsyncRoundTripAuthenticator
     {
-        private readonly IAuthenticator _engine;
+        private readonly Http.IAuthenticator _engine;
         
-        public RestSharpAuthenticator(IAuthenticator engine)
+        public RestSharpAuthenticator(Http.IAuthenticator engine)
         {
             _engine = engine;
             // Only Unauthorized counts as a failed authentication; other statuses never cause a

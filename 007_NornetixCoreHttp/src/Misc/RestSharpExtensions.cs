@@ -66,7 +66,7 @@ namespace Nornetix.Core.Http.Misc
                     request = request.AddQueryParameter("sort.by", options.By);
 
                 // Ascending is never sent; any other direction is sent as "desc".
-                if (options.Direction != SortDirection.Ascending)
+                if (options.Direction != SortDirection.Asc)
                     request = request.AddQueryParameter("sort.direction", "desc");
             }
 

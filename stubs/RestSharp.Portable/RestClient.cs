@@ -125,7 +125,7 @@ namespace RestSharp.Portable
                 url = url.Replace("{" + segment.Name + "}", Uri.EscapeDataString(Format(segment.Value)));
             }
 
-            if (!url.Contains("://"))
+            if (!Uri.TryCreate(url, UriKind.Absolute, out var absolute) || !absolute.Scheme.StartsWith("http"))
             {
                 url = BaseUrl.TrimEnd('/') + "/" + url.TrimStart('/');
             }

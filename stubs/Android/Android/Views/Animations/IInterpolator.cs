@@ -1,0 +1,8 @@
+// Stand-in of Android for this project: android.view.animation.Interpolator, the timing curve of an animation.
+namespace Android.Views.Animations
+{
+    public interface IInterpolator : Android.Runtime.IJavaObject
+    {
+        float GetInterpolation(float input);
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in of Android for this project: android.view.ViewParent.
+namespace Android.Views
+{
+    public interface IViewParent : Android.Runtime.IJavaObject
+    {
+    }
+}

@@ -1,0 +1,27 @@
+// Stand-in of Android for this project: RecyclerView.ItemAnimator, the animations of items added,
+// removed, moved or changed.
+using Android.Runtime;
+
+namespace AndroidX.RecyclerView.Widget
+{
+    public partial class RecyclerView
+    {
+        public abstract class ItemAnimator : Java.Lang.Object
+        {
+            protected ItemAnimator()
+            {
+            }
+
+            protected ItemAnimator(IntPtr javaReference, JniHandleOwnership transfer)
+                : base(javaReference, transfer)
+            {
+            }
+
+            public void DispatchAnimationFinished(ViewHolder viewHolder) => OnAnimationFinished(viewHolder);
+
+            public virtual void OnAnimationFinished(ViewHolder viewHolder)
+            {
+            }
+        }
+    }
+}

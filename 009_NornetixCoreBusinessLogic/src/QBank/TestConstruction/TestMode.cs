@@ -5,12 +5,12 @@ namespace Nornetix.Core.BusinessLogic.QBank.TestConstruction
     /// </summary>
     public enum TestMode : int
     {
-        Practice = 0,
+        PracticeMode = 0,
 
-        Learning = 1,
+        LearningMode = 1,
 
-        Testing = 2,
+        TestingMode = 2,
 
-        SAE = 3
+        SaeTestingMode = 3
     }
 }

@@ -66,4 +66,19 @@ public class ConfigurationBuilder
 		_supportedGroupResources = resources;
 		return this;
 	}
+
+	/// <summary>
+	/// Types never configured stay null.
+	/// </summary>
+	public IApplicationConfig GetConfiguration()
+	{
+		return new ApplicationConfig
+		{
+			SupportedActivityTypes = _supportedActivityTypes,
+			SupportedPostTypes = _supportedPostTypes,
+			SupportedMainSearchTypes = _supportedMainSearchTypes,
+			SupportedGroupResources = _supportedGroupResources,
+			SupportsTaggedContent = _supportsTaggedContent,
+		};
+	}
 }

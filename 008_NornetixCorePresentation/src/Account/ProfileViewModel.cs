@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BE = Nornetix.Core.BusinessLogic;
-using Nornetix.Core.Presentation.StudyPlans.Admin;
 using Nornetix.Core.Data;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
@@ -20,7 +19,6 @@ using System.Threading.Tasks;
 using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Infrastructure.Analytics;
 using Microsoft.Maui.Networking;
-using Nornetix.Core.Presentation.QuestionBank;
 using Nornetix.Core.BusinessLogic.OfflineContent.Enums;
 using System.Reactive.Linq;
 

@@ -9,7 +9,6 @@ using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Events;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Mastery;
-using Nornetix.Core.Presentation.Utils;
 using Nornetix.CrossCutting.Logging;
 using System.Diagnostics;
 using System.Reactive.Linq;

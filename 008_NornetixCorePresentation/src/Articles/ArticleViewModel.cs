@@ -2,7 +2,6 @@ using FluentValidation;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.Articles;
 using Nornetix.Core.BusinessLogic.ArticleNotes.ArticleNotesService.Interface;
 using Nornetix.Core.BusinessLogic.Content;
 using Nornetix.Core.BusinessLogic.Mapping;
@@ -21,8 +20,6 @@ using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Comments.Threads;
 using Nornetix.Core.Presentation.Content;
 using Nornetix.Core.Presentation.Extensions;
-using Nornetix.Core.Presentation.Footprint;
-using Nornetix.Core.Presentation.Infrastructure;
 using Nornetix.Core.Presentation.PassPeak;
 using Nornetix.Core.Presentation.Polls;
 using Nornetix.Core.Presentation.Poll;
@@ -35,7 +32,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Nornetix.Core.Presentation.Notes;
 using Nornetix.Core.Infrastructure.Helpers;
-using Nornetix.Core.Presentation.GlobalEvents.Types;
 
 namespace Nornetix.Core.Presentation.Articles
 {

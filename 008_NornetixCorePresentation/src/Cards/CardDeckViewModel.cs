@@ -10,7 +10,6 @@ using Nornetix.Core.Data.SmartLearning;
 using Nornetix.Core.Http;
 using Nornetix.Core.Infrastructure;
 using Nornetix.Core.Infrastructure.Exceptions;
-using Nornetix.Core.Infrastructure.Models;
 using Nornetix.Core.Presentation.Cards.Slider;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.SmartLearning;

@@ -1,5 +1,4 @@
 using Nornetix.Core.Infrastructure.Analytics;
-using Nornetix.Core.DataContracts.Content;
 using Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.Common;
 using Nornetix.Core.BusinessLogic.Content;

@@ -5,7 +5,6 @@ using Nornetix.Core.Data.Cases;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Presentation.Analytics;
-using Nornetix.Core.Presentation.Commands;
 using Nornetix.Core.Presentation.Common;
 
 using MvvmLight = GalaSoft.MvvmLight.ViewModelBase;

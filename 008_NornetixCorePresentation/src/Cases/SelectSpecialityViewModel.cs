@@ -1,6 +1,5 @@
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.App;
-using Nornetix.Core.BusinessLogic.Json;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Cases.PostNewCase;

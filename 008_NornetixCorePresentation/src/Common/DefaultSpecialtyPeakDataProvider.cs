@@ -2,7 +2,6 @@ using System;
 using Nornetix.Core.BusinessLogic.PassPeak;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.PassPeak;
-using Nornetix.Core.Data.Presets;
 
 namespace Nornetix.Core.Presentation.Common;
 

@@ -1,5 +1,4 @@
 using Nornetix.Core.Data.Common;
-using Nornetix.Core.Presentation.Common.Internal;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Nornetix.Core.BusinessLogic.App;
-using Nornetix.Core.Data.NornetixAPI;
 
 namespace Nornetix.Core.Presentation.Common;
 

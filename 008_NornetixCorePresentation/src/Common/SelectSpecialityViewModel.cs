@@ -9,13 +9,11 @@ using Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.PassPeak;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.PassPeak;
-using Nornetix.Core.Data.Presets;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.PassPeak;
 using Nornetix.CrossCutting.Extensions;
-using Nornetix.CrossCutting.Serialization;
 
 namespace Nornetix.Core.Presentation.Common;
 

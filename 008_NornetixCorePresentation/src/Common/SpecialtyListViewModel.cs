@@ -5,14 +5,10 @@ using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Data;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Http;
-using Nornetix.Core.ApplicationInfo;
 using Nornetix.Core.Infrastructure;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Maps;
-using Nornetix.Core.Presentation.MapsListsTreesScreensUnite;
-using Nornetix.Core.Presentation.Sections;
-using Nornetix.CrossCutting.DependencyInjection;
 
 namespace Nornetix.Core.Presentation.Common
 {

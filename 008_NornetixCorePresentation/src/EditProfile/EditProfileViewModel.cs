@@ -11,7 +11,6 @@ using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Data.Users;
 using Nornetix.Core.DataContracts.Common;
-using Nornetix.Core.DataContracts.Users.Fetching;
 using Nornetix.Core.Http;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.Localization;
@@ -19,7 +18,6 @@ using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Common;
-using Nornetix.Core.Presentation.Common.Navigation;
 using Nornetix.Core.Presentation.ProfileInfo;
 
 namespace Nornetix.Core.Presentation.EditProfile

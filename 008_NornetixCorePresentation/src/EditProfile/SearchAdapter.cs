@@ -5,8 +5,6 @@ using System.Collections.Concurrent;
 using System.Threading;
 using System.Linq;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
-using Nornetix.Core.Data.Cases.PostNewCase.Fields;
-using Nornetix.Core.BusinessLogic.Exceptions;
 
 namespace Nornetix.Core.Presentation.EditProfile
 {

@@ -1,10 +1,7 @@
 using Newtonsoft.Json;
 using Nornetix.Core.BusinessLogic.App;
-using Nornetix.Core.Data.Cases.PostNewCase.Fields;
 using Nornetix.Core.DataContracts.Common;
-using Nornetix.Core.DataContracts.Common.Taxonomies;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
-using Nornetix.Core.Presentation.ReferenceData;
 
 
 namespace Nornetix.Core.Presentation.EditProfile

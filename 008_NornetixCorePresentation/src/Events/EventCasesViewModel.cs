@@ -2,7 +2,6 @@ using System.Reactive.Threading.Tasks;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.Cases;
 using Nornetix.Core.BusinessLogic.Common;
-using Nornetix.Core.BusinessLogic.Products;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Events;
 using Nornetix.Core.Infrastructure.Analytics;
@@ -11,7 +10,6 @@ using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Cases;
 using Nornetix.Core.Presentation.Common;
-using Nornetix.Core.Presentation.Products;
 
 namespace Nornetix.Core.Presentation.Events;
 

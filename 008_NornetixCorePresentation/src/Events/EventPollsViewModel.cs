@@ -7,7 +7,6 @@ using Nornetix.Core.Data.Events;
 using Nornetix.Core.Http;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.Exceptions;
-using Nornetix.Core.Infrastructure.Messaging;
 using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;

@@ -1,5 +1,4 @@
 using Nornetix.Core.BusinessLogic.Events;
-using Nornetix.Core.BusinessLogic.Extensions;
 using Nornetix.Core.Data;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Events;
@@ -7,7 +6,6 @@ using Nornetix.Core.Data.Polls;
 using Nornetix.Core.Http;
 using Nornetix.Core.Infrastructure.Exceptions;
 using Nornetix.Core.Infrastructure.Helpers;
-using Nornetix.Core.Infrastructure.Logging;
 using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Polls;

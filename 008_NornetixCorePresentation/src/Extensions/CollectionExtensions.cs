@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Nornetix.Core.BusinessLogic.Patterns.Creational;
 
 namespace Nornetix.Core.Presentation.Extensions
 {

@@ -1,6 +1,5 @@
 using Nornetix.Core.BusinessLogic.Events;
 using Nornetix.Core.Data.Events;
-using Nornetix.Core.Infrastructure.Calender;
 using Nornetix.Core.Infrastructure.Resources;
 using System;
 

@@ -7,7 +7,6 @@ using Nornetix.Core.Data.Videos;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Common;
-using Nornetix.Core.Presentation.Common.Extensions;
 
 namespace Nornetix.Core.Presentation.Groups
 {

@@ -5,7 +5,6 @@ using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.CrossCutting;
-using Nornetix.Core.Presentation.Common.Extensions;
 
 namespace Nornetix.Core.Presentation.Groups
 {

@@ -4,7 +4,6 @@ using Nornetix.Core.Data.LearningGoals;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Common.ListOfSteps;
-using Nornetix.Core.Presentation.Common.Navigation;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Nornetix.Core.Infrastructure.Localization;

@@ -4,7 +4,6 @@ using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.LearningGoals;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Common;
-using Nornetix.Core.Presentation.Common.Navigation;
 using Microsoft.Toolkit.Mvvm.Input;
 using IModalHandle = Nornetix.Core.Presentation.Common.IModalHandle;
 

@@ -1,5 +1,4 @@
 using Nornetix.CrossCutting.Data;
-using Nornetix.Core.Presentation.Styles;
 
 namespace Nornetix.Core.Presentation.Menus;
 

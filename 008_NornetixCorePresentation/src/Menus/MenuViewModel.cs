@@ -1,7 +1,5 @@
 using Nornetix.CrossCutting.Data;
 using Nornetix.Core.Presentation.Common;
-using Nornetix.Core.Presentation.Infrastructure.Tracking;
-using Nornetix.Core.Presentation.Styles;
 
 namespace Nornetix.Core.Presentation.Menus;
 

@@ -1,6 +1,5 @@
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Menus;
-using Nornetix.Core.Presentation.Styles;
 
 namespace Nornetix.Core.Presentation.Menus;
 

@@ -7,7 +7,6 @@ using Nornetix.Core.BusinessLogic.Messages.Service.Interface;
 using Nornetix.Core.BusinessLogic.Search;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Evidence;
-using Nornetix.Core.Data.Search;
 using Nornetix.Core.Data.Users;
 using Nornetix.Core.Http;
 using Nornetix.Core.Infrastructure.Analytics;

@@ -8,14 +8,12 @@ using Nornetix.Core.BusinessLogic.TestQuestionsNotes.TestQuestionNotesService.In
 using Nornetix.Core.BusinessLogic.TopicNotes.TopicNotesService.Interface;
 using Nornetix.Core.BusinessLogic.NotesAndHighlights.Enums;
 using Nornetix.Core.BusinessLogic.NotesAndHighlights.Models;
-using Nornetix.Core.BusinessLogic.Note.Containers;
 using Nornetix.Core.Data.NotesAndHighlights;
 using Nornetix.Core.Data.NotesAndHighlights.Extensions;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
-using Nornetix.Core.Presentation.Essentials;
 using GalaSoft.MvvmLight.Command;
 using Nornetix.Core.Data.Common;
 

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Nornetix.Core.BusinessLogic.Extensions;
 using Nornetix.Core.BusinessLogic.Note;
-using Nornetix.Core.Data.Note;
 using Nornetix.Core.Infrastructure;
 
 namespace Nornetix.Core.Presentation.Notes

@@ -4,7 +4,6 @@ using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 using Nornetix.Core.BusinessLogic.App;
-using Nornetix.Core.BusinessLogic.Extensions;
 
 namespace Nornetix.Core.Presentation.Notes
 {

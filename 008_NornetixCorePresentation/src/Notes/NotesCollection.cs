@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using Nornetix.Core.BusinessLogic.App;
-using Nornetix.Core.BusinessLogic.Extensions;
 using Nornetix.Core.BusinessLogic.Note;
 using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation.Common;

@@ -11,8 +11,6 @@ using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation.Cases;
 using Nornetix.Core.Presentation.Comments;
 using Nornetix.Core.Presentation.Events;
-using Nornetix.Core.Presentation.Profile.Skills.Ticket;
-using Nornetix.Core.Presentation.Profile.Users;
 
 namespace Nornetix.Core.Presentation.Notifications
 {

@@ -10,7 +10,6 @@ using System.Windows.Input;
 using Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.OfflineContent.Enums;
 using Nornetix.Core.BusinessLogic.OfflineContent.OfflineContentHttpService;
-using Nornetix.Core.BusinessLogic.QuestionBank;
 using Nornetix.Core.BusinessLogic.Topics;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.OfflineContent;

@@ -8,7 +8,6 @@ using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Evidence;
 using Nornetix.Core.Data.Polls;
 using Nornetix.Core.Presentation.Common;
-using Nornetix.Core.Presentation.Polls.Tutor;
 
 namespace Nornetix.Core.Presentation.Polls
 {

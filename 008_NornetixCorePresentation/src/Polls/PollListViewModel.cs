@@ -3,10 +3,7 @@ using Nornetix.Core.Http;
 using Nornetix.Core.Infrastructure;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Presentation.Analytics;
-using Nornetix.Core.Presentation.Cases.Instances;
-using Nornetix.Core.Presentation.Cases.Instances.Models;
 using Nornetix.Core.Presentation.Common;
-using Nornetix.Core.Presentation.Navigation;
 using TextLengthData = Nornetix.Core.Presentation.Cases.Instances.Models.TextLengthData;
 
 namespace Nornetix.Core.Presentation.Polls;

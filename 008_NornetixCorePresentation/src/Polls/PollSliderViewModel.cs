@@ -3,7 +3,6 @@ using Nornetix.CrossCutting.Colors;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
-using Nornetix.Core.Presentation.Navigation;
 
 namespace Nornetix.Core.Presentation.Polls;
 

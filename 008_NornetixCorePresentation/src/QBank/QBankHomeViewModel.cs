@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Presentation.Analytics;
-using Nornetix.Core.Presentation.Core;
 using Nornetix.Core.Presentation.Menus;
 
 namespace Nornetix.Core.Presentation.QBank

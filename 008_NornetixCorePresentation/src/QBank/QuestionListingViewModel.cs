@@ -1,15 +1,12 @@
-using Nornetix.Core.BusinessLogic.Common.Extensions;
 using Nornetix.Core.BusinessLogic.Content;
 using Nornetix.Core.BusinessLogic.SelfMastery;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Http;
 using Nornetix.Core.Infrastructure.Analytics;
-using Nornetix.Core.Infrastructure.Common.Http;
 using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Content;
-using Nornetix.Core.Presentation.Core;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading;

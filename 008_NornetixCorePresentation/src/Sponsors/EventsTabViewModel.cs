@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Nornetix.Core.BusinessLogic.Common;
 using Nornetix.Core.Data.Common;
-using Nornetix.Core.Data.Sponsors;
 using Nornetix.Core.Http;
 using Nornetix.Core.Presentation.Common;
 using Microsoft.Toolkit.Mvvm.Input;

@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using Nornetix.Core.Data.Sponsors;
 using Nornetix.Core.Data.Users;
 using Microsoft.Toolkit.Mvvm.Input;
 

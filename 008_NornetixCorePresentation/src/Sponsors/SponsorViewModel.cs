@@ -4,7 +4,6 @@ using Nornetix.Core.BusinessLogic.Common;
 using Nornetix.Core.BusinessLogic.Videos;
 using Nornetix.Core.Data;
 using Nornetix.Core.Data.Common;
-using Nornetix.Core.Data.Sponsors;
 using Nornetix.Core.Http;
 using Nornetix.Core.Infrastructure;
 using Nornetix.Core.Infrastructure.Analytics;

@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
-using Nornetix.Core.Presentation.Common.Dialogs.Content;
 using Nornetix.Core.Data.StudyPlans;
 using Nornetix.Core.BusinessLogic.App;
 using Nornetix.CrossCutting;

@@ -11,7 +11,6 @@ using Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Data.StudyPlans;
 using Nornetix.Core.Http;
 using Nornetix.Core.Presentation.Mastery;
-using Nornetix.Core.Presentation.Tracks;
 using Microsoft.Toolkit.Mvvm.ComponentModel;
 
 namespace Nornetix.Core.Presentation.StudyPlans;

@@ -11,7 +11,6 @@ using Nornetix.CrossCutting.Data;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Data.StudyPlans;
 using System.Collections.Generic;
-using Nornetix.Core.Presentation.Tracks;
 
 namespace Nornetix.Core.Presentation.StudyPlans;
 

@@ -10,7 +10,6 @@ using System.Reactive.Linq;
 
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.PassPeak;
-using Nornetix.Core.Presentation.Utils;
 using Nornetix.Core.BusinessLogic.App;
 using System;
 

@@ -7,7 +7,6 @@ using Nornetix.Core.Data;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Polls;
 using Nornetix.Core.Http;
-using Nornetix.Core.Http.Services.Polls;
 using Nornetix.Core.Infrastructure.Exceptions;
 using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation.Cases;

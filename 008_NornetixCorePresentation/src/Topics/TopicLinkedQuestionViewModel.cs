@@ -1,9 +1,7 @@
 using GalaSoft.MvvmLight.Messaging;
 using Nornetix.Core.Data.Cards;
 using Nornetix.Core.Data.Common;
-using Nornetix.Core.Data.QBank.Extensions;
 using Nornetix.CrossCutting.Extensions;
-using Nornetix.Core.Infrastructure.Extensions;
 using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation.Articles;
 using Nornetix.Core.Presentation.Cards;

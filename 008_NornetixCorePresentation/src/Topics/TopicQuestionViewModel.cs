@@ -7,7 +7,6 @@ using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation.Articles;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.QBank.Questions;
-using Nornetix.Core.Presentation.TopicContent.RemoteSerializing.JsonDecoders;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 

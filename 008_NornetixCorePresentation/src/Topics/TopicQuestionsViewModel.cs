@@ -1,6 +1,4 @@
 using Nornetix.Core.BusinessLogic.QBank;
-using Nornetix.Core.BusinessLogic.QBank.QBankService.Queries;
-using Nornetix.Core.BusinessLogic.QBank.QBankService.QuestionNodes;
 using Nornetix.Core.BusinessLogic.Topics;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Evidence;

@@ -40,7 +40,6 @@ using Nornetix.Core.Presentation.Podcasts;
 using Nornetix.Core.Presentation.TechniqueGuide;
 using Microsoft.Maui.Networking;
 using Nornetix.Core.Infrastructure.Exceptions;
-using Nornetix.Core.Infrastructure.Extensions;
 using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Infrastructure.Localization;
 using Newtonsoft.Json;

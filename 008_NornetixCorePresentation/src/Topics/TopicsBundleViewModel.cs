@@ -1,11 +1,8 @@
 using System;
 using System.Threading.Tasks;
-using Nornetix.Core.BusinessLogic.QBank.QBankService.Queries;
 using Nornetix.Core.BusinessLogic.Topics;
 using Nornetix.Core.Data.Common;
-using Nornetix.Core.Data.Mastery.Topics;
 using Nornetix.Core.Presentation.Common;
-using Nornetix.Core.Presentation.Edit;
 using Microsoft.Maui.Networking;
 
 namespace Nornetix.Core.Presentation.Topics;

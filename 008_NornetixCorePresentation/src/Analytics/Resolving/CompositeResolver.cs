@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.Core.Infrastructure.Analytics;
-using Nornetix.Core.Infrastructure.Services;
 
 namespace Nornetix.Core.Presentation.Analytics.Resolving
 {

@@ -1,5 +1,4 @@
 using Nornetix.CrossCutting.Extensions;
-using Nornetix.Core.Infrastructure.Services;
 
 namespace Nornetix.Core.Presentation.Analytics.Resolving
 {

@@ -1,6 +1,5 @@
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.Core.Infrastructure.Analytics;
-using Nornetix.Core.Infrastructure.Services;
 
 namespace Nornetix.Core.Presentation.Analytics.Resolving
 {

@@ -1,5 +1,4 @@
 using Nornetix.Core.Presentation.SmartLearning;
-using Nornetix.Core.Presentation.Questions.Slider;
 using Nornetix.Core.Presentation.Common;
 
 namespace Nornetix.Core.Presentation.Cards.Slider;

@@ -11,7 +11,6 @@ using Nornetix.Core.Presentation.Common.Methods;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Data;
 using Nornetix.CrossCutting.Logging;
-using Nornetix.CrossCutting.Logging.Loggers;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase;
 

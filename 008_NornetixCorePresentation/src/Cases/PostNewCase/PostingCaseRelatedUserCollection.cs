@@ -6,7 +6,6 @@ using Nornetix.Core.Http;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Logging;
-using Nornetix.CrossCutting.Logging.Loggers;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase;
 

@@ -12,7 +12,6 @@ using CrossCutting.Logging;
 using Data.Cases.PostNewCase;
 using Models;
 using Common;
-using DataContracts.Cases.PostNewCase;
 using Extensions;
 using Fields;
 using Infrastructure.Localization;

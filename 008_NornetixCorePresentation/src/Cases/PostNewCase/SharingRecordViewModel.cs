@@ -1,6 +1,5 @@
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
-using Nornetix.Core.Presentation.Cases.PostNewCase.WideViewModels.ShareModels;
 using Nornetix.CrossCutting.Extensions;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase

@@ -4,12 +4,9 @@ using System.Threading.Tasks;
 using Nornetix.Core.Infrastructure.Exceptions;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields.Traits;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
-using Nornetix.Core.Presentation.Common.Errors;
-using Nornetix.Core.Presentation.Common.Methods.Traits;
 using Nornetix.Core.Presentation.Comments.Threads.StateModels;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Logging;
-using Nornetix.CrossCutting.Logging.Storage;
 
 namespace Nornetix.Core.Presentation.Common.Methods
 {

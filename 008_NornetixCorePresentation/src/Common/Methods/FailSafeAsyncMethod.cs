@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Nornetix.Core.Infrastructure.Exceptions;
 using Nornetix.CrossCutting.Logging;
-using Nornetix.CrossCutting.Logging.Storage;
 
 namespace Nornetix.Core.Presentation.Common.Methods
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Reactive.Subjects;
-using Nornetix.CrossCutting.Utils;
 using Microsoft.Maui.Networking;
 
 namespace Nornetix.Core.Presentation.Common.Network;

@@ -1,6 +1,5 @@
 using System.Windows.Input;
 using Nornetix.Core.BusinessLogic.NotificationSystem.Enums;
-using Nornetix.Core.BusinessLogic.NotificationSystem.Models;
 using Nornetix.Core.BusinessLogic.NotificationSystem.NotificationSystemService.Interface;
 using Nornetix.Core.Data.Notifications;
 using Nornetix.Core.Infrastructure.Analytics;

@@ -19,17 +19,14 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using CrossCutting;
 using CrossCutting.Colors;
-using Pagination;
 using Comments.Threads;
 using Notes;
 using Content;
 using BusinessLogic.NotesAndHighlights.Enums;
-using TestQuestionsNotes.TestQuestionNotesService.Interface;
 using Http;
 using BusinessLogic.Content;
 using System.Collections;
 using Data.Qbank;
-using TestQuestionsNotes.Models;
 using BusinessLogic.Note;
 
 public abstract class QuestionViewModel : ViewModel

@@ -5,7 +5,6 @@ using Nornetix.Core.BusinessLogic.QBank.Obsolete;
 using Nornetix.Core.Data.QBank;
 using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Common;
-using Nornetix.Core.Presentation.Dialogs;
 using Nornetix.CrossCutting.Extensions;
 using System.Collections.Specialized;
 using Nornetix.Core.Infrastructure.Exceptions;

@@ -1,6 +1,5 @@
 namespace Nornetix.Core.Presentation.QBank.TestExecution
 {
-    using BusinessLogic.Results;
     using Data.QBank;
     using Infrastructure.Analytics;
     using Infrastructure.Resources;

@@ -1,6 +1,5 @@
 using Nornetix.Core.Presentation.Skia.Interaction;
 using Nornetix.Core.Presentation.Skia.Interaction.TouchDeclaration;
-using Nornetix.UI.iPhone.ViewControllers.Cases.PostNewCase.SkiaInfrastructure.Assistances;
 using SkiaSharp;
 
 namespace Nornetix.Core.Presentation.Skia.Assistances

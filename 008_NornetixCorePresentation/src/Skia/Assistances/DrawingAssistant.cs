@@ -4,7 +4,6 @@ using Nornetix.Core.Presentation.Skia.Drawables.RelativeRect;
 using Nornetix.Core.Presentation.Skia.Interaction.TouchDeclaration;
 using Nornetix.Core.Presentation.Skia.Interaction;
 using Nornetix.CrossCutting.Extensions;
-using Nornetix.UI.iPhone.ViewControllers.Cases.PostNewCase.SkiaInfrastructure.Assistances;
 
 namespace Nornetix.Core.Presentation.Skia.Assistances
 {

@@ -3,7 +3,6 @@ using Nornetix.Core.Http;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 using Nornetix.Core.Presentation.Common.Methods;
-using Nornetix.Core.Presentation.Diagnostics;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.ApiAdapters
 {

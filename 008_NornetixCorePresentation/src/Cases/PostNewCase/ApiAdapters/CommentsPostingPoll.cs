@@ -1,6 +1,5 @@
 using Nornetix.CrossCutting;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
-using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Common;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.ApiAdapters
 {

@@ -2,7 +2,6 @@ using Nornetix.CrossCutting.Extensions;
 using Nornetix.Core.Data.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 using Nornetix.Core.Presentation.Common.Methods;
-using Nornetix.Core.Presentation.Diagnostics;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.ApiAdapters
 {

@@ -1,5 +1,4 @@
 using Nornetix.Core.BusinessLogic.Search;
-using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Elements;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 

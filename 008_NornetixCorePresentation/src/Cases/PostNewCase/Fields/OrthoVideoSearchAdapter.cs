@@ -2,7 +2,6 @@ using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Data.Videos;
 using Nornetix.Core.Http;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
-using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Elements;
 using Nornetix.CrossCutting;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.Fields;

@@ -4,7 +4,6 @@ using System.Reactive.Subjects;
 using Nornetix.Core.Presentation.Cases.PostNewCase.ImageEditorControl.Crop;
 using Nornetix.Core.Presentation.Cases.PostNewCase.ImageEditorControl.PaintAndMove;
 using Nornetix.Core.Presentation.Extensions;
-using Nornetix.Core.Presentation.Skia.Components;
 using Nornetix.Core.Presentation.Skia.Drawables;
 using SkiaSharp;
 

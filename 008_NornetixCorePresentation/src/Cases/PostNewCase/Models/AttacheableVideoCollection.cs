@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight;
 using Nornetix.Core.Data.Cases.PostNewCase;
 using Nornetix.Core.Http;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.Presentation.Cases.PostNewCase.Commands;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Files;
 using Nornetix.Core.Presentation.Common.Methods;
 

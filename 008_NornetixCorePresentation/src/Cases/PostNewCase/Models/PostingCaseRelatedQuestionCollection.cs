@@ -2,7 +2,6 @@ using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Http;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Logging;
-using Nornetix.CrossCutting.Utilities;
 using data = Nornetix.Core.Data;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models;

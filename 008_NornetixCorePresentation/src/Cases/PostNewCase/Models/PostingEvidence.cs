@@ -7,7 +7,6 @@ using Nornetix.Core.Presentation.Common.Methods;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.CrossCutting.Logging;
-using Nornetix.CrossCutting.Utilities;
 using data = Nornetix.Core.Data;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models;

@@ -3,7 +3,6 @@ using Nornetix.Core.Http;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.CrossCutting.Logging;
-using Nornetix.CrossCutting.Utilities;
 using Nornetix.CrossCutting.Exceptions;
 using System.Reactive.Subjects;
 using Nornetix.Core.Data.Cases.PostNewCase;

@@ -4,7 +4,6 @@ using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.AsyncHelpers;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.CrossCutting.Logging;
-using Nornetix.CrossCutting.Utilities;
 using Nornetix.CrossCutting.Exceptions;
 using System.Reactive.Subjects;
 using Nornetix.Core.Data.Cases.PostNewCase;

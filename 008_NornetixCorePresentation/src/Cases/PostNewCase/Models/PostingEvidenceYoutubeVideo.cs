@@ -4,7 +4,6 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
     using System.Reactive;
     using System.Reactive.Linq;
     using System.Reactive.Subjects;
-    using CrossCutting.Collections;
     using CrossCutting.Exceptions;
     using CrossCutting.Logging;
     using BusinessLogic;

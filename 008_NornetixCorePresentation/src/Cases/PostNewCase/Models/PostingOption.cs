@@ -3,7 +3,6 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
     using System;
     using System.Reactive.Linq;
     using System.Reactive.Subjects;
-    using CrossCutting.Collections;
     using Data.Cases.PostNewCase;
     using CrossCutting.Logging;
     using CrossCutting;

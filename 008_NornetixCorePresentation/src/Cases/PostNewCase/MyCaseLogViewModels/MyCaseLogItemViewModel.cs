@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Reactive.Disposables;
 using Nornetix.Core.Data.Cases.PostNewCase;
 using Nornetix.Core.Data.Common;
-using Nornetix.Core.Presentation.Cases.PostNewCase.Notifications;
 using Nornetix.Core.Presentation.Cases.PostNewCase.WideViewModels;
 using Nornetix.CrossCutting;
 using Category = Nornetix.Core.Presentation.Cases.PostNewCase.WideViewModels.Category;

@@ -5,7 +5,6 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using Nornetix.Core.Data.Cases.PostNewCase;
 using Nornetix.Core.Data.Common;
-using Nornetix.Core.Presentation.Cases.PostNewCase.Notifications;
 using Nornetix.Core.Presentation.Cases.PostNewCase.WideViewModels;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Extensions;

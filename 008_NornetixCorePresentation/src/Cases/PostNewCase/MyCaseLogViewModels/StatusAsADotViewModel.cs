@@ -1,6 +1,5 @@
 using System.Reactive.Disposables;
 using Nornetix.Core.Data.Cases.PostNewCase;
-using Nornetix.Core.Presentation.Cases.PostNewCase.Notifications;
 using Nornetix.Core.Presentation.Cases.PostNewCase.WideViewModels;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Common.Styles;

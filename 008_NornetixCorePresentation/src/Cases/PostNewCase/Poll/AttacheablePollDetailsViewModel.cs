@@ -1,13 +1,6 @@
-using Nornetix.Core.Algebra;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.Data.Cases.PostNewCase.PostingCase;
 using Nornetix.Core.Http;
-using Nornetix.Core.Http.Resources.Resources.Multipart;
-using Nornetix.Core.Http.Resources.Resources.Multipart.Parts;
-using Nornetix.Core.Http.Resources.Resources.PatientPostNew;
-using Nornetix.Core.Http.Services.FileUpload;
 using Nornetix.Core.Infrastructure.Helpers;
-using Nornetix.Core.Infrastructure.Localization.Keys;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.CrossCutting.Extensions;
 using System.Linq;

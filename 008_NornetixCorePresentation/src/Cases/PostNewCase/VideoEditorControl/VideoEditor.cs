@@ -4,7 +4,6 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using Nornetix.CrossCutting;
-using Nornetix.Core.BusinessLogic.Http.Files.Images;
 using Nornetix.Core.Presentation.Cases.PostNewCase.ImageEditorControl.Crop;
 using Nornetix.Core.Presentation.Cases.PostNewCase.ImageEditorControl.PaintAndMove;
 using Nornetix.Core.Presentation.Extensions;

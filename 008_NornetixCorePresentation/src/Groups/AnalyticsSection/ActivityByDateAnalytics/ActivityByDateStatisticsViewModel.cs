@@ -7,7 +7,6 @@ using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.PassStatistics;
 using Nornetix.Core.Http;
-using Nornetix.Core.Http.Methods;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Analytics;

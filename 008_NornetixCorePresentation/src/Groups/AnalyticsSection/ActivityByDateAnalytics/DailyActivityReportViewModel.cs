@@ -1,7 +1,6 @@
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Data.PassStatistics;
 using Nornetix.Core.Http;
-using Nornetix.Core.Presentation.Cases.MyPasses.Pages.PassAnalytics;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields.Traits;

@@ -24,7 +24,6 @@ using GalaSoft.MvvmLight.Command;
 using static Nornetix.Core.Infrastructure.Resources.Analytics;
 using System.Reactive.Disposables;
 using Nornetix.Core.Presentation.Extensions;
-using Nornetix.UI.iPhone.ViewControllers.Cases.PostNewCase.SkiaInfrastructure.Assistances;
 
 namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByResidentAnalytics;
 

@@ -6,7 +6,6 @@ using Nornetix.Core.Data.PassStatistics;
 using Nornetix.Core.Http;
 using Nornetix.Core.Presentation.Common.Methods;
 using Nornetix.CrossCutting.Data.Primitives;
-using Nornetix.UI.iPhone.ViewControllers.Cases.PostNewCase.SkiaInfrastructure.Assistances;
 
 namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByResidentAnalytics;
 

@@ -1,6 +1,4 @@
 using Nornetix.Core.Data.PassStatistics;
-using Nornetix.Core.Presentation.Residents.Shared;
-using Nornetix.Core.Presentation.Navigation;
 using System.Globalization;
 using System.Reactive.Disposables;
 

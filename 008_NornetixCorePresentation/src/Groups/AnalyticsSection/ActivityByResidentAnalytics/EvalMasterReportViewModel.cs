@@ -1,14 +1,10 @@
 using Nornetix.Core.Data.PassStatistics;
 using Nornetix.CrossCutting.Data;
-using Nornetix.Core.DataContracts.Residents;
-using Nornetix.Core.Presentation.Residents.Shared;
 using System.Reactive.Disposables;
 using System.Reactive.Subjects;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Http;
 using Nornetix.Core.Presentation.Common.Methods;
-using Nornetix.Core.Presentation.Navigation;
-using Nornetix.UI.iPhone.ViewControllers.Cases.PostNewCase.SkiaInfrastructure.Assistances;
 
 namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByResidentAnalytics;
 

@@ -8,12 +8,9 @@ using Nornetix.CrossCutting.Extensions;
 using Nornetix.CrossCutting.Data.RangeModels;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Data.PassStatistics;
-using Nornetix.Core.Generated;
 using Nornetix.Core.Http;
-using Nornetix.Core.MauiApp.Presentation;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Common.Methods;
-using Nornetix.UI.iPhone.ViewControllers.Cases.PostNewCase.SkiaInfrastructure.Assistances;
 
 namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByResidentAnalytics;
 

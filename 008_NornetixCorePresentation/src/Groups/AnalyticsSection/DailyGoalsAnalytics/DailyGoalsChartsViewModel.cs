@@ -11,9 +11,6 @@ using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Common.Methods;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Groups.AnalyticsSection.UniversalCharts;
-using Nornetix.UI.iPhone.ViewControllers.Cases.PostNewCase.SkiaInfrastructure.Assistances;
-using Nornetix.Core.DataContracts.ResidencePrograms;
-using Nornetix.Core.DataContracts.Tenants;
 using System.Reactive.Disposables;
 
 namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.DailyGoalsAnalytics;

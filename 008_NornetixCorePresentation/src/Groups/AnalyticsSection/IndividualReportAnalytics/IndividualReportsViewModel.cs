@@ -16,7 +16,6 @@ using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Messages.Chat.PushNotificationCenterModels;
 using Nornetix.Core.Presentation.ProfileInfo.ActivityCharts;
 using Nornetix.CrossCutting.Data.Primitives;
-using Nornetix.CrossCutting.Exceptions.Base;
 using Nornetix.CrossCutting.Extensions;
 using System.Reactive.Disposables;
 using System.Reactive.Subjects;

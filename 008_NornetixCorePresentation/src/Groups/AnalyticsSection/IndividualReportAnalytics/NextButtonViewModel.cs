@@ -2,7 +2,6 @@ using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields.Traits;
 using Nornetix.CrossCutting.Extensions;
-using Nornetix.CrossCutting.Exceptions.Base;
 using System.Reactive.Linq;
 
 namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.IndividualReportAnalytics;

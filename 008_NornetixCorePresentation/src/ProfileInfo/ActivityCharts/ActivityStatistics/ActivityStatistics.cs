@@ -11,7 +11,6 @@ using Nornetix.Core.Presentation.Common.Methods;
 using Nornetix.Core.Presentation.Common.Styles;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Messages.Chat.PushNotificationCenterModels;
-using Nornetix.Core.Presentation.ProfileInfo.ActivityCharts.Models;
 using Nornetix.CrossCutting.Colors;
 using Nornetix.CrossCutting.Extensions;
 

@@ -1,4 +1,3 @@
-using Nornetix.Core.Data.Organizations;
 using System;
 using System.Collections.Generic;
 

@@ -1,14 +1,9 @@
 using System.Reactive.Disposables;
 using System.Threading;
 using System.Threading.Tasks;
-using Nornetix.UI.iPhone.ViewControllers.Addenda;
-using Nornetix.UI.iPhone.ViewControllers.Cases.PostNewCase.SkiaInfrastructure.Assistances;
-using Nornetix.UI.iPhone.ViewControllers.Groups.Tasks;
-using Nornetix.UI.iPhone.ViewControllers.Lists;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Data.PassStatistics;
 using Nornetix.Core.Http;
-using Nornetix.Core.Presentation.ChartForms.Analytics;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.CrossCutting.Data.Primitives;

@@ -1,7 +1,5 @@
-using Nornetix.Core.Data.Common.Images;
 using Nornetix.Core.Presentation.Common.Methods;
 using Nornetix.Core.Presentation.Extensions;
-using Nornetix.Core.Presentation.Images;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.CrossCutting.Logging;
 

@@ -1,9 +1,7 @@
-using Nornetix.Core.Data.Common.Images;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Files;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Services;
 using Nornetix.Core.Presentation.Common.Methods;
 using Nornetix.Core.Presentation.Extensions;
-using Nornetix.Core.Presentation.Images;
 using Nornetix.CrossCutting.Extensions;
 
 namespace Nornetix.Core.Presentation.Messages.Chat.Reply.Models.SendReply;

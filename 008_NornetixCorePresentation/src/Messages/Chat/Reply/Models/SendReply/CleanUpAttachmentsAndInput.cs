@@ -1,7 +1,6 @@
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Common.Methods;
-using Nornetix.Core.Presentation.Images;
 
 namespace Nornetix.Core.Presentation.Messages.Chat.Reply.Models.SendReply;
 

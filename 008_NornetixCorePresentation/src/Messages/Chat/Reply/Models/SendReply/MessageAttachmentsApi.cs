@@ -1,7 +1,5 @@
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Data.Cases.PostNewCase;
-using Nornetix.Core.Data.Common.Images;
-using Nornetix.Core.Data.Images;
 using Nornetix.Core.Data.Messages;
 using Nornetix.Core.Http;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Files;

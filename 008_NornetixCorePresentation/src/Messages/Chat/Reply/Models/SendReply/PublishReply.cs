@@ -1,7 +1,6 @@
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Data.Messages;
 using Nornetix.Core.Http;
-using Nornetix.Core.Presentation.Chat.Models;
 using Nornetix.Core.Presentation.Common.Methods;
 
 namespace Nornetix.Core.Presentation.Messages.Chat.Reply.Models.SendReply;

@@ -4,7 +4,6 @@ using Nornetix.CrossCutting.Extensions;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Data.Messages;
 using Nornetix.Core.Http;
-using Nornetix.Core.Presentation.Chat.Models;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Services;
 using Nornetix.Core.Presentation.Common.Methods;

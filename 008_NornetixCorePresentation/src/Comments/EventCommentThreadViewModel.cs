@@ -124,7 +124,7 @@ public class EventCommentThreadViewModel : ViewModel, IHasInitializer<EventComme
   {
     if (Event is null)
     {
-      this.Load.ExecuteIfNotRunning(awaited: false);
+      this.Load.ExecuteIfNotRunning();
     }
 
     this.Thread.Warmup();

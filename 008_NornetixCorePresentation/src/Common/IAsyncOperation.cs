@@ -96,6 +96,10 @@ public interface IHasInitializer { void Initialize(object parameters); }
 [System.Obsolete]
 public interface IHasPayload { object GetPayload(); void SetPayload(object payload); Type PayloadType { get; } }
 /// <summary>
+/// Saved state of a screen, handed back to it through IHasPayload2.SetPayload.
+/// </summary>
+public interface IPayload { }
+/// <summary>
 /// Typed replacement for IHasPayload.
 /// </summary>
 public interface IHasPayload2

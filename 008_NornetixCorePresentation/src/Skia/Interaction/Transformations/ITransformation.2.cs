@@ -2,7 +2,7 @@ using SkiaSharp;
 
 namespace Nornetix.Core.Presentation.Skia.Interaction.Transformations
 {
-    public interface ITransformation
+    public partial interface ITransformation
     {
         /// <summary>
         /// Matrix that applies the transformation.

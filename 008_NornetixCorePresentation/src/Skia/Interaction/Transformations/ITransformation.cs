@@ -3,7 +3,7 @@ namespace Nornetix.Core.Presentation.Skia.Interaction.Transformations;
 /// <summary>
 /// Marker interface with no members.
 /// </summary>
-public interface ITransformation
+public partial interface ITransformation
 {
     
 }

@@ -14,6 +14,14 @@ namespace Nornetix.Core.Data.StudyPlans
 	}
 
 	/// <summary>
+	/// The envelope the active plan comes in.
+	/// </summary>
+	public class UserStudyPlanWrapper
+	{
+		public UserStudyPlan Content { get; set; }
+	}
+
+	/// <summary>
 	/// The days of a plan, in order, with the specialties and day groups they refer to.
 	/// </summary>
 	public class StudyPlanDetails

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-// ReSharper disable CheckNamespace
 
-namespace Nornetix.Core.DataContracts.Topics
+namespace Nornetix.Core.Data.Topics
 {
     /// <summary>
     /// A note or highlight a user made in a topic, with its attached files.

@@ -1,7 +1,6 @@
 using System;
-// ReSharper disable CheckNamespace
 
-namespace Nornetix.Core.DataContracts.Topics
+namespace Nornetix.Core.Data.Topics
 {
     /// <summary>
     /// A file attached to a topic note; BacketPath is where the file is stored.

@@ -31,6 +31,16 @@ namespace Nornetix.CrossCutting.Extensions
         }
 
         /// <summary>
+        /// The sequence itself, or an empty one when it is null.
+        /// </summary>
+        public static IEnumerable<T> SelfOrEmpty<T>(this IEnumerable<T>? self) => self ?? Enumerable.Empty<T>();
+
+        /// <summary>
+        /// Joins every item with the separator; a null item gives an empty part.
+        /// </summary>
+        public static string JoinStringsWithoutSkipping<T>(this IEnumerable<T> self, string separator) => string.Join(separator, self);
+
+        /// <summary>
         /// Formats the items as "[a, b, c]".
         /// </summary>
         public static string ToFormattedString<T>(this IEnumerable<T> self) => $"[{string.Join(", ", self)}]";

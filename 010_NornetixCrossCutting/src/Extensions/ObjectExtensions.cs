@@ -7,6 +7,16 @@ namespace Nornetix.CrossCutting.Extensions
         public static T CastTo<T>(this object self) => (T)self;
 
         /// <summary>
+        /// Hands the object out through result as well, so a chain of calls can keep a reference
+        /// to it.
+        /// </summary>
+        public static T As<T>(this T self, out T result)
+        {
+            result = self;
+            return self;
+        }
+
+        /// <summary>
         /// The Name of an INamed object, otherwise its class name.
         /// </summary>
         public static string GetNameOrClassName(this object self) => self is INamed named ? named.Name : self.GetType().Name;

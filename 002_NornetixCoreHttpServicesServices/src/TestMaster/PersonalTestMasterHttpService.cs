@@ -13,7 +13,6 @@ using Nornetix.Core.DataContracts.TestMaster;
 using Nornetix.Core.Http.Misc;
 using Nornetix.Core.HttpServices.Tools;
 using RestSharp.Portable;
-using QuestionAnswerSummaryContract = Nornetix.Core.DataContracts.TestMaster.QuestionAnswerSummaryContract;
 
 namespace Nornetix.Core.HttpServices.Services.TestMaster
 {

@@ -2,7 +2,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.Tickets;
-using Nornetix.Core.BusinessLogic.Types;
 using Nornetix.Core.HttpServices;
 using Nornetix.Core.HttpServices.Services;
 using Nornetix.Core.HttpServices.Tools;

@@ -15,7 +15,7 @@ public static class Platforms
     /// </summary>
     public static Platform ToPlatform(this string platform)
     {
-        if (platform == IOS) return Platform.Ios;
+        if (platform == IOS) return Platform.iOS;
 
         if (platform == Android) return Platform.Android;
 

@@ -279,7 +279,7 @@ namespace Nornetix.Core.BusinessLogic
             {
                 var tenant = _site.Tenant.Id;
 
-                IRepository repository;
+                PassPeak.IRepository repository;
 
                 // Without a cache directory results live only in memory and are lost on restart.
                 if (string.IsNullOrEmpty(App.LocalCacheDirectory))

@@ -29,20 +29,20 @@ namespace Nornetix.Core.BusinessLogic
         public string SelectedSelectedFacultyId
         {
             // With no settings store, reads fall back to the defaults and writes are dropped.
-            get { return _settings?.Get<string>(SelectedFacultyKey, null); }
+            get { return _settings?.Get(SelectedFacultyKey, (string)null); }
             set { _settings?.Set(SelectedFacultyKey, value); }
         }
 
         public bool FilterTargetSkills
         {
-            get { return _settings?.Get<bool>(FilterTargetSkillsKey, false) ?? false; }
+            get { return _settings?.Get(FilterTargetSkillsKey, false) ?? false; }
             set { _settings?.Set(FilterTargetSkillsKey, value); }
         }
 
         public bool IsRecentOnBottom
         {
             // Defaults to true, so recent items are on the bottom until the user changes it.
-            get { return _settings?.Get<bool>(SelectedSortOrderKey, true) ?? true; }
+            get { return _settings?.Get(SelectedSortOrderKey, true) ?? true; }
             set { _settings?.Set(SelectedSortOrderKey, value); }
         }
 
@@ -50,7 +50,7 @@ namespace Nornetix.Core.BusinessLogic
 
         public bool CurrentShowFlashcardState
         {
-            get { return _settings?.Get<bool>(ShowFlashcardsKey, false) ?? false; }
+            get { return _settings?.Get(ShowFlashcardsKey, false) ?? false; }
             set
             {
                 // Compared before writing so subscribers get notified only on an actual change,

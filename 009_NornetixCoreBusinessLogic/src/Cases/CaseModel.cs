@@ -1,4 +1,3 @@
-using Nornetix.Core.BusinessLogic.Cases.CaseItemFields;
 using Nornetix.Core.BusinessLogic.Comments;
 using Nornetix.Core.BusinessLogic.Common;
 using Nornetix.Core.Data.Groups;

@@ -28,19 +28,19 @@ namespace Nornetix.Core.BusinessLogic.Comments
         public bool Public { get; set; }
         public CommentState State { get; set; }
 
-        public List<CommentAttachment> CommentAttachments { get; set; }
+        public List<Data.Comments.CommentAttachment> CommentAttachments { get; set; }
         public List<VideoBrief> CommentVideos { get; set; }
         public List<ArticleListItem> CommentEvidences { get; set; }
-        public List<Poll> CommentPolls { get; set; }
+        public List<Data.Cases.PostNewCase.Poll> CommentPolls { get; set; }
         public List<CaseBrief> CommentCases { get; set; }
 
         public List<SocialMediaLink> SocialMediaLinks { get; set; }
 
         public string GetDateString()
         {
-            // Comments not yet in the Sent state show no timestamp, so pending or failed ones
-            // render an empty date.
-            if (State != CommentState.Sent)
+            // Comments not yet posted show no timestamp, so pending or failed ones render an empty
+            // date.
+            if (State != CommentState.Posted)
                 return string.Empty;
             else
                 return Date.ToLocalTime().ToString("h:mmtt MM/dd/yy"); 

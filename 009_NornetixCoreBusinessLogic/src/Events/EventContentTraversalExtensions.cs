@@ -68,7 +68,7 @@ namespace Nornetix.Core.BusinessLogic.Events
         /// Same walk as the event version, starting at one session: the session's attachments, then
         /// each timeslot's.
         /// </summary>
-        private static IEnumerable<ObjectLink> EnumerateAttachments(this Session session, System.Func<Nornetix.Core.Data.Events.Attachments, IEnumerable<ObjectLink>> links)
+        private static IEnumerable<ObjectLink> EnumerateAttachments(this Nornetix.Core.Data.Events.Session session, System.Func<Nornetix.Core.Data.Events.Attachments, IEnumerable<ObjectLink>> links)
         {
             foreach (var l in links(session.Attachments))
             {

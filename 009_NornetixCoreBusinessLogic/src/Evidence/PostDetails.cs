@@ -1,5 +1,4 @@
 using Nornetix.Core.Data;
-using Nornetix.Core.Data.Priorities;
 using System;
 
 namespace Nornetix.Core.BusinessLogic.Evidence

@@ -1,6 +1,5 @@
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Groups;
-using Nornetix.Core.Data.QBank.Search;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;

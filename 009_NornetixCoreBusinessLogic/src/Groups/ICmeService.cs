@@ -1,4 +1,3 @@
-using Nornetix.Analytics;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Groups;
 using System.Collections.Generic;

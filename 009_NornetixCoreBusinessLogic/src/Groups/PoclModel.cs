@@ -1,6 +1,5 @@
 using Nornetix.Core.BusinessLogic.Cases;
 using Nornetix.Core.BusinessLogic.Comments;
-using Nornetix.Core.Data.Quiz;
 
 namespace Nornetix.Core.BusinessLogic.Groups
 {

@@ -13,10 +13,10 @@ namespace Nornetix.Core.BusinessLogic.Poll
 
         Task<PollsView> SavePollsAnswers(Tenant tenant, IEnumerable<PollAnswer> answer, CancellationToken ct);
 
-        Task<PollItem> GetPoll(Tenant tenant, string id, CancellationToken ct);
+        Task<Data.Polls.PollItem> GetPoll(Tenant tenant, string id, CancellationToken ct);
 
-        Task<Voting> Vote(Tenant tenant, string pollId, VotingRequest vote, CancellationToken ct);
+        Task<Data.Polls.Voting> Vote(Tenant tenant, string pollId, VotingRequest vote, CancellationToken ct);
 
-        Task<Voting> AddVoteEvidence(Tenant tenant, string pollId, VotingRequest vote, CancellationToken ct);
+        Task<Data.Polls.Voting> AddVoteEvidence(Tenant tenant, string pollId, VotingRequest vote, CancellationToken ct);
     }
 }

@@ -12,8 +12,8 @@ namespace Nornetix.Core.BusinessLogic.Poll
         Task<PollsView> GetPoll(int parentId, ItemType parentType, CancellationToken ct);
         Task<PollsView> SavePollsAnswers(IEnumerable<PollAnswer> answer);
         Task<PollsView> SavePollsAnswers(IEnumerable<PollAnswer> answer, CancellationToken ct);
-        Task<PollItem> GetPoll(string id);
-        Task<PollItem> GetPoll(string id, CancellationToken ct);
+        Task<Data.Polls.PollItem> GetPoll(string id);
+        Task<Data.Polls.PollItem> GetPoll(string id, CancellationToken ct);
         Task<Voting> Vote(string id, int option, IEnumerable<string> references);
         /// <summary>
         /// The against flag defaults to false.

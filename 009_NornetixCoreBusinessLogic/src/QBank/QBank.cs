@@ -1,12 +1,10 @@
 using Nornetix.Core.BusinessLogic.Common;
 using Nornetix.Core.BusinessLogic.TestQuestionsNotes.Models;
-using Nornetix.Core.BusinessLogic.Video;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Qbank;
 using Nornetix.Core.Data.QBank;
 using Nornetix.Core.Data.Videos;
 using Nornetix.CrossCutting.Extensions;
-using Nornetix.CrossCutting.Network;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -39,10 +39,10 @@ namespace Nornetix.Core.BusinessLogic.QBank
 
                 QuestionsBundle = new Data.QBank.Lookup.QuestionBundleDefinition()
                 {
-                    Order = Data.QBank.Lookup.QuestionOrder.Random,
+                    Order = Data.QBank.Lookup.QuestionOrder.RandomPerUser,
                     QuestionsLookup = new Data.Qbank.Lookup.QuestionsLookup()
                     {
-                        TestPurpose = Data.Qbank.Construction.TestPurpose.Practice,
+                        TestPurpose = Data.Qbank.Construction.TestPurpose.Personal,
                         Filters = definition.QuestionsFilter?.Values
                     },
                     Size = definition.NumberOfQuestions
@@ -55,8 +55,8 @@ namespace Nornetix.Core.BusinessLogic.QBank
         }
 
         /// <summary>
-        /// Requests the question text, choices and topics in one scope; with a null filter no
-        /// filter values are sent.
+        /// Requests the question body, its answer (the practice is scored on the device) and its
+        /// topic links in one scope; with a null filter no filter values are sent.
         /// </summary>
         public async Task<IEnumerable<Question>> GetQuestionsForPersonalPractice(QuestionsFilter filter, int count)
         {
@@ -64,12 +64,12 @@ namespace Nornetix.Core.BusinessLogic.QBank
             {
                 QuestionsLookup = new Data.Qbank.Lookup.QuestionsLookup()
                 {
-                    TestPurpose = Data.Qbank.Construction.TestPurpose.Practice,
+                    TestPurpose = Data.Qbank.Construction.TestPurpose.Personal,
                     Filters = filter?.Values
                 },
                 Size = count
             };
-            var questions = await _api.QuestionsLookup.GetQuestions(Tenant.Current.Id, definition, DC.QBank.QuestionScopeContract.Question | DC.QBank.QuestionScopeContract.Choices | DC.QBank.QuestionScopeContract.Topics, CancellationToken.None).ConfigureAwait(false);
+            var questions = await _api.QuestionsLookup.GetQuestions(Tenant.Current.Id, definition, DC.QBank.QuestionScopeContract.Body | DC.QBank.QuestionScopeContract.Response | DC.QBank.QuestionScopeContract.Links, CancellationToken.None).ConfigureAwait(false);
             // Materialised to an array so callers enumerate the mapped questions once, not the
             // mapping.
             return questions.Select(x => x.AsQuestion()).ToArray();

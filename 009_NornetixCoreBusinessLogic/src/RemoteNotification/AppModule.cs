@@ -1,5 +1,4 @@
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.Common.Extensions;
 using Nornetix.Core.Data;
 using Nornetix.Core.Http;
 using Nornetix.CrossCutting.Extensions;

@@ -4,13 +4,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Reactive;
 using Nornetix.Core.BusinessLogic.Common;
-using Nornetix.Core.BusinessLogic.Network;
 using Nornetix.Core.Data.Common;
-using Nornetix.Core.Data.Networking;
-using Nornetix.Core.Data.Search;
-using Nornetix.Core.Data.ViewModels;
 using Nornetix.Core.Data.Searching;
-using Nornetix.Core.Network;
 
 namespace Nornetix.Core.BusinessLogic.Search
 {

@@ -1,6 +1,5 @@
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Messages;
-using Nornetix.Core.Data.SelfMastery;
 
 namespace Nornetix.Core.BusinessLogic.SelfMastery
 {

@@ -1,12 +1,8 @@
 using System.Threading.Tasks;
 using System.Threading;
 using Nornetix.Core.Http;
-using Nornetix.Core.BusinessLogic.BusinessException;
 using Nornetix.Core.BusinessLogic.QBank;
-using Nornetix.Core.Http.Common;
-using Nornetix.Core.BusinessLogic.ObjectLink;
 using Nornetix.Core.BusinessLogic.SkillMaster.Pass;
-using Nornetix.Core.Infrastructure.Security;
 using Nornetix.Core.Data.Common;
 
 namespace Nornetix.Core.BusinessLogic.SkillMaster
@@ -31,15 +27,15 @@ namespace Nornetix.Core.BusinessLogic.SkillMaster
 		/// The milestone map and the in-section milestone map are separate calls with identical
 		/// parameters.
 		/// </summary>
-		Task<TechniqueGuideMap> GetMilestoneMap(Tenant tenant, int groupId, CancellationToken ct);
+		Task<Pass.TechniqueGuideMap> GetMilestoneMap(Tenant tenant, int groupId, CancellationToken ct);
 
-		Task<TechniqueGuideMap> GetMilestoneMapInSection(Tenant tenant, int groupId, CancellationToken ct);
+		Task<Pass.TechniqueGuideMap> GetMilestoneMapInSection(Tenant tenant, int groupId, CancellationToken ct);
 
-		Task<TechniqueGuideMap> GetAllProceduresMap(Tenant tenant, int groupId, CancellationToken ct);
+		Task<Pass.TechniqueGuideMap> GetAllProceduresMap(Tenant tenant, int groupId, CancellationToken ct);
 		/// <summary>
 		/// The second overload narrows the procedures map to one specialty id.
 		/// </summary>
-		Task<TechniqueGuideMap> GetAllProceduresMap(Tenant tenant, int groupId, string specialtyId, CancellationToken ct);
+		Task<Pass.TechniqueGuideMap> GetAllProceduresMap(Tenant tenant, int groupId, string specialtyId, CancellationToken ct);
 
 		/// <summary>
 		/// Passing false as marked sets the guide back to unread.

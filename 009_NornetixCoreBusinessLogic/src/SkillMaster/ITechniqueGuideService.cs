@@ -26,13 +26,13 @@ namespace Nornetix.Core.BusinessLogic.SkillMaster
 		/// Only short maps are offered here, for milestones and for all procedures; no in-section
 		/// variant is exposed.
 		/// </summary>
-		Task<TechniqueGuideMap> GetMilestoneShortMap(int groupId);
-		Task<TechniqueGuideMap> GetMilestoneShortMap(int groupId, CancellationToken ct);
+		Task<Pass.TechniqueGuideMap> GetMilestoneShortMap(int groupId);
+		Task<Pass.TechniqueGuideMap> GetMilestoneShortMap(int groupId, CancellationToken ct);
 		/// <summary>
 		/// The specialty id must always be given here, unlike the HTTP overload without it.
 		/// </summary>
-		Task<TechniqueGuideMap> GetAllProceduresShortMap(int groupId, string specialtyId);
-		Task<TechniqueGuideMap> GetAllProceduresShortMap(int groupId, string specialtyId, CancellationToken ct);
+		Task<Pass.TechniqueGuideMap> GetAllProceduresShortMap(int groupId, string specialtyId);
+		Task<Pass.TechniqueGuideMap> GetAllProceduresShortMap(int groupId, string specialtyId, CancellationToken ct);
 		Task MarkAsRead(string id, string procedureSkillId, bool marked);
 		Task MarkAsRead(string id, string procedureSkillId, bool marked, CancellationToken ct);
     }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Nornetix.Core.BusinessLogic.Common;
-using Nornetix.Core.BusinessLogic.Extensions;
 using Nornetix.Core.Data.Videos;
 
 namespace Nornetix.Core.BusinessLogic.SkillMaster

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using Nornetix.Core.BusinessLogic.Common;
-using Nornetix.Core.BusinessLogic.Extensions;
 using Nornetix.Core.BusinessLogic.SkillMaster.Evaluation;
-using Nornetix.Core.BusinessLogic.UploadFiles;
 using Nornetix.Core.Data;
 using Nornetix.Core.Data.Common;
-using Nornetix.Core.Data.Notes;
 
 namespace Nornetix.Core.BusinessLogic.SkillMaster
 {

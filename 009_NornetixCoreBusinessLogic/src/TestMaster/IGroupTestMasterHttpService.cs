@@ -1,10 +1,7 @@
 using System.Threading.Tasks;
 using Nornetix.Core.Http;
-using Nornetix.Core.BusinessLogic.BusinessException;
 using Nornetix.Core.BusinessLogic.QBank;
 using Nornetix.Core.BusinessLogic.Common;
-using Nornetix.Core.BusinessLogic.Security;
-using Nornetix.Core.Http.Common;
 
 namespace Nornetix.Core.BusinessLogic.TestMaster
 {

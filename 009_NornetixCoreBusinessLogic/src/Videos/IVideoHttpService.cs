@@ -1,10 +1,7 @@
 using System.Net;
 using Nornetix.Core.Http;
-using Nornetix.Core.BusinessLogic.BusinessException;
 using System.Threading.Tasks;
 using System.Threading;
-using Nornetix.Core.Http.Common;
-using Nornetix.Core.Infrastructure.Security;
 using Nornetix.Core.Data.Common;
 
 namespace Nornetix.Core.BusinessLogic.Videos

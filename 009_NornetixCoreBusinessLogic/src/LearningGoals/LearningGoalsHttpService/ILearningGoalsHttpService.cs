@@ -1,7 +1,5 @@
 using Nornetix.Core.Data;
-using Nornetix.Core.Data.Boardreview;
 using Nornetix.Core.Data.Common;
-using Nornetix.Core.Data.Lessons;
 using Nornetix.Core.Data.LearningGoals;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
-using Nornetix.Core.BusinessLogic.QBank.Questions;
 using Nornetix.Core.Data.QBank;
-using Nornetix.Core.Data.QBank.Annotations;
 using System.Collections.Generic;
 
 namespace Nornetix.Core.BusinessLogic.QBank.Lookup

@@ -1,13 +1,8 @@
-using Nornetix.Core.Data.QBank.Annotations;
 using Nornetix.Core.Data.QBank;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.QBank.Lookup;
-using Nornetix.Core.Data.Extensions;
 using Nornetix.Core.Data;
-using Nornetix.Core.Data.QBank.Enumerators;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.Extensions;
-using Nornetix.Core.BusinessLogic.Annotations;
 using System;
 
 namespace Nornetix.Core.BusinessLogic.QBank.Obsolete

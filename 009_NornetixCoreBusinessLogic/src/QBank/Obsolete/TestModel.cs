@@ -1,10 +1,7 @@
-using Nornetix.Core.BusinessLogic.Infrastructure;
-using Nornetix.Core.BusinessLogic.Obsolete;
 using Nornetix.Core.Data;
 using Nornetix.Core.Data.QBank;
 using Nornetix.Core.Data.Videos;
 using Nornetix.Core.Infrastructure.Helpers;
-using Nornetix.Core.Infrastructure.Tasks;
 using Nornetix.CrossCutting;
 using System;
 using System.Collections.Generic;
@@ -283,7 +280,7 @@ namespace Nornetix.Core.BusinessLogic.QBank.Obsolete
             var qbanksvc = ObjectFactory.Instance.Get<IQBankService>();
             // Nothing is loaded here; the caller must call Start before using Test or Questions.
             return await Task.FromResult(new TestModel(
-                key: TestKey.ForTestRun(testcode: testcode),
+                key: TestKey.ForTestRun(testCode: testcode),
                 engine: new RemoteExecutionEngine(qbanksvc, testcode: testcode)));
         }
 
@@ -301,7 +298,7 @@ namespace Nornetix.Core.BusinessLogic.QBank.Obsolete
             UserTest data = await qbanksvc.LoadTest(testcode);
 
             var model = new TestModel(
-                key: TestKey.ForTestRun(testcode: testcode),
+                key: TestKey.ForTestRun(testCode: testcode),
                 engine: new TakenTestExecutionEngine(data.Answers));
             model.Fetch(data);
 
@@ -312,10 +309,10 @@ namespace Nornetix.Core.BusinessLogic.QBank.Obsolete
         {
             var qbankSvc = ObjectFactory.Instance.Get<IQBankService>();
             return await Task.FromResult(new TestModel(
-                key: TestKey.ForDryRun(testcode: testcode, options: options),
+                key: TestKey.ForDryRun(testCode: testcode, options: options),
                 engine: new DryRunExecutionEngine(
-                    svc: qbankSvc, 
-                    testCode: testcode,
+                    service: qbankSvc, 
+                    testcode: testcode,
                     options: options)));
         }
 

@@ -1,10 +1,6 @@
 using Nornetix.Core.Data;
 using Nornetix.Core.Data.Common;
-using Nornetix.Core.Data.Extensions;
-using Nornetix.Core.Data.Identity;
 using Nornetix.Core.Data.QBank;
-using Nornetix.Core.Data.QBank.Annotations;
-using Nornetix.Core.Data.QBank.Enumerators;
 using Nornetix.Core.Data.QBank.Lookup;
 using System;
 using System.Collections.Generic;

@@ -1,11 +1,6 @@
-using Nornetix.Core.BusinessLogic.Extensions;
-using Nornetix.Core.BusinessLogic.QBank.Extensions;
 using Nornetix.Core.BusinessLogic.QBank.Lookup;
 using Nornetix.Core.Data;
-using Nornetix.Core.Data.Extensions;
 using Nornetix.Core.Data.QBank;
-using Nornetix.Core.Data.QBank.Annotations;
-using Nornetix.Core.Data.QBank.Enumerators;
 
 namespace Nornetix.Core.BusinessLogic.QBank.TestConstruction
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Nornetix.Core.BusinessLogic.Common;
-using Nornetix.Core.BusinessLogic.Extensions;
 using Nornetix.Core.Data;
 using Nornetix.Core.Data.Common;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
-using Nornetix.Core.BusinessLogic.BusinessException;
 using Nornetix.Core.BusinessLogic.Topics.Models;
 using Nornetix.Core.Data;
 using Nornetix.Core.Http;

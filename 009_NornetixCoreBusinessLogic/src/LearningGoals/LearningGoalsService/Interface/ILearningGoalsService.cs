@@ -1,10 +1,8 @@
 using Nornetix.Core.Data;
-using Nornetix.Core.Data.Lessons;
 using Nornetix.Core.Data.LearningGoals;
 using System;
 using System.Threading.Tasks;
 using System.Collections.Generic;
-using Nornetix.Core.Data.Boardreview;
 using Nornetix.Core.Data.Common;
 using System.Threading;
 

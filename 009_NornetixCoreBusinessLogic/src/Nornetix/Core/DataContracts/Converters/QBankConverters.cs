@@ -54,12 +54,11 @@ public static class QBankConverters
 		{
 			return null;
 		}
-		// Only the Adaptive request type marks the version adaptive; every other type counts as
-		// non-adaptive.
-		var isAdaptive = contract.Type == TestStartupRequestTypeContract.Adaptive;
+		// Only the PassResident request type marks the version as taken as a PASS resident.
+		var asPassResident = contract.Type == TestStartupRequestTypeContract.PassResident;
 		return new TestStartupVersion(
-			confirmationRequired: contract.RequireConfirmation,
-			isAdaptive: isAdaptive,
+			requireConfirmation: contract.RequireConfirmation,
+			asPassResident: asPassResident,
 			test: contract.Test.AsTest());
 	}
 
@@ -88,7 +87,7 @@ public static class QBankConverters
 		}
 
 		return new UserTestStateSnapshot(
-			date: contract.Date,
+			dateUTC: contract.Date,
 			state: contract.State);
 	}
 }

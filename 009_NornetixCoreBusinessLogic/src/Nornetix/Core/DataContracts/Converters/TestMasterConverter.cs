@@ -1,6 +1,7 @@
 using Nornetix.Core.BusinessLogic.QBank;
 using Nornetix.Core.BusinessLogic.TestMaster;
 using Nornetix.Core.Data.Common;
+using Nornetix.Core.DataContracts.QBank;
 using Nornetix.Core.DataContracts.TestMaster;
 
 namespace Nornetix.Core.DataContracts.Converters;

@@ -26,11 +26,9 @@ global using System.Windows.Input;
 global using System.Xml.Serialization;
 
 global using Nornetix.Core.BusinessLogic.Responses;
-global using Nornetix.Core.Data.Shared;
 global using Nornetix.Core.Http;
 global using Nornetix.Core.Infrastructure;
 global using Nornetix.CrossCutting;
-global using Nornetix.CrossCutting.Styles;
 
 global using Microsoft.AppCenter.Analytics;
 global using Microsoft.AppCenter.Crashes;

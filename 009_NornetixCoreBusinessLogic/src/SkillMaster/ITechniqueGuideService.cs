@@ -29,8 +29,9 @@ namespace Nornetix.Core.BusinessLogic.SkillMaster
 		Task<Pass.TechniqueGuideMap> GetMilestoneShortMap(int groupId);
 		Task<Pass.TechniqueGuideMap> GetMilestoneShortMap(int groupId, CancellationToken ct);
 		/// <summary>
-		/// The specialty id must always be given here, unlike the HTTP overload without it.
+		/// Without a specialty id the map covers every specialty of the group.
 		/// </summary>
+		Task<Pass.TechniqueGuideMap> GetAllProceduresShortMap(int groupId);
 		Task<Pass.TechniqueGuideMap> GetAllProceduresShortMap(int groupId, string specialtyId);
 		Task<Pass.TechniqueGuideMap> GetAllProceduresShortMap(int groupId, string specialtyId, CancellationToken ct);
 		Task MarkAsRead(string id, string procedureSkillId, bool marked);

@@ -51,6 +51,9 @@ namespace Nornetix.Core.BusinessLogic.SkillMaster
 		public async Task<Pass.TechniqueGuideMap> GetMilestoneShortMap(int groupId, CancellationToken ct)
 			=> await _service.GetMilestoneMapInSection(Tenant.Current, groupId, ct);
 
+		public async Task<Pass.TechniqueGuideMap> GetAllProceduresShortMap(int groupId)
+			=> await _service.GetAllProceduresMap(Tenant.Current, groupId, CancellationToken.None);
+
 		public async Task<Pass.TechniqueGuideMap> GetAllProceduresShortMap(int groupId, string specialtyId)
 			=> await GetAllProceduresShortMap(groupId, specialtyId, CancellationToken.None);
 		

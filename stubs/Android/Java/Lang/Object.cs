@@ -5,7 +5,7 @@ using Java.Interop;
 
 namespace Java.Lang
 {
-    public class Object : IJavaObject, IJavaPeerable, IDisposable
+    public partial class Object : IJavaObject, IJavaPeerable, IDisposable
     {
         static readonly JniPeerMembers _members = new XAPeerMembers("java/lang/Object", typeof(Object));
 

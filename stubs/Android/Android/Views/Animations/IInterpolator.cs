@@ -1,8 +1,7 @@
 // Stand-in of Android for this project: android.view.animation.Interpolator, the timing curve of an animation.
 namespace Android.Views.Animations
 {
-    public interface IInterpolator : Android.Runtime.IJavaObject
+    public interface IInterpolator : Android.Animation.ITimeInterpolator
     {
-        float GetInterpolation(float input);
     }
 }

@@ -1,0 +1,40 @@
+// Stand-in of Android for this project: android.animation.LayoutTransition, the animations of a
+// ViewGroup's changes (none run here), and its listener.
+using Android.Views;
+
+namespace Android.Animation
+{
+    public class LayoutTransition : Java.Lang.Object
+    {
+        readonly List<ITransitionListener> listeners = new();
+
+        public const int ChangeAppearing = 0;
+        public const int ChangeDisappearing = 1;
+        public const int Appearing = 2;
+        public const int Disappearing = 3;
+        public const int Changing = 4;
+
+        public void AddTransitionListener(ITransitionListener listener) => listeners.Add(listener);
+
+        public void RemoveTransitionListener(ITransitionListener listener) => listeners.Remove(listener);
+
+        public void EnableTransitionType(int transitionType)
+        {
+        }
+
+        public void DisableTransitionType(int transitionType)
+        {
+        }
+
+        public void SetDuration(long duration)
+        {
+        }
+
+        public interface ITransitionListener : Android.Runtime.IJavaObject
+        {
+            void StartTransition(LayoutTransition transition, ViewGroup container, View view, int transitionType);
+
+            void EndTransition(LayoutTransition transition, ViewGroup container, View view, int transitionType);
+        }
+    }
+}

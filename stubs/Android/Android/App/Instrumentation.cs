@@ -1,0 +1,81 @@
+// Stand-in of Android for this project: android.app.Instrumentation, what the host calls to run an
+// application's and activities' lifecycles. StartActivity of a screen's class makes that activity
+// and runs it to resumed (the starting one paused and stopped), as the system would; other intents
+// (a browser, a share sheet...) are only kept in StartedIntents.
+using Android.Content;
+using Android.OS;
+
+namespace Android.App
+{
+    public class Instrumentation : Java.Lang.Object
+    {
+        public static Instrumentation Current { get; set; } = new Instrumentation();
+
+        public List<Intent> StartedIntents { get; } = new();
+
+        public List<Activity> Activities { get; } = new();
+
+        public void CallApplicationOnCreate(Application app) => app.OnCreate();
+
+        public Activity NewActivity(Type type, Context context, Intent intent)
+        {
+            var activity = (Activity)Activator.CreateInstance(type);
+            activity.Attach(context ?? Application.Context, Application.Context as Application, intent);
+            return activity;
+        }
+
+        public void CallActivityOnCreate(Activity activity, Bundle icicle)
+        {
+            activity.Attach(Application.Context, Application.Context as Application, null);
+            if (!Activities.Contains(activity))
+                Activities.Add(activity);
+            activity.PerformCreate(icicle);
+        }
+
+        public void CallActivityOnStart(Activity activity) => activity.PerformStart();
+
+        public void CallActivityOnRestart(Activity activity) => activity.PerformRestart();
+
+        public void CallActivityOnResume(Activity activity) => activity.PerformResume();
+
+        public void CallActivityOnPause(Activity activity) => activity.PerformPause();
+
+        public void CallActivityOnStop(Activity activity) => activity.PerformStop();
+
+        public void CallActivityOnSaveInstanceState(Activity activity, Bundle outState) => activity.PerformSaveInstanceState(outState);
+
+        public void CallActivityOnRestoreInstanceState(Activity activity, Bundle savedInstanceState) => activity.PerformRestoreInstanceState(savedInstanceState);
+
+        public void CallActivityOnNewIntent(Activity activity, Intent intent) => activity.PerformNewIntent(intent);
+
+        public void CallActivityOnDestroy(Activity activity)
+        {
+            activity.PerformDestroy();
+            Activities.Remove(activity);
+        }
+
+        // Runs a new activity from created to resumed.
+        public Activity Launch(Type type, Intent intent, Bundle savedInstanceState = null)
+        {
+            var activity = NewActivity(type, Application.Context, intent);
+            CallActivityOnCreate(activity, savedInstanceState);
+            CallActivityOnStart(activity);
+            CallActivityOnResume(activity);
+            return activity;
+        }
+
+        internal void ExecStartActivity(Context who, Intent intent, int requestCode)
+        {
+            StartedIntents.Add(intent);
+            var type = intent.Component?.Type;
+            if (type == null || !typeof(Activity).IsAssignableFrom(type))
+                return;
+            var caller = who as Activity;
+            if (caller != null && !caller.IsFinishing)
+                CallActivityOnPause(caller);
+            Launch(type, intent);
+            if (caller != null)
+                CallActivityOnStop(caller);
+        }
+    }
+}

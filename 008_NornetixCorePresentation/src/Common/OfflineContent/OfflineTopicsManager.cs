@@ -20,7 +20,6 @@ using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Lifecycle;
 using Nornetix.Core.Presentation.Common.OfflineContent.Models;
 using Microsoft.Maui.Networking;
-using Microsoft.Maui.Controls;
 using Newtonsoft.Json;
 using Nornetix.CrossCutting.Logging;
 

@@ -16,11 +16,6 @@ using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Common.Methods;
 using Nornetix.Core.Presentation.Groups.AnalyticsSection.UniversalCharts;
-using Microsoft.Maui.Controls;
-using Color = Microsoft.Maui.Graphics.Color;
-using Label = Microsoft.Maui.Controls.Label;
-using RectF = Microsoft.Maui.Graphics.RectF;
-using Rect = Microsoft.Maui.Graphics.Rect;
 
 namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByResidentAnalytics
 {

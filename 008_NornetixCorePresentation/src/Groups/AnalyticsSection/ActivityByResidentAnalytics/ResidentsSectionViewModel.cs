@@ -17,22 +17,11 @@ using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Common.Methods;
 using Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByResidentAnalytics;
-using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
-using Microsoft.Maui.Layouts;
-using Microsoft.Maui.Platform;
 using Microsoft.Maui.Storage;
 using Microsoft.Toolkit.Mvvm.Input;
 using Newtonsoft.Json;
-using Color = Microsoft.Maui.Graphics.Color;
-using Application = Microsoft.Maui.Controls.Application;
-using View = Microsoft.Maui.Controls.View;
-using FontAttributes = Microsoft.Maui.Controls.FontAttributes;
 using Path = System.IO.Path;
-using Label = Microsoft.Maui.Controls.Label;
-using Rect = Microsoft.Maui.Graphics.Rect;
-using RectF = Microsoft.Maui.Graphics.RectF;
-using RowDefinition = Microsoft.Maui.Controls.RowDefinition;
 
 namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByResidentAnalytics
 {

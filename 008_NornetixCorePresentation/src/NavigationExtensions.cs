@@ -9,6 +9,7 @@ using Nornetix.Core.Data.Common;
 using Nornetix.Core.Presentation.Articles;
 using Nornetix.Core.Presentation.Cards;
 using Nornetix.Core.Presentation.Common;
+using Nornetix.Core.Presentation.Evidence;
 using Nornetix.Core.Presentation.Groups;
 using Nornetix.Core.Presentation.QBank.Questions;
 using Nornetix.Core.Presentation.QBank.TestExecution;

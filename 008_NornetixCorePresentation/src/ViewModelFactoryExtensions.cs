@@ -12,6 +12,7 @@ using Nornetix.Core.Presentation.CaseLogs;
 using Nornetix.Core.Presentation.CaseLogs.FacultyMembers;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Comments;
+using Nornetix.Core.Presentation.Evidence;
 using Nornetix.Core.Presentation.Groups;
 using Nornetix.Core.Presentation.Notifications.NotificationsSettings;
 using Nornetix.Core.Presentation.Pubmed;

@@ -5,6 +5,7 @@ using Nornetix.Core.Data.Comments;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Cases;
+using Nornetix.Core.Presentation.Evidence;
 using Nornetix.Core.Presentation.Polls;
 using Nornetix.Core.Presentation.QBank.Questions;
 using Nornetix.Core.Presentation.QBank.TestExecution;

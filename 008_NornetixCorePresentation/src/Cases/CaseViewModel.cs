@@ -31,6 +31,7 @@ using Nornetix.Core.Presentation.Comments.Threads;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Common.PermissionManagerModels;
 using Nornetix.Core.Presentation.Content;
+using Nornetix.Core.Presentation.Evidence;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.PassPeak;
 using Nornetix.Core.Presentation.Polls;

@@ -93,6 +93,14 @@ public interface IDynamicValueContainer<T> : INotifyPropertyChanged
 /// Receives navigation parameters once after creation.
 /// </summary>
 public interface IHasInitializer { void Initialize(object parameters); }
+/// <summary>
+/// Typed navigation parameters; the untyped Initialize casts and hands on.
+/// </summary>
+public interface IHasInitializer<in T> : IHasInitializer
+{
+    void Initialize(T parameters);
+    void IHasInitializer.Initialize(object parameters) => Initialize((T)parameters);
+}
 [System.Obsolete]
 public interface IHasPayload { object GetPayload(); void SetPayload(object payload); Type PayloadType { get; } }
 /// <summary>

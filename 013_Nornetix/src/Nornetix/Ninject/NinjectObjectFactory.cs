@@ -35,6 +35,16 @@ namespace Nornetix.Ninject
         {
             return _kernel.Get(type);
         }
+
+        public System.Collections.Generic.IEnumerable<T> GetAll<T>()
+        {
+            return _kernel.Get<T[]>();
+        }
+
+        public System.Collections.Generic.IEnumerable<object> GetAll(Type type)
+        {
+            return (System.Collections.Generic.IEnumerable<object>)_kernel.Get(type.MakeArrayType());
+        }
     }
 
     public static class NinjectObjectFactoryBuilder

@@ -195,6 +195,9 @@ namespace Nornetix.Ninject.Modules
             // Transient, so each consumer gets its own comment thread factory.
             Bind<ICommentThreadFactory>().To<CommentThreadFactory>();
             Bind<ICommentThreadEngineFactory>().To<CommentThreadEngineFactory>();
+            // What the two factories take, bound as 011's CoreModule registers them.
+            Bind<ISchedulersProvider>().To<AppSchedulersProvider>().InSingletonScope();
+            Bind<IGlobalCommentPostingChannel>().To<CommentPostingChannel>().InSingletonScope();
             Bind<IContentRates>().To<ContentRates>().InSingletonScope();
         }
     }

@@ -29,11 +29,4 @@ namespace Nornetix.Core.Data.Notifications
 
         public TimeSpan SendingTime { get; set; }
     }
-
-    /// <summary>
-    /// A change of the notification settings, sent to the server in a batch.
-    /// </summary>
-    public class NotificationChangesData
-    {
-    }
 }

@@ -13,6 +13,22 @@ namespace RestSharp.Portable
         IList<Parameter> Parameters { get; }
 
         IRestRequest AddParameter(Parameter parameter);
+
+        IRestRequest AddParameter(string name, object value);
+
+        IRestRequest AddParameter(string name, object value, ParameterType type);
+
+        IRestRequest AddQueryParameter(string name, object value);
+
+        IRestRequest AddUrlSegment(string name, object value);
+
+        IRestRequest AddHeader(string name, object value);
+
+        IRestRequest AddBody(object body);
+
+        IRestRequest AddJsonBody(object body);
+
+        IRestRequest AddFile(string name, Stream input, string fileName);
     }
 
     public class RestRequest : IRestRequest
@@ -49,43 +65,40 @@ namespace RestSharp.Portable
             Parameters.Add(parameter);
             return this;
         }
-    }
 
-    public static class RestRequestExtensions
-    {
-        public static IRestRequest AddParameter(this IRestRequest request, string name, object value)
-            => request.AddParameter(name, value, ParameterType.GetOrPost);
+        public IRestRequest AddParameter(string name, object value)
+            => AddParameter(name, value, ParameterType.GetOrPost);
 
-        public static IRestRequest AddParameter(this IRestRequest request, string name, object value, ParameterType type)
-            => request.AddParameter(new Parameter { Name = name, Value = value, Type = type });
+        public IRestRequest AddParameter(string name, object value, ParameterType type)
+            => AddParameter(new Parameter { Name = name, Value = value, Type = type });
 
-        public static IRestRequest AddQueryParameter(this IRestRequest request, string name, object value)
-            => request.AddParameter(name, value, ParameterType.QueryString);
+        public IRestRequest AddQueryParameter(string name, object value)
+            => AddParameter(name, value, ParameterType.QueryString);
 
-        public static IRestRequest AddUrlSegment(this IRestRequest request, string name, object value)
-            => request.AddParameter(name, value, ParameterType.UrlSegment);
+        public IRestRequest AddUrlSegment(string name, object value)
+            => AddParameter(name, value, ParameterType.UrlSegment);
 
-        public static IRestRequest AddHeader(this IRestRequest request, string name, object value)
-            => request.AddParameter(name, value, ParameterType.HttpHeader);
+        public IRestRequest AddHeader(string name, object value)
+            => AddParameter(name, value, ParameterType.HttpHeader);
 
         /// <summary>The object is sent as the JSON body.</summary>
-        public static IRestRequest AddBody(this IRestRequest request, object body)
-            => request.AddParameter(new Parameter
+        public IRestRequest AddBody(object body)
+            => AddParameter(new Parameter
             {
                 Type = ParameterType.RequestBody,
                 Value = body,
                 ContentType = new MediaTypeHeaderValue("application/json"),
             });
 
-        public static IRestRequest AddJsonBody(this IRestRequest request, object body)
-            => request.AddBody(body);
+        public IRestRequest AddJsonBody(object body)
+            => AddBody(body);
 
         /// <summary>The stream is read now, so the caller may close it before the request is sent.</summary>
-        public static IRestRequest AddFile(this IRestRequest request, string name, Stream input, string fileName)
+        public IRestRequest AddFile(string name, Stream input, string fileName)
         {
             using var buffer = new MemoryStream();
             input.CopyTo(buffer);
-            return request.AddParameter(new Parameter
+            return AddParameter(new Parameter
             {
                 Name = name,
                 Value = buffer.ToArray(),

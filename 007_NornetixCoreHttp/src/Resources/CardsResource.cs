@@ -12,7 +12,6 @@ using Nornetix.Core.Data.Common.Lookup;
 using Nornetix.Core.Data.SmartLearning;
 using Nornetix.Core.HttpServices.Tools;
 using Nornetix.Core.Infrastructure.Exceptions;
-using Nornetix.Core.Utils;
 using static Nornetix.Core.Http.Misc.RestSharpExtensions;
 
 namespace Nornetix.Core.Http.Resources

@@ -72,8 +72,8 @@ namespace Nornetix.Core.Http.Resources
 
         /// <summary>
         /// Turns the flag set into the server's text form: zero gives "none", all four flags give
-        /// "all", anything else joins single flag names in lower case, e.g. Skipped|Correct gives
-        /// "skipped|correct".
+        /// "all", anything else joins single flag names in lower case, e.g. Body|Links gives
+        /// "body|links".
         /// </summary>
         static string AsContract(QuestionScopeContract scope)
         {
@@ -82,10 +82,7 @@ namespace Nornetix.Core.Http.Resources
                 return "none";
             }
 
-            if (scope == (QuestionScopeContract.NewQuestions
-                | QuestionScopeContract.Skipped
-                | QuestionScopeContract.Incorrect
-                | QuestionScopeContract.Correct))
+            if (scope == QuestionScopeContract.All)
             {
                 return "all";
             }

@@ -2,6 +2,7 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using Nornetix.Core.Data;
+using Index = Nornetix.Core.Data.Index;
 using Nornetix.Core.Http.Misc;
 using Nornetix.Core.HttpServices.Tools;
 using RestSharp.Portable;

@@ -58,19 +58,19 @@ namespace Nornetix.Core.HttpServices.Services.Poll
             return response.Data;
         }
 
-        public async Task<Voting> Vote(Tenant tenant, string pollId, VotingRequest vote, CancellationToken ct)
+        public async Task<Data.Polls.Voting> Vote(Tenant tenant, string pollId, VotingRequest vote, CancellationToken ct)
         {
             // A new vote is a POST to the voting URL. AddVoteEvidence uses the same URL with PUT.
             var request = new RestRequest(tenant.Url("api/poll/{id}/voting"), HttpMethod.Post)
                             .AddUrlSegment("id", pollId)
                             .AddBody(vote);
 
-            var response = await ExecuteRequestToProtectedUrl<Voting>(request, ct);
+            var response = await ExecuteRequestToProtectedUrl<Data.Polls.Voting>(request, ct);
 
             return response.Data;
         }
 
-        public async Task<Voting> AddVoteEvidence(Tenant tenant, string pollId, VotingRequest vote, CancellationToken ct)
+        public async Task<Data.Polls.Voting> AddVoteEvidence(Tenant tenant, string pollId, VotingRequest vote, CancellationToken ct)
         {
             // PUT to the same voting URL as Vote adds evidence to a vote rather than casting a new
             // one.
@@ -78,7 +78,7 @@ namespace Nornetix.Core.HttpServices.Services.Poll
                 .AddUrlSegment("id", pollId)
                 .AddBody(vote);
 
-            var response = await ExecuteRequestToProtectedUrl<Voting>(request, ct);
+            var response = await ExecuteRequestToProtectedUrl<Data.Polls.Voting>(request, ct);
 
             return response.Data;
         }

@@ -51,5 +51,8 @@ public static class AppConfig
 		// Environment ends up empty, so the qualified version and error reports carry no
 		// environment suffix.
 		Environment = string.Empty;
+
+		// The "BaseUrl" setting, when present, points the app at another server.
+		BaseUrl = Settings.Instance.Get("BaseUrl", BaseUrl);
 	}
 }

@@ -16,7 +16,6 @@ global using System.Reactive;
 global using System.Reactive.Linq;
 global using System.Reactive.Subjects;
 global using System.Reactive.Threading.Tasks;
-global using System.Reactive.Concurrency;
 global using System.Runtime.ExceptionServices;
 global using System.Runtime.CompilerServices;
 global using System.Text;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Data.Common;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Extensions;
@@ -20,9 +19,9 @@ namespace Nornetix.Core.Presentation
 		/// </summary>
 		public static async Task<Action<INavigationService>> ResolveStartupPageNavigation()
 		{
-			if (Session.IsAuthenticated)
+			if (App.Session.IsAuthenticated)
 			{
-				if (Session.Site == null)
+				if (App.Session.Site == null)
 				{
 					return navigation => navigation.ShowSelectSite(NavOptions.ImmediateSet());
 				}
@@ -46,7 +45,7 @@ namespace Nornetix.Core.Presentation
 		public static async Task<Action<INavigationService>> ResolveLandingPageNavigation(bool animated = false)
 		{
 			var api = ObjectFactory.Instance.Get<IApiService>();
-			var membership = Session.Membership;
+			var membership = App.Session.Membership;
 			// A missing membership or trait list gives an empty set, so both trait checks below
 			// come out false.
 			var traits = new HashSet<string>(membership?.Properties?.Traits.SelfOrEmpty() ?? new List<string>());

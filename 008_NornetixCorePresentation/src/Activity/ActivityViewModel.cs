@@ -5,7 +5,6 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight.Messaging;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.Activity;
 using Nornetix.Core.Data.Articles;
 using Nornetix.Core.Data.Common;
@@ -183,10 +182,10 @@ namespace Nornetix.Core.Presentation.Activity
         
         private static Speciality GetSpecialityFromUserSettings()
         {
-            var selectedSpecialityId = Session.SiteSettings.DefaultHomeSpecialty;
+            var selectedSpecialityId = App.Session.SiteSettings.DefaultHomeSpecialty;
             // Gives null when the saved id matches no specialty of the site, which means the
             // unfiltered board.
-            return Session.Site.Specialties.FirstOrDefault(x => x.Id == selectedSpecialityId);
+            return App.Session.Site.Specialties.FirstOrDefault(x => x.Id == selectedSpecialityId);
         }
 
         public Infrastructure.Analytics.Screen GetScreenInfo()

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Infrastructure.Analytics;
 
 namespace Nornetix.Core.Presentation.Analytics

@@ -1,5 +1,5 @@
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.Content;
 using Nornetix.Core.BusinessLogic.SelfMastery;
 using Nornetix.Core.BusinessLogic.Topics.Models;
@@ -217,7 +217,7 @@ namespace Nornetix.Core.Presentation.Cards
         public RemoteProperty<bool> IsTossed { get; }
         public CardRatingModel Rating { get; }
 
-        public bool NotesEnabled => Session.Membership?.HasPermission(UserPermission.NoteSystem) ?? false;
+        public bool NotesEnabled => App.Session.Membership?.HasPermission(UserPermission.NoteSystem) ?? false;
         public NotesCollection NoteSet { get; }
 
         public IRelayCommand<int> ResponseCommand { get; }

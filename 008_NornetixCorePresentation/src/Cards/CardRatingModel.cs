@@ -6,7 +6,7 @@ using System;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Content;

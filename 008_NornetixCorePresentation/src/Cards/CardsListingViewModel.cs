@@ -1,5 +1,5 @@
 using Nornetix.Core.Infrastructure.Analytics;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.Common;
 using Nornetix.Core.BusinessLogic.Content;
 using Nornetix.Core.BusinessLogic.SelfMastery;

@@ -1,4 +1,4 @@
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Infrastructure.Localization;
 
 namespace Nornetix.Core.Presentation.Cases;

@@ -1,5 +1,4 @@
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
@@ -28,7 +27,7 @@ public class SelectSpecialityViewModel : Common.SelectSpecialityViewModel
     {
         return Task.FromResult(Array.Empty<Speciality>()
             .Append(Speciality.Unspecified)
-            .Union(Session.Site.Specialties));
+            .Union(App.Session.Site.Specialties));
     }
 
     protected override void OnSelect(Speciality speciality)

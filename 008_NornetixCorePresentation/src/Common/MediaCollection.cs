@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Nornetix.Core.BusinessLogic.App;
 
 namespace Nornetix.Core.Presentation.Common;
 

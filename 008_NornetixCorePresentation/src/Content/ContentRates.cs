@@ -8,7 +8,6 @@ using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using System.Threading;
 using System.Threading.Tasks;
-using Core.BusinessLogic.App;
 using Core.Data.Common;
 using Core.Http;
 

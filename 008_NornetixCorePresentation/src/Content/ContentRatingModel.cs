@@ -4,7 +4,7 @@ using System;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
-using Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Core.Data.Common;
 using Core.Http;
 

@@ -3,7 +3,7 @@ namespace Nornetix.Core.Presentation.Content;
 using System;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
-using Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Core.Data.Common;
 using Core.Data.Content;
 using Nornetix.Core.Presentation.Common;

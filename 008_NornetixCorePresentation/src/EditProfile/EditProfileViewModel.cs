@@ -8,7 +8,7 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Data.Users;
 using Nornetix.Core.DataContracts.Common;
 using Nornetix.Core.Http;
@@ -200,7 +200,7 @@ namespace Nornetix.Core.Presentation.EditProfile
                 if(IsLoaded)
                     return;
 
-                var currentUserId = Session.GetCurrentUser().Id;
+                var currentUserId = App.Session.GetCurrentUser().Id;
                 Profile = await api.Users.Get(currentUserId);
                 IsLoaded = true;
                 // IsLoaded has a plain auto-property setter, so the change notification has to be

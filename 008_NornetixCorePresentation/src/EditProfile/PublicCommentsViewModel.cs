@@ -1,4 +1,4 @@
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.Comments;
 using Nornetix.Core.BusinessLogic.Common;
 using Nornetix.Core.Data.Common;

@@ -1,4 +1,4 @@
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.Search;
 using Nornetix.Core.Data.Users;
 using Nornetix.Core.Http;

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.DataContracts.Common;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 

@@ -8,7 +8,7 @@ namespace Nornetix.Core.Presentation.EditProfile
     using GalaSoft.MvvmLight.Messaging;
     using System.IO;
     using GalaSoft.MvvmLight.Command;
-    using Nornetix.Core.BusinessLogic.App;
+    using static Nornetix.Core.BusinessLogic.App;
     using Nornetix.Core.Data.Users;
     using Nornetix.Core.Presentation.Cases.PostNewCase;
     using Nornetix.Core.Http;

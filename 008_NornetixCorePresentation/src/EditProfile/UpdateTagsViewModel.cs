@@ -11,7 +11,7 @@ using System.Windows.Input;
 using Analytics;
 using Cases.PostNewCase;
 using Cases.PostNewCase.Models;
-using Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Core.Data.Users;
 using Core.Infrastructure.Analytics;
 using GalaSoft.MvvmLight.Command;

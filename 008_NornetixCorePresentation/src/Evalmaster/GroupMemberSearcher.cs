@@ -1,4 +1,4 @@
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Data.Groups;
 using Nornetix.Core.Presentation.Common;
 using System;

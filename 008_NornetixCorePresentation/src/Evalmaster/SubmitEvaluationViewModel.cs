@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.Evalmaster;
 using Nornetix.Core.BusinessLogic.Account;
 using Nornetix.Core.Data;

@@ -5,7 +5,7 @@ using System.Reactive.Threading.Tasks;
 using System.Threading;
 using System.Windows.Input;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.Evalmaster;
 using Nornetix.Core.BusinessLogic.Account;
 using Nornetix.Core.Data.Common;

@@ -14,7 +14,6 @@ using Nornetix.Core.Presentation.Polls;
 using Microsoft.Toolkit.Mvvm.ComponentModel;
 using Microsoft.Toolkit.Mvvm.Input;
 using Microsoft.Toolkit.Mvvm.Messaging;
-using Nornetix.Core.BusinessLogic.App;
 
 namespace Nornetix.Core.Presentation.Events;
 

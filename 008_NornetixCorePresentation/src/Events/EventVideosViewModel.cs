@@ -1,6 +1,5 @@
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
-using Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.Common;
 using Nornetix.Core.BusinessLogic.Events;
 using Nornetix.Core.BusinessLogic.Videos;

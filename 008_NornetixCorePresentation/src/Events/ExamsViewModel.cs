@@ -8,7 +8,7 @@ using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.QBank;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 

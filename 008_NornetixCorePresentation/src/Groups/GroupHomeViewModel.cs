@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.Groups;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Comments;
@@ -156,7 +156,7 @@ namespace Nornetix.Core.Presentation.Groups
         /// </summary>
         private bool InjectActiveTestItem()
         {
-            return Session.ActiveTest is null ? _resources!.RemoveActiveTest() : _resources!.InsertActiveTest();
+            return App.Session.ActiveTest is null ? _resources!.RemoveActiveTest() : _resources!.InsertActiveTest();
         }
 
         private void UpdateWithResources(GroupResources resources)

@@ -1,5 +1,5 @@
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Http;
 using Nornetix.Core.Presentation.Analytics;
 using System;

@@ -7,7 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Data.LearningGoals;
 using Nornetix.Core.BusinessLogic.LearningGoals.LearningGoalsService.Interface;
 using Nornetix.Core.Infrastructure.Localization;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Nornetix.Core.BusinessLogic.LearningGoals.LearningGoalsService.Interface;
 using System.Threading;
 using System.Threading.Tasks;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using System;
 using System.Linq;
 using System.Reactive.Linq;

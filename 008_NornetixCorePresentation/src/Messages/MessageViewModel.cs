@@ -9,7 +9,7 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight.Messaging;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.Account;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.Evidence;
 using Nornetix.Core.BusinessLogic.Messages.Service.Interface;
 using Nornetix.Core.BusinessLogic.Search;

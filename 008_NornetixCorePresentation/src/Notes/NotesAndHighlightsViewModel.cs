@@ -1,4 +1,4 @@
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Windows.Input;

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.Note;
 using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation.Common;

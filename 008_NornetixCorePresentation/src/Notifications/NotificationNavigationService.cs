@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.NotificationSystem.NotificationSystemService.Interface;
 using Nornetix.Core.BusinessLogic.RemoteNotification;
 using Nornetix.Core.Data.Common;

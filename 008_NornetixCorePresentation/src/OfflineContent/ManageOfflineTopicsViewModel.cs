@@ -7,7 +7,7 @@ using System.Reactive.Threading.Tasks;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.OfflineContent.Enums;
 using Nornetix.Core.BusinessLogic.OfflineContent.OfflineContentHttpService;
 using Nornetix.Core.BusinessLogic.Topics;

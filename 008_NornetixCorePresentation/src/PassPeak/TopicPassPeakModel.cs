@@ -1,4 +1,4 @@
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.PassPeak;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Evidence;

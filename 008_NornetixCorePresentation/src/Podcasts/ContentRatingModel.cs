@@ -1,7 +1,7 @@
 using System;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Data;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Http;

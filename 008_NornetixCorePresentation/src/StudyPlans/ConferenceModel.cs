@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
 using Nornetix.Core.Data.StudyPlans;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Extensions;
 

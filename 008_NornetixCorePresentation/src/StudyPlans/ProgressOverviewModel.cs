@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using System.Reactive.Threading.Tasks;
 
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Data.StudyPlans;
 using Nornetix.Core.Http;
 using Nornetix.Core.Presentation.Mastery;

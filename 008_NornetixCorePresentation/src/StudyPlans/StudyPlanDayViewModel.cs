@@ -25,7 +25,7 @@ using Nornetix.Core.BusinessLogic.Evidence;
 using Nornetix.Core.BusinessLogic.QBank;
 using Nornetix.Core.BusinessLogic.QBank.Obsolete;
 using Nornetix.Core.Presentation.SmartLearning;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;

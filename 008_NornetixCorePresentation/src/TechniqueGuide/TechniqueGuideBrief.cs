@@ -10,7 +10,7 @@ using System.Reactive.Linq;
 
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.PassPeak;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using System;
 
 namespace Nornetix.Core.Presentation.TechniqueGuide;

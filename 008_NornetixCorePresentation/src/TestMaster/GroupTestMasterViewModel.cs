@@ -9,7 +9,7 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Reactive.Threading.Tasks;
-using BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using BusinessLogic.TestMaster;
 using Data.Common;
 using Groups;

@@ -14,7 +14,7 @@ using Nornetix.Core.Presentation.QBank;
 using Nornetix.Core.Presentation.Helpers;
 using Nornetix.Core.Presentation.Base;
 using Nornetix.Core.BusinessLogic.QBank;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 
 namespace Nornetix.Core.Presentation.TestMaster
 {

@@ -8,7 +8,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Data.Cards;
 using Nornetix.Core.Http;
 

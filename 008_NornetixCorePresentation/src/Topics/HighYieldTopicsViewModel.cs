@@ -7,7 +7,7 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.PassPeak;
 using Nornetix.Core.BusinessLogic.Topics;
 using Nornetix.Core.Data;
@@ -51,7 +51,7 @@ namespace Nornetix.Core.Presentation.Topics
             _passPeak = passPeak;
 
             ShowMedicalKnowledge = UserHasPermission(UserPermission.PassPeakPanel);
-            ShowPatientCare = UserHasPermission(UserPermission.PassPeakPanel) && Session.Site.Resources.Contains(SiteResource.Techniques);
+            ShowPatientCare = UserHasPermission(UserPermission.PassPeakPanel) && App.Session.Site.Resources.Contains(SiteResource.Techniques);
 
             TopicsCollection = new InfiniteCollectionEx<HighYieldTopicItem>(
                 async (options, ct) =>

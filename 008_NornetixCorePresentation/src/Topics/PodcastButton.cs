@@ -3,7 +3,7 @@ using System;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using GalaSoft.MvvmLight;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Http;
 using Nornetix.Core.Data.Podcasts;
 using Nornetix.Core.Presentation.Media;

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Data;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Polls;

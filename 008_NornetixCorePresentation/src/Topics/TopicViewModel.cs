@@ -7,7 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Nornetix.CrossCutting;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.Common;
 using Nornetix.Core.BusinessLogic.Content;
 using Nornetix.Core.BusinessLogic.OfflineContent;

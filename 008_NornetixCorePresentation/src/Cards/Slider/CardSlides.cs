@@ -1,5 +1,4 @@
 using Nornetix.CrossCutting;
-using Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Data.Cards;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Presentation.Common;

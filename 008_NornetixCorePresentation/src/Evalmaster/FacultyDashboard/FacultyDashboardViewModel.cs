@@ -20,7 +20,7 @@ using System.Windows.Input;
 using Evaluation = Nornetix.Core.Presentation.Evalmaster.FacultyDashboard.Evaluation;
 using System.Reactive.Threading.Tasks;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using GalaSoft.MvvmLight.Command;
 using AnalyticsResources = Nornetix.Core.Infrastructure.Resources.Analytics;
 

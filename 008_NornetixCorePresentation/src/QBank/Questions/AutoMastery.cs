@@ -3,7 +3,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.NotesAndHighlights.Enums;
 using Nornetix.Core.BusinessLogic.SelfMastery;
 using Nornetix.Core.BusinessLogic.TestQuestionsNotes.Models;

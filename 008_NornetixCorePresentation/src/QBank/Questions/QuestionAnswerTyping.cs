@@ -4,7 +4,7 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.QBank;
 using Nornetix.Core.Data.Qbank;
 using Nornetix.Core.Presentation.Common;

@@ -18,7 +18,7 @@ using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Lifecycle;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.SmartLearning;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Http;
 using Microsoft.Toolkit.Mvvm.Input;
 using Nornetix.Core.Presentation.Common.UserActivity;

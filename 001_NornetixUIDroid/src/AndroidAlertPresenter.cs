@@ -4,7 +4,6 @@ using Android.Content.PM;
 using Android.OS;
 using AndroidX.AppCompat.App;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.Infrastructure.Extensions;
 using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.UI.Droid.Activities;
 using Nornetix.UI.Droid.Framework.Content;

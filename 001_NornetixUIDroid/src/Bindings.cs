@@ -49,4 +49,31 @@ namespace Nornetix.UI.Droid
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
+
+    /// <summary>
+    /// A binding that binds nothing.
+    /// </summary>
+    public class EmptyBinding : IBinding
+    {
+        public static EmptyBinding Instance { get; } = new EmptyBinding();
+
+        public void Detach()
+        {
+        }
+    }
+
+    /// <summary>
+    /// A binding whose detaching is the given action.
+    /// </summary>
+    public class GenericBinding : IBinding
+    {
+        private readonly Action detach;
+
+        public GenericBinding(Action detach)
+        {
+            this.detach = detach;
+        }
+
+        public void Detach() => detach();
+    }
 }

@@ -6,7 +6,6 @@ using Nornetix.UI.Droid.Extensions;
 using Nornetix.Core.Presentation.Articles;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.UI.Droid.Fragments.Base;
-using Decorators = Nornetix.UI.Droid.Attributes.DecoratorAttributes;
 
 namespace Nornetix.UI.Droid.Fragments.Common
 {
@@ -14,9 +13,9 @@ namespace Nornetix.UI.Droid.Fragments.Common
     /// One fragment serves poll, event and article redirects; each is hosted in an activity and
     /// shows only progress while the link opens.
     /// </summary>
-    [Decorators.NavigatableFragment(typeof(Nornetix.Core.Presentation.Topics.PollRedirectViewModel), HostInActivity = true)]
-    [Decorators.NavigatableFragment(typeof(Nornetix.Core.Presentation.Events.PollRedirectViewModel), HostInActivity = true)]
-    [Decorators.NavigatableFragment(typeof(ArticleRedirectViewModel), HostInActivity = true)]
+    [NavigatableFragment(typeof(Nornetix.Core.Presentation.Topics.PollRedirectViewModel), HostInActivity = true)]
+    [NavigatableFragment(typeof(Nornetix.Core.Presentation.Events.PollRedirectViewModel), HostInActivity = true)]
+    [NavigatableFragment(typeof(ArticleRedirectViewModel), HostInActivity = true)]
     public class RedirectFragment : BaseViewModelFragment2<RedirectViewModel>, INavigationItemHost
     {
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

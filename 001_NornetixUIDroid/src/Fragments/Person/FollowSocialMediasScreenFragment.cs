@@ -21,7 +21,7 @@ using System;
 using System.Reactive.Disposables;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Navigation.Model;
 using static Nornetix.Core.Presentation.ProfileInfo.SocialMediaLinks.FollowSocialMediasScreenViewModel;
-using NavigatableFragmentAttribute = Nornetix.UI.Droid.Activities.Cases.PostNewCase.Navigation.Android.NavigatableFragmentAttribute;
+using NavigatableFragmentAttribute = Nornetix.UI.Droid.NavigatableFragmentAttribute;
 
 namespace Nornetix.UI.Droid.Fragments.Person;
 

@@ -12,7 +12,7 @@ namespace Nornetix.Core.Presentation
     /// </summary>
     public interface IModalViewModel
     {
-        IModalHandle ModalHandle { get; set; }
+        Settings.IModalHandle ModalHandle { get; set; }
     }
 
     public interface INavigationBarStyleProvider

@@ -4,7 +4,7 @@ public class MediaCollectionModalViewModel : ViewModel, IModalViewModel
 {
     public MediaCollection? Media { get; set; }
 
-    public IModalHandle? ModalHandle { get; set; }
+    public Nornetix.Core.Presentation.Settings.IModalHandle? ModalHandle { get; set; }
 
     /// <summary>
     /// Does nothing when no modal handle has been assigned.

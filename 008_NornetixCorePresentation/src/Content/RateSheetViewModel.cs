@@ -50,7 +50,7 @@ public class RateSheetViewModel : ViewModel, IHasInitializer<RateSheetViewModel.
         }, () => Value > 0);
     }
 
-    public IModalHandle ModalHandle { get; set; }
+    public Nornetix.Core.Presentation.Settings.IModalHandle ModalHandle { get; set; }
 
     public string Title { get; private set; }
 

@@ -31,7 +31,7 @@ public class UpdateBiographyViewModel : ReactiveViewModel, ITrackable, IHasIniti
 
     public ICommand Close { get; }
 
-    public IModalHandle ModalHandle { get; set; }
+    public Nornetix.Core.Presentation.Settings.IModalHandle ModalHandle { get; set; }
 
     private readonly INavigationService navigation;
     private readonly IApiService api;

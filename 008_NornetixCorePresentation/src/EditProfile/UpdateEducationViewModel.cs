@@ -94,7 +94,7 @@ public class UpdateEducationViewModel : ReactiveViewModel, ITrackable, IHasIniti
 
     public ICommand UpdateEducation { get; }
 
-    public IModalHandle ModalHandle { get; set; }
+    public Nornetix.Core.Presentation.Settings.IModalHandle ModalHandle { get; set; }
 
     public void CloseModel()
     {

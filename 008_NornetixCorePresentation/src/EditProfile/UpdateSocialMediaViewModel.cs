@@ -39,7 +39,7 @@ namespace Nornetix.Core.Presentation.EditProfile
         public ICommand Close { get; }
         public ICommand SaveSocialMediaLink { get; }
 
-        public IModalHandle ModalHandle { get; set; }
+        public Nornetix.Core.Presentation.Settings.IModalHandle ModalHandle { get; set; }
 
         public void CloseModel()
         {

@@ -35,7 +35,7 @@ public class UpdateTagsViewModel : ReactiveViewModel, IScreen, ITrackable, IHasI
 
     public ICommand Close { get; }
 
-    public IModalHandle ModalHandle { get; set; }
+    public Nornetix.Core.Presentation.Settings.IModalHandle ModalHandle { get; set; }
     public void CloseModel() => ModalHandle?.Close();
 
     public UpdateTagsViewModel(

@@ -57,7 +57,7 @@ namespace Nornetix.Core.Presentation.Evalmaster
 
         public GroupMemberSearcher Searcher { get; }
 
-        public IModalHandle Handle { get; set; }
+        public Nornetix.Core.Presentation.Settings.IModalHandle Handle { get; set; }
 
         public ICommand SelectCommand { get; }
 

@@ -19,7 +19,7 @@ namespace Nornetix.Core.Presentation.LearningGoals;
 
 public class ChangeStudyPlanStartDateViewModel : ReactiveViewModel, IScreen, ITrackable, IHasInitializer<DateTime>, IModalViewModel
 {
-        public IModalHandle ModalHandle { get; set; }
+        public Nornetix.Core.Presentation.Settings.IModalHandle ModalHandle { get; set; }
         public void CloseModel()
         {
             ModalHandle?.Close();

@@ -5,7 +5,7 @@ using Nornetix.Core.Data.LearningGoals;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Common;
 using Microsoft.Toolkit.Mvvm.Input;
-using IModalHandle = Nornetix.Core.Presentation.Common.IModalHandle;
+using IModalHandle = Nornetix.Core.Presentation.Settings.IModalHandle;
 
 namespace Nornetix.Core.Presentation.LearningGoals;
 

@@ -24,7 +24,7 @@ namespace Nornetix.Core.Presentation.Topics
     {
         private readonly IMessenger messenger;
         private readonly IApiService api;
-        public IModalHandle ModalHandle { get; set; }
+        public Nornetix.Core.Presentation.Settings.IModalHandle ModalHandle { get; set; }
 
         public void CloseModel()
         {

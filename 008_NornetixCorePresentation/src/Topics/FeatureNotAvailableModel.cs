@@ -17,7 +17,7 @@ namespace Nornetix.Core.Presentation.Topics
     /// </summary>
     public class FeatureNotAvailableModel : ViewModel, IScreen, IModalViewModel
     {
-        public IModalHandle ModalHandle { get; set; }
+        public Nornetix.Core.Presentation.Settings.IModalHandle ModalHandle { get; set; }
         /// <summary>
         /// The literal \r\n splits the message into two lines when shown.
         /// </summary>

@@ -138,7 +138,7 @@ public class ProcedureDetailsViewModel : ReactiveViewModel, IScreen,
         Import
     }
 
-    public IModalHandle? ModalHandle { get; set; }
+    public Nornetix.Core.Presentation.Settings.IModalHandle? ModalHandle { get; set; }
 
     public void Close()
     {

@@ -178,5 +178,5 @@ public class SendMessageDialogViewModel : ReactiveViewModel, IHasInitializer<Sen
 
     public ILabelViewModelV2 MessageSent { get; } = new LabelViewModelV2("Message is sent");
 
-    public IModalHandle ModalHandle { get; set; }
+    public Nornetix.Core.Presentation.Settings.IModalHandle ModalHandle { get; set; }
 }

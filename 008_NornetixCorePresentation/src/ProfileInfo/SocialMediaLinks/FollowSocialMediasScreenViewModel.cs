@@ -32,7 +32,7 @@ public class FollowSocialMediasScreenViewModel : ViewModel, IScreen, IHasInitial
 
     public void Initialize(object parameters) => Initialize(parameters.CastTo<UserInfo>());
 
-    public IModalHandle? ModalHandle { get; set; }
+    public Nornetix.Core.Presentation.Settings.IModalHandle? ModalHandle { get; set; }
 
     #region ITitleProvider
 

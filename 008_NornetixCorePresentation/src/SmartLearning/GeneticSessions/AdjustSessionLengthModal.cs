@@ -12,7 +12,7 @@ namespace Nornetix.Core.Presentation.SmartLearning.GeneticSessions
 {
     public partial class AdjustSessionLengthModal : ViewModel, IModalViewModel, IScreen, Analytics.ITrackable
     {
-        public IModalHandle ModalHandle { get; set; }
+        public Nornetix.Core.Presentation.Settings.IModalHandle ModalHandle { get; set; }
 
         public string Title => "Adjust session length";
 

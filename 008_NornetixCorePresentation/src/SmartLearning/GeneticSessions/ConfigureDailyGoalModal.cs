@@ -78,7 +78,7 @@ public class ConfigureDailyGoalModal : ViewModel, IHasInitializer<ConfigureDaily
         SaveCommand = new AsyncRelayCommand(ExecuteSave, CanExecuteSave);
     }
 
-    public IModalHandle? ModalHandle { get; set; }
+    public Nornetix.Core.Presentation.Settings.IModalHandle? ModalHandle { get; set; }
 
     public string Title => "Edit your daily goal";
 

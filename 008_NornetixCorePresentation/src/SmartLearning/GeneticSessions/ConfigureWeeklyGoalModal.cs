@@ -77,7 +77,7 @@ namespace Nornetix.Core.Presentation.SmartLearning.GeneticSessions
             SaveCommand = new AsyncRelayCommand(ExecuteSave, CanExecuteSave);
         }
 
-        public IModalHandle ModalHandle { get; set; }
+        public Nornetix.Core.Presentation.Settings.IModalHandle ModalHandle { get; set; }
 
         public string Title => "Edit your weekly goal";
 

@@ -21,7 +21,7 @@ public partial class TriggerTopicModal : ViewModel, IModalViewModel, IHasInitial
     private int topicId;
     private bool busy;
 
-    public IModalHandle ModalHandle { get; set; }
+    public Nornetix.Core.Presentation.Settings.IModalHandle ModalHandle { get; set; }
 
     public TriggerTopicModal(IApiService api, INavigationService navigation)
     {

@@ -24,4 +24,19 @@ public class IsotropicScale : ITransformation
         // Euclidean length of the point as a vector, e.g. (3,4) gives 5.
         return (float)System.Math.Sqrt(System.Math.Pow(point.X, 2) + System.Math.Pow(point.Y, 2));
     }
+
+    /// <summary>
+    /// Scales both axes by how far the touch moved from the pivot, e.g. twice as far gives 2.
+    /// </summary>
+    public SKMatrix Matrix
+    {
+        get
+        {
+            var oldMagnitude = Magnitude(prevPoint - pivotPoint);
+            if (oldMagnitude == 0)
+                return SKMatrix.CreateIdentity();
+            var scale = Magnitude(newPoint - pivotPoint) / oldMagnitude;
+            return SKMatrix.CreateScale(scale, scale, pivotPoint.X, pivotPoint.Y);
+        }
+    }
 }

@@ -14,4 +14,9 @@ public class PanOnly : ITransformation
     {
         this.pivotPoint = pivotPoint;
     }
+
+    /// <summary>
+    /// Moves by the pivot point taken as an offset.
+    /// </summary>
+    public SKMatrix Matrix => SKMatrix.CreateTranslation(pivotPoint.X, pivotPoint.Y);
 }

@@ -9,7 +9,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Steps.Polls.Import;
 /// </summary>
 public class ImportPollViewModel : ReactiveViewModel, IHasInitializer<string>, IModalViewModel
 {
-    private IModalHandle? modalHandle;
+    private Nornetix.Core.Presentation.Settings.IModalHandle? modalHandle;
     
     public ImportPollViewModel(IPostingCase postingCase, IApiService api, IMainThread mainThread)
     {
@@ -30,7 +30,7 @@ public class ImportPollViewModel : ReactiveViewModel, IHasInitializer<string>, I
     /// <summary>
     /// Pushes the handle down to both child view models so either one can close the shared modal.
     /// </summary>
-    public IModalHandle? ModalHandle
+    public Nornetix.Core.Presentation.Settings.IModalHandle? ModalHandle
     {
         get => modalHandle;
         set

@@ -72,5 +72,5 @@ public class ImportPollsFromCaseSeriesViewModel : ILoadable, IModalViewModel
     public ILabelViewModel? CurrentCaseSeries => currentCaseSeries;
     public TextButtonViewModel ImportButton { get; }
     public IObservable<bool> IsBusy => isBusy;
-    public IModalHandle? ModalHandle { get; set; }
+    public Nornetix.Core.Presentation.Settings.IModalHandle? ModalHandle { get; set; }
 }

@@ -1,5 +1,6 @@
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Comments.Threads;
+using Nornetix.Core.Infrastructure.Analytics;
 
 namespace Nornetix.Core.Presentation.Comments;
 

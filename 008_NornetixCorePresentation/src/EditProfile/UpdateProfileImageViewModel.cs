@@ -1,3 +1,4 @@
+using Nornetix.Core.Infrastructure.Analytics;
 namespace Nornetix.Core.Presentation.EditProfile
 {
     using System;

@@ -16,6 +16,7 @@ using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
 using Microsoft.Toolkit.Mvvm.Input;
 using File = Nornetix.Core.Data.Files.File;
+using Event = Nornetix.Core.Data.Events.Event;
 
 namespace Nornetix.Core.Presentation.Events;
 

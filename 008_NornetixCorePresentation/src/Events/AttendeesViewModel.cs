@@ -10,6 +10,7 @@ using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
 using Microsoft.Toolkit.Mvvm.Input;
+using Event = Nornetix.Core.Data.Events.Event;
 
 namespace Nornetix.Core.Presentation.Events;
 

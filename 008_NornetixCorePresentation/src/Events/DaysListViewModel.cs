@@ -8,6 +8,7 @@ using Nornetix.Core.Data.Events;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.Resources;
+using Event = Nornetix.Core.Data.Events.Event;
 
 namespace Nornetix.Core.Presentation.Events;
 

@@ -11,6 +11,7 @@ using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Videos;
+using Event = Nornetix.Core.Data.Events.Event;
 
 namespace Nornetix.Core.Presentation.Events;
 

@@ -11,6 +11,7 @@ using Nornetix.Core.Presentation.QBank;
 using static Nornetix.Core.BusinessLogic.App;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
+using Event = Nornetix.Core.Data.Events.Event;
 
 namespace Nornetix.Core.Presentation.Events;
 

@@ -24,6 +24,7 @@ using Nornetix.Core.Presentation.Comments;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Menus;
 using Microsoft.Toolkit.Mvvm.Input;
+using Event = Nornetix.Core.Data.Events.Event;
 
 namespace Nornetix.Core.Presentation.Events
 {

@@ -12,6 +12,7 @@ using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Events.EventModel;
 using Nornetix.Core.Presentation.Events.EventModel.EventItems.Impl;
 using GalaSoft.MvvmLight.Command;
+using Event = Nornetix.Core.Data.Events.Event;
 
 namespace Nornetix.Core.Presentation.Events
 {

@@ -6,6 +6,7 @@ using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Common;
 using Microsoft.Toolkit.Mvvm.Input;
 using IModalHandle = Nornetix.Core.Presentation.Settings.IModalHandle;
+using Nornetix.Core.Infrastructure.Analytics;
 
 namespace Nornetix.Core.Presentation.LearningGoals;
 

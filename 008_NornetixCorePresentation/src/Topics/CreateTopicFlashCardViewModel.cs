@@ -11,6 +11,7 @@ using Nornetix.Core.BusinessLogic;
 using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Data.Cards;
 using Nornetix.Core.Http;
+using Nornetix.Core.Infrastructure.Analytics;
 
 namespace Nornetix.Core.Presentation.Topics
 {

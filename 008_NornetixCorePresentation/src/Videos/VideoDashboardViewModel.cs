@@ -6,6 +6,7 @@ using Nornetix.Core.Data.Videos;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
 using Resources = Nornetix.Core.Infrastructure.Resources;
+using Nornetix.Core.Infrastructure.Analytics;
 
 namespace Nornetix.Core.Presentation.Videos
 {

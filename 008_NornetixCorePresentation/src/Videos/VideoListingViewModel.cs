@@ -3,6 +3,7 @@ using Nornetix.Core.BusinessLogic.Videos;
 using Nornetix.Core.Data.Videos;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Common;
+using Nornetix.Core.Infrastructure.Analytics;
 
 namespace Nornetix.Core.Presentation.Videos
 {

@@ -6,6 +6,7 @@ using Nornetix.Core.DataContracts.Common;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.CrossCutting.Extensions;
+using Nornetix.Core.Infrastructure.Analytics;
 
 namespace Nornetix.Core.Presentation.ProfileInfo.SocialMediaLinks;
 

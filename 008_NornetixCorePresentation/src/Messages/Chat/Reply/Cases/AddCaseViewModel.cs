@@ -11,6 +11,7 @@ using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Extensions;
 using ILogger = Nornetix.CrossCutting.Logging.ILogger;
+using Nornetix.Core.Infrastructure.Analytics;
 
 namespace Nornetix.Core.Presentation.Messages.Chat.Reply.Cases;
 

@@ -1,3 +1,4 @@
+using Nornetix.Core.Infrastructure.Analytics;
 namespace Nornetix.Core.Presentation.EditProfile
 {
     using System;
@@ -43,7 +44,7 @@ namespace Nornetix.Core.Presentation.EditProfile
         public ICommand UpdateImage { get; }
         public ICommand Close { get; }
 
-        public IModalHandle ModalHandle { get; set; }
+        public Nornetix.Core.Presentation.Settings.IModalHandle ModalHandle { get; set; }
 
         public void CloseModel()
         {

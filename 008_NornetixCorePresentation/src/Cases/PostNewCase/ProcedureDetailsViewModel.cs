@@ -1,3 +1,4 @@
+using Nornetix.Core.Infrastructure.Analytics;
 namespace Nornetix.Core.Presentation.Cases.PostNewCase;
 
 using System;
@@ -138,7 +139,7 @@ public class ProcedureDetailsViewModel : ReactiveViewModel, IScreen,
         Import
     }
 
-    public IModalHandle? ModalHandle { get; set; }
+    public Nornetix.Core.Presentation.Settings.IModalHandle? ModalHandle { get; set; }
 
     public void Close()
     {

@@ -115,10 +115,10 @@ namespace Nornetix.Core.Presentation.Cases
                 Title = "Include:",
                 DataSource = new LocalizableEnumDataSource<ReferenceTypes>(
                     new Localizable<ReferenceTypes>(ReferenceTypes.All, "all comments"),
-                    new Localizable<ReferenceTypes>(ReferenceTypes.CaseAndPoll, "case and poll comments"),
-                    new Localizable<ReferenceTypes>(ReferenceTypes.Evidence, "evidences comments"),
-                    new Localizable<ReferenceTypes>(ReferenceTypes.Video, "videos comments"),
-                    new Localizable<ReferenceTypes>(ReferenceTypes.CommunityQuestion, "questions comments"),
+                    new Localizable<ReferenceTypes>(ReferenceTypes.CasesAndPolls, "case and poll comments"),
+                    new Localizable<ReferenceTypes>(ReferenceTypes.Evidences, "evidences comments"),
+                    new Localizable<ReferenceTypes>(ReferenceTypes.Videos, "videos comments"),
+                    new Localizable<ReferenceTypes>(ReferenceTypes.Questions, "questions comments"),
                     new Localizable<ReferenceTypes>(ReferenceTypes.Twitter, "Twitter comments"),
                     new Localizable<ReferenceTypes>(ReferenceTypes.LinkedIn, "LinkedIn comments"),
                     new Localizable<ReferenceTypes>(ReferenceTypes.Facebook, "Facebook comments"),
@@ -386,7 +386,7 @@ namespace Nornetix.Core.Presentation.Cases
                     Id = new ItemCode(Case.Code).Id.GetValueOrDefault(),
                     Type = Core.BusinessLogic.Evidence.EFootprintType.Case
                 }, 10, true);
-                EvidencesCollection.PreLoad(Core.BusinessLogic.Evidence.EvidenceDisplayMode.Compact, Core.Data.Articles.SortMode.Relevance);
+                EvidencesCollection.PreLoad(Core.BusinessLogic.Evidence.EvidenceDisplayMode.Compact, Core.Data.Articles.SortMode.Evidence);
 
                 SelfProgress.SetValue(attributes.Progress.GetValueOrDefault());
                 IsTagged.SetValue(attributes.IsTagged.GetValueOrDefault());

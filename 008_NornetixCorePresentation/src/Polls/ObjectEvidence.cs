@@ -21,7 +21,7 @@ namespace Nornetix.Core.Presentation.Polls
         private readonly InfiniteCollectionEx<EvidenceItem> _collection;
         private EvidenceTarget? _target = null;
         private EvidenceDisplayMode _mode = EvidenceDisplayMode.WithIncluded;
-        private SortMode _sorting = SortMode.Newest;
+        private SortMode _sorting = SortMode.Date;
 
         public ObjectEvidence(IEvidenceService service)
         {

@@ -4,7 +4,6 @@ using Nornetix.Core.Infrastructure;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
-using TextLengthData = Nornetix.Core.Presentation.Cases.Instances.Models.TextLengthData;
 
 namespace Nornetix.Core.Presentation.Polls;
 

@@ -1,6 +1,7 @@
 using Nornetix.Core.BusinessLogic.Poll;
 using Nornetix.Core.BusinessLogic.Pubmed;
 using Nornetix.Core.Data.Polls;
+using PollItem = Nornetix.Core.Data.Polls.PollItem;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;

@@ -7,6 +7,7 @@ using Nornetix.Core.BusinessLogic.Evidence;
 using Nornetix.Core.BusinessLogic.Poll;
 using Nornetix.Core.BusinessLogic.Pubmed;
 using Nornetix.Core.Data.Polls;
+using PollItem = Nornetix.Core.Data.Polls.PollItem;
 using Nornetix.Core.Http;
 using Nornetix.Core.Presentation.Articles;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
@@ -14,7 +15,6 @@ using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Polls.Controls;
-using FieldValidationContext = Nornetix.Core.Presentation.Cases.Instances.FieldValidationContext;
 
 namespace Nornetix.Core.Presentation.Polls;
 

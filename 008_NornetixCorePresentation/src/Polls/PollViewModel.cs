@@ -5,6 +5,7 @@ using Nornetix.Core.BusinessLogic.Poll;
 using Nornetix.Core.Data.Comments;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Polls;
+using PollItem = Nornetix.Core.Data.Polls.PollItem;
 using Nornetix.Core.Http;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Articles;

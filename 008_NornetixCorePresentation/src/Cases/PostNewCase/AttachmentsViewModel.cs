@@ -19,7 +19,6 @@ using Nornetix.CrossCutting.Data;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Files;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Validation;
-using Microsoft.Toolkit.Diagnostics;
 using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.CrossCutting.Extensions;
 

@@ -29,7 +29,7 @@ public class ImageMetadataFormViewModel : IFieldsCollection
         Title = Localizer.Localize("Image Date"),
     };
 
-    public SelectFieldViewModel<ImageType> ImageType { get; set; } = new(_ => global::Nornetix.Core.Data.Cases.PostNewCase.ImageType.Clinical)
+    public SelectFieldViewModel<ImageType> ImageType { get; set; } = new(_ => global::Nornetix.Core.Data.Cases.PostNewCase.ImageType.Photo)
     {
         Title = Localizer.Localize("Image Type"),
         DataSource = new EnumDataSource<ImageType>(),

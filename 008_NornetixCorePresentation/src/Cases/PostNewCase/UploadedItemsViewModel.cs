@@ -94,11 +94,11 @@ public class UploadedItemsViewModel
         {
             Title = attachment.OperationType.TimeReference switch
             {
-                TimeReference.PreOperation => "Pre-procedure".Localize(),
-                TimeReference.IntraOperation => "Intra-procedure P{0}".Localize().FormatWith([
+                TimeReference.BeforeAll => "Pre-procedure".Localize(),
+                TimeReference.Before => "Intra-procedure P{0}".Localize().FormatWith([
                     attachment.OperationType.ProcedureNumber
                 ]),
-                TimeReference.PostOperation => "Post-procedure P{0}".Localize().FormatWith([
+                TimeReference.After => "Post-procedure P{0}".Localize().FormatWith([
                     attachment.OperationType.ProcedureNumber
                 ])
             }

@@ -26,7 +26,7 @@ public class VideoMetadataFormViewModel : IFieldsCollection
         Title = "Video Date".Localize()
     };
 
-    public SelectFieldViewModel<VideoType> VideoType { get; set; } = new(_ => Nornetix.Core.Data.Cases.PostNewCase.VideoType.Body)
+    public SelectFieldViewModel<VideoType> VideoType { get; set; } = new(_ => Nornetix.Core.Data.Cases.PostNewCase.VideoType.PatientVideo)
     {
         Title = "Video Type".Localize(),
         DataSource = new EnumDataSource<VideoType>(),

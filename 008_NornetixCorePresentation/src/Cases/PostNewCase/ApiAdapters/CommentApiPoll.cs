@@ -6,6 +6,7 @@ using Nornetix.Core.Presentation.Common.Methods;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.ApiAdapters
 {
+    using Poll = Nornetix.Core.Data.Cases.PostNewCase.Poll;
     /// <summary>
     /// Poll adapter bound to one comment. Only voting reaches the server; Save and Delete throw as
     /// soon as they are called, and Fetch does nothing.

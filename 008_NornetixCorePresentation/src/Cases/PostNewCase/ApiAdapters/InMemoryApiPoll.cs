@@ -5,6 +5,7 @@ using Nornetix.Core.Presentation.Common.Methods;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.ApiAdapters
 {
+    using Poll = Nornetix.Core.Data.Cases.PostNewCase.Poll;
     /// <summary>
     /// Poll kept only in memory for drafts. Delete, Submit and Fetch complete without doing
     /// anything.

@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
 {
+    using Poll = Nornetix.Core.Data.Cases.PostNewCase.Poll;
     /// <summary>
     /// When PostCase called poll is being created and saved with all associated objects.
     /// This class provide way to call this code when case was already saved. Normally concrete poll will be linked from there.

@@ -3,6 +3,8 @@ using Nornetix.Core.Presentation.Common.Methods;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 
+using Poll = Nornetix.Core.Data.Cases.PostNewCase.Poll;
+
 public interface IApiPoll
 {
     /// <summary>

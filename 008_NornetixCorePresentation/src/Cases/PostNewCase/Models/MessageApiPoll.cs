@@ -7,6 +7,7 @@ using Nornetix.Core.Presentation.Common.Methods;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
 {
+    using Poll = Nornetix.Core.Data.Cases.PostNewCase.Poll;
     public class MessageApiPoll : IApiPoll
     {
         public MessageApiPoll(int originMessageId, int messageId,

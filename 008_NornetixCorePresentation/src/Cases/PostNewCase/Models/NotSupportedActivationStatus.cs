@@ -5,6 +5,7 @@ using Nornetix.Core.Presentation.Common.Methods;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
 {
+    using Poll = Nornetix.Core.Data.Cases.PostNewCase.Poll;
     public class NotSupportedActivationStatus : IActivationStatus
     {
         public IAsyncMethod Set(bool active) => IAsyncMethod.Create();

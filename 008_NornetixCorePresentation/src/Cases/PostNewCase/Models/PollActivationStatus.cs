@@ -8,6 +8,7 @@ using Nornetix.Core.Presentation.Common.Methods;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
 {
+    using Poll = Nornetix.Core.Data.Cases.PostNewCase.Poll;
     /// <summary>
     /// Keeps a poll's active flag and pushes changes to the server.
     /// </summary>

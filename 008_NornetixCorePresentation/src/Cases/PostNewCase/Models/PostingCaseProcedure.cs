@@ -13,6 +13,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
 {
 
 
+    using Poll = Nornetix.Core.Data.Cases.PostNewCase.Poll;
     /// <summary>
     /// Draft poll of a case, kept as a Poll value plus its options, related questions and
     /// activation status; Save, Fetch, Delete, Attach and Submit are announced through observables.

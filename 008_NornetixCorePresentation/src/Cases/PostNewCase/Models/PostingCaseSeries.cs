@@ -52,14 +52,14 @@ public class PostingCaseSeries : IAbleToReset
 				{
 					// Gone and Error end the wait at once by throwing; every other status except
 					// Completed keeps it polling.
-					case ImportStatus.Gone:
+					case ImportStatus.NotFound:
 						throw new RalvatiaException(
 							$"Cannot link case series {caseSeriesLink.Id} to case {caseId().Value}. Task with id {task.Id} disappeared from server.");
 					case ImportStatus.Error:
 						throw new RalvatiaException($"Cannot link case series {caseSeriesLink.Id} to case {caseId().Value}. {task.Comments}");
 				}
 
-				return task.Status == ImportStatus.Completed;
+				return task.Status == ImportStatus.Done;
 			})
 			{
 				Timeout = TimeSpanExtensions.Minutes(5),

@@ -19,7 +19,7 @@ public class FormattedStatus : IString
         return status switch
         {
             CaseStatus.Draft => "Draft",
-            CaseStatus.OnReview => "Submitted",
+            CaseStatus.Submitted => "Submitted",
             CaseStatus.Posted => "Posted"
         };
     }

@@ -23,12 +23,12 @@ public class StatusAsADotViewModel : IDotBoxViewModel, ISortableCaseViewModel
     {
         this.subscriptions = subscriptions;
 
-        // Only Draft, ReadyForDiscussion and Submitted are mapped; any other status value throws
+        // Only Draft, Posted and Submitted are mapped; any other status value throws
         // at construction.
         DotColor = data.CaseStatus switch
         {
             CaseStatus.Draft => ColorGuide.DirtyYellow,
-            CaseStatus.ReadyForDiscussion => "#4262B1".ToColor(),
+            CaseStatus.Posted => "#4262B1".ToColor(),
             CaseStatus.Submitted => "#588C23".ToColor()
         };
     }

@@ -23,7 +23,7 @@ public class OperationType : ILocalizable
         LocalizedValue = Localizer.Localize("Pre-procedure"),
         Key = new OperationTypeInfo
         {
-            TimeReference = TimeReference.Preprocedural,
+            TimeReference = TimeReference.BeforeAll,
             ProcedureNumber = 1
         }
     };
@@ -36,7 +36,7 @@ public class OperationType : ILocalizable
                 .FormatWith(procedureNumber),
             Key = new OperationTypeInfo
             {
-                TimeReference = TimeReference.Intraprocedural,
+                TimeReference = TimeReference.Before,
                 ProcedureNumber = procedureNumber
             }
         };
@@ -49,7 +49,7 @@ public class OperationType : ILocalizable
                 .FormatWith(procedureNumber),
             Key = new OperationTypeInfo
             {
-                TimeReference = TimeReference.Postprocedural,
+                TimeReference = TimeReference.After,
                 ProcedureNumber = procedureNumber
             }
         };

@@ -12,6 +12,7 @@ using Nornetix.CrossCutting.Extensions;
 using System;
 using System.Linq;
 using System.Reactive.Linq;
+using Nornetix.Core.Presentation.Messages.Chat.Reply;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase;
 

@@ -6,6 +6,7 @@ using Nornetix.CrossCutting.Extensions;
 using System.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
+using Nornetix.Core.Presentation.Messages.Chat.Reply;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.Poll;
 

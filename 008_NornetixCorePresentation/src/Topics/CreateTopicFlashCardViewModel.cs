@@ -11,6 +11,7 @@ using Nornetix.Core.BusinessLogic;
 using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.Data.Cards;
 using Nornetix.Core.Http;
+using Nornetix.Core.Infrastructure.Analytics;
 
 namespace Nornetix.Core.Presentation.Topics
 {
@@ -24,7 +25,7 @@ namespace Nornetix.Core.Presentation.Topics
     {
         private readonly IMessenger messenger;
         private readonly IApiService api;
-        public IModalHandle ModalHandle { get; set; }
+        public Nornetix.Core.Presentation.Settings.IModalHandle ModalHandle { get; set; }
 
         public void CloseModel()
         {

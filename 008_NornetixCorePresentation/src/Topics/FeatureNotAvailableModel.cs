@@ -5,6 +5,7 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
+using Nornetix.Core.Infrastructure.Analytics;
 
 namespace Nornetix.Core.Presentation.Topics
 {
@@ -17,7 +18,7 @@ namespace Nornetix.Core.Presentation.Topics
     /// </summary>
     public class FeatureNotAvailableModel : ViewModel, IScreen, IModalViewModel
     {
-        public IModalHandle ModalHandle { get; set; }
+        public Nornetix.Core.Presentation.Settings.IModalHandle ModalHandle { get; set; }
         /// <summary>
         /// The literal \r\n splits the message into two lines when shown.
         /// </summary>

@@ -52,7 +52,7 @@ namespace Nornetix.Core.Presentation.Cards
                     ExceptionHandler.Handle(ex, false);
                 });
 
-                var attributesTask = contentService.GetAttibutes(ItemType.Card, Id.ToString(), ct);
+                var attributesTask = contentService.GetAttibutes(ItemType.FlashCard, Id.ToString(), ct);
                 var cardTask = api.Cards.GetCard(Tenant, Id, ct);
 
                 // Without the note permission this is a finished empty list, so the wait below
@@ -154,12 +154,12 @@ namespace Nornetix.Core.Presentation.Cards
 
             SelfProgress = new SelfProgressModel(new StandardProgressValueIterator(), async (value, ct) =>
             {
-                await masteryService.Save(Id, ItemType.Card, value, ct);
+                await masteryService.Save(Id, ItemType.FlashCard, value, ct);
             });
 
             IsTagged = new RemoteProperty<bool>(async (isTagged, ct) =>
             {
-                await contentService.SetTag(ItemType.Card, Id.ToString(), isTagged, ct);
+                await contentService.SetTag(ItemType.FlashCard, Id.ToString(), isTagged, ct);
             });
 
             IsTossed = new RemoteProperty<bool>(async (tossed, ct) =>

@@ -115,7 +115,7 @@ namespace Nornetix.Core.Presentation.Cards
             RatingValue average;
             try
             {
-                average = await api.ContentRating.Rate(tenant, cardId.ToString(), ItemType.Card, value, CancellationToken.None);
+                average = await api.ContentRating.Rate(tenant, cardId.ToString(), ItemType.FlashCard, value, CancellationToken.None);
             }
             catch (Exception ex)
             {

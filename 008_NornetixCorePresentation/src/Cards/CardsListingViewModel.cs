@@ -18,6 +18,7 @@ using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Nornetix.Core.Infrastructure.Resources;
+using ResourceLink = Nornetix.Core.Data.ResourceLink;
 
 namespace Nornetix.Core.Presentation.Cards;
 
@@ -92,10 +93,10 @@ public class CardsListingViewModel : ViewModel, IHasInitializer<CardsListingView
 		// Only CARD progress and tag events matter here; both are moved to the UI scheduler
 		// because they update bound rows.
 		IDisposable item = (from x in mastery.Watch()
-			where x.ItemType == ItemType.CARD
+			where x.ItemType == ItemType.FlashCard
 			select x).ObserveOn(Schedulers.UI).Subscribe(SyncCardProgress);
 		IDisposable item2 = (from x in content.WatchTags()
-			where x.ItemType == ItemType.CARD
+			where x.ItemType == ItemType.FlashCard
 			select x).ObserveOn(Schedulers.UI).Subscribe(SyncCardTag);
 		subscriptions.Add(item);
 		subscriptions.Add(item2);
@@ -151,12 +152,12 @@ public class CardsListingViewModel : ViewModel, IHasInitializer<CardsListingView
 
 	private Task SetCardProgress(int id, int value, CancellationToken ct)
 	{
-		return mastery.Save(id, ItemType.CARD, value, ct);
+		return mastery.Save(id, ItemType.FlashCard, value, ct);
 	}
 
 	private Task TagCard(int id, bool isTagged, CancellationToken ct)
 	{
-		return content.SetTag(ItemType.CARD, id.ToString(), isTagged, ct);
+		return content.SetTag(ItemType.FlashCard, id.ToString(), isTagged, ct);
 	}
 
 	/// <summary>

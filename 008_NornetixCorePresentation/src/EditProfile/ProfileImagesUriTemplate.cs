@@ -15,7 +15,7 @@ namespace Nornetix.Core.Presentation.EditProfile
             // NullReferenceException.
             switch (imageType)
             {
-                case ImageType.ProfileImage:
+                case ImageType.ProfilePhoto:
                     // A null tenant URL is replaced with an empty template string.
                     value = new StringUriTemplate(Tenant.Current.Url("api/users/updateprofileimage") ?? "");
                     break;

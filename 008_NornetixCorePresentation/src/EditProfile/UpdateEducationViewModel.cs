@@ -139,12 +139,12 @@ public class UpdateEducationViewModel : ReactiveViewModel, ITrackable, IHasIniti
                     id = Undergraduate.CurrentValue.InitialValue.Id;
                     logo = Undergraduate.CurrentValue.InitialValue.Logo;
                     break;
-                case EducationType.MedicalProffessionalSchools:
+                case EducationType.MedicalProffessionalSchool:
                     education = MedicalProffessionalSchools.CurrentValue.ToLocalizedString();
                     id = MedicalProffessionalSchools.CurrentValue.InitialValue.Id;
                     logo = MedicalProffessionalSchools.CurrentValue.InitialValue.Logo;
                     break;
-                case EducationType.Internships:
+                case EducationType.Internship:
                     education = Internships.CurrentValue.ToLocalizedString();
                     id = Internships.CurrentValue.InitialValue.Id;
                     logo = Internships.CurrentValue.InitialValue.Logo;
@@ -154,7 +154,7 @@ public class UpdateEducationViewModel : ReactiveViewModel, ITrackable, IHasIniti
                     id = Residency.CurrentValue.InitialValue.Id;
                     logo = Residency.CurrentValue.InitialValue.Logo;
                     break;
-                case EducationType.Fellowships:
+                case EducationType.Fellowship:
                     education = Fellowships.CurrentValue.ToLocalizedString();
                     id = Fellowships.CurrentValue.InitialValue.Id;
                     logo = Fellowships.CurrentValue.InitialValue.Logo;
@@ -283,7 +283,7 @@ public class UpdateEducationViewModel : ReactiveViewModel, ITrackable, IHasIniti
 
         // The year shown at startup comes only from the medical school entry. It is empty if that
         // entry is missing.
-        var educationGraduation = profile.UserProfileInfo.EducationInfo.FirstOrDefault(i => i.EducationType == EducationType.MedicalProffessionalSchools);
+        var educationGraduation = profile.UserProfileInfo.EducationInfo.FirstOrDefault(i => i.EducationType == EducationType.MedicalProffessionalSchool);
         string year = educationGraduation != null ? educationGraduation.YearOfGraduation : string.Empty;
 
         // A stored year outside the generated list, or an empty one, leaves the field undefined.

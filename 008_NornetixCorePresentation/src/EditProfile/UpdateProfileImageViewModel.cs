@@ -100,7 +100,7 @@ namespace Nornetix.Core.Presentation.EditProfile
                         IsBusy = false;
                         switch (_imageType)
                         {
-                            case ImageType.ProfileImage:
+                            case ImageType.ProfilePhoto:
                                 // Clears the cached picture so other screens use the URL sent in
                                 // the message instead.
                                 _profile.ProfilePicture = string.Empty;
@@ -126,7 +126,7 @@ namespace Nornetix.Core.Presentation.EditProfile
         {
             switch (_imageType)
             {
-                case ImageType.ProfileImage:
+                case ImageType.ProfilePhoto:
                     await file.UploadInto(new ProfileImagesResourceReference(_imageType));
                     break;
                 case ImageType.PrimaryPracticeLogo:
@@ -142,7 +142,7 @@ namespace Nornetix.Core.Presentation.EditProfile
             var filePath = string.Empty;
             switch (_imageType)
             {
-                case ImageType.ProfileImage:
+                case ImageType.ProfilePhoto:
                     filePath = _profile.ProfilePicture;
                     MainActionTitle = "Save";
                     break;

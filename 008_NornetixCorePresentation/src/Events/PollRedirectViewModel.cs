@@ -9,6 +9,7 @@ using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Polls;
+using PollListItem = Nornetix.Core.Data.Polls.PollListItem;
 
 namespace Nornetix.Core.Presentation.Events;
 

@@ -275,7 +275,7 @@ public class LearningGoalsRigorViewModel : ReactiveViewModel, IStepItemViewModel
                                 }
                             },
                             {
-                                EvidenceTypeEnum.Community, new ImportanceFilter()
+                                EvidenceTypeEnum.Other, new ImportanceFilter()
                                 {
                                     Name = "Community",
                                     Selected = importanceAllSelected

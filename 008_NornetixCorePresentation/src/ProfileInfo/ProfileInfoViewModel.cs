@@ -228,9 +228,9 @@ public class ProfileInfoViewModel : ReactiveViewModel, IScreen, IHasInitializer<
         Publications = ViewModelFactory.Instance.Create<UserPublicationsViewModel>(LinkToUser);
         // A non-numeric user id turns into 0 and is passed on as is. Every chart gets the same
         // parsed id and shares the screen's Subscriptions.
-        Learn = new ActivityChartViewModel(new IntFromString(LinkToUser.Id, 0).Int, ActivityType.LEARNING, Subscriptions, api.ActivityStatistics, mainThread, tenant);
-        Share = new ActivityChartViewModel(new IntFromString(LinkToUser.Id, 0).Int, ActivityType.TEACHING, Subscriptions, api.ActivityStatistics, mainThread, tenant);
-        Care = new ActivityChartViewModel(new IntFromString(LinkToUser.Id, 0).Int, ActivityType.CARE, Subscriptions, api.ActivityStatistics, mainThread, tenant);
+        Learn = new ActivityChartViewModel(new IntFromString(LinkToUser.Id, 0).Int, ActivityType.Learning, Subscriptions, api.ActivityStatistics, mainThread, tenant);
+        Share = new ActivityChartViewModel(new IntFromString(LinkToUser.Id, 0).Int, ActivityType.Teaching, Subscriptions, api.ActivityStatistics, mainThread, tenant);
+        Care = new ActivityChartViewModel(new IntFromString(LinkToUser.Id, 0).Int, ActivityType.PatientCare, Subscriptions, api.ActivityStatistics, mainThread, tenant);
         Edit = new EditorialActivityChartViewModel(new IntFromString(LinkToUser.Id, 0).Int, Subscriptions);
     }
 

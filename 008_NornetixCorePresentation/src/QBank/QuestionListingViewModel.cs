@@ -86,12 +86,12 @@ namespace Nornetix.Core.Presentation.QBank
 			// Only MBQuestion updates matter here. They are moved to the UI scheduler because the
 			// sync methods touch list items bound to the view.
 			var progressSubscription = mastery.Watch()
-				.Where(x => x.ItemType == ItemType.MBQuestion)
+				.Where(x => x.ItemType == ItemType.Question)
 				.ObserveOn(Schedulers.UI)
 				.Subscribe(SyncQuestionProgress);
 
 			var taggedSubscription = content.WatchTags()
-				.Where(x => x.ItemType == ItemType.MBQuestion)
+				.Where(x => x.ItemType == ItemType.Question)
 				.ObserveOn(Schedulers.UI)
 				.Subscribe(SyncQuestionTag);
 
@@ -156,12 +156,12 @@ namespace Nornetix.Core.Presentation.QBank
 
 		private Task SetQuestionProgress(int qid, int value, CancellationToken ct)
 		{
-			return mastery.Save(qid, ItemType.MBQuestion, value, ct);
+			return mastery.Save(qid, ItemType.Question, value, ct);
 		}
 
 		private Task TagQuestion(string id, bool isTagged, CancellationToken ct)
 		{
-			return content.SetTag(ItemType.MBQuestion, id, isTagged, ct);
+			return content.SetTag(ItemType.Question, id, isTagged, ct);
 		}
 
 

@@ -12,12 +12,12 @@ namespace Nornetix.Core.Presentation.QBank
         {
             switch (state)
             {
-                case UserTestState.NotStarted:
+                case UserTestState.Pending:
                     return TestAction.Take;
                 case UserTestState.Completed:
                     // A completed SAE test is submitted. Other completed tests are resumed.
                     return kind == TestKind.SAE ? TestAction.Submit : TestAction.Resume;
-                case UserTestState.ExecutionPaused:
+                case UserTestState.Paused:
                 case UserTestState.Running:
                     return TestAction.Resume;
                 case UserTestState.Reviewed:

@@ -161,7 +161,7 @@ namespace Nornetix.Core.Presentation.StudyPlans
 
                 // Sessions of the Conference type group their timeslots under their blocks. Other
                 // types show one flat schedule and only show it when there are timeslots.
-                if (conference.CoreTypeId == (Int32)EventType.Conference)
+                if (conference.CoreTypeId == (Int32)EventType.Meeting)
                 {
                     // A timeslot without a BlockTypeId is filed under key 0, so it only appears if
                     // some block has BlockTypeId 0. The lookup returns an empty sequence for a
@@ -256,10 +256,10 @@ namespace Nornetix.Core.Presentation.StudyPlans
             // ContentId is converted to a string because Topic.Id is a string. Only the first
             // matching entry is used.
             var contentActivityVisit = conference.ContentItemsProgress.FirstOrDefault(x =>
-                x is { ContentType: ItemType.TOPIC, ContentActivityType: ItemType.TOPIC_CARD } &&
+                x is { ContentType: ItemType.Topic, ContentActivityType: ItemType.FlashCard } &&
                 x.ContentId.ToString() == linkedTopic.Topic.Id);
             var contentActivityOpen = conference.ContentItemsProgress.FirstOrDefault(x =>
-                x is { ContentType: ItemType.TOPIC, ContentActivityType: ItemType.TOPIC } &&
+                x is { ContentType: ItemType.Topic, ContentActivityType: ItemType.Topic } &&
                 x.ContentId.ToString() == linkedTopic.Topic.Id);
 
             var topicPreReading = new TopicPreReading

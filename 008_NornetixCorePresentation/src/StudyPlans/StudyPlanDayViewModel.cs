@@ -30,6 +30,7 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using ExternalLink = Nornetix.Core.Data.ExternalLink;
+using File = Nornetix.Core.Data.Files.File;
 
 namespace Nornetix.Core.Presentation.StudyPlans
 {

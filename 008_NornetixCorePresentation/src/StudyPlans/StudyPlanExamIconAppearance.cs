@@ -22,7 +22,7 @@ namespace Nornetix.Core.Presentation.StudyPlans
         /// </summary>
         public static StudyPlanExamIconAppearance Resolve(TestExamType type, string specialtyId)
         {
-            if (type == TestExamType.MilestoneExam)
+            if (type == TestExamType.Milestone)
             {
                 return new StudyPlanExamIconAppearance
                 {
@@ -44,7 +44,7 @@ namespace Nornetix.Core.Presentation.StudyPlans
                 
             // The fill is the specialty colour at 30% alpha, blended to an opaque value, so it
             // reads as a light tint while text and stroke keep the full colour.
-            if (type == TestExamType.SpecialtyExam)
+            if (type == TestExamType.Specialty)
             {
                 var specialtyColorCode = ColorSchema.Current.GetSpecialtyColor(specialtyId);
                 var themeColor = Color.FromHexString(specialtyColorCode);

@@ -41,7 +41,7 @@ namespace Nornetix.Core.Presentation.StudyPlans
             var cards = data?.ContentItemsProgress.FirstOrDefault(
                 x => x.ContentType == ItemType.Topic &&
                      x.ContentId.ToString() == id &&
-                     x.ContentActivityType == ItemType.Card);
+                     x.ContentActivityType == ItemType.FlashCard);
             var questions = data?.ContentItemsProgress.FirstOrDefault(
                 x => x.ContentType == ItemType.Topic &&
                      x.ContentId.ToString() == id &&

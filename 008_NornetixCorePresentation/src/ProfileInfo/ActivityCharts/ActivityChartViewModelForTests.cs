@@ -49,7 +49,7 @@ public static class ActivityTypeExtensions
         {
             case ActivityType.Learning:
                 return "Learning";
-            case ActivityType.Educator:
+            case ActivityType.Teaching:
                 return "Educator";
             case ActivityType.PatientCare:
                 return "Patient Care";
@@ -92,7 +92,7 @@ public class ChartNameFromActivityType : IChartName
         {
             case ActivityType.Learning:
                 return "learn";
-            case ActivityType.Educator:
+            case ActivityType.Teaching:
                 return "share";
             case ActivityType.PatientCare:
                 return "care";
@@ -290,7 +290,7 @@ public class EditorialActivityChartViewModel : ViewModel, IStatisticsChartViewMo
         (ds => ds.Items.First()) { DataSource = new Earnings()};
 
     public SelectFieldViewModel<Localizable<TimePeriod>> Periods { get; set; } = new
-        (ds => ds.Items.First(x => x.Value == TimePeriod.Monthly)) { DataSource = new TimePeriods() };
+        (ds => ds.Items.First(x => x.Value == TimePeriod.Month)) { DataSource = new TimePeriods() };
 
     private readonly ChartReference chartReference;
     private readonly ReplaySubject<string> chart = new ReplaySubject<string>(1);
@@ -423,11 +423,11 @@ public static class TimePeriodExtensions
     {
         switch (t)
         {
-            case TimePeriod.Daily: return "Day";
-            case TimePeriod.Weekly: return "Week"; ;
-            case TimePeriod.Monthly: return "Month"; ;
-            case TimePeriod.Quarterly: return "Quarter"; ;
-            case TimePeriod.Yearly: return "Year";
+            case TimePeriod.Day: return "Day";
+            case TimePeriod.Week: return "Week"; ;
+            case TimePeriod.Month: return "Month"; ;
+            case TimePeriod.Quarter: return "Quarter"; ;
+            case TimePeriod.Year: return "Year";
             default:
                 return string.Empty;
         }
@@ -442,17 +442,17 @@ public static class TimePeriodExtensions
         switch (timeRange)
         {
             case ActivityByDateAnalytics.DailyActivityTimeRange.Daily:
-                return TimePeriod.Daily;
+                return TimePeriod.Day;
             case ActivityByDateAnalytics.DailyActivityTimeRange.Weekly:
-                return TimePeriod.Weekly;
+                return TimePeriod.Week;
             case ActivityByDateAnalytics.DailyActivityTimeRange.Monthly:
-                return TimePeriod.Monthly;
+                return TimePeriod.Month;
             case ActivityByDateAnalytics.DailyActivityTimeRange.Quarterly:
-                return TimePeriod.Quarterly;
+                return TimePeriod.Quarter;
             case ActivityByDateAnalytics.DailyActivityTimeRange.Yearly:
-                return TimePeriod.Yearly;
+                return TimePeriod.Year;
             default:
-                return TimePeriod.Daily;
+                return TimePeriod.Day;
         }
     }
 }

@@ -75,7 +75,7 @@ namespace Nornetix.Core.Presentation.ProfileInfo.SocialMediaLinks
                     BackgroundColor = "#1b74e4".ToColor(),
                     CornerRadius = 4,
                 },
-                SocialMediaType.Twitter or SocialMediaType.YouTube => ButtonStyle.Primary with
+                SocialMediaType.Twitter or SocialMediaType.Youtube => ButtonStyle.Primary with
                 {
                     BackgroundColor = "#0f1419".ToColor(),
                     CornerRadius = 16,
@@ -90,7 +90,7 @@ namespace Nornetix.Core.Presentation.ProfileInfo.SocialMediaLinks
                     BackgroundColor = "#0a66c2".ToColor(),
                     CornerRadius = 16,
                 },
-                SocialMediaType.TikTok => ButtonStyle.Primary with
+                SocialMediaType.Tiktok => ButtonStyle.Primary with
                 {
                     BackgroundColor = "#fe2c55".ToColor(),
                     CornerRadius = 4,

@@ -32,10 +32,10 @@ namespace Nornetix.Core.Presentation.ProfileInfo.SocialMediaLinks
             {
                 SocialMediaType.Facebook => "FACEBOOK",
                 SocialMediaType.Twitter => "TWITTER",
-                SocialMediaType.YouTube => "YOUTUBE",
+                SocialMediaType.Youtube => "YOUTUBE",
                 SocialMediaType.Instagram => "INSTAGRAM",
                 SocialMediaType.LinkedIn => "LINKEDIN",
-                SocialMediaType.TikTok => "TIKTOK",
+                SocialMediaType.Tiktok => "TIKTOK",
                 _ => null,
             };
         }

@@ -190,11 +190,11 @@ namespace Nornetix.Core.Presentation.QBank.TestConstruction
             switch (mode)
             {
                 case TestMode.LearningMode:
-                    return TestExecutionMode.LearningMode;
+                    return TestExecutionMode.Learning;
                 case TestMode.SaeTestingMode:
                     return TestExecutionMode.SaeTestingMode;
                 default:
-                    return TestExecutionMode.TestingMode;
+                    return TestExecutionMode.Testing;
             }
         }
 

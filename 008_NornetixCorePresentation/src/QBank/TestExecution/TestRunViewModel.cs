@@ -278,7 +278,7 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
 
         public bool IsTestmodificationEnabled()
         {
-            return Test.Test.Kind == TestKind.Custom;
+            return Test.Test.Kind == TestKind.Personal;
         }
 
         /// <summary>

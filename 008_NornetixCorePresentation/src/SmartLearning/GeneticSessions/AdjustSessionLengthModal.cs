@@ -160,11 +160,11 @@ namespace Nornetix.Core.Presentation.SmartLearning.GeneticSessions
             // than the current one; equal lengths get the "behind" text.
             return adjustment.Reason switch
             {
-                ConfigurationAdjustmentReason.UserSettingsChanged => $@"We noticed you have adjusted your Learning Goals settings.
+                ConfigurationAdjustmentReason.LearningGoalsUpdate => $@"We noticed you have adjusted your Learning Goals settings.
 
 This results in your Symera AI session length change. In accordance to your settings we recommend you to update session length to {adjustment.ProposedSessionLength} minutes.",
 
-                ConfigurationAdjustmentReason.GoalsOutdated => adjustment.ProposedSessionLength < adjustment.CurrentSessionLength ? $@"You are ahead the schedule.
+                ConfigurationAdjustmentReason.ScheduledReview => adjustment.ProposedSessionLength < adjustment.CurrentSessionLength ? $@"You are ahead the schedule.
 
 We might recommend to decrease session length to {adjustment.ProposedSessionLength} minutes to keep you on track." : $@"You are behind the schedule.
 

@@ -75,7 +75,7 @@ public class SessionReviewViewModel : ViewModel, ITitleProvider, IHasInitializer
                     Id = data.Id,
                     Title = $"QID {data.Id}: {data.Topic?.Title}",
                 }),
-                ItemType.Flashcard => () => navigation.ShowCard(data.Id),
+                ItemType.FlashCard => () => navigation.ShowCard(data.Id),
                 _ => () => { }
             }
         };

@@ -325,7 +325,7 @@ public class SessionRunViewModel : ViewModel, IHasInitializer<SessionRunViewMode
     {
         var nextItem = LoadNextItem(new ItemResponse { 
             ItemId = card.Id.ToString(), 
-            ItemType = ItemType.Flashcard,
+            ItemType = ItemType.FlashCard,
             Answer = mastery,
             Mastery = mastery
         }, timeLog);
@@ -375,7 +375,7 @@ public class SessionRunViewModel : ViewModel, IHasInitializer<SessionRunViewMode
         return data.Type switch
         {
             ItemType.Question => QuestionItem(int.Parse(data.Id)),
-            ItemType.Flashcard => CardItem(int.Parse(data.Id)),
+            ItemType.FlashCard => CardItem(int.Parse(data.Id)),
             _ => throw new NotSupportedException()
         };
     }

@@ -160,7 +160,7 @@ namespace Nornetix.Core.Presentation.ProfileInfo.ActivityCharts.ActivityStatisti
         /// ("unranked", "0").
         /// </summary>
         private readonly ReplaySubject<RankInfo> rank = new(1);
-        private readonly BehaviorSubject<TimePeriod> timePeriod = new(global::Nornetix.Core.Data.ActivityStatistics.TimePeriod.Three);
+        private readonly BehaviorSubject<TimePeriod> timePeriod = new(global::Nornetix.Core.Data.ActivityStatistics.TimePeriod.Quarter);
 
         public UserRankInfo(int userId, ActivityType activityType, IActivityStatisticsResource resource, ITenantProvider tenantProvider)
         {

@@ -22,9 +22,9 @@ public class UserRankInfoFakeForUI : IUserRankInfo
     /// for the next step of the loop.
     /// </summary>
     private readonly ReplaySubject<RankInfo?> rank = new(1);
-    private readonly BehaviorSubject<TimePeriod> timePeriodChanged = new(TimePeriod.ThreeMonths);
+    private readonly BehaviorSubject<TimePeriod> timePeriodChanged = new(global::Nornetix.Core.Data.ActivityStatistics.TimePeriod.Quarter);
 
-    public ActivityType CurrentActivityType { get; } = ActivityType.CaseSolving;
+    public ActivityType CurrentActivityType { get; } = ActivityType.PatientCare;
 
     public UserRankInfoFakeForUI()
     {

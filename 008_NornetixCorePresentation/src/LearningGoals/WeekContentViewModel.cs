@@ -5,7 +5,8 @@ using Nornetix.Core.Data.LearningGoals;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Common;
 using Microsoft.Toolkit.Mvvm.Input;
-using IModalHandle = Nornetix.Core.Presentation.Common.IModalHandle;
+using IModalHandle = Nornetix.Core.Presentation.Settings.IModalHandle;
+using Nornetix.Core.Infrastructure.Analytics;
 
 namespace Nornetix.Core.Presentation.LearningGoals;
 

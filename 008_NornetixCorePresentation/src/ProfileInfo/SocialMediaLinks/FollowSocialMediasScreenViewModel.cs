@@ -6,6 +6,7 @@ using Nornetix.Core.DataContracts.Common;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.CrossCutting.Extensions;
+using Nornetix.Core.Infrastructure.Analytics;
 
 namespace Nornetix.Core.Presentation.ProfileInfo.SocialMediaLinks;
 
@@ -32,7 +33,7 @@ public class FollowSocialMediasScreenViewModel : ViewModel, IScreen, IHasInitial
 
     public void Initialize(object parameters) => Initialize(parameters.CastTo<UserInfo>());
 
-    public IModalHandle? ModalHandle { get; set; }
+    public Nornetix.Core.Presentation.Settings.IModalHandle? ModalHandle { get; set; }
 
     #region ITitleProvider
 

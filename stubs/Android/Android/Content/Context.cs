@@ -48,6 +48,28 @@ namespace Android.Content
 
         public virtual void StartActivity(Intent intent) => Android.App.Instrumentation.Current.ExecStartActivity(this, intent, -1);
 
+        public virtual ComponentName StartService(Intent service)
+        {
+            Android.App.Instrumentation.Current.StartedIntents.Add(service);
+            return service.Component;
+        }
+
+        // The app's folders, under the machine's temporary folder.
+        static Java.IO.File Folder(params string[] parts)
+        {
+            var path = System.IO.Path.Combine(new[] { System.IO.Path.GetTempPath(), "android-stand-in" }.Concat(parts).ToArray());
+            System.IO.Directory.CreateDirectory(path);
+            return new Java.IO.File(path);
+        }
+
+        public virtual Java.IO.File FilesDir => Folder(PackageName, "files");
+
+        public virtual Java.IO.File CacheDir => Folder(PackageName, "cache");
+
+        public virtual Java.IO.File ExternalCacheDir => Folder(PackageName, "external", "cache");
+
+        public virtual Java.IO.File GetExternalFilesDir(string type) => type == null ? Folder(PackageName, "external", "files") : Folder(PackageName, "external", "files", type);
+
         public virtual Android.Content.Res.AssetManager Assets { get; } = new Android.Content.Res.AssetManager();
 
         public virtual Android.OS.Looper MainLooper => Android.OS.Looper.MainLooper;

@@ -49,6 +49,36 @@ namespace Android.Graphics
             return true;
         }
 
+        // Maps src onto dst: scaled to fit (Fill: each axis alone) and placed at the start, centre or end.
+        public bool SetRectToRect(RectF src, RectF dst, ScaleToFit stf)
+        {
+            if (src.Width() <= 0 || src.Height() <= 0)
+            {
+                Reset();
+                return false;
+            }
+            var sx = dst.Width() / src.Width();
+            var sy = dst.Height() / src.Height();
+            if (stf != ScaleToFit.Fill)
+                sx = sy = Math.Min(sx, sy);
+            var dx = dst.Left - src.Left * sx;
+            var dy = dst.Top - src.Top * sy;
+            if (stf == ScaleToFit.Center || stf == ScaleToFit.End)
+            {
+                var diffX = dst.Width() - src.Width() * sx;
+                var diffY = dst.Height() - src.Height() * sy;
+                if (stf == ScaleToFit.Center)
+                {
+                    diffX /= 2;
+                    diffY /= 2;
+                }
+                dx += diffX;
+                dy += diffY;
+            }
+            Set(sx, 0, dx, 0, sy, dy);
+            return true;
+        }
+
         public void GetValues(float[] values) => Array.Copy(new[] { v[0], v[1], v[2], v[3], v[4], v[5], 0f, 0f, 1f }, values, 9);
 
         public void MapPoints(float[] pts)
@@ -60,6 +90,14 @@ namespace Android.Graphics
                 pts[i] = v[0] * x + v[1] * y + v[2];
                 pts[i + 1] = v[3] * x + v[4] * y + v[5];
             }
+        }
+
+        public enum ScaleToFit
+        {
+            Fill = 0,
+            Start = 1,
+            Center = 2,
+            End = 3,
         }
 
         public const int MscaleX = 0;

@@ -41,6 +41,10 @@ namespace Android.Graphics
 
         public bool Contains(int x, int y) => Left < Right && Top < Bottom && x >= Left && x < Right && y >= Top && y < Bottom;
 
+        public void SetEmpty() => Set(0, 0, 0, 0);
+
+        public bool IsEmpty => Left >= Right || Top >= Bottom;
+
         public void Offset(int dx, int dy) => Set(Left + dx, Top + dy, Right + dx, Bottom + dy);
     }
 }

@@ -3,5 +3,10 @@ namespace Android.Views
 {
     public interface IViewParent : Android.Runtime.IJavaObject
     {
+        IViewParent Parent { get; }
+
+        void RequestDisallowInterceptTouchEvent(bool disallowIntercept);
+
+        void RequestLayout();
     }
 }

@@ -235,6 +235,12 @@ namespace Android.Views
 
         public bool PostDelayed(Action action, long delayMillis) => Post(action);
 
+        public void PostOnAnimation(Java.Lang.IRunnable action) => Post(action);
+
+        public void PostOnAnimation(Action action) => Post(action);
+
+        public bool KeepScreenOn { get; set; }
+
         public bool PostDelayed(Java.Lang.IRunnable action, long delayMillis) => Post(action);
 
         public bool RemoveCallbacks(Java.Lang.IRunnable action) => true;

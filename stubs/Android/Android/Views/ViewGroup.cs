@@ -35,11 +35,31 @@ namespace Android.Views
         {
         }
 
-        public int ChildCount => children.Count;
+        public int ChildCount
+        {
+            get
+            {
+                EnsureChildren();
+                return children.Count;
+            }
+        }
 
-        public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
+        public View GetChildAt(int index)
+        {
+            EnsureChildren();
+            return index >= 0 && index < children.Count ? children[index] : null;
+        }
 
-        public int IndexOfChild(View child) => children.IndexOf(child);
+        public int IndexOfChild(View child)
+        {
+            EnsureChildren();
+            return children.IndexOf(child);
+        }
+
+        // Views made from an adapter are laid out when first looked at, as a layout pass would.
+        internal virtual void EnsureChildren()
+        {
+        }
 
         public virtual void AddView(View child) => AddView(child, -1);
 
@@ -109,6 +129,31 @@ namespace Android.Views
             base.DispatchDetachedFromWindow();
         }
 
+        public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;
+
+        public virtual void RequestDisallowInterceptTouchEvent(bool disallowIntercept) => (Parent as ViewGroup)?.RequestDisallowInterceptTouchEvent(disallowIntercept);
+
+        // A touch goes to the group when it intercepts it, else to the child under it (last drawn
+        // first), else to the group.
+        public override bool DispatchTouchEvent(MotionEvent e)
+        {
+            if (!OnInterceptTouchEvent(e))
+            {
+                for (var i = ChildCount - 1; i >= 0; i--)
+                {
+                    var child = GetChildAt(i);
+                    if (child.Visibility != ViewStates.Visible || e.GetX() < child.Left || e.GetX() >= child.Right || e.GetY() < child.Top || e.GetY() >= child.Bottom)
+                        continue;
+                    e.OffsetLocation(-child.Left, -child.Top);
+                    var handled = child.DispatchTouchEvent(e);
+                    e.OffsetLocation(child.Left, child.Top);
+                    if (handled)
+                        return true;
+                }
+            }
+            return base.DispatchTouchEvent(e);
+        }
+
         public virtual void OnViewAdded(View child)
         {
         }
@@ -121,8 +166,20 @@ namespace Android.Views
         {
             if (base.FindViewTraversal(id) is View self)
                 return self;
+            EnsureChildren();
             foreach (var child in children)
                 if (child.FindViewTraversal(id) is View found)
+                    return found;
+            return null;
+        }
+
+        protected internal override View FindViewWithTagTraversal(Java.Lang.Object tag)
+        {
+            if (base.FindViewWithTagTraversal(tag) is View self)
+                return self;
+            EnsureChildren();
+            foreach (var child in children)
+                if (child.FindViewWithTagTraversal(tag) is View found)
                     return found;
             return null;
         }

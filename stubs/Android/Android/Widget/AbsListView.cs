@@ -41,8 +41,8 @@ namespace Android.Widget
                     adapter.UnregisterDataSetObserver(observer);
                 adapter = value;
                 if (adapter != null)
-                    adapter.RegisterDataSetObserver(observer = new AdapterObserver(Populate));
-                Populate();
+                    adapter.RegisterDataSetObserver(observer = new AdapterObserver(Refresh));
+                Refresh();
             }
         }
 
@@ -98,10 +98,31 @@ namespace Android.Widget
             Scroll?.Invoke(this, new ScrollEventArgs(this, 0, total, total));
         }
 
-        // One child per header, item and footer, in that order.
-        protected virtual void Populate()
+        bool dirty;
+        bool populating;
+
+        // The list's items or header and footer views changed: it is laid out anew when next looked at.
+        internal void Refresh() => dirty = true;
+
+        internal override void EnsureChildren()
         {
-            var old = Enumerable.Range(0, ChildCount).Select(GetChildAt).ToList();
+            if (!dirty || populating)
+                return;
+            dirty = false;
+            populating = true;
+            try
+            {
+                Populate();
+            }
+            finally
+            {
+                populating = false;
+            }
+        }
+
+        // One child per header, item and footer, in that order.
+        void Populate()
+        {
             RemoveAllViews();
             foreach (var header in headerViews)
                 AddView(header);

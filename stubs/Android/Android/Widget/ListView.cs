@@ -40,7 +40,7 @@ namespace Android.Widget
         public void AddHeaderView(View v)
         {
             headerViews.Add(v);
-            Populate();
+            Refresh();
         }
 
         public void AddHeaderView(View v, Java.Lang.Object data, bool isSelectable) => AddHeaderView(v);
@@ -48,14 +48,14 @@ namespace Android.Widget
         public bool RemoveHeaderView(View v)
         {
             var removed = headerViews.Remove(v);
-            Populate();
+            Refresh();
             return removed;
         }
 
         public void AddFooterView(View v)
         {
             footerViews.Add(v);
-            Populate();
+            Refresh();
         }
 
         public void AddFooterView(View v, Java.Lang.Object data, bool isSelectable) => AddFooterView(v);
@@ -63,7 +63,7 @@ namespace Android.Widget
         public bool RemoveFooterView(View v)
         {
             var removed = footerViews.Remove(v);
-            Populate();
+            Refresh();
             return removed;
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in of Android for this project: android.widget.RadioButton, a CompoundButton.
+// Stand-in of Android for this project: android.widget.RadioButton, a CompoundButton that a click only checks.
 using Android.Content;
 using Android.Runtime;
 using Android.Util;
@@ -21,6 +21,13 @@ namespace Android.Widget
 
         protected RadioButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
+        }
+
+        // A click checks a radio button; it does not uncheck it.
+        public override void Toggle()
+        {
+            if (!Checked)
+                base.Toggle();
         }
     }
 }

@@ -32,6 +32,18 @@ namespace Android.Widget
 
         public void SmoothScrollBy(int dx, int dy) => ScrollBy(dx, dy);
 
+        // How far to scroll so the rectangle is on screen.
+        protected virtual int ComputeScrollDeltaToGetChildRectOnScreen(Android.Graphics.Rect rect)
+        {
+            var top = ScrollY;
+            var bottom = top + Height - PaddingTop - PaddingBottom;
+            if (rect.Bottom > bottom && rect.Top > top)
+                return Math.Min(rect.Height() > bottom - top ? rect.Top - top : rect.Bottom - bottom, (GetChildAt(0)?.Bottom ?? 0) - bottom);
+            if (rect.Top < top && rect.Bottom < bottom)
+                return Math.Max(rect.Height() > bottom - top ? -(bottom - rect.Bottom) : -(top - rect.Top), -ScrollY);
+            return 0;
+        }
+
         public bool FullScroll(Android.Views.FocusSearchDirection direction)
         {
             ScrollTo(ScrollX, direction == Android.Views.FocusSearchDirection.Up ? 0 : Math.Max(0, (GetChildAt(0)?.Height ?? 0) - Height));

@@ -197,6 +197,10 @@ namespace Android.Widget
 
         public int LineCount => Layout?.LineCount ?? 0;
 
+        public bool IncludeFontPadding { get; private set; } = true;
+
+        public void SetIncludeFontPadding(bool includepad) => IncludeFontPadding = includepad;
+
         public bool AllCaps { get; private set; }
 
         public void SetAllCaps(bool allCaps) => AllCaps = allCaps;

@@ -62,6 +62,12 @@ namespace AndroidX.Lifecycle
                 => state == State.Created ? OnDestroy : state == State.Started ? OnStop : state == State.Resumed ? OnPause : null;
 
             public override string ToString() => Name;
+
+            // Marks an observer's method run when its owner is destroyed (@OnLifecycleEvent(ON_DESTROY)).
+            [AttributeUsage(AttributeTargets.Method)]
+            public sealed class OnDestroyAttribute : Attribute
+            {
+            }
         }
     }
 }

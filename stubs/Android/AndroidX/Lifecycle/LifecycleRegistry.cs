@@ -62,6 +62,9 @@ namespace AndroidX.Lifecycle
             }
             if (observer is ILifecycleEventObserver events)
                 events.OnStateChanged(owner, e);
+            if (e == Event.OnDestroy)
+                foreach (var method in observer.GetType().GetMethods().Where(m => m.IsDefined(typeof(Event.OnDestroyAttribute), true) && m.GetParameters().Length == 0))
+                    method.Invoke(observer, null);
         }
     }
 }

@@ -76,6 +76,9 @@ namespace Android.Content.Res
 
         public class Theme : Java.Lang.Object
         {
+            public TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray(System, set, attrs);
+
+            public TypedArray ObtainStyledAttributes(int[] attrs) => new TypedArray(System, null, attrs);
         }
     }
 }

@@ -69,6 +69,8 @@ namespace Android.Content.Res
 
         public Drawable GetDrawable(int index) => GetResourceId(index, 0) is var id && id != 0 ? resources.GetDrawable(id) : null;
 
+        public Typeface GetFont(int index) => Value(index) is string family ? Typeface.Create(family.Split('/').Last(), TypefaceStyle.Normal) : null;
+
         public void Recycle()
         {
         }

@@ -17,6 +17,24 @@ namespace AndroidX.RecyclerView.Widget
             {
             }
 
+            public long AddDuration { get; set; } = 120;
+
+            public long RemoveDuration { get; set; } = 120;
+
+            public long MoveDuration { get; set; } = 250;
+
+            public long ChangeDuration { get; set; } = 250;
+
+            public virtual bool IsRunning => false;
+
+            public virtual void EndAnimations()
+            {
+            }
+
+            public void DispatchAnimationsFinished()
+            {
+            }
+
             public void DispatchAnimationFinished(ViewHolder viewHolder) => OnAnimationFinished(viewHolder);
 
             public virtual void OnAnimationFinished(ViewHolder viewHolder)

@@ -1,0 +1,78 @@
+// Stand-in of Android for this project: android.widget.ArrayAdapter, a list of objects each shown
+// as its ToString in a TextView made from the item layout.
+using Android.Content;
+using Android.Views;
+
+namespace Android.Widget
+{
+    public class ArrayAdapter : BaseAdapter, IFilterable
+    {
+        readonly Context context;
+        readonly int resource;
+        readonly int textViewResourceId;
+        readonly List<Java.Lang.Object> objects;
+
+        public ArrayAdapter(Context context, int resource) : this(context, resource, 0, new List<Java.Lang.Object>())
+        {
+        }
+
+        public ArrayAdapter(Context context, int resource, IList<Java.Lang.Object> objects) : this(context, resource, 0, objects)
+        {
+        }
+
+        public ArrayAdapter(Context context, int resource, int textViewResourceId, IList<Java.Lang.Object> objects)
+        {
+            this.context = context;
+            this.resource = resource;
+            this.textViewResourceId = textViewResourceId;
+            this.objects = objects.ToList();
+        }
+
+        public Context Context => context;
+
+        public override int Count => objects.Count;
+
+        public override Java.Lang.Object GetItem(int position) => objects[position];
+
+        public override long GetItemId(int position) => position;
+
+        public void Add(Java.Lang.Object @object)
+        {
+            objects.Add(@object);
+            NotifyDataSetChanged();
+        }
+
+        public void AddAll(ICollection<Java.Lang.Object> collection)
+        {
+            objects.AddRange(collection);
+            NotifyDataSetChanged();
+        }
+
+        public void Clear()
+        {
+            objects.Clear();
+            NotifyDataSetChanged();
+        }
+
+        public override View GetView(int position, View convertView, ViewGroup parent)
+        {
+            var view = convertView ?? LayoutInflater.From(context).Inflate(resource, parent, false);
+            var text = textViewResourceId == 0 ? view as TextView : view.FindViewById<TextView>(textViewResourceId);
+            if (text == null)
+                throw new Java.Lang.IllegalStateException("ArrayAdapter requires the resource ID to be a TextView");
+            text.Text = objects[position]?.ToString();
+            return view;
+        }
+
+        public Filter Filter => null;
+    }
+
+    public interface IFilterable : Android.Runtime.IJavaObject
+    {
+        Filter Filter { get; }
+    }
+
+    public abstract class Filter : Java.Lang.Object
+    {
+    }
+}

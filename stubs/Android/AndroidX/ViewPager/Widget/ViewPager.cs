@@ -1,0 +1,155 @@
+// Stand-in of Android for this project: androidx.viewpager.widget.ViewPager, pages from a
+// PagerAdapter, one shown at a time; setting the current item tells the page listeners.
+using Android.Content;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+
+namespace AndroidX.ViewPager.Widget
+{
+    public class ViewPager : ViewGroup
+    {
+        public const int ScrollStateIdle = 0;
+        public const int ScrollStateDragging = 1;
+        public const int ScrollStateSettling = 2;
+
+        readonly List<IOnPageChangeListener> listeners = new();
+        PagerAdapter adapter;
+        int currentItem;
+
+        public ViewPager(Context context) : base(context)
+        {
+        }
+
+        public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+        }
+
+        protected ViewPager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
+        public event EventHandler<PageSelectedEventArgs> PageSelected;
+
+        public event EventHandler<PageScrolledEventArgs> PageScrolled;
+
+        public event EventHandler<PageScrollStateChangedEventArgs> PageScrollStateChanged;
+
+        public virtual PagerAdapter Adapter
+        {
+            get => adapter;
+            set
+            {
+                if (adapter != null)
+                    Clear();
+                adapter = value;
+                currentItem = 0;
+                if (adapter != null)
+                {
+                    adapter.Pager = this;
+                    Populate();
+                }
+            }
+        }
+
+        public virtual int CurrentItem
+        {
+            get => currentItem;
+            set => SetCurrentItem(value, true);
+        }
+
+        public int OffscreenPageLimit { get; set; } = 1;
+
+        public int PageMargin { get; set; }
+
+        public virtual void SetCurrentItem(int item, bool smoothScroll)
+        {
+            var count = adapter?.Count ?? 0;
+            if (count == 0)
+                return;
+            item = Math.Clamp(item, 0, count - 1);
+            if (item == currentItem)
+                return;
+            currentItem = item;
+            adapter.SetPrimaryItem(this, item, items.TryGetValue(item, out var obj) ? obj : null);
+            foreach (var listener in listeners.ToList())
+                listener.OnPageSelected(item);
+            PageSelected?.Invoke(this, new PageSelectedEventArgs(item));
+        }
+
+        public void AddOnPageChangeListener(IOnPageChangeListener listener) => listeners.Add(listener);
+
+        public void RemoveOnPageChangeListener(IOnPageChangeListener listener) => listeners.Remove(listener);
+
+        public void ClearOnPageChangeListeners() => listeners.Clear();
+
+        public void SetPageTransformer(bool reverseDrawingOrder, IPageTransformer transformer)
+        {
+        }
+
+        readonly Dictionary<int, Java.Lang.Object> items = new();
+
+        // Every page is made (InstantiateItem) and kept.
+        internal void Populate()
+        {
+            Clear();
+            adapter.StartUpdate(this);
+            for (var i = 0; i < adapter.Count; i++)
+                items[i] = adapter.InstantiateItem(this, i);
+            if (adapter.Count > 0)
+                adapter.SetPrimaryItem(this, currentItem, items[currentItem]);
+            adapter.FinishUpdate(this);
+        }
+
+        void Clear()
+        {
+            foreach (var (position, item) in items)
+                adapter.DestroyItem(this, position, item);
+            items.Clear();
+        }
+
+        public interface IOnPageChangeListener : IJavaObject
+        {
+            void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels);
+
+            void OnPageSelected(int position);
+
+            void OnPageScrollStateChanged(int state);
+        }
+
+        public interface IPageTransformer : IJavaObject
+        {
+            void TransformPage(View page, float position);
+        }
+
+        public class PageSelectedEventArgs : EventArgs
+        {
+            public PageSelectedEventArgs(int position) => Position = position;
+
+            public int Position { get; }
+        }
+
+        public class PageScrolledEventArgs : EventArgs
+        {
+            public PageScrolledEventArgs(int position, float positionOffset, int positionOffsetPixels)
+            {
+                Position = position;
+                PositionOffset = positionOffset;
+                PositionOffsetPixels = positionOffsetPixels;
+            }
+
+            public int Position { get; }
+
+            public float PositionOffset { get; }
+
+            public int PositionOffsetPixels { get; }
+        }
+
+        public class PageScrollStateChangedEventArgs : EventArgs
+        {
+            public PageScrollStateChangedEventArgs(int state) => State = state;
+
+            public int State { get; }
+        }
+    }
+}

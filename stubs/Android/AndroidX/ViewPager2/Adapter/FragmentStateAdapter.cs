@@ -1,0 +1,70 @@
+// Stand-in of Android for this project: androidx.viewpager2.adapter.FragmentStateAdapter, pages
+// that are fragments: each page's fragment (CreateFragment) is added to the host's fragment
+// manager into its page's frame.
+using Android.Views;
+using Android.Widget;
+using AndroidX.Fragment.App;
+using AndroidX.RecyclerView.Widget;
+
+namespace AndroidX.ViewPager2.Adapter
+{
+    public abstract class FragmentStateAdapter : RecyclerView.Widget.RecyclerView.Adapter
+    {
+        static int nextFrameId = 0x00ff0000;
+        readonly FragmentManager fragmentManager;
+        readonly Dictionary<long, AndroidX.Fragment.App.Fragment> fragments = new();
+
+        protected FragmentStateAdapter(FragmentActivity fragmentActivity) : this(fragmentActivity.SupportFragmentManager, fragmentActivity.Lifecycle)
+        {
+        }
+
+        protected FragmentStateAdapter(AndroidX.Fragment.App.Fragment fragment) : this(fragment.ChildFragmentManager, fragment.Lifecycle)
+        {
+        }
+
+        protected FragmentStateAdapter(FragmentManager fragmentManager, global::AndroidX.Lifecycle.Lifecycle lifecycle)
+        {
+            this.fragmentManager = fragmentManager;
+            SetHasStableIds(true);
+        }
+
+        public abstract AndroidX.Fragment.App.Fragment CreateFragment(int position);
+
+        public override long GetItemId(int position) => position;
+
+        public virtual bool ContainsItem(long itemId) => itemId >= 0 && itemId < ItemCount;
+
+        public override RecyclerView.Widget.RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
+            => new FragmentViewHolder(new FrameLayout(parent.Context) { Id = nextFrameId++, LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent) });
+
+        public override void OnBindViewHolder(RecyclerView.Widget.RecyclerView.ViewHolder holder, int position)
+        {
+            var id = GetItemId(position);
+            if (!fragments.TryGetValue(id, out var fragment))
+                fragments[id] = fragment = CreateFragment(position);
+            var frame = (FrameLayout)holder.ItemView;
+            if (fragment.IsAdded)
+            {
+                if (fragment.View != null && fragment.View.Parent != frame)
+                {
+                    (fragment.View.Parent as ViewGroup)?.RemoveView(fragment.View);
+                    frame.AddView(fragment.View);
+                }
+                return;
+            }
+            fragmentManager.BeginTransaction().Add(0, fragment, "f" + id).CommitNow();
+            if (fragment.View != null)
+            {
+                (fragment.View.Parent as ViewGroup)?.RemoveView(fragment.View);
+                frame.AddView(fragment.View);
+            }
+        }
+
+        public sealed class FragmentViewHolder : RecyclerView.Widget.RecyclerView.ViewHolder
+        {
+            internal FragmentViewHolder(FrameLayout container) : base(container)
+            {
+            }
+        }
+    }
+}

@@ -41,6 +41,22 @@ namespace Nornetix.Core.Data.Common
         /// <summary>
         /// 57 lies between existing values; check for collisions before adding.
         /// </summary>
-        FlashCard = 57
+        FlashCard = 57,
+
+        // Content kinds the business logic's progress and content-id rules name; the numbers are
+        // ones the list above leaves unused.
+        Article = 11,
+        Card = 12,
+        Flashcards = 13,
+        Outline = 14,
+        Lecture = 16,
+        DependentProcedureSkill = 17,
+        ImobileCurriculum = 18,
+        QuizArticle = 19,
+        ClinicalQuestion = 20,
+        PeerReview = 26,
+        InterestingArticle = 27,
+        ClinicalPearl = 28,
+        ForumTopic = 29
     }
 }

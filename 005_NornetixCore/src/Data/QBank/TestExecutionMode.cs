@@ -7,6 +7,8 @@ namespace Nornetix.Core.Data.QBank
     {
         Testing = 0,
         Learning = 1,
-        TestingWithTips = 2
+        TestingWithTips = 2,
+        DryRun = 3,
+        Timed = 4
     }
 }

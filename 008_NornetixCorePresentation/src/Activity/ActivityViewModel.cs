@@ -151,7 +151,7 @@ namespace Nornetix.Core.Presentation.Activity
                 case ItemType.Topic:
                     _navigation.ShowTopic(item.Topic.AsObjectLink());
                     break;
-                case ItemType.StandaloneQuestion:
+                case ItemType.Question:
                     _navigation.ShowQuestion(item.Question.AsObjectLink());
                     break;
                 case ItemType.Video:

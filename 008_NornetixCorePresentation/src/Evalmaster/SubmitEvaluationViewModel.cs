@@ -126,9 +126,9 @@ namespace Nornetix.Core.Presentation.Evalmaster
             {
                 case EvaluationType.Faculty:
                     return Localizer.Localize("Select_Faculty");
-                case EvaluationType.Resident:
+                case EvaluationType.ResidentOrFellow:
                     return Localizer.Localize("Select_Resident_Or_Fellow");
-                case EvaluationType.CurrentTraineePeerEvaluation:
+                case EvaluationType.Optional:
                     return Localizer.Localize("Select_Person");
             }
 

@@ -34,12 +34,12 @@ namespace Nornetix.Core.Presentation.Groups
             /// </summary>
             protected override Node? Transform(GroupListingItem item)
             {
-                if (item.Type == ItemType.EventConnection)
+                if (item.Type == ItemType.EventsConnection)
                 {
-                    var node = new Node { NodeType = (int)ItemType.EventConnection, Data = item.EventConnection, Expanded = true };
+                    var node = new Node { NodeType = (int)ItemType.EventsConnection, Data = item.EventConnection, Expanded = true };
                     foreach (var @event in item.EventConnection!.Events)
                     {
-                        node.Children.Add(new Node { NodeType = (int)ItemType.Event, Data = @event });
+                        node.Children.AddNode(new Node { NodeType = (int)ItemType.Event, Data = @event });
                     }
 
                     return node;

@@ -5,27 +5,23 @@ namespace Nornetix.Core.Presentation.Mastery;
 public static class ItemTypeExtensions
 {
     /// <summary>
-    /// Maps item types to colour scales. Article and topic-news items share the Articles scale.
-    /// Unlisted types fall back to Self.
+    /// Maps item types to colour scales. Unlisted types fall back to Self.
     /// </summary>
     public static ProgressType ToProgressType(this ItemType itemType)
     {
         switch (itemType)
         {
-            case ItemType.Topics:
+            case ItemType.Topic:
                 return ProgressType.Topics;
-            case ItemType.Questions:
+            case ItemType.Question:
                 return ProgressType.Questions;
-            case ItemType.Articles:
-            case ItemType.TopicNewsArticles:
-                return ProgressType.Articles;
-            case ItemType.Videos:
+            case ItemType.Video:
                 return ProgressType.Videos;
-            case ItemType.Cases:
+            case ItemType.Case:
                 return ProgressType.Cases;
-            case ItemType.Cards:
+            case ItemType.FlashCard:
                 return ProgressType.Cards;
-            case ItemType.Tasks:
+            case ItemType.TaskList:
                 return ProgressType.Tasks;
             case ItemType.Faculty:
                 return ProgressType.Faculty;

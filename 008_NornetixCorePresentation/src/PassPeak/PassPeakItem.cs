@@ -77,7 +77,7 @@ namespace Nornetix.Core.Presentation.PassPeak
                     ItemType.Evidence => Localizer.Localize("Evidence"),
                     ItemType.Case => Localizer.Localize("Cases"),
                     ItemType.Video => Localizer.Localize("Videos"),
-                    ItemType.SkillTask => Localizer.Localize("SkillTasks"),
+                    ItemType.TaskList => Localizer.Localize("SkillTasks"),
                     ItemType.SelfMastery => Localizer.Localize("SelfMastery"),
                     ItemType.Assessment => Localizer.Localize("Assessment"),
                     ItemType.SkillsLog => Localizer.Localize("SkillLogs"),
@@ -180,7 +180,7 @@ namespace Nornetix.Core.Presentation.PassPeak
                     else 
                         SetProgressForItem(item, value.MedicalKnowledge.VideosProgress);
                     break;
-                case ItemType.SkillTask:
+                case ItemType.TaskList:
                     // For skill tasks, the highlight and note counts are reused for completed and
                     // total tasks.
                     SetProgressForItem(item, value.PatientCare.TaskProgress.GetProgress());
@@ -199,7 +199,7 @@ namespace Nornetix.Core.Presentation.PassPeak
                     item.NotExists = !item.keepVisible && !(value.PassPeakItemAdditionalInfo?.SkillLog != null);
                     item.Progress = value.PassPeakItemAdditionalInfo?.SkillLogProgress ?? 0;
                     break;
-                case ItemType.Flashcard:
+                case ItemType.FlashCard:
                     item.Counts = (value.PassPeakItemAdditionalInfo?.FlashCardsFocusCount ?? 0, value.PassPeakItemAdditionalInfo?.FlashCardsAllCount ?? 0);
                     break;
             };

@@ -11,6 +11,9 @@ using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Maps;
 using MapSectionEntry = Nornetix.Core.BusinessLogic.SkillMaster.Pass.MapSectionEntry;
+using MapChapterEntry = Nornetix.Core.BusinessLogic.SkillMaster.Pass.MapChapterEntry;
+using MapSpecialityNode = Nornetix.Core.BusinessLogic.SkillMaster.Pass.MapSpecialityNode;
+using TechniqueGuideMap = Nornetix.Core.BusinessLogic.SkillMaster.Pass.TechniqueGuideMap;
 
 namespace Nornetix.Core.Presentation.SkillMaster;
 

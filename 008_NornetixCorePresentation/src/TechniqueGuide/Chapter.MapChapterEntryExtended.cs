@@ -1,6 +1,7 @@
 using System;
 using Nornetix.Core.BusinessLogic.SkillMaster;
 using Nornetix.Core.BusinessLogic.SkillMaster.Pass;
+using MapChapterEntry = Nornetix.Core.BusinessLogic.SkillMaster.MapChapterEntry;
 
 namespace Nornetix.Core.Presentation.TechniqueGuide
 {

@@ -18,14 +18,13 @@ namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByDateAnaly
         {
             return type switch
             {
-                Nornetix.Core.Data.PassStatistics.DailyActivityReportType.TestMaster => "TestMaster",
-                Nornetix.Core.Data.PassStatistics.DailyActivityReportType.PatientCare => "Patient Care Activity",
-                Nornetix.Core.Data.PassStatistics.DailyActivityReportType.EvalMaster => "EvalMaster",
+                Nornetix.Core.Data.PassStatistics.DailyActivityReportType.Mse => "TestMaster",
+                Nornetix.Core.Data.PassStatistics.DailyActivityReportType.CptCode => "Patient Care Activity",
+                Nornetix.Core.Data.PassStatistics.DailyActivityReportType.Eval => "EvalMaster",
                 Nornetix.Core.Data.PassStatistics.DailyActivityReportType.Combined => "Combined",
                 Nornetix.Core.Data.PassStatistics.DailyActivityReportType.Notifications => "Notifications",
-                Nornetix.Core.Data.PassStatistics.DailyActivityReportType.CTP => "CTP",
                 Nornetix.Core.Data.PassStatistics.DailyActivityReportType.Procedure => "Procedure",
-                Nornetix.Core.Data.PassStatistics.DailyActivityReportType.KA => "Knowledge Activity",
+                Nornetix.Core.Data.PassStatistics.DailyActivityReportType.Knowledge => "Knowledge Activity",
                 _ => "N/A"
             };
         }

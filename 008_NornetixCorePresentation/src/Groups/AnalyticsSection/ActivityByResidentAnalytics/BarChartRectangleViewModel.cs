@@ -44,8 +44,8 @@ public class BarChartViewModel
             Endpoint = new UniversalChartUriTemplate(
                 "pass_analytics",
                 style == Style.Material
-                    ? IGoogleChartViewModel.ChartSdk.Material
-                    : IGoogleChartViewModel.ChartSdk.Visualization)
+                    ? IGoogleChartViewModel.ChartSdk.Bars
+                    : IGoogleChartViewModel.ChartSdk.Core)
         };
     }
     

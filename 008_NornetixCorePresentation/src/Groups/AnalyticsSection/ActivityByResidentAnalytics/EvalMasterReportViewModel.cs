@@ -26,7 +26,7 @@ public class EvalMasterReportViewModel : IReportViewModel
         CompositeDisposable subscriptions,
         INavigationService navigation)
     {
-        ReportType  = ActivityByResidentReportType.EvalMaster;
+        ReportType  = ActivityByResidentReportType.Eval;
 
         // The loader and error flags follow the fetch, and after one success, later Fetch or
         // Reload calls do nothing.

@@ -54,7 +54,7 @@ namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByResidentA
             ITenantProvider tenant,
             CompositeDisposable subscriptions)
         {
-            ReportType = ActivityByResidentReportType.NOTIFICATIONS;
+            ReportType = ActivityByResidentReportType.Notifications;
             Periods = Array.Empty<PeriodViewModel>();
             
             // Wrapper order matters: ShowLoader and ShowError sit inside RunOnceIfSuccess, so once

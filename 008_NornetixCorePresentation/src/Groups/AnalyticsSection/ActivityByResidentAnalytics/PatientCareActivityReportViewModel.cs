@@ -62,7 +62,7 @@ namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByResidentA
             CompositeDisposable subscriptions,
             INavigationService navigation)
         {
-            ReportType = ActivityByResidentReportType.PATIENT_CARE_ACTIVITY;
+            ReportType = ActivityByResidentReportType.CptCode;
             
             // Same wrapper order as the notifications report: once a load succeeds, further Fetch
             // and Reload calls do nothing, and errors surface only through the failed subject.

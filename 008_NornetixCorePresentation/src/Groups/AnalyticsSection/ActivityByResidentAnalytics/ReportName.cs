@@ -44,15 +44,14 @@ namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByResidentA
         {
             return type switch
             {
-                ActivityByResidentReportType.TEST_MASTER => "TestMaster",
-                ActivityByResidentReportType.PATIENT_CARE_ACTIVITY => "Patient Care Activity",
-                ActivityByResidentReportType.EVAL_MASTER => "EvalMaster",
-                ActivityByResidentReportType.COMBINED => "Combined",
-                ActivityByResidentReportType.NOTIFICATIONS => "Notifications",
-                ActivityByResidentReportType.COMBINED_TEST_MASTER_EVAL_MASTER_MOCK_TEST => "CTP",
-                ActivityByResidentReportType.PROCEDURE => "Procedure",
-                ActivityByResidentReportType.KNOWLEDGE_ACTIVITY => "Knowledge Activity",
-                ActivityByResidentReportType.TIME_SPENT => "Time Spent",
+                ActivityByResidentReportType.Mse => "TestMaster",
+                ActivityByResidentReportType.CptCode => "Patient Care Activity",
+                ActivityByResidentReportType.Eval => "EvalMaster",
+                ActivityByResidentReportType.Combined => "Combined",
+                ActivityByResidentReportType.Notifications => "Notifications",
+                ActivityByResidentReportType.Procedure => "Procedure",
+                ActivityByResidentReportType.Knowledge => "Knowledge Activity",
+                ActivityByResidentReportType.Time => "Time Spent",
                 _ => "N/A"
             };
         }

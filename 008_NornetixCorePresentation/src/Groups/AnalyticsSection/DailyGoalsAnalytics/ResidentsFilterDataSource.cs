@@ -11,9 +11,9 @@ public class ResidentsFilterDataSource : LocalizableEnumDataSource<ActivityFilte
 {
     public ResidentsFilterDataSource() : base(
         new Localizable<ActivityFilter>(ActivityFilter.All, "All Residents"),
-        new Localizable<ActivityFilter>(ActivityFilter.UndoneLearn, "Undone Learn"),
-        new Localizable<ActivityFilter>(ActivityFilter.IncompleteReinforce, "Incomplete Reinforce"),
-        new Localizable<ActivityFilter>(ActivityFilter.AllIncomplete, "All Incomplete"))
+        new Localizable<ActivityFilter>(ActivityFilter.Learn, "Undone Learn"),
+        new Localizable<ActivityFilter>(ActivityFilter.Reinforcement, "Incomplete Reinforce"),
+        new Localizable<ActivityFilter>(ActivityFilter.LearnAndReinforcement, "All Incomplete"))
     {
     }
 }

@@ -35,6 +35,6 @@ namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByResidentA
     protected override Task<ActivityByResidentPeriodData[]> GetDataAsync(int groupId, int months, CancellationToken ct)
       => api.PassAnalytics.GetActivityByResidentChartsForPointsSystem( tenant.Current.Id, groupId, months, ct);
   
-    public override ActivityByResidentReportType ReportType => ActivityByResidentReportType.Mastery;
+    public override ActivityByResidentReportType ReportType => ActivityByResidentReportType.SelfMastery;
   }
 }

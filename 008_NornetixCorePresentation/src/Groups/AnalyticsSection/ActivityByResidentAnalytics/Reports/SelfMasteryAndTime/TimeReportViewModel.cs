@@ -40,6 +40,6 @@ namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByResidentA
     protected override Task<ActivityByResidentPeriodData[]> GetDataAsync(int groupId, int months, CancellationToken ct)
       => api.PassAnalytics.GetActivityByResidentChartsForLearningTime(tenant.Current.Id, groupId, months, ct);
   
-    public override ActivityByResidentReportType ReportType => ActivityByResidentReportType.Times;
+    public override ActivityByResidentReportType ReportType => ActivityByResidentReportType.Time;
   }
 }

@@ -19,7 +19,7 @@ public class DrawLinearChartScript : IChartScript
                     }}
 
                     google.charts.setOnLoadCallback(function () {{
-                        drawChartWithOptions({JsonConvert.SerializeObject(data, Formatting.Indented)}, {options});
+                        drawChartWithOptions({JsonConvert.SerializeObject(data, Newtonsoft.Json.Formatting.Indented)}, {options});
                     }});
                 ";
     }

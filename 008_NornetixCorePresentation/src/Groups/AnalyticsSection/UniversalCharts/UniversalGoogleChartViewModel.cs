@@ -3,7 +3,6 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Logging;
-using Nornetix.Core.Presentation.Extensions;
 
 namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.UniversalCharts;
 
@@ -33,7 +32,7 @@ public class UniversalGoogleChartViewModel : IGoogleChartViewModel
 
         // Options are read when the data arrives, so a script and options set just before the data
         // go with it.
-        data.CombineLatest(width.DistinctUntilChanged(), (d, w) => new IGoogleChartViewModel.ChartInfo
+        subscriptions.Add(data.CombineLatest(width.DistinctUntilChanged(), (d, w) => new IGoogleChartViewModel.ChartInfo
             {
                 Data = d,
                 Options = Options.Set("width", w)
@@ -46,8 +45,7 @@ public class UniversalGoogleChartViewModel : IGoogleChartViewModel
                 }
 
                 info.OnNext(x);
-            })
-            .InScopeOf(subscriptions);
+            }));
     }
 
     public int Width

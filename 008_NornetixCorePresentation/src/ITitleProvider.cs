@@ -12,4 +12,11 @@ namespace Nornetix.Core.Presentation
     {
         string Subtitle { get; }
     }
+
+    /// <summary>
+    /// A title shown with a subtitle under it.
+    /// </summary>
+    public interface ICompositeTitleProvider : ITitleProvider, ISubtitleProvider
+    {
+    }
 }

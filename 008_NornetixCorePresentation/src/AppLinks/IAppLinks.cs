@@ -22,10 +22,9 @@ public interface IAppLinks
 {
     bool CanHandle(Uri url);
     /// <summary>
-    /// Returns the resolved page paired with a string; the string's meaning is defined by the
-    /// implementation.
+    /// Returns the site the URL belongs to and the page it opens.
     /// </summary>
-    Task<(string, NavItem)> Resolve(Uri url);
+    Task<(string SiteId, NavItem Link)> Resolve(Uri url);
 }
 
 /// <summary>

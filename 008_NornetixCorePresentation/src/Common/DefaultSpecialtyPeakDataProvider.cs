@@ -17,7 +17,7 @@ public class DefaultSpecialtyPeakDataProvider : ISpecialtyPeakDataProvider
     /// <summary>
     /// The specialty is cast to ObjectLink to get the Id that the service uses.
     /// </summary>
-    public IObservable<SpecialtyItem> GetAndWatchData(Nornetix.Core.BusinessLogic.Speciality specialty)
+    public IObservable<Nornetix.Core.Data.PassPeak.SpecialtyItem> GetAndWatchData(Nornetix.Core.BusinessLogic.Speciality specialty)
     {
         return service.GetAndWatchSpecialty(((ObjectLink)specialty).Id);
     }

@@ -308,7 +308,7 @@ namespace Nornetix.Core.Presentation.SideMenu.MainMenu
 			return menuItems;
 		}
 
-		private static IObservable<Unit> GetSiteUpdatesOf(Session session)
+		private static IObservable<Unit> GetSiteUpdatesOf(BusinessLogic.Session session)
 		{
 			return Observable
 				.FromEventPattern(e => session.SiteChanged += e, e => session.SiteChanged -= e)

@@ -1,7 +1,8 @@
 namespace Nornetix.Core.Presentation.Cases.PostNewCase;
 
 /// <summary>
-/// Navigation parameters handed over as the same object in memory, never serialized.
+/// Marks navigation parameters that are handed to the next screen as the same instance rather than
+/// serialized.
 /// </summary>
 public interface IPassByReference
 {

@@ -1,9 +1,8 @@
-namespace Nornetix.Core.Presentation.Cases.PostNewCase.Fields
+namespace Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
+
+/// <summary>
+/// Marks a search result that holds items.
+/// </summary>
+public interface ISuccessSearchResult
 {
-    /// <summary>
-    /// Marks a search result that found hits, whatever form they take.
-    /// </summary>
-    public interface ISuccessSearchResult
-    {
-    }
 }

@@ -1,13 +1,11 @@
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 
 /// <summary>
-/// A value with the text a picker shows for it. Undefined is the shared "nothing chosen" item.
+/// A value with the text that shows it to the user.
 /// </summary>
 public class Localizable<T> : ILocalizable
 {
     private readonly string text;
-
-    public static Localizable<T> Undefined { get; } = new(default, string.Empty);
 
     public Localizable(T value, string text)
     {
@@ -15,9 +13,17 @@ public class Localizable<T> : ILocalizable
         this.text = text;
     }
 
+    /// <summary>
+    /// The placeholder for no selection; for enums its value is cast from -1, outside the listed
+    /// members.
+    /// </summary>
+    public static Localizable<T> Undefined { get; } = new(
+        typeof(T).IsEnum ? (T)System.Enum.ToObject(typeof(T), -1) : default!,
+        string.Empty);
+
     public T Value { get; }
 
-    public string ToLocalizedString() => text;
+    public virtual string ToLocalizedString() => text;
 
-    public override string ToString() => text;
+    public override string ToString() => ToLocalizedString();
 }

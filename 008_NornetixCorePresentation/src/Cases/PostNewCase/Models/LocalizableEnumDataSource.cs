@@ -1,20 +1,12 @@
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 
 /// <summary>
-/// Offers the given values, in the given order, with their display texts.
+/// A fixed list of labelled values with Localizable{T}.Undefined for no selection.
 /// </summary>
-public class LocalizableEnumDataSource<T> : IDataSource<Localizable<T>>
+public class LocalizableEnumDataSource<T> : DataSource<Localizable<T>>
 {
     public LocalizableEnumDataSource(params Localizable<T>[] items)
-    {
-        Items = items;
-    }
-
-    public Localizable<T> Undefined => Localizable<T>.Undefined;
-
-    public Localizable<T>[] Items { get; }
-
-    public void Dispose()
+        : base(Localizable<T>.Undefined, items)
     {
     }
 }

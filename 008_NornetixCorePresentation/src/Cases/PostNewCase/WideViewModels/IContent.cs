@@ -1,7 +1,7 @@
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.WideViewModels;
 
 /// <summary>
-/// What a box shows as its content; ITextContent is the plain-text kind.
+/// The content shown inside a box; the view picks its look from the concrete interface.
 /// </summary>
 public interface IContent
 {

@@ -6,6 +6,14 @@ namespace Nornetix.CrossCutting.Extensions
 {
     public static class EnumerableExtensions
     {
+        public static void ForEach<T>(this IEnumerable<T> self, Action<T> action)
+        {
+            foreach (var item in self)
+            {
+                action(item);
+            }
+        }
+
         /// <summary>
         /// Pairs each item with its zero-based position.
         /// </summary>

@@ -14,4 +14,13 @@ public record ActivityByResidentPeriodData
     public List<ChartRowDescriptionData> Description { get; set; } = new();
     public List<ArrayList> Data { get; set; } = new();
     public List<UserInfo> NotEnteredUsers { get; set; } = new();
+
+    /// <summary>
+    /// A copy whose descriptions and rows can be changed without touching this one.
+    /// </summary>
+    public ActivityByResidentPeriodData DeepClone() => this with
+    {
+        Description = Description.Select(x => x with { }).ToList(),
+        Data = Data.Select(x => new ArrayList(x)).ToList()
+    };
 }

@@ -2,7 +2,6 @@ using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.Activity;
 using Nornetix.Core.Data.Articles;
 using Nornetix.Core.Data.Common;
-using Nornetix.Core.HttpServices.Extentions;
 using Nornetix.Core.HttpServices.Tools;
 using Nornetix.Core.Http.Misc;
 using RestSharp.Portable;

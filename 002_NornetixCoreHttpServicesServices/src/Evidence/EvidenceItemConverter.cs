@@ -34,9 +34,9 @@ namespace Nornetix.Core.HttpServices.Services.Evidence
 
             switch (jObject["ItemType"].ToObject<EvidenceListItemEnum>())
             {
-                case EvidenceListItemEnum.Post:
+                case EvidenceListItemEnum.Evidence:
                     return jObject.ToObject<PostItem>();
-                case EvidenceListItemEnum.Ifootprint:
+                case EvidenceListItemEnum.EFootPrint:
                     return jObject.ToObject<EFootprintItem>();
                 // Any other item type throws.
                 default:

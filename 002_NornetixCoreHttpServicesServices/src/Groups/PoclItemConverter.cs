@@ -38,9 +38,9 @@ namespace Nornetix.Core.HttpServices.Services.Groups
             {
                 case CmePoclActivityEnum.EvidenceVoted:
                     return jObject.ToObject<EvidenceVotedActivityItem>();
-                case CmePoclActivityEnum.CommentPosted:
+                case CmePoclActivityEnum.CommentWithEvidence:
                     return jObject.ToObject<CommentWithEvidenceActivityItem>();
-                case CmePoclActivityEnum.CaseCommentPosted:
+                case CmePoclActivityEnum.CaseVoteWithEvidence:
                     return jObject.ToObject<CaseVoteWithEvidenceActivityItem>();
                 case CmePoclActivityEnum.CaseVoted:
                     return jObject.ToObject<CaseVotedActivityItem>();

@@ -48,12 +48,12 @@ namespace Nornetix.Core.HttpServices.Services.Poll
             return response.Data;
         }
 
-        public async Task<PollItem> GetPoll(Tenant tenant, string id, CancellationToken ct)
+        public async Task<Data.Polls.PollItem> GetPoll(Tenant tenant, string id, CancellationToken ct)
         {
             var request = new RestRequest(tenant.Url("api/poll/{id}"), HttpMethod.Get)
                             .AddUrlSegment("id", id);
 
-            var response = await ExecuteRequestToProtectedUrl<PollItem>(request, ct);
+            var response = await ExecuteRequestToProtectedUrl<Data.Polls.PollItem>(request, ct);
 
             return response.Data;
         }

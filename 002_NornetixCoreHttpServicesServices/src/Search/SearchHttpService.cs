@@ -9,7 +9,6 @@ using Nornetix.Core.BusinessLogic.Search;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Searching;
 using Nornetix.Core.Http.Misc;
-using Nornetix.Core.HttpServices.Extentions;
 using Nornetix.CrossCutting.Extensions;
 using RestSharp.Portable;
 
@@ -34,10 +33,10 @@ namespace Nornetix.Core.HttpServices.Services.Search
 
             if (sortFilter != null)
             {
-                // Sort and order are sent together; any value other than Desc becomes "asc".
+                // Sort and order are sent together; order 0 is "desc", any other value becomes "asc".
                 request.AddQueryParameter("sort", sortFilter.SortUrlParamName);
 
-                request.AddQueryParameter(@"order", sortFilter.SortOrder == ListSortDirection.Desc ? "desc" : "asc");
+                request.AddQueryParameter(@"order", sortFilter.SortOrder == 0 ? "desc" : "asc");
             }
 
             request.AddTakeOptions(options);
@@ -63,7 +62,7 @@ namespace Nornetix.Core.HttpServices.Services.Search
             {
                 request.AddQueryParameter("sort", sortFilter.SortUrlParamName);
 
-                request.AddQueryParameter(@"order", sortFilter.SortOrder == ListSortDirection.Desc ? "desc" : "asc");
+                request.AddQueryParameter(@"order", sortFilter.SortOrder == 0 ? "desc" : "asc");
             }
 
             request.AddTakeOptions(options);
@@ -106,7 +105,7 @@ namespace Nornetix.Core.HttpServices.Services.Search
             {
                 request.AddQueryParameter("sort", sortFilter.SortUrlParamName);
 
-                request.AddQueryParameter(@"order", sortFilter.SortOrder == ListSortDirection.Desc ? "desc" : "asc");
+                request.AddQueryParameter(@"order", sortFilter.SortOrder == 0 ? "desc" : "asc");
             }
 
             request.AddTakeOptions(options);

@@ -8,7 +8,7 @@ namespace Nornetix.Core.HttpServices.Helpers;
 
 public static class AttachmentsHelper
 {
-    public static void AddAttachmentFilesParameters(IRestRequest request, INote<INoteAttachment> note)
+    public static void AddAttachmentFilesParameters(this IRestRequest request, INote<INoteAttachment> note)
     {
         // Attachments with no file name are skipped and add no part to the request.
         var attachments = note.NoteAttachments.Where(att => !string.IsNullOrEmpty(att.FileName));

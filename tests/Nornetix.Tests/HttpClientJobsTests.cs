@@ -1,10 +1,12 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using Nornetix.Core.BusinessLogic.Evidence;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Http;
 using Nornetix.Core.Http.Misc;
 using Nornetix.Core.Http.Resources;
+using Nornetix.Core.HttpServices.Services.Evidence;
 using Nornetix.Core.Infrastructure.Exceptions;
 using Xunit;
 
@@ -106,6 +108,19 @@ public class HttpClientJobsTests : IDisposable
         var e = await Assert.ThrowsAsync<ServiceException>(() => AnonymousContentSettings());
 
         Assert.IsType<WebException>(e.InnerException);
+    }
+
+    [Fact]
+    public async Task EvidenceFeed_ReadsEachItemAsTheKindItsItemTypeNames()
+    {
+        _respond = (_, _) => (200, "{\"Total\":2,\"Items\":[{\"Id\":1,\"ItemType\":0,\"PostId\":9},{\"Id\":2,\"ItemType\":1}]}");
+        var client = new Client(_baseUrl) { Converters = { new EvidenceItemConverter() } };
+
+        var page = (await client.ExecuteRequest<TakeResult<EvidenceItem>>(
+            new RestSharp.Portable.RestRequest("2/api/evidence/list"), CancellationToken.None)).Data;
+
+        Assert.Equal(9, Assert.IsType<PostItem>(page.Items[0]).PostId);
+        Assert.IsType<EFootprintItem>(page.Items[1]);
     }
 
     private async Task<ContentSettings> AnonymousContentSettings()

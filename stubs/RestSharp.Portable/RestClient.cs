@@ -103,7 +103,7 @@ namespace RestSharp.Portable
             using var httpClient = HttpClientFactory.CreateClient(this, request);
             using var result = await httpClient.SendAsync(message, ct).ConfigureAwait(false);
             var bytes = await result.Content.ReadAsByteArrayAsync(ct).ConfigureAwait(false);
-            return new RestResponse(request, result.StatusCode, bytes, result.Headers, result.Content.Headers.ContentType?.MediaType);
+            return new RestResponse(result.StatusCode, bytes, result.Headers, result.Content.Headers.ContentType?.MediaType);
         }
 
         private HttpRequestMessage BuildMessage(IRestRequest request)

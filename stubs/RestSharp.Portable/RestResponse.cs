@@ -7,8 +7,6 @@ namespace RestSharp.Portable
 {
     public interface IRestResponse
     {
-        IRestRequest Request { get; }
-
         HttpStatusCode StatusCode { get; }
 
         bool IsSuccess { get; }
@@ -27,16 +25,13 @@ namespace RestSharp.Portable
 
     public class RestResponse : IRestResponse
     {
-        public RestResponse(IRestRequest request, HttpStatusCode statusCode, byte[] rawBytes, HttpResponseHeaders headers, string contentType)
+        public RestResponse(HttpStatusCode statusCode, byte[] rawBytes, HttpResponseHeaders headers, string contentType)
         {
-            Request = request;
             StatusCode = statusCode;
             RawBytes = rawBytes;
             Headers = headers;
             ContentType = contentType;
         }
-
-        public IRestRequest Request { get; }
 
         public HttpStatusCode StatusCode { get; }
 
@@ -55,7 +50,7 @@ namespace RestSharp.Portable
     public class RestResponse<T> : RestResponse, IRestResponse<T>
     {
         public RestResponse(RestResponse response, T data)
-            : base(response.Request, response.StatusCode, response.RawBytes, response.Headers, response.ContentType)
+            : base(response.StatusCode, response.RawBytes, response.Headers, response.ContentType)
         {
             Data = data;
         }

@@ -5,7 +5,6 @@ using Nornetix.Core.Data.LearningGoals;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Common;
 using Microsoft.Toolkit.Mvvm.Input;
-using IModalHandle = Nornetix.Core.Presentation.Settings.IModalHandle;
 using Nornetix.Core.Infrastructure.Analytics;
 
 namespace Nornetix.Core.Presentation.LearningGoals;
@@ -17,7 +16,7 @@ public class WeekContentViewModel : ReactiveViewModel, IScreen, IHasInitializer<
     private readonly InfiniteCollectionEx<TopicCard>? weekTopicsContent;
     private Params parameters = null!;
 
-    public IModalHandle? ModalHandle { get; set; }
+    public Nornetix.Core.Presentation.Settings.IModalHandle? ModalHandle { get; set; }
 
     public ICommand Close { get; }
     public IRelayCommand<TopicCard> ShowTopic { get; set; }

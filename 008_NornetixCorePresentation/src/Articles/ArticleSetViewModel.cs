@@ -30,7 +30,7 @@ public class ArticleSetViewModel : ViewModel, IHasInitializer<ArticleSet>, ITrac
 	private bool isLoaded;
 	private readonly List<ContentSegment> segments = new();
 	/// <summary>
-	/// Index 2 maps to SortMode.Newest ("Date"), the default sort.
+	/// Index 2 maps to SortMode.Date ("Date"), the default sort.
 	/// </summary>
 	private int sortModeIndex = 2;
 	private bool isInitialized;
@@ -179,9 +179,9 @@ public class ArticleSetViewModel : ViewModel, IHasInitializer<ArticleSet>, ITrac
 
 	private SortMode GetMode(int index) => index switch
 	{
-		0 => SortMode.EfScore,
-		1 => SortMode.Level,
-		_ => SortMode.Newest,
+		0 => SortMode.Evidence,
+		1 => SortMode.L1L2,
+		_ => SortMode.Date,
 	};
 
 	public Screen GetScreenInfo()

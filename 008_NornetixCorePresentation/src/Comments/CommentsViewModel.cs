@@ -12,6 +12,7 @@ using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
+using CommentAttachment = Nornetix.Core.Data.Comments.CommentAttachment;
 using System;
 using System.Collections.Generic;
 using System.Reactive.Linq;

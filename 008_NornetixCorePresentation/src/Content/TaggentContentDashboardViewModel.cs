@@ -62,7 +62,7 @@ namespace Nornetix.Core.Presentation.Content
             { ItemType.Card, Tuple.Create("ID", "Question / Topic") },
             { ItemType.Question, Tuple.Create("Code", "Stem / Topic") },
             { ItemType.Article, Tuple.Create("PMID", "Title / Topic") },
-            { ItemType.QPS, Tuple.Create("ID", "Title / Topic") },
+            { ItemType.Case, Tuple.Create("ID", "Title / Topic") },
             { ItemType.Video, Tuple.Create("ID", "Title / Topic") },
             { ItemType.Podcast, Tuple.Create("ID", "Title / Topic") },
             { ItemType.TechniqueGuide, Tuple.Create("ID", "Technique / Chapter") },
@@ -238,7 +238,7 @@ namespace Nornetix.Core.Presentation.Content
         private ContentItemModel GetItemModel(ContentItem item)
         {
             string disabledReason = null;
-            // Kinds not listed here, such as Card, QPS and TechniqueGuide, get no disabled reason,
+            // Kinds not listed here, such as Card, Case and TechniqueGuide, get no disabled reason,
             // so mastery editing is left enabled.
             switch(item.ContentId.ItemType)
             {

@@ -39,6 +39,7 @@ using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Data.Primitives;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.CrossCutting.Logging;
+using User = Nornetix.Core.BusinessLogic.Account.User;
 using Microsoft.Toolkit.Mvvm.Input;
 
 #pragma warning disable CA1309

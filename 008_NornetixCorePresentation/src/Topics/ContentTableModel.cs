@@ -34,7 +34,7 @@ namespace Nornetix.Core.Presentation.Topics
 
             Images = new ContentTableSection(importanceLevels, complexityLevels)
             {
-                ContentType = ItemType.CaseMedia,
+                ContentType = ItemType.Image,
                 Name = "Images"
             };
             Questions = new ContentTableSection(importanceLevels, complexityLevels)

@@ -20,6 +20,8 @@ using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.PassPeak;
+using MedicalKnowledge = Nornetix.Core.Presentation.PassPeak.MedicalKnowledge;
+using PatientCare = Nornetix.Core.Presentation.PassPeak.PatientCare;
 
 namespace Nornetix.Core.Presentation.Topics
 {

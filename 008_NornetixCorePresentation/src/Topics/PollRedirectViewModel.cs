@@ -55,7 +55,7 @@ namespace Nornetix.Core.Presentation.Topics
                 {
                     // Only case reports can be opened as a poll's parent; any other parent type
                     // shows "Not supported" and goes back.
-                    if (iD.ItemType == ItemType.CaseReport)
+                    if (iD.ItemType == ItemType.Case)
                         navigation.Navigate<CaseViewModel>(new CaseViewModel.Parameters
                             {
                                 Link = new ObjectLink(iD.ItemGuid.ToString()),

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using Nornetix.Core.BusinessLogic.Note;
 using Nornetix.Core.BusinessLogic.Topics.Models;
 using Nornetix.Core.BusinessLogic.TopicNotes.TopicNotesService.Interface;
-using Nornetix.Core.Presentation.Notes.NotesCollection;
+using static Nornetix.Core.Presentation.Notes.NotesCollection;
 
 namespace Nornetix.Core.Presentation.Topics
 {

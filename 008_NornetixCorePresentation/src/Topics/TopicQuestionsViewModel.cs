@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using QuestionsSet = Nornetix.Core.Data.Qbank.QuestionsSet;
 
 namespace Nornetix.Core.Presentation.Topics;
 

@@ -66,8 +66,8 @@ namespace Nornetix.Core.Presentation.Videos
         }
 
         public ContentOrder[] Modes { get; } = {
-            ContentOrder.DateDescending,
-            ContentOrder.Popularity,
+            ContentOrder.Recent,
+            ContentOrder.Popular,
         };
 
         public ContentOrder Mode

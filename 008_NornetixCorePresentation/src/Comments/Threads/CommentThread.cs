@@ -60,7 +60,7 @@ public partial class CommentThread : IDisposable
     private readonly CompositeDisposable threadScope = new ();
 
 
-    public SortMode SortMode { get; init; } = SortMode.MostRecent;
+    public SortMode SortMode { get; init; } = SortMode.Recent;
     public CommentsConfiguration DisplayConfig { get; } = new ()
     {
         ShowReply = true
@@ -1087,7 +1087,7 @@ public partial class CommentThread : IDisposable
     {
         // Newest-first places new comments at the front; otherwise after the last comment or
         // preview child.
-        return sort == SortMode.MostRecent
+        return sort == SortMode.Recent
             ? 0
             : (parent.Children.LastOrDefault(n => n.NodeType == CommentNode || n.NodeType == CommentPreviewNode)?.Index ?? -1) + 1;
     }

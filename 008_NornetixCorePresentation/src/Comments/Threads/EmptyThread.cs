@@ -36,7 +36,7 @@ public static class EmptyThread
             bool collapse,
             int take,
             int depth = -1,
-            SortMode sort = SortMode.ByDate)
+            SortMode sort = SortMode.Recent)
         {
             return Observable.Empty<CommentRange>();
         }

@@ -26,5 +26,5 @@ public interface ICommentThreadEngine
         bool collapse,
         int take,
         int depth = -1,
-        SortMode sort = SortMode.Newer); 
+        SortMode sort = SortMode.Recent); 
 }

@@ -328,7 +328,7 @@ public class SampleThreadEngine : ICommentThreadEngine
     {
       string GetSegmentFor(CommentNode c, SortMode sort)
       {
-        if (sort == SortMode.Newest)
+        if (sort == SortMode.Recent)
         {
           return $"{int.MaxValue - c.Id:X8}";
         }

@@ -1,4 +1,3 @@
-using AutomaticTypeMapper;
 using Nornetix.Core.Data.Cases;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.Resources;

@@ -1,6 +1,5 @@
 using System.Reactive.Disposables;
 using System.Reactive.Subjects;
-using AutomaticTypeMapper;
 using Nornetix.Core.BusinessLogic.Evidence;
 using Nornetix.Core.BusinessLogic.Search;
 using Nornetix.Core.Data.Cases;

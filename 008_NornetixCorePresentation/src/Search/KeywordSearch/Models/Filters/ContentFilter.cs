@@ -14,7 +14,7 @@ public class ContentFilter
     private Dictionary<ItemType, string> ContentFiltersNames { get; } = new()
     {
         { ItemType.Topic, "Topics" },
-        { ItemType.Technique, "Techniques" },
+        { ItemType.TechniqueGuide, "Techniques" },
         { ItemType.Question, "Questions" },
         { ItemType.Evidence, "Evidence" },
         { ItemType.Case, "Cases" },

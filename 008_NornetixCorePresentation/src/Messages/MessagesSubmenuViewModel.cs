@@ -21,9 +21,9 @@ namespace Nornetix.Core.Presentation.Messages
 
         public MessagesSubmenuItem[] Items { get; } = new MessagesSubmenuItem[]
         {
-            new MessagesSubmenuItem(MessageType.INBOX, "Inbox"),
-            new MessagesSubmenuItem(MessageType.SENT, "Sent"),
-            new MessagesSubmenuItem(MessageType.DELETED, "Deleted")
+            new MessagesSubmenuItem(MessageType.Inbox, "Inbox"),
+            new MessagesSubmenuItem(MessageType.Sent, "Sent"),
+            new MessagesSubmenuItem(MessageType.Deleted, "Deleted")
         };
 
         private readonly INavigationService _navigation;

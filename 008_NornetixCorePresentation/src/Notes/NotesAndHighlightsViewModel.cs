@@ -328,16 +328,16 @@ namespace Nornetix.Core.Presentation.Notes
             // Only highlights open a target; a topic note and unknown types do nothing.
             switch ((NoteType)item.NoteType)
             {
-                case NoteType.TopicHighlight:
+                case NoteType.Topic:
                     _navigation.ShowTopicNote(new ObjectLink(item.TopicId.ToString(), item.TopicTitle), item.NoteId);
                     break;
                 case NoteType.TopicNote:
                     break;
-                case NoteType.TestQuestionHighlight:
+                case NoteType.TestQuestion:
                     // Questions have no title, so the link text is built from the question id.
                     _navigation.ShowQuestionNote(new ObjectLink(item.TestQuestionId.ToString(), $"QID {item.TestQuestionId}"), item.NoteId);
                     break;
-                case NoteType.ArticleHighlight:
+                case NoteType.Evidence:
                     // Articles are linked by post id only, without a title.
                     _navigation.ShowArticleNote(new ObjectLink(item.PostId.ToString(), null), item.NoteId);
                     break;
@@ -354,21 +354,21 @@ namespace Nornetix.Core.Presentation.Notes
                 // only text, date and attachments before saving. A topic note is not saved.
                 switch (noteContainer.NoteType)
                 {
-                    case NoteType.TestQuestionHighlight:
+                    case NoteType.TestQuestion:
                         var testModelNote = await _testQuestionNotesService.GetTestQuestionNoteAsync(noteContainer.Note.NoteId, CancellationToken.None);
                         testModelNote.Text = noteContainer.Note.Text;
                         testModelNote.ActionDate = noteContainer.Note.ActionDate;
                         testModelNote.NoteAttachments = noteContainer.Note.NoteAttachments;
                         await _testQuestionNotesService.SaveTestQuestionNoteAsync(testModelNote, CancellationToken.None);
                         break;
-                    case NoteType.ArticleHighlight:
+                    case NoteType.Evidence:
                         var articleNote = await _articleNotesService.GetArticleNoteAsync(noteContainer.Note.NoteId, CancellationToken.None);
                         articleNote.Text = noteContainer.Note.Text;
                         articleNote.ActionDate = noteContainer.Note.ActionDate;
                         articleNote.NoteAttachments = noteContainer.Note.NoteAttachments;
                         await _articleNotesService.SaveArticleNoteAsync(articleNote, CancellationToken.None);
                         break;
-                    case NoteType.TopicHighlight:
+                    case NoteType.Topic:
                         var topicNote = await _topicNotesService.GetTopicNoteAsync(noteContainer.Note.NoteId, CancellationToken.None);
                         topicNote.Text = noteContainer.Note.Text;
                         topicNote.ActionDate = noteContainer.Note.ActionDate;

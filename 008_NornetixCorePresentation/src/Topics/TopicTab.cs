@@ -15,6 +15,7 @@ namespace Nornetix.Core.Presentation.Topics
         Techniques,
         Comments,
         Cards,
-        TopicCards
+        TopicCards,
+        About
     }
 }

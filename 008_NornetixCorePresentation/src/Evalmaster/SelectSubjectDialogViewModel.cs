@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight.Command;
-using Nornetix.Core.BusinessLogic.Tenant;
+using static Nornetix.Core.BusinessLogic.Tenant;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Evalmaster;
 using Nornetix.Core.Http;

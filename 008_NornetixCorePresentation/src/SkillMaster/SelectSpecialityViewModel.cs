@@ -15,7 +15,6 @@ using Nornetix.Core.Presentation.Common;
 using Microsoft.Toolkit.Mvvm.Input;
 using Microsoft.Toolkit.Mvvm.ComponentModel;
 using Microsoft.Toolkit.Mvvm.Messaging;
-using Microsoft.Toolkit.Mvvm.Messaging.Messages;
 
 namespace Nornetix.Core.Presentation.SkillMaster;
 

@@ -3,6 +3,7 @@ using AndroidX.RecyclerView.Widget;
 using Nornetix.Core.Data.UserCases;
 using Nornetix.Core.Data.Users;
 using Nornetix.Core.Infrastructure.Extensions;
+using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 using Nornetix.Core.Presentation.Comments;
 using Nornetix.Core.Presentation.Common;

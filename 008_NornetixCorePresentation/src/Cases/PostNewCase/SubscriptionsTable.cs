@@ -3,12 +3,11 @@ using System.Reactive.Disposables;
 namespace Nornetix.Core.Presentation.Cases.PostNewCase;
 
 /// <summary>
-/// Groups the subscriptions made for each item, so they can be ended with the item.
+/// Groups the subscriptions for each item so a reused cell can drop the ones from its previous
+/// item.
 /// </summary>
 public class SubscriptionsTable : IDisposable
 {
-    private readonly Dictionary<object, CompositeDisposable> subscriptions = new();
-
     public void Dispose()
     {
         foreach (var (_, value) in this.subscriptions)
@@ -29,7 +28,8 @@ public class SubscriptionsTable : IDisposable
     }
 
     /// <summary>
-    /// The item's subscriptions, made empty the first time the item is asked for.
+    /// Creates an empty composite the first time an item is asked for, so this getter never returns
+    /// null.
     /// </summary>
     public CompositeDisposable this[object item]
     {
@@ -42,4 +42,6 @@ public class SubscriptionsTable : IDisposable
             return value;
         }
     }
+
+    private readonly Dictionary<object, CompositeDisposable> subscriptions = new();
 }

@@ -23,6 +23,7 @@ using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.PassPeak;
 using Nornetix.Core.Presentation.Polls;
 using Nornetix.Core.Presentation.Poll;
+using PollViewModel = Nornetix.Core.Presentation.Poll.PollViewModel;
 using Nornetix.Core.Presentation.Topics;
 using Nornetix.Core.Presentation.GlobalEvents;
 using System;

@@ -28,7 +28,7 @@ namespace Nornetix.Core.Presentation.Comments
         /// <summary>
         /// One poll view model per poll; a null list yields an empty result.
         /// </summary>
-        public List<PollDetailsViewModel> Create(string commentId, List<Poll> data, CompositeDisposable subscriptions)
+        public List<PollDetailsViewModel> Create(string commentId, List<Data.Cases.PostNewCase.Poll> data, CompositeDisposable subscriptions)
         {
             return data.SelfOrEmpty()
                 .Select

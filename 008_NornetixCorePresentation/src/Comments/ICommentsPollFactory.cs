@@ -10,5 +10,5 @@ namespace Nornetix.Core.Presentation.Comments;
 /// </summary>
 public interface ICommentsPollFactory
 {
-    List<PollDetailsViewModel> Create(string commentId, List<Poll> data, CompositeDisposable subscriptions);
+    List<PollDetailsViewModel> Create(string commentId, List<Data.Cases.PostNewCase.Poll> data, CompositeDisposable subscriptions);
 }

@@ -2,6 +2,7 @@ using System.Reactive.Threading.Tasks;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.Cases;
 using Nornetix.Core.BusinessLogic.Common;
+using Nornetix.Core.BusinessLogic.Events;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Events;
 using Nornetix.Core.Infrastructure.Analytics;

@@ -11,7 +11,7 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Schedulers = Nornetix.Core.BusinessLogic.App.Schedulers;
+using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.Core.BusinessLogic.Common;
 using System.Linq;
 using Nornetix.Core.Infrastructure.Exceptions;

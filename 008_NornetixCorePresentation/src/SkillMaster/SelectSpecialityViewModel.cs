@@ -15,6 +15,7 @@ using Nornetix.Core.Presentation.Common;
 using Microsoft.Toolkit.Mvvm.Input;
 using Microsoft.Toolkit.Mvvm.ComponentModel;
 using Microsoft.Toolkit.Mvvm.Messaging;
+using SpecialtyItem = Nornetix.Core.Data.PassPeak.SpecialtyItem;
 
 namespace Nornetix.Core.Presentation.SkillMaster;
 

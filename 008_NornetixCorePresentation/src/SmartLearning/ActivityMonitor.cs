@@ -5,6 +5,7 @@ using Nornetix.Core.Presentation.Common.UserActivity;
 using Nornetix.Core.Presentation.Groups.AnalyticsSection;
 using static Nornetix.CrossCutting.Extensions.TimeSpanExtensions;
 using IMainThread = Nornetix.Core.Presentation.Messages.Chat.PushNotificationCenterModels.IMainThread;
+using ITimer = Nornetix.Core.Presentation.Groups.AnalyticsSection.ITimer;
 
 namespace Nornetix.Core.Presentation.SmartLearning;
 

@@ -6,6 +6,7 @@ using Nornetix.Core.BusinessLogic.Common;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Http;
 using Nornetix.Core.Presentation.Common;
+using Nornetix.Core.Data.Sponsors;
 using Microsoft.Toolkit.Mvvm.Input;
 
 namespace Nornetix.Core.Presentation.Sponsors

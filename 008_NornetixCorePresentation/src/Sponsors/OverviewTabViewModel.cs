@@ -1,5 +1,6 @@
 using System.Windows.Input;
 using Nornetix.Core.Data.Users;
+using Nornetix.Core.Data.Sponsors;
 using Microsoft.Toolkit.Mvvm.Input;
 
 namespace Nornetix.Core.Presentation.Sponsors

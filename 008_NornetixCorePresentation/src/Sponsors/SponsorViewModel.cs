@@ -9,6 +9,7 @@ using Nornetix.Core.Infrastructure;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
+using Nornetix.Core.Data.Sponsors;
 using Microsoft.Toolkit.Mvvm.Input;
 
 namespace Nornetix.Core.Presentation.Sponsors

@@ -14,7 +14,7 @@ namespace Nornetix.Core.Presentation.Comments.Threads;
 public class CommentAttachmentsApi(IApiService api, ITenantProvider tenantProvider, int commentId) : IAttachmentsApi
 {
   public Task AttachCases(int[] casesIds, CancellationToken ct) => api.Comments.AttachCases(tenantProvider.Current.Id, commentId, casesIds, ct);
-  public Task AttachPolls(Poll[] polls, CancellationToken ct) => api.Comments.AttachPolls(tenantProvider.Current.Id, commentId, polls, ct);
+  public Task AttachPolls(Data.Cases.PostNewCase.Poll[] polls, CancellationToken ct) => api.Comments.AttachPolls(tenantProvider.Current.Id, commentId, polls, ct);
   public Task AttachEvidences(string[] evidences, CancellationToken ct) => api.Comments.AttachEvidences(tenantProvider.Current.Id, commentId, evidences, ct);
   public Task AttachVideoReferences(AttachedVideoReferences references, CancellationToken ct) => api.Comments.AttachVideoReferences(tenantProvider.Current.Id, commentId, references, ct);
   /// <summary>

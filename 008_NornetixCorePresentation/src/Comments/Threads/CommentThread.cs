@@ -1104,6 +1104,9 @@ public partial class CommentThread : IDisposable
         public CompositeDisposable Scope { get; } = new();
     }
 
+    public interface Item
+    { }
+
     public interface IIndentedItem : Item
     {
         int Level { get; }

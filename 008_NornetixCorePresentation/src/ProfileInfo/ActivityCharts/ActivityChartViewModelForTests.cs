@@ -11,6 +11,7 @@ using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Files;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Groups.AnalyticsSection;
+using ActivityByDateAnalytics = Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByDateAnalytics;
 using Nornetix.CrossCutting.Extensions;
 
 namespace Nornetix.Core.Presentation.ProfileInfo.ActivityCharts;

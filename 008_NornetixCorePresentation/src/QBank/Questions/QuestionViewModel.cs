@@ -2,6 +2,8 @@ namespace Nornetix.Core.Presentation.QBank.Questions;
 
 using BusinessLogic.QBank;
 using BusinessLogic.SelfMastery;
+using BusinessLogic.TestQuestionsNotes.Models;
+using BusinessLogic.TestQuestionsNotes.TestQuestionNotesService.Interface;
 using Common;
 using Infrastructure.Helpers;
 

@@ -16,7 +16,7 @@ using Nornetix.Core.Data.QBank;
 using Nornetix.CrossCutting;
 using GalaSoft.MvvmLight.Command;
 using ITestConstructionService = Nornetix.Core.BusinessLogic.QBank.ITestConstructionService;
-using Session = Nornetix.Core.BusinessLogic.App.Session;
+using static Nornetix.Core.BusinessLogic.App;
 
 namespace Nornetix.Core.Presentation.QBank.TestConstruction
 {

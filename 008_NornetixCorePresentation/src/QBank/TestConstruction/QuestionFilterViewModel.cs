@@ -17,7 +17,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Nornetix.CrossCutting;
 using GalaSoft.MvvmLight.Command;
-using Session = Nornetix.Core.BusinessLogic.App.Session;
+using static Nornetix.Core.BusinessLogic.App;
 
 namespace Nornetix.Core.Presentation.QBank.TestConstruction
 {

@@ -18,7 +18,7 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
     using Infrastructure.Localization;
     using System.Threading;
     using Obsolete = BusinessLogic.QBank.Obsolete;
-    using Session = BusinessLogic.App.Session;
+    using static BusinessLogic.App;
 
     /// <summary>
     /// Screen model for taking one test. Loading is deferred into Load, which runs on start, so

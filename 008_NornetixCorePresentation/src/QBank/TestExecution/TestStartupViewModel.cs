@@ -13,7 +13,7 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
     using Common;
     using Infrastructure.Localization;
     using Obsolete = BusinessLogic.QBank.Obsolete;
-    using Schedulers = BusinessLogic.App.Schedulers;
+    using static BusinessLogic.App;
     using ITrackable = Presentation.Analytics.ITrackable;
 
     /// <summary>

@@ -24,6 +24,7 @@ using Nornetix.Core.Presentation.ProfileInfo.ActivityCharts;
 using Nornetix.CrossCutting.Data.Primitives;
 using Nornetix.Core.Infrastructure.Analytics;
 using Resources = Nornetix.Core.Infrastructure.Resources;
+using Dimension = Nornetix.Core.Presentation.ProfileInfo.ActivityCharts.Dimension;
 
 namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByResidentAnalytics
 {

@@ -15,11 +15,11 @@ public class AttachNotAttachedPolls : IAsyncMethod
 {
     private readonly ILogger logger = ObjectFactory.Instance.Get<ILogger>();
     private readonly AttachmentsEditorViewModel viewModel;
-    private readonly Func<Poll[], Task> attach;
+    private readonly Func<Data.Cases.PostNewCase.Poll[], Task> attach;
 
     public AttachNotAttachedPolls(
         AttachmentsEditorViewModel viewModel,
-        Func<Poll[], Task> attach)
+        Func<Data.Cases.PostNewCase.Poll[], Task> attach)
     {
         this.viewModel = viewModel;
         this.attach = attach;

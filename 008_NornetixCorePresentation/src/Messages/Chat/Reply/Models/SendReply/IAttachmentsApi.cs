@@ -12,7 +12,7 @@ namespace Nornetix.Core.Presentation.Messages.Chat.Reply.Models.SendReply
         /// Each call attaches one kind of content and can be cancelled through the token.
         /// </summary>
         Task AttachCases(int[] casesIds, CancellationToken ct);
-        Task AttachPolls(Poll[] polls, CancellationToken ct);
+        Task AttachPolls(Data.Cases.PostNewCase.Poll[] polls, CancellationToken ct);
         Task AttachEvidences(string[] evidences, CancellationToken ct);
 
         Task AttachVideoReferences(AttachedVideoReferences references, CancellationToken ct);

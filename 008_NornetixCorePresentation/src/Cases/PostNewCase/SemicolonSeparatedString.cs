@@ -8,8 +8,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase;
 public interface ISemicolonSeparatedString : IEnumerable<string>, IString
 {
     /// <summary>
-    /// FromString and FromArray build different classes, and only the array-backed one appears
-    /// here.
+    /// FromString and FromArray build different classes.
     /// </summary>
     public static ISemicolonSeparatedString FromString(string value) => new SemicolonSeparatedString(value);
     public static ISemicolonSeparatedString FromArray(params string[] values) => new SemicolonSeparatedStringFromArray(values);
@@ -54,5 +53,33 @@ public class SemicolonSeparatedStringFromArray : ISemicolonSeparatedString
         // Equality compares the trimmed sequences, yet GetHashCode is not overridden, so equal
         // values may hash differently.
         return obj is ISemicolonSeparatedString first && first.SequenceEqual(this);
+    }
+}
+
+/// <summary>
+/// Items parsed from one string; blank parts are skipped and null holds none.
+/// </summary>
+public class SemicolonSeparatedString : ISemicolonSeparatedString
+{
+    readonly string value;
+
+    public SemicolonSeparatedString(string value)
+    {
+        this.value = value;
+    }
+
+    public IEnumerator<string> GetEnumerator() =>
+        (value ?? string.Empty).Split(';').Select(x => x.Trim()).Where(x => x.Length > 0).GetEnumerator();
+
+    IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+    public override string ToString() => value ?? string.Empty;
+
+    public override bool Equals(object? obj)
+    {
+        if (obj is null) return false;
+        if (ReferenceEquals(this, obj)) return true;
+
+        return obj is ISemicolonSeparatedString other && other.SequenceEqual(this);
     }
 }

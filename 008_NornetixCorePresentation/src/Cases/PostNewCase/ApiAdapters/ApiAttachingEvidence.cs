@@ -7,6 +7,8 @@ using Nornetix.Core.Presentation.Common.Methods;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.ApiAdapters
 {
+    using Evidence = Nornetix.Core.Data.Cases.PostNewCase.Evidence;
+
     /// <summary>
     /// Evidence adapter for an article identified by pubmedId. It can only fetch; saving always
     /// fails.
@@ -47,7 +49,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.ApiAdapters
         /// </summary>
         public IAsyncMethod<EvidenceItem> FetchEvidence()
         {
-            return IAsyncMethod.Create(
+            return IAsyncMethod.Create<EvidenceItem>(
                 async ct =>
                 {
                     try

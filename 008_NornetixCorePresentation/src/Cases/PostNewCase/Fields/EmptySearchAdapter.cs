@@ -23,6 +23,6 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Fields
         public IInfiniteCollectionEx<SearchHit> StartSearch(string query, CancellationToken token)
             => new InfiniteCollectionEx<SearchHit>(
                 (_, _) => Task.FromResult(new TakeResult<SearchHit>()),
-                new PagedCollectionEngine<SearchHit>());
+                new PagedCollectionEngine<SearchHit>(20));
     }
 }

@@ -1,9 +1,10 @@
-using Evidence = Nornetix.Core.Data.Cases.PostNewCase.Evidence;
 using Nornetix.Core.Presentation.Common.Methods;
 using Nornetix.Core.BusinessLogic.Evidence;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
 {
+    using Evidence = Nornetix.Core.Data.Cases.PostNewCase.Evidence;
+
     public class NotSupportedApiPostingEvidence : IApiPostingEvidence
     {
         /// <summary>

@@ -7,3 +7,10 @@ public interface IValidationRule<T> : IValidationRule
 {
     bool IsValid(T item);
 }
+
+/// <summary>
+/// Any validation rule, whatever it checks.
+/// </summary>
+public interface IValidationRule
+{
+}

@@ -12,7 +12,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.WideViewModels
         /// An id with no color falls back to DarkBlue. Unlike the shared instances below, each call
         /// returns a new Category.
         /// </summary>
-        public static Category Topic(int subspecialtyId, SubspecialtyColorsModels.ISubspecialtyColors colors = null)
+        public static Category Topic(int subspecialtyId, Models.SubspecialtyColorsModels.ISubspecialtyColors colors = null)
         {
             var color = colors.SelfOrResolve().TryGetBy(subspecialtyId) ?? ColorGuide.DarkBlue;
             return new Category("Topic", color);

@@ -24,7 +24,7 @@ using Nornetix.CrossCutting.Extensions;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase
 {
-    public class AttachmentsViewModel : ReactiveViewModel, IStepViewModel
+    public class AttachmentsViewModel : ReactiveViewModel, IStepViewModel, ILeavingCallback
     {
         public enum SubTab
         {

@@ -32,7 +32,8 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
 		: ReactiveViewModel,
 			IStepViewModel,
 			ILoadable,
-			ITrackable
+			ITrackable,
+			ILeavingCallback
 	{
 		private readonly PostNewCaseViewModel parent;
 		private readonly IPostingCase postingCase;

@@ -10,6 +10,8 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Validation
 
         public void Add(IValidationRule<T> rule) => rules.Add(rule);
 
+        public void Add(FieldIsRequiredRule rule) => rules.Add(rule.For<T>());
+
         public bool IsValid(T item)
         {
             // An empty set is valid; All would return true anyway.

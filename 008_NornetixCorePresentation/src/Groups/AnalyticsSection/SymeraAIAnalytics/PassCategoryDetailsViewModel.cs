@@ -1,4 +1,5 @@
 using Nornetix.Core.Data.PassStatistics;
+using Nornetix.Core.Presentation.Cases.PostNewCase;
 
 namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.SymeraAIAnalytics
 {

@@ -21,7 +21,7 @@ namespace Nornetix.Core.Presentation
         {
             return new NavigationBarStyle
             {
-                Color = Color.FromHexString(UITheme.ColorSchema.NavigationBarBackground)
+                Color = Color.FromHexString(Common.UITheme.ColorSchema.NavigationBarBackground)
             };
         }
     }

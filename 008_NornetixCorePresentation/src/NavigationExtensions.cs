@@ -238,7 +238,7 @@ namespace Nornetix.Core.Presentation
             BusinessLogic.App.Session.TestCreationConfig.NewTest();
             navigation.Push<QBank.TestConstruction.QuestionFilterViewModel>(new QBank.TestConstruction.QuestionFilterViewModel.Params
             {
-                Purpose = Data.Qbank.Construction.TestPurpose.CreatePersonal
+                Purpose = Data.Qbank.Construction.TestPurpose.Personal
             });
         }
 

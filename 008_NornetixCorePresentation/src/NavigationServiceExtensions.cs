@@ -64,7 +64,7 @@ namespace Nornetix.Core.Presentation
 			}
 
 			// active study plan
-			if (await api.StudyPlans.GetActive(Tenant.Current.Id) is { } plan)
+			if (await api.StudyPlans.GetActive(Tenant.Current.Id, CancellationToken.None) is { } plan)
 			{
 				var planLink = new ObjectLink(plan.Id, plan.Title);
 				// The day index is counted from the plan's start date. For example, a plan that
@@ -102,7 +102,7 @@ namespace Nornetix.Core.Presentation
 			// startup goes on.
 			try
 			{
-				landing = await api.Tenants.GetLandingPage(siteId);
+				landing = await api.Tenants.GetLandingPage(siteId, CancellationToken.None);
 			}
 			catch(Exception error) {
 				ErrorWatcher.TrackError(error);

@@ -18,7 +18,7 @@ namespace Nornetix.Core.Presentation
                 case SocialMediaType.LinkedIn:
                     url = "https://www.linkedin.com/in/{0}";
                     break;
-                case SocialMediaType.TikTok:
+                case SocialMediaType.Tiktok:
                     url = "https://www.tiktok.com/@{0}";
                     break;
                 case SocialMediaType.Twitter:

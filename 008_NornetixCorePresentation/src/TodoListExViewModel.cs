@@ -131,11 +131,11 @@ namespace Nornetix.Core.Presentation
         {
             // Skill and Monthly tickets read different sub-objects; the other one is not used for
             // that type.
-            if (ticket.Type == TicketType.Skill)
+            if (ticket.Type == TicketType.SkillEvaluation)
             {
                 _navigation.ShowSkillTicket(ticket.SkillTicket.Id);
             } 
-            else if (ticket.Type == TicketType.Monthly)
+            else if (ticket.Type == TicketType.MonthlyEvaluation)
             {
                 _navigation.ShowMonthlyEvaluation(ticket.MonthlyTicket.Id);
             } 
@@ -148,7 +148,7 @@ namespace Nornetix.Core.Presentation
         private void HandleMessage(EvaluationActionMessage message)
         {
             var index = _collection.FindIndex(x => 
-                x.Type == TicketType.Monthly && 
+                x.Type == TicketType.MonthlyEvaluation && 
                 x.MonthlyTicket.Id == message.EvaluationId);
 
             if (index >= 0)
@@ -172,7 +172,7 @@ namespace Nornetix.Core.Presentation
         private void HandleMessage(GradeSkillEvaluationMessage message)
         {
             var index = _collection.FindIndex(x => 
-                x.Type == TicketType.Skill && 
+                x.Type == TicketType.SkillEvaluation && 
                 x.SkillTicket.Id == message.EvaluationId);
 
             if (index >= 0)

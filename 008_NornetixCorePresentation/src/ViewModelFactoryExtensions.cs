@@ -185,7 +185,7 @@ namespace Nornetix.Core.Presentation
         public static QuestionFilterViewModel PersonalTestQuestionFilterViewModel(this IViewModelFactory factory)
         {
             var filter = factory.Create<QuestionFilterViewModel>();
-            filter.Initialize(new QuestionFilterViewModel.Params {Purpose = TestPurpose.PersonalTest});
+            filter.Initialize(new QuestionFilterViewModel.Params {Purpose = TestPurpose.Personal});
             return filter;
         }
 

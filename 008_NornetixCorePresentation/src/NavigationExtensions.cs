@@ -401,7 +401,7 @@ namespace Nornetix.Core.Presentation
         }
         public static void ShowTopicNote(this INavigationService navigation, ObjectLink topic, int noteId)
         {
-            var parms = TopicsBundleViewModel.GetParameters(topic);
+            var parms = TopicsBundleViewModel.GetParameters(topic, null);
             parms.NoteId = noteId;
             navigation.Push<Topics.TopicsBundleViewModel>(parms);
         }

@@ -8,6 +8,10 @@ namespace Nornetix.Core.Data.StudyPlans
 	/// </summary>
 	public class UserStudyPlan
 	{
+		public string Id { get; set; }
+
+		public string Title { get; set; }
+
 		public DateTime StartDate { get; set; }
 
 		public StudyPlanDetails Plan { get; set; }

@@ -8,6 +8,8 @@ namespace Nornetix.Core.Data
         Undefined = 0,
         Pass = 1,
         Peak = 2,
-        VirtualCurriculum = 3
+        VirtualCurriculum = 3,
+        Prime = 4,
+        Pro = 5
     }
 }

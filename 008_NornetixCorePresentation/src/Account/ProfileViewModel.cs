@@ -246,7 +246,7 @@ public class ProfileViewModel : ViewModel, ITrackable
     {
       switch (info.StatusType)
       {
-        case VcStatusTypeEnum.NeverPerchased:
+        case VcStatusTypeEnum.NeverPurchased:
           productItem.StatusText = info.IsForAdmin ? "Never purchased PEAK" : "Upgrade to PEAK";
           productItem.Icon = "";
           productItem.SubStatusText = "";
@@ -256,7 +256,7 @@ public class ProfileViewModel : ViewModel, ITrackable
           // The upgrade offer never shows when the platform is "ios".
           productItem.Visible = BE.App.Info.Platform != "ios";
           break;
-        case VcStatusTypeEnum.ActiveMember:
+        case VcStatusTypeEnum.Active:
           productItem.StatusText = $"ACTIVE {info.Tier.ToString().ToUpper()} MEMBER";
           productItem.Icon = "";
           productItem.SubStatusText = info.ProductName;

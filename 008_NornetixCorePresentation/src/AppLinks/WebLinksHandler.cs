@@ -29,7 +29,7 @@ namespace Nornetix.Core.Presentation.AppLinks
                 _tracker.TrackEvent(new Event
                 {
                     Name = "open_app_link",
-                    Dimensions = { { Dimension.TargetUrl, result.Url.ToString() }, { Dimension.ReferrerUrl, link.ReferrerUrl?.ToString() } }
+                    Dimensions = { { Dimension.Url, result.Url.ToString() }, { Dimension.Referrer, link.ReferrerUrl?.ToString() } }
                 });
                 // Only links that were not unwrapped from the redirect endpoint may fall back to
                 // the browser on failure.

@@ -57,6 +57,8 @@ namespace Nornetix.Core.Data.Common
         PeerReview = 26,
         InterestingArticle = 27,
         ClinicalPearl = 28,
-        ForumTopic = 29
+        ForumTopic = 29,
+        Sheet = 30,
+        Webinar = 53
     }
 }

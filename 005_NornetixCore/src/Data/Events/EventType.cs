@@ -8,6 +8,7 @@ namespace Nornetix.Core.Data.Events
         StudyPlanSchedule = 1,
         Meeting,
         GroupEvents,
-        Template
+        Template,
+        PASS
     }
 }

@@ -10,5 +10,6 @@ namespace Nornetix.Core.Data.Evidence
         Other = 3,
         Essential = 4,
         Critical = 5,
+        Community = 6,
     }
 }

@@ -8,4 +8,5 @@ public enum GroupKind
     Default = 0,
     PASS = 1,
     StudyPlan = 2,
+    MemberDirectory = 3,
 }

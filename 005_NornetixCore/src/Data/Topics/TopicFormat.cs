@@ -6,6 +6,7 @@ namespace Nornetix.Core.Data.Topics
 	public enum TopicFormat
 	{
 		Legacy = 0,
-		Bullets = 1
+		Bullets = 1,
+		Flash = 2
 	}
 }

@@ -9,5 +9,9 @@ namespace Nornetix.Core.Data.Users
 		Learning = 1,
 		Teaching = 2,
 		PatientCare = 3,
+		Progress = 4,
+		ApplicationStreak = 5,
+		TopContributor = 6,
+		Highlight = 7,
 	}
 }

@@ -14,6 +14,7 @@ namespace Nornetix.Core.DataContracts.Comments
         Twitter = 5,
         LinkedIn = 6,
         Facebook = 7,
-        Instagram = 8
+        Instagram = 8,
+        Announcements = 9
     }
 }

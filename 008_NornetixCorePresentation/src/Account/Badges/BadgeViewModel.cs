@@ -11,7 +11,7 @@ namespace Nornetix.Core.Presentation.Account.Badges
         /// <summary>
         /// Possible values: Learn, Share, Care
         /// </summary>
-        public BadgeType Category { get; set; } = BadgeType.Learn;
+        public BadgeType Category { get; set; } = BadgeType.Learning;
 
         /// <summary>
         /// 2nd place

@@ -36,10 +36,10 @@ namespace Nornetix.Core.Presentation.Account.Badges
                     Category = badge.BadgeType,
                     Title = badge.BadgeType switch
                     {
-                        BadgeType.None    => string.Empty,
-                        BadgeType.Learn   => "LEARN",
-                        BadgeType.Share   => "SHARE",
-                        BadgeType.Care    => "CARE",
+                        BadgeType.NotSet  => string.Empty,
+                        BadgeType.Learning => "LEARN",
+                        BadgeType.Teaching => "SHARE",
+                        BadgeType.PatientCare => "CARE",
                         _                 => string.Empty
                     },
                     Position    = $"#{badge.Rank}",
@@ -65,7 +65,7 @@ namespace Nornetix.Core.Presentation.Account.Badges
                 ContributionPeriod.LastWeek    => "Last Week",
                 ContributionPeriod.LastMonth   => "Last Month",
                 ContributionPeriod.LastQuarter => "Last Quarter",
-                ContributionPeriod.LastYear    => "Last Year",
+                ContributionPeriod.Last12Month => "Last Year",
                 ContributionPeriod.Last3Years  => "Last 3 Years",
                 ContributionPeriod.AllTime     => "All Time",
                 _                              => string.Empty

@@ -16,7 +16,7 @@ namespace Nornetix.Core.Presentation.Account.Badges
             {
                 // Only this item shows a subtitle. Positions lack the "#" prefix that
                 // BadgesViewModel adds.
-                Category        = BadgeType.Learn,
+                Category        = BadgeType.Learning,
                 Title           = "learn".ToUpper(),
                 DisplaySubtitle = true,
                 Subtitle        = "TOP 5%",
@@ -25,21 +25,21 @@ namespace Nornetix.Core.Presentation.Account.Badges
             },
             new()
             {
-                Category        = BadgeType.None,
+                Category        = BadgeType.NotSet,
                 Title           = "",
                 Position        = "12",
                 Description     = "some description"
             },
             new ()
             {
-                Category        = BadgeType.Care,
+                Category        = BadgeType.PatientCare,
                 Title           = "care".ToUpper(),
                 Position        = "12",
                 Description     = "some description"
             },
             new ()
             {
-                Category        = BadgeType.Share,
+                Category        = BadgeType.Teaching,
                 Title           = "share".ToUpper(),
                 Position        = "12",
                 Description     = "some description"

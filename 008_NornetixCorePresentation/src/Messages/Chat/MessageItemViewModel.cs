@@ -73,7 +73,7 @@ public class MessageItemViewModel
     /// </summary>
     public void UpdateAvatar(MessageItemViewModel[] lastBunchOfItems, MessageViewModel.DirectionValue direction)
     {
-        if (direction == MessageViewModel.DirectionValue.Up) {
+        if (direction == MessageViewModel.DirectionValue.RecentOnTop) {
             DisplayAvatar.OnNext(new IsTopmostMessageOfAuthor(this, lastBunchOfItems).Value);
         } else {
             DisplayAvatar.OnNext(new IsBottommostMessageOfAuthor(this, lastBunchOfItems).Value);
@@ -87,7 +87,7 @@ public class MessageItemViewModel
     public void UpdateTime(MessageItemViewModel[] lastBunchOfItems, DateTime firstUpdateDateTime,
         MessageViewModel.DirectionValue direction)
     {
-        if (direction == MessageViewModel.DirectionValue.Up) {
+        if (direction == MessageViewModel.DirectionValue.RecentOnTop) {
             if (new IsBottommostMessageOfAuthor(this, lastBunchOfItems).Value) {
                 // The message that shows the time must have CreatedOn set, or .Value throws
                 // InvalidOperationException.

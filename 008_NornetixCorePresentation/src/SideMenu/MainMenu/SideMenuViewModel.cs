@@ -73,7 +73,7 @@ namespace Nornetix.Core.Presentation.SideMenu.MainMenu
 				{
 					Exclude = new[]
 						{
-						GroupType.PASS
+						GroupType.Pass
 					}
 				}
 				))},
@@ -238,18 +238,18 @@ namespace Nornetix.Core.Presentation.SideMenu.MainMenu
 
 								// Only membership groups and PASS events appear; other references
 								// are skipped.
-								var isMembership = group.Kind is GroupKind.MyMembership or GroupKind.MemberDirectory;
+								var isMembership = group.Kind is GroupKind.PASS or GroupKind.MemberDirectory;
 								if (isMembership)
 								{
 									var groupTitle = GetMetaTitle(obj);
 									if (string.IsNullOrEmpty(groupTitle))
-										groupTitle = group.Kind == GroupKind.MyMembership
+										groupTitle = group.Kind == GroupKind.PASS
 											? $"PASS - {group.DisplayName}"
 											: group.DisplayName;
 
 									var item = CreateItem($"group.{group.Id}", groupTitle, () =>
 									{
-										_navigation.ShowGroupHome(new ObjectLink(group.Id, group.Kind == GroupKind.MyMembership ? $"PASS - {group.GroupName}" : group.GroupName));
+										_navigation.ShowGroupHome(new ObjectLink(group.Id, group.Kind == GroupKind.PASS ? $"PASS - {group.GroupName}" : group.GroupName));
 									});
 									menuItems.Add(item);
 								}

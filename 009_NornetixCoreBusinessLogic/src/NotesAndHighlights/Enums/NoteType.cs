@@ -9,6 +9,7 @@ namespace Nornetix.Core.BusinessLogic.NotesAndHighlights.Enums
         TechniqueGuide = 2,
         TestQuestion = 3,
         Evidence = 4,
-        Chapter = 5
+        Chapter = 5,
+        TopicNote = 6
     }
 }

@@ -7,5 +7,6 @@ namespace Nornetix.Core.BusinessLogic.OfflineContent.Enums
         /// Topics is 0, so a default value means Topics.
         /// </summary>
         Topics = 00,
+        QBank = 01,
     }
 }

@@ -31,7 +31,7 @@ namespace Nornetix.Core.Presentation.Account
         {
             return new Infrastructure.Analytics.Screen()
             {
-                Name = Resources.Analytics.ConfirmEmail
+                Name = Infrastructure.Resources.Analytics.ConfirmEmail
             };
         }
     }

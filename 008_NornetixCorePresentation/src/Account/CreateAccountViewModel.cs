@@ -14,6 +14,7 @@ namespace Nornetix.Core.Presentation.Account
     using System.Linq;
     using System.Runtime.CompilerServices;
     using System.Windows.Input;
+    using AsyncOperation = Nornetix.Core.Presentation.AsyncOperation;
 
     /// <summary>
     /// Sign-up form. Each field is validated as it is set, and errors are reported to bindings

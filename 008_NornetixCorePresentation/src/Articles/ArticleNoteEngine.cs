@@ -42,7 +42,7 @@ namespace Nornetix.Core.Presentation.Articles
         public async Task<IList<INoteAttachment>> GetNoteAttachments(int noteId) 
 		{
             // Materialised into a list because the engine contract returns IList.
-            return (await service.GetNoteAttachmentsAsync(noteId, CancellationToken.None).ConfigureAwait(false)).ToList();
+            return (await service.GetNoteAttachmentsAsync(noteId, CancellationToken.None).ConfigureAwait(false)).ToList<INoteAttachment>();
         }
 
         public async Task<INote<INoteAttachment>> ReinforceNote(int noteId) 

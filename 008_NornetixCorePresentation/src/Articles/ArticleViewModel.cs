@@ -184,8 +184,7 @@ namespace Nornetix.Core.Presentation.Articles
 			Cases = InfiniteCollection.PagedEx((options, ct) => Article != null
 					? api.Cases.List(Article.CasesLink.Href.ToString(), options, ct)
 					: Task.FromResult(BusinessLogic.Common.TakeResult.Empty<CaseBrief>()),
-				pageSize: 20,
-				hasMoreItems: true);
+				chunkSize: 20);
 
 			SelfProgress = new SelfProgressModel(
 				new StandardProgressValueIterator(),

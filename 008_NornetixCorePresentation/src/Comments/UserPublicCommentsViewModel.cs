@@ -41,8 +41,7 @@ public class UserPublicCommentsViewModel : ViewModel, Analytics.ITrackable, IHas
     // Pages hold 20 items.
     _collection = InfiniteCollection.PagedEx<UserPublicComment>(
         (options, ct) => _service.GetUserPublicComments(_user, options, ct),
-        chunkSize: 20,
-        loadOnInitialization: false);
+        chunkSize: 20);
 
     // Tapping a comment that has no target does nothing.
     ShowComment = new RelayCommand<UserPublicComment>(comment =>

@@ -75,7 +75,7 @@ namespace Nornetix.Core.Presentation.Content
             this.selfMastery = selfMastery;
             // Pages hold 10 items. GetServiceResult reads ItemType, so loading needs SubmenuItem
             // to be set first.
-            Items = InfiniteCollection.PagedEx(GetServiceResult, 10, autoStart: true);
+            Items = InfiniteCollection.PagedEx(GetServiceResult, 10);
             SaveChanges = new AsyncOperation(
                 async ct =>
                 {

@@ -147,12 +147,10 @@ namespace Nornetix.Core.Presentation.EditProfile
             // The current user is read from the session on every call; the page loader asks again
             // for the id each time a page is fetched.
             var title = Session.GetCurrentUser(true).FirstName + " " + Session.GetCurrentUser(true).LastName;
-            // loadImmediately is false, so nothing loads until TriggerLoadingIfNeeded is called by
-            // the view.
+            // Nothing loads until TriggerLoadingIfNeeded is called by the view.
             collection = InfiniteCollection.PagedEx<UserPublicComment>(
-                ct: (options, c) => commentsService.GetUserPublicComments(new ObjectLink(Session.GetCurrentUser(true).Id, title), options, c),
-                chunkSize: 20,
-                loadImmediately: false);
+                (options, c) => commentsService.GetUserPublicComments(new ObjectLink(Session.GetCurrentUser(true).Id, title), options, c),
+                chunkSize: 20);
 
             ShowComment = new RelayCommand<UserPublicComment>(comment =>
             {

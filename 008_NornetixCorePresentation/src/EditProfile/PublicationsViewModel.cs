@@ -151,12 +151,10 @@ namespace Nornetix.Core.Presentation.EditProfile
             ShowSearchItem = new RelayCommand<KeywordSearchHit>(ExecuteShowSearchItem, false);
             ShowEventCommand = new RelayCommand<EventListItem>(item => navigation.ShowEvent(new ObjectLink(item.Id, item.ShortName)), true);
 
-            // loadImmediately is true, so the first page of 8 may be requested right away; that
-            // load reads SearchParameters, which is still null until Data is set.
+            // Pages of 8; a load reads SearchParameters, which is still null until Data is set.
             Collection = InfiniteCollection.PagedEx(
-                ct: async (options, ct) =>  await LoadSearchResult(options, ct),
-                chunkSize: 8,
-                loadImmediately: true);
+                async (options, ct) =>  await LoadSearchResult(options, ct),
+                chunkSize: 8);
 
             podcastPlaybacks = new PodcastPlaybacks(Lifecyle, mediaPlayer, context);
             // Links podcast hits in the list to playback state by podcast id; other hit types give

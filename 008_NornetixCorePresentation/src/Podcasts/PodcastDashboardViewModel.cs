@@ -52,7 +52,7 @@ namespace Nornetix.Core.Presentation.Podcasts
             // first.
             Podcasts = InfiniteCollection.PagedEx(
                 (options, ct) => api.Podcasts.List(Tenant.Current.Id, criteria, options, ct),
-                count: 20, trigerLoadingIfNeeded: false);
+                chunkSize: 20);
             
             podcastPlaybacks = new PodcastPlaybacks(Lifecyle, mediaPlayer, context);
             // Row playbacks are destroyed when the list loads, clears or removes items.

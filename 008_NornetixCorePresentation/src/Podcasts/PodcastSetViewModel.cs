@@ -23,8 +23,7 @@ namespace Nornetix.Core.Presentation.Podcasts
 			// Pages of 10. Loading waits for OnStart because listingUrl is only set by Initialize.
 			Podcasts = InfiniteCollection.PagedEx<PodcastListItem>(
 				(options, ct) => api.Podcasts.List(listingUrl, options, ct),
-				count: 10,
-				trigerLoadingIfNeeded: false);
+				chunkSize: 10);
 
 			playbacks = new PodcastPlaybacks(Lifecyle, mediaPlayer, context);
 			playbacks.WatchCollection(Podcasts.Items, p => p.Id);

@@ -44,7 +44,7 @@ public class SearchViewModel : PayloadedViewModel<SearchViewModel.Payload>, IInf
         _query = null;
         _searchDelay = delay;
         _chunkSize = chunkSize;
-        _collection = InfiniteCollection.Keyed<SearchResultItem>(Search, _chunkSize, watch: true);
+        _collection = InfiniteCollection.Keyed<SearchResultItem>(Search, _chunkSize);
     }
 
     public async Task Search(string query)

@@ -100,7 +100,7 @@ namespace Nornetix.Core.Presentation.Settings
 
 		public Screen GetScreenInfo()
 		{
-			return new Screen { Name = Resources.Analytics.SettingsCustomizeHome };
+			return new Screen { Name = Infrastructure.Resources.Analytics.SettingsCustomizeHome };
 		}
 
 		#endregion

@@ -43,7 +43,7 @@ namespace Nornetix.Core.Presentation.Topics
         {
             // The result is copied into a list, so callers get an IList they can index and change
             // without touching the service's sequence.
-            return (await service.GetNoteAttachmentsAsync(noteId, CancellationToken.None).ConfigureAwait(false)).ToList();
+            return (await service.GetNoteAttachmentsAsync(noteId, CancellationToken.None).ConfigureAwait(false)).ToList<INoteAttachment>();
         }
 
         public async Task<INote<INoteAttachment>> ReinforceNote(int noteId)

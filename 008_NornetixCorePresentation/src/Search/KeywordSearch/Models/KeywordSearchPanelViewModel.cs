@@ -54,7 +54,7 @@ public class KeywordSearchPanelViewModel : ViewModel
 
         Collection = InfiniteCollection.PagedEx(
             async (options, ct) => await LoadSearchResult(options, ct),
-            pageSize: 8);
+            chunkSize: 8);
 
         podcastPlaybacks = new PodcastPlaybacks(Lifecyle, mediaPlayer, context);
         // Hits without a podcast yield a null id.

@@ -6,7 +6,9 @@ using Nornetix.CrossCutting.Extensions;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Data.Cases.PostNewCase;
 using Nornetix.Core.Http;
+using Nornetix.Core.BusinessLogic.Search;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
+using Nornetix.Core.Presentation.Cases.PostNewCase.ApiAdapters;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 using Nornetix.Core.Presentation.Messages.Chat.PushNotificationCenterModels;
 
@@ -37,6 +39,7 @@ namespace Nornetix.Core.Presentation.Comments
                     (
                         subscriptions,
                         CommentsPostingPoll.Create(new CommentApiPoll(commentId, api, tenant)).Make<PostingPoll>(y => y.ReadDataFrom(pollData)),
+                        ObjectFactory.Instance.Get<ISearchService>(),
                         mainThread: mainThread
                     )
                 )

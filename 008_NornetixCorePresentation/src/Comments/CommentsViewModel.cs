@@ -172,7 +172,7 @@ namespace Nornetix.Core.Presentation.Comments
 
         public Screen GetScreenInfo()
         {
-            return ScreenBuilder.Comments(this);
+            return ScreenBuilder.Comments(Target);
         }
 
         private void OpenRemoteFile(RemoteFile remoteFile)

@@ -143,7 +143,7 @@ public class EventCommentThreadViewModel : ViewModel, IHasInitializer<EventComme
     {
       if (step is ICommentPostingHooks.Step.BeforePublish && postAsAnnouncement.Checkmark.Checked)
       {
-        await api.Comments.PromoteToAnnouncement(tenant.Current.Id, new CrossCutting.Data.Primitives.IntFromString(target.Id).Int, context.CommentId.Value);
+        await api.Comments.PromoteToAnnouncement(tenant.Current.Id, new CrossCutting.Data.Primitives.IntFromString(target.Id).Int, context.CommentId.Value, CancellationToken.None);
       }
     }
   }

@@ -201,7 +201,7 @@ namespace Nornetix.Core.Presentation.EditProfile
                     return;
 
                 var currentUserId = App.Session.GetCurrentUser().Id;
-                Profile = await api.Users.Get(currentUserId);
+                Profile = await api.Users.Get(currentUserId, _);
                 IsLoaded = true;
                 // IsLoaded has a plain auto-property setter, so the change notification has to be
                 // raised by hand here.
@@ -241,7 +241,7 @@ namespace Nornetix.Core.Presentation.EditProfile
             // FindIndex returns -1 when no affiliation has this id, and RemoveAt(-1) throws.
             var index = Profile.UserProfileInfo.Affiliations.ToList().FindIndex(a => a.HospitalId == hospitalId);
             Profile.UserProfileInfo.Affiliations.RemoveAt(index);
-            await api.Users.RemoveHospital(hospitalId);
+            await api.Users.RemoveHospital(hospitalId, CancellationToken.None);
         }
 
         private void ExecuteEditProfilePhoto(ImageType imageType)

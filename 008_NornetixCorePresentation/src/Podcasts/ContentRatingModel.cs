@@ -55,7 +55,7 @@ namespace Nornetix.Core.Presentation.Podcasts
 
             // Assigning to the SerialDisposable disposes the previous subscription, so a rapid
             // second vote drops the first request's result and only the latest vote updates Score.
-            voting.Disposable = Observable.FromAsync(ct => api.ContentRating.Rate(itemId, itemType, score, ct))
+            voting.Disposable = Observable.FromAsync(ct => api.ContentRating.Rate(Nornetix.Core.BusinessLogic.Tenant.Current.Id, itemId, itemType, score, ct))
                 .ObserveOn(Schedulers.UI)
                 .Subscribe(
                     rating =>

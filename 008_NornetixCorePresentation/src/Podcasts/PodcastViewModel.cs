@@ -87,10 +87,10 @@ namespace Nornetix.Core.Presentation.Podcasts
                 }
             });
 
-            this.Rating = new ContentRatingModel(api);
+            this.Rating = new Content.ContentRatingModel(api);
             // Playback is told to continue when the screen is activated again, and it observes the
             // lifecycle so it hears those activations.
-            this.Playback = new PodcastPlayback(viewModel: null, mediaPlayer, context)
+            this.Playback = new PodcastPlayback(item: null, mediaPlayer, context)
             {
                 ContinueOnActivate = true,
             };
@@ -132,7 +132,7 @@ namespace Nornetix.Core.Presentation.Podcasts
             set => this.SetAndRaiseIfChanged(ref this.podcast, value);
         }
         public PodcastPlayback Playback { get; }
-        public ContentRatingModel Rating { get; }
+        public Content.ContentRatingModel Rating { get; }
         public SelfProgressModel SelfProgress { get; }
         public RemoteProperty<bool> IsTagged { get; }
         public CommentThread CommentThread { get; private set; }

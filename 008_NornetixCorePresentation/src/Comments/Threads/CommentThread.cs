@@ -92,7 +92,7 @@ public partial class CommentThread : IDisposable
         this.threadScope.Add(nodesScope);
 
         var loader = CreateLoaderNode(tree, true);
-        this.tree.Children.Add(loader);
+        this.tree.Children.AddNode(loader);
 
         this.items.Set(this.tree.Descendants().Select(n => n.GetData<Payload>().Item));
     }
@@ -139,7 +139,7 @@ public partial class CommentThread : IDisposable
         this.threadScope.Add(nodesScope);
         tree.Children.Clear();
         var loader = CreateLoaderNode(tree, true);
-        tree.Children.Add(loader);
+        tree.Children.AddNode(loader);
 
         updates.Schedule(() =>
         {
@@ -327,7 +327,7 @@ public partial class CommentThread : IDisposable
                         if (target.Children.Count == 0)
                         {
                             var subthread = CreateSubthreadNode(target);
-                            target.Children.Add(subthread);
+                            target.Children.AddNode(subthread);
                             int index = tree.GetPlainIndex(subthread);
                             Apply(new TreeOperationResult
                             {
@@ -414,7 +414,7 @@ public partial class CommentThread : IDisposable
         if (below?.Expanded == false && below.GetData<Payload>().Branch == false && MayHaveMoreToLoad(below))
         {
             below.GetData<Payload>().Branch = true;
-            below.Children.Add(CreateLoaderNode(below));
+            below.Children.AddNode(CreateLoaderNode(below));
             schedulers.UI.Schedule(()=>RefreshHasReplies(below));
         }
         
@@ -572,7 +572,7 @@ public partial class CommentThread : IDisposable
                 if (comment.Level - 1 == Depth && (record.DescendantCount > 0 || record.DescendantCount == -1))
                 {
                     var subthread = this.CreateSubthreadNode(comment);
-                    comment.Children.Add(subthread);
+                    comment.Children.AddNode(subthread);
                     addNodes.Add(subthread);
                 }
             }
@@ -584,7 +584,7 @@ public partial class CommentThread : IDisposable
             parent.GetData<Payload>().Branch = false;
             if (parent == tree && parent.Children.Count == 0)
             {
-                parent.Children.Add(noCommentsNode);
+                parent.Children.AddNode(noCommentsNode);
                 addNodes.Add(noCommentsNode);
             }
         }
@@ -604,7 +604,7 @@ public partial class CommentThread : IDisposable
         this.Apply(result);
         schedulers.UI.Schedule(() =>
         {
-            this.RefreshHasReplies(invalidateNodes);
+            RefreshHasReplies(invalidateNodes);
         });
         if (updateTotal)
         {

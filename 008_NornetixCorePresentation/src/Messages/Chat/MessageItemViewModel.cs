@@ -7,6 +7,7 @@ using Nornetix.CrossCutting.Extensions;
 using Nornetix.CrossCutting.Logging;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.Account;
+using Nornetix.Core.BusinessLogic.Search;
 using Nornetix.Core.Data.Cases.PostNewCase;
 using Nornetix.Core.Data.Messages;
 using Nornetix.Core.Http;
@@ -26,7 +27,7 @@ public class MessageItemViewModel
     public BehaviorSubject<bool> DisplayTime { get; } = new(false);
     
     public BehaviorSubject<string> FormattedMessageTime { get; } = new(
-        initialValue: string.Empty
+        string.Empty
     );
 
     /// <summary>
@@ -50,6 +51,7 @@ public class MessageItemViewModel
                                    MessagingSystemPostingPoll.Create(pollApi).Make(y => {
                                        y.ReadDataFrom(x);
                                    }),
+                                   ObjectFactory.Instance.Get<ISearchService>(),
                                    mainThread: mainThread
                                );
                            })

@@ -147,10 +147,10 @@ namespace Nornetix.Core.Presentation.Notifications.NotificationsSettings
                         Expanded = true,
                         NodeType = item.NodeType
                     };
-                    sourceNode.Children.Add(channelNode);
+                    sourceNode.Children.AddNode(channelNode);
                 }
 
-                sourceRoot.Children.Add(sourceNode);
+                sourceRoot.Children.AddNode(sourceNode);
             }
 
             return sourceRoot;

@@ -15,6 +15,7 @@ using Nornetix.Core.Presentation.Groups;
 using Nornetix.Core.Presentation.Settings;
 using Nornetix.Core.Presentation.Topics;
 using Nornetix.CrossCutting.Colors;
+using Nornetix.CrossCutting.Extensions;
 using Microsoft.Maui.Networking;
 using System;
 using System.Collections.Generic;
@@ -150,7 +151,7 @@ namespace Nornetix.Core.Presentation.SideMenu.MainMenu
 		{
 			var index = App.Session.User is null || App.Session.Site is null
 				? null
-				: await _api.Tenants.GetIndex(App.Session.Site.SiteId);
+				: await _api.Tenants.GetIndex(App.Session.Site.SiteId, ct);
 
 			// A cancelled fetch must not overwrite the index of a newer user or site.
 			if (ct.IsCancellationRequested)

@@ -217,7 +217,7 @@ namespace Nornetix.Core.Presentation.Content
         {
             return new Screen
             {
-                Name = Analytics.TaggentContentDashboard
+                Name = Infrastructure.Resources.Analytics.TaggentContentDashboard
             };
         }
 

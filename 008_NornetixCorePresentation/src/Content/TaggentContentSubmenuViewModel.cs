@@ -163,7 +163,7 @@ namespace Nornetix.Core.Presentation.Content
         {
             return new Screen
             {
-                Name = Analytics.TaggentContentSubmenu
+                Name = Infrastructure.Resources.Analytics.TaggentContentSubmenu
             };
         }
     }

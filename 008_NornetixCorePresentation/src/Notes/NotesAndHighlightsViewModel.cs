@@ -134,7 +134,7 @@ namespace Nornetix.Core.Presentation.Notes
                     IsBusy = false;
                 }, e =>
                 {
-                    ExceptionHandler.Handle(e, isCrash: false);
+                    ExceptionHandler.Handle(e, false);
                 });
         }
 
@@ -151,7 +151,7 @@ namespace Nornetix.Core.Presentation.Notes
                     IsBusy = false;
                 }, e =>
                 {
-                    ExceptionHandler.Handle(e, isCrash: false);
+                    ExceptionHandler.Handle(e, false);
                 });
         }
 
@@ -253,14 +253,14 @@ namespace Nornetix.Core.Presentation.Notes
                         {
                             // The error is handled only once the screen is active again, since the
                             // confirmed action may finish after the user has left.
-                            WhenBecomeActive(() => ExceptionHandler.Handle(e, isCrash: true), isOnce: true);
+                            WhenBecomeActive(() => ExceptionHandler.Handle(e, true), runOnce: true);
                         }
                         finally
                         {
                             IsBusy = false;
                         }
                     }
-                }, e => ExceptionHandler.Handle(e, isCrash: false));
+                }, e => ExceptionHandler.Handle(e, false));
         }
 
         /// <summary>
@@ -282,14 +282,14 @@ namespace Nornetix.Core.Presentation.Notes
                         }
                         catch (Exception e)
                         {
-                            WhenBecomeActive(() => ExceptionHandler.Handle(e, isCrash: true), isOnce: true);
+                            WhenBecomeActive(() => ExceptionHandler.Handle(e, true), runOnce: true);
                         }
                         finally
                         {
                             IsBusy = false;
                         }
                     }
-                }, e => ExceptionHandler.Handle(e, isCrash: false));
+                }, e => ExceptionHandler.Handle(e, false));
         }
 
         private void ConfirmAndExecuteDeleteNoteOrHighlight(NoteItem note)

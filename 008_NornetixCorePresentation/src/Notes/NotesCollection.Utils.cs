@@ -32,14 +32,14 @@ namespace Nornetix.Core.Presentation.Notes
                         {
                             // Action failures are handled only once the app is active again, so an
                             // error raised while backgrounded is not shown until the app returns.
-                            lifecycle.WhenBecomeActive(() => e.Handle(true));
+                            lifecycle.WhenBecomeActive(() => ExceptionHandler.Handle(e, true));
                         }
                         finally
                         {
                             IsBusy = false;
                         }
                     }
-                }, e => e.Handle(false));
+                }, e => ExceptionHandler.Handle(e, false));
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace Nornetix.Core.Presentation.Notes
             documents
                 .Prepare(remoteFile)
                 .ObserveOn(Schedulers.UI)
-                .Subscribe(doc => doc.Open(), ex => ex.Handle(true));
+                .Subscribe(doc => doc.Open(), ex => ExceptionHandler.Handle(ex, true));
         }
 
         private void RefreshCount()

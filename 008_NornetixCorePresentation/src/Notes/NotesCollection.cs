@@ -142,7 +142,7 @@ namespace Nornetix.Core.Presentation.Notes
                 .ToObservable()
                 .ObserveOn(Schedulers.UI)
                 .Finally(() => IsBusy = false)
-                .Subscribe(_ => { }, e => e.Handle(false));
+                .Subscribe(_ => { }, e => ExceptionHandler.Handle(e, false));
         }
 
         private void ExecuteUpdateNote(NoteContainer noteContainer)
@@ -152,7 +152,7 @@ namespace Nornetix.Core.Presentation.Notes
                 .ToObservable()
                 .ObserveOn(Schedulers.UI)
                 .Finally(() => IsBusy = false)
-                .Subscribe(_ => { }, e => e.Handle(false));
+                .Subscribe(_ => { }, e => ExceptionHandler.Handle(e, false));
         }
 
         private void ExecuteDeleteNoteOrHighlight(NoteContainer noteContainer)
@@ -162,7 +162,7 @@ namespace Nornetix.Core.Presentation.Notes
                 .ToObservable()
                 .ObserveOn(Schedulers.UI)
                 .Finally(() => IsBusy = false)
-                .Subscribe(_ => { }, e => e.Handle(false));
+                .Subscribe(_ => { }, e => ExceptionHandler.Handle(e, false));
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace Nornetix.Core.Presentation.Notes
                 .ToObservable()
                 .ObserveOn(Schedulers.UI)
                 .Finally(() => IsBusy = false)
-                .Subscribe(_ => { }, e => e.Handle(false));
+                .Subscribe(_ => { }, e => ExceptionHandler.Handle(e, false));
         }
     }
 }

@@ -87,7 +87,7 @@ namespace Nornetix.Core.Presentation.Notifications
                     {
                         // Load or navigation failures are swallowed without a dialog, because the
                         // user only tapped a notification and has no screen to show an error on.
-                        ExceptionHandler.Handle(e, showDialog: false);
+                        ExceptionHandler.Handle(e, needShowErrorMessage: false);
                     });
                 return true;
             }
@@ -150,7 +150,7 @@ namespace Nornetix.Core.Presentation.Notifications
                     id, 
                     Convert.ToInt32(pushData[NotificationKeys.DayIndex]), 
                     Convert.ToInt32(pushData[NotificationKeys.PassGroupId]),
-                    show: true,
+                    isCustomStudyPlan: false,
                     NavOptions.AnimatedPush());
 
                 return true;

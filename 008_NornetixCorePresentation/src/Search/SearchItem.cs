@@ -84,7 +84,7 @@ namespace Nornetix.Core.Presentation.Search
 					navigation.ShowCase(new(data.Key, $"C{data.Id}"));
 					break;
 				case "Post":
-					navigation.ShowArticle(new(data.Id, data.Title), null);
+					navigation.ShowArticle(new ObjectLink(data.Id, data.Title), null);
 					break;
 				case "Question":
 					navigation.ShowQuestion(new(data.Id, $"QID {data.Id}: {data.Title}"));
@@ -93,10 +93,10 @@ namespace Nornetix.Core.Presentation.Search
 					navigation.ShowQbankEnterTestCode(data.Id);
 					break;
 				case "User":
-					navigation.ShowProfileInfo(new(data.Id, data.Title));
+					navigation.ShowProfileInfo(new ObjectLink(data.Id, data.Title));
 					break;
 				case "Sponsor":
-					navigation.ShowSponsor(new(data.Id, data.Title));
+					navigation.ShowSponsor(new ObjectLink(data.Id, data.Title));
 					break;
 				default:
 					// Unknown hit types do nothing and report false so the caller can react.

@@ -362,9 +362,9 @@ namespace Nornetix.Core.Presentation.Topics
             Topic = new Topic(
                 TopicLink.Id,
                 TopicLink.Title,
-                null,
-                isOffline: true)
+                null)
             {
+                IsOffline = true,
                 PrimaryImages = imagesToDisplay
                     .Select(img => new LinkedImage
                     {

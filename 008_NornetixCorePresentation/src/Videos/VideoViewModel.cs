@@ -307,7 +307,7 @@ namespace Nornetix.Core.Presentation.Videos
             }
             else if (_model.ActiveTab == VideoTab.Comments)
             {
-                _tracker.TrackScreen(_model.CommentsPopup.Target.Comments());
+                _tracker.TrackScreen(ScreenBuilder.Comments(_model.CommentsPopup.Target));
             }
             else
             {

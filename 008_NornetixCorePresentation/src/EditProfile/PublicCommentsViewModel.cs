@@ -106,7 +106,7 @@ namespace Nornetix.Core.Presentation.EditProfile
                 // The server value is cast straight to the enum; a number with no matching member
                 // finds no entry below and the selector starts undefined rather than at OnlyMe.
                 var level = (UserProfilePrivacyLevel)value.UserProfileInfo.ProfileTabsPrivacySetting.CommentsTabSetting;
-                PrivacyLevel.Init(initial: PrivacyLevel.DataSource.FirstOrUndefined(x => x.InitialValue.Equals(level)));
+                PrivacyLevel.Init(initialValue: PrivacyLevel.DataSource.FirstOrUndefined(x => x.InitialValue.Equals(level)));
                 // The first value seen is the initial one set by Init, so it is swallowed instead
                 // of being saved back to the server.
                 PrivacyLevel.Value.Subscribe(b =>

@@ -20,6 +20,7 @@ using Nornetix.Core.Presentation.Search.KeywordSearch.Models;
 using Nornetix.Core.Presentation.Search.KeywordSearch.Models.Filters;
 using Nornetix.Core.Presentation.Search.KeywordSearch.Models.Sorting;
 using Nornetix.CrossCutting.Extensions;
+using ContentFilter = Nornetix.Core.Presentation.Search.KeywordSearch.Models.Filters.ContentFilter;
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Linq;
@@ -98,7 +99,7 @@ namespace Nornetix.Core.Presentation.EditProfile
                 
                 // Unknown numeric values match no entry, leaving the selector undefined.
                 var level = (UserProfilePrivacyLevel)value.UserProfileInfo.ProfileTabsPrivacySetting.PublicationsTabSetting;
-                PrivacyLevel.Init(initial: PrivacyLevel.DataSource.FirstOrUndefined(x => x.InitialValue.Equals(level)));
+                PrivacyLevel.Init(initialValue: PrivacyLevel.DataSource.FirstOrUndefined(x => x.InitialValue.Equals(level)));
                 PrivacyLevel.Value.Subscribe(b =>
                 {
                     // Ignores the initial value from Init; after the first Data assignment, every

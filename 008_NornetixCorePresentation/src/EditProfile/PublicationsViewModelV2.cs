@@ -65,7 +65,7 @@ namespace Nornetix.Core.Presentation.EditProfile
                 // An out-of-range server value matches no entry, so the selector starts undefined
                 // instead of at the OnlyMe default.
                 var level = (UserProfilePrivacyLevel)value.UserProfileInfo.ProfileTabsPrivacySetting.PublicationsTabSetting;
-                PrivacyLevel.Init(initial: PrivacyLevel.DataSource.FirstOrUndefined(x => x.InitialValue.Equals(level)));
+                PrivacyLevel.Init(initialValue: PrivacyLevel.DataSource.FirstOrUndefined(x => x.InitialValue.Equals(level)));
                 PrivacyLevel.Value.Subscribe(b =>
                 {
                     // Skips the value pushed by Init so opening the tab does not save the

@@ -131,17 +131,17 @@ namespace Nornetix.Core.Presentation.EditProfile
             Title = Localizer.Localize("ProfileMiddleName")
         };
 
-        public FieldViewModel<string> InformalFirstName { get; } = new FieldViewModel<string>(null)
+        public FieldViewModel<string> InformalFirstName { get; } = new FieldViewModel<string>()
         {
             Title = Localizer.Localize("EnterInformalFirstName")
         };
 
-        public FieldViewModel<string> PrimaryPractice { get; } = new FieldViewModel<string>(null)
+        public FieldViewModel<string> PrimaryPractice { get; } = new FieldViewModel<string>()
         {
             Title = Localizer.Localize("EnterYourPrimaryPractice")
         };
 
-        public FieldViewModel<string> PracticeWebSite { get; } = new FieldViewModel<string>(null)
+        public FieldViewModel<string> PracticeWebSite { get; } = new FieldViewModel<string>()
         {
             Title = Localizer.Localize("AddWebsite")
         };

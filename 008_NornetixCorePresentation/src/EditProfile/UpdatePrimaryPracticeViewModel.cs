@@ -267,7 +267,7 @@ namespace Nornetix.Core.Presentation.EditProfile
         public FilePickerViewModel ImageHolder { get; set; } = new FilePickerViewModel
             { FolderPath = UpdateProfileImageViewModel.ImageFolderPath };
 
-        public FieldViewModel<string> PrimaryPracticeName { get; } = new FieldViewModel<string>(default)
+        public FieldViewModel<string> PrimaryPracticeName { get; } = new FieldViewModel<string>()
             { Title = Localizer.Localize("EnterPracticeName") };
 
         public FieldViewModel<string> PrimaryPracticePhone { get; } = new FieldViewModel<string>()
@@ -276,22 +276,22 @@ namespace Nornetix.Core.Presentation.EditProfile
         public FieldViewModel<string> PrimaryPracticeFax { get; } = new FieldViewModel<string>()
             { Title = Localizer.Localize("EnterPracticeFax") };
 
-        public FieldViewModel<string> PrimaryPracticeEmail { get; } = new FieldViewModel<string>(default)
+        public FieldViewModel<string> PrimaryPracticeEmail { get; } = new FieldViewModel<string>()
             { Title = Localizer.Localize("EnterPracticeEmail") };
 
-        public FieldViewModel<string> PrimaryPracticeWeb { get; } = new FieldViewModel<string>(default)
+        public FieldViewModel<string> PrimaryPracticeWeb { get; } = new FieldViewModel<string>()
             { Title = Localizer.Localize("EnterPracticeWeb") };
 
-        public FieldViewModel<string> PrimaryPracticeAdd1 { get; } = new FieldViewModel<string>(default)
+        public FieldViewModel<string> PrimaryPracticeAdd1 { get; } = new FieldViewModel<string>()
             { Title = Localizer.Localize("EnterPracticeAdd1") };
 
-        public FieldViewModel<string> PrimaryPracticeAdd2 { get; } = new FieldViewModel<string>(default)
+        public FieldViewModel<string> PrimaryPracticeAdd2 { get; } = new FieldViewModel<string>()
             { Title = Localizer.Localize("EnterPracticeAdd2") };
 
-        public FieldViewModel<string> PrimaryPracticeCity { get; } = new FieldViewModel<string>(default)
+        public FieldViewModel<string> PrimaryPracticeCity { get; } = new FieldViewModel<string>()
             { Title = Localizer.Localize("EnterPracticeCity") };
 
-        public FieldViewModel<string> PrimaryPracticeZip { get; } = new FieldViewModel<string>(default)
+        public FieldViewModel<string> PrimaryPracticeZip { get; } = new FieldViewModel<string>()
             { Title = Localizer.Localize("EnterPracticeZip") };
 
         public void Initialize(object parameters)

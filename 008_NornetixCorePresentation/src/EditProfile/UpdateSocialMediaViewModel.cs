@@ -108,10 +108,11 @@ namespace Nornetix.Core.Presentation.EditProfile
                 Username = Username.CurrentValue
             };
 
-            var updatedSocialMediaLink = await _api.Users.SaveSocialMediaLink(request, System.Threading.CancellationToken.None);
+            await _api.Users.SaveSocialMediaLink(request, System.Threading.CancellationToken.None);
+            var updatedSocialMediaLink = request;
 
-            // The saved link returned by the server replaces or adds to the local list, so the
-            // profile stays in step without reloading it.
+            // The saved link replaces or adds to the local list, so the profile stays in step
+            // without reloading it.
             if (socialMediaLink == null)
             {
                 Profile.UserProfileInfo.SocialMediaLinks.Add(updatedSocialMediaLink);

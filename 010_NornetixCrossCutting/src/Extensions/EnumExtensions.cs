@@ -3,6 +3,13 @@ namespace Nornetix.CrossCutting.Extensions
     public static class EnumExtensions
     {
         /// <summary>
+        /// The text of the member's Description attribute, or its name when it has none.
+        /// </summary>
+        public static string GetDescription(this Enum value) =>
+            value.GetType().GetField(value.ToString())?.GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false)
+                .Cast<System.ComponentModel.DescriptionAttribute>().FirstOrDefault()?.Description ?? value.ToString();
+
+        /// <summary>
         /// Every declared value of the enum, as shorts.
         /// </summary>
         public static short[] ToShortArray<T>() where T : struct, Enum => Enum.GetValues<T>().Select(x => Convert.ToInt16(x)).ToArray();

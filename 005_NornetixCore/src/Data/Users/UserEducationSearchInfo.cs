@@ -8,6 +8,8 @@ public class UserResidencyInfo
     public int Id { get; set; }
 
     public string? Name { get; set; }
+
+    public string? Logo { get; set; }
 }
 
 /// <summary>
@@ -18,4 +20,6 @@ public class UserUniversityInfo
     public int Id { get; set; }
 
     public string? Name { get; set; }
+
+    public string? Logo { get; set; }
 }

@@ -95,8 +95,8 @@ namespace Nornetix.Core.Presentation.EditProfile
                 PrivacyLevel = new SelectFieldViewModel<AdapterToLocalizable<UserProfilePrivacyLevel>>
                 {
                     DataSource = LocalizableSource<AdapterToLocalizable<UserProfilePrivacyLevel>>
-                        .CreateWith(defaultValue: new AdapterToLocalizable<UserProfilePrivacyLevel>(UserProfilePrivacyLevel.Private, _ => UserProfilePrivacyLevel.Private.GetDescription()),
-                                    data: Enum.GetValues(typeof(UserProfilePrivacyLevel))
+                        .CreateWith(undefined: new AdapterToLocalizable<UserProfilePrivacyLevel>(UserProfilePrivacyLevel.Private, _ => UserProfilePrivacyLevel.Private.GetDescription()),
+                                    defined: Enum.GetValues(typeof(UserProfilePrivacyLevel))
                                               .Cast<UserProfilePrivacyLevel>()
                                               .Select(s => new AdapterToLocalizable<UserProfilePrivacyLevel>(s, l => l.GetDescription()))
                                               .ToList()

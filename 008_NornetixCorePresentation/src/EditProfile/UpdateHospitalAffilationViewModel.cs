@@ -10,7 +10,10 @@ using Nornetix.Core.Data.Users;
 using Nornetix.Core.Http;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Analytics;
+using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
+using Nornetix.Core.Presentation.Common;
+using Nornetix.Core.Presentation.Extensions;
 
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
@@ -97,7 +100,7 @@ public class UpdateHospitalAffilationViewModel : ReactiveViewModel, ITrackable, 
     private async Task AddHospitalAsync(AffiliationInfo hospital)
     {
         await api.Users.AddHospital(hospital, CancellationToken.None);
-        (Profile.UserProfileInfo.Affiliations ??= new()).Add(hospital);
+        (Profile.UserProfileInfo.Affiliations ??= new List<AffiliationInfo>()).Add(hospital);
     }
 
     public void Initialize(UserInfo parameters)

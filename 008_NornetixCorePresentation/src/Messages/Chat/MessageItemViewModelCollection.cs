@@ -89,7 +89,7 @@ public class MessageItemViewModelCollection
 
             // A full reload clears the reference time, so relative times are measured again from
             // the first change after it.
-            if (args.Type is CollectionChangeType.Clear or CollectionChangeType.Reset or CollectionChangeType.Load)
+            if (args.Type is CollectionChangeType.Clear or CollectionChangeType.Load)
             {
                 firstUpdateDateTime = null;
             }
@@ -176,8 +176,8 @@ public class MessageItemViewModelCollection
         using var _ = await semaphore.LockAsync(ct);
 
         var result = await apiService.Messages.GetMessageThreadDescAsync(
-            tenantId: tenantProvider.Current.Id,
-            originId: originId,
+            tenant: tenantProvider.Current.Id,
+            messageId: originId,
             options: options,
             ct: ct);
 
@@ -235,9 +235,9 @@ public class MessageItemViewModelCollection
         logger.Debug($"LoadRemains triggered. LastUpdateTime: {lastUpdateTime!.Value:O}.");
 
         var data = await apiService.Messages.GetMessageThreadPartAsync(
-            tenantId: tenantProvider.Current.Id,
-            originId: originId,
-            since: lastUpdateTime!.Value,
+            tenant: tenantProvider.Current.Id,
+            originMessageId: originId,
+            startingFrom: lastUpdateTime!.Value,
             ct: CancellationToken.None);
         // The stamp is taken after the request, so a message created while the request runs may
         // fall before the next "since".
@@ -249,7 +249,7 @@ public class MessageItemViewModelCollection
         {
             // Each item is inserted at index 0 in reverse order, so data keeps its order at the
             // head: [A,B,C] is inserted as C, B, A and ends as [A,B,C,…].
-            foreach (var item in data.Reverse())
+            foreach (var item in data.Items.Reverse())
             {
                 thread.Items.Insert(0,
                     new MessageItemViewModel(item.OriginalMessageId!.Value, item, currentUser, scope, apiService, tenantProvider, mainThread));

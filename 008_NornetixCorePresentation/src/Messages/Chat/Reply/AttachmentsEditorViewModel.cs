@@ -7,6 +7,7 @@ using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Poll;
+using Nornetix.Core.Presentation.Cases.PostNewCase.ApiAdapters;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Messages.Chat.PlatformBinaries;
 using Nornetix.Core.Presentation.Messages.Chat.PushNotificationCenterModels;

@@ -11,10 +11,12 @@ using Nornetix.Core.Data.Cases;
 using Nornetix.Core.Infrastructure.Exceptions;
 using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
+using Nornetix.Core.Presentation.Cases.PostNewCase.ApiAdapters;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Poll;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Messages.Chat.PlatformBinaries;
+using Nornetix.Core.Presentation.Messages.Chat.PushNotificationCenterModels;
 using Nornetix.Core.Presentation.Messages.Chat.Reply.Cases;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Data;
@@ -67,14 +69,13 @@ namespace Nornetix.Core.Presentation.Messages.Chat.Reply
             // Any is recomputed across all five collections on a change in any one, so removing
             // the last item of one type keeps it true while other types remain.
             Extensions.ObservableExtensions.ForEachOf(images.ObserveChanged(),
-                    Evidences.ObserveChanged(), Videos.ObserveChanged(), Polls.ObserveChanged(), Cases.ObserveChanged(),
-                    _ =>
+                    Evidences.ObserveChanged(), Videos.ObserveChanged(), Polls.ObserveChanged(), Cases.ObserveChanged())
+                .Subscribe(_ =>
                     {
                         Any.OnNext(Images.Any() || Evidences.Any() || Videos.Any() || Polls.Any() || Cases.Any());
 
                         logger.Debug($"Has attachments: {Any.Value}.");
                     })
-                .Subscribe()
                 .InScopeOf(subscription);
 
             AddImageButton = new ButtonViewModel(AddImages);
@@ -169,7 +170,7 @@ namespace Nornetix.Core.Presentation.Messages.Chat.Reply
                     logger.Debug("Poll attachment added.");
 
                     polls.Add(new AttacheablePollDetailsViewModel(
-                        new PollDetailsViewModel(subscription, poll, searchService),
+                        new PollDetailsViewModel(subscription, poll, searchService, ObjectFactory.Instance.Get<IMainThread>()),
                         polls,
                         alertPresenter));
                 }

@@ -69,7 +69,7 @@ public class AttachNotAttachedCustomVideos : IAsyncMethod
                 continue;
             }
 
-            var file = fileUploadService.PrepareForUploading(video.Video.CustomVideo.Video, bufferFolder);
+            var file = fileUploadService.PrepareForUploading((PlatformBinaries.IVideo)video.Video.CustomVideo.Video, bufferFolder);
             try
             {
                 // The callback is keyed by the VideoId the server returned, not by the video's

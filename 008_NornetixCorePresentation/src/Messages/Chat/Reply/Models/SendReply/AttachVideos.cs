@@ -83,7 +83,7 @@ public class AttachVideos : IAsyncMethod
             }
 
             // Upload video binaries
-            var videoRaw = fileUploadService.PrepareForUploading(video.Video.CustomVideo.Video, VideoFolderPath);
+            var videoRaw = fileUploadService.PrepareForUploading((PlatformBinaries.IVideo)video.Video.CustomVideo.Video, VideoFolderPath);
             // If the binaries fail after the metadata succeeded, the item is marked Error; a retry
             // then sends the metadata again.
             try

@@ -82,7 +82,7 @@ namespace Nornetix.UI.iPhone.ViewControllers.Cases.PostNewCase.Utils
             {
                 get
                 {
-                    logger.Value.Profiling(() => $"Retrieve reactive session [{transactions.Count}].");
+                    logger.Value.DebugOnly(() => $"Retrieve reactive session [{transactions.Count}].");
 
                     return currentSubscriptions;
                 }

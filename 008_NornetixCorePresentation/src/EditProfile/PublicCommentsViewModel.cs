@@ -95,8 +95,8 @@ namespace Nornetix.Core.Presentation.EditProfile
                 PrivacyLevel = new SelectFieldViewModel<AdapterToLocalizable<UserProfilePrivacyLevel>>
                 {
                     DataSource = LocalizableSource<AdapterToLocalizable<UserProfilePrivacyLevel>>
-                        .CreateWith(defaultValue: new AdapterToLocalizable<UserProfilePrivacyLevel>(UserProfilePrivacyLevel.Private, _ => UserProfilePrivacyLevel.Private.GetDescription()),
-                                    data: Enum.GetValues(typeof(UserProfilePrivacyLevel))
+                        .CreateWith(undefined: new AdapterToLocalizable<UserProfilePrivacyLevel>(UserProfilePrivacyLevel.Private, _ => UserProfilePrivacyLevel.Private.GetDescription()),
+                                    defined: Enum.GetValues(typeof(UserProfilePrivacyLevel))
                                               .Cast<UserProfilePrivacyLevel>()
                                               .Select(s => new AdapterToLocalizable<UserProfilePrivacyLevel>(s, l => l.GetDescription()))
                                               .ToList()
@@ -106,7 +106,7 @@ namespace Nornetix.Core.Presentation.EditProfile
                 // The server value is cast straight to the enum; a number with no matching member
                 // finds no entry below and the selector starts undefined rather than at OnlyMe.
                 var level = (UserProfilePrivacyLevel)value.UserProfileInfo.ProfileTabsPrivacySetting.CommentsTabSetting;
-                PrivacyLevel.Init(initial: PrivacyLevel.DataSource.FirstOrUndefined(x => x.InitialValue.Equals(level)));
+                PrivacyLevel.Init(initialValue: PrivacyLevel.DataSource.FirstOrUndefined(x => x.InitialValue.Equals(level)));
                 // The first value seen is the initial one set by Init, so it is swallowed instead
                 // of being saved back to the server.
                 PrivacyLevel.Value.Subscribe(b =>
@@ -147,12 +147,10 @@ namespace Nornetix.Core.Presentation.EditProfile
             // The current user is read from the session on every call; the page loader asks again
             // for the id each time a page is fetched.
             var title = Session.GetCurrentUser(true).FirstName + " " + Session.GetCurrentUser(true).LastName;
-            // loadImmediately is false, so nothing loads until TriggerLoadingIfNeeded is called by
-            // the view.
+            // Nothing loads until TriggerLoadingIfNeeded is called by the view.
             collection = InfiniteCollection.PagedEx<UserPublicComment>(
-                ct: (options, c) => commentsService.GetUserPublicComments(new ObjectLink(Session.GetCurrentUser(true).Id, title), options, c),
-                chunkSize: 20,
-                loadImmediately: false);
+                (options, c) => commentsService.GetUserPublicComments(new ObjectLink(Session.GetCurrentUser(true).Id, title), options, c),
+                chunkSize: 20);
 
             ShowComment = new RelayCommand<UserPublicComment>(comment =>
             {

@@ -20,6 +20,7 @@ using Nornetix.Core.Presentation.Search.KeywordSearch.Models;
 using Nornetix.Core.Presentation.Search.KeywordSearch.Models.Filters;
 using Nornetix.Core.Presentation.Search.KeywordSearch.Models.Sorting;
 using Nornetix.CrossCutting.Extensions;
+using ContentFilter = Nornetix.Core.Presentation.Search.KeywordSearch.Models.Filters.ContentFilter;
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Linq;
@@ -88,8 +89,8 @@ namespace Nornetix.Core.Presentation.EditProfile
                 PrivacyLevel = new SelectFieldViewModel<AdapterToLocalizable<UserProfilePrivacyLevel>>
                 {
                     DataSource = LocalizableSource<AdapterToLocalizable<UserProfilePrivacyLevel>>
-                        .CreateWith(defaultValue: new AdapterToLocalizable<UserProfilePrivacyLevel>(UserProfilePrivacyLevel.Private, _ => UserProfilePrivacyLevel.Private.GetDescription()),
-                                    data : Enum.GetValues(typeof(UserProfilePrivacyLevel))
+                        .CreateWith(undefined: new AdapterToLocalizable<UserProfilePrivacyLevel>(UserProfilePrivacyLevel.Private, _ => UserProfilePrivacyLevel.Private.GetDescription()),
+                                    defined : Enum.GetValues(typeof(UserProfilePrivacyLevel))
                                               .Cast<UserProfilePrivacyLevel>()
                                               .Select(s => new AdapterToLocalizable<UserProfilePrivacyLevel>(s, l => l.GetDescription()))
                                               .ToList()
@@ -98,7 +99,7 @@ namespace Nornetix.Core.Presentation.EditProfile
                 
                 // Unknown numeric values match no entry, leaving the selector undefined.
                 var level = (UserProfilePrivacyLevel)value.UserProfileInfo.ProfileTabsPrivacySetting.PublicationsTabSetting;
-                PrivacyLevel.Init(initial: PrivacyLevel.DataSource.FirstOrUndefined(x => x.InitialValue.Equals(level)));
+                PrivacyLevel.Init(initialValue: PrivacyLevel.DataSource.FirstOrUndefined(x => x.InitialValue.Equals(level)));
                 PrivacyLevel.Value.Subscribe(b =>
                 {
                     // Ignores the initial value from Init; after the first Data assignment, every
@@ -151,12 +152,10 @@ namespace Nornetix.Core.Presentation.EditProfile
             ShowSearchItem = new RelayCommand<KeywordSearchHit>(ExecuteShowSearchItem, false);
             ShowEventCommand = new RelayCommand<EventListItem>(item => navigation.ShowEvent(new ObjectLink(item.Id, item.ShortName)), true);
 
-            // loadImmediately is true, so the first page of 8 may be requested right away; that
-            // load reads SearchParameters, which is still null until Data is set.
+            // Pages of 8; a load reads SearchParameters, which is still null until Data is set.
             Collection = InfiniteCollection.PagedEx(
-                ct: async (options, ct) =>  await LoadSearchResult(options, ct),
-                chunkSize: 8,
-                loadImmediately: true);
+                async (options, ct) =>  await LoadSearchResult(options, ct),
+                chunkSize: 8);
 
             podcastPlaybacks = new PodcastPlaybacks(Lifecyle, mediaPlayer, context);
             // Links podcast hits in the list to playback state by podcast id; other hit types give

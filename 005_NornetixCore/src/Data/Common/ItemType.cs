@@ -58,7 +58,9 @@ namespace Nornetix.Core.Data.Common
         InterestingArticle = 27,
         ClinicalPearl = 28,
         ForumTopic = 29,
-        PracticeVideo = 30,
-        Technique = 32
+        Sheet = 30,
+        Webinar = 53,
+        PracticeVideo = 32,
+        Technique = 33
     }
 }

@@ -15,6 +15,7 @@ using Nornetix.Core.Presentation.Groups;
 using Nornetix.Core.Presentation.Settings;
 using Nornetix.Core.Presentation.Topics;
 using Nornetix.CrossCutting.Colors;
+using Nornetix.CrossCutting.Extensions;
 using Microsoft.Maui.Networking;
 using System;
 using System.Collections.Generic;
@@ -73,7 +74,7 @@ namespace Nornetix.Core.Presentation.SideMenu.MainMenu
 				{
 					Exclude = new[]
 						{
-						GroupType.PASS
+						GroupType.Pass
 					}
 				}
 				))},
@@ -150,7 +151,7 @@ namespace Nornetix.Core.Presentation.SideMenu.MainMenu
 		{
 			var index = App.Session.User is null || App.Session.Site is null
 				? null
-				: await _api.Tenants.GetIndex(App.Session.Site.SiteId);
+				: await _api.Tenants.GetIndex(App.Session.Site.SiteId, ct);
 
 			// A cancelled fetch must not overwrite the index of a newer user or site.
 			if (ct.IsCancellationRequested)
@@ -238,18 +239,18 @@ namespace Nornetix.Core.Presentation.SideMenu.MainMenu
 
 								// Only membership groups and PASS events appear; other references
 								// are skipped.
-								var isMembership = group.Kind is GroupKind.MyMembership or GroupKind.MemberDirectory;
+								var isMembership = group.Kind is GroupKind.PASS or GroupKind.MemberDirectory;
 								if (isMembership)
 								{
 									var groupTitle = GetMetaTitle(obj);
 									if (string.IsNullOrEmpty(groupTitle))
-										groupTitle = group.Kind == GroupKind.MyMembership
+										groupTitle = group.Kind == GroupKind.PASS
 											? $"PASS - {group.DisplayName}"
 											: group.DisplayName;
 
 									var item = CreateItem($"group.{group.Id}", groupTitle, () =>
 									{
-										_navigation.ShowGroupHome(new ObjectLink(group.Id, group.Kind == GroupKind.MyMembership ? $"PASS - {group.GroupName}" : group.GroupName));
+										_navigation.ShowGroupHome(new ObjectLink(group.Id, group.Kind == GroupKind.PASS ? $"PASS - {group.GroupName}" : group.GroupName));
 									});
 									menuItems.Add(item);
 								}

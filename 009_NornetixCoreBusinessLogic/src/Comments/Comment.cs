@@ -51,6 +51,14 @@ namespace Nornetix.Core.BusinessLogic.Comments
         /// </summary>
         public Action Resend { get; set; }
 
+        /// <summary>
+        /// Marks the comment as sent and awaiting the server's copy.
+        /// </summary>
+        public void Posting()
+        {
+            State = CommentState.Posting;
+        }
+
         public void FillFrom(CommentContract source)
         {
             Id = source.Id;

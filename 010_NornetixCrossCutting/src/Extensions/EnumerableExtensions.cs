@@ -52,5 +52,15 @@ namespace Nornetix.CrossCutting.Extensions
         /// Formats the items as "[a, b, c]".
         /// </summary>
         public static string ToFormattedString<T>(this IEnumerable<T> self) => $"[{string.Join(", ", self)}]";
+
+        /// <summary>
+        /// Whether index falls outside the items' positions.
+        /// </summary>
+        public static bool IsOutOfRange<T>(int index, IEnumerable<T> items) => index < 0 || index >= items.Count();
+
+        /// <summary>
+        /// A new list of the items with item added at the end; the items themselves stay as they are.
+        /// </summary>
+        public static List<T> And<T>(this IEnumerable<T>? self, T item) => self.SelfOrEmpty().Append(item).ToList();
     }
 }

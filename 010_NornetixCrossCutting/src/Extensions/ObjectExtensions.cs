@@ -7,6 +7,16 @@ namespace Nornetix.CrossCutting.Extensions
         public static T CastTo<T>(this object self) => (T)self;
 
         /// <summary>
+        /// For Equals overrides: false unless other is a T, else what equals says of the two.
+        /// </summary>
+        public static bool EqualsGeneric<T>(this T self, object other, Func<T, T, bool> equals) => other is T that && equals(self, that);
+
+        /// <summary>
+        /// Whether the value equals any of the values given.
+        /// </summary>
+        public static bool IsOneOf<T>(this T self, params T[] values) => values.Contains(self);
+
+        /// <summary>
         /// Hands the object out through result as well, so a chain of calls can keep a reference
         /// to it.
         /// </summary>

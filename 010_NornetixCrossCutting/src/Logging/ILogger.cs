@@ -19,6 +19,11 @@ namespace Nornetix.CrossCutting.Logging
         /// </summary>
         void DebugOnly(Func<string> message, [CallerFilePath] string filePath = "");
 
+        /// <summary>
+        /// Timing and tracing notes; written as DebugOnly is.
+        /// </summary>
+        void Profiling(Func<string> message, [CallerFilePath] string filePath = "") => DebugOnly(message, filePath);
+
         void Warning(string message, [CallerFilePath] string filePath = "");
 
         void Error(string message, Exception exception = null, [CallerFilePath] string filePath = "");

@@ -2,6 +2,7 @@ using Nornetix.Core.Infrastructure;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Analytics;
+using Nornetix.Core.Presentation.Cases.PostNewCase.ApiAdapters;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Extensions;

@@ -80,7 +80,7 @@ public class VideoEditorViewModel : ReactiveViewModel, ILoadable, ITitleProvider
                         // Every drawn shape with a frame becomes one gray-out rectangle, mapped
                         // from canvas coordinates into the video bitmap's frame.
                         return GrayOut(Editor.MainCanvas.Draws
-                            .Where<IWithFrame>()
+                            .OfType<IWithFrame>()
                             .Select(x => new ParentCoordinateSystemRect(new PredefinedRect(x.Frame), Editor.MainCanvas.MainBitmap.ImageFrame).Rect)
                             .ToArray());
                     })

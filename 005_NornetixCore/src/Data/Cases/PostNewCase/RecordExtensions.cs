@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace Nornetix.Core.Data.Cases.PostNewCase;
 
 public static class RecordExtensions
@@ -15,4 +17,11 @@ public static class RecordExtensions
         }
         return clone;
     }
+
+    /// <summary>
+    /// Whether the two records hold the same data, nested lists included (record equality
+    /// compares lists by reference).
+    /// </summary>
+    public static bool DeepEquals<T>(this T self, T other) where T : IRecord<T> =>
+        JsonConvert.SerializeObject(self) == JsonConvert.SerializeObject(other);
 }

@@ -20,6 +20,14 @@ public class LifeSearchFieldViewModel<T> : FieldViewModel<T>
     }
 
     /// <summary>
+    /// Takes the empty value from the adapter's own Undefined.
+    /// </summary>
+    public LifeSearchFieldViewModel()
+        : this(adapter => adapter.Undefined)
+    {
+    }
+
+    /// <summary>
     /// Gets or sets the adapter the search runs through; setting it makes its empty value the
     /// field's default.
     /// </summary>

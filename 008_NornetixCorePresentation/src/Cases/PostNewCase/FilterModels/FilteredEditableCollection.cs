@@ -13,7 +13,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.FilterModels;
 /// and ItemRemoved count only visible items. Edits go to the source and are ignored when the source
 /// is not editable.
 /// </summary>
-public class FilteredEditableCollection<T> : IEditableCollection<T>
+public class FilteredEditableCollection<T> : IEditableCollection<T>, IDisposable
 {
     #region Properties
     /// <summary>

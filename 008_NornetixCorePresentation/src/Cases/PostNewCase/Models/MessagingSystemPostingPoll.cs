@@ -10,28 +10,28 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
         /// </summary>
         public static PostingPoll Create(IApiPoll api) =>
             new(
-                api: api,
-                options: new PostingOptionCollection(
-                    factory: () =>
+                api,
+                new PostingOptionCollection(
+                    () =>
                         new PostingOption(
-                            evidences: new PostingEvidenceCollection(
-                                factory: tuple => new PostingEvidence(
+                            new PostingEvidenceCollection(
+                                tuple => new PostingEvidence(
                                     new NotSupportedApiPostingEvidence(),
-                                    tuple.optionFid,
-                                    tuple.option)),
-                            videos: new AttacheableVideoCollection(
-                                localVideoFactory: _ => new NotSupportedEvidenceVideo(),
-                                youtubeVideoFactory: _ => new NotSupportedEvidenceVideo(),
-                                vimeoVideoFactory: _ => new NotSupportedEvidenceVideo(),
-                                tusVideoFactory: _ => new NotSupportedEvidenceVideo())
+                                    tuple.Id,
+                                    tuple.Summary)),
+                            new AttacheableVideoCollection(
+                                _ => new NotSupportedEvidenceVideo(),
+                                _ => new NotSupportedEvidenceVideo(),
+                                _ => new NotSupportedEvidenceVideo(),
+                                _ => new NotSupportedEvidenceVideo())
                         )
                 ),
-                relatedQuestions: new PostingCaseRelatedQuestionCollection(
-                    factory: () => new PostingCaseRelatedQuestion(
-                        api: new NotSupportedApiRelatedQuestion()
+                new PostingCaseRelatedQuestionCollection(
+                    () => new PostingCaseRelatedQuestion(
+                        new NotSupportedApiRelatedQuestion()
                     )
                 ),
-                activationStatus: new NotSupportedActivationStatus()
+                new NotSupportedActivationStatus()
             );
     }
 }

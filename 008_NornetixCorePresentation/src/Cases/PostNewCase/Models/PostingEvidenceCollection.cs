@@ -35,7 +35,7 @@ public class PostingEvidenceCollection : PostingItemCollection<PostingEvidence>
 		this.tenantProvider = tenantProvider;
 	}
 
-	public PostingEvidenceCollection(Func<(int pubmedId, bool isFor, PostingOptionSummary summary), PostingEvidence> createEvidence)
+	public PostingEvidenceCollection(Func<(int Id, bool isFor, PostingOptionSummary Summary), PostingEvidence> createEvidence)
 		: base(create: null, relatesTo: (x, y) => x.RelatesTo(y))
 	{
 		this.createEvidence = createEvidence;

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Reactive;
+using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 
@@ -48,9 +49,9 @@ public class PostingItemCollection<T> : IEnumerable<T>, IAbleToReset
     /// <summary>
     /// Makes an item with the factory given, or the collection's own when none is.
     /// </summary>
-    public T New(Func<T> factory)
+    public T New(Func<T> create)
     {
-        var item = (factory ?? create)();
+        var item = (create ?? this.create)();
 
         if (item is INotifySave<T> saveable)
         {
@@ -90,6 +91,20 @@ public class PostingItemCollection<T> : IEnumerable<T>, IAbleToReset
         {
             removed.OnNext(item);
         }
+    }
+
+    /// <summary>
+    /// Runs the action for each item there now and for each one added later, as long as
+    /// subscriptions lives.
+    /// </summary>
+    public void RunForEach(CompositeDisposable subscriptions, Action<T> action)
+    {
+        foreach (var item in this)
+        {
+            action(item);
+        }
+
+        subscriptions.Add(added.Subscribe(action));
     }
 
     /// <summary>

@@ -24,7 +24,7 @@ public class CaseDashboardViewModel : ViewModel, IHasInitializer<ObjectLink>, IT
   private readonly INavigationService _navigation;
   private readonly CaseSearchCriteria _criteria = new();
 
-  public ContentOrder[] Modes { get; } = new [] { ContentOrder.Default, ContentOrder.Latest };
+  public ContentOrder[] Modes { get; } = new [] { ContentOrder.Recent, ContentOrder.Popular };
 
   public CaseDashboardViewModel(ICasesService service, INavigationService navigation)
   {

@@ -102,7 +102,7 @@ namespace Nornetix.Core.Presentation.Cases
                 })
             );
 
-            SelfProgress = new SelfProgressModel(new FixedProgressValueIterator());
+            SelfProgress = new SelfProgressModel(new FixedProgressValueIterator(), null);
             // A failed remote tag update raises a warning instead of failing without notice.
             IsTagged = new RemoteProperty<bool>(
                     (isTagged, ct) => contentService.SetTag(ItemType.Case, Link.Id, isTagged, ct))

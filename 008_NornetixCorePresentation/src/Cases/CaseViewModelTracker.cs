@@ -66,8 +66,8 @@ public class CaseViewModelTracker : IScreenTracker
                 Name = Infrastructure.Resources.Analytics.ContentLinkedVideos,
                 Dimensions = new Dictionary<Dimension, string>
                 {
-                    [Dimension.ContentType] = ItemType.Case.ToString(),
-                    [Dimension.ContentId] = _model.Link.Id
+                    [Dimension.ItemType] = ItemType.Case.ToString(),
+                    [Dimension.ItemId] = _model.Link.Id
                 }
             });
             return;

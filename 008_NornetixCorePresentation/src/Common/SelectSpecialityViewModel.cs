@@ -59,12 +59,12 @@ public abstract class SelectSpecialityViewModel : ViewModel, IScreen, ISpecialty
                 // section skip its updates.
                 if (MedicalKnowledgeInfo.Available)
                 {
-                    specialtyItem.MedicalKnowledge = new MedicalKnowledge();
+                    specialtyItem.MedicalKnowledge = new PassPeak.MedicalKnowledge();
                 }
 
                 if (PatientCareInfo.Available)
                 {
-                    specialtyItem.PatientCare = new PatientCare();
+                    specialtyItem.PatientCare = new PassPeak.PatientCare();
                 }
 
                 return specialtyItem;

@@ -12,10 +12,10 @@ namespace Nornetix.Core.Presentation.Common
         /// </summary>
         public static ValidationResult Validate(this IValidator validator, object target, string propertyName)
         {
-            var context = new ValidationContext(
+            var context = new ValidationContext<object>(
                 target,
                 new PropertyChain(),
-                ValidatorOptions.ValidatorSelectors.MemberNameValidatorSelectorFactory(new[] {propertyName}));
+                ValidatorOptions.Global.ValidatorSelectors.MemberNameValidatorSelectorFactory(new[] {propertyName}));
 
             var result = validator.Validate(context);
 

@@ -37,7 +37,7 @@ namespace Nornetix.Core.Presentation.Common
 
         public bool Validate()
         {
-            var result = Validator.Validate(Target);
+            var result = Validator.Validate(new ValidationContext<object>(Target));
 
             var changedProperties = _container.SetErrors(result);
 

@@ -12,7 +12,7 @@ public static class Observables
     /// Separate flags are used instead of null checks, so null and default values still count as
     /// set.
     /// </summary>
-    public static IObservable<(T1 x1, T2 x2)> WhenAll<T1, T2>(IObservable<T1> self, IObservable<T2> another) =>
+    public static IObservable<(T1 x1, T2 x2)> WhenAll<T1, T2>(this IObservable<T1> self, IObservable<T2> another) =>
         Observable.Create<(T1 x1, T2 x2)>(x =>
         {
             var scope = new CompositeDisposable();

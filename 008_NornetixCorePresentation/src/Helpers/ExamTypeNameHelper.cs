@@ -16,17 +16,17 @@ namespace Nornetix.Core.Presentation.Helpers
         {
             switch (examType)
             {
-                case TestExamType.MilestoneExams:
+                case TestExamType.Milestone:
                     return Localizer.Localize("Milestone_Exams").ToUpper();
-                case TestExamType.SpecialtyExams:
+                case TestExamType.Specialty:
                     return Localizer.Localize("Specialty_Exams").ToUpper();
                 case TestExamType.ProgramExams:
                     return Localizer.Localize("Program_Exams").ToUpper();
-                case TestExamType.WeeklyCoreQuizzes:
+                case TestExamType.CoreQuiz:
                     return Localizer.Localize("Weekly_Core_Quiz").ToUpper();
                 case TestExamType.SAE:
                     return Localizer.Localize("SAE_Exams").ToUpper();
-                case TestExamType.BenchmarkExams:
+                case TestExamType.Benchmark:
                     return Localizer.Localize("Benchmark_Exams").ToUpper();
                 case TestExamType.Default:
                     return Localizer.Localize("Default_Exams").ToUpper();

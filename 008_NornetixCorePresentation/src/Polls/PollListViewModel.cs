@@ -4,6 +4,8 @@ using Nornetix.Core.Infrastructure;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
+using Microsoft.Toolkit.Mvvm.Input;
+using Resources = Nornetix.Core.Infrastructure.Resources;
 
 namespace Nornetix.Core.Presentation.Polls;
 

@@ -6,6 +6,7 @@ using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Extensions;
+using Resources = Nornetix.Core.Infrastructure.Resources;
 
 namespace Nornetix.Core.Presentation.Polls;
 

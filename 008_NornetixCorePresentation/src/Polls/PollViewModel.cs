@@ -267,7 +267,7 @@ public class PollViewModel : ViewModel {
             this.id = pollId;
             this.comments = thread;
             // Skip(1) drops the current count so the title changes only on later updates.
-            thread.Total.ObserveProperty(x => x.Count, skipWhenSubscribe: true).Skip(1).Subscribe(count => title.Text = count.ToString()).InScopeOf(scope);
+            thread.Total.ObserveProperty(x => x.Count, observeInitialValue: false).Skip(1).Subscribe(count => title.Text = count.ToString()).InScopeOf(scope);
         }
         /// <summary>
         /// Fire-and-forget. Failures are swallowed and only the loader and log reflect them. It

@@ -11,7 +11,9 @@ namespace Nornetix.Core.BusinessLogic.Evidence
     public enum EvidenceDisplayMode
     {
         Tested,
-        All
+        All,
+        WithIncluded,
+        Compact
     }
 
 	/// <summary>
@@ -53,6 +55,8 @@ namespace Nornetix.Core.BusinessLogic.Evidence
         /// TG Skill.
         /// </summary>
         TgSkill = 10,
+
+        NornetixUniversity = 11,
     }
 
 	/// <summary>

@@ -1,3 +1,4 @@
+using Nornetix.CrossCutting.Data;
 using Nornetix.CrossCutting.Logging;
 
 namespace Nornetix.CrossCutting.Extensions
@@ -10,6 +11,15 @@ namespace Nornetix.CrossCutting.Extensions
         /// For Equals overrides: false unless other is a T, else what equals says of the two.
         /// </summary>
         public static bool EqualsGeneric<T>(this T self, object other, Func<T, T, bool> equals) => other is T that && equals(self, that);
+
+        /// <summary>
+        /// Adds the object to target and hands it back, so it can be kept inside an expression.
+        /// </summary>
+        public static T AddInto<T>(this T self, CompositeEnumerable<T> target)
+        {
+            target.Add(self);
+            return self;
+        }
 
         /// <summary>
         /// Whether the value equals any of the values given.

@@ -20,5 +20,6 @@ namespace Nornetix.Core.Data.QBank
         /// Follows the gap at 7; do not assign 7 without checking stored data.
         /// </summary>
         Benchmark = 8,
+        ProgramExams = 9,
     }
 }

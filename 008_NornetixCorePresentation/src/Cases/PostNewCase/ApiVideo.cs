@@ -52,7 +52,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
 
                 this.logger.DebugOnly(() => $"PUT video metadata: {this.caseId().Value}/{this.Metadata.Id.Value} with payload {Newtonsoft.Json.JsonConvert.SerializeObject(this.Metadata)}");
 
-                var result = await this.api.Cases.PutVideo(tenantId: this.tenantProvider.Current.Id, caseId: this.caseId().Value, this.Metadata.Id.Value, this.Metadata, ct);
+                var result = await this.api.Cases.PutVideo(tenant: this.tenantProvider.Current.Id, caseId: this.caseId().Value, this.Metadata.Id.Value, this.Metadata, ct);
                 this.Metadata = result;
             });
         }
@@ -70,7 +70,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
                     throw new RalvatiaException("Case draft was not created. Image record is not going to be created.");
                 }
 
-                var result = await this.api.Cases.PostVideo(tenantId: this.tenantProvider.Current.Id, caseId: this.caseId().Value, this.Metadata, ct);
+                var result = await this.api.Cases.PostVideo(tenant: this.tenantProvider.Current.Id, caseId: this.caseId().Value, this.Metadata, ct);
                 this.Metadata = result;
             });
         }
@@ -104,7 +104,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
 
                 this.logger.DebugOnly(() => $"DELETE video metadata: {this.caseId().Value}/{this.Metadata.Id.Value}");
 
-                await this.api.Cases.DeleteVideo(tenantId: this.tenantProvider.Current.Id, caseId: this.caseId().Value, this.Metadata.Id.Value, ct);
+                await this.api.Cases.DeleteVideo(tenant: this.tenantProvider.Current.Id, caseId: this.caseId().Value, this.Metadata.Id.Value, ct);
             });
         }
     }

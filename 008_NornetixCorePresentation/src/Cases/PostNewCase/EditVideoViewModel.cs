@@ -10,6 +10,7 @@ using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Common.Methods;
 using Nornetix.Core.Presentation.Extensions;
+using Resources = Nornetix.Core.Infrastructure.Resources;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase;
 

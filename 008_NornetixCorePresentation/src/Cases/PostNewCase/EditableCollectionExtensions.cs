@@ -30,7 +30,7 @@ public static class EditableCollectionExtensions
         self.         Insert(to, element);
     }
 
-    public static void AddRange<T>(this IEditableCollection<T> self, IEnumerable<T> items)
+    public static void AddRange<T>(this IEditableCollection<T> self, params IEnumerable<T> items)
     {
         foreach (var item in items)
         {

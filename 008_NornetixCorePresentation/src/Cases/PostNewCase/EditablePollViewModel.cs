@@ -149,7 +149,7 @@ public class EditablePollViewModel : IValidatable
             {
                 await this.postingPoll.Save().HandleUnauthorized(true).WithLogging().InvokeAsync(ct);
                 this.Saved = true;
-                this.postingPoll.WriteDataInto(this, includeCurrentValues: false);
+                this.postingPoll.WriteDataInto(this, forceSet: false);
                 
                 this.logger.Debug("Save poll request performed.");
             }

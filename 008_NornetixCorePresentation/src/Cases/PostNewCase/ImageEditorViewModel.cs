@@ -11,6 +11,7 @@ using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Skia.Drawables;
 using SkiaSharp;
+using Resources = Nornetix.Core.Infrastructure.Resources;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase;
 

@@ -26,6 +26,7 @@ using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Logging;
 using AnalyticsResources = Nornetix.Core.Infrastructure.Resources.Analytics;
 using Screen = Nornetix.Core.Infrastructure.Analytics.Screen;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Methods;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase
 {
@@ -249,7 +250,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
             postingCase.Polls.ApplyNewOrder(DetailedPolls.Select(x => x.Poll))
                 .HandleUnauthorized()
                 .FailSafe()
-                .InvokeAsync(false);
+                .InvokeAsync(CancellationToken.None);
             
             logger.Debug("New order applied.");
         }

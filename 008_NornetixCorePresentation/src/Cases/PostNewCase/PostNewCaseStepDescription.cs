@@ -1,6 +1,7 @@
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Common.ListOfSteps;
 using Nornetix.CrossCutting.Data;
+using Nornetix.CrossCutting.Extensions;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase;
 

@@ -59,7 +59,7 @@ public class PostViewModel : ReactiveViewModel, IStepViewModel, IStepItemViewMod
     };
 
     public SelectFieldViewModel<PrivacyLevel> PrivacySetting { get; } = new(
-        _ => PrivacyLevel.Public)
+        _ => PrivacyLevel.Web)
     {
         Title = Localizer.Localize("Privacy Level"),
         DataSource = new EnumDataSource<PrivacyLevel>(),

@@ -111,10 +111,10 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
                     if (imageMetadata.Id.HasValue)
                     {
                         this.logger.DebugOnly(() => $"PUT image metadata: {this.caseId().Value}/{imageMetadata.Id.Value} with payload {Newtonsoft.Json.JsonConvert.SerializeObject(imageMetadata)}");
-                        return await this.api.Cases.PutImage(tenantId: this.tenantProvider.Current.Id, caseId: this.caseId().Value, imageMetadata.Id.Value, imageMetadata, ct);
+                        return await this.api.Cases.PutImage(tenant: this.tenantProvider.Current.Id, caseId: this.caseId().Value, imageMetadata.Id.Value, imageMetadata, ct);
                     }
 
-                    var savedImageMetadata = await this.api.Cases.PostImage(tenantId: this.tenantProvider.Current.Id, caseId: this.caseId().Value, imageMetadata, ct);
+                    var savedImageMetadata = await this.api.Cases.PostImage(tenant: this.tenantProvider.Current.Id, caseId: this.caseId().Value, imageMetadata, ct);
                     this.savedAsDraft.OnNext(this);
                     return savedImageMetadata;
                 }
@@ -170,7 +170,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
                 }
 
                 this.logger.DebugOnly(() => $"DELETE image metadata: {this.caseId().Value}/{this.value.Id.Value}");
-                await this.api.Cases.DeleteImage(tenantId: this.tenantProvider.Current.Id, caseId: this.caseId().Value, this.value.Id.Value, ct);
+                await this.api.Cases.DeleteImage(tenant: this.tenantProvider.Current.Id, caseId: this.caseId().Value, this.value.Id.Value, ct);
 
                 this.deleted.OnNext(this);
             });

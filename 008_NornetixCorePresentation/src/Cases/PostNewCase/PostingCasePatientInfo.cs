@@ -47,7 +47,7 @@ public class PostingCasePatientInfo : IAbleToReset, INotifySave<PostingCasePatie
     /// save or after ReadDataFrom.
     /// </summary>
     public ObjectLink LinkToDetails => new
-        (Guid: value.Value.Guid!, Label: value.Value.Diagnosis);
+        (id: value.Value.Guid!, title: value.Value.Diagnosis);
 
     private readonly Subject<PostingCasePatientInfo> saved = new();
 
@@ -71,13 +71,13 @@ public class PostingCasePatientInfo : IAbleToReset, INotifySave<PostingCasePatie
         return IAsyncMethod.Create(async ct =>
         {
             logger.DebugOnly(
-                () => $"Trying to save patient data\n{JsonConvert.SerializeObject(value.Value, Formatting.Indented)}");
+                () => $"Trying to save patient data\n{JsonConvert.SerializeObject(value.Value, Newtonsoft.Json.Formatting.Indented)}");
 
             var information = value.Value;
 
             // Procedures are copied into the current value before the request, so the server
             // always receives the procedure list as it stands at save time.
-            procedures.WriteDataInto(into: information);
+            procedures.WriteDataInto(caseInfo: information);
 
             value.OnNext(information);
 
@@ -86,11 +86,11 @@ public class PostingCasePatientInfo : IAbleToReset, INotifySave<PostingCasePatie
             // without one a new draft is posted.
             if (value.Value.Id.HasValue)
             {
-                result = await api.Cases.PutStep1(id: tenantProvider.Current.Id, value: value.Value, ct: ct);
+                result = await api.Cases.PutStep1(tenant: tenantProvider.Current.Id, data: value.Value, ct: ct);
             }
             else
             {
-                result = await api.Cases.PostStep1(id: tenantProvider.Current.Id, value: value.Value, ct: ct);
+                result = await api.Cases.PostStep1(tenant: tenantProvider.Current.Id, data: value.Value, ct: ct);
             }
 
             // Keeps any Id and Guid already held and only fills them from the server reply, so a
@@ -113,7 +113,7 @@ public class PostingCasePatientInfo : IAbleToReset, INotifySave<PostingCasePatie
 
             state.OnNext(EntityState.Saved);
 
-            logger.DebugOnly(() => $"Patient Data saved\n{JsonConvert.SerializeObject(result, Formatting.Indented)}");
+            logger.DebugOnly(() => $"Patient Data saved\n{JsonConvert.SerializeObject(result, Newtonsoft.Json.Formatting.Indented)}");
         });
     }
 

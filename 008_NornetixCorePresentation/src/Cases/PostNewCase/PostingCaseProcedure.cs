@@ -107,11 +107,11 @@ public class PostingCaseProcedure :
         {
             // The technique is shown again as a search hit whose title is the stored description.
             patientInfo.TechniqueId.Set(
-                new SearchHit
+                new TechniqueGuideReferenceViewModel(new SearchHit
                 {
                     Id = value.TechniqueId.ToString()!,
                     Title = value.Description!,
-                });
+                }));
         }
     }
 

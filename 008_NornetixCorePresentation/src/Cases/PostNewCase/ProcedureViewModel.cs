@@ -16,6 +16,7 @@ using Extensions;
 using Fields;
 using Infrastructure.Localization;
 using ObjectFactory = CrossCutting.ObjectFactory;
+using Methods;
 
 /// <summary>
 /// List row for one procedure. It follows later edits through the Changed subscription, which is

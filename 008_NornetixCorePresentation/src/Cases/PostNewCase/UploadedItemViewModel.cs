@@ -6,6 +6,9 @@ using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Others;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.CrossCutting.Logging;
+using Nornetix.Core.Presentation.Extensions;
+using Nornetix.CrossCutting;
+using Nornetix.CrossCutting.Extensions;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase;
 

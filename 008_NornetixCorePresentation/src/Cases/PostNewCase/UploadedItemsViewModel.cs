@@ -3,6 +3,8 @@ using Nornetix.Core.Data.Cases.PostNewCase;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Others;
 using Nornetix.CrossCutting.Data.SimpleList;
+using Nornetix.Core.Presentation.Extensions;
+using Nornetix.CrossCutting.Extensions;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase;
 

@@ -13,6 +13,8 @@ using Nornetix.Core.Presentation.Skia.Drawables.RelativeRect;
 using Nornetix.Core.Presentation.Skia.Math;
 using Nornetix.CrossCutting.Logging;
 using SkiaSharp;
+using Nornetix.Core.Presentation.Extensions;
+using Nornetix.CrossCutting;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase;
 

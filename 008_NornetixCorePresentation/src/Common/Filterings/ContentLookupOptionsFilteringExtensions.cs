@@ -16,7 +16,7 @@ public static class ContentLookupOptionsFilteringExtensions
             // Only multiple-item selection filters with an Exclusive or Inclusive "all" option
             // become filters; every other filter, including one with no All, is skipped.
             if (filter.Type != Data.Common.Lookup.FilterType.Selection ||
-                filter.Selection.Type != SelectionType.MultipleItems ||
+                filter.Selection.Type != SelectionType.Multiple ||
                 (filter.Selection.All?.Type != SelectionAllOptionType.Exclusive &&
                 filter.Selection.All?.Type != SelectionAllOptionType.Inclusive))
             {

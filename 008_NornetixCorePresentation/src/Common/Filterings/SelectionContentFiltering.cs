@@ -51,7 +51,7 @@ namespace Nornetix.Core.Presentation.Common.Filterings
             if (selected == null)
             {
 
-                Selection.SetSelection(_all);
+                Selection.SetSelection(new[] { _all });
             }
             else
             {

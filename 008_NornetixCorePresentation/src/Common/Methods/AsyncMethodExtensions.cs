@@ -32,6 +32,15 @@ namespace Nornetix.Core.Presentation.Common.Methods
 			return new FailSafeAsyncMethod(method);
 		}
 		
+		/// <summary>
+		/// With log, the failures swallowed are written to the logger from ObjectFactory.
+		/// </summary>
+		public static FailSafeAsyncMethod FailSafe(this IAsyncMethod method, bool log)
+		{
+			var result = new FailSafeAsyncMethod(method);
+			return log ? result.WithLogging() : result;
+		}
+
 		public static FailSafeMethod FailSafe(this IMethod method)
 		{
 			return new FailSafeMethod(method);

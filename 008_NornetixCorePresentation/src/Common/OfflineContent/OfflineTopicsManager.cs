@@ -94,7 +94,7 @@ namespace Nornetix.Core.Presentation.Common.OfflineContent
                         WaitUnpackContent();
                     }
                     break;
-                case DownloadState.Compleated:
+                case DownloadState.Completed:
                     WaitingFor();
                     break;
                 case DownloadState.SaveTmpFile:
@@ -533,8 +533,8 @@ namespace Nornetix.Core.Presentation.Common.OfflineContent
                     await offlineTopicsRepository.SetFlag(OfflineTopicsRepository.TopicsShouldBeUpdatedFlag, false);
                 }
 
-                topics.ClearOfflineTopicMap();
-                topics.ClearOfflineTopicFullMap();
+                topics.ClearOfflineTopicMap(null);
+                topics.ClearOfflineTopicFullMap(null);
                 offlineContentProcessService.ChangeOfflineTopicsMapValueTo(null);
                 offlineContentProcessService.CurrentContentLoadedPercent = 0;
                 WaitingFor();

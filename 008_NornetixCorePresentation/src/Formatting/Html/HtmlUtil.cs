@@ -400,8 +400,7 @@ namespace Nornetix.Core.Presentation.Formatting.Html
             // FontDescriptor is copied by value here, because it is used with the "with"
             // expression and the change affects only the pushed copy. Setting Bold therefore does
             // not touch the outer font.
-            FontDescriptor bold = context.CurrentFont;
-            bold.Bold = true;
+            FontDescriptor bold = context.CurrentFont with { Bold = true };
             context.Fonts.Push(bold);
             var start = context.Builder.Length;
             context.OnExit(() =>
@@ -417,8 +416,7 @@ namespace Nornetix.Core.Presentation.Formatting.Html
 
         static bool HandleEmphasis(Context context, Element node)
         {
-            FontDescriptor italic = context.CurrentFont;
-            italic.Italic = true;
+            FontDescriptor italic = context.CurrentFont with { Italic = true };
             context.Fonts.Push(italic);
             var start = context.Builder.Length;
             context.OnExit(() =>

@@ -12,7 +12,9 @@ namespace Nornetix.Core.BusinessLogic.OfflineContent.OfflineContentHttpService
         Completed,
         Inactive,
         CompletedWithNoData,
-        SaveTmpFile
+        SaveTmpFile,
+        Starting,
+        Unpack
     }
 
     /// <summary>

@@ -22,7 +22,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
         {
         }
 
-        public T Undefined { get; }
+        public T Undefined { get; init; }
 
         public T[] Items { get; set; }
 

@@ -8,6 +8,7 @@ using Nornetix.CrossCutting.Logging;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.Core.Presentation.Common.Methods;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Methods;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
 {

@@ -9,6 +9,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
     using BusinessLogic;
     using Data.Cases.PostNewCase;
     using Http;
+    using Common.Methods;
     using CrossCutting;
 
     public class PostingEvidenceVimeoVideo : INotifySave<IAttacheableVideo>, INotifyAttach<IAttacheableVideo>, INotifyDelete<IAttacheableVideo>, IAttacheableVideo

@@ -1,6 +1,7 @@
 using Nornetix.Core.Data.Cases.PostNewCase;
 using Nornetix.Core.Data.Messages;
 using Nornetix.Core.Data.Videos;
+using CustomVideoReference = Nornetix.Core.Presentation.Cases.PostNewCase.CustomVideoReference;
 
 namespace Nornetix.Core.Presentation.Messages.Chat.Reply;
 

@@ -97,6 +97,13 @@ public static class ObservableExtensions
     }
 
     /// <summary>
+    /// Each subscription made to the result is also added to the scope, so it ends with the scope
+    /// at the latest.
+    /// </summary>
+    public static IObservable<T> InScopeOf<T>(this IObservable<T> self, CompositeDisposable scope) =>
+        Observable.Create<T>(observer => self.Subscribe(observer).InScopeOf(scope));
+
+    /// <summary>
     /// Unlike InScopeOf, this does not check for duplicates, so binding the same object twice adds
     /// it twice.
     /// </summary>

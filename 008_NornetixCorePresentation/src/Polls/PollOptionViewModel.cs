@@ -13,6 +13,7 @@ using Nornetix.Core.Presentation.Articles;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
+using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Polls.Controls;
 

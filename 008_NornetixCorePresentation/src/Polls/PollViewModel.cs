@@ -22,6 +22,7 @@ using Nornetix.CrossCutting.Extensions;
 using Microsoft.Toolkit.Mvvm.Input;
 using System;
 using System.ComponentModel;
+using AsyncOperation = Nornetix.Core.Presentation.AsyncOperation;
 using System.Linq;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;

@@ -19,7 +19,7 @@ public class DisabledInvisibleButtonViewModel: ITextButtonViewModel
         this.button = button;
     }
     
-    public IAsyncOperation Operation => AsyncOperation.Empty;
+    public IAsyncOperation Operation { get; } = new AsyncOperation(_ => Task.CompletedTask);
 
     public IObservable<string> Title => button.Title;
 }

@@ -136,7 +136,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
                 }
 
                 this.uploading.OnNext(this);
-                var uploadingTask = new FileLogger(this.fileToAttach).UploadInto(new CaseImageResourceReference(caseId: caseId().Value.ToString(), resultImageId: result.Id.ToString(), tenantProvider: this.tenantProvider));
+                var uploadingTask = new FileLogger(this.fileToAttach).UploadInto(new CaseImageResourceReference(caseId: caseId().Value.ToString(), imageId: result.Id.ToString(), tenantProvider: this.tenantProvider));
                 // The upload is awaited off the save, so Save completes before the file is sent;
                 // an upload failure is not passed back to the caller.
                 Task.Run(async () =>

@@ -7,6 +7,7 @@ using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Others;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Validation;
+using Nornetix.Core.Presentation.Extensions;
 using Nornetix.CrossCutting;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase;

@@ -11,6 +11,7 @@ public record Poll : IRecord<Poll>
 	public string Question { get; set; }
 	public bool IsActive { get; set; }
 	public bool IsImported { get; set; }
+	public bool IsAnswered { get; set; }
 	public List<Option> Options { get; set; } = new();
 	public RelatedQuestion[] RelatedQuestions { get; set; } = Array.Empty<RelatedQuestion>();
 

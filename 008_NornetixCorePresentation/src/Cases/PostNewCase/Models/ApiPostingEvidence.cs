@@ -77,7 +77,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
         }
 
         public IAsyncMethod<EvidenceItem> FetchEvidence() => IAsyncMethod
-            .Create(async ct => await ObjectFactory
+            .Create<EvidenceItem>(async ct => await ObjectFactory
                 .Instance
                 .Get<IEvidenceService>()
                 .ImportPost(pubmedId, ct));

@@ -46,16 +46,16 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.ImageEditorControl.Crop.D
             // Resize pipeline: a drag that starts on a corner moves only that corner, keeping the
             // offset between finger and corner so the corner does not jump.
             new TouchPipeline(
-                    begin: point =>
+                    pressed: point =>
                     {
                         var index = Hit(point).CastTo<HitResults.Corner>().Index;
                         resizeStart = new TouchPoint { CornerIndex = index, Offset = point - Corners[index] };
                     },
-                    move: point =>
+                    moved: point =>
                     {
                         MoveCorner(resizeStart.CornerIndex, point - resizeStart.Offset);
                     },
-                    end: _ =>
+                    released: _ =>
                         {
                             // Only the finished gesture is recorded, so one undo reverts a whole
                             // drag.
@@ -72,11 +72,11 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.ImageEditorControl.Crop.D
             // Move pipeline: runs only when the resize pipeline is not handling the touch and the
             // touch starts inside the frame.
             new TouchPipeline(
-                    begin: point =>
+                    pressed: point =>
                     {
                         moveStart = point;
                     },
-                    move: point =>
+                    moved: point =>
                     {
                         SKPoint current = point;
                         // Deltas are taken between consecutive move points, so a blocked axis does
@@ -86,7 +86,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.ImageEditorControl.Crop.D
                         MoveAll(delta);
                         moveStart = current;
                     },
-                    end: _ =>
+                    released: _ =>
                         {
                             timelapse.Set(Rect);
                         }

@@ -19,12 +19,12 @@ public class GrayOutBox : IDrawOnCanvas, IDrawableWithVisibility, IManipulatable
     {
         // begin collapses the box to a point, so a tap leaves a zero-size rectangle.
         OnTouch = new TouchPipeline(
-            begin: point =>
+            pressed: point =>
             {
                 start = point;
                 end = point;
             }, moved: point => { end = point; },
-            ended: point => { end = point; });
+            released: point => { end = point; });
     }
 
     public bool IsVisible { get; set; }

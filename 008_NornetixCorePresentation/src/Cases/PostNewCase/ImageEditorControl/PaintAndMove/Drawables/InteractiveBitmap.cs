@@ -35,7 +35,7 @@ public class InteractiveBitmap : IDrawOnCanvas, IInteractive, IInvalidatable
         // transformed bitmap.
         touchHandler = new TouchPipeline(
                 moved: _ => { Manipulate(inProgress: true); },
-                ended: _ => { Manipulate(inProgress: false); })
+                released: _ => { Manipulate(inProgress: false); })
             .MaintainHistory()
             .As(out history)
             .InvalidateOnEachStep(this)

@@ -18,7 +18,7 @@ public class PaintedPath : IDrawOnCanvas, IDrawableWithVisibility, IManipulatabl
     {
         // There is no ended handler, so lifting the finger adds no point.
         OnTouch = new TouchPipeline(
-            begin: point => { path.MoveTo(point); },
+            pressed: point => { path.MoveTo(point); },
             moved: point => { path.LineTo(point); });
     }
 

@@ -37,6 +37,16 @@ namespace Nornetix.CrossCutting.Extensions
         }
 
         /// <summary>
+        /// Runs modify on the object and hands the object back, so it can be set up inside an
+        /// expression.
+        /// </summary>
+        public static T Make<T>(this T self, Action<T> modify)
+        {
+            modify(self);
+            return self;
+        }
+
+        /// <summary>
         /// The Name of an INamed object, otherwise its class name.
         /// </summary>
         public static string GetNameOrClassName(this object self) => self is INamed named ? named.Name : self.GetType().Name;

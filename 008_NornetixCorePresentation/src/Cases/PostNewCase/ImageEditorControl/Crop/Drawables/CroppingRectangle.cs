@@ -19,7 +19,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.ImageEditorControl.Crop.D
     /// Crop frame kept in bitmap coordinates; touches are mapped back through the inverse of the
     /// last drawn image matrix before hit testing.
     /// </summary>
-    public class CroppingRectangle : IInteractive, IDrawOnCanvas
+    public class CroppingRectangle : IInteractive, IDrawOnCanvas, IInvalidatable
     {
         private readonly InteractiveBitmap image;
         private SKMatrix inverseBitmapMatrix;

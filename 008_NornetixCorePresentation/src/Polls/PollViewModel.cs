@@ -22,6 +22,7 @@ using Nornetix.CrossCutting.Extensions;
 using Microsoft.Toolkit.Mvvm.Input;
 using System;
 using System.ComponentModel;
+using AsyncOperation = Nornetix.Core.Presentation.AsyncOperation;
 using System.Linq;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
@@ -267,7 +268,7 @@ public class PollViewModel : ViewModel {
             this.id = pollId;
             this.comments = thread;
             // Skip(1) drops the current count so the title changes only on later updates.
-            thread.Total.ObserveProperty(x => x.Count, skipWhenSubscribe: true).Skip(1).Subscribe(count => title.Text = count.ToString()).InScopeOf(scope);
+            thread.Total.ObserveProperty(x => x.Count, observeInitialValue: false).Skip(1).Subscribe(count => title.Text = count.ToString()).InScopeOf(scope);
         }
         /// <summary>
         /// Fire-and-forget. Failures are swallowed and only the loader and log reflect them. It

@@ -1,3 +1,4 @@
+using Nornetix.CrossCutting.Data;
 using Nornetix.CrossCutting.Logging;
 
 namespace Nornetix.CrossCutting.Extensions
@@ -5,6 +6,25 @@ namespace Nornetix.CrossCutting.Extensions
     public static class ObjectExtensions
     {
         public static T CastTo<T>(this object self) => (T)self;
+
+        /// <summary>
+        /// For Equals overrides: false unless other is a T, else what equals says of the two.
+        /// </summary>
+        public static bool EqualsGeneric<T>(this T self, object other, Func<T, T, bool> equals) => other is T that && equals(self, that);
+
+        /// <summary>
+        /// Adds the object to target and hands it back, so it can be kept inside an expression.
+        /// </summary>
+        public static T AddInto<T>(this T self, CompositeEnumerable<T> target)
+        {
+            target.Add(self);
+            return self;
+        }
+
+        /// <summary>
+        /// Whether the value equals any of the values given.
+        /// </summary>
+        public static bool IsOneOf<T>(this T self, params T[] values) => values.Contains(self);
 
         /// <summary>
         /// Hands the object out through result as well, so a chain of calls can keep a reference

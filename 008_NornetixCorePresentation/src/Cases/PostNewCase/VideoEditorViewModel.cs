@@ -13,6 +13,8 @@ using Nornetix.Core.Presentation.Skia.Drawables.RelativeRect;
 using Nornetix.Core.Presentation.Skia.Math;
 using Nornetix.CrossCutting.Logging;
 using SkiaSharp;
+using Nornetix.Core.Presentation.Extensions;
+using Nornetix.CrossCutting;
 
 namespace Nornetix.Core.Presentation.Cases.PostNewCase;
 
@@ -80,7 +82,7 @@ public class VideoEditorViewModel : ReactiveViewModel, ILoadable, ITitleProvider
                         // Every drawn shape with a frame becomes one gray-out rectangle, mapped
                         // from canvas coordinates into the video bitmap's frame.
                         return GrayOut(Editor.MainCanvas.Draws
-                            .Where<IWithFrame>()
+                            .OfType<IWithFrame>()
                             .Select(x => new ParentCoordinateSystemRect(new PredefinedRect(x.Frame), Editor.MainCanvas.MainBitmap.ImageFrame).Rect)
                             .ToArray());
                     })

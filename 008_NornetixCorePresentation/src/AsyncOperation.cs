@@ -22,6 +22,8 @@ public class AsyncOperation : ObservableObject, IAsyncOperation
         _action = action;
     }
 
+    public static AsyncOperation Create(Func<CancellationToken, Task> action) => new(action);
+
     public event EventHandler Start;
     public event EventHandler Done;
     public event EventHandler<Exception> Fail;

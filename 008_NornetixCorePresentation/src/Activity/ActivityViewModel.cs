@@ -10,7 +10,7 @@ using Nornetix.Core.Data.Articles;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.Localization;
-using Nornetix.Core.Infrastructure.Resources;
+using Resources = Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Comments;
 using Nornetix.Core.Presentation.Common;
@@ -116,7 +116,7 @@ namespace Nornetix.Core.Presentation.Activity
                 // Reads the shared _filter field, so later changes to the specialty apply to the
                 // next page load.
                 return await _service.GetActivity(_filter, options, ct);
-            }, chunkSize, external: false);
+            }, chunkSize);
         }
 
         protected override void OnStart()

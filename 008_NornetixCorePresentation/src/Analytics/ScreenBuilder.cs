@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using Nornetix.Core.Data.Comments;
 using Nornetix.Core.Infrastructure.Analytics;
-using Nornetix.Core.Infrastructure.Resources;
+using Resources = Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Cases;
 using Nornetix.Core.Presentation.Evidence;
 using Nornetix.Core.Presentation.Polls;
@@ -36,8 +36,8 @@ namespace Nornetix.Core.Presentation.Analytics
                 Name = Resources.Analytics.Comments,
                 Dimensions = new Dictionary<Dimension, string>
                 {
-                    [Dimension.ContentId] = target.Id,
-                    [Dimension.ContentType] = target.Type.ToString()
+                    [Dimension.ItemId] = target.Id,
+                    [Dimension.ItemType] = target.Type.ToString()
                 }
             };
         }
@@ -58,7 +58,7 @@ namespace Nornetix.Core.Presentation.Analytics
                 Name = Resources.Analytics.Question,
                 Dimensions = new Dictionary<Dimension, string>
                 {
-                    [Dimension.QuestionId] = id is not null
+                    [Dimension.Question] = id is not null
                         ? id.Value.ToString(CultureInfo.InvariantCulture)
                         : "n/a"
                 }
@@ -80,7 +80,7 @@ namespace Nornetix.Core.Presentation.Analytics
                 Name = Resources.Analytics.QBankTestQuestionScreen,
                 Dimensions = new Dictionary<Dimension, string>
                 {
-                    [Dimension.QuestionId] = id is not null
+                    [Dimension.Question] = id is not null
                         ? id.Value.ToString(CultureInfo.InvariantCulture)
                         : "n/a"
                 }
@@ -99,8 +99,8 @@ namespace Nornetix.Core.Presentation.Analytics
                 Name = Resources.Analytics.TopicsQuestionScreen,
                 Dimensions = new Dictionary<Dimension, string>
                 {
-                    [Dimension.TopicId] = model.Topic.Id,
-                    [Dimension.QuestionId] = model.Identifier.ToString(CultureInfo.InvariantCulture)
+                    [Dimension.Topic] = model.Topic.Id,
+                    [Dimension.Question] = model.Identifier.ToString(CultureInfo.InvariantCulture)
                 }
             };
         }
@@ -115,7 +115,7 @@ namespace Nornetix.Core.Presentation.Analytics
                 Name = Resources.Analytics.InlineQuestion,
                 Dimensions = new Dictionary<Dimension, string>
                 {
-                    [Dimension.QuestionId] = model.Link.Id
+                    [Dimension.Question] = model.Link.Id
                 }
             };
         }
@@ -130,7 +130,7 @@ namespace Nornetix.Core.Presentation.Analytics
                 Name = Resources.Analytics.TopicsTopicScreen,
                 Dimensions = new Dictionary<Dimension, string>
                 {
-                    [Dimension.TopicId] = model.TopicLink.Id,
+                    [Dimension.Topic] = model.TopicLink.Id,
                 }
             };
         }

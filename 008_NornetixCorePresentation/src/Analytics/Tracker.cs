@@ -59,7 +59,7 @@ namespace Nornetix.Core.Presentation.Analytics
                 : new Dictionary<Dimension, string>();
 
             // SiteId is always present, and null when there is no current site.
-            values[Dimension.SiteId] = Session.Site?.SiteId;
+            values[Dimension.Site] = Session.Site?.SiteId;
 
             BusinessLogic.Account.User user = Session.User;
             // UserId is added only when a user is signed in.

@@ -71,7 +71,7 @@ namespace Nornetix.Core.Presentation.Evalmaster
 
         private Task<IList<Data.Groups.GroupMemberBrief>> GetPage(CancellationToken ct, GroupMemberSearcher.PageRequest request)
         {
-            return _api.MonthlyEvaluations.GetSubjects(Current.Id, this._group.Id,  EvaluationType.Monthly, this._period, request.Term, request.Skip, request.Take, ct);
+            return _api.MonthlyEvaluations.GetSubjects(Current.Id, this._group.Id,  EvaluationType.Faculty, this._period, request.Term, request.Skip, request.Take, ct);
         }
     }
 }

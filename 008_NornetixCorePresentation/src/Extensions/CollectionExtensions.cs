@@ -39,5 +39,29 @@ namespace Nornetix.Core.Presentation.Extensions
                 }
             }
         }
+
+        /// <summary>
+        /// Adds the item when absent and removes it when present; returns whether it is in the set
+        /// afterwards.
+        /// </summary>
+        public static bool Toggle<T>(this ISet<T> set, T item)
+        {
+            if (set.Remove(item))
+            {
+                return false;
+            }
+
+            set.Add(item);
+            return true;
+        }
+
+        /// <summary>
+        /// The mean, or 0 for an empty sequence.
+        /// </summary>
+        public static float AverageOrDefault(this IEnumerable<float> values)
+        {
+            var list = values.ToList();
+            return list.Count == 0 ? 0 : list.Average();
+        }
     }
 }

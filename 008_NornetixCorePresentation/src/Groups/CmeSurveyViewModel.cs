@@ -123,8 +123,8 @@ public class CmeSurveyViewModel : ViewModel, IHasInitializer<int>, IEnumerable<C
 
             return question.QuestionType switch
             {
-                CmeSurveyQuestionType.OneChoice or CmeSurveyQuestionType.MultipleChoice => answer?.Options?.Any(x => x == option.Id.ToString()).ToString(),
-                CmeSurveyQuestionType.FreeText => answer?.Options?.Count == 0 ? "" : answer?.Options?[optionIndex],
+                CmeSurveyQuestionType.Option or CmeSurveyQuestionType.List => answer?.Options?.Any(x => x == option.Id.ToString()).ToString(),
+                CmeSurveyQuestionType.Values => answer?.Options?.Count == 0 ? "" : answer?.Options?[optionIndex],
                 _ => null,
             };
         }
@@ -158,7 +158,7 @@ public class CmeSurveyViewModel : ViewModel, IHasInitializer<int>, IEnumerable<C
             var option = question.Options[optionIndex];
             switch (question.QuestionType)
             {
-                case CmeSurveyQuestionType.OneChoice:
+                case CmeSurveyQuestionType.Option:
                     // For choice questions value must be "True" or "False"; other text makes
                     // bool.Parse throw. A single choice set to false leaves the earlier choice in
                     // place.
@@ -168,7 +168,7 @@ public class CmeSurveyViewModel : ViewModel, IHasInitializer<int>, IEnumerable<C
                         answer.Options.Add(option.Id.ToString());
                     }
                     break;
-                case CmeSurveyQuestionType.MultipleChoice:
+                case CmeSurveyQuestionType.List:
                     if (bool.Parse(value))
                     {
                         var val = option.Id.ToString();
@@ -180,7 +180,7 @@ public class CmeSurveyViewModel : ViewModel, IHasInitializer<int>, IEnumerable<C
                         if (answer.Options.Contains(val)) answer.Options.Remove(val);
                     }
                     break;
-                case CmeSurveyQuestionType.FreeText:
+                case CmeSurveyQuestionType.Values:
                     // The list gets one empty slot per option before the first write, so index
                     // assignment does not go out of range.
                     if (answer.Options.Count == 0)

@@ -36,8 +36,8 @@ public class EventTypesViewModel : MenuViewModel, IScreen, ITitleProvider, Analy
     {
         // Runs on any thread after the fetch because of ConfigureAwait(false). The query is lazy:
         // the projections run only when AddRange enumerates it, once per load.
-        var items = (await api.Groups.GetClasses(Tenant.Current.Id, ct).ConfigureAwait(false))
-            .Select(c => new ListItem(c.Name, () => { navigation.Push<GroupsListingViewModel>(c); }))
+        var items = (await api.Groups.GetClasses(Tenant.Current.Id, null, ct).ConfigureAwait(false))
+            .Select(c => new ListItem(c.Name, () => { navigation.Push<GroupClassListingViewModel>(c); }))
             .Select(item => item.AsNode());
 
         var tree = new Tree();

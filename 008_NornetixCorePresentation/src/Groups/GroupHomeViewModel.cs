@@ -182,7 +182,7 @@ namespace Nornetix.Core.Presentation.Groups
 
             if (summary is not null)
             {
-                tree.Children.Add(new Node { NodeType = StudyPlanOverview, Data = summary });
+                tree.Children.AddNode(new Node { NodeType = StudyPlanOverview, Data = summary });
             }
             
             var groups = resources.GetOrderedItems(supportedItems).GroupBy(x => x.CategoryId);
@@ -195,7 +195,7 @@ namespace Nornetix.Core.Presentation.Groups
                 var node = new SectionHeader { Id = grouping.Key, Title = name }.AsNode();
                 node.Expanded = true;
                 node.Children.AddRange(children);
-                tree.Children.Add(node);
+                tree.Children.AddNode(node);
             }
         }
 

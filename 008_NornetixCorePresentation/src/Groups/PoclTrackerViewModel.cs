@@ -113,10 +113,10 @@ namespace Nornetix.Core.Presentation.Groups
 		/// Both in-progress and completed count as started. Completed, WaitingSurvey and
 		/// HaveCertificate stay false until then, whatever the info says.
 		/// </summary>
-		public override bool ProgramStarted => GroupInfo?.State == CmePoclProgramState.InProgress ||
-											   GroupInfo?.State == CmePoclProgramState.Completed;
+		public override bool ProgramStarted => GroupInfo?.State == CmePoclProgramState.Started ||
+											   GroupInfo?.State == CmePoclProgramState.Finished;
 
-		public override bool ProgramFinished => GroupInfo?.State == CmePoclProgramState.Completed;
+		public override bool ProgramFinished => GroupInfo?.State == CmePoclProgramState.Finished;
 
 		public override bool Completed =>
 			ProgramStarted ? GroupInfo?.IsFull ?? false : false;

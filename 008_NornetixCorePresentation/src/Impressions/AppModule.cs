@@ -55,9 +55,9 @@ namespace Nornetix.Core.Presentation.Impressions
             {
                 Name = "impression_m",
                 Dimensions = {
-                    { Infrastructure.Analytics.Dimension.ImpressionLocation, attrs.Location },
-                    { Infrastructure.Analytics.Dimension.ImpressionItemType, attrs.ItemType },
-                    { Infrastructure.Analytics.Dimension.ImpressionItemId, attrs.ItemId },
+                    { Infrastructure.Analytics.Dimension.TargetLocationType, attrs.Location },
+                    { Infrastructure.Analytics.Dimension.TargetType, attrs.ItemType },
+                    { Infrastructure.Analytics.Dimension.TargetId, attrs.ItemId },
                 }
             });
         }

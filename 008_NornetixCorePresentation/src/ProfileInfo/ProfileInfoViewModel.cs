@@ -63,7 +63,7 @@ public class ProfileInfoViewModel : ReactiveViewModel, IScreen, IHasInitializer<
         {
             if (IsLoaded) return;
             
-            var profile = await api.Users.Get(LinkToUser.Id);
+            var profile = await api.Users.Get(LinkToUser.Id, CancellationToken);
 
             // The tabs are filled before Profile is set, so that HasTab already answers correctly
             // when views react to the profile change.
@@ -99,7 +99,7 @@ public class ProfileInfoViewModel : ReactiveViewModel, IScreen, IHasInitializer<
         /// </summary>
         public Localizable<Tab>[] Items { get; private set; } = [];
 
-        private readonly BehaviorSubject<bool> isBusy = new(initialValue: true);
+        private readonly BehaviorSubject<bool> isBusy = new(value: true);
 
         public Localizable<Tab> Undefined => Localizable<Tab>.Undefined;
 

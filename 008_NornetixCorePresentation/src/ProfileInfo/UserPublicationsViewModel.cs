@@ -32,7 +32,7 @@ public class UserPublicationsViewModel : ReactiveViewModel, IHasInitializer<Obje
         // must be set before OnStart triggers loading.
         SearchPanel = new KeywordSearchPanelViewModel(navigation, context, mediaPlayer, searchStrategy = new AuthoredSearchStrategy(searchService))
         {
-            SearchParameters = new KeywordSearchParameters(string.Empty, SearchScope: null, new ContentFilter(), new SortParameters())
+            SearchParameters = new KeywordSearchParameters(string.Empty, customFilter: null, new Search.KeywordSearch.Models.Filters.ContentFilter(), new SortParameters())
         };
     }
 

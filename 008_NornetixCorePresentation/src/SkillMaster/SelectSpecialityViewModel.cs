@@ -110,6 +110,6 @@ public class SelectSpecialityViewModel : Common.SelectSpecialityViewModel, ISpec
 
 	public override Screen GetScreenInfo()
 	{
-		return new Screen { Name = Analytics.SkillmasterSpecialtiesListScreen };
+		return new Screen { Name = Infrastructure.Resources.Analytics.SkillmasterSpecialtiesListScreen };
 	}
 }

@@ -61,7 +61,7 @@ public class SpecialtySkillmasterViewModel : SpecialtyListViewModel<MapSpecialit
 		Initialize((Params)parameters);
 	}
 
-	protected override string ScreenName => Analytics.SkillmasterSpecialtyListScreen;
+	protected override string ScreenName => Infrastructure.Resources.Analytics.SkillmasterSpecialtyListScreen;
 
 	protected override async Task Fetch()
 	{

@@ -53,7 +53,7 @@ public class TechniqueGuideBriefModel : ActiveObject
         ItemId = brief.Id;
         ItemTitle = brief.Title;
         ItemSubspecialty = new Speciality(brief.Speciality.Id, brief.Speciality.Name);
-        Authors.AddRange(brief.Authors ?? new());
+        Authors.AddRange(brief.Authors ?? new List<UserBrief>());
         // A new PatientCare replaces any earlier one on each new Id; Update later fills it in
         // place rather than swapping it.
         PatientCare = new PatientCare();

@@ -141,7 +141,7 @@ public class TechniqueGuideViewModel : ViewModel, IHasInitializer<TechniqueGuide
                 _article = _groupId != null ? await _tgservice.GetArticle(_targetId, _groupId.Value, ct)
                          : await _tgservice.GetArticle(_targetId, ct);
 
-                var map = await _tgservice.GetMap(cancellationToken: ct);
+                var map = await _tgservice.GetMap(null, ct);
 
                 TargetLabel = GetTargetTitle(_targetId, map.SubSpecialities, _article);
 

@@ -32,6 +32,8 @@ namespace Nornetix.Core.BusinessLogic.Common
         ReadArticles = 3,
         TakeQuiz = 4,
         SelfMastery = 5,
-        FacultyEvaluation = 6
+        FacultyEvaluation = 6,
+        Reviewed = 7,
+        SelfMasteryEvidence = 8
     }
 }

@@ -7,6 +7,7 @@ namespace Nornetix.Core.Data.ActivityStatistics
 	{
 		Learning = 1,
 		Teaching = 2,
-		PatientCare = 3
+		PatientCare = 3,
+		Pass = 4
 	}
 }

@@ -10,5 +10,6 @@ namespace Nornetix.Core.Data.ActivityStatistics
 		Month = 3,
 		Quarter = 4,
 		Year = 5,
+		AllTime = 6,
 	}
 }

@@ -57,6 +57,12 @@ namespace Nornetix.Core.Data.Common
         PeerReview = 26,
         InterestingArticle = 27,
         ClinicalPearl = 28,
-        ForumTopic = 29
+        ForumTopic = 29,
+
+        // PASS peak tiles the presentation names; no server number is known, so these stand past
+        // the used range.
+        Assessment = 70,
+        SkillsLog = 71,
+        RedFlag = 72
     }
 }

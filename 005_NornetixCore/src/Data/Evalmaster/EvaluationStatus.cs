@@ -13,7 +13,11 @@ namespace Nornetix.Core.Data.Evalmaster
         New = 5,
         Overdue = 6,
         Obsolete = 7,
-        Upcoming = 9
-
+        Upcoming = 9,
+        Waiting = 10,
+        Available = 11,
+        Submitted = 12,
+        Completed = 13,
+        InProgress = 14
     }
 }

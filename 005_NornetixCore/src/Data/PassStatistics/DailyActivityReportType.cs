@@ -14,5 +14,11 @@ namespace Nornetix.Core.Data.PassStatistics
         Procedure = 6,
         SelfMastery = 7,
         PointSystem = 8,
+        AverageActivitySummary = 9,
+        AverageActivityTimeValue = 10,
+        AverageActivityByUser = 11,
+        AverageActivityByUserGroupLevel = 12,
+        AverageActivityByPass = 13,
+        AverageActivityByDay = 14,
     }
 }

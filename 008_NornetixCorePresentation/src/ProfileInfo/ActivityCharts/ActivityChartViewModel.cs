@@ -28,7 +28,7 @@ namespace Nornetix.Core.Presentation.ProfileInfo.ActivityCharts
             chartReference = new ChartReference(
                 new ChartNameFromActivityType(activityType),
                 userId,
-                arguments: Array.Empty<NamedArgument>());
+                predefinedArguments: Array.Empty<NamedArgument>());
 
             userRankInfo = new UserRankInfo(userId, activityType, api, tenant);
 

@@ -12,6 +12,7 @@ using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Files;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Groups.AnalyticsSection;
 using ActivityByDateAnalytics = Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByDateAnalytics;
+using Nornetix.CrossCutting.Data;
 using Nornetix.CrossCutting.Extensions;
 
 namespace Nornetix.Core.Presentation.ProfileInfo.ActivityCharts;
@@ -27,9 +28,9 @@ public class ActivityChartViewModelForTests : IStatisticsChartViewModel, IDiment
     public SelectFieldViewModel<Localizable<Dimension>> Dimensions { get; set; } = new
         (ds => ds.Items.First()) { DataSource = new Dimensions(ActivityType.Learning)};
 
-    public ITextButtonViewModelV2 Previous { get; set; } = new TextButtonViewModelV2("< Previous Period", null, true, true);
+    public ITextButtonViewModelV2 Previous { get; set; } = new TextButtonViewModelV2("< Previous Period", (Action)null, true, true);
 
-    public ITextButtonViewModelV2 Next { get; set; } = new TextButtonViewModelV2("Next Period >", null, true, true);
+    public ITextButtonViewModelV2 Next { get; set; } = new TextButtonViewModelV2("Next Period >", (Action)null, true, true);
 
     public ActivityChartViewModelForTests()
     {
@@ -274,6 +275,14 @@ public class Dimensions : LocalizableEnumDataSource<Dimension>
             .ToArray())
     {
     }
+
+    /// <summary>
+    /// Every measure, whatever the activity type.
+    /// </summary>
+    public Dimensions(ActivityType activityType)
+        : base(new LocalizableDimensions().ToArray())
+    {
+    }
 }
 
 public class Earnings : LocalizableEnumDataSource<bool>
@@ -464,7 +473,7 @@ public class TimePeriods : LocalizableEnumDataSource<TimePeriod>
     /// Each label comes from ToLocalizedString, so a period without a case gets an empty label.
     /// </summary>
     public TimePeriods() : base(
-        EnumExtensions.ExtractAllValidItems<TimePeriod>(typeof(TimePeriod))
+        new EnumValues<TimePeriod>()
             .Select(period => new Localizable<TimePeriod>(period, period.ToLocalizedString()))
             .ToArray())
     {

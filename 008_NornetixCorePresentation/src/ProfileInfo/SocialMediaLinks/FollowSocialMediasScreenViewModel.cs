@@ -76,7 +76,7 @@ public class FollowSocialMediasScreenViewModel : ViewModel, IScreen, IHasInitial
             }
 
             // The link is captured now and opened only on tap.
-            Follow = new TextButtonViewModel("Follow", callback: () => linkNavigation.OpenLink(info.Link));
+            Follow = new TextButtonViewModel("Follow", action: () => linkNavigation.OpenLink(info.Link));
         }
         
         public SocialMediaType Type { get; set; }

@@ -257,10 +257,10 @@ namespace Nornetix.Core.Presentation.Skills.Evaluation
         }
 
         /// <summary>
-        /// Any grade other than Unknown is enough, except TryAgain, which also needs a comment that
+        /// Any grade other than None is enough, except TryAgain, which also needs a comment that
         /// is not empty or only whitespace.
         /// </summary>
-        private bool CanSubmit() => Grade != GradeValue.Unknown && (Grade != GradeValue.TryAgain || Grade == GradeValue.TryAgain && !string.IsNullOrWhiteSpace(Comment));
+        private bool CanSubmit() => Grade != GradeValue.None && (Grade != GradeValue.TryAgain || Grade == GradeValue.TryAgain && !string.IsNullOrWhiteSpace(Comment));
 
         private bool IsBusy() => _submit.IsRunning.Value || _decline.IsRunning.Value;
 

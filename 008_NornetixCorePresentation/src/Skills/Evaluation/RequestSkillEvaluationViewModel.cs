@@ -273,7 +273,7 @@ public class RequestSkillEvaluationViewModel : ViewModel, IViewModelWithOptionsA
         {
             return;
         }
-        Submit.Operation.Execute();
+        ((IAsyncOperation)Submit.Operation).Execute();
     }
 
     public event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;

@@ -17,6 +17,7 @@ using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Common.Methods;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.ProfileInfo.ActivityCharts;
+using Dimension = Nornetix.Core.Presentation.ProfileInfo.ActivityCharts.Dimension;
 
 namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByDateAnalytics;
 

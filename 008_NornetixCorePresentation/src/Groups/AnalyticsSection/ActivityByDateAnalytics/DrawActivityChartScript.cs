@@ -34,7 +34,7 @@ namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByDateAnaly
 
                     google.charts.setOnLoadCallback(function () {{
                         drawChartWithOptions({
-                            JsonConvert.SerializeObject(data, Formatting.Indented)
+                            JsonConvert.SerializeObject(data, Newtonsoft.Json.Formatting.Indented)
                         }, {options});
                     }});
                 ";

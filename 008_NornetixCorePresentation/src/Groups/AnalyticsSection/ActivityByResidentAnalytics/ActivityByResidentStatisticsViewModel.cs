@@ -143,7 +143,7 @@ public class
 
                 // The server list only filters; types it returns that no report here handles are
                 // dropped, and duplicates in it add no extra items.
-                var availableMenuItems = await api.PassAnalytics.GetActivityByResidentReportTypes(tenant.Current.Id, groupId);
+                var availableMenuItems = await api.PassAnalytics.GetActivityByResidentReportTypes(tenant.Current.Id, groupId, CancellationToken.None);
                 menuDataSource.Items = supportedMenuItems
                     .Where(item => availableMenuItems.Contains(item))
                     .Select(x => new Localizable<ActivityByResidentReportType>(x, new ReportName(x).ToString()))

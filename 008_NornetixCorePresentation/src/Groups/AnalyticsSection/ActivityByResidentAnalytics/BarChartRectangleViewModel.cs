@@ -126,7 +126,7 @@ public class DrawMaterialActivityChartScript : IChartScript
 
                     google.charts.setOnLoadCallback(function () {{
                         drawChartWithOptions({
-                    JsonConvert.SerializeObject(data, Formatting.Indented)
+                    JsonConvert.SerializeObject(data, Newtonsoft.Json.Formatting.Indented)
                 }, {
                     options
                 });
@@ -320,7 +320,7 @@ public class DrawActivityChartScript : IChartScript
 
                     google.charts.setOnLoadCallback(function () {{
                         drawChartWithOptions({
-                    JsonConvert.SerializeObject(data, Formatting.Indented)
+                    JsonConvert.SerializeObject(data, Newtonsoft.Json.Formatting.Indented)
                 }, {
                     options
                 });

@@ -52,8 +52,7 @@ namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByResidentA
                 () => navigation.Present<SendMessageDialogViewModel>(new SendMessageDialogViewModel.Parameters
                 {
                     UserIds = new [] { new IntFromString(user.Id, 0).Int }
-                }),
-                hierarchicalInitialization: true);
+                }));
         }
 
         public string Name { get; }

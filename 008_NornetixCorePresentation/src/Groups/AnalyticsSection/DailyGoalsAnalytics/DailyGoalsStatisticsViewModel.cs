@@ -63,8 +63,8 @@ public class DailyGoalsStatisticsViewModel : ReactiveViewModel, ILoadable, IRelo
         RemainingTime = new RemainingTimeViewModel(now, backgroundNotification, mainThread, Started, Scope);
         Cards = DoubleProgressViewModel.Cards(Subscriptions);
         QuestionsAndArticles = DoubleProgressViewModel.QuestionsAndArticles(Subscriptions);
-        // Defaults to the Recent filter; the factory throws if the data source lacks that item.
-        DetailsFilter = new SelectFieldViewModel<Localizable<ActivityFilter>>(_ => _.Items.First(i => i.Value == ActivityFilter.Recent))
+        // Defaults to the All filter; the factory throws if the data source lacks that item.
+        DetailsFilter = new SelectFieldViewModel<Localizable<ActivityFilter>>(_ => _.Items.First(i => i.Value == ActivityFilter.All))
         {
             DataSource = new ResidentsFilterDataSource(),
         };

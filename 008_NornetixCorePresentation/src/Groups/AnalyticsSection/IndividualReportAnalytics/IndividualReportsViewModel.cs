@@ -57,14 +57,14 @@ public class IndividualReportsViewModel :
         // Search matches a substring of the resident name; each entry shows name and category.
         ResidentSelector = new SelectorViewModel<IndividualReportViewModel>(Reports,
             new InMemorySearchAdapter<IndividualReportViewModel>(dataSource,
-                new ContainsSubstringOfProperty<IndividualReportViewModel>(x => x.ResidentInfo.Name)),
+                new ContainsSubstringOfProperty<IndividualReportViewModel>(x => x.ResidentInfo.Name),
             r => new()
             {
                 Type = "User",
                 IconUrl = r.ResidentInfo.Avatar,
                 Id = r.Id.ToString(),
                 Title = $"{r.ResidentInfo.Name} ({r.Category})"
-            },
+            }),
             Subscriptions);
 
         // groupId is read when the fetch runs, so Initialize must come first; the log message uses

@@ -51,8 +51,8 @@ namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.SymeraAIAnalytics
             this.periods = periods;
             // The group id is read from groupLink on each request, so Initialize must run before
             // the first load; an unparsable id becomes 0.
-            requestWithCaching = new Cache<(int, TimePeriod), SymeraReport>((x, ct) => api.PassAnalytics.GetSymeraReport(tenant.Current.Id, new IntFromString(groupLink.Id, 0).Int, x.ResidentId, x.TimePeriod, ct),
-                (x, y) => x.TimePeriod == TimePeriod.Custom && y.TimePeriod == TimePeriod.Custom ? x.ResidentId == y.ResidentId : x.TimePeriod == y.TimePeriod);
+            requestWithCaching = new Cache<(int ResidentId, TimePeriod TimePeriod), SymeraReport>((x, ct) => api.PassAnalytics.GetSymeraReport(tenant.Current.Id, new IntFromString(groupLink.Id, 0).Int, x.ResidentId, x.TimePeriod, ct),
+                (x, y) => x.TimePeriod == TimePeriod.AllTime && y.TimePeriod == TimePeriod.AllTime ? x.ResidentId == y.ResidentId : x.TimePeriod == y.TimePeriod);
             remainingTime = new RemainingTimeViewModel(now, backgroundNotification, mainThread, Started, Subscriptions);
             categories = new AvailablePassCategoryDetails(navigation);
 

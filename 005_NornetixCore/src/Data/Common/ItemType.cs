@@ -61,6 +61,12 @@ namespace Nornetix.Core.Data.Common
         Sheet = 30,
         Webinar = 53,
         PracticeVideo = 32,
-        Technique = 33
+        Technique = 33,
+
+        // PASS peak tiles the presentation names; no server number is known, so these stand past
+        // the used range.
+        Assessment = 70,
+        SkillsLog = 71,
+        RedFlag = 72
     }
 }

@@ -55,7 +55,7 @@ public class AttachAllNotAttached : IAsyncMethod
         await new AttachVideos(viewModel, api, tenantProvider, tokens, fileUploadService)
             .InvokeAsync(ct);
 
-        await new AttachCases(viewModel, ids => api.Messages.AttachCases(tenantProvider.Current.Id, tokens.MessageId, tokens.CommentId, ids, ct))
+        await new AttachCases(viewModel, tenantProvider, api, tokens)
             .InvokeAsync(ct);
     }
 }

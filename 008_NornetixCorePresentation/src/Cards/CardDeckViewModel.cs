@@ -42,7 +42,7 @@ public class CardDeckViewModel : ViewModel, IHasInitializer<CardDeckViewModel.Pa
             LearningStats? userStats = null;
             // Only SL decks get a stopwatch; for other types Stopwatch stays as it was and is
             // passed to the slides as is.
-            if (set.Type == CardSetType.SL)
+            if (set.Type == CardSetType.SmartLearning)
             {
                 try
                 {

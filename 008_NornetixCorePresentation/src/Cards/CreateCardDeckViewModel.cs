@@ -125,7 +125,7 @@ public class CreateCardDeckViewModel : ViewModel, IScreen, ITrackable, ITitlePro
 			// appears over another screen.
 			WhenBecomeActive(delegate
 			{
-				base.ExceptionHandler.Handle(ex2, handleAsAlert: true);
+				ExceptionHandler.Handle(ex2, true);
 			}, true);
 		}
 		// Navigation happens only when creation succeeded; after a failure deck stays null.

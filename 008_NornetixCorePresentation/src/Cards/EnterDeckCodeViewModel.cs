@@ -72,7 +72,7 @@ public class EnterDeckCodeViewModel : ViewModel, IScreen, ITrackable, ITitleProv
 			Exception ex2 = ex;
 			WhenBecomeActive(delegate
 			{
-				base.ExceptionHandler.Handle(ex2, handleAsAlert: true);
+				ExceptionHandler.Handle(ex2, true);
 			}, true);
 		}
 		// A null result, from an error or from the API, leaves the user on this screen.

@@ -15,6 +15,7 @@ using Microsoft.Toolkit.Mvvm.ComponentModel;
 using Microsoft.Toolkit.Mvvm.Input;
 using Microsoft.Toolkit.Mvvm.Messaging;
 using Event = Nornetix.Core.Data.Events.Event;
+using Localized = Nornetix.Core.Infrastructure.Resources.Localization.Resources;
 
 namespace Nornetix.Core.Presentation.Events;
 

@@ -12,6 +12,7 @@ using Nornetix.Core.Presentation.Analytics;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Videos;
 using Event = Nornetix.Core.Data.Events.Event;
+using Localized = Nornetix.Core.Infrastructure.Resources.Localization.Resources;
 
 namespace Nornetix.Core.Presentation.Events;
 

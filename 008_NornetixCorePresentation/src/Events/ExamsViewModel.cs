@@ -94,13 +94,12 @@ public class ExamsViewModel : ViewModel, IScreen, IHasInitializer<ObjectLink>, I
                      .Finally(()=>tcs.SetResult(null))
                      .Subscribe(navItem =>
                       {
-                          // Navigation is deferred until the screen is active. If the screen
-                          // deactivates first, it runs again on the next activation, so a push is
-                          // never attempted from a screen that is in the background.
+                          // Navigation is deferred until the screen is active and runs once, so a
+                          // push is never attempted from a screen that is in the background.
                           WhenBecomeActive(()=>
                                             {
                                                 _navigation.Push(navItem);
-                                            }, rerunIfDeactivated: true);
+                                            }, runOnce: true);
                       }, error =>
                       {
                           // Error reporting is held back the same way, so the message appears over
@@ -109,7 +108,7 @@ public class ExamsViewModel : ViewModel, IScreen, IHasInitializer<ObjectLink>, I
                                             {
                                                 // report error
                                                 ExceptionHandler.Handle(error, true);
-                                            }, rerunIfDeactivated: true);
+                                            }, runOnce: true);
                       });
 
         return tcs.Task;

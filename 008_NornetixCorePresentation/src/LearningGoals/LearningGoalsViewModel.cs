@@ -261,7 +261,7 @@ namespace Nornetix.Core.Presentation.LearningGoals
                 }
                 catch(Exception ex)
                 {
-                    ExceptionHandler.Handle(ex, showAlert: true);
+                    ExceptionHandler.Handle(ex, true);
                 }
                 finally
                 {

@@ -112,7 +112,7 @@ namespace Nornetix.Core.Presentation.Sponsors
 
         public Screen GetScreenInfo() => new Screen()
         {
-            Name = Resources.Analytics.EventSponsor
+            Name = Infrastructure.Resources.Analytics.EventSponsor
         };
 
         private ObjectLink? link;

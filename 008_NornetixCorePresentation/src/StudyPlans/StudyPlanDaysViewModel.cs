@@ -203,7 +203,7 @@ namespace Nornetix.Core.Presentation.StudyPlans
 
             public DayScreenTracker(StudyPlanDaysViewModel parent, ITracker tracker)
             {
-                tracking = CreateDayIndexObservable(parent).Subscribe(_ => tracker.TrackScreen(new Screen { Name = Resources.Analytics.StudyPlanDay }));
+                tracking = CreateDayIndexObservable(parent).Subscribe(_ => tracker.TrackScreen(new Screen { Name = Infrastructure.Resources.Analytics.StudyPlanDay }));
             }
 
             public void Track()

@@ -63,7 +63,7 @@ public class StudyPlanHomeViewModel : ViewModel, IScreen, ITrackable, IHasInitia
 
     public Screen GetScreenInfo()
     {
-        return new Screen { Name = Resources.Analytics.StudyPlanCore };
+        return new Screen { Name = Infrastructure.Resources.Analytics.StudyPlanCore };
     }
 
     public void Initialize(object parameters)

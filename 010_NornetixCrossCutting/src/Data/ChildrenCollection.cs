@@ -23,6 +23,8 @@ public class ChildrenCollection : IEnumerable<Node>
         _parent.Invalidate();
     }
 
+    public void Add(Node node) => AddNode(node);
+
     public void InsertNode(int index, Node node)
     {
         InjectNode(index, node);

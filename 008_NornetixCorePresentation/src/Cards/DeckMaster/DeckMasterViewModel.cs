@@ -225,11 +225,11 @@ public class DeckMasterViewModel: ViewModel, ITitleProvider, IScreen, ITrackable
 		this.Busy = true;
 		try
 		{
-			link = await this.api.Cards.CreateCardSet(url);
+			link = await this.api.Cards.CreateCardSet(url, CancellationToken.None);
 		}
 		catch (Exception error)
 		{
-			this.ExceptionHandler.Handle(error, this.IsActive);
+			ExceptionHandler.Handle(error, this.IsActive);
 		}
 		finally
 		{
@@ -241,7 +241,7 @@ public class DeckMasterViewModel: ViewModel, ITitleProvider, IScreen, ITrackable
 		{
 			// Navigation waits until the screen is active again, so a push never happens while the
 			// screen is in the background.
-			this.WhenBecomeActive(() => this.OpenDeck(link), consumeAction: true);
+			this.WhenBecomeActive(() => this.OpenDeck(link), runOnce: true);
 		}
 	}
 

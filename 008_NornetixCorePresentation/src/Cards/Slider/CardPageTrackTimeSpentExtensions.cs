@@ -32,9 +32,9 @@ public static class CardPageTrackTimeSpentExtensions
 		{
 			await api.Cards.LogTime(flashcard.Tenant, flashcard.Id, time, System.Threading.CancellationToken.None);
 		};
-		// Time counts only once the card has loaded; alsoIfInitialNull emits false at once so the
+		// Time counts only once the card has loaded; observeInitialValue emits false at once so the
 		// not-loaded state is known from the start.
-		IObservable<bool> isLoaded = from data in flashcard.ObserveProperty((Expression<Func<CardObject, Card>>)((CardObject c) => c.Card), alsoIfInitialNull: true)
+		IObservable<bool> isLoaded = from data in flashcard.ObserveProperty((Expression<Func<CardObject, Card>>)((CardObject c) => c.Card), observeInitialValue: true)
 			select data != null;
 		TimeReporter reporter = new TimeReporter(store);
 		// Time counts only while the app is in the foreground, the card is loaded, and the user

@@ -18,7 +18,7 @@ public class EventModel
     {
         Color color = default;
         // An unparseable or missing background colour falls back to Clear instead of failing.
-        var headerColor = Color.TryParseHtmlColorHexString(value.BackgroundColor, ref color)
+        var headerColor = Color.TryParseHtmlColorHexString(value.BackgroundColor, out color)
             ? color
             : Color.Clear;
 

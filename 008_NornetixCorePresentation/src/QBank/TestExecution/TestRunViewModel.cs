@@ -316,7 +316,7 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
 
                         navigation.Put<TestRunViewModel>(TestKey.ForTestRun(Test.TestCode));
                     }
-                }, reset: true);
+                }, runOnce: true);
 
                 return;
             }

@@ -100,13 +100,12 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
                 .Subscribe(
                     item =>
                     {
-                        // Navigation and errors wait until the screen is active; reset: true
-                        // replaces any queued action.
-                        WhenBecomeActive(() => navigation.Put(item), reset: true);
+                        // Navigation and errors wait until the screen is active and run once.
+                        WhenBecomeActive(() => navigation.Put(item), runOnce: true);
                     },
                     error =>
                     {
-                        WhenBecomeActive(() => ExceptionHandler.Handle(error), reset: true);
+                        WhenBecomeActive(() => ExceptionHandler.Handle(error), runOnce: true);
                     });
             return completition.Task;
         }
@@ -125,7 +124,7 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
             }
             catch (Exception ex)
             {
-                WhenBecomeActive(() => ExceptionHandler.Handle(ex), reset: true);
+                WhenBecomeActive(() => ExceptionHandler.Handle(ex), runOnce: true);
                 return;
             }
             finally
@@ -139,7 +138,7 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
             {
                 model.MakeActive();
                 navigation.Put<TestRunViewModel>(model.Key);
-            }, reset: true);
+            }, runOnce: true);
         }
 
         public class Params

@@ -139,11 +139,11 @@ public class ConfigureDailyGoalModal : ViewModel, IHasInitializer<ConfigureDaily
             // Notify listeners about updated configuration
             messenger.Send(new ConfigurationUpdatedMessage(configuration));
 
-            WhenBecomeActive(() => ModalHandle?.Close(), withAnimations: true);
+            WhenBecomeActive(() => ModalHandle?.Close(), runOnce: true);
         }
         catch (Exception ex)
         {
-            WhenBecomeActive(() => ExceptionHandler.Handle(ex, true), withAnimations: true);
+            WhenBecomeActive(() => ExceptionHandler.Handle(ex, true), runOnce: true);
         }
         finally
         {

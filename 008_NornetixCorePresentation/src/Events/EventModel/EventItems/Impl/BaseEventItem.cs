@@ -187,3 +187,45 @@ public class FacultyAndModeratorsEventItem : BaseEventItem
         EventSectionType = EventSections.FacultyAndModerators;
     }
 }
+
+/// <summary>
+/// One course chair under the course chairs label, taken from the event team.
+/// </summary>
+public class CourseChairItem : BaseEventItem
+{
+    public CourseChairItem()
+        : base(null)
+    {
+        EventSectionType = EventSections.CourseChair;
+    }
+
+    public string FullName
+    {
+        get;
+        set;
+    }
+
+    public string Specialty
+    {
+        get;
+        set;
+    }
+
+    public string City
+    {
+        get;
+        set;
+    }
+
+    public string PhotoUrl
+    {
+        get;
+        set;
+    }
+
+    public string UserId
+    {
+        get;
+        set;
+    }
+}

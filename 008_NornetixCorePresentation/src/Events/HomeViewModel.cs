@@ -113,7 +113,7 @@ namespace Nornetix.Core.Presentation.Events
             // Both requests start before either is awaited, so the event and its featured sponsors
             // load at the same time. The CME lookup needs the event's group id, so it can only run
             // afterwards.
-            var dataTask = service.Load(link.Id).ToTask(ct);
+            var dataTask = service.GetOrLoad(link.Id).ToTask(ct);
             var sponsorsTask = api.Events.GetFeaturedSponsors(link.Id, ct);
             try
             {

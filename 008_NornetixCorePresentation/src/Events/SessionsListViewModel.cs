@@ -1,3 +1,4 @@
+using System.Reactive.Threading.Tasks;
 using System.Collections.ObjectModel;
 using Nornetix.Core.BusinessLogic.Events;
 using Nornetix.Core.Data.Common;
@@ -84,7 +85,7 @@ public abstract class SessionsListViewModel : ViewModel, IHasInitializer<ObjectL
         {
             Id = s.Id,
             Title = s.Name,
-            Color = UITheme.ColorSchema.Current?.GetSpecialtyColor(s.Specialty?.Id),
+            Color = Common.UITheme.ColorSchema.Current?.GetSpecialtyColor(s.Specialty?.Id),
             Action = NavigateTo,
             Session = s
         }));

@@ -1,3 +1,4 @@
+using System.Reactive.Threading.Tasks;
 using System.Windows.Input;
 using Nornetix.Core.BusinessLogic.Events;
 using Nornetix.Core.Data.Common;

@@ -44,7 +44,7 @@ public class ChangeStudyPlanStartDateViewModel : ReactiveViewModel, IScreen, ITr
         {
             get;
             set;
-        } = new FieldViewModel<DateTime? >(default);
+        } = new FieldViewModel<DateTime? >();
 
         private DateTime startDate;
 

@@ -482,4 +482,17 @@ public class LearningGoalsRigorViewModel : ReactiveViewModel, IStepItemViewModel
         /// <value>Boolean</value>
         public bool IncludeProgressSettings { get; set; }
     }
+
+    /// <summary>
+    /// The view types RigorAdapter builds its rows for; the filler is its footer.
+    /// </summary>
+    private enum NodeType
+    {
+        Filler = -1,
+        Filters = 1,
+        Header = 2,
+        Content = 3,
+        TotalTime = 4,
+        Days = 5
+    }
 }

@@ -127,12 +127,12 @@ namespace Nornetix.Core.Presentation.LearningGoals
         /// </summary>
         private void SetSteps()
         {
-            if (ContentSettings.Steps.Contains((short)LearningGoalsContentSettingsStep.Rigor))
+            if (ContentSettings.Steps.Contains((short)LearningGoalsContentSettingsStep.LearningScope))
             {
                 SetRigor();
             }
 
-            if (ContentSettings.Steps.Contains((short)LearningGoalsContentSettingsStep.Customization))
+            if (ContentSettings.Steps.Contains((short)LearningGoalsContentSettingsStep.SortingList))
             {
                 SetOrder();
             }
@@ -195,10 +195,10 @@ namespace Nornetix.Core.Presentation.LearningGoals
                     case (short)LearningGoalsContentSettingsStep.CurrentFocus:
                         list.Add(LearningGoalsCurrentFocus);
                         break;
-                    case (short)LearningGoalsContentSettingsStep.Rigor:
+                    case (short)LearningGoalsContentSettingsStep.LearningScope:
                         list.Add(LearningGoalsRigor);
                         break;
-                    case (short)LearningGoalsContentSettingsStep.Customization:
+                    case (short)LearningGoalsContentSettingsStep.SortingList:
                         list.Add(LearningGoalsOrder);
                         break;
                     case (short)LearningGoalsContentSettingsStep.Reinforcement:

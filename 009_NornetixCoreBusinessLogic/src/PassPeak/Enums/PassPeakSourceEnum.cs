@@ -7,6 +7,9 @@ namespace Nornetix.Core.BusinessLogic.PassPeak.Enums
     {
         PassPeak = -1,
         PassGroupCore = -2,
-        StudyPlan = -3
+        StudyPlan = -3,
+        UsersPersonalStudyPlan = -4,
+        Recheck = -5,
+        FirstRecheck = -6
     }
 }

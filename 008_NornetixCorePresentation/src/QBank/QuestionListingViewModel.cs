@@ -27,7 +27,7 @@ namespace Nornetix.Core.Presentation.QBank
 		public class Params
 		{
 			public string Title { get; set; }
-			public ResourceLink Source { get; set; }
+			public Data.ResourceLink Source { get; set; }
 		}
 
 		public string Title { get; private set; }
@@ -137,10 +137,10 @@ namespace Nornetix.Core.Presentation.QBank
 				Importance = data.Importance,
 				Progress = new SelfProgressModel(
 					new StandardProgressValueIterator(),
-					callback: (v, c) => SetQuestionProgress(id, v, c)
+					syncCallback: (v, c) => SetQuestionProgress(id, v, c)
 				),
 				IsTagged = new RemoteProperty<bool>(
-					callback: (v, c) => TagQuestion(qid, v, c)
+					syncCallback: (v, c) => TagQuestion(qid, v, c)
 				),
 				LastRepetitionDate = data.LastRepetitionDate?.ToLocalTime().ToString("MM/dd/yyyy"),
 				ResponseSummary = data.ResponseSummary,

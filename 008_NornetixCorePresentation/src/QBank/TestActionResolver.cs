@@ -14,13 +14,13 @@ namespace Nornetix.Core.Presentation.QBank
             {
                 case UserTestState.Pending:
                     return TestAction.Take;
-                case UserTestState.Completed:
-                    // A completed SAE test is submitted. Other completed tests are resumed.
+                case UserTestState.TimedOut:
+                    // A timed-out SAE test is submitted. Other timed-out tests are resumed.
                     return kind == TestKind.SAE ? TestAction.Submit : TestAction.Resume;
                 case UserTestState.Paused:
                 case UserTestState.Running:
                     return TestAction.Resume;
-                case UserTestState.Reviewed:
+                case UserTestState.Submitted:
                     return TestAction.Review;
             }
             return TestAction.Take;

@@ -73,18 +73,18 @@ namespace Nornetix.Core.Presentation.QBank
             var firstVersion = versions.First();
 
             var startupType = TestStartupVersionsTypeHelper.GetTestStartupType(versions);
-            // Additional starts a new run immediately. Retake offers the first version.
-            // VersionsList lets the user choose. Any other type yields null, which callers must
+            // NoConfirmationRequired starts a new run immediately. ConfirmationRequired offers the
+            // first version. Multiple lets the user choose. Any other type yields null, which callers must
             // handle.
             switch (startupType)
             {
-                case TestStartupType.Additional:
+                case TestStartupType.NoConfirmationRequired:
                     var model = await TestModel.Testing(firstVersion.Test.TestCode).ConfigureAwait(false);
                     await model.Start().ConfigureAwait(false);
                     return NavItem.Create<TestRunViewModel>(model.Key);
-                case TestStartupType.Retake:
+                case TestStartupType.ConfirmationRequired:
                     return NavItem.Create<TestStartupVersionViewModel>(firstVersion);
-                case TestStartupType.VersionsList:
+                case TestStartupType.Multiple:
                     return NavItem.Create<StartupVersionsViewModel>(versions);
             }
 

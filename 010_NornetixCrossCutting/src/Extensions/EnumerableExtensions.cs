@@ -20,6 +20,11 @@ namespace Nornetix.CrossCutting.Extensions
         public static IEnumerable<(T, int)> Indexed<T>(this IEnumerable<T> self) => self.Select((x, i) => (x, i));
 
         /// <summary>
+        /// Whether the items number at least count; enumeration stops once count is reached.
+        /// </summary>
+        public static bool HasCountGreaterThanOrEqualTo<T>(this IEnumerable<T> self, int count) => count <= 0 || self.Skip(count - 1).Any();
+
+        /// <summary>
         /// The position of the first item that matches, or null when none does.
         /// </summary>
         public static int? IndexOfOrDefault<T>(this IEnumerable<T> self, Func<T, bool> predicate)

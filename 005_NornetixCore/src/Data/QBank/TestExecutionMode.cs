@@ -9,6 +9,8 @@ namespace Nornetix.Core.Data.QBank
         Learning = 1,
         TestingWithTips = 2,
         DryRun = 3,
-        Timed = 4
+        Timed = 4,
+        Smart = 5,
+        SaeTestingMode = 6
     }
 }

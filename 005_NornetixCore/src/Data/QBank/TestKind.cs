@@ -5,5 +5,6 @@ namespace Nornetix.Core.Data.QBank;
 public enum TestKind
 {
     Personal = 0,
-    Group
+    Group,
+    SAE
 }

@@ -253,7 +253,7 @@ namespace Nornetix.Core.Presentation.QBank.Questions
             var note = (QuestionNote)((NoteContainer)e.NewItems[0]).Note;
             if (note.IsPreferendSection)
             {
-                target.HighlightsSelfMasteryManager.AddedNoteOrHighlightBy(NoteType.QuestionNote, target.Question.Identifier.GetValueOrDefault());
+                target.HighlightsSelfMasteryManager.AddedNoteOrHighlightBy(NoteType.TestQuestion, target.Question.Identifier.GetValueOrDefault());
                 target.HighlightsSelfMasteryManager.NextSelfMasteryLevelIfNeeded();
             }
         }
@@ -263,7 +263,7 @@ namespace Nornetix.Core.Presentation.QBank.Questions
             var note = (QuestionNote)e.Item.Note;
             if (note.IsPreferendSection)
             {
-                target.HighlightsSelfMasteryManager.AddedNoteOrHighlightBy(NoteType.QuestionNote, target.Question.Identifier.GetValueOrDefault());
+                target.HighlightsSelfMasteryManager.AddedNoteOrHighlightBy(NoteType.TestQuestion, target.Question.Identifier.GetValueOrDefault());
                 target.HighlightsSelfMasteryManager.NextSelfMasteryLevelIfNeeded();
             }
         }

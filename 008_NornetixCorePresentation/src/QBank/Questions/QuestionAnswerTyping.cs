@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Runtime.CompilerServices;
@@ -28,7 +29,7 @@ namespace Nornetix.Core.Presentation.QBank.Questions
         {
             // DistinctUntilChanged sits before Throttle, so retyping the same text between pauses
             // does not start a new search.
-            var relay = Observable.FromEventPattern(h => PropertyChanged += h, h => PropertyChanged -= h)
+            var relay = Observable.FromEventPattern<PropertyChangedEventHandler, PropertyChangedEventArgs>(h => PropertyChanged += h, h => PropertyChanged -= h)
                                   .Where(n => n.EventArgs.PropertyName == nameof(Search))
                                   .Select(n => Search)
                                   .DistinctUntilChanged()

@@ -1,5 +1,6 @@
 namespace Nornetix.Core.Presentation.QBank.Questions;
 
+using BusinessLogic;
 using BusinessLogic.QBank;
 using BusinessLogic.SelfMastery;
 using BusinessLogic.TestQuestionsNotes.Models;
@@ -28,6 +29,7 @@ using BusinessLogic.NotesAndHighlights.Enums;
 using Http;
 using BusinessLogic.Content;
 using System.Collections;
+using Data.Common;
 using Data.Qbank;
 using BusinessLogic.Note;
 
@@ -127,7 +129,7 @@ public abstract class QuestionViewModel : ViewModel
 
     private void HandleMessage(HighlightAddedOnSelfMasteryParticipantMessage message)
     {
-        HighlightsSelfMasteryManager.AddedNoteOrHighlightBy(NoteType.Highlight, message.ParticipantId);
+        HighlightsSelfMasteryManager.AddedNoteOrHighlightBy(NoteType.Evidence, message.ParticipantId);
         HighlightsSelfMasteryManager.NextSelfMasteryLevelIfNeeded();
     }
 
@@ -177,11 +179,11 @@ public abstract class QuestionViewModel : ViewModel
             MessengerChannelToken = $"QID_{question.Identifier}";
             _messenger.Register(_receiver1, MessengerChannelToken);
             // The participant count is the question's references plus one, the question itself
-            // counting as the extra participant registered just below with NoteType.Note.
+            // counting as the extra participant registered just below with NoteType.TestQuestion.
             HighlightsSelfMasteryManager = new NotesAndHighlightsSelfMasteryManager(question.ReferencesCount + 1);
             HighlightsSelfMasteryManager.NextSelfMasteryLevel += Weak.Action(this, me => me.SelfProgress.ExecuteNext);
 
-            HighlightsSelfMasteryManager.AddNotesAndHighlightsSelfMasteryParticipant(NoteType.Note, question.Identifier!.Value);
+            HighlightsSelfMasteryManager.AddNotesAndHighlightsSelfMasteryParticipant(NoteType.TestQuestion, question.Identifier!.Value);
             // Notes and highlights only advance mastery while progress sits at exactly 40; at any
             // other value the manager is disabled, and the handler below keeps that rule in step
             // with later progress changes.
@@ -489,7 +491,7 @@ public class QuestionNotesEngine(ITestQuestionNotesService service) : NotesColle
 
     public async Task<IList<INoteAttachment>> GetNoteAttachments(int noteId)
     {
-        return (await service.GetNoteAttachmentsAsync(noteId, CancellationToken.None).ConfigureAwait(false)).ToList();
+        return (await service.GetNoteAttachmentsAsync(noteId, CancellationToken.None).ConfigureAwait(false)).ToList<INoteAttachment>();
     }
 
     public async Task<INote<INoteAttachment>> ReinforceNote(int noteId)

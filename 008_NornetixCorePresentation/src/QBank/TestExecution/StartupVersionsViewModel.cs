@@ -1,11 +1,12 @@
 using Nornetix.Core.BusinessLogic.QBank;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Presentation.Analytics;
+using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Cases;
 
 namespace Nornetix.Core.Presentation.QBank.TestExecution;
 
-public class StartupVersionsViewModel : ViewModel, IScreen
+public class StartupVersionsViewModel : ViewModel, IScreen, IHasInitializer
 {
     public IList<TestStartupVersion> Versions { get; private set; }
     

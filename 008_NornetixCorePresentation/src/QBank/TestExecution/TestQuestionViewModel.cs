@@ -131,9 +131,9 @@ public class TestQuestionViewModel : QuestionViewModel
 
         SetQuestion(question.Question);
 
-        // Time is tracked only for Smart exams that are not finished, so review of a completed
+        // Time is tracked only for SmartLearning exams that are not finished, so review of a completed
         // test is not logged.
-        if (test.Test.ExamType is TestExamType.Smart && !test.IsCompleted)
+        if (test.Test.ExamType is TestExamType.SmartLearning && !test.IsCompleted)
         {
             this.TrackTimeSpent(applicationLifecycle, eventsMonitor, api);
         }

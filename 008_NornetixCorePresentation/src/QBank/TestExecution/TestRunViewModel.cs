@@ -139,9 +139,9 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
 
         private async Task Use(Obsolete.TestModel model, CancellationToken ct)
         {
-            // Only incomplete-type tests that are still open track study time, seeded with time
+            // Only SmartLearning tests that are still open track study time, seeded with time
             // already spent from learning statistics. Otherwise Stopwatch stays as it was.
-            if (model.Test.ExamType.GetValueOrDefault() == TestExamType.Incomplete && !model.Test.IsCompleted)
+            if (model.Test.ExamType.GetValueOrDefault() == TestExamType.SmartLearning && !model.Test.IsCompleted)
             {
                 LearningStats stats = await api.LearningSessions.GetStatistics(tenant, ct);
                 Stopwatch = new StopWatch(stats.TimeSpent);

@@ -15,6 +15,7 @@ using Nornetix.Core.Data.StudyPlans;
 using static Nornetix.Core.BusinessLogic.App;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Extensions;
+using File = Nornetix.Core.Data.Files.File;
 
 namespace Nornetix.Core.Presentation.StudyPlans
 {

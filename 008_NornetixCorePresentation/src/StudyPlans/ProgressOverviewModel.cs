@@ -66,7 +66,7 @@ public class ProgressOverviewModel : ObservableObject
         {
             Overall.Loading = true;
 
-            var pd = api.StudyPlans.GetProgress(tenant, id, customized);
+            var pd = api.StudyPlans.GetProgress(tenant, id, customized, CancellationToken.None);
 
             // Results are applied on the UI scheduler, and Loading is cleared on both success and
             // failure.

@@ -522,7 +522,7 @@ namespace Nornetix.Core.Presentation.StudyPlans
             // still running is ignored rather than queued.
             if (refresh == null || refresh.IsCompleted)
             {
-                var task = api.StudyPlans.GetDayProgress(Nornetix.Core.BusinessLogic.Tenant.Current.Id, plan.Id, DayNumber, _isCustomStudyPlan);
+                var task = api.StudyPlans.GetDayProgress(Nornetix.Core.BusinessLogic.Tenant.Current.Id, plan.Id, DayNumber, _isCustomStudyPlan, CancellationToken.None);
 
                 ProgressRefreshing = true;
                 cardsWidget.Loading = true;

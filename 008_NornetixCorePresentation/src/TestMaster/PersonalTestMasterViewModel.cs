@@ -147,7 +147,7 @@ namespace Nornetix.Core.Presentation.TestMaster
         {
             var exams = _groupTests.Where(t => t.ExamType != TestExamType.Clinical).ToList();
             List<TestMasterChapter> chapters;
-            if (groupingType == TestsGroupingType.Type)
+            if (groupingType == TestsGroupingType.ByType)
             {
                 chapters = exams
                     .GroupBy(t => t.ExamType)

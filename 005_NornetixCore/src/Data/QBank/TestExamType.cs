@@ -20,5 +20,7 @@ namespace Nornetix.Core.Data.QBank
         /// Follows the gap at 7; do not assign 7 without checking stored data.
         /// </summary>
         Benchmark = 8,
+        Chapter = 10,
+        Clinical = 11,
     }
 }

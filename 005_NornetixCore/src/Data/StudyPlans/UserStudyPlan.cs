@@ -11,6 +11,8 @@ namespace Nornetix.Core.Data.StudyPlans
 		public DateTime StartDate { get; set; }
 
 		public StudyPlanDetails Plan { get; set; }
+
+		public string Title { get; set; }
 	}
 
 	/// <summary>

@@ -26,7 +26,7 @@ public static class TestQuestionTrackTimeSpentExtensions
         var q = model.Question.QuestionReference;
         var reporter = new TimeReporter(async (TimeInterval[] time) => 
         {
-            await api.Questions.LogTime(tenant, q, time);
+            await api.Questions.LogTime(tenant, q, time, CancellationToken.None);
             return;
         });
 

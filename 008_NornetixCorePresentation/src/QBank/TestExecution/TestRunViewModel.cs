@@ -75,18 +75,18 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
             // to show and navigates back.
             if (string.IsNullOrEmpty(key.TestCode))
             {
-                if (Session.ActiveTest != null)
+                if (App.Session.ActiveTest != null)
                 {
-                    UseTestModel(Session.ActiveTest);
+                    UseTestModel(App.Session.ActiveTest);
                 }
                 else
                 {
                     NoTest();
                 }
             }
-            else if (Session.ActiveTest?.Key == key)
+            else if (App.Session.ActiveTest?.Key == key)
             {
-                UseTestModel(Session.ActiveTest);
+                UseTestModel(App.Session.ActiveTest);
             }
             else
             {
@@ -312,7 +312,7 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
                         new[] { redirect });
                     if (redirect.Equals(response))
                     {
-                        Session.ActiveTest = null;
+                        App.Session.ActiveTest = null;
 
                         navigation.Put<TestRunViewModel>(TestKey.ForTestRun(Test.TestCode));
                     }
@@ -383,7 +383,7 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
                 if (IsTestmodificationEnabled())
                 {
                     string testCode = Test.TestCode;
-                    string userId = Session.GetCurrentUser(true).Id;
+                    string userId = App.Session.GetCurrentUser(true).Id;
                     await service.DeleteTest(userId, testCode);
 
                     WhenBecomeActive(() =>

@@ -16,7 +16,7 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
     {
         public TestStartupVersion Version { get; private set; }
 
-        public string Title => TestExtensions.GetDisplayName(Version.Test);
+        public string Title => QBank.TestExtensions.GetDisplayName(Version.Test);
 
         public void Initialize(object parameters)
         {

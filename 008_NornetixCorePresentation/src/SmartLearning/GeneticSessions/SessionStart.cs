@@ -36,7 +36,7 @@ public class SessionStart
     {
         try
         {
-            var session = await api.LearningSessions.Create(parameters.Tenant, parameters.SessionParameters);
+            var session = await api.LearningSessions.CreateNewSession(parameters.Tenant, parameters.SessionParameters, CancellationToken.None);
                 
             // have to wait for this view model to become active.
             var onModalClosed = () => navigation.Push<SessionRunViewModel>(new SessionRunViewModel.Parameters { Id = session.Id });

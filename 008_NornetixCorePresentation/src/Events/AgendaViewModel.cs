@@ -13,6 +13,7 @@ using Nornetix.Core.Data.Files;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.Resources;
 using Nornetix.Core.Presentation.Analytics;
+using Nornetix.Core.Presentation.Cases;
 using Nornetix.Core.Presentation.Common;
 using Microsoft.Toolkit.Mvvm.Input;
 using File = Nornetix.Core.Data.Files.File;
@@ -183,12 +184,13 @@ public class AgendaViewModel : ViewModel, IScreen,
         var formatter = new TimeFormatter12Hours();
         // Days are numbered in the order their DayNumber groups first appear in Sessions, not by
         // ascending day number. The date for unscheduled sessions uses that group position. For
-        // example, i = 1 gives StartDate + 1 day.
+        // example, i = 1 gives StartDate + 1 day. A manually scheduled session counts its start
+        // time from the event's start date.
         return data.Sessions.GroupBy(s => s.DayNumber)
             .Select((g, i) => new Day
             {
                 Index = i,
-                Date = g.Select(s => s.EnableManualScheduling ? s.StartTime.Date : data.StartDate.AddDays(i))
+                Date = g.Select(s => s.EnableManualScheduling ? data.StartDate.Add(s.StartTime.GetValueOrDefault()).Date : data.StartDate.AddDays(i))
                     .Min(),
                 Event = data,
                 TimeFormatter = formatter,

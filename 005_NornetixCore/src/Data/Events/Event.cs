@@ -218,6 +218,8 @@ public class Session
 
     public int DayNumber { get; set; }
 
+    public bool EnableManualScheduling { get; set; }
+
     /// <summary>
     /// Null when no time is given.
     /// </summary>

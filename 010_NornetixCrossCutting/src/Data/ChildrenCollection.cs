@@ -25,6 +25,8 @@ public class ChildrenCollection : IEnumerable<Node>
 
     public void Add(Node node) => AddNode(node);
 
+    public void Add(IEnumerable<Node> nodes) => AddRange(nodes);
+
     public void InsertNode(int index, Node node)
     {
         InjectNode(index, node);

@@ -23,6 +23,10 @@ public class ChildrenCollection : IEnumerable<Node>
         _parent.Invalidate();
     }
 
+    public void Add(Node node) => AddNode(node);
+
+    public void Add(IEnumerable<Node> nodes) => AddRange(nodes);
+
     public void InsertNode(int index, Node node)
     {
         InjectNode(index, node);

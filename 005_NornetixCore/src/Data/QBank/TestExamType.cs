@@ -21,5 +21,7 @@ namespace Nornetix.Core.Data.QBank
         /// </summary>
         Benchmark = 8,
         ProgramExams = 9,
+        Chapter = 10,
+        Clinical = 11,
     }
 }

@@ -75,18 +75,18 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
             // to show and navigates back.
             if (string.IsNullOrEmpty(key.TestCode))
             {
-                if (Session.ActiveTest != null)
+                if (App.Session.ActiveTest != null)
                 {
-                    UseTestModel(Session.ActiveTest);
+                    UseTestModel(App.Session.ActiveTest);
                 }
                 else
                 {
                     NoTest();
                 }
             }
-            else if (Session.ActiveTest?.Key == key)
+            else if (App.Session.ActiveTest?.Key == key)
             {
-                UseTestModel(Session.ActiveTest);
+                UseTestModel(App.Session.ActiveTest);
             }
             else
             {
@@ -139,9 +139,9 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
 
         private async Task Use(Obsolete.TestModel model, CancellationToken ct)
         {
-            // Only incomplete-type tests that are still open track study time, seeded with time
+            // Only SmartLearning tests that are still open track study time, seeded with time
             // already spent from learning statistics. Otherwise Stopwatch stays as it was.
-            if (model.Test.ExamType.GetValueOrDefault() == TestExamType.Incomplete && !model.Test.IsCompleted)
+            if (model.Test.ExamType.GetValueOrDefault() == TestExamType.SmartLearning && !model.Test.IsCompleted)
             {
                 LearningStats stats = await api.LearningSessions.GetStatistics(tenant, ct);
                 Stopwatch = new StopWatch(stats.TimeSpent);
@@ -312,11 +312,11 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
                         new[] { redirect });
                     if (redirect.Equals(response))
                     {
-                        Session.ActiveTest = null;
+                        App.Session.ActiveTest = null;
 
                         navigation.Put<TestRunViewModel>(TestKey.ForTestRun(Test.TestCode));
                     }
-                }, reset: true);
+                }, runOnce: true);
 
                 return;
             }
@@ -383,7 +383,7 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
                 if (IsTestmodificationEnabled())
                 {
                     string testCode = Test.TestCode;
-                    string userId = Session.GetCurrentUser(true).Id;
+                    string userId = App.Session.GetCurrentUser(true).Id;
                     await service.DeleteTest(userId, testCode);
 
                     WhenBecomeActive(() =>

@@ -1,0 +1,44 @@
+using System;
+using Android.App;
+using Android.Runtime;
+using Nornetix.Core.BusinessLogic;
+using Nornetix.Core.Presentation;
+using Nornetix.CrossCutting;
+using Nornetix.Inject;
+using Nornetix.UI.Droid.Services;
+using SimpleInjector;
+
+namespace Nornetix.UI.Droid
+{
+    /// <summary>
+    /// The app's process: builds the services, sets the business logic going and lets the launcher
+    /// activity show the first screen.
+    /// </summary>
+    [Application]
+    public class MainApplication : Application
+    {
+        public MainApplication(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
+        public override void OnCreate()
+        {
+            base.OnCreate();
+
+            AndroidAlertPresenter.Init(this);
+
+            ObjectFactory.Instance = SimpleInjectorObjectFactoryBuilder.BuildFactory(container =>
+            {
+                container.RegisterSingleton<INavigationService, AndroidNavigationService>();
+                container.RegisterInstance<IAlertPresenter>(AndroidAlertPresenter.Instance);
+            });
+
+            App.Initialize(new AppEnvironment
+            {
+                LocalCacheDirectory = CacheDir.AbsolutePath,
+                SqliteProvider = new SQLitePCL.SQLite3Provider_e_sqlite3()
+            });
+            App.Start(new LaunchOptions());
+        }
+    }
+}

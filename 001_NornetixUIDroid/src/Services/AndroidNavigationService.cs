@@ -1,0 +1,197 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Nornetix.Core.BusinessLogic.Evidence;
+using Nornetix.Core.Data.Common;
+using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Common;
+using Nornetix.Core.Presentation.TechniqueGuide;
+using Nornetix.Core.Serialization;
+using Nornetix.UI.Droid.Activities;
+using Nornetix.UI.Droid.Extensions;
+
+namespace Nornetix.UI.Droid.Services
+{
+    /// <summary>
+    /// INavigationService on Android. A view model opens the activity that names it in
+    /// NavigatableActivity, or the fragment that names it in NavigatableFragment, hosted in
+    /// UniversalFragmentHostActivity; parameters travel serialized in the intent. Set and Put start
+    /// a new task in place of the current screens.
+    /// </summary>
+    public class AndroidNavigationService : Java.Lang.Object, INavigationService, Application.IActivityLifecycleCallbacks
+    {
+        private static readonly Dictionary<Type, Type> activities = new();
+        private static readonly Dictionary<Type, Type> fragments = new();
+
+        private Activity current;
+
+        static AndroidNavigationService()
+        {
+            foreach (var type in typeof(AndroidNavigationService).Assembly.GetTypes())
+            {
+                foreach (var attribute in type.GetCustomAttributes(typeof(NavigatableActivityAttribute), false).Cast<NavigatableActivityAttribute>())
+                {
+                    activities[attribute.ViewModelType] = type;
+                }
+
+                foreach (var attribute in type.GetCustomAttributes(typeof(NavigatableFragmentAttribute), false).Cast<NavigatableFragmentAttribute>())
+                {
+                    fragments[attribute.ViewModelType] = type;
+                }
+            }
+        }
+
+        public AndroidNavigationService()
+        {
+            ((Application)Application.Context).RegisterActivityLifecycleCallbacks(this);
+        }
+
+        private Context Context => (Context)current ?? Application.Context;
+
+        public void Navigate(NavItem item, NavOptions options)
+        {
+            var intent = CreateIntent(item.Type);
+
+            if (item.Parameters != null)
+            {
+                intent.SetParameters(Serializer.Current.Serialize(item.Parameters));
+            }
+
+            Start(intent, options);
+        }
+
+        private Intent CreateIntent(Type modelType)
+        {
+            if (activities.TryGetValue(modelType, out var activityType))
+            {
+                return new Intent(Context, activityType).SetModelType(modelType);
+            }
+
+            if (fragments.TryGetValue(modelType, out var fragmentType))
+            {
+                return new Intent(Context, typeof(UniversalFragmentHostActivity))
+                    .SetFragmentType(fragmentType)
+                    .SetModelType(modelType);
+            }
+
+            throw new NotSupportedException($"No screen shows {modelType.Name}.");
+        }
+
+        private void Start(Intent intent, NavOptions options)
+        {
+            if (options?.Type is NavigationType.Set or NavigationType.Put)
+            {
+                intent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
+            }
+
+            if (options?.Animated == false)
+            {
+                intent.AddFlags(ActivityFlags.NoAnimation);
+            }
+
+            Context.StartActivity(intent);
+        }
+
+        public void Navigate<T>(NavOptions options) where T : ViewModel => Navigate(NavItem.Create<T>(), options);
+
+        public void Set<T>() where T : ViewModel => Set(NavItem.Create<T>());
+
+        public void Push<T>() where T : ViewModel => Push(NavItem.Create<T>());
+
+        public void Put<T>() where T : ViewModel => Put(NavItem.Create<T>());
+
+        public void Present<T>() where T : ViewModel => Present(NavItem.Create<T>());
+
+        public void Navigate<T>(object parameters, NavOptions options) where T : ViewModel, IHasInitializer => Navigate(NavItem.Create<T>(parameters), options);
+
+        public void Set<T>(object parameters) where T : ViewModel, IHasInitializer => Set(NavItem.Create<T>(parameters));
+
+        public void Push<T>(object parameters) where T : ViewModel, IHasInitializer => Push(NavItem.Create<T>(parameters));
+
+        public void Put<T>(object parameters) where T : ViewModel, IHasInitializer => Put(NavItem.Create<T>(parameters));
+
+        public void Present<T>(object parameters) where T : ViewModel, IHasInitializer => Present(NavItem.Create<T>(parameters));
+
+        public void Set(NavItem item) => Navigate(item, NavOptions.AnimatedSet());
+
+        public void Push(NavItem item) => Navigate(item, NavOptions.AnimatedPush());
+
+        public void Put(NavItem item) => Navigate(item, NavOptions.AnimatedPut());
+
+        public void Present(NavItem item) => Navigate(item, new NavOptions { Type = NavigationType.Present });
+
+        public void Back() => current?.Finish();
+
+        public void ShowLogin(NavOptions options = null, NavItem next = null)
+        {
+            Start(new Intent(Context, typeof(LoginActivity)), options);
+        }
+
+        public void ShowUrl(string url, bool external = false)
+        {
+            Context.StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(url)));
+        }
+
+        public void OpenPdfLink(string url) => ShowUrl(url, true);
+
+        public void TopicsSpecialitiesList() => Push<Core.Presentation.Topics.SelectSpecialityViewModel>();
+
+        public void TopicsSpecialityTopics(ObjectLink speciality) => Push(new NavItem { Type = typeof(Core.Presentation.Topics.SpecialtyTopicMapViewModel), Parameters = speciality });
+
+        public void ShowTechniqueGuideSkill(TechniqueGuideViewModel model, int section, int skillIndex) => Push(new NavItem { Type = typeof(Core.Presentation.TechniqueGuide.SkillViewModel), Parameters = new object[] { section, skillIndex } });
+
+        public void ShowTechniqueGuideSkillVideos(string skillId) => Push(new NavItem { Type = typeof(Core.Presentation.Videos.TgSkillVideoViewModel), Parameters = skillId });
+
+        public void ShowRelatedEvidences(EvidenceTarget target, bool loadChart = true, int chunkSize = 10) => Push(new NavItem { Type = typeof(Core.Presentation.Evidence.RelatedEvidenceViewModel), Parameters = target });
+
+        public void ShowSpecialitySettings() => Push<Core.Presentation.Settings.SpecialitySettingsViewModel>();
+
+        public void ShowSearch() => Push<Core.Presentation.Search.SearchViewModel>();
+
+        public void ShowRegistration() => Push<Core.Presentation.Account.CreateAccountViewModel>();
+
+        public void ShowRegistrationConfirm() => Push<Core.Presentation.Account.ConfirmEmailViewModel>();
+
+        public void ShowCMEMenu() => Context.StartActivity(new Intent(Context, typeof(Activities.CME.CMEMenuActivity)));
+
+        public void ShowMediaCollectionModal(MediaCollectionModalViewModel model) => Present(new NavItem { Type = model.GetType(), Parameters = model });
+
+        public void ShowRequestSkillEvaluation(ObjectLink skillLink, string groupId) => Push(new NavItem { Type = typeof(Core.Presentation.Skills.Evaluation.RequestSkillEvaluationViewModel), Parameters = new object[] { skillLink, groupId } });
+
+        public void ShowOutdatedAppScreen() => ShowUrl("market://details?id=" + Context.PackageName, true);
+
+        public void ShowPurchaseScreen(PurchaceScreenType screen)
+        {
+        }
+
+        public void OnActivityCreated(Activity activity, Android.OS.Bundle savedInstanceState) => current = activity;
+
+        public void OnActivityResumed(Activity activity) => current = activity;
+
+        public void OnActivityDestroyed(Activity activity)
+        {
+            if (current == activity)
+            {
+                current = null;
+            }
+        }
+
+        public void OnActivityPaused(Activity activity)
+        {
+        }
+
+        public void OnActivitySaveInstanceState(Activity activity, Android.OS.Bundle outState)
+        {
+        }
+
+        public void OnActivityStarted(Activity activity)
+        {
+        }
+
+        public void OnActivityStopped(Activity activity)
+        {
+        }
+    }
+}

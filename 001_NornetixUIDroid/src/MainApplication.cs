@@ -1,7 +1,10 @@
 using System;
+using System.IO;
 using Android.App;
 using Android.Runtime;
 using Nornetix.Core.BusinessLogic;
+using Nornetix.Core.Http.Misc;
+using Nornetix.Core.Infrastructure.ApplicationInfo;
 using Nornetix.Core.Presentation;
 using Nornetix.CrossCutting;
 using Nornetix.Inject;
@@ -31,6 +34,11 @@ namespace Nornetix.UI.Droid
             {
                 container.RegisterSingleton<INavigationService, AndroidNavigationService>();
                 container.RegisterInstance<IAlertPresenter>(AndroidAlertPresenter.Instance);
+                container.RegisterSingleton<IToasts, AndroidToasts>();
+                container.RegisterInstance<ISecureStorage>(new FileSecureStorage(Path.Combine(FilesDir.AbsolutePath, "secure")));
+                container.RegisterInstance<IRepository>(new FileRepository(Path.Combine(FilesDir.AbsolutePath, "content")));
+                container.RegisterSingleton<IAppInfoService, DefaultAppInfoService>();
+                container.RegisterSingleton<IHttpMessageHandlerFactory, HttpMessageHandlerFactory>();
             });
 
             App.Initialize(new AppEnvironment

@@ -13,6 +13,7 @@ using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.AppLinks;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Services;
+using Nornetix.CrossCutting;
 using Nornetix.Inject;
 using Nornetix.Ninject;
 using Nornetix.Ninject.Modules;
@@ -25,13 +26,15 @@ namespace Nornetix.Tests;
 /// The composition roots as the app starts them: 011's and 013's modules, with the platform
 /// services the Android host registers standing in as do-nothing proxies.
 /// </summary>
+[Collection("App")]
 public class CompositionRootTests
 {
     // What the host (001) registers: its navigation, alerts, toasts, storage and the like.
     private static readonly Type[] PlatformServices =
     {
         typeof(INavigationService), typeof(IToasts), typeof(IAlertPresenter), typeof(ISecureStorage),
-        typeof(IRepository), typeof(IHttpMessageHandlerFactory), typeof(IOfflineContentDownloadManager),
+        typeof(Nornetix.Core.BusinessLogic.IRepository), typeof(IHttpMessageHandlerFactory), typeof(IOfflineContentDownloadManager),
+        typeof(IRemoteDocuments),
     };
 
     [Fact]
@@ -51,8 +54,18 @@ public class CompositionRootTests
             .Select(p => p.ServiceType)
             .Where(t => t != typeof(IPassPeakService) && t != typeof(ISchedulers))
             .ToList();
-        foreach (var service in services)
-            Assert.IsAssignableFrom(service, factory.Get(service));
+        // Services read ObjectFactory.Instance while they are built, as in the app.
+        var saved = ObjectFactory.Instance;
+        ObjectFactory.Instance = factory;
+        try
+        {
+            foreach (var service in services)
+                Assert.IsAssignableFrom(service, factory.Get(service));
+        }
+        finally
+        {
+            ObjectFactory.Instance = saved;
+        }
 
         Assert.Equal(13, factory.GetAll<IAppLinkHandler>().Count());
         Assert.Equal(3, factory.GetAll<IAppModule>().Count());
@@ -69,14 +82,23 @@ public class CompositionRootTests
 
         var factory = NinjectObjectFactoryBuilder.BuildFactory(new PlatformModule());
 
-        foreach (var service in recorder.Services.Distinct())
+        var saved = ObjectFactory.Instance;
+        ObjectFactory.Instance = factory;
+        try
         {
-            if (service == typeof(IPassPeakService) || service == typeof(ISchedulers) || service.IsGenericTypeDefinition)
-                continue;
-            if (service == typeof(IAppLinkHandler))
-                Assert.Equal(12, factory.GetAll<IAppLinkHandler>().Count());
-            else
-                Assert.IsAssignableFrom(service, factory.Get(service));
+            foreach (var service in recorder.Services.Distinct())
+            {
+                if (service == typeof(IPassPeakService) || service == typeof(ISchedulers) || service.IsGenericTypeDefinition)
+                    continue;
+                if (service == typeof(IAppLinkHandler))
+                    Assert.Equal(12, factory.GetAll<IAppLinkHandler>().Count());
+                else
+                    Assert.IsAssignableFrom(service, factory.Get(service));
+            }
+        }
+        finally
+        {
+            ObjectFactory.Instance = saved;
         }
     }
 

@@ -5,6 +5,7 @@ using Android.Runtime;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.Http.Misc;
 using Nornetix.Core.Infrastructure.ApplicationInfo;
+using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation;
 using Nornetix.CrossCutting;
 using Nornetix.Inject;

@@ -3,6 +3,7 @@ using System.IO;
 using Android.App;
 using Android.Runtime;
 using Nornetix.Core.BusinessLogic;
+using Nornetix.Core.BusinessLogic.RemoteNotification;
 using Nornetix.Core.Http.Misc;
 using Nornetix.Core.Infrastructure.ApplicationInfo;
 using Nornetix.Core.Infrastructure.Helpers;
@@ -40,6 +41,7 @@ namespace Nornetix.UI.Droid
                 container.RegisterInstance<IRepository>(new FileRepository(Path.Combine(FilesDir.AbsolutePath, "content")));
                 container.RegisterSingleton<IAppInfoService, DefaultAppInfoService>();
                 container.RegisterSingleton<IHttpMessageHandlerFactory, HttpMessageHandlerFactory>();
+                container.RegisterSingleton<IDevice, PushDevice>();
             });
 
             App.Initialize(new AppEnvironment

@@ -6,6 +6,7 @@ using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.OfflineContent;
 using Nornetix.Core.BusinessLogic.OfflineContent.OfflineContentHttpService;
 using Nornetix.Core.BusinessLogic.PassPeak;
+using Nornetix.Core.BusinessLogic.RemoteNotification;
 using Nornetix.Core.Http.Misc;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.ApplicationInfo;
@@ -34,7 +35,7 @@ public class CompositionRootTests
     {
         typeof(INavigationService), typeof(IToasts), typeof(IAlertPresenter), typeof(ISecureStorage),
         typeof(Nornetix.Core.BusinessLogic.IRepository), typeof(IHttpMessageHandlerFactory), typeof(IOfflineContentDownloadManager),
-        typeof(IRemoteDocuments),
+        typeof(IRemoteDocuments), typeof(IDevice),
     };
 
     [Fact]
@@ -152,7 +153,8 @@ public class CompositionRootTests
     }
 
     /// <summary>
-    /// An implementation of any interface whose members do nothing and return defaults.
+    /// An implementation of any interface whose members do nothing and return defaults; an
+    /// observable never emits.
     /// </summary>
     public class Nothing : DispatchProxy
     {
@@ -161,6 +163,8 @@ public class CompositionRootTests
         protected override object Invoke(MethodInfo targetMethod, object[] args)
         {
             var type = targetMethod.ReturnType;
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IObservable<>))
+                return typeof(System.Reactive.Linq.Observable).GetMethod("Never", Type.EmptyTypes)!.MakeGenericMethod(type.GetGenericArguments()).Invoke(null, null);
             return type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
         }
     }

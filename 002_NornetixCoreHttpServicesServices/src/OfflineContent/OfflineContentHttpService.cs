@@ -53,13 +53,12 @@ namespace Nornetix.Core.HttpServices.Services.OfflineContent
             // transfers are not cut off.
             var httpClient = new HttpClient(authenticatingDelegateHandler)
             {
-                DefaultRequestHeaders =
-                {
-                    {"User-Agent", GetUserAgent(appInfoService.GetInfo())},
-                },
                 BaseAddress = new Uri(AppConfig.BaseUrl),
                 Timeout = TimeSpan.FromHours(12)
             };
+            var userAgent = GetUserAgent(appInfoService.GetInfo());
+            if (userAgent != null)
+                httpClient.DefaultRequestHeaders.Add("User-Agent", userAgent);
 
             return httpClient;
         }

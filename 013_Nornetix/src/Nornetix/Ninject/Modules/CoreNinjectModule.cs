@@ -192,6 +192,7 @@ namespace Nornetix.Ninject.Modules
             Bind<Plugin.Settings.Abstractions.ISettings>().ToMethod(ctx => Plugin.Settings.CrossSettings.Current);
 
             Bind<IMessageItemFactory>().To<MessageItemFactory>().InSingletonScope();
+            Bind<ICommentsPollFactory>().To<CommentsPollFactory>().InSingletonScope();
             // Transient, so each consumer gets its own comment thread factory.
             Bind<ICommentThreadFactory>().To<CommentThreadFactory>();
             Bind<ICommentThreadEngineFactory>().To<CommentThreadEngineFactory>();

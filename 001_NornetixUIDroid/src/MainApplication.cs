@@ -3,13 +3,17 @@ using System.IO;
 using Android.App;
 using Android.Runtime;
 using Nornetix.Core.BusinessLogic;
+using Nornetix.Core.BusinessLogic.OfflineContent;
 using Nornetix.Core.BusinessLogic.RemoteNotification;
 using Nornetix.Core.Http.Misc;
+using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.ApplicationInfo;
 using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Services;
 using Nornetix.CrossCutting;
 using Nornetix.Inject;
+using Nornetix.UI.Droid.Analytics;
 using Nornetix.UI.Droid.Services;
 using SimpleInjector;
 
@@ -42,6 +46,9 @@ namespace Nornetix.UI.Droid
                 container.RegisterSingleton<IAppInfoService, DefaultAppInfoService>();
                 container.RegisterSingleton<IHttpMessageHandlerFactory, HttpMessageHandlerFactory>();
                 container.RegisterSingleton<IDevice, PushDevice>();
+                container.RegisterSingleton<BaseOfflineContentDirectories, OfflineContentDirectories>();
+                container.RegisterSingleton<IFileUploadService, DisabledFileUploadService>();
+                container.RegisterInstance<IEngine>(new CompositeEngine(new FirebaseEngine()));
             });
 
             App.Initialize(new AppEnvironment

@@ -46,7 +46,7 @@ namespace Nornetix.UI.Droid
                 container.RegisterSingleton<IAppInfoService, DefaultAppInfoService>();
                 container.RegisterSingleton<IHttpMessageHandlerFactory, HttpMessageHandlerFactory>();
                 container.RegisterSingleton<IDevice, PushDevice>();
-                container.RegisterSingleton<BaseOfflineContentDirectories, OfflineContentDirectories>();
+                container.RegisterSingleton<BaseOfflineContentDirectories, Features.OfflineContent.OfflineContentDirectories>();
                 container.RegisterSingleton<IFileUploadService, DisabledFileUploadService>();
                 container.RegisterInstance<IEngine>(new CompositeEngine(new FirebaseEngine()));
             });

@@ -3,6 +3,7 @@ using System.IO;
 using Android.App;
 using Android.Runtime;
 using Nornetix.Core.BusinessLogic;
+using Nornetix.Core.BusinessLogic.OfflineContent.OfflineContentHttpService;
 using Nornetix.Core.BusinessLogic.RemoteNotification;
 using Nornetix.Core.Http.Misc;
 using Nornetix.Core.Infrastructure.ApplicationInfo;
@@ -42,6 +43,8 @@ namespace Nornetix.UI.Droid
                 container.RegisterSingleton<IAppInfoService, DefaultAppInfoService>();
                 container.RegisterSingleton<IHttpMessageHandlerFactory, HttpMessageHandlerFactory>();
                 container.RegisterSingleton<IDevice, PushDevice>();
+                container.RegisterSingleton<IOfflineContentDownloadManager, OfflineContentDownloadManager>();
+                container.RegisterSingleton<IRemoteDocuments, RemoteDocuments>();
             });
 
             App.Initialize(new AppEnvironment

@@ -4,6 +4,7 @@ using Android.App;
 using Android.Runtime;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.OfflineContent;
+using Nornetix.Core.BusinessLogic.OfflineContent.OfflineContentHttpService;
 using Nornetix.Core.BusinessLogic.RemoteNotification;
 using Nornetix.Core.Http.Misc;
 using Nornetix.Core.Infrastructure.Analytics;
@@ -49,6 +50,8 @@ namespace Nornetix.UI.Droid
                 container.RegisterSingleton<BaseOfflineContentDirectories, Features.OfflineContent.OfflineContentDirectories>();
                 container.RegisterSingleton<IFileUploadService, DisabledFileUploadService>();
                 container.RegisterInstance<IEngine>(new CompositeEngine(new FirebaseEngine()));
+                container.RegisterSingleton<IOfflineContentDownloadManager, OfflineContentDownloadManager>();
+                container.RegisterSingleton<IRemoteDocuments, RemoteDocuments>();
             });
 
             App.Initialize(new AppEnvironment

@@ -53,6 +53,7 @@ namespace Nornetix.UI.Droid
                 container.RegisterSingleton<IOfflineContentDownloadManager, OfflineContentDownloadManager>();
                 container.RegisterSingleton<IRemoteDocuments, RemoteDocuments>();
             });
+            ViewModelFactory.Init(ObjectFactory.Instance);
 
             App.Initialize(new AppEnvironment
             {

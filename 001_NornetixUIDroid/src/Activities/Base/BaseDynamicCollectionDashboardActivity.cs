@@ -9,7 +9,6 @@ using Nornetix.UI.Droid.Adapters.Base;
 using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Gestures;
-using Nornetix.UI.Droid.Navigation;
 using Nornetix.Core.Presentation;
 using ViewModel = Nornetix.Core.Presentation.ViewModel;
 

@@ -1,12 +1,13 @@
 using AndroidX.Lifecycle;
 using Nornetix.Core.Presentation;
+using static Nornetix.UI.Droid.Analytics.Tracking;
 
 namespace Nornetix.UI.Droid.Activities.Base
 {
     /// <summary>
     /// Activity that gets its view model through ViewModelHelper and tracks it on every start.
     /// </summary>
-    public abstract class BaseViewModelActivity<TViewModel> : BaseActivity, IViewModelProvider<TViewModel> where TViewModel : ViewModel
+    public abstract class BaseViewModelActivity<TViewModel> : BaseActivity, IViewModelProvider<TViewModel> where TViewModel : Core.Presentation.ViewModel
     {
         readonly ViewModelHelper<TViewModel> modelHelper;
         protected BaseViewModelActivity() : base()

@@ -21,20 +21,12 @@ using static Nornetix.UI.Droid.Helpers.DevicePointExtensions;
 using Nornetix.Core.Infrastructure.Localization;
 using PointF = Nornetix.Core.Presentation.Common.PointF;
 using System;
-using Nornetix.UI.Droid.Activities.Media;
 using AndroidX.Core.Content;
-using Nornetix.UI.Droid.Helpers.Binding;
-using Nornetix.UI.Droid.Activities.Cases.ImageAlbum;
 using Nornetix.Core.Presentation.Common;
 using System.Reactive.Linq;
 using System.Reactive.Disposables;
 using static Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.AppCompatButtonExtensions;
-using Google.Android.Material.Card;
-using Nornetix.UI.Droid.Adapters.Cases.PostNewCase;
-using Nornetix.Core.Presentation.Common.ImageSelections;
 using static Nornetix.UI.Droid.Graphics.Image;
-using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.TabControls.DiagnosisTabControls;
-using Nornetix.Core.Presentation.Localization;
 
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
 {

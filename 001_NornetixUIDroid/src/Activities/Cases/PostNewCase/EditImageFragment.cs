@@ -17,7 +17,6 @@ using Nornetix.Core.Presentation.Extensions;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
-using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.Common;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts.CompositeLayoutControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;

@@ -1,23 +1,17 @@
 using System.Collections.Generic;
 using Android.Content;
-using Android.Provider;
 using AndroidX.AppCompat.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.Lifecycle;
 using Java.Lang;
 using Nornetix.Core.Data.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
-using Nornetix.Core.Presentation.Cases.PostNewCase.Models.AddCaseInput;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 using Nornetix.Core.Presentation.Common.Styles;
-using Nornetix.Framework;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.EditTextControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
-using Nornetix.UI.Droid.Dialogs;
-using Nornetix.UI.Droid.Dialogs.Multiple;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Helpers;
-using Nornetix.UI.Droid.Services.FileManagement;
 
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase;
 

@@ -12,7 +12,6 @@ using Nornetix.Core.Presentation.Common.Styles;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.CrossCutting.Data.SimpleList;
 using Nornetix.CrossCutting.Extensions;
-using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Helpers;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
@@ -20,7 +19,6 @@ using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts.CompositeLayoutCont
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Helpers;
-using Nornetix.UI.Droid.Base;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.EditTextControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Behaviors;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.TabControls;

@@ -5,7 +5,6 @@ using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts.CompositeLayoutControls;
 using Nornetix.UI.Droid.Helpers;
-using Nornetix.UI.Droid.Resources.ValueConverters;
 using System.Collections.Generic;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.EditTextControls;

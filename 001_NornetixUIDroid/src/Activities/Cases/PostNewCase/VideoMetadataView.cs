@@ -13,11 +13,9 @@ using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts.CompositeLayoutControls;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Helpers;
-using Nornetix.UI.Droid.Resources.ValueConverters;
 using System.Collections.Generic;
 using System.Reactive.Disposables;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Others;
-using Nornetix.Core.Presentation.Common.Behaviors;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase

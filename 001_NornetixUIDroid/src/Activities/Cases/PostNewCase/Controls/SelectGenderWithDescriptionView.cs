@@ -5,7 +5,6 @@ using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 using Nornetix.Core.Presentation.Common.Styles;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Helpers;
-using Nornetix.UI.Droid.Views;
 using Android.Content;
 using Android.Views;
 using Android.Widget;

@@ -6,7 +6,6 @@ using AndroidX.AppCompat.Widget;
 using Nornetix.Core.Presentation.Common.Styles;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
-using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Theme;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Utils;
 using Nornetix.UI.Droid.Helpers;
 

@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using AndroidX.ConstraintLayout.Widget;
-using AndroidX.ConstraintLayout.Core.Widgets;
 using Nornetix.UI.Droid.Helpers;
 using DevicePoint = Nornetix.UI.Droid.Helpers.DevicePoint;
 

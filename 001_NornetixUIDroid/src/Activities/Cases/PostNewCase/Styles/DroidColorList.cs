@@ -2,6 +2,7 @@ using Android.Content.Res;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Nornetix.CrossCutting.Colors;
+using Color = Nornetix.CrossCutting.Colors.Color;
 using Nornetix.UI.Droid.Extensions;
 
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using Android.Graphics.Drawables;
 using Android.Views;
 using AndroidX.AppCompat.Widget;
-using Nornetix.Core.Presentation.Cases.PostNewCase.VideoEditor;
+using Nornetix.Core.Presentation.Cases.PostNewCase.VideoEditorControl;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields.Infrastructure;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Files;
@@ -25,7 +25,6 @@ using Nornetix.CrossCutting.Extensions;
 using Nornetix.CrossCutting.Logging;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Common.Styles;
-using Nornetix.UI.Droid.Activities.Cases.PostNewCase.SkiaInfrastructure;
 using Nornetix.UI.Droid.Helpers;
 using Unit = System.Reactive.Unit;
 

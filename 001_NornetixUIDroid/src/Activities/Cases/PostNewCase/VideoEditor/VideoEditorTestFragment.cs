@@ -15,7 +15,6 @@ using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts.CompositeLayoutCont
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Utils;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.VideoEditor.Features;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.VideoEditor.Utils;
-using Nornetix.UI.Droid.Attributes;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments;
 using Nornetix.UI.Droid.Helpers;

@@ -6,11 +6,9 @@ using Android.Widget;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 using Nornetix.Core.Presentation.Common.Styles;
-using Nornetix.Core.Presentation.Common.ViewModels;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Behaviors;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Helpers;
-using Nornetix.UI.Droid.Styles;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 

@@ -23,7 +23,6 @@ using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Messages.Chat.PlatformBinaries;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Extensions;
-using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.Common;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.VideoEditor.Utils;
 using Nornetix.UI.Droid.Extensions;

@@ -1,4 +1,3 @@
-using Android.Bluetooth;
 using Android.Content;
 using Android.Text;
 using Android.Views;
@@ -12,7 +11,6 @@ using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
 using Nornetix.UI.Droid.Extensions;
 using Android.Widget;
-using Java.Util;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using static Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters.RelativeLayoutParameters;
 using static Nornetix.UI.Droid.Helpers.DevicePointExtensions;

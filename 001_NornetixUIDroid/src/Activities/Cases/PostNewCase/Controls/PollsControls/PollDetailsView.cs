@@ -16,7 +16,6 @@ using Nornetix.UI.Droid.Helpers;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.CrossCutting.Data.SimpleList;
 using Nornetix.Core.Presentation.Extensions;
-using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Converters;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.TabControls;
 
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls

@@ -6,7 +6,6 @@ using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 using Nornetix.CrossCutting.Extensions;
-using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Converters;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts.CompositeLayoutControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
@@ -18,7 +17,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls
     /// <summary>
     /// Full poll view: everything built by ListOfAll, with a loading overlay over it.
     /// </summary>
-    public class PollQuestionWithAllInfoView : LayeredLayout
+    public partial class PollQuestionWithAllInfoView : LayeredLayout
     {
         public PollQuestionWithAllInfoView(
             Context context,

@@ -2,7 +2,6 @@ using System;
 using Android.Content;
 using Android.Views;
 using AndroidX.AppCompat.Widget;
-using Nornetix.Core.Data.Cases.PostNewCase.Events;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields.Behaviors;

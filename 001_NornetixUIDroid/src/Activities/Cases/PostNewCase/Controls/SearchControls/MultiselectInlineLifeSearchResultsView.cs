@@ -5,9 +5,6 @@ using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Behaviors;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.ReorderableTableControls;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields.Behaviors;
-using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Models;
-using Nornetix.UI.Droid.Utils.Behaviors;
-using Nornetix.UI.Droid.Utils.ObjectExtensions;
 using System.Reactive.Disposables;
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.SearchControls;
 

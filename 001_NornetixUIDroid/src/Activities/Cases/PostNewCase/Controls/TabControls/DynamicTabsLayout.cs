@@ -14,7 +14,6 @@ using Nornetix.Core.Presentation.Common.Styles;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.CrossCutting.Data.SimpleList;
 using Nornetix.CrossCutting.Extensions;
-using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.LinearLayouts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
 using Nornetix.UI.Droid.Extensions;

@@ -1,10 +1,11 @@
 using Android.App;
 using Android.Net;
 using Android.OS;
-using Android.Provider;
 using AndroidX.Core.Content;
 using Java.IO;
 using Nornetix.UI.Droid.Extensions;
+using File = Java.IO.File;
+using Uri = Android.Net.Uri;
 
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.ObservablePickerControls.PickerOperations;
 

@@ -1,3 +1,4 @@
+using Android.Views;
 using Android.Widget;
 using Bumptech.Glide;
 using Nornetix.Core.Data.Searching;

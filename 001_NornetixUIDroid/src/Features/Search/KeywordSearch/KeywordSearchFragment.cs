@@ -2,7 +2,6 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using AndroidSwipeLayout.Helpers;
 using AndroidX.Core.Content;
 using AndroidX.RecyclerView.Widget;
 using AndroidX.SwipeRefreshLayout.Widget;
@@ -14,14 +13,13 @@ using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Search.KeywordSearch;
 using Nornetix.Core.Presentation.Search.KeywordSearch.Enums;
 using Nornetix.Core.Presentation.Search.KeywordSearch.Models;
-using Nornetix.CrossCutting.Weak;
+using Nornetix.CrossCutting;
 using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Articles;
 using Nornetix.UI.Droid.Features.Search.KeywordSearch.Filters;
 using Nornetix.UI.Droid.Features.Search.KeywordSearch.Filters.CustomFilter;
 using Nornetix.UI.Droid.Fragments.Base;
-using Nornetix.UI.Droid.Framework.Navigation;
 using Nornetix.UI.Droid.Framework.Recycling;
 using Nornetix.UI.Droid.Helpers;
 using System;
@@ -76,7 +74,7 @@ namespace Nornetix.UI.Droid.Features.Search.KeywordSearch
 			this._needSetContentFilter = true;
 
 			this._applyButton = view.FindViewById<Button>(Resource.Id.ApplyButton);
-			this._applyButton.Click += this.Weakly(me =>
+			this._applyButton.Click += Weak.EventHandler(this, me =>
 			{
 				this.OnApplyFilters();
 			});

@@ -13,5 +13,20 @@ namespace Nornetix.Core.Serialization.Extensions
         {
             return serializer.Deserialize<IPayload>(text);
         }
+
+        public static string GetPayloadString(this IHasPayload model)
+        {
+            return Serializer.Current.Serialize(model.GetPayload());
+        }
+
+        /// <summary>
+        /// A new model of type T with the payload that GetPayloadString wrote.
+        /// </summary>
+        public static T FromPayload<T>(this Presentation.IViewModelFactory factory, string payload) where T : Presentation.ViewModel, IHasPayload
+        {
+            var model = factory.Create<T>();
+            model.SetPayload(Serializer.Current.Deserialize(payload));
+            return model;
+        }
     }
 }

@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using Nornetix.Core;
 using Nornetix.Core.Presentation;
-using Nornetix.Core.Presentation.QBank.Lists.UseCases;
 using Nornetix.Core.Presentation.QBank.TestExecution;
 using Nornetix.UI.Droid.Fragments.Base;
 

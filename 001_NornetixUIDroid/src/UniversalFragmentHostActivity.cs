@@ -3,7 +3,6 @@ using Android.App;
 using Android.Content.PM;
 using Android.OS;
 using AndroidX.Fragment.App;
-using Java.Util;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
 using Nornetix.UI.Droid.Extensions;

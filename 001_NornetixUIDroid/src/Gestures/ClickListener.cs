@@ -1,6 +1,7 @@
 using System;
 using Android.Views;
 using Java.Lang;
+using Object = Java.Lang.Object;
 
 namespace Nornetix.UI.Droid.Gestures
 {

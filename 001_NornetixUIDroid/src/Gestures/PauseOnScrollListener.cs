@@ -1,6 +1,7 @@
 using Android.Widget;
 using Bumptech.Glide;
 using Java.Lang;
+using Object = Java.Lang.Object;
 using AbsListView = Android.Widget.AbsListView;
 
 namespace Nornetix.UI.Droid.Gestures

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Nornetix.Core.Data.Bookmarks;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.QBank;
 

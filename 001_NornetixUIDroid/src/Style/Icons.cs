@@ -1,9 +1,6 @@
 using System;
-using Nornetix.Core.BusinessLogic.Services;
-using Nornetix.Core.DataContracts.Mastery;
 using Nornetix.Core.Presentation;
 using Nornetix.CrossCutting;
-using Nornetix.CrossCutting.Adapters;
 using SimpleInjector;
 using ContentAreaType = Nornetix.Core.Presentation.ContentArea;
 

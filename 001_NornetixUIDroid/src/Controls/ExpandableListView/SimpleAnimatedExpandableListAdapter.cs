@@ -1,5 +1,6 @@
 using Android.Views;
 using Java.Lang;
+using Object = Java.Lang.Object;
 
 namespace Nornetix.UI.Droid.Controls.ExpandableListView
 {

@@ -1,7 +1,6 @@
 using Android.Content;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
-using Nornetix.Core.Presentation.Common.Stat;
 using Nornetix.UI.Droid.Controls.ExpandableRecyclerView.AnimationListeners;
 using Nornetix.UI.Droid.Controls.ExpandableRecyclerView.ClickListeners;
 using Nornetix.UI.Droid.Controls.ExpandableRecyclerView.Extensions;

@@ -9,7 +9,6 @@ using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Notes;
 using Nornetix.UI.Droid.Framework;
 using Nornetix.UI.Droid.Helpers;
-using Java.Util;
 
 
 namespace Nornetix.UI.Droid.Controls.Notes

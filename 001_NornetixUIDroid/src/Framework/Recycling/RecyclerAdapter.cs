@@ -1,6 +1,7 @@
 using Android.Runtime;
 using AndroidX.RecyclerView.Widget;
 using Java.Lang;
+using Object = Java.Lang.Object;
 
 namespace Nornetix.UI.Droid.Framework.Recycling
 {

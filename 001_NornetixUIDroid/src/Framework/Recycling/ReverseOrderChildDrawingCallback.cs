@@ -1,5 +1,6 @@
 using AndroidX.RecyclerView.Widget;
 using Java.Lang;
+using Object = Java.Lang.Object;
 using static AndroidX.RecyclerView.Widget.RecyclerView;
 
 namespace Nornetix.UI.Droid.Framework.Recycling

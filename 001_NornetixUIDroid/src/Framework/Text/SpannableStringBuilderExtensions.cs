@@ -1,6 +1,7 @@
 using Android.OS;
 using Android.Text;
 using Java.Lang;
+using Object = Java.Lang.Object;
 
 namespace Nornetix.UI.Droid.Framework.Text
 {

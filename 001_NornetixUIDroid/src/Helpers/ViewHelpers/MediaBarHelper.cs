@@ -4,7 +4,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Java.Interop;
-using XamDroid.ExpandableRecyclerView.Model;
 using AndroidX.RecyclerView.Widget;
 using AA=Android.Animation;
 using AndroidX.Lifecycle;

@@ -1,3 +1,4 @@
+using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Common;
 
 namespace Nornetix.Core.Serialization.Extensions
@@ -12,6 +13,21 @@ namespace Nornetix.Core.Serialization.Extensions
         public static IPayload DeserializePayload(this Serializer serializer, string text)
         {
             return serializer.Deserialize<IPayload>(text);
+        }
+
+        public static string GetPayloadString(this IHasPayload model)
+        {
+            return Serializer.Current.Serialize(model.GetPayload());
+        }
+
+        /// <summary>
+        /// A new model of type T, given the payload that GetPayloadString wrote.
+        /// </summary>
+        public static T FromPayload<T>(this IViewModelFactory factory, string payload) where T : ViewModel, IHasPayload
+        {
+            var model = factory.Create<T>();
+            model.SetPayload(Serializer.Current.Deserialize(payload));
+            return model;
         }
     }
 }

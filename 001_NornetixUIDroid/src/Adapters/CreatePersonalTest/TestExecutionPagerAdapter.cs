@@ -1,9 +1,8 @@
 using System;
 using AndroidX.Fragment.App;
 using AndroidX.ViewPager2.Adapter;
-using Nornetix.Core.BusinessLogic.QBank.TestExecution;
 using Nornetix.Core.Presentation.QBank.TestExecution;
-using Nornetix.UI.Droid.Fragments.CreatePersonalTest;
+using Nornetix.UI.Droid.Features.QBank;
 
 
 namespace Nornetix.UI.Droid.Adapters.CreatePersonalTest

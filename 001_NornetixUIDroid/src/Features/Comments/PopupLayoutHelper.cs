@@ -3,8 +3,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.ConstraintLayout.Widget;
 using Nornetix.UI.Droid.Extensions;
-using Nornetix.UI.Droid.Services.Colors;
-using Nornetix.UI.Droid.Tracking;
 using View = Android.Views.View;
 
 namespace Nornetix.UI.Droid.Features.Comments;

@@ -8,10 +8,8 @@ using Nornetix.Core.Serialization.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
 using Nornetix.UI.Droid.Extensions;
 using Android.OS;
-using Nornetix.UI.Droid.Layouts;
 using AndroidX.Fragment.App;
 using Android.Content;
-using Xamarin.Jetbrains.Annotations;
 
 namespace Nornetix.UI.Droid.Fragments.Base
 {

@@ -7,11 +7,8 @@ using AndroidX.RecyclerView.Widget;
 using AndroidX.SwipeRefreshLayout.Widget;
 using Nornetix.Core.Data.Notifications;
 using Nornetix.Core.Infrastructure;
-using Nornetix.Core.Infrastructure.Images;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Notifications;
-using Nornetix.UI.Droid.Features.Content.ContentViewer;
-using Nornetix.UI.Droid.Features.Expandable;
 using Nornetix.UI.Droid.Helpers;
 
 namespace Nornetix.UI.Droid.Features.Notifications

@@ -1,3 +1,4 @@
+using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Common;
 
 namespace Nornetix.Core.Serialization.Extensions

@@ -1,46 +1,36 @@
-using System.Reflection;
-using Android.App;
-using Android.Content;
-using Android.Runtime;
-using Nornetix.Core.Presentation;
-using Nornetix.CrossCutting;
-using Nornetix.UI.Droid;
-using Nornetix.UI.Droid.Activities;
+using System.Diagnostics;
 using Xunit;
 
 namespace Nornetix.Tests;
 
 /// <summary>
-/// The program's start as examples/Start runs it: 001's MainApplication on the Android stand-in,
-/// then its launcher activity through its lifecycle.
+/// The program's start as README's start command runs it (examples/Start: 001's MainApplication on
+/// the Android stand-in, then its launcher activity), in a process of its own, since the start
+/// initializes the app's statics once.
 /// </summary>
-[Collection("App")]
 public class StartTests
 {
     [Fact]
     public void Start_WithNoOneSignedIn_RoutesFromLaunchViewModelToTheSignInScreen()
     {
-        var saved = ObjectFactory.Instance;
-        try
+        var temp = Directory.CreateTempSubdirectory("start-");
+        var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Start.dll"))
         {
-            var app = new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
-            var tokens = Path.Combine(app.FilesDir.AbsolutePath, "secure");
-            if (Directory.Exists(tokens))
-                Directory.Delete(tokens, true);
-            Instrumentation.Current.CallApplicationOnCreate(app);
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+        };
+        // A fresh temp folder: no tokens stored, so no one is signed in.
+        start.Environment["TMPDIR"] = temp.FullName;
+        start.Environment["NORNETIX_DATA_DIR"] = temp.FullName;
 
-            var launcher = typeof(MainApplication).Assembly.GetTypes()
-                .Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
-            var launch = (LaunchActivity)Instrumentation.Current.Launch(launcher, new Intent(app, launcher));
+        using var process = Process.Start(start)!;
+        var output = process.StandardOutput.ReadToEnd();
+        var errors = process.StandardError.ReadToEnd();
+        process.WaitForExit();
 
-            Assert.IsType<LaunchViewModel>(launch.ViewModel);
-            var shown = Instrumentation.Current.Activities.Last();
-            Assert.IsType<LoginActivity>(shown);
-            Assert.NotNull(shown.FindViewById(Resource.Id.login_button));
-        }
-        finally
-        {
-            ObjectFactory.Instance = saved;
-        }
+        Assert.True(process.ExitCode == 0, errors);
+        var lines = output.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+        Assert.StartsWith("Screen: LoginActivity", lines[0]);
+        Assert.Contains("Button: Sign in", lines);
     }
 }

@@ -75,7 +75,7 @@ public class SearchDataAdapter(IList<SearchHit> collection) : BaseAdapter
 
             var url = hit.IconUrl!;
             // An empty or blank URL loads a plain colour placeholder instead of an image.
-            var glide = !url.IsNullOrWhiteSpaceString() ? Glide.With(imageView)!.Load(url) : Glide.With(imageView)!.Load(new Android.Graphics.Drawables.ColorDrawable("#EFEFF4".HexAsColor()!.Value));
+            var glide = !url.IsNullOrWhiteSpaceString() ? Glide.With(imageView)!.Load(url) : Glide.With(imageView)!.Load(new Android.Graphics.Drawables.ColorDrawable("#EFEFF4".HexAsColor()));
             // Loads at a fixed 32dp size instead of the full image size.
             glide!.Override(32.Dp().Px).Into(imageView);
         }

@@ -164,7 +164,7 @@ public class PresentationFoundationTests
     /// <summary>
     /// Serves the recorder as the navigation service and hands everything else on.
     /// </summary>
-    private sealed class NavigationFactory : IObjectFactory
+    internal sealed class NavigationFactory : IObjectFactory
     {
         private readonly INavigationService _navigation;
         private readonly IObjectFactory _next;

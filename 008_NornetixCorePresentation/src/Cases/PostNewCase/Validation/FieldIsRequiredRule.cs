@@ -20,8 +20,8 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Validation
                     return !text.IsNullOrWhiteSpaceString();
                 case IFile file:
                     return !file.IsNullOrEmpty();
-                case Enum value:
-                    return Enum.IsDefined(value.GetType(), value);
+                case Enum value when !Enum.IsDefined(value.GetType(), value):
+                    return false;
             }
 
             var undefined = item.GetType().GetProperty("Undefined", BindingFlags.Public | BindingFlags.Static)?.GetValue(null)

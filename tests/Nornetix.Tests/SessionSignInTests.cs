@@ -140,6 +140,7 @@ public sealed class AppHost : IObjectFactory, IDisposable
         _instances[typeof(ISecureStorage)] = new MemorySecureStorage();
         _instances[typeof(IRepository)] = new MemoryRepository();
         _instances[typeof(IAuthService)] = auth;
+        _instances[typeof(Nornetix.CrossCutting.Logging.ILogger)] = new Nornetix.CrossCutting.Logging.Logger();
         Map<ISecurityTokensRepository, SecurityTokensRepository>();
         Map<IApplicationCacheManager, RepositoryCacheManager>();
         _instances[typeof(IApiService)] = new ApiService(new Client(baseUrl)

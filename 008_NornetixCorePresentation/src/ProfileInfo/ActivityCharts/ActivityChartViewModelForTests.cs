@@ -438,6 +438,7 @@ public static class TimePeriodExtensions
             case TimePeriod.Month: return "Month"; ;
             case TimePeriod.Quarter: return "Quarter"; ;
             case TimePeriod.Year: return "Year";
+            case TimePeriod.AllTime: return "All Time";
             default:
                 return string.Empty;
         }

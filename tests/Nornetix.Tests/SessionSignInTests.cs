@@ -142,6 +142,7 @@ public sealed class AppHost : IObjectFactory, IDisposable
         _instances[typeof(IAuthService)] = auth;
         Map<ISecurityTokensRepository, SecurityTokensRepository>();
         Map<IApplicationCacheManager, RepositoryCacheManager>();
+        _instances[typeof(Nornetix.CrossCutting.Logging.ILogger)] = new Nornetix.CrossCutting.Logging.Logger();
         _instances[typeof(IApiService)] = new ApiService(new Client(baseUrl)
         {
             Authenticator = new Authenticator(auth, Get<ApiTokensStorage>()),

@@ -31,6 +31,8 @@ namespace Nornetix.Core.Data.Common
         JobListing = 40,
         Event = 50,
         EventsConnection = 60,
+        // Keyword search's event filter counts 50 and 60 as one and sends both back under these names.
+        Webinar = EventsConnection,
         /// <summary>
         /// 51 sits after 60 in the listing; order here does not follow value.
         /// </summary>
@@ -59,7 +61,6 @@ namespace Nornetix.Core.Data.Common
         ClinicalPearl = 28,
         ForumTopic = 29,
         Sheet = 30,
-        Webinar = 53,
         PracticeVideo = 32,
         Technique = 33,
 

@@ -1,0 +1,239 @@
+using System.Reactive.Concurrency;
+using System.Reactive.Disposables;
+using System.Reflection;
+using System.Web;
+using Nornetix.Core.BusinessLogic;
+using Nornetix.Core.BusinessLogic.Account;
+using Nornetix.Core.BusinessLogic.ArticleNotes.Models;
+using Nornetix.Core.BusinessLogic.Search;
+using Nornetix.Core.Data.Comments;
+using Nornetix.Core.Data.Common;
+using Nornetix.Core.Data.Searching;
+using Nornetix.Core.Http;
+using Nornetix.Core.Infrastructure.Helpers;
+using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Cases.PostNewCase;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Services;
+using Nornetix.Core.Presentation.Comments;
+using Nornetix.Core.Presentation.Comments.Threads;
+using Nornetix.Core.Presentation.Content;
+using Nornetix.Core.Presentation.Media;
+using Nornetix.Core.Presentation.Messages.Chat.PushNotificationCenterModels;
+using Nornetix.Core.Presentation.Notes;
+using Nornetix.Core.Presentation.Podcasts;
+using Nornetix.Core.Presentation.Search.KeywordSearch;
+using Nornetix.Core.Presentation.Search.KeywordSearch.Models.Strategies;
+using Xunit;
+using static Nornetix.Core.Presentation.Comments.Threads.CommentThread;
+using Nothing = Nornetix.Tests.CompositionRootTests.Nothing;
+
+namespace Nornetix.Tests;
+
+/// <summary>
+/// 008's content screens: a comment thread's pages and replies as CommentThreadFactory builds it
+/// against a server on 127.0.0.1, what keyword search sends for the filters a user chose, and how
+/// a note set splits notes from highlights.
+/// </summary>
+[Collection("App")]
+public class ContentScreensTests
+{
+    private readonly AppHost _host;
+
+    public ContentScreensTests(AppHost host)
+    {
+        _host = host;
+        App.Session.Logout().Wait();
+        _host.Seen.Clear();
+    }
+
+    [Fact]
+    public async Task CommentThread_PagesAfterTheLastVisibleComment_PlacesRepliesUnderTheirParent_StopsOnAnEmptyPage()
+    {
+        var queries = new List<string>();
+        _host.Respond = (request, body) =>
+        {
+            if (request.Url.AbsolutePath == "/token")
+                return (200, "{\"access_token\":\"a1\",\"refresh_token\":\"r1\",\"user_id\":\"u7\"}");
+            if (request.Url.AbsolutePath == "/2/api/users/u7")
+                return (200, "{\"Id\":\"u7\",\"FirstName\":\"Ann\"}");
+            var query = HttpUtility.ParseQueryString(request.Url.Query);
+            lock (queries) queries.Add($"below={query["below"]} take={query["take"]} depth={query["depth"]}");
+            return (query["below"] ?? "") switch
+            {
+                // c1 has a reply, whose reply in turn has replies of its own beyond the shown depth.
+                "" => (200, Page(3, ("c1", null, 2), ("r1", "c1", 1), ("rr1", "r1", 4), ("c2", null, 0))),
+                // An older reply to c1 comes with the second page, and c2 again; a later total is ignored.
+                "c2" => (200, Page(99, ("c2", null, 0), ("r2", "c1", 0), ("c3", null, 0))),
+                _ => (200, Page(99)),
+            };
+        };
+        await App.Session.Login(new Credentials { Username = "ann", Password = "secret" });
+        var thread = NewThreadFactory().CreateFor(
+            new Source(new ContentLink { Id = "7", Type = ItemType.Topic }),
+            new CommentThreadDestination(new ContentLink { Id = "7", Type = ItemType.Topic }),
+            new ICommentThreadFactory.ThreadOptions(),
+            new CompositeDisposable());
+
+        thread.Warmup();
+        await WaitFor(() => Describe(thread).Contains("c2 1"));
+
+        Assert.Equal(new[] { "c1 1", "r1 2", "rr1 3", "subthread 4", "c2 1", "loader 1" }, Describe(thread));
+        Assert.Equal(3, thread.Total.Count);
+
+        ((LoaderItem)thread.Items.Last()).Load();
+        await WaitFor(() => Describe(thread).Contains("c3 1"));
+
+        Assert.Equal(new[] { "c1 1", "r1 2", "rr1 3", "subthread 4", "r2 2", "c2 1", "c3 1", "loader 1" }, Describe(thread));
+        Assert.Equal(3, thread.Total.Count);
+
+        ((LoaderItem)thread.Items.Last()).Load();
+        await WaitFor(() => !(thread.Items.Last() is LoaderItem));
+
+        Assert.Equal(new[] { "c1 1", "r1 2", "rr1 3", "subthread 4", "r2 2", "c2 1", "c3 1" }, Describe(thread));
+        // The first page asks three levels deep; each next page starts below the last visible comment.
+        Assert.Equal(new[] { "below= take=20 depth=3", "below=c2 take=20 depth=3", "below=c3 take=20 depth=3" }, queries);
+    }
+
+    [Fact]
+    public async Task CommentThread_EmptyFirstPage_ShowsNoCommentsInsteadOfALoader()
+    {
+        _host.Respond = (request, body) => request.Url.AbsolutePath switch
+        {
+            "/token" => (200, "{\"access_token\":\"a1\",\"refresh_token\":\"r1\",\"user_id\":\"u7\"}"),
+            "/2/api/users/u7" => (200, "{\"Id\":\"u7\",\"FirstName\":\"Ann\"}"),
+            _ => (200, Page(0)),
+        };
+        await App.Session.Login(new Credentials { Username = "ann", Password = "secret" });
+        var thread = NewThreadFactory().CreateFor(
+            new Source(new ContentLink { Id = "8", Type = ItemType.Topic }),
+            new CommentThreadDestination(new ContentLink { Id = "8", Type = ItemType.Topic }),
+            new ICommentThreadFactory.ThreadOptions(),
+            new CompositeDisposable());
+
+        thread.Warmup();
+        await WaitFor(() => thread.Items.FirstOrDefault() is NoCommentsItem);
+
+        Assert.IsType<NoCommentsItem>(Assert.Single(thread.Items));
+        Assert.Equal(0, thread.Total.Count);
+    }
+
+    [Fact]
+    public async Task KeywordSearch_SendsOnlyAppliedFilters_AndTheChosenEventsTypeWithItsMergedType()
+    {
+        var search = SearchRecorder.Create();
+        var screen = new KeywordSearchViewModel((ISearchService)(object)search,
+            (INavigationService)Nothing.For(typeof(INavigationService)),
+            (IMediaPlayer)Nothing.For(typeof(IMediaPlayer)),
+            (IPodcastPlaybackContext)Nothing.For(typeof(IPodcastPlaybackContext)));
+        screen.Initialize(new KeywordSearchViewModel.Params { SearchQuery = "acl" });
+        var parameters = screen.SearchPanel.SearchParameters;
+        var strategy = new SearchWithCustomFilterStrategy((ISearchService)(object)search);
+        var filters = parameters.CustomFilterParameters;
+
+        filters.ChangeSubspecialtyFilter("Knee & Sports");
+        filters.ChangeMasteryFilter(40);
+        filters.ApplySelectedFilters();
+        // Chosen after applying: not sent until applied.
+        filters.ChangeTierFilter("Peak");
+        // The server counts events (50) and event connections (60) apart; the screen shows them as one.
+        parameters.SetContentFilterParameters(new Dictionary<int, long> { [1] = 4, [50] = 3, [60] = 2, [99] = 1 });
+        var types = parameters.ContentFilterParameters.SearchContentTypes;
+        Assert.Equal(new[] { "All 10", "Topics 4", "Events 5" }, types.Select(t => $"{t.ContentName} {t.NumberOfItems}"));
+        var picker = new Nornetix.Core.Presentation.Search.KeywordSearch.Models.SelectContentFilterViewModel(types, new CompositeDisposable());
+        picker.Init(picker.DataSource.Items.Single(i => i.Origin.TypeId == 50));
+
+        await strategy.GetResults(parameters, new TakeOptions { Take = 8 }, CancellationToken.None);
+
+        var (query, custom, contentType) = search.Sent.Single();
+        Assert.Equal("acl", query);
+        Assert.Equal(new[] { "s=225", "mastery=40" }, custom.Select(p => $"{p.Key}={string.Join(",", p.Value)}"));
+        Assert.Equal($"{(int)ItemType.Event},{(int)ItemType.EventsConnection}", contentType);
+    }
+
+    [Fact]
+    public void NotesSet_SplitsNotesFromHighlights_ANoteWithoutIsNoteCountsAsAHighlight()
+    {
+        var set = new NotesCollection((NotesCollection.IEngine)Nothing.For(typeof(NotesCollection.IEngine)),
+            (ILifecyle)Nothing.For(typeof(ILifecyle)), (IAlertPresenter)Nothing.For(typeof(IAlertPresenter)),
+            (IRemoteDocuments)Nothing.For(typeof(IRemoteDocuments)));
+        NoteContainer Note(int id, bool? isNote) => new ArticleNoteContainer(new ArticleNote { NoteId = id, IsNote = isNote });
+
+        set.Set(new[] { Note(1, true), Note(2, null), Note(3, false), Note(4, true) });
+
+        Assert.Equal(new[] { 1, 2, 3, 4 }, set.All.Select(n => n.Note.NoteId));
+        Assert.Equal(new[] { 1, 4 }, set.Notes.Select(n => n.Note.NoteId));
+        Assert.Equal(new[] { 2, 3 }, set.Highlights.Select(n => n.Note.NoteId));
+        Assert.Equal((2, 2), (set.Count.NumberOfNotes, set.Count.NumberOfHighlight));
+    }
+
+    private CommentThreadFactory NewThreadFactory()
+    {
+        var api = _host.Get<IApiService>();
+        var tenants = new TenantProvider();
+        var navigation = (INavigationService)Nothing.For(typeof(INavigationService));
+        var mainThread = (IMainThread)Nothing.For(typeof(IMainThread));
+        return new CommentThreadFactory(
+            navigation,
+            new ContentRates(api),
+            (IToasts)Nothing.For(typeof(IToasts)),
+            new ImmediateSchedulers(),
+            new CommentThreadEngineFactory(tenants, api, new CommentPostingChannel(), new DisabledFileUploadService()),
+            new MessageItemFactory(navigation, (IRemoteDocuments)Nothing.For(typeof(IRemoteDocuments)), api, tenants,
+                mainThread, new CommentsPollFactory(api, tenants, mainThread)),
+            tenants,
+            (ILoggedInUser)Nothing.For(typeof(ILoggedInUser)));
+    }
+
+    private static string Page(int total, params (string Id, string Parent, int Replies)[] comments) =>
+        "{\"Total\":" + total + ",\"Comments\":[" + string.Join(",", comments.Select(c =>
+            $"{{\"Id\":\"{c.Id}\",\"ParentId\":{(c.Parent == null ? "null" : $"\"{c.Parent}\"")},\"DescendantCount\":{c.Replies}," +
+            "\"Rating\":{\"Value\":{\"Score\":4,\"VotesCount\":1}}}")) + "]}";
+
+    private static string[] Describe(CommentThread thread) => thread.Items.ToArray().Select(i => i switch
+    {
+        CommentItem c => $"{c.Id} {c.Level}",
+        SubthreadItem s => $"subthread {s.Level}",
+        LoaderItem l => $"loader {l.Level}",
+        _ => i.GetType().Name,
+    }).ToArray();
+
+    private static async Task WaitFor(Func<bool> condition)
+    {
+        for (var i = 0; i < 150 && !condition(); i++)
+        {
+            await Task.Delay(20);
+        }
+    }
+
+    /// <summary>
+    /// A thread source at a path of the local server.
+    /// </summary>
+    private sealed record Source(ContentLink Parent) : ICommentThreadSource
+    {
+        public string Url => $"5/api/comments/range?id={Parent.Id}&type={Parent.Type}";
+    }
+
+    /// <summary>
+    /// The screen's list updates run where they are scheduled.
+    /// </summary>
+    private sealed class ImmediateSchedulers : ISchedulersProvider
+    {
+        public ISchedulers Schedulers { get; } = new App.SchedulersImpl { UI = ImmediateScheduler.Instance, Background = TaskPoolScheduler.Default };
+    }
+
+    /// <summary>
+    /// Records what the search screen sends and answers with an empty result.
+    /// </summary>
+    public class SearchRecorder : DispatchProxy
+    {
+        public List<(string Query, Dictionary<string, List<string>> Custom, string ContentType)> Sent { get; } = new();
+
+        public static SearchRecorder Create() => (SearchRecorder)(object)DispatchProxy.Create<ISearchService, SearchRecorder>();
+
+        protected override object Invoke(MethodInfo targetMethod, object[] args)
+        {
+            Sent.Add(((string)args[1], (Dictionary<string, List<string>>)args[2], (string)args[3]));
+            return Task.FromResult(new KeywordSearchResult());
+        }
+    }
+}

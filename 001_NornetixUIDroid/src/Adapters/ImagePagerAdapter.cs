@@ -3,8 +3,8 @@ using System.Linq;
 using Android.OS;
 using AndroidX.Fragment.App;
 using Nornetix.Core.Presentation.Common;
+using Nornetix.Core.Presentation.Topics;
 using Nornetix.UI.Droid.Fragments;
-using Nornetix.UI.Droid.Models;
 using Newtonsoft.Json;
 
 namespace Nornetix.UI.Droid.Adapters

@@ -21,12 +21,12 @@ namespace Nornetix.UI.Droid.Adapters
         /// <summary>
         /// Returns the child position boxed as a Java object, not a model item.
         /// </summary>
-        public override Object GetChild(int groupPosition, int childPosition)
+        public override Java.Lang.Object GetChild(int groupPosition, int childPosition)
         {
             return childPosition;
         }
 
-        public override Object GetGroup(int groupPosition)
+        public override Java.Lang.Object GetGroup(int groupPosition)
         {
             return null;
         }

@@ -8,6 +8,7 @@ using Nornetix.UI.Droid.Adapters.Comments;
 using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Helpers;
+using Nornetix.UI.Droid.Features.Messages.MessageControls.Reply;
 using AndroidX.Fragment.App;
 using Nornetix.Core.Presentation;
 

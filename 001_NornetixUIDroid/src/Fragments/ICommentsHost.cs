@@ -1,6 +1,5 @@
 using Nornetix.Core.Presentation.Comments;
 using Nornetix.UI.Droid.Activities.Base;
-using Nornetix.UI.Droid.Activities.QBank.TestExecution;
 
 namespace Nornetix.UI.Droid.Fragments
 {

@@ -4,11 +4,10 @@ using Android.Views;
 using Android.Widget;
 using Nornetix.Core.Presentation.Cases;
 using Nornetix.Core.Presentation.Common;
+using Nornetix.Core.Presentation.Topics;
 using Nornetix.UI.Droid.Controls;
-using Nornetix.UI.Droid.Controls.Video;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Helpers;
-using Nornetix.UI.Droid.Models;
 using Newtonsoft.Json;
 
 namespace Nornetix.UI.Droid.Fragments

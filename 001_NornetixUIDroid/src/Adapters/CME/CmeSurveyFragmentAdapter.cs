@@ -2,7 +2,6 @@ using System.Linq;
 using Android.Runtime;
 using AndroidX.Fragment.App;
 using Nornetix.Core.Presentation.Groups;
-using Nornetix.UI.Droid.Fragments.Cme;
 
 namespace Nornetix.UI.Droid.Adapters.CME
 {

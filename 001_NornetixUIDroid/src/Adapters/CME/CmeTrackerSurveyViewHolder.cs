@@ -1,14 +1,13 @@
 using Android.Views;
 using Java.Lang;
 using Nornetix.Core.Presentation.Groups;
-using Nornetix.UI.Droid.Features.Events.Tracker;
 
 namespace Nornetix.UI.Droid.Adapters.CME
 {
     /// <summary>
     /// Binds a tracker row that shows either the survey step or the certificate step.
     /// </summary>
-    public class CmeTrackerSurveyViewHolder : Object
+    public class CmeTrackerSurveyViewHolder : Java.Lang.Object
     {
         private readonly CmeSurveyOrCertificateItemView itemView;
         private bool isSurvey;

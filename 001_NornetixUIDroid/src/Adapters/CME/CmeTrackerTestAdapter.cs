@@ -2,7 +2,6 @@ using Android.Views;
 using Nornetix.Core.Presentation.Groups;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Controls.ExpandableListView;
-using Nornetix.UI.Droid.Features.Events.Tracker;
 
 namespace Nornetix.UI.Droid.Adapters.CME;
 

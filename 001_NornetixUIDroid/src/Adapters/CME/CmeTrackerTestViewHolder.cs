@@ -1,6 +1,5 @@
 using Nornetix.Core.BusinessLogic.Groups;
 using Nornetix.Core.Presentation.Groups.Steps;
-using Nornetix.UI.Droid.Features.Events.Tracker;
 
 namespace Nornetix.UI.Droid.Adapters.CME;
 

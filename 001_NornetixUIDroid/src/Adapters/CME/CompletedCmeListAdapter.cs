@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 
 using Nornetix.Core.Presentation.Groups;
-using Nornetix.UI.Droid.Fragments.Cme;
 
 namespace Nornetix.UI.Droid.Adapters.CME
 {

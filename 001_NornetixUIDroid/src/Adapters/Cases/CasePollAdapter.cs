@@ -1,7 +1,6 @@
 using Android.Runtime;
 using AndroidX.Fragment.App;
 using Nornetix.Core.Presentation.Polls;
-using Nornetix.UI.Droid.Injections;
 
 using Fragment = AndroidX.Fragment.App.Fragment;
 using FragmentActivity = AndroidX.Fragment.App.FragmentActivity;

@@ -11,8 +11,6 @@ using Nornetix.Core.Presentation.Comments;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Messages.Chat;
 using Nornetix.UI.Droid.Controls;
-using Nornetix.UI.Droid.Controls.Poll;
-using Nornetix.UI.Droid.Targets;
 
 namespace Nornetix.UI.Droid.Adapters.Comments
 {

@@ -7,8 +7,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.App;
-using Nornetix.Core.BusinessLogic.Fakes;
-using Nornetix.Core.Presentation.PatientSimulation;
 
 namespace Nornetix.UI.Droid.Adapters.Dashboard
 {

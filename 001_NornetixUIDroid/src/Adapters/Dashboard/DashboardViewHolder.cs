@@ -11,7 +11,6 @@ using Nornetix.CrossCutting;
 using Nornetix.Core.BusinessLogic.Activity;
 using Nornetix.Core.BusinessLogic.Evidence;
 using Nornetix.Core.BusinessLogic.QBank;
-using Nornetix.Core.BusinessLogic.Selection;
 using Nornetix.Core.Data.Analytics;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Topics;

@@ -2,10 +2,7 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Nornetix.Core.Presentation.Evalmaster;
-using Nornetix.UI.Droid.Controls.RecyclerViews;
 using Nornetix.UI.Droid.Extensions;
-using Nornetix.UI.Droid.Features.PASS.Adapters.GradeEvaluation;
-using Nornetix.UI.Droid.Features.PASS.Fragments;
 namespace Nornetix.UI.Droid.Adapters.PASS
 {
     /// <summary>

@@ -3,7 +3,6 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Nornetix.Core.Presentation.Evalmaster;
 using Nornetix.UI.Droid.Adapters.Base;
-using Nornetix.UI.Droid.Controls.RecyclerViews;
 
 namespace Nornetix.UI.Droid.Adapters.PASS
 {

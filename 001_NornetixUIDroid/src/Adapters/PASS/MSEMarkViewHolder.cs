@@ -5,10 +5,7 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Nornetix.Core.Presentation.Evalmaster;
 using Nornetix.Core.Presentation.Extensions;
-using Nornetix.UI.Droid.Controls.RecyclerViews;
 using Nornetix.UI.Droid.Extensions;
-using Nornetix.UI.Droid.Features.PASS.Adapters.GradeEvaluation;
-using Nornetix.UI.Droid.Features.PASS.Fragments;
 
 namespace Nornetix.UI.Droid.Adapters.PASS
 {

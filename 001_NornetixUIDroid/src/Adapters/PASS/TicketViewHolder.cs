@@ -22,7 +22,7 @@ namespace Nornetix.UI.Droid.Adapters.PASS
     /// and monthly tickets, so every setter must reset whatever the other kind changed on a
     /// recycled view.
     /// </summary>
-    public class TicketViewHolder : Object, IViewHolder<Ticket>, IViewHolder<SkillEvaluation>, IViewHolder<MonthlyEvaluationTicket>
+    public class TicketViewHolder : Java.Lang.Object, IViewHolder<Ticket>, IViewHolder<SkillEvaluation>, IViewHolder<MonthlyEvaluationTicket>
     {
         private Ticket model;
 

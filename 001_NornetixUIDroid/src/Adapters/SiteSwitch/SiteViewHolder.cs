@@ -3,7 +3,6 @@ using Android.Graphics;
 using Android.Views;
 using Android.Widget;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.App;
 using Nornetix.UI.Droid.Adapters.Base;
 using Nornetix.UI.Droid.Extensions;
 

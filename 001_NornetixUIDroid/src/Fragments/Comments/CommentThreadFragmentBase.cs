@@ -2,18 +2,13 @@ using Android.OS;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using Nornetix.Core.Presentation.Comments;
-using Nornetix.Core.Presentation.Common.Comments;
 using Nornetix.Core.Presentation.Extensions;
-using Nornetix.CrossCutting.Framework.Patterns;
 using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Comments;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Framework.Recycling;
 using Nornetix.UI.Droid.Helpers;
-using Nornetix.UI.Droid.Services.Navigation;
-using Nornetix.UI.Droid.Services.Views;
-using Nornetix.UI.Droid.ViewModelHost;
 using SimpleInjector;
 
 namespace Nornetix.UI.Droid.Fragments.Comments

@@ -18,9 +18,6 @@ using Nornetix.UI.Droid.Features.Events;
 using Nornetix.UI.Droid.Fragments.Person;
 using Nornetix.UI.Droid.Helpers;
 using Nornetix.UI.Droid.Services.KeepModelAlive;
-using Nornetix.UI.Droid.Services.Navigation;
-using Nornetix.UI.Droid.Services.Views;
-using Nornetix.UI.Droid.ViewModelHost;
 
 namespace Nornetix.UI.Droid.Fragments.Comments
 {

@@ -8,18 +8,14 @@ using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
 using Nornetix.UI.Droid.Helpers;
-using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Navigation.Android;
 using Android.Content;
 using System.Linq;
 using AndroidX.AppCompat.Widget;
-using Nornetix.Core.Presentation.Cases.Search.Recents.Models;
 using Android.Widget;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.Core.Presentation.ProfileInfo.SocialMediaLinks;
-using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Enums;
 using System;
 using System.Reactive.Disposables;
-using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Navigation.Model;
 using static Nornetix.Core.Presentation.ProfileInfo.SocialMediaLinks.FollowSocialMediasScreenViewModel;
 using NavigatableFragmentAttribute = Nornetix.UI.Droid.NavigatableFragmentAttribute;
 

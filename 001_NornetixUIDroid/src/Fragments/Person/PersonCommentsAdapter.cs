@@ -1,14 +1,11 @@
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
-using Nornetix.Core.Data.UserCases;
 using Nornetix.Core.Data.Users;
-using Nornetix.Core.Infrastructure.Extensions;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 using Nornetix.Core.Presentation.Comments;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Extensions;
-using Nornetix.Core.SearchData.ContentData;
 using Nornetix.CrossCutting;
 using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Framework;

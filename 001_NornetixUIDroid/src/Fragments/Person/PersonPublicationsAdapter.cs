@@ -12,7 +12,7 @@ using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Mastery;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Helpers;
-using Nornetix.Annotations;
+using JetBrains.Annotations;
 using Nornetix.CrossCutting;
 using AndroidX.RecyclerView.Widget;
 using View = Android.Views.View;

@@ -16,7 +16,6 @@ using Nornetix.UI.Droid.Features.Search.KeywordSearch;
 using Nornetix.UI.Droid.Features.Search.KeywordSearch.Filters;
 using Nornetix.UI.Droid.Features.Search.KeywordSearch.Filters.ContentFilter;
 using Nornetix.UI.Droid.Helpers;
-using XamDroid.ExpandableRecyclerView.Binders;
 using View = Android.Views.View;
 
 namespace Nornetix.UI.Droid.Fragments.Person

@@ -1,6 +1,5 @@
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
-using Android.Transition;
 using Android.Views;
 
 namespace Nornetix.UI.Droid.Fragments.ProfileInfo

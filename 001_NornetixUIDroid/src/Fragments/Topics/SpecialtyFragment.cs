@@ -12,7 +12,7 @@ using Nornetix.UI.Droid.Helpers;
 
 namespace Nornetix.UI.Droid.Fragments.Topics;
 
-public class SpecialtyFragment : BaseViewModelFragment2<SelectSpecialityViewModel>, INavigationItemHost
+public class SpecialtyFragment : BaseViewModelFragment2<Nornetix.Core.Presentation.Topics.SelectSpecialityViewModel>, INavigationItemHost
 {
     private SpecialtiesListAdapter _adapter = null!;
     
@@ -20,7 +20,7 @@ public class SpecialtyFragment : BaseViewModelFragment2<SelectSpecialityViewMode
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        var view = inflater.Inflate(Resource.Layout.Fragment_SelectSpecialty, container, false);
+        var view = inflater.Inflate(Resource.Layout.fragment_select_speciality, container, false);
         
         // The adapter reads from the view model, so it holds no copy of the specialties.
         _adapter = new SpecialtiesListAdapter(ViewModel)
@@ -28,7 +28,7 @@ public class SpecialtyFragment : BaseViewModelFragment2<SelectSpecialityViewMode
             Icon = Resource.Drawable.Ic_Specialty
         };
 
-        _list = view.FindViewById<RecyclerView>(Resource.Id.List)!;
+        _list = view.FindViewById<RecyclerView>(Resource.Id.list)!;
 
         // One divider between rows, drawn in the gray color resource; the meaning of the two 1
         // arguments is set by Divider.Create.

@@ -15,7 +15,7 @@ namespace Nornetix.UI.Droid.Adapters.PASS.Evalmaster
     /// <summary>
     /// Header row that shows a dashboard section title.
     /// </summary>
-    public class EvalmasterGroupViewHolder : Object, IViewHolder<DashboardSection>
+    public class EvalmasterGroupViewHolder : Java.Lang.Object, IViewHolder<DashboardSection>
     {
         private TextView title;
 
@@ -45,7 +45,7 @@ namespace Nornetix.UI.Droid.Adapters.PASS.Evalmaster
     /// Dashboard row for an evaluation that was not requested; it shows either an upcoming message
     /// or the missed details.
     /// </summary>
-    public class NotRequestedEvalmasterRowViewHolder : Object, IViewHolder<DashboardItem>
+    public class NotRequestedEvalmasterRowViewHolder : Java.Lang.Object, IViewHolder<DashboardItem>
     {
         private DashboardItem currentModel;
 

@@ -19,11 +19,9 @@ using Nornetix.Core.Presentation.SkillMaster;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Data;
 using Nornetix.CrossCutting.Extensions;
-using Nornetix.UI.Droid.Controls.PassPeak;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Framework.Recycling;
 using Nornetix.UI.Droid.Maps;
-using Nornetix.UI.Droid.Presenters;
 
 using Object = Java.Lang.Object;
 

@@ -4,8 +4,6 @@ using System.Linq;
 using AndroidX.Fragment.App;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.TechniqueGuide;
-using Nornetix.UI.Droid.Fragments.TechniqueGuide;
-using Nornetix.UI.Droid.Interactors.ProceduresRequestEvaluation.Base;
 using _FragmentStatePagerAdapter = AndroidX.Fragment.App.FragmentStatePagerAdapter;
 
 namespace Nornetix.UI.Droid.Adapters.TechniqueGuide.Procedure

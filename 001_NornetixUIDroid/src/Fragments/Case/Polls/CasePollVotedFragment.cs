@@ -8,7 +8,6 @@ using Nornetix.Core.BusinessLogic.Polls;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Polls;
 using Nornetix.UI.Droid.Adapters.Cases;
-using Nornetix.UI.Droid.Adapters.Polls;
 using Nornetix.UI.Droid.Controls.ContentPopUps;
 using System;
 

@@ -1,6 +1,5 @@
 using System;
 using AndroidX.Fragment.App;
-using Nornetix.UI.Droid.Fragments.CaseLogs.FacultyMembers.Interfaces;
 
 namespace Nornetix.UI.Droid.Fragments.CaseLogs.FacultyMembers
 {

@@ -4,9 +4,6 @@ using Android.Views;
 using Android.Widget;
 using Nornetix.Core.Data.Users;
 using Nornetix.UI.Droid.Adapters.Base;
-using Nornetix.UI.Droid.Adapters.CaseLogs;
-using Nornetix.UI.Droid.Fragments.CaseLogs.FacultyMembers.Adapters;
-using Nornetix.UI.Droid.Fragments.CaseLogs.FacultyMembers.Interfaces;
 
 namespace Nornetix.UI.Droid.Fragments.CaseLogs.FacultyMembers
 {

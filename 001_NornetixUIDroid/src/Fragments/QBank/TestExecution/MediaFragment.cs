@@ -3,16 +3,11 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.ViewPager2.Widget;
 using Nornetix.UI.Droid.Adapters.QBank.TestExecution;
-using Nornetix.UI.Droid.Controls.Video;
 using Nornetix.UI.Droid.Helpers;
-using Nornetix.UI.Droid.Infrastructure;
 using System;
 using Nornetix.Core.BusinessLogic.QBank;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments.Base;
-using Nornetix.UI.Droid.Fragments.PersonalLibrary;
-using Nornetix.UI.Droid.ViewHolders.QBank;
-using IDisposable = Java.Lang.IDisposable;
 using Newtonsoft.Json;
 using Nornetix.Core.Presentation.QBank;
 

@@ -3,16 +3,13 @@ using Android.Views;
 using Nornetix.UI.Droid.Adapters.CreatePersonalTest;
 using Nornetix.UI.Droid.Features.SmartLearning;
 using Nornetix.UI.Droid.Fragments.Base;
-using Nornetix.UI.Droid.ViewModels.QBank;
 using System;
 using System.Linq;
 using GalaSoft.MvvmLight.Helpers;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.UI.Droid.Framework.Widget;
-using Nornetix.UI.Droid.Infrastructure;
 using Nornetix.Core.Presentation.QBank.TestExecution;
 using Nornetix.UI.Droid.Extensions;
-using Nornetix.UI.Droid.Fragments.Base2;
 using AndroidX.ViewPager2.Widget;
 
 namespace Nornetix.UI.Droid.Fragments.QBank.TestExecution

@@ -1,11 +1,9 @@
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Text.Format;
 using Android.Views;
 using Android.Widget;
 using Nornetix.Core.BusinessLogic.QBank;
-using Nornetix.Core.Utilities.QBank;
 using Nornetix.UI.Droid.Controls.ExpandableRecyclerView.ViewHolders;
 using Nornetix.UI.Droid.Features.QBank;
 using Nornetix.UI.Droid.Helpers;

@@ -144,7 +144,6 @@ public sealed class AppHost : IObjectFactory, IDisposable
         _instances[typeof(Nornetix.Core.Infrastructure.Helpers.IAlertPresenter)] = CompositionRootTests.Nothing.For(typeof(Nornetix.Core.Infrastructure.Helpers.IAlertPresenter));
         Map<ISecurityTokensRepository, SecurityTokensRepository>();
         Map<IApplicationCacheManager, RepositoryCacheManager>();
-        _instances[typeof(Nornetix.CrossCutting.Logging.ILogger)] = new Nornetix.CrossCutting.Logging.Logger();
         _instances[typeof(IApiService)] = new ApiService(new Client(baseUrl)
         {
             Authenticator = new Authenticator(auth, Get<ApiTokensStorage>()),

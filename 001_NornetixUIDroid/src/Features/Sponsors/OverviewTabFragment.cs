@@ -25,6 +25,7 @@ using AView = Android.Views.View;
 using ADrawables = Android.Graphics.Drawables;
 using AViews = Android.Views;
 using AWidget = Android.Widget;
+using Sponsor = Nornetix.Core.Data.Sponsors.Sponsor;
 
 namespace Nornetix.UI.Droid.Features.Sponsors
 {

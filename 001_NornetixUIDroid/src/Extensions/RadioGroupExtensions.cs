@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Reactive.Linq;
 using Android.Widget;
 
 namespace Nornetix.UI.Droid.Extensions
@@ -33,6 +35,17 @@ namespace Nornetix.UI.Droid.Extensions
                 .ElementAtOrDefault(index)?.Id ?? -1;
 
             radioGroup.Check(nextButtonId);
+        }
+
+        /// <summary>
+        /// The index of the checked button (as GetCheckedButtonIndex gives it) on each change.
+        /// </summary>
+        public static IObservable<int> ObserveCheckedChanged(this RadioGroup radioGroup)
+        {
+            return Observable.FromEventPattern<RadioGroup.CheckedChangeEventArgs>(
+                    h => radioGroup.CheckedChange += h,
+                    h => radioGroup.CheckedChange -= h)
+                .Select(_ => radioGroup.GetCheckedButtonIndex());
         }
     }
 }

@@ -3,7 +3,6 @@ using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using Nornetix.UI.Droid.Controls.ExpandableRecyclerView.AnimationListeners;
 using Nornetix.UI.Droid.Controls.ExpandableRecyclerView.ClickListeners;
-using Nornetix.UI.Droid.Controls.ExpandableRecyclerView.Extensions;
 using Nornetix.UI.Droid.Controls.ExpandableRecyclerView.ViewHolders;
 using System;
 using XamDroid.ExpandableRecyclerView;

@@ -38,7 +38,7 @@ namespace Nornetix.UI.Droid.Helpers
             // Before the change event ignore.
             if (e.PreChange) return;
 
-            if (e.Type == CollectionChangeType.ItemsRemoved)
+            if (e.Type == CollectionChangeType.Remove)
             {
                 // Removals are reported as starting at the first item position, whatever indexes
                 // were removed.
@@ -47,7 +47,7 @@ namespace Nornetix.UI.Droid.Helpers
                 return;
             }
 
-            if (e.Type == CollectionChangeType.ItemsInserted)
+            if (e.Type == CollectionChangeType.Insert)
             {
                 var indices = e.AffectedItems.ToArray();
                 // Inserts are reported as one contiguous range starting at the first affected

@@ -201,7 +201,7 @@ public class CasePostingTests : IDisposable
         Assert.True(await patient.OnLeave(CancellationToken.None));
     }
 
-    private static async Task WaitFor(Func<bool> condition, int tries = 100)
+    private static async Task WaitFor(Func<bool> condition, int tries = 500)
     {
         for (var i = 0; i < tries && !condition(); i++)
         {

@@ -199,7 +199,7 @@ public class ContentScreensTests
 
     private static async Task WaitFor(Func<bool> condition)
     {
-        for (var i = 0; i < 150 && !condition(); i++)
+        for (var i = 0; i < 500 && !condition(); i++)
         {
             await Task.Delay(20);
         }

@@ -1,6 +1,7 @@
 using Android.OS;
 using AndroidX.Lifecycle;
 using Nornetix.Core.Presentation;
+using ViewModel = Nornetix.Core.Presentation.ViewModel;
 
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
 {

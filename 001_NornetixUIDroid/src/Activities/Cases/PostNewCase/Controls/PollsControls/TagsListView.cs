@@ -35,8 +35,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls
             return this.BindWith(
                 (vm, s) => new TagView(Context, vm, s, customStyle),
                 viewModel,
-                subscriptions,
-                null
+                subscriptions
             ).CastTo<TagsListView>();
         }
 

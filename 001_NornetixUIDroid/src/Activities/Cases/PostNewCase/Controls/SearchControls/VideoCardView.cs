@@ -4,7 +4,6 @@ using AndroidX.RecyclerView.Widget;
 using Nornetix.Core.Data.Cases.PostNewCase;
 using Nornetix.Core.Data.Videos;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
-using Nornetix.CrossCutting.ObjectFactory;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Adapters;
 using Nornetix.UI.Droid.Adapters.Video;

@@ -12,3 +12,8 @@ public class Pixel
 
     public static implicit operator int(Pixel px) => px.Value;
 }
+
+public static class PixelExtensions
+{
+    public static Pixel Px(this int value) => new(value);
+}

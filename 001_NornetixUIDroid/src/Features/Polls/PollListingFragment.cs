@@ -8,7 +8,6 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using AndroidX.SwipeRefreshLayout.Widget;
 
-using Nornetix.Core.Presentation.Framework;
 using Nornetix.Core.Presentation.Polls;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments;

@@ -3,7 +3,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 
-using Nornetix.Core.Presentation.Framework;
 using Nornetix.Core.Presentation.Polls;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Helpers;

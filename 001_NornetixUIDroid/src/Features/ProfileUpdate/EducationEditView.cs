@@ -14,7 +14,6 @@ using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls.Tabl
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Helpers;
-using Nornetix.UI.Droid.Resources;
 using LinearLayoutParameters = Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters.LinearLayoutParameters;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
-using Nornetix.Core.BusinessLogic.Features.Stories.Events;
 using Nornetix.CrossCutting.Data;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Framework.Recycling;

@@ -6,7 +6,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using AndroidX.AppCompat.Content.Res;
 using GalaSoft.MvvmLight.Helpers;
 using Nornetix.UI.Droid.Activities.Base;
 using Nornetix.UI.Droid.Controls.ExpandableListView;

@@ -19,7 +19,8 @@ namespace Nornetix.UI.Droid.Adapters.Base
         /// <param name="collection">The collection</param>
         /// <param name="childLayoutId">The list element view ID.</param>
         /// <param name="collectionSelector">The collection selector.</param>
-        public InfiniteCollectionExAdapter(TViewModel collection, int childLayoutId, Func<TItem, bool> collectionSelector = null) : base(collection.Items, childLayoutId, collectionSelector)
+        /// <param name="initHolder">Called once for each new view holder.</param>
+        public InfiniteCollectionExAdapter(TViewModel collection, int childLayoutId, Func<TItem, bool> collectionSelector = null, Action<TViewHolder> initHolder = null) : base(collection.Items, childLayoutId, collectionSelector, initHolder)
         {
         }
     }

@@ -3,6 +3,7 @@ using Nornetix.UI.Droid.Maps;
 
 namespace Nornetix.UI.Droid.Fragments.Topics;
 
+[NavigatableFragment(typeof(SpecialtyTopicMapViewModel))]
 public class SpecialtyTopicFragment : SpecialtyItemsMapFragment<SpecialtyTopicMapViewModel>
 {
     /// <summary>

@@ -13,7 +13,6 @@ using AndroidX.DrawerLayout.Widget;
 
 using Nornetix.UI.Droid.Controls.Toolbars;
 using Nornetix.UI.Droid.Features.Search;
-using Nornetix.UI.Droid.Features.UserInfo;
 
 using Toolbar = Android.Widget.Toolbar;
 using UIResource = Nornetix.UI.Droid.Resource;

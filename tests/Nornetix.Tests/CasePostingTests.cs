@@ -112,7 +112,7 @@ public class CasePostingTests : IDisposable
         screen.Current.Subscribe(steps.Add);
 
         screen.Set(screen.Polls);
-        await WaitFor(() => false, 5);
+        await PresentationFoundationTests.WaitFor(() => false, 5);
 
         Assert.Equal(new IStepViewModel[] { patient }, steps);
         Assert.True(patient.Diagnosis.CurrentIsInvalid);
@@ -124,7 +124,7 @@ public class CasePostingTests : IDisposable
         patient.MonthOfBirth.Set("3");
         patient.YearOfBirth.Set("1985");
         screen.Set(screen.Polls);
-        await WaitFor(() => steps.Count > 1);
+        await PresentationFoundationTests.WaitFor(() => steps.Count > 1);
 
         Assert.Equal(new IStepViewModel[] { patient, screen.Polls }, steps);
         var posted = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/cases ")).Substring("POST /5/api/cases ".Length));
@@ -201,13 +201,6 @@ public class CasePostingTests : IDisposable
         Assert.True(await patient.OnLeave(CancellationToken.None));
     }
 
-    private static async Task WaitFor(Func<bool> condition, int tries = 500)
-    {
-        for (var i = 0; i < tries && !condition(); i++)
-        {
-            await Task.Delay(20);
-        }
-    }
 
     private sealed class SiteFive : ITenantProvider
     {

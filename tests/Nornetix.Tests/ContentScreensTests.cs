@@ -75,19 +75,19 @@ public class ContentScreensTests
             new CompositeDisposable());
 
         thread.Warmup();
-        await WaitFor(() => Describe(thread).Contains("c2 1"));
+        await PresentationFoundationTests.WaitFor(() => Describe(thread).Contains("c2 1"));
 
         Assert.Equal(new[] { "c1 1", "r1 2", "rr1 3", "subthread 4", "c2 1", "loader 1" }, Describe(thread));
         Assert.Equal(3, thread.Total.Count);
 
         ((LoaderItem)thread.Items.Last()).Load();
-        await WaitFor(() => Describe(thread).Contains("c3 1"));
+        await PresentationFoundationTests.WaitFor(() => Describe(thread).Contains("c3 1"));
 
         Assert.Equal(new[] { "c1 1", "r1 2", "rr1 3", "subthread 4", "r2 2", "c2 1", "c3 1", "loader 1" }, Describe(thread));
         Assert.Equal(3, thread.Total.Count);
 
         ((LoaderItem)thread.Items.Last()).Load();
-        await WaitFor(() => !(thread.Items.Last() is LoaderItem));
+        await PresentationFoundationTests.WaitFor(() => !(thread.Items.Last() is LoaderItem));
 
         Assert.Equal(new[] { "c1 1", "r1 2", "rr1 3", "subthread 4", "r2 2", "c2 1", "c3 1" }, Describe(thread));
         // The first page asks three levels deep; each next page starts below the last visible comment.
@@ -111,7 +111,7 @@ public class ContentScreensTests
             new CompositeDisposable());
 
         thread.Warmup();
-        await WaitFor(() => thread.Items.FirstOrDefault() is NoCommentsItem);
+        await PresentationFoundationTests.WaitFor(() => thread.Items.FirstOrDefault() is NoCommentsItem);
 
         Assert.IsType<NoCommentsItem>(Assert.Single(thread.Items));
         Assert.Equal(0, thread.Total.Count);
@@ -197,13 +197,6 @@ public class ContentScreensTests
         _ => i.GetType().Name,
     }).ToArray();
 
-    private static async Task WaitFor(Func<bool> condition)
-    {
-        for (var i = 0; i < 500 && !condition(); i++)
-        {
-            await Task.Delay(20);
-        }
-    }
 
     /// <summary>
     /// A thread source at a path of the local server.

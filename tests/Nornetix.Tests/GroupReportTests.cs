@@ -80,11 +80,11 @@ public class GroupReportTests : IDisposable
         Assert.Empty(_asked);
 
         report.Fetch();
-        await WaitFor(() => shown.Count == 1);
+        await PresentationFoundationTests.WaitFor(() => shown.Count == 1);
         report.DisplayedTime.Set(weekly);
-        await WaitFor(() => shown.Count == 2);
+        await PresentationFoundationTests.WaitFor(() => shown.Count == 2);
         report.DisplayedTime.Set(daily);
-        await WaitFor(() => shown.Count == 3);
+        await PresentationFoundationTests.WaitFor(() => shown.Count == 3);
 
         Assert.Equal(new[]
         {
@@ -97,7 +97,7 @@ public class GroupReportTests : IDisposable
         Assert.False(report.Next.Enability.IsEnabled);
         await report.Prev.Execution.Operation.Run(true);
         await report.Prev.Execution.Operation.Run(true);
-        await WaitFor(() => Rows(shown.Last()).Contains("Feb 17"));
+        await PresentationFoundationTests.WaitFor(() => Rows(shown.Last()).Contains("Feb 17"));
         Assert.False(report.Prev.Enability.IsEnabled);
         Assert.True(report.Next.Enability.IsEnabled);
         Assert.Equal(2, _asked.Count);
@@ -112,7 +112,7 @@ public class GroupReportTests : IDisposable
         report.Chart.Width = 320;
 
         report.Fetch();
-        await WaitFor(() => shown != null);
+        await PresentationFoundationTests.WaitFor(() => shown != null);
         report.Fetch();
 
         Assert.Equal(new[] { "/5/api/passanalytics/12/v2/activity_by_date?reportType=AverageActivitySummary" }, _asked);
@@ -164,9 +164,9 @@ public class GroupReportTests : IDisposable
 
         screen.UnitsReport.Start();
         screen.TimeReport.Start();
-        await WaitFor(() => _asked.Count == 2);
+        await PresentationFoundationTests.WaitFor(() => _asked.Count == 2);
         screen.Periods.Set(screen.Periods.DataSource.Items.Single(x => x.Value == TimePeriod.Week));
-        await WaitFor(() => _asked.Count == 4);
+        await PresentationFoundationTests.WaitFor(() => _asked.Count == 4);
 
         Assert.False(screen.ReportFor.CurrentVisible);
         // The units and the time report ask for the same day and period.
@@ -196,13 +196,6 @@ public class GroupReportTests : IDisposable
 
     private static string Rows(object data) => Newtonsoft.Json.JsonConvert.SerializeObject(data);
 
-    private static async Task WaitFor(Func<bool> condition)
-    {
-        for (var i = 0; i < 500 && !condition(); i++)
-        {
-            await Task.Delay(20);
-        }
-    }
 
     /// <summary>
     /// The signed-in site the screens read their tenant from.

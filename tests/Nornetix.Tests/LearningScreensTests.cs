@@ -193,13 +193,13 @@ public class LearningScreensTests : IDisposable
         Assert.Equal(3, slides.PageIndex);
         Assert.IsType<CompletePageViewModel>(slides.GetPage(slides.PageIndex));
         Assert.Equal((3, 3), slides.Position);
-        await WaitFor(() => _host.Seen.Contains("POST /5/api/flashcards/103/toss Bearer a1"));
+        await PresentationFoundationTests.WaitFor(() => _host.Seen.Contains("POST /5/api/flashcards/103/toss Bearer a1"));
         Assert.Contains("POST /5/api/flashcards/103/toss Bearer a1", _host.Seen);
 
         last.Flashcard.IsTossed.Value = false;
 
         Assert.Equal(2, slides.PageIndex);
-        await WaitFor(() => _host.Seen.Contains("DELETE /5/api/flashcards/103/toss Bearer a1"));
+        await PresentationFoundationTests.WaitFor(() => _host.Seen.Contains("DELETE /5/api/flashcards/103/toss Bearer a1"));
         Assert.Contains("DELETE /5/api/flashcards/103/toss Bearer a1", _host.Seen);
     }
 
@@ -247,11 +247,4 @@ public class LearningScreensTests : IDisposable
         await App.Session.SetSite("5");
     }
 
-    private static async Task WaitFor(Func<bool> condition)
-    {
-        for (var i = 0; i < 500 && !condition(); i++)
-        {
-            await Task.Delay(20);
-        }
-    }
 }

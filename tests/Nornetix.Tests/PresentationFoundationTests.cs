@@ -137,9 +137,9 @@ public class PresentationFoundationTests
 
     private void RestoreFactory() => ObjectFactory.Instance = _saved;
 
-    private static async Task WaitFor(Func<bool> condition)
+    internal static async Task WaitFor(Func<bool> condition, int tries = 500)
     {
-        for (var i = 0; i < 500 && !condition(); i++)
+        for (var i = 0; i < tries && !condition(); i++)
         {
             await Task.Delay(20);
         }

@@ -5,13 +5,16 @@ using System.Web;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.Account;
 using Nornetix.Core.BusinessLogic.ArticleNotes.Models;
+using Nornetix.Core.BusinessLogic.PassPeak;
 using Nornetix.Core.BusinessLogic.Search;
+using Nornetix.Core.BusinessLogic.Topics;
 using Nornetix.Core.Data.Comments;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Searching;
 using Nornetix.Core.Http;
 using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Articles;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Services;
 using Nornetix.Core.Presentation.Comments;
@@ -31,8 +34,9 @@ namespace Nornetix.Tests;
 
 /// <summary>
 /// 008's content screens: a comment thread's pages and replies as CommentThreadFactory builds it
-/// against a server on 127.0.0.1, what keyword search sends for the filters a user chose, and how
-/// a note set splits notes from highlights.
+/// against a server on 127.0.0.1, what keyword search sends for the filters a user chose, how
+/// a note set splits notes from highlights, which of an article's notes show by their highlight
+/// range, and the topics' switch to the stored map without network.
 /// </summary>
 [Collection("App")]
 public class ContentScreensTests
@@ -166,6 +170,79 @@ public class ContentScreensTests
         Assert.Equal((2, 2), (set.Count.NumberOfNotes, set.Count.NumberOfHighlight));
     }
 
+    [Fact]
+    public void ArticleNotes_ShowOnlyThoseWithAMobileRange_OrderedByWhereTheRangeStarts_KeepingRangeAndText()
+    {
+        _host.Respond = (request, body) => request.Url.AbsolutePath switch
+        {
+            "/token" => (200, "{\"access_token\":\"a1\",\"refresh_token\":\"r1\",\"user_id\":\"u7\"}"),
+            "/2/api/users/u7" => (200, "{\"Id\":\"u7\",\"FirstName\":\"Ann\"}"),
+            "/5/api/specification" => (200, "{\"Specialties\":[]}"),
+            "/5/api/membership" => (200, "{\"Permissions\":[]}"),
+            "/api/articles/31" => (200, """
+                {"Id":"31","Title":"ACL repair","PMID":"123","Specialty":{"Id":"k","Title":"Knee"},"Topic":{"Id":"t","Title":"ACL"},
+                 "CommentsLink":{"Href":"http://127.0.0.1/c","Meta":{"Count":2}},
+                 "ArticleNotes":[
+                  {"PostNoteId":1,"IsNote":false,"StartPosition":400,"EndPosition":412,"MobileStartPosition":40,"MobileEndPosition":52,"HighlightText":"tear"},
+                  {"PostNoteId":2,"IsNote":true,"StartPosition":90,"EndPosition":99,"MobileEndPosition":9,"HighlightText":"web only"},
+                  {"PostNoteId":3,"IsNote":true,"StartPosition":50,"EndPosition":63,"MobileStartPosition":5,"MobileEndPosition":18,"HighlightText":"graft","Text":"check"},
+                  {"PostNoteId":4,"IsNote":false,"MobileStartPosition":60,"HighlightText":"no end"}]}
+                """),
+            var path when path.EndsWith("/userattributes") => (200, "{\"Progress\":20}"),
+            _ => (404, ""),
+        };
+
+        // The app's host setting points it at the local server, so the tenant's URLs reach it too.
+        var shown = ChildProcess.Run(typeof(ContentScreensTests), nameof(ArticleNotes), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("3 5-18 50-63 graft (Knee/ACL/PMID: 123) | 1 40-52 400-412 tear", shown);
+    }
+
+    [Fact]
+    public async Task TopicSpecialties_OnlineUseTheLiveMap_WithoutNetworkTheStoredOne_OrTheLiveOneWhenNoneIsStored()
+    {
+        // This machine has a network; the child runs where it has none.
+        Assert.Equal("GetTopicMap: Live | GetTopicMap: Live", await TopicSpecialties());
+
+        Assert.Equal("GetOfflineTopicFullMap: Stored | GetOfflineTopicFullMap,GetTopicMap: Live",
+            ChildProcess.Run(typeof(ContentScreensTests), nameof(TopicSpecialties), network: false));
+    }
+
+    /// <summary>
+    /// Signed in to site 5, an article screen as the app builds it, loaded: its notes' ranges.
+    /// </summary>
+    internal static async Task<string> ArticleNotes()
+    {
+        await App.Session.Login(new Credentials { Username = "ann", Password = "secret" });
+        await App.Session.SetSite("5");
+        var article = ViewModelFactory.Instance.Create<ArticleViewModel>(new ArticleViewModel.Params { Id = "31", Title = "ACL repair" });
+
+        await article.Load.Run(throwOnError: true);
+
+        return string.Join(" | ", article.NoteSet.All.Select(container => (container.Path, Note: (ArticleNote)container.Note)).Select(x =>
+            $"{x.Note.NoteId} {x.Note.MobileStartPosition}-{x.Note.MobileEndPosition} {x.Note.StartPosition}-{x.Note.EndPosition} {x.Note.HighlightText}" +
+            (x.Path == null ? "" : $" ({x.Path.SubSpeciality?.Title}/{x.Path.Topic}/{x.Path.SpecificPath})")));
+    }
+
+    /// <summary>
+    /// The topics' specialty list, loaded with a map stored for offline use and with none stored.
+    /// </summary>
+    internal static async Task<string> TopicSpecialties()
+    {
+        var shown = new List<string>();
+        foreach (var stored in new[] { "Stored", null })
+        {
+            var topics = TopicsRecorder.Create(stored);
+            var screen = new Nornetix.Core.Presentation.Topics.SelectSpecialityViewModel((ITopicsService)(object)topics,
+                (INavigationService)Nothing.For(typeof(INavigationService)), (IPassPeakService)Nothing.For(typeof(IPassPeakService)));
+            await screen.Load.Run(throwOnError: true);
+            shown.Add($"{string.Join(",", topics.Calls)}: {string.Join(",", screen.Specialities.Select(x => x.Title))}");
+        }
+
+        return string.Join(" | ", shown);
+    }
+
     private CommentThreadFactory NewThreadFactory()
     {
         var api = _host.Get<IApiService>();
@@ -212,6 +289,30 @@ public class ContentScreensTests
     private sealed class ImmediateSchedulers : ISchedulersProvider
     {
         public ISchedulers Schedulers { get; } = new App.SchedulersImpl { UI = ImmediateScheduler.Instance, Background = TaskPoolScheduler.Default };
+    }
+
+    /// <summary>
+    /// Topic maps: the live one holds specialty "Live"; the stored one the given specialty, or none.
+    /// </summary>
+    public class TopicsRecorder : DispatchProxy
+    {
+        private string _stored;
+
+        public List<string> Calls { get; } = new();
+
+        public static TopicsRecorder Create(string stored)
+        {
+            var recorder = (TopicsRecorder)(object)DispatchProxy.Create<ITopicsService, TopicsRecorder>();
+            recorder._stored = stored;
+            return recorder;
+        }
+
+        protected override object Invoke(MethodInfo targetMethod, object[] args)
+        {
+            Calls.Add(targetMethod.Name);
+            var title = targetMethod.Name == nameof(ITopicsService.GetTopicMap) ? "Live" : _stored;
+            return Task.FromResult(new TopicMap(title == null ? new() : new() { new SpecialityEntry("1", title, new()) }));
+        }
     }
 
     /// <summary>

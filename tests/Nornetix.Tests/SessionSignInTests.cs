@@ -131,7 +131,7 @@ public sealed class AppHost : IObjectFactory, IDisposable
         probe.Start();
         var port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
-        var baseUrl = $"http://127.0.0.1:{port}/";
+        var baseUrl = BaseUrl = $"http://127.0.0.1:{port}/";
         _listener.Prefixes.Add(baseUrl);
         _listener.Start();
         _ = Serve();
@@ -150,6 +150,8 @@ public sealed class AppHost : IObjectFactory, IDisposable
         });
         ObjectFactory.Instance = this;
     }
+
+    public string BaseUrl { get; }
 
     public List<string> Seen { get; } = new List<string>();
 

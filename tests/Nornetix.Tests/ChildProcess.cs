@@ -1,0 +1,55 @@
+using System.Diagnostics;
+using System.Reflection;
+using Android.App;
+using Android.Runtime;
+using Nornetix.UI.Droid;
+
+namespace Nornetix.Tests;
+
+/// <summary>
+/// Runs a test's scenario in a process of its own, started as the app starts (001's MainApplication
+/// on the Android stand-in, with its settings folder): for what a process reads once, such as the
+/// host setting, or the machine's network, which `unshare -rn` takes away.
+/// </summary>
+public static class ChildProcess
+{
+    public static string Run(Type type, string scenario, bool network, IDictionary<string, string> settings = null)
+    {
+        var temp = Directory.CreateTempSubdirectory("child-");
+        if (settings != null)
+            File.WriteAllText(Path.Combine(temp.FullName, "preferences.json"), System.Text.Json.JsonSerializer.Serialize(settings));
+        var self = new[] { "dotnet", Path.Combine(AppContext.BaseDirectory, "Nornetix.Tests.dll"), type.FullName, scenario };
+        // Without network: a namespace of its own with only the loopback interface, brought up.
+        var start = network
+            ? new ProcessStartInfo(self[0], self[1..])
+            : new ProcessStartInfo("unshare", new[] { "-rn", "sh", "-c", "ip link set lo up && exec \"$0\" \"$@\"" }.Concat(self));
+        start.RedirectStandardOutput = true;
+        start.RedirectStandardError = true;
+        start.Environment["TMPDIR"] = temp.FullName;
+        start.Environment["NORNETIX_DATA_DIR"] = temp.FullName;
+
+        try
+        {
+            using var process = Process.Start(start)!;
+            var error = process.StandardError.ReadToEndAsync();
+            var output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            if (process.ExitCode != 0)
+                throw new Xunit.Sdk.XunitException($"{scenario} failed ({process.ExitCode}): {error.Result}{output}");
+            return output.Trim();
+        }
+        finally
+        {
+            temp.Delete(true);
+        }
+    }
+
+    public static async Task<int> Main(string[] args)
+    {
+        var app = new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
+        Instrumentation.Current.CallApplicationOnCreate(app);
+        var scenario = Type.GetType(args[0])!.GetMethod(args[1], BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)!;
+        Console.WriteLine(await (Task<string>)scenario.Invoke(null, null)!);
+        return 0;
+    }
+}

@@ -22,7 +22,6 @@ using Com.Google.Android.Exoplayer2.Upstream;
 using Com.Google.Android.Exoplayer2.Video;
 using Java.Lang;
 using Nornetix.Core.Presentation.Media;
-using Nornetix.Core.Presentation.Providers;
 using Newtonsoft.Json;
 using Android.Net;
 using Android.Util;

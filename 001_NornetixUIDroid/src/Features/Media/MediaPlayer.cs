@@ -151,7 +151,7 @@ namespace Nornetix.UI.Droid.Features.Media
 
 		private static IMediaPlayer.PlaybackStatus GetPlaybackStatus(PlaybackStateCompat state)
 		{
-			var status = IMediaPlayer.PlaybackStatus.None;
+			var status = IMediaPlayer.PlaybackStatus.Waiting;
 
 			if (state.State == PlaybackStateCompat.StatePaused || state.State == PlaybackStateCompat.StateStopped
 				|| state.State == PlaybackStateCompat.StateNone || state.State == PlaybackStateCompat.StateError)

@@ -9,6 +9,10 @@ namespace Android.Content
             Type = cls;
         }
 
+        public ComponentName(Context pkg, Java.Lang.Class cls) : this(pkg, cls.Type)
+        {
+        }
+
         public ComponentName(string pkg, string cls)
         {
             PackageName = pkg;

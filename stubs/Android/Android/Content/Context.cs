@@ -32,6 +32,8 @@ namespace Android.Content
 
         public virtual string PackageName => "com.nornetix.droid";
 
+        public virtual Android.Content.PM.PackageManager PackageManager => new Android.Content.PM.PackageManager(this);
+
         public virtual Resources.Theme Theme { get; } = new Resources.Theme();
 
         public string GetString(int resId) => Resources.GetString(resId);

@@ -6,15 +6,13 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Media;
 using Android.OS;
-using Android.Provider;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.App;
 using AndroidX.AppCompat.Widget;
-using Lantatec.Controls.Droid.Utils.Extensions;
-using Lantatec.IQ.Droid.Helpers.LayoutParameters;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Files;
@@ -78,7 +76,7 @@ namespace Nornetix.UI.Droid.Extensions
 			}
 				.AddInto(this, x => x.WidthOfParent().Height(152.Dp()));
             editIcon = new EditIconView(context)
-				.AddInto(this, x => x.WidthOfSelf().HeightOfSelf().AtRightOfParent(16.Dp()).BottomToBottomOf(currentImage).BottomMargin(8.Dp()));
+				.AddInto(this, x => x.WidthOfSelf().HeightOfSelf().AtRightOfParent(16.Dp()).BottomToBottomOf(currentImage).MarginBottom(8.Dp()));
 
             currentImage.ObserveClick()
 				.Subscribe(_ =>

@@ -67,5 +67,10 @@ namespace Nornetix.CrossCutting.Extensions
         /// A new list of the items with item added at the end; the items themselves stay as they are.
         /// </summary>
         public static List<T> And<T>(this IEnumerable<T>? self, T item) => self.SelfOrEmpty().Append(item).ToList();
+
+        /// <summary>
+        /// The items last to first; the items themselves stay as they are.
+        /// </summary>
+        public static IEnumerable<T> InReverse<T>(this IEnumerable<T> self) => self.Reverse();
     }
 }

@@ -10,6 +10,8 @@ namespace Android.Media
         public const string KeyColorFormat = "color-format";
         public const string KeyFrameRate = "frame-rate";
         public const string KeyIFrameInterval = "i-frame-interval";
+        public const string KeyDuration = "durationUs";
+        public const string KeyRotation = "rotation-degrees";
 
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
@@ -28,6 +30,8 @@ namespace Android.Media
             (int)values[name];
 
         public void SetInteger(string name, int value) => values[name] = value;
+
+        public long GetLong(string name) => Convert.ToInt64(values[name]);
 
         public string GetString(string name) => values.TryGetValue(name, out var value) ? (string)value : null;
 

@@ -89,12 +89,12 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.VideoEditor.Features
             text.ApplyStyle(style ?? LabelStyle.LoaderTitle);
 
             text.AddInto(box,
-                x => x.WidthOfSelf().HeightOfSelf().CenterHorizontal().Above(center).BottomMargin(4.Dp()));
+                x => x.WidthOfSelf().HeightOfSelf().CenterHorizontal().Above(center).MarginBottom(4.Dp()));
 
             bar = new ProgressBarView(Context);
             bar.AddInto(
                 box,
-                x => x.WidthOfParent().HeightOfSelf().HorizontalMargin(8.Dp()).Below(center).TopMargin(4.Dp()));
+                x => x.WidthOfParent().HeightOfSelf().HorizontalMargin(8.Dp()).Below(center).MarginTop(4.Dp()));
         }
 
         /// <summary>

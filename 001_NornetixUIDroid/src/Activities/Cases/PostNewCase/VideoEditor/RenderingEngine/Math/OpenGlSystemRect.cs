@@ -1,6 +1,6 @@
 using Android.Util;
 using Nornetix.Core.Presentation.Skia.Math;
-using static Nornetix.CrossCutting.Extensions.ObjectExtensions;
+using Nornetix.CrossCutting.Extensions;
 using Rectangle = SkiaSharp.SKRect;
 
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.VideoEditor.RenderingEngine.Math

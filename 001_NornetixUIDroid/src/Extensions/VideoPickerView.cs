@@ -22,7 +22,6 @@ using Nornetix.Core.Presentation.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
 using Nornetix.UI.Droid.Helpers;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
-using ObservableExtensions = Nornetix.UI.Droid.Extensions.ObservableExtensions;
 using Environment = Android.OS.Environment;
 using Nornetix.UI.iPhone.ViewControllers.Cases.PostNewCase.Utils;
 using Nornetix.Core.Presentation.Cases.PostNewCase;

@@ -20,6 +20,8 @@ namespace Android.Views
 
         public int PointerCount => 1;
 
+        public int ActionIndex => 0;
+
         public float RawX => x;
 
         public float RawY => y;

@@ -81,15 +81,15 @@ namespace Nornetix.UI.Droid.Features.Articles
 			{
 				var evidence = article.Evidence;
 				// Both rating states show the vote button; only the CME variant changes its text.
-				if (evidence.VoteState is EvidenceUserVoteState.MayRate or EvidenceUserVoteState.MayRateWithCme)
+				if (evidence.VoteState is EvidenceUserVoteState.NotVote or EvidenceUserVoteState.NotVoteHasCme)
 				{
 					VoteButton.Visibility = ViewStates.Visible;
-					VoteButton.Text = evidence.VoteState == EvidenceUserVoteState.MayRateWithCme
+					VoteButton.Text = evidence.VoteState == EvidenceUserVoteState.NotVoteHasCme
 						? Localizer.Localize("VoteCME")
 						: Localizer.Localize("Vote");
 				}
 
-				if (evidence.VoteState == EvidenceUserVoteState.Voted)
+				if (evidence.VoteState == EvidenceUserVoteState.VoteOk)
 				{
 					Value.Visibility = ViewStates.Visible;
 					// A missing footprint shows the formatted value of 0 rather than hiding the
@@ -97,14 +97,14 @@ namespace Nornetix.UI.Droid.Features.Articles
 					Value.Text = EvidenceValueFormatter.Format(evidence.Footprint?.EvidenceValue ?? 0);
 				}
 
-				if (evidence.VoteState == EvidenceUserVoteState.Voted)
+				if (evidence.VoteState == EvidenceUserVoteState.VoteOk)
 				{
 					Responses.Visibility = ViewStates.Visible;
 					// With a null footprint the count part is empty, leaving just the localized
 					// word.
 					Responses.Text = $"{evidence.Footprint?.VotesCount} {Localizer.Localize("PostResponses")}";
 				}
-				else if (evidence.VoteState == EvidenceUserVoteState.Voting)
+				else if (evidence.VoteState == EvidenceUserVoteState.VoteLessNeeded)
 				{
 					Responses.Visibility = ViewStates.Visible;
 					Responses.Text = Localizer.Localize("VotePending");

@@ -75,22 +75,22 @@ namespace Nornetix.UI.Droid.Features.Articles
                     fragmentName = "Core";
                     break;
 
-                case EvidenceTypeEnum.Discovery:
+                case EvidenceTypeEnum.Tested:
                     fragmentLabel = "D";
                     fragmentName = "Tested";
                     break;
 
-                case EvidenceTypeEnum.Important:
+                case EvidenceTypeEnum.Essential:
                     fragmentLabel = "B";
                     fragmentName = "Essential";
                     break;
 
-                case EvidenceTypeEnum.Crucial:
+                case EvidenceTypeEnum.Critical:
                     fragmentLabel = "A";
                     fragmentName = "Critical";
                     break;
 
-                case EvidenceTypeEnum.Fragment:
+                case EvidenceTypeEnum.Community:
                     fragmentLabel = "E";
                     fragmentName = "Community";
                     break;

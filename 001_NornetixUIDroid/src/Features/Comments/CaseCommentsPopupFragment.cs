@@ -1,6 +1,5 @@
 using Android.OS;
 using Android.Views;
-using Nornetix.UI.Droid.Services.Navigation;
 using System;
 using Android.Widget;
 using Nornetix.UI.Droid.Features.Messages.MessageControls.Reply;
@@ -13,7 +12,6 @@ using Nornetix.UI.Droid.Features.Cases;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Controls;
-using Nornetix.UI.Droid.Features.Cases.CasesList;
 using Nornetix.UI.Droid.Services.KeepModelAlive;
 
 namespace Nornetix.UI.Droid.Features.Comments

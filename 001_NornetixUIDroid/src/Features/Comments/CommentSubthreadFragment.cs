@@ -6,12 +6,8 @@ using AndroidX.RecyclerView.Widget;
 using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.Core.Presentation.Comments.Threads;
-using Nornetix.Core.Presentation.Forms;
 using Nornetix.UI.Droid.Fragments.Base;
-using Nornetix.UI.Droid.Infrastructure;
 using Nornetix.UI.Droid.Services.KeepModelAlive;
-using Nornetix.UI.Droid.Services.Navigation;
-using Nornetix.UI.Droid.Tracking;
 
 namespace Nornetix.UI.Droid.Features.Comments;
 

@@ -1,9 +1,7 @@
 using Nornetix.Core.Presentation.Content;
-using Nornetix.UI.Droid.Common;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Framework;
 using Nornetix.UI.Droid.Helpers;
-using Nornetix.UI.Droid.Navigation;
 using Nornetix.Core.Presentation.Common;
 using Google.Android.Material.BottomSheet;
 using Google.Android.Material.ProgressIndicator;

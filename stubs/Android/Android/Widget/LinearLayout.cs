@@ -45,6 +45,8 @@ namespace Android.Widget
 
         public Android.Graphics.Drawables.Drawable DividerDrawable { get; set; }
 
+        public void SetDividerDrawable(Android.Graphics.Drawables.Drawable divider) => DividerDrawable = divider;
+
         public ShowDividers ShowDividers { get; set; }
 
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams()

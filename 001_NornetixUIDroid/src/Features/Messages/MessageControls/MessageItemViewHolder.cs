@@ -12,7 +12,6 @@ using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Common.Styles;
 using Nornetix.Core.Presentation.Messages;
 using Nornetix.Core.Presentation.Messages.Chat;
-using Nornetix.Core.Presentation.Messages.Threads;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.Core.Presentation.Comments;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.ReorderableTableControls;

@@ -6,7 +6,6 @@ using Android.OS;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using Nornetix.Core.Presentation.Cases.PostNewCase.FieldBehaviors;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 using Nornetix.Core.Presentation.Common.Styles;

@@ -12,6 +12,7 @@ using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Framework;
 using Nornetix.UI.Droid.Helpers;
 using System;
+using UITheme = Nornetix.Core.Presentation.Common.UITheme;
 
 namespace Nornetix.UI.Droid.Features.Search.KeywordSearch.ViewHolders
 {

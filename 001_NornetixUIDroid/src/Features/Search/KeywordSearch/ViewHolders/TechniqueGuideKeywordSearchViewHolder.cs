@@ -2,6 +2,7 @@ using Android.Graphics;
 using Android.Views;
 using Nornetix.Core.Data.Searching;
 using Nornetix.Core.Presentation.Common;
+using UITheme = Nornetix.Core.Presentation.Common.UITheme;
 
 namespace Nornetix.UI.Droid.Features.Search.KeywordSearch.ViewHolders
 {

@@ -4,6 +4,7 @@ using Android.Views;
 using Android.Widget;
 using Nornetix.Core.Data.Searching;
 using Nornetix.Core.Presentation.Common;
+using UITheme = Nornetix.Core.Presentation.Common.UITheme;
 
 namespace Nornetix.UI.Droid.Features.Search.KeywordSearch.ViewHolders
 {

@@ -6,6 +6,7 @@ using Nornetix.Core.Data.Searching;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Extensions;
+using UITheme = Nornetix.Core.Presentation.Common.UITheme;
 
 namespace Nornetix.UI.Droid.Features.Search.KeywordSearch.ViewHolders
 {

@@ -9,8 +9,6 @@ using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.SearchControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
 using Nornetix.UI.Droid.Services.KeepModelAlive;
-using Nornetix.UI.Droid.Services.Navigation;
-using Nornetix.UI.Droid.TabMessages;
 using Android.Views;
 
 namespace Nornetix.UI.Droid.Features.Messages.MessageControls.Attachments.Cases;

@@ -1,6 +1,5 @@
 using Android.OS;
 using Android.Views;
-using Nornetix.CrossCutting.Classes;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;

@@ -21,7 +21,6 @@ using Nornetix.UI.Droid.Activities.Cases.PostNewCase.VideoEditor.Utils;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Helpers;
 using Nornetix.UI.Droid.Services.KeepModelAlive;
-using Nornetix.UI.Droid.Services.Navigation;
 using Java.Lang;
 using System.Collections.Generic;
 using System.Reactive.Disposables;

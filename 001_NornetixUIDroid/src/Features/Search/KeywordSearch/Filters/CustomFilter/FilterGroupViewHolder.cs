@@ -49,13 +49,13 @@ namespace Nornetix.UI.Droid.Features.Search.KeywordSearch.Filters.CustomFilter
             var color = Android.Graphics.Color.Transparent;
             switch (filterGroup)
             {
-                case FilterGroupItem.NornetixRecommended:
+                case FilterGroupItem.General:
                     color = "#6a7ca6".HexAsColor();
                     break;
-                case FilterGroupItem.Subspecialty:
+                case FilterGroupItem.Quality:
                     color = "#75b2ea".HexAsColor();
                     break;
-                case FilterGroupItem.Category:
+                case FilterGroupItem.Personal:
                     color = "#cd255d".HexAsColor();
                     break;
             }

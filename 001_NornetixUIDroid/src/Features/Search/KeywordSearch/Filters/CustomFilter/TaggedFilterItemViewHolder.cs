@@ -12,6 +12,7 @@ using System.Linq;
 using Nornetix.Core.Presentation.Search.KeywordSearch.Enums;
 using Nornetix.Core.Presentation.Search.KeywordSearch;
 using Android.Graphics;
+using UITheme = Nornetix.Core.Presentation.Common.UITheme;
 
 namespace Nornetix.UI.Droid.Features.Search.KeywordSearch.Filters.CustomFilter
 {
@@ -37,8 +38,8 @@ namespace Nornetix.UI.Droid.Features.Search.KeywordSearch.Filters.CustomFilter
             // Starts with no segment chosen so a row with no custom filter selected shows neither
             // option.
             TaggedSwitcher.SelectedIndex = -1;
-            if (SelectedFilters.ContainsValue(FilterSection.Custom))
-                foreach (var item in SelectedFilters.Where(f => f.Value == FilterSection.Custom))
+            if (SelectedFilters.ContainsValue(FilterSection.Tagged))
+                foreach (var item in SelectedFilters.Where(f => f.Value == FilterSection.Tagged))
                 {
                     // Any custom key other than "Tagged" selects index 0; with several custom
                     // entries the last one enumerated decides the switch.

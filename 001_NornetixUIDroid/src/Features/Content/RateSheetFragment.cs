@@ -100,7 +100,7 @@ namespace Nornetix.UI.Droid.Features.Content
                     this.SetBinding(() => ViewModel.Confirm.IsRunning).WhenSourceChanges(IsRunning_Changed),
                 });
 
-                Bindings.Add(BindingExtensions.SetCommandEx(ConfirmButton, ViewModel.Confirm));
+                Bindings.Add(Nornetix.Shared.Helpers.BindingExtensions.SetCommandEx(ConfirmButton, ViewModel.Confirm));
             }
 
             private void IsRunning_Changed()

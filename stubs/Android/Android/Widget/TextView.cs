@@ -61,7 +61,7 @@ namespace Android.Widget
         public virtual string Text
         {
             get => text.ToString();
-            set => SetText(new Java.Lang.String(value ?? string.Empty), BufferType.Normal);
+            set => SetText((ICharSequence)new Java.Lang.String(value ?? string.Empty), BufferType.Normal);
         }
 
         public ICharSequence TextFormatted
@@ -75,6 +75,8 @@ namespace Android.Widget
         public void SetText(int resid) => Text = Context.Resources.GetString(resid);
 
         public void SetText(ICharSequence text, BufferType type) => SetTextCore(text ?? new Java.Lang.String(string.Empty), type);
+
+        public void SetText(string text, BufferType type) => SetTextCore(new Java.Lang.String(text ?? string.Empty), type);
 
         public void SetText(char[] text, int start, int len) => Text = new string(text, start, len);
 

@@ -3,6 +3,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.Core.Content;
+using AndroidX.Core.Content.Resources;
 using AndroidX.RecyclerView.Widget;
 using AndroidX.SwipeRefreshLayout.Widget;
 using Com.Elretia.Itemanimators;
@@ -312,7 +313,7 @@ namespace Nornetix.UI.Droid.Features.Search.KeywordSearch
 			this._appliedComplexityImportanceLayout.Visibility = ViewStates.Gone;
 			var appliedFilters = this.ViewModel.SearchPanel.SearchParameters.CustomFilterParameters.
 				GetAppliedFilters();
-			var difficulties = appliedFilters.Where(f => f.Value == FilterSection.Difficulty)
+			var difficulties = appliedFilters.Where(f => f.Value == FilterSection.Complexity)
 				.ToDictionary(k => k.Key, v => v.Value);
 			var importances = appliedFilters.Where(f => f.Value == FilterSection.Importance)
 				.ToDictionary(k => k.Key, v => v.Value);
@@ -392,7 +393,7 @@ namespace Nornetix.UI.Droid.Features.Search.KeywordSearch
 						// matches, FirstOrDefault passes the default key.
 						label.ApplyImportance(this.ViewModel.SearchPanel.SearchParameters.CustomFilterParameters.ImportanceNames.FirstOrDefault(x => x.Value == filter.Key).Key);
 						break;
-					case FilterSection.Difficulty:
+					case FilterSection.Complexity:
 						// If no level has this name, FirstOrDefault passes null to
 						// ApplyComplexity.
 						label.ApplyComplexity(this.ViewModel.SearchPanel.SearchParameters.CustomFilterParameters.ComplexityLevels.FirstOrDefault(x => x.Name == filter.Key));

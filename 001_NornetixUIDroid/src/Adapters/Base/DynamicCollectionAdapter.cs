@@ -54,8 +54,16 @@ namespace Nornetix.UI.Droid.Adapters.Base
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
             convertView = convertView ?? LayoutInflater.From(parent.Context).Inflate(childLayoutId, parent, false);
-            convertView.ResetViewUI(this[position], initHolder);
+            ResetViewUI(convertView, this[position]);
             return convertView;
+        }
+
+        /// <summary>
+        /// Binds the row view to its item; subclasses that build their holders themselves override it.
+        /// </summary>
+        protected virtual void ResetViewUI(View view, TItem item)
+        {
+            view.ResetViewUI(item, initHolder);
         }
 
         private void Collection_Changed(object sender, CollectionChangeEventArgs e)

@@ -227,14 +227,7 @@ namespace Nornetix.UI.Droid.Features.Sponsors
                 {
                     if (images.Any())
                     {
-                        // Each image's key is formed from its URL with an "id_" prefix, so two
-                        // identical URLs give two identical keys.
-                        var adapter = new ImageRecyclerAdapter(
-                            images,
-                            images.Select(i => "id_" + i))
-                        {
-                            MediaItemClick = showSearchItem,
-                        };
+                        var adapter = new ImageRecyclerAdapter(images, showSearchItem);
                         recyclerImage.SetAdapter(adapter);
 
                         recyclerImage.Visibility = ViewStates.Visible;

@@ -97,6 +97,8 @@ namespace Android.Views
 
         public virtual void RemoveViewAt(int index) => RemoveView(GetChildAt(index));
 
+        public void RemoveAllViewsInLayout() => RemoveAllViews();
+
         public virtual void RemoveAllViews()
         {
             foreach (var child in children.ToList())

@@ -1,0 +1,51 @@
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using Nornetix.Core.Presentation.Comments.Threads;
+using Nornetix.Core.Presentation.Polls;
+using Nornetix.UI.Droid.Adapters.Cases;
+using Nornetix.UI.Droid.Controls;
+using Nornetix.UI.Droid.Features.Comments;
+
+namespace Nornetix.UI.Droid.Features.Polls.Slider;
+
+/// <summary>
+/// The slides of polls, one page each, swiping round; the page shown starts at the slides' current
+/// poll and sets it on each swipe. A comments popup opened inside takes the current poll's.
+/// </summary>
+public class PollSliderFragment : AndroidX.Fragment.App.Fragment, ICommentsPopupHost
+{
+    private LoopViewPager pager;
+
+    public PollCollectionViewModel Slides { get; private set; }
+
+    /// <summary>
+    /// Set before the view is created.
+    /// </summary>
+    public PollSliderFragment SetSlides(PollCollectionViewModel slides)
+    {
+        Slides = slides;
+        return this;
+    }
+
+    public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+    {
+        var root = new LinearLayout(Context) { Orientation = Orientation.Vertical };
+
+        pager = new LoopViewPager(Context) { Id = View.GenerateViewId(), ActiveItem = Slides.Current.Value };
+        pager.Adapter = new CasePollAdapter(ChildFragmentManager, Slides);
+        root.AddView(pager, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, 0, 1));
+
+        var indicators = new LinearLayout(Context) { Orientation = Orientation.Horizontal };
+        indicators.SetGravity(GravityFlags.Center);
+        root.AddView(indicators, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
+        pager.InitLoopIndicators(indicators);
+
+        // Looped positions map onto the real poll by modulo, as the adapter does.
+        pager.PageSelected += (sender, args) => Slides.Current.Value = args.Position % Slides.Count;
+
+        return root;
+    }
+
+    public CommentsPopupViewModel GetPopupModelFor(CommentsPopupFragment fragment) => Slides.GetCurrent()?.CommentsPopup;
+}

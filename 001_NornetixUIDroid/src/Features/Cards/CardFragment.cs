@@ -3,8 +3,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
-using Nornetix.UI.Droid.Features.Cards.Adapters;
-using Nornetix.UI.Droid.Features.Cards.ViewHolders;
 using Nornetix.Core.Presentation.Cards;
 using Nornetix.Core.Presentation.Cards.Slider;
 using Nornetix.UI.Droid.Features.Cards.Fragments;

@@ -84,7 +84,7 @@ public class CardPageFragment : BaseFragment, IViewModelProvider<CardPageViewMod
         {
             // A missing index falls back to -1, which is passed to GetPage as is.
             var index = Arguments?.GetInt(PageIndex, -1) ?? -1;
-            page = slides.GetPage(index);
+            page = (CardPageViewModel)slides.GetPage(index);
             helper = new ViewModelHelper<CardPageViewModel>(this);
             
             content.UseCard(page.Flashcard, new CardContentFragment.Options

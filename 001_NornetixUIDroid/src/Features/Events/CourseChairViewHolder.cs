@@ -1,5 +1,6 @@
 using Android.Graphics;
 using Android.Views;
+using Android.Widget;
 using AndroidX.AppCompat.Widget;
 using AndroidX.RecyclerView.Widget;
 using Nornetix.Core.Data.Analytics;

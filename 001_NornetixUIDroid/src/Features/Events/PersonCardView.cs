@@ -5,6 +5,7 @@ using Android.Text;
 using Android.Text.Style;
 using Android.Util;
 using Android.Views;
+using Android.Widget;
 using AndroidX.ConstraintLayout.Widget;
 using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Extensions;

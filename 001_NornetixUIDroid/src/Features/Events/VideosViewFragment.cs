@@ -1,3 +1,4 @@
+using Android.OS;
 using Android.Views;
 using Nornetix.Core.Presentation.Events;
 using Nornetix.Core.Presentation.Extensions;

@@ -14,7 +14,6 @@ using Nornetix.UI.Droid.Controls.ListOfSteps;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments.Base;
 using GalaSoft.MvvmLight.Helpers;
-using Nornetix.UI.Droid.Extensions.SparseArray;
 using Nornetix.Core.Presentation.Common;
 using AndroidX.Fragment.App;
 using AndroidX.ViewPager2.Adapter;

@@ -7,7 +7,6 @@ using Nornetix.UI.Droid.Extensions;
 using OxyPlot.Xamarin.Android;
 using Nornetix.UI.Droid.Framework.Recycling;
 using System;
-using Nornetix.UI.Droid.CasesList;
 using Nornetix.Core.Presentation.LearningGoals;
 using Nornetix.Core.Data.LearningGoals;
 using Nornetix.CrossCutting.Data;

@@ -48,7 +48,7 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
 
                 // WhenSourceChanges also runs once when the binding is created, so the view shows
                 // the model's current state straight away.
-                inner = new []
+                inner = new Binding[]
                 {
                     this.SetBinding(() => Model.Loading).WhenSourceChanges(() => View.SetLoading(Model.Loading)),
                     this.SetBinding(() => Model.Completion).WhenSourceChanges(() => View.SetValue1(Model.Completion, true)),

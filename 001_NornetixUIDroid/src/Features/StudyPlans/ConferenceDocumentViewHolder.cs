@@ -2,6 +2,7 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Nornetix.Core.Data.Files;
+using File = Nornetix.Core.Data.Files.File;
 
 namespace Nornetix.UI.Droid.Features.StudyPlans
 {

@@ -122,7 +122,7 @@ namespace Nornetix.UI.Droid.Features.Cards.CardDeck
 
 			// Only selection filters whose model is a Selection of Option become sections; all
 			// other filterings are left out of the tree.
-			var nodes = viewModel.Filterings.Where(filtering => filtering.Type == ContentFilteringType.Selections)
+			var nodes = viewModel.Filterings.Where(filtering => filtering.Type == ContentFilteringType.Selection)
 				.Where(filtering => filtering.Model is Selection<Option>)
 				.Select(
 					filtering =>
@@ -132,7 +132,7 @@ namespace Nornetix.UI.Droid.Features.Cards.CardDeck
 						{
 							NodeType = CardsFilterSectionViewType,
 							Data = selection,
-							Expanded = filtering.Style == ContentFilteringStyle.Include
+							Expanded = filtering.Style == ContentFilteringStyle.None
 						};
 						node.Children.AddRange(selection.Items.Select(item =>
 							new Node

@@ -11,7 +11,6 @@ using Nornetix.UI.Droid.Framework.Recycling;
 using static AndroidX.RecyclerView.Widget.RecyclerView;
 using Android.Views;
 using Android.Widget;
-using Nornetix.UI.Droid.Fragments.Navigatables;
 using System.Linq.Expressions;
 using Nornetix.CrossCutting.Data;
 using GalaSoft.MvvmLight.Helpers;

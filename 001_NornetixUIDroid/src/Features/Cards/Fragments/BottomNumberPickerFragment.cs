@@ -2,15 +2,11 @@ using Android.Content;
 using Android.Widget;
 using Google.Android.Material.BottomSheet;
 using Nornetix.Core.Presentation.Cards.Slider;
-using Nornetix.CrossCutting.Tuple;
-using Nornetix.UI.Droid.Framework.Resources;
 using AndroidX.Fragment.App;
 using Android.Views;
 using Android.OS;
 using AndroidX.DrawerLayout.Widget;
 using Nornetix.UI.Droid.Extensions;
-using Nornetix.UI.Droid.Features.Cards.Adapters;
-using Nornetix.UI.Droid.Features.Shared.Adapters;
 using System;
 
 namespace Nornetix.UI.Droid.Features.Cards.Fragments;

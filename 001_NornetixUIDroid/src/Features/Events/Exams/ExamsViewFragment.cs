@@ -15,7 +15,6 @@ using Nornetix.Core.Presentation.Events;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Framework.Recycling;
-using Nornetix.UI.Droid.Framework.Recycling.ViewPager;
 
 namespace Nornetix.UI.Droid.Features.Events.Exams
 {

@@ -9,15 +9,12 @@ using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.TabControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Groups.Analytics.Controls;
-using Nornetix.UI.Droid.Features.Navigation;
-using Nornetix.UI.Droid.Features.Themes;
 using Nornetix.UI.Droid.Fragments.Person;
 using AndroidX.Fragment.App;
 using Nornetix.UI.Droid.Helpers;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.UI.Droid.Features.Messages.MessageControls.Reply;
-using Nornetix.UI.Droid.Fragments.Person.SelectionTogglesWithLabel;
 
 namespace Nornetix.UI.Droid.Features.Groups.Analytics
 {

@@ -59,7 +59,7 @@ namespace Nornetix.UI.Droid.Features.Cards.CardsFilters.Viewholders
         {
             // Only include-type filterings backed by an option selection can own a row.
             var selectionFilters = viewModel.Filterings
-                .Where(filtering => filtering.Type == ContentFilteringType.Include)
+                .Where(filtering => filtering.Type == ContentFilteringType.Selection)
                 .Where(filtering => filtering.Model is Selection<Option>);
 
             // Node data is a style-to-option map; only its first entry's option is used.

@@ -15,7 +15,6 @@ using Nornetix.UI.Droid.Framework.Recycling;
 using System.Dynamic;
 using System.Linq.Expressions;
 using Android.Text;
-using Android.Annotation;
 using Android.Graphics.Drawables;
 
 namespace Nornetix.UI.Droid.Features.Cards.CardsFilters.Viewholders

@@ -1,0 +1,68 @@
+// Stand-in of Android for this project: android.webkit.WebView. There is no browser engine here:
+// it keeps the last URL or data it was asked to load and whether it is paused, the JavaScript
+// interfaces added to it and the scripts it was asked to evaluate.
+using Android.Content;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+
+namespace Android.Webkit
+{
+    public class WebView : ViewGroup
+    {
+        readonly Dictionary<string, Java.Lang.Object> javascriptInterfaces = new();
+
+        public WebView(Context context) : base(context)
+        {
+        }
+
+        public WebView(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+        }
+
+        protected WebView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
+        public string Url { get; private set; }
+
+        public string LoadedData { get; private set; }
+
+        public bool IsPaused { get; private set; }
+
+        public IReadOnlyDictionary<string, Java.Lang.Object> JavascriptInterfaces => javascriptInterfaces;
+
+        public List<string> EvaluatedScripts { get; } = new();
+
+        public virtual void LoadUrl(string url)
+        {
+            Url = url;
+            LoadedData = null;
+        }
+
+        public virtual void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl)
+        {
+            Url = baseUrl;
+            LoadedData = data;
+        }
+
+        public virtual void OnPause() => IsPaused = true;
+
+        public virtual void OnResume() => IsPaused = false;
+
+        public virtual void AddJavascriptInterface(Java.Lang.Object obj, string interfaceName) => javascriptInterfaces[interfaceName] = obj;
+
+        public virtual void RemoveJavascriptInterface(string interfaceName) => javascriptInterfaces.Remove(interfaceName);
+
+        public virtual void EvaluateJavascript(string script, IValueCallback resultCallback)
+        {
+            EvaluatedScripts.Add(script);
+            resultCallback?.OnReceiveValue(null);
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class JavascriptInterfaceAttribute : Attribute
+    {
+    }
+}

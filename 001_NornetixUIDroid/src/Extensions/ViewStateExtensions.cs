@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using Android.Views;
 using Android.Widget;
-using Bumptech.Glide;
 
 namespace Nornetix.UI.Droid.Extensions
 {
@@ -82,15 +81,6 @@ namespace Nornetix.UI.Droid.Extensions
 
             BusyIndicators.Remove(view);
             ((ViewGroup)view).RemoveView(indicator);
-        }
-
-        /// <summary>
-        /// Cancels the image load still pending for this view, so it does not land on a reused
-        /// view.
-        /// </summary>
-        public static void CancelImageDisplayTask(this ImageView view)
-        {
-            Glide.With(view).Clear(view);
         }
     }
 }

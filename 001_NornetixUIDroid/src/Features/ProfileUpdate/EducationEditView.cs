@@ -61,17 +61,17 @@ namespace Nornetix.UI.Droid.Features.ProfileUpdate
                     hintTitle = Localizer.Localize("Internship");
                     searchView = UIHelper.CreateSearchFieldViewWithCustomDescription(context, viewModel.Internships, hintTitle, (info) => info.Logo, FormItemStyle.OptionalInput, subscriptions);
                     break;
-                case EducationType.MedicalSchool:
+                case EducationType.MedicalProffessionalSchool:
                     hintTitle = Localizer.Localize("MedicalProfessionalSchool");
                     searchView = UIHelper.CreateSearchFieldViewWithCustomDescription(context, viewModel.MedicalProffessionalSchools, hintTitle, (info) => info.Logo, FormItemStyle.OptionalInput, subscriptions);
                     break;
-                case EducationType.University:
+                case EducationType.Undergraduate:
                     hintTitle = Localizer.Localize("Undergraduate");
                     searchView = UIHelper.CreateSearchFieldViewWithCustomDescription(context, viewModel.Undergraduate, hintTitle, (info) => info.Logo, FormItemStyle.OptionalInput, subscriptions);
                     break;
             }
 
-            var isMedicalSchool = viewModel.EducationType == EducationType.MedicalSchool;
+            var isMedicalSchool = viewModel.EducationType == EducationType.MedicalProffessionalSchool;
 
             // Order here is the on-screen order from top to bottom: name, checkbox, search picker,
             // then the optional year dropdown.

@@ -8,6 +8,7 @@ using AndroidX.RecyclerView.Widget;
 using GalaSoft.MvvmLight.Messaging;
 using Nornetix.CrossCutting.Data;
 using Nornetix.UI.Droid.Framework.Recycling;
+using Nornetix.UI.Droid.Features.Cards.CardsFilters.Viewholders;
 using Nornetix.Core.Presentation.Cards;
 using Nornetix.Core.Presentation.Common.Filterings;
 using Nornetix.Core.Presentation.Common.Selections;

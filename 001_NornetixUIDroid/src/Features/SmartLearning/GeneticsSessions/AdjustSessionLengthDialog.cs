@@ -25,7 +25,7 @@ namespace Nornetix.UI.Droid.Features.SmartLearning.GeneticsSessions
         public override void OnCreate(Bundle? savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            SetStyle(StyleNormal, R.Style.AppTheme_FullScreenDialog);
+            SetStyle(StyleNormal, Resource.Style.AppTheme_FullScreenDialog);
 
             // Only on first creation. After recreation the child fragment manager restores the
             // child itself, and adding it again would stack a second copy.
@@ -63,12 +63,12 @@ namespace Nornetix.UI.Droid.Features.SmartLearning.GeneticsSessions
 
             public override View OnCreateView(LayoutInflater inflater, ViewGroup? container, Bundle? savedInstanceState)
             {
-                var view = inflater.Inflate(R.Layout.fragment_session_adjust_session_length, container, false)!;
-                title = view.FindViewById<TextView>(R.Id.textView_title)!;
-                content = view.FindViewById(R.Id.frameLayout_content)!;
-                message = view.FindViewById<TextView>(R.Id.textView_message)!;
-                keepButton = view.FindViewById<TextView>(R.Id.textView_keep)!;
-                adjustButton = view.FindViewById<TextView>(R.Id.textView_adjust)!;
+                var view = inflater.Inflate(Resource.Layout.fragment_session_adjust_session_length, container, false)!;
+                title = view.FindViewById<TextView>(Resource.Id.textView_title)!;
+                content = view.FindViewById(Resource.Id.frameLayout_content)!;
+                message = view.FindViewById<TextView>(Resource.Id.textView_message)!;
+                keepButton = view.FindViewById<TextView>(Resource.Id.textView_keep)!;
+                adjustButton = view.FindViewById<TextView>(Resource.Id.textView_adjust)!;
                 return view;
             }
 

@@ -28,7 +28,7 @@ namespace Nornetix.UI.Droid.Features.SmartLearning.GeneticsSessions
         public override void OnCreate(Bundle? savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            SetStyle(StyleNormal, R.Style.AppTheme_FullScreenDialog);
+            SetStyle(StyleNormal, Resource.Style.AppTheme_FullScreenDialog);
 
             // Only on first creation. After recreation the restored child is kept, so adding it
             // again would duplicate it.
@@ -67,14 +67,14 @@ namespace Nornetix.UI.Droid.Features.SmartLearning.GeneticsSessions
 
             public override View OnCreateView(LayoutInflater inflater, ViewGroup? container, Bundle? savedInstanceState)
             {
-                var view = inflater.Inflate(R.Layout.fragment_session_configure_daily_goal, container, false)!;
-                title = view.FindViewById<TextView>(R.Id.textView_title)!;
-                content = view.FindViewById(R.Id.frameLayout_content)!;
-                contentFrame = view.FindViewById(R.Id.frameLayout_contentFrame)!;
-                negativeButton = view.FindViewById<TextView>(R.Id.textView_negative)!;
-                positiveButton = view.FindViewById<TextView>(R.Id.textView_positive)!;
-                message = view.FindViewById<TextView>(R.Id.textView_message)!;
-                timeSelector = view.FindViewById<DropDownFieldView>(R.Id.timeSelector)!;
+                var view = inflater.Inflate(Resource.Layout.fragment_session_configure_daily_goal, container, false)!;
+                title = view.FindViewById<TextView>(Resource.Id.textView_title)!;
+                content = view.FindViewById(Resource.Id.frameLayout_content)!;
+                contentFrame = view.FindViewById(Resource.Id.frameLayout_contentFrame)!;
+                negativeButton = view.FindViewById<TextView>(Resource.Id.textView_negative)!;
+                positiveButton = view.FindViewById<TextView>(Resource.Id.textView_positive)!;
+                message = view.FindViewById<TextView>(Resource.Id.textView_message)!;
+                timeSelector = view.FindViewById<DropDownFieldView>(Resource.Id.timeSelector)!;
                 return view;
             }
 

@@ -1,8 +1,10 @@
+using Android.App;
 using AndroidX.Fragment.App;
 using GalaSoft.MvvmLight.Helpers;
 using Nornetix.Core.Presentation.SmartLearning.GeneticSessions;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments.Base;
+using Nornetix.Shared.Helpers;
 using Binding = GalaSoft.MvvmLight.Helpers.Binding;
 using FrameLayout = Android.Widget.FrameLayout;
 using LayoutInflater = Android.Views.LayoutInflater;

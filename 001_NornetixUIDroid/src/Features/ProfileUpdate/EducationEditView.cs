@@ -10,7 +10,6 @@ using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 using Nornetix.Core.Presentation.EditProfile;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls;
-using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls.TableDataComponents;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Helpers;
@@ -62,17 +61,17 @@ namespace Nornetix.UI.Droid.Features.ProfileUpdate
                     hintTitle = Localizer.Localize("Internship");
                     searchView = UIHelper.CreateSearchFieldViewWithCustomDescription(context, viewModel.Internships, hintTitle, (info) => info.Logo, FormItemStyle.OptionalInput, subscriptions);
                     break;
-                case EducationType.MedicalSchool:
+                case EducationType.MedicalProffessionalSchool:
                     hintTitle = Localizer.Localize("MedicalProfessionalSchool");
                     searchView = UIHelper.CreateSearchFieldViewWithCustomDescription(context, viewModel.MedicalProffessionalSchools, hintTitle, (info) => info.Logo, FormItemStyle.OptionalInput, subscriptions);
                     break;
-                case EducationType.University:
+                case EducationType.Undergraduate:
                     hintTitle = Localizer.Localize("Undergraduate");
                     searchView = UIHelper.CreateSearchFieldViewWithCustomDescription(context, viewModel.Undergraduate, hintTitle, (info) => info.Logo, FormItemStyle.OptionalInput, subscriptions);
                     break;
             }
 
-            var isMedicalSchool = viewModel.EducationType == EducationType.MedicalSchool;
+            var isMedicalSchool = viewModel.EducationType == EducationType.MedicalProffessionalSchool;
 
             // Order here is the on-screen order from top to bottom: name, checkbox, search picker,
             // then the optional year dropdown.

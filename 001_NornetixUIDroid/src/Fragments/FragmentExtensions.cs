@@ -11,5 +11,13 @@ namespace Nornetix.UI.Droid.Fragments
             var fragmentManager = fragment.ParentFragment != null ? fragment.ParentFragment.ChildFragmentManager : fragment.Activity.SupportFragmentManager;
             fragmentManager.PopOut(fragment);
         }
+
+        /// <summary>
+        /// Takes the fragment out of the manager that holds it.
+        /// </summary>
+        public static void PopOut(this FragmentManager fragmentManager, Fragment fragment)
+        {
+            fragmentManager.BeginTransaction().Remove(fragment).Commit();
+        }
     }
 }

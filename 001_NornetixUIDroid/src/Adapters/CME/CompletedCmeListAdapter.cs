@@ -48,7 +48,7 @@ namespace Nornetix.UI.Droid.Adapters.CME
 
             if (tag == null)
             {
-                tag = new CmeItemViewHolder(context, convertView);
+                tag = new CmeItemViewHolder(convertView);
                 convertView.Tag = tag;
             }
 

@@ -171,11 +171,11 @@ public class PersonEducationViewHolder : RecyclerView.ViewHolder
 			// An unlisted education type leaves the label empty rather than failing.
 			string educationType = item.EducationType switch
 			{
-				Core.Data.Users.EducationType.Undergrad => "UNDERGRADUATE",
-				Core.Data.Users.EducationType.Medschool => "MEDICAL / PROFESSIONAL SCHOOL",
-				Core.Data.Users.EducationType.Intern => "INTERNSHIP",
-				Core.Data.Users.EducationType.Resident => "RESIDENCY",
-				Core.Data.Users.EducationType.Fellow => "FELLOWSHIP",
+				Core.Data.Users.EducationType.Undergraduate => "UNDERGRADUATE",
+				Core.Data.Users.EducationType.MedicalProffessionalSchool => "MEDICAL / PROFESSIONAL SCHOOL",
+				Core.Data.Users.EducationType.Internship => "INTERNSHIP",
+				Core.Data.Users.EducationType.Residency => "RESIDENCY",
+				Core.Data.Users.EducationType.Fellowship => "FELLOWSHIP",
 				_ => null,
 			};
 

@@ -581,7 +581,7 @@ namespace Nornetix.UI.Droid.Fragments.ProfileInfo
                             educationType = "Fellowship";
                             break;
                         }
-                    case EducationType.MedicalProfessionalSchool:
+                    case EducationType.MedicalProffessionalSchool:
                         {
                             educationType = "Medical/Professional School";
                             break;

@@ -43,10 +43,10 @@ namespace Nornetix.UI.Droid.Adapters.QBank.TestMaster.ViewHolders
         public ITypeTimeClickListener TypeTimeClickListener { get; set; }
 
         /// <summary>
-        /// Only ByTypeAndCompletition counts as type grouping; any other value selects the time
+        /// Only ByType counts as type grouping; any other value selects the time
         /// button.
         /// </summary>
-        public bool IsGroupingByType => groupingType == TestsGroupingType.ByTypeAndCompletition;
+        public bool IsGroupingByType => groupingType == TestsGroupingType.ByType;
 
         /// <summary>
         /// The buttons' backgrounds must be GradientDrawable or the casts below throw.
@@ -73,7 +73,7 @@ namespace Nornetix.UI.Droid.Adapters.QBank.TestMaster.ViewHolders
             {
                 // State changes before the listener runs, so the listener and the recolour both
                 // see the new grouping.
-                groupingType = TestsGroupingType.ByTypeAndCompletition;
+                groupingType = TestsGroupingType.ByType;
                 TypeTimeClickListener?.OnTypeTimeClick(groupingType);
                 SetSwitchColors();
                 return;
@@ -81,7 +81,7 @@ namespace Nornetix.UI.Droid.Adapters.QBank.TestMaster.ViewHolders
 
             if (v == TimeButton && IsGroupingByType)
             {
-                groupingType = TestsGroupingType.ByCompletitionAndTime;
+                groupingType = TestsGroupingType.ByTime;
                 TypeTimeClickListener?.OnTypeTimeClick(groupingType);
                 SetSwitchColors();
                 return;

@@ -1,0 +1,15 @@
+// Stand-in of Android for this project: android.view.ViewGroup's removeViews and
+// removeAllViewsInLayout.
+namespace Android.Views
+{
+    public abstract partial class ViewGroup
+    {
+        public virtual void RemoveViews(int start, int count)
+        {
+            for (var i = start + count - 1; i >= start; i--)
+                RemoveViewAt(i);
+        }
+
+        public void RemoveAllViewsInLayout() => RemoveAllViews();
+    }
+}

@@ -47,6 +47,8 @@ namespace AndroidX.AppCompat.Widget
 
     public class AppCompatButton : Button
     {
+        public void SetSupportAllCaps(bool allCaps) => SetAllCaps(allCaps);
+
         public AppCompatButton(Context context) : base(context)
         {
         }

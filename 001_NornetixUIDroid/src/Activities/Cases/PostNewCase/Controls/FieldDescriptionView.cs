@@ -52,7 +52,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls
             title = new AppCompatTextView(context)
             {
                 Text = customDescription ?? fieldViewModel.Title,
-                TextAlignment = TextAlignment.ViewStart
+                TextAlignment = Android.Views.TextAlignment.ViewStart
             };
             // One line with an end ellipsis keeps a long label from pushing the asterisk and hint
             // out of the row.

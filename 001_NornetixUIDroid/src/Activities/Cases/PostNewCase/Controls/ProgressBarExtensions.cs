@@ -25,7 +25,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls
         }
 
         /// <summary>
-        /// Gone on Success or Fail, Visible on InProgress; any other state leaves the visibility as
+        /// Gone when waiting (done) or failed, Visible while running; any other state leaves the visibility as
         /// it was.
         /// </summary>
         public static T ShowIfInProgress<T>(this T self, IAsyncOperation operation, CompositeDisposable subscriptions) where T : View
@@ -37,11 +37,11 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls
                 {
                     switch (x)
                     {
-                        case AsyncOperationState.Success:
-                        case AsyncOperationState.Fail:
+                        case AsyncOperationState.Waiting:
+                        case AsyncOperationState.Failed:
                             self.Visibility = ViewStates.Gone;
                             break;
-                        case AsyncOperationState.InProgress:
+                        case AsyncOperationState.Running:
                             self.Visibility = ViewStates.Visible;
                             break;
                     }

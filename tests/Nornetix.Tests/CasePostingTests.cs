@@ -16,6 +16,10 @@ using Nornetix.Core.Presentation.Cases.PostNewCase.Services;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Validation;
 using Nornetix.Core.Presentation.Messages.Chat.PushNotificationCenterModels;
 using Nornetix.CrossCutting;
+using System.Reactive.Disposables;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.EditTextControls;
 using Xunit;
 using Nothing = Nornetix.Tests.CompositionRootTests.Nothing;
 
@@ -101,6 +105,30 @@ public class CasePostingTests : IDisposable
 
         patient.Gender.Set(Gender.Undefined);
         Assert.True(patient.Gender.CurrentIsInvalid);
+    }
+
+    [Fact]
+    public void PatientForm_TextField_WritesWhatTheUserTypesIntoItsField_ShowsTheFieldsValue_UntilUnbound()
+    {
+        var patient = NewScreen().PatientInfo;
+        var subscriptions = new CompositeDisposable();
+        var field = new EditTextWithDescriptionView(Android.App.Application.Context, patient.Diagnosis, FormItemStyle.RequiredInput, subscriptions);
+        var input = (EditTextFieldView)field.Input;
+
+        input.Text = "Knee pain";
+        Assert.Equal("Knee pain", patient.Diagnosis.CurrentValue);
+        Assert.False(patient.Diagnosis.CurrentIsInvalid);
+
+        // Clearing the required field marks it invalid at once.
+        input.Text = "";
+        Assert.True(patient.Diagnosis.CurrentIsInvalid);
+
+        patient.Diagnosis.Set("Fracture");
+        Assert.Equal("Fracture", input.Text);
+
+        subscriptions.Dispose();
+        input.Text = "Sprain";
+        Assert.Equal("Fracture", patient.Diagnosis.CurrentValue);
     }
 
     [Fact]

@@ -11,7 +11,8 @@ namespace Nornetix.Core.Presentation.Common.Styles
         Left,
         Center,
         Right,
-        Stretch
+        Stretch,
+        LeadingToTrailing
     }
 
     public enum FontFamily

@@ -42,7 +42,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
 			return new ScreenLayout(Context)
 			{
 				Background = new ColorDrawable(Android.Graphics.Color.White),
-				Header = new DialogHeaderView(Context, Subscriptions, close: () => ViewModel.Close())
+				Header = new DialogHeaderView(Context, Subscriptions, back: () => ViewModel.Close())
 				{
 					Title = ViewModel.Title
 				},

@@ -70,7 +70,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
                                                 {
                                                     Items = new List<Android.Views.View>
                                                     {
-                                                        new DropDownFieldView(Context, alignment: Alignment.LeadingToTrailing)
+                                                        new DropDownFieldView(Context, iconAlignment: Alignment.LeadingToTrailing)
                                                             .BindWith<SharingGroup>(ViewModel.GroupReference, Subscriptions, Activity.SupportFragmentManager)
                                                     }
                                                 }),

@@ -31,11 +31,11 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
             Spacing = 8.Dp();
             Items = new List<Android.Views.View>
             {
-                new DropDownFieldView(Context, alignment: Alignment.LeadingToTrailing)
+                new DropDownFieldView(Context, iconAlignment: Alignment.LeadingToTrailing)
                     .BindWith<VideoType>(vm.VideoType, subscriptions, fragmentManager),
-                new DropDownFieldView(Context, alignment: Alignment.LeadingToTrailing)
+                new DropDownFieldView(Context, iconAlignment: Alignment.LeadingToTrailing)
                     .BindWith<OperationType>(vm.OperationType, subscriptions, fragmentManager),
-                new DatePickerFieldView(Context, alignment: Alignment.LeadingToTrailing)
+                new DatePickerFieldView(Context, iconAlignment: Alignment.LeadingToTrailing)
                     .BindWith(vm.VideoDate, subscriptions, fragmentManager),
                 new EditTextMultilineWithDescriptionView(Context, vm.ContentDescription, FormItemStyle.OptionalInput, subscriptions, 250),
             };

@@ -57,7 +57,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls
                     // Each tap calls back directly, so a quick double tap can call it twice.
                     closeButton.ObserveClick().Subscribe(_ => back()).InScopeOf(subscriptions);
                 })
-                .AddInto(this, x => x.Width(32.Dp()).Height(32.Dp()).AtRightOfParent(16.Dp()).TopMargin(8.Dp()).BottomMargin(8.Dp()));
+                .AddInto(this, x => x.Width(32.Dp()).Height(32.Dp()).AtRightOfParent(16.Dp()).MarginTop(8.Dp()).MarginBottom(8.Dp()));
 
             // The title is added after the button, so where the two overlap the title is drawn on
             // top.

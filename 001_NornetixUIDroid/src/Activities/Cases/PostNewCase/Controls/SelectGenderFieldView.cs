@@ -63,7 +63,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls
                     // Any other Gender value leaves the selection as it is.
                     switch (value)
                     {
-                        case Gender.Unset:
+                        case Gender.Undefined:
                             SelectedIndex = -1;
                             break;
                         case Gender.Male:
@@ -76,7 +76,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls
                 })
                 .InScopeOf(subscriptions);
 
-            // Indices other than 0 or 1, such as -1 after clearing, map to Unset; validating after
+            // Indices other than 0 or 1, such as -1 after clearing, map to Undefined; validating after
             // each pick refreshes the invalid tint at once.
             this.ObserveCheckedChanged()
                 .DistinctUntilChanged()
@@ -91,7 +91,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls
                             vm.Set(Gender.Female);
                             break;
                         default:
-                            vm.Set(Gender.Unset);
+                            vm.Set(Gender.Undefined);
                             break; 
                     }
 

@@ -76,5 +76,13 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls
             view.Visibility = ViewStates.Visible;
             return view;
         }
+
+        /// <summary>
+        /// Sets the right padding, keeping the other three.
+        /// </summary>
+        public static void SetPaddingRight(this View view, int right)
+        {
+            view.SetPadding(view.PaddingLeft, view.PaddingTop, right, view.PaddingBottom);
+        }
     }
 }

@@ -11,3 +11,8 @@ public readonly struct Percent
 
     public float Fraction { get; }
 }
+
+public static class PercentExtensions
+{
+    public static Percent Fraction(this float value) => new(value);
+}

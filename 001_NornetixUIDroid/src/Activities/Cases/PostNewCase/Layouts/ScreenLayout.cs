@@ -2,6 +2,7 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Utils;
+using Nornetix.UI.Droid.Helpers;
 
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 
@@ -15,6 +16,7 @@ public class ScreenLayout : LinearLayout
     private View body;
     private View footer;
     private bool withoutFooter;
+    private DevicePoint horizontalMargin;
 
     public ScreenLayout() : this(CurrentContext.Instance)
     {
@@ -41,6 +43,19 @@ public class ScreenLayout : LinearLayout
     {
         get => footer;
         set { footer = value; Arrange(); }
+    }
+
+    /// <summary>
+    /// Padding on the left and right of the header, body and footer alike.
+    /// </summary>
+    public DevicePoint HorizontalMargin
+    {
+        get => horizontalMargin;
+        set
+        {
+            horizontalMargin = value;
+            SetPadding(value.Px, PaddingTop, value.Px, PaddingBottom);
+        }
     }
 
     public bool WithoutFooter

@@ -84,7 +84,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.ObservablePick
             pickerView.AddInto(this, x => x.WidthOfParent().Height(152.Dp()));
 
             editIcon = new EditIconView(context);
-            editIcon.AddInto(this, x => x.WidthOfSelf().HeightOfSelf().AtRightOfParent(16.Dp()).BottomToBottomOf(currentImage).BottomMargin(8.Dp()));
+            editIcon.AddInto(this, x => x.WidthOfSelf().HeightOfSelf().AtRightOfParent(16.Dp()).BottomToBottomOf(currentImage).MarginBottom(8.Dp()));
             currentImage.ObserveClick()
                 .Subscribe(_ =>
                 {

@@ -88,7 +88,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls
             },
             new FullScreen
             {
-                Item = new FullScreenBlockLoadingView(context, opacity: 0.3f)
+                Item = new FullScreenBlockLoadingView(context, alpha: 0.3f)
                     .ShowIfInProgress(poll.Save, subscriptions)
                     .ShowIfInProgress(poll.DeactivateButton.Operation, subscriptions)
             }};

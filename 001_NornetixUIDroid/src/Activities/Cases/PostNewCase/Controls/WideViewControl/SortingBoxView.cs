@@ -61,9 +61,9 @@ public class SortingBoxView : RelativeLayout
                 .Subscribe(_ =>
                 {
                     if (sortingDirection.HasValue)
-                        vm.Direction.OnNext(sortingDirection.Value == SortDirection.Up ? SortDirection.Down : SortDirection.Up);
+                        vm.Direction.OnNext(sortingDirection.Value == SortDirection.Asc ? SortDirection.Desc : SortDirection.Asc);
                     else
-                        vm.Direction.OnNext(SortDirection.Up);
+                        vm.Direction.OnNext(SortDirection.Asc);
                 })
                 .InScopeOf(subscriptions);
 
@@ -74,7 +74,7 @@ public class SortingBoxView : RelativeLayout
                 {
                     if (direction.HasValue)
                     {
-                        icon.SetImageResource(direction.Value == SortDirection.Up ? Resource.Drawable.ic_sortingDirection_up : Resource.Drawable.ic_sortingDirection_down);
+                        icon.SetImageResource(direction.Value == SortDirection.Asc ? Resource.Drawable.ic_sortingDirection_up : Resource.Drawable.ic_sortingDirection_down);
                         sortingDirection = direction;
                     }
                     else {

@@ -27,7 +27,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.WideViewContro
             // Full width with 4dp side margins, so centred gravity centres each line across the
             // row.
             label.AddInto(this, x => x.WidthOfParent().HeightOfSelf().CenterVertical()
-                .LeftMargin(4.Dp()).RightMargin(4.Dp()));
+                .MarginLeft(4.Dp()).MarginRight(4.Dp()));
             label.Text = content.Text;
         }
     }

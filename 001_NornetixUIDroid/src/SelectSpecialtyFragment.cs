@@ -7,6 +7,7 @@ using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Framework.Recycling;
 using Nornetix.UI.Droid.Helpers;
 using AndroidX.RecyclerView.Widget;
+using GalaSoft.MvvmLight.Helpers;
 
 namespace Nornetix.UI.Droid
 {

@@ -23,7 +23,7 @@ namespace Nornetix.UI.Droid.Framework
                     spanned,
                     0,
                     spanned.Length(),
-                    Class.FromType(typeof(Object)),
+                    Class.FromType(typeof(Java.Lang.Object)),
                     builder,
                     start
                 );

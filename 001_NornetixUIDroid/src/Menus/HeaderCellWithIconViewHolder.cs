@@ -5,7 +5,6 @@ using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
-using Nornetix.UI.Droid.Controls.Styles;
 using Nornetix.UI.Droid.Features.Groups.Analytics.Controls;
 using Nornetix.UI.Droid.Framework.Recycling;
 using Nornetix.UI.Droid.Helpers;
@@ -61,7 +60,7 @@ public class HeaderCellWithIconViewHolder : RecyclerView.ViewHolder, ViewHolderI
                                         .PassMenuHeader.Title.TextColor;
                                     x.ScaleType = Android.Widget.ImageView.ScaleType.FitCenter;
                                 })
-                                .AddInto(layout, x => x.Width(16.Dp()).Height(16.Dp()).LeftMargin(12.Dp())
+                                .AddInto(layout, x => x.Width(16.Dp()).Height(16.Dp()).MarginLeft(12.Dp())
                                     .CenterVertical());
 
                             // The title is placed right of the icon with an 8 dp gap, so the icon

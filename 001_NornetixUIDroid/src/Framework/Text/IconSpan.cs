@@ -25,7 +25,7 @@ namespace Nornetix.UI.Droid.Framework.Text
             float fontDescent = y + fontMetrics.Descent;
             // Midpoint of ascent and descent minus half the icon height; with ascent -30, descent
             // 10 at baseline 100 and a 20 px icon, the top is 80.
-            int offset = (int)Math.Ceil(((fontAscent + fontDescent - drawable.IntrinsicHeight) / 2.0f));
+            int offset = (int)Math.Ceiling(((fontAscent + fontDescent - drawable.IntrinsicHeight) / 2.0f));
 
             drawable.SetBounds(0, 0, drawable.IntrinsicWidth, drawable.IntrinsicHeight);
             canvas.Save();

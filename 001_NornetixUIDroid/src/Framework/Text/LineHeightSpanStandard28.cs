@@ -30,7 +30,7 @@ namespace Nornetix.UI.Droid.Framework.Text
             // For height 40 with ascent -30 and descent 10, the ratio is 1.0, descent stays 10 and
             // ascent becomes -30.
             float ratio = this.height * 1.0f / size;
-            fm.Descent = Math.Round(fm.Descent * ratio);
+            fm.Descent = (int)Math.Floor(fm.Descent * ratio + 0.5f);
             fm.Ascent = fm.Descent - this.height;
         }
     }

@@ -27,7 +27,7 @@ namespace Nornetix.UI.Droid.Framework.Views
         private Func<ICharSequence> dividerSource;
         private TextPaint textPaint;
         private Layout layout;
-        private Layout.Alignment layoutAlignment = Layout.Alignment.AlignNormal;
+        private Android.Text.Layout.Alignment layoutAlignment = Android.Text.Layout.Alignment.AlignNormal;
         private GravityFlags gravity;
 
         public StringListView(Context context)
@@ -77,13 +77,13 @@ namespace Nornetix.UI.Droid.Framework.Views
             set
             {
                 gravity = value;
-                Layout.Alignment alignment = Layout.Alignment.AlignNormal;
+                Android.Text.Layout.Alignment alignment = Android.Text.Layout.Alignment.AlignNormal;
 
                 // Only horizontal centering changes alignment; every other gravity draws as normal
                 // alignment.
                 if ((gravity & GravityFlags.CenterHorizontal) == GravityFlags.CenterHorizontal)
                 {
-                    alignment = Layout.Alignment.AlignCenter;
+                    alignment = Android.Text.Layout.Alignment.AlignCenter;
                 }
 
                 if (layoutAlignment != alignment)
@@ -180,10 +180,10 @@ namespace Nornetix.UI.Droid.Framework.Views
             else
             {
                 // Measure the width for every items.
-                int textWidth = strings.Select(s => (int)Math.Ceiling(Layout.GetDesiredWidth(s, textPaint))).Sum();
+                int textWidth = strings.Select(s => (int)Math.Ceiling(Android.Text.Layout.GetDesiredWidth(s, textPaint))).Sum();
                 // Unbounded width is the sum of item widths plus one divider between each pair;
                 // three items of 50 with a 10 divider give 170 plus padding.
-                int dividerWidth = (int)Math.Ceiling(Layout.GetDesiredWidth(GetDividerInstance(), textPaint));
+                int dividerWidth = (int)Math.Ceiling(Android.Text.Layout.GetDesiredWidth(GetDividerInstance(), textPaint));
                 int dividerTotalWidth = (strings.Count > 0 ? strings.Count - 1 : 0) * dividerWidth;
 
                 width = textWidth + dividerTotalWidth;
@@ -245,14 +245,14 @@ namespace Nornetix.UI.Droid.Framework.Views
         {
             int textWidth = 0;
 
-            int dividerWidth = (int)Math.Ceiling(Layout.GetDesiredWidth(GetDividerInstance(), textPaint));
+            int dividerWidth = (int)Math.Ceiling(Android.Text.Layout.GetDesiredWidth(GetDividerInstance(), textPaint));
 
             text.Clear();
             text.ClearSpans();
 
             foreach (ICharSequence s in strings)
             {
-                int sWidth = (int)Math.Ceiling(Layout.GetDesiredWidth(s, textPaint));
+                int sWidth = (int)Math.Ceiling(Android.Text.Layout.GetDesiredWidth(s, textPaint));
 
                 // Begin a new line.
                 if (textWidth >= width)

@@ -1,0 +1,12 @@
+namespace Nornetix.UI.Droid.Adapters
+{
+    /// <summary>
+    /// A pager adapter that repeats RealCount pages across Count positions (LoopViewPager).
+    /// </summary>
+    public interface ILoopViewPagerAdapter
+    {
+        int Count { get; }
+
+        int RealCount { get; }
+    }
+}

@@ -1,5 +1,4 @@
-// Stand-in of Android for this project: android.view.ViewGroup's removeViews and
-// removeAllViewsInLayout.
+// Stand-in of Android for this project: android.view.ViewGroup's removeViews.
 namespace Android.Views
 {
     public abstract partial class ViewGroup
@@ -9,7 +8,5 @@ namespace Android.Views
             for (var i = start + count - 1; i >= start; i--)
                 RemoveViewAt(i);
         }
-
-        public void RemoveAllViewsInLayout() => RemoveAllViews();
     }
 }

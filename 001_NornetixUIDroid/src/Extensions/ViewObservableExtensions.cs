@@ -19,9 +19,6 @@ public static class ViewObservableExtensions
     /// </summary>
     public static IObservable<T> OnMainThread<T>(this IObservable<T> self) => self.ObserveOnMainThread();
 
-    public static IObservable<EventPattern<object>> ObserveClick(this View view) =>
-        Observable.FromEventPattern(h => view.Click += h, h => view.Click -= h);
-
     /// <summary>
     /// While invalid the view gets the style with a red border; once valid again, the style alone
     /// (or the background it had when bound, if the style draws nothing).

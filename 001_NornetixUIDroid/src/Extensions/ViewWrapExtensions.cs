@@ -30,5 +30,13 @@ namespace Nornetix.UI.Droid.Extensions
             layout.AddView(recyclerView, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
             return layout;
         }
+
+        /// <summary>
+        /// Takes the view out of the group holding it, if any.
+        /// </summary>
+        public static void RemoveFromParent(this View view)
+        {
+            (view.Parent as ViewGroup)?.RemoveView(view);
+        }
     }
 }

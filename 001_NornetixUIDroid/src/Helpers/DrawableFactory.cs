@@ -39,10 +39,12 @@ namespace Nornetix.UI.Droid.Helpers
         }
 
         /// <summary>
-        /// Background and progress layers under the ids a ProgressBar looks them up by.
+        /// Background and progress layers under the ids a ProgressBar looks them up by; the bar sets
+        /// the progress layer's level only, so the background is drawn whole (full level).
         /// </summary>
         public static Drawable ProgressBar(Drawable background, Drawable progress)
         {
+            background.SetLevel(10000);
             var drawable = new LayerDrawable(new[] { background, progress });
             drawable.SetId(0, Android.Resource.Id.Background);
             drawable.SetId(1, Android.Resource.Id.Progress);

@@ -8,8 +8,9 @@ using Nornetix.Core.Presentation.Common;
 using Nornetix.UI.Droid.Controls.PassPeak;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Framework.Recycling;
-using Nornetix.UI.Droid.Views.Base;
 using System;
+using System.ComponentModel;
+using Nornetix.Core.Presentation.Maps;
 using Canvas = Android.Graphics.Canvas;
 
 namespace Nornetix.UI.Droid.Maps;
@@ -39,6 +40,20 @@ public class MapChapterViewHolder : PeakItemViewHolder, IExpandable
         Toggler.ExpandRotate(expanded, animated);
     }
     
+    /// <summary>
+    /// Follows the chapter's expanded state while bound (it can change from elsewhere than a tap).
+    /// </summary>
+    public IBinding Bind(Chapter chapter)
+    {
+        PropertyChangedEventHandler handler = (_, args) =>
+        {
+            if (args.PropertyName == nameof(Chapter.Expanded))
+                SetExpanded(chapter.Expanded, true);
+        };
+        chapter.PropertyChanged += handler;
+        return new GenericBinding(() => chapter.PropertyChanged -= handler);
+    }
+
     public static MapChapterViewHolder Create(ViewGroup parent, PassPeakInfo medicalKnowledgeInfo, PassPeakInfo patientCareInfo)
     {
         return new MapChapterViewHolder(

@@ -45,7 +45,7 @@ namespace Nornetix.UI.Droid.Helpers.Chart
         private static INavigationService NavigationService =>
             navigationService ??= ObjectFactory.Instance.Get<INavigationService>();
 
-        public static void DrawChart(PlotView view, BubbleChart viewModel, bool showBlueAnnotation,
+        public static void DrawChart(this PlotView view, BubbleChart viewModel, bool showBlueAnnotation = false,
             bool isAgainstForButtonsNeeded = false)
         {
             // Posting defers model creation until the view is attached and laid out, and keeps the
@@ -66,7 +66,6 @@ namespace Nornetix.UI.Droid.Helpers.Chart
             var plotModel = new PlotModel
             {
                 IsLegendVisible = false,
-                LegendBorderThickness = 0,
                 PlotAreaBorderThickness = new OxyThickness(0),
                 PlotAreaBorderColor = OxyColors.Transparent
             };
@@ -272,18 +271,18 @@ namespace Nornetix.UI.Droid.Helpers.Chart
 
                 // Draw the clipped ellipse
                 var clippingRect = this.GetClippingRect();
-                rc.DrawClippedEllipse(
-                    clippingRect,
+                using var clip = rc.AutoResetClip(clippingRect);
+                rc.DrawEllipse(
                     this.screenRectangle,
                     this.GetSelectableFillColor(this.Fill),
                     this.GetSelectableColor(this.Stroke),
-                    this.StrokeThickness);
+                    this.StrokeThickness,
+                    this.EdgeRenderingMode);
 
                 if (!string.IsNullOrEmpty(this.Text))
                 {
                     var textPosition = this.GetActualTextPosition(() => this.screenRectangle.Center);
-                    rc.DrawClippedText(
-                        clippingRect,
+                    rc.DrawText(
                         textPosition,
                         this.Text,
                         this.ActualTextColor,
@@ -292,7 +291,8 @@ namespace Nornetix.UI.Droid.Helpers.Chart
                         this.ActualFontWeight,
                         this.TextRotation,
                         this.TextHorizontalAlignment,
-                        this.TextVerticalAlignment);
+                        this.TextVerticalAlignment,
+                        null);
                 }
             }
 

@@ -1,7 +1,8 @@
 // Stand-in of XamDroid.ExpandableRecyclerView for this project: a RecyclerView adapter of parent
 // items whose children show below them while expanded. The list shown (_itemList) holds the
 // parents and the children of the expanded ones; a click on a parent's view (or on the view of
-// customParentAnimationViewId in it) expands or collapses it and tells the listeners.
+// customParentAnimationViewId in it, and the parent's own view too with ParentAndIconExpandOnClick)
+// expands or collapses it and tells the listeners.
 using Android.Content;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
@@ -19,14 +20,14 @@ namespace XamDroid.ExpandableRecyclerView
         protected readonly List<object> _itemList;
         readonly HashSet<IParentObject> expanded = new();
         readonly List<IExpandCollapseListener> listeners = new();
-        readonly int customParentAnimationViewId;
+        const long DefaultAnimationDuration = 200;
 
         protected ExpandableRecyclerAdapter(Context context, List<IParentObject> parentItemList) : this(context, parentItemList, -1)
         {
         }
 
         protected ExpandableRecyclerAdapter(Context context, List<IParentObject> parentItemList, int customParentAnimationViewId)
-            : this(context, parentItemList, customParentAnimationViewId, 200)
+            : this(context, parentItemList, customParentAnimationViewId, DefaultAnimationDuration)
         {
         }
 
@@ -35,13 +36,19 @@ namespace XamDroid.ExpandableRecyclerView
             _context = context;
             ParentItemList = parentItemList;
             _itemList = parentItemList.Cast<object>().ToList();
-            this.customParentAnimationViewId = customParentAnimationViewId;
+            CustomParentAnimationViewId = customParentAnimationViewId;
             AnimationDuration = animationDuration;
         }
 
         public List<IParentObject> ParentItemList { get; }
 
         public long AnimationDuration { get; set; }
+
+        public int CustomParentAnimationViewId { get; set; }
+
+        public bool ParentAndIconExpandOnClick { get; set; }
+
+        public void SetParentClickableViewAnimationDefaultDuration() => AnimationDuration = DefaultAnimationDuration;
 
         public virtual bool IsAnimationRunning => false;
 
@@ -62,13 +69,16 @@ namespace XamDroid.ExpandableRecyclerView
             if (viewType != TypeParent)
                 return OnCreateChildViewHolder(parent);
             var holder = OnCreateParentViewHolder(parent);
-            var clickView = customParentAnimationViewId > 0 ? holder.ItemView.FindViewById(customParentAnimationViewId) ?? holder.ItemView : holder.ItemView;
-            clickView.Click += (_, _) =>
+            var clickView = CustomParentAnimationViewId > 0 ? holder.ItemView.FindViewById(CustomParentAnimationViewId) ?? holder.ItemView : holder.ItemView;
+            EventHandler onClick = (_, _) =>
             {
                 var position = holder.AdapterPosition;
                 if (position != RecyclerView.NoPosition && !IsAnimationRunning && _itemList[position] is IParentObject parentObject)
                     ExpandParent(parentObject, position);
             };
+            clickView.Click += onClick;
+            if (ParentAndIconExpandOnClick && clickView != holder.ItemView)
+                holder.ItemView.Click += onClick;
             return holder;
         }
 

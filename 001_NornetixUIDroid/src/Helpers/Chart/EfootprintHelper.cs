@@ -66,6 +66,7 @@ namespace Nornetix.UI.Droid.Helpers.Chart
             var plotModel = new PlotModel
             {
                 IsLegendVisible = false,
+                LegendBorderThickness = 0,
                 PlotAreaBorderThickness = new OxyThickness(0),
                 PlotAreaBorderColor = OxyColors.Transparent
             };
@@ -271,18 +272,18 @@ namespace Nornetix.UI.Droid.Helpers.Chart
 
                 // Draw the clipped ellipse
                 var clippingRect = this.GetClippingRect();
-                using var clip = rc.AutoResetClip(clippingRect);
-                rc.DrawEllipse(
+                rc.DrawClippedEllipse(
+                    clippingRect,
                     this.screenRectangle,
                     this.GetSelectableFillColor(this.Fill),
                     this.GetSelectableColor(this.Stroke),
-                    this.StrokeThickness,
-                    this.EdgeRenderingMode);
+                    this.StrokeThickness);
 
                 if (!string.IsNullOrEmpty(this.Text))
                 {
                     var textPosition = this.GetActualTextPosition(() => this.screenRectangle.Center);
-                    rc.DrawText(
+                    rc.DrawClippedText(
+                        clippingRect,
                         textPosition,
                         this.Text,
                         this.ActualTextColor,
@@ -291,8 +292,7 @@ namespace Nornetix.UI.Droid.Helpers.Chart
                         this.ActualFontWeight,
                         this.TextRotation,
                         this.TextHorizontalAlignment,
-                        this.TextVerticalAlignment,
-                        null);
+                        this.TextVerticalAlignment);
                 }
             }
 

@@ -2,6 +2,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.ViewPager.Widget;
+using GalaSoft.MvvmLight.Helpers;
 using Nornetix.UI.Droid.Adapters.Evidence;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Helpers;

@@ -16,16 +16,29 @@ namespace Android.Widget
         {
         }
 
-        public ArrayAdapter(Context context, int resource, IList<Java.Lang.Object> objects) : this(context, resource, 0, objects)
+        public ArrayAdapter(Context context, int resource, int textViewResourceId) : this(context, resource, textViewResourceId, new List<Java.Lang.Object>())
         {
         }
 
-        public ArrayAdapter(Context context, int resource, int textViewResourceId, IList<Java.Lang.Object> objects)
+        public ArrayAdapter(Context context, int resource, System.Collections.IList objects) : this(context, resource, 0, objects)
+        {
+        }
+
+        public ArrayAdapter(Context context, int resource, Java.Lang.Object[] objects) : this(context, resource, 0, objects)
+        {
+        }
+
+        public ArrayAdapter(Context context, int resource, int textViewResourceId, Java.Lang.Object[] objects) : this(context, resource, textViewResourceId, (System.Collections.IList)objects)
+        {
+        }
+
+        // Strings become java.lang.String; other items are kept when they are Java objects.
+        public ArrayAdapter(Context context, int resource, int textViewResourceId, System.Collections.IList objects)
         {
             this.context = context;
             this.resource = resource;
             this.textViewResourceId = textViewResourceId;
-            this.objects = objects.ToList();
+            this.objects = objects.Cast<object>().Select(o => o as Java.Lang.Object ?? (o == null ? null : new Java.Lang.String(o.ToString()))).ToList();
         }
 
         public Context Context => context;

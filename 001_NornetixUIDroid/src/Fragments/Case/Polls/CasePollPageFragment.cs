@@ -2,6 +2,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
+using GalaSoft.MvvmLight.Helpers;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Polls;

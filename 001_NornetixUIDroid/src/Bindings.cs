@@ -28,6 +28,8 @@ namespace Nornetix.UI.Droid
 
         public void Add(IEnumerable<IBinding> bindings) => items.AddRange(bindings);
 
+        public void Add(params Binding[] bindings) => items.AddRange(bindings);
+
         public void Clear()
         {
             foreach (var item in items)

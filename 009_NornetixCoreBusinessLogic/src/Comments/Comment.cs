@@ -36,6 +36,8 @@ namespace Nornetix.Core.BusinessLogic.Comments
 
         public List<SocialMediaLink> SocialMediaLinks { get; set; }
 
+        public UserCommentInfo Info { get; set; }
+
         public string GetDateString()
         {
             // Comments not yet posted show no timestamp, so pending or failed ones render an empty
@@ -67,6 +69,7 @@ namespace Nornetix.Core.BusinessLogic.Comments
             Target = source.Target;
             Public = source.Public;
             Text = source.Text;
+            Info = source.Info;
         }
     }
 }

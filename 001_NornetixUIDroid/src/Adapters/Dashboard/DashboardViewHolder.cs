@@ -78,7 +78,7 @@ namespace Nornetix.UI.Droid.Adapters.Dashboard
             commentsViewHolder = new CommentViewHolder(view);
 
             // Impressions from this message view are reported as coming from the comment list.
-            commentsViewHolder.MessageView.ImpressionLocation = TargetLocationTypeEnum.CommentList;
+            commentsViewHolder.MessageView.ImpressionLocation = TargetLocationTypeEnum.Comment;
 
             InitViews(view);
             InitEvidence(view);
@@ -127,7 +127,7 @@ namespace Nornetix.UI.Droid.Adapters.Dashboard
                 ShowImages(Enumerable.Empty<string>());
                 UpdateHeaderColor(model.Evidence.Speciality?.Id);
             }
-            else if (model.Target.Type == ItemType.MedicalCase)
+            else if (model.Target.Type == ItemType.Case)
             {
                 caseViewHolder.UpdateData(model.Case);
                 UpdateHeader(model.Case.Diagnosis, Resource.Drawable.mb_explanation);
@@ -220,7 +220,7 @@ else if (activityModel.Target.Type == ItemType.Evidence)
 {
     navigationService!.ShowArticle(activityModel.Evidence);
 }
-else if (activityModel.Target.Type == ItemType.MedicalCase)
+else if (activityModel.Target.Type == ItemType.Case)
 {
 }
 else if (activityModel.Target.Type == ItemType.Video)

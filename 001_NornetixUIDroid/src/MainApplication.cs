@@ -12,6 +12,7 @@ using Nornetix.Core.Infrastructure.ApplicationInfo;
 using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Services;
+using Nornetix.Core.Presentation.Media;
 using Nornetix.CrossCutting;
 using Nornetix.Inject;
 using Nornetix.UI.Droid.Analytics;
@@ -52,6 +53,7 @@ namespace Nornetix.UI.Droid
                 container.RegisterInstance<IEngine>(new CompositeEngine(new FirebaseEngine()));
                 container.RegisterSingleton<IOfflineContentDownloadManager, OfflineContentDownloadManager>();
                 container.RegisterSingleton<IRemoteDocuments, RemoteDocuments>();
+                container.RegisterSingleton<IMediaPlayer, Features.Media.MediaPlayer>();
             });
             ViewModelFactory.Init(ObjectFactory.Instance);
 

@@ -1,5 +1,6 @@
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Files;
 using Nornetix.Core.Presentation.Messages.Chat.PlatformBinaries;
+using SkiaSharp;
 
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.ObservablePickerControls
 {
@@ -15,5 +16,10 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.ObservablePick
         }
 
         public string Value { get; }
+
+        /// <summary>
+        /// Decodes the image file at the path.
+        /// </summary>
+        public SKBitmap ToSKBitmap() => SKBitmap.Decode(Value);
     }
 }

@@ -34,7 +34,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls
         {
             public ListOfAll(Context context, PollDetailsViewModel viewModel, CompositeDisposable subscriptions) : base(context)
             {
-                var question = new QuestionView(context: context, styleOverride: null)
+                var question = new QuestionView(context: context, customStyle: null)
                    .BindWith(viewModel: viewModel, subscriptions: subscriptions)
                    .AddInto(this, x =>
                    {
@@ -49,9 +49,9 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls
                 var options = new VerticalStackView(context)
                 {
                     Spacing = 16.Dp()
-                }.BindWith(collection: viewModel.Options,
-                       bind: (vm, s) => new OptionWithEvidencesView(context: context, viewModel: vm, subscriptions: s),
-                       subscriptions: subscriptions)
+                }.BindWith(viewModel.Options,
+                       (vm, s) => new OptionWithEvidencesView(context: context, viewModel: vm, subscriptions: s),
+                       subscriptions)
                    .AddInto(this, x =>
                    {
                        return x.WidthOfParent()
@@ -80,7 +80,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls
                    {
                        var searchDialog = new LifeSearchDialog<RelatedQuestionViewModel>(context: context, themeResId: Resource.Style.DarkTheme, reactiveSearch: viewModel.QuestionSearch);
                        searchDialog.Show();
-                   }).InScopeOf(subscriptions: subscriptions);
+                   }).InScopeOf(subscriptions);
 
                 // The id is set once at construction and is not observed, so later changes to
                 // viewModel.Id are not shown.
@@ -140,19 +140,19 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls
                     {
                         metrix.SetAvailable(isAvailable: hasSummary);
                     })
-                    .InScopeOf(subscriptions: subscriptions);
+                    .InScopeOf(subscriptions);
 
                     viewModel.ScoreFor.Subscribe(onNext: scoreFor =>
                     {
                         metrix.ValueFor.Text = scoreFor.ToString();
                     })
-                    .InScopeOf(subscriptions: subscriptions);
+                    .InScopeOf(subscriptions);
 
                     viewModel.ScoreAgainst.Subscribe(onNext: scoreAgainst =>
                     {
                         metrix.ValueAgainst.Text = scoreAgainst.ToString();
                     })
-                    .InScopeOf(subscriptions: subscriptions);
+                    .InScopeOf(subscriptions);
 
                     // Tapping the score preview toggles the evidence panel. Any state other than Gone
                     // counts as shown, so Invisible would also collapse to Gone.
@@ -167,7 +167,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls
                             referencePanel.Visibility = ViewStates.Gone;
                         }
                     })
-                    .InScopeOf(subscriptions: subscriptions);
+                    .InScopeOf(subscriptions);
                 }
 
                 public class EFootprintPreviewView : FrameLayout
@@ -217,7 +217,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls
 
                         Items = new List<View>
                         {
-                            new IconWithTitleButtonView(context: context, alignment: Alignment.Center).Make(evidenceFor =>
+                            new IconWithTitleButtonView(context: context, contentAlignment: Alignment.Center).Make(evidenceFor =>
                             {
                                 evidenceFor.ApplyStyle(PollStyle.Default.For);
                                 evidenceFor.Title.Text = "ADD EVIDENCE FOR";
@@ -235,12 +235,12 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls
                                        .SelectMany(x => x.Item2)
                                        .ObserveOnMainThread()
                                        .Subscribe(onNext: viewModel.AttachEvidenceFor)
-                                       .InScopeOf(subscriptions: subscriptions)).InScopeOf(subscriptions: subscriptions);
+                                       .InScopeOf(subscriptions)).InScopeOf(subscriptions);
                             }).WithFrame(x =>
                             {
                                 return x.WidthOfParent().Height(40.Dp());
                             }),
-                            new IconWithTitleButtonView(context: context, alignment: Alignment.Center).Make(evidenceAgainst =>
+                            new IconWithTitleButtonView(context: context, contentAlignment: Alignment.Center).Make(evidenceAgainst =>
                             {
                                 evidenceAgainst.ApplyStyle(PollStyle.Default.Against);
                                 evidenceAgainst.Title.Text = "ADD EVIDENCE AGAINST";
@@ -254,31 +254,31 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls
                                        .Where(x => x.Item1)
                                        .SelectMany(x => x.Item2)
                                        .ObserveOnMainThread()
-                                       .Subscribe(onNext: viewModel.AttachEvidenceFor)
-                                       .InScopeOf(subscriptions: subscriptions))
-                                   .InScopeOf(subscriptions: subscriptions);
+                                       .Subscribe(onNext: viewModel.AttachEvidenceAgainst)
+                                       .InScopeOf(subscriptions))
+                                   .InScopeOf(subscriptions);
                             }).WithFrame(x =>
                             {
                                 return x.WidthOfParent().Height(40.Dp());
                             }),
-                            new IconWithTitleButtonView(context: context, alignment: Alignment.Center).Make(videoFor =>
+                            new IconWithTitleButtonView(context: context, contentAlignment: Alignment.Center).Make(videoFor =>
                             {
                                 videoFor.ApplyStyle(PollStyle.Default.For);
                                 videoFor.Title.Text = "ADD VIDEO FOR";
                                 videoFor.Icon.SetImageResource(Resource.Drawable.ic_play_arrow);
                                 // The video buttons hand navigation to view model commands instead of
                                 // opening a dialog here.
-                                videoFor.ObserveClick().ExecuteWhenRaised(command: viewModel.NavigateToSelectVideoFor).InScopeOf(subscriptions: subscriptions);
+                                videoFor.ObserveClick().ExecuteWhenRaised(viewModel.NavigateToSelectVideoFor).InScopeOf(subscriptions);
                             }).WithFrame(x =>
                             {
                                 return x.WidthOfParent().Height(40.Dp());
                             }),
-                            new IconWithTitleButtonView(context: context, alignment: Alignment.Center).Make(modify: videoAgainst =>
+                            new IconWithTitleButtonView(context: context, contentAlignment: Alignment.Center).Make(modify: videoAgainst =>
                             {
                                 videoAgainst.ApplyStyle(PollStyle.Default.Against);
                                 videoAgainst.Title.Text = "ADD VIDEO AGAINST";
                                 videoAgainst.Icon.SetImageResource(Resource.Drawable.ic_play_arrow);
-                                videoAgainst.ObserveClick().ExecuteWhenRaised(command: viewModel.NavigateToSelectVideoAgainst).InScopeOf(subscriptions: subscriptions);
+                                videoAgainst.ObserveClick().ExecuteWhenRaised(viewModel.NavigateToSelectVideoAgainst).InScopeOf(subscriptions);
                             }).WithFrame(x =>
                             {
                                 return x.WidthOfParent().Height(40.Dp());

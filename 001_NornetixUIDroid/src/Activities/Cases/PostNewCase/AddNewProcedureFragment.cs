@@ -19,14 +19,12 @@ using static Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles.StyleExtensio
 using static Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts.LinearLayoutExtensions;
 using static Nornetix.UI.Droid.Helpers.DevicePointExtensions;
 using Nornetix.Core.Infrastructure.Localization;
-using PointF = Nornetix.Core.Presentation.Common.PointF;
 using System;
 using AndroidX.Core.Content;
 using Nornetix.Core.Presentation.Common;
 using System.Reactive.Linq;
 using System.Reactive.Disposables;
 using static Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.AppCompatButtonExtensions;
-using static Nornetix.UI.Droid.Graphics.Image;
 
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
 {

@@ -29,6 +29,26 @@ namespace AndroidX.ConstraintLayout.Widget
         {
         }
 
+        /// <summary>
+        /// The child with the id, or null.
+        /// </summary>
+        public View GetViewById(int id)
+        {
+            for (var i = 0; i < ChildCount; i++)
+            {
+                if (GetChildAt(i).Id == id)
+                    return GetChildAt(i);
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// The solver's widget of a child: its measured width, and the width it is given.
+        /// </summary>
+        public AndroidX.ConstraintLayout.Core.Widgets.ConstraintWidget GetViewWidget(View view) =>
+            view == null ? null : new AndroidX.ConstraintLayout.Core.Widgets.ConstraintWidget(view);
+
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
 
         public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);

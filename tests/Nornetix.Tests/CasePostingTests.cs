@@ -19,6 +19,7 @@ using Nornetix.CrossCutting;
 using System.Reactive.Disposables;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.DatePickerControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.EditTextControls;
 using Xunit;
 using Nothing = Nornetix.Tests.CompositionRootTests.Nothing;
@@ -129,6 +130,27 @@ public class CasePostingTests : IDisposable
         subscriptions.Dispose();
         input.Text = "Sprain";
         Assert.Equal("Fracture", patient.Diagnosis.CurrentValue);
+    }
+
+    [Fact]
+    public void DropDownBoard_PickTakesEffectOnDone_CancelKeepsTheFieldsValue()
+    {
+        var privacy = NewScreen().Post.PrivacySetting;
+        var before = privacy.CurrentValue;
+        var other = privacy.DataSource.Items.First(x => x != before);
+        var board = new SingleSelectBoard<PrivacyLevel>(Android.App.Application.Context, privacy, new CompositeDisposable());
+        new ViewDialogFragment(board);
+        var toolbar = (KeyboardToolbar)board.GetChildAt(0);
+        var choices = (SelectionView<PrivacyLevel>)((Android.Views.ViewGroup)board.GetChildAt(1)).GetChildAt(0);
+        var otherRow = choices.GetChildAt(Array.IndexOf(privacy.DataSource.Items, other));
+
+        otherRow.PerformClick();
+        toolbar.Cancel.PerformClick();
+        Assert.Equal(before, privacy.CurrentValue);
+
+        otherRow.PerformClick();
+        toolbar.Done.PerformClick();
+        Assert.Equal(other, privacy.CurrentValue);
     }
 
     [Fact]

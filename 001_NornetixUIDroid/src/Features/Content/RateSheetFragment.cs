@@ -1,9 +1,7 @@
 using Nornetix.Core.Presentation.Content;
-using Nornetix.UI.Droid.Common;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Framework;
 using Nornetix.UI.Droid.Helpers;
-using Nornetix.UI.Droid.Navigation;
 using Nornetix.Core.Presentation.Common;
 using Google.Android.Material.BottomSheet;
 using Google.Android.Material.ProgressIndicator;
@@ -102,7 +100,7 @@ namespace Nornetix.UI.Droid.Features.Content
                     this.SetBinding(() => ViewModel.Confirm.IsRunning).WhenSourceChanges(IsRunning_Changed),
                 });
 
-                Bindings.Add(BindingExtensions.SetCommandEx(ConfirmButton, ViewModel.Confirm));
+                Bindings.Add(Nornetix.Shared.Helpers.BindingExtensions.SetCommandEx(ConfirmButton, ViewModel.Confirm));
             }
 
             private void IsRunning_Changed()

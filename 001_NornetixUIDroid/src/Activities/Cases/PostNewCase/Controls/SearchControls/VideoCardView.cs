@@ -4,6 +4,7 @@ using AndroidX.RecyclerView.Widget;
 using Nornetix.Core.Data.Cases.PostNewCase;
 using Nornetix.Core.Data.Videos;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.SearchControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Adapters;
 using Nornetix.UI.Droid.Adapters.Video;
@@ -11,7 +12,7 @@ using System.ComponentModel;
 using System.Reactive.Subjects;
 using Container = Nornetix.CrossCutting.ObjectFactory;
 
-namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.SearchControls
+namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls
 {
     /// <summary>
     /// Wraps the catalogue video card layout and its view holder so the card can be placed as a

@@ -31,5 +31,14 @@ namespace Nornetix.UI.Droid.Helpers
         {
             Glide.With(imageView.Context).Load(url).Fallback(defaultResourceId).Error(defaultResourceId).Into(imageView);
         }
+
+        /// <summary>
+        /// Cancels the load still pending for the view, so a late picture does not land on a
+        /// reused row.
+        /// </summary>
+        public static void CancelImageDisplayTask(this ImageView imageView)
+        {
+            Glide.With(imageView.Context).Clear(imageView);
+        }
     }
 }

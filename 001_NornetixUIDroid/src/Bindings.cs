@@ -30,8 +30,6 @@ namespace Nornetix.UI.Droid
 
         public void Add(params Binding[] bindings) => items.AddRange(bindings);
 
-        public void Add(params IBinding[] bindings) => items.AddRange(bindings);
-
         public void Clear()
         {
             foreach (var item in items)

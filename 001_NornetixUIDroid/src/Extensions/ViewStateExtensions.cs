@@ -31,20 +31,6 @@ namespace Nornetix.UI.Droid.Extensions
             view.Visibility = visible ? ViewStates.Visible : ViewStates.Gone;
         }
 
-        /// <summary>
-        /// Wraps the view in a relative layout filling its parent, which can host a busy indicator
-        /// over it.
-        /// </summary>
-        public static RelativeLayout MakeRelative(this View view)
-        {
-            var layout = new RelativeLayout(view.Context)
-            {
-                LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent)
-            };
-            layout.AddView(view, new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
-            return layout;
-        }
-
         public static void SetBusy(this View view, bool busy)
         {
             if (busy)

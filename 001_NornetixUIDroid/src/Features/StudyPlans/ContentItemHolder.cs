@@ -5,6 +5,7 @@ using Android.Widget;
 using AndroidSwipeLayout;
 using AndroidX.Core.Content;
 using AndroidX.RecyclerView.Widget;
+using Nornetix.UI.Droid.Controls.PassPeak;
 using Nornetix.UI.Droid.Controls.ProgressIndicator;
 using Nornetix.UI.Droid.Framework.Recycling;
 using Nornetix.UI.Droid.Helpers;

@@ -9,6 +9,7 @@ using AndroidSwipeLayout;
 using AndroidX.RecyclerView.Widget;
 using Nornetix.Core.Presentation.Mastery;
 using Nornetix.Core.Presentation.StudyPlans;
+using Nornetix.UI.Droid.Controls.PassPeak;
 using Nornetix.UI.Droid.Controls.ProgressIndicator;
 using Nornetix.UI.Droid.Framework.Recycling;
 using Math = System.Math;

@@ -45,7 +45,7 @@ namespace Nornetix.UI.Droid.Helpers.Chart
         private static INavigationService NavigationService =>
             navigationService ??= ObjectFactory.Instance.Get<INavigationService>();
 
-        public static void DrawChart(PlotView view, BubbleChart viewModel, bool showBlueAnnotation,
+        public static void DrawChart(this PlotView view, BubbleChart viewModel, bool showBlueAnnotation = false,
             bool isAgainstForButtonsNeeded = false)
         {
             // Posting defers model creation until the view is attached and laid out, and keeps the

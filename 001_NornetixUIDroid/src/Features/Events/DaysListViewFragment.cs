@@ -22,11 +22,11 @@ namespace Nornetix.UI.Droid.Features.Events
             // The field is assigned here because the subscription below passes banner.SetEvent.
             this.SetHeader(this.banner = new TopBannerView(Context));
 
-            // fireWhenSubscribed pushes the current event at once, so the banner is filled on
+            // observeInitialValue pushes the current event at once, so the banner is filled on
             // first show and not only after the event next changes; the subscription ends with
             // ViewScope.
             ViewModel
-                .ObserveProperty(m => m.Event, fireWhenSubscribed: true)
+                .ObserveProperty(m => m.Event, observeInitialValue: true)
                 .Subscribe(banner.SetEvent)
                 .InScopeOf(ViewScope);
         }

@@ -1,5 +1,5 @@
 // Stand-in of Android for this project: android.animation.LayoutTransition, the animations of a
-// ViewGroup's changes (none run here), and its listener.
+// ViewGroup's changes (none run here), its listener and the kinds of change.
 using Android.Views;
 
 namespace Android.Animation
@@ -18,11 +18,11 @@ namespace Android.Animation
 
         public void RemoveTransitionListener(ITransitionListener listener) => listeners.Remove(listener);
 
-        public void EnableTransitionType(int transitionType)
+        public void EnableTransitionType(LayoutTransitionType transitionType)
         {
         }
 
-        public void DisableTransitionType(int transitionType)
+        public void DisableTransitionType(LayoutTransitionType transitionType)
         {
         }
 
@@ -32,9 +32,18 @@ namespace Android.Animation
 
         public interface ITransitionListener : Android.Runtime.IJavaObject
         {
-            void StartTransition(LayoutTransition transition, ViewGroup container, View view, int transitionType);
+            void StartTransition(LayoutTransition transition, ViewGroup container, View view, LayoutTransitionType transitionType);
 
-            void EndTransition(LayoutTransition transition, ViewGroup container, View view, int transitionType);
+            void EndTransition(LayoutTransition transition, ViewGroup container, View view, LayoutTransitionType transitionType);
         }
+    }
+
+    public enum LayoutTransitionType
+    {
+        ChangeAppearing = 0,
+        ChangeDisappearing = 1,
+        Appearing = 2,
+        Disappearing = 3,
+        Changing = 4
     }
 }

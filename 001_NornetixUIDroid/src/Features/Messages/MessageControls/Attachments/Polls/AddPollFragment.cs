@@ -16,11 +16,11 @@ namespace Nornetix.UI.Droid.Features.Messages.MessageControls.Attachments.Polls;
 /// directly.
 /// </summary>
 [NavigatableFragment(
-    typeof(Core.Presentation.Messages.Chat.Reply.AddPollViewModel),
+    typeof(Core.Presentation.Cases.PostNewCase.AddPollViewModel),
     HostInActivity = true
 )]
 [KeepModelAlive]
-public class AddPollFragment : ReactiveFragment<Core.Presentation.Messages.Chat.Reply.AddPollViewModel>, INavigationItemHost
+public class AddPollFragment : ReactiveFragment<Core.Presentation.Cases.PostNewCase.AddPollViewModel>, INavigationItemHost
 {
     public NavigationItem NavigationItem { get; } = new();
     

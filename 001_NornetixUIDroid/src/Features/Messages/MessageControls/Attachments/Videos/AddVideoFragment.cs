@@ -4,6 +4,7 @@ using Android.Views;
 using AndroidX.AppCompat.Widget;
 using Nornetix.Core.Data.Cases.PostNewCase;
 using Nornetix.Core.Data.Videos;
+using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Files;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;

@@ -24,7 +24,7 @@ public class CaseCardView : FrameLayout
         CaseBrief item,
         CompositeDisposable subscriptions) : base(context)
     {
-        var layoutId = Resource.Layout.CaseItemView;
+        var layoutId = Resource.Layout.cell_case_item;
         
         // Inflated with attachToRoot false so it can be added afterwards with the width and height
         // rules below.
@@ -42,7 +42,7 @@ public class CaseCardView : FrameLayout
     public CaseCardView(
         [NotNull] Context context) : base(context)
     {
-        var layoutId = Resource.Layout.CaseItemView;
+        var layoutId = Resource.Layout.cell_case_item;
         
         view = LayoutInflater.From(context)!.Inflate(layoutId, this, false)!;
         vh.Initialize(view);

@@ -4,6 +4,7 @@ using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using Nornetix.CrossCutting.Text;
 using Nornetix.Core.Data.Sponsors;
+using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Sponsors;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments.Base;

@@ -313,7 +313,7 @@ namespace Nornetix.UI.Droid.Features.Sponsors
 
                     var result = new SpannableStringBuilder(text);
 
-                    var entries = text.Parse();
+                    var entries = FormatStringParser.Parse(text);
                     var entry = entries[0];
 
                     result.SetSpan(new StyleSpan(Android.Graphics.TypefaceStyle.Bold), entry.StartIndex, entry.StartIndex + entry.Length, SpanTypes.InclusiveExclusive);

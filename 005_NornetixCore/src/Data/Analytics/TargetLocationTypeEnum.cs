@@ -29,5 +29,6 @@ namespace Nornetix.Core.Data.Analytics
         PodcastPage,
         VideoPage,
         CasePage,
+        SponsorDetailsCompanyRepresentativeList,
     }
 }

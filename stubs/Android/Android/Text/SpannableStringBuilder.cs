@@ -60,9 +60,11 @@ namespace Android.Text
 
         public IEditable Insert(int where, ICharSequence text) => Replace(where, where, text);
 
-        public IEditable Insert(int where, string text) => Replace(where, where, new Java.Lang.String(text));
+        public IEditable Insert(int where, string text) => Replace(where, where, (ICharSequence)new Java.Lang.String(text));
 
-        public IEditable Delete(int st, int en) => Replace(st, en, new Java.Lang.String(string.Empty));
+        public IEditable Delete(int st, int en) => Replace(st, en, (ICharSequence)new Java.Lang.String(string.Empty));
+
+        public IEditable Replace(int st, int en, string text) => Replace(st, en, (ICharSequence)new Java.Lang.String(text ?? string.Empty));
 
         public IEditable Replace(int st, int en, ICharSequence text)
         {

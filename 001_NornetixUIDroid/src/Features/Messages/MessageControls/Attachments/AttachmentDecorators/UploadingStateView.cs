@@ -132,7 +132,7 @@ namespace Nornetix.UI.Droid.Features.Messages.MessageControls.Attachments.Attach
             {
                 switch (e)
                 {
-                    case UploadingState.Uploading:
+                    case UploadingState.InProgress:
                     {
                         loader.Visibility = ViewStates.Visible;
                         error.Visibility = ViewStates.Gone;
@@ -140,7 +140,7 @@ namespace Nornetix.UI.Droid.Features.Messages.MessageControls.Attachments.Attach
                         break;
                     }
 
-                    case UploadingState.Uploaded:
+                    case UploadingState.Done:
                     {
                         loader.Visibility = ViewStates.Gone;
                         error.Visibility = ViewStates.Gone;
@@ -148,7 +148,7 @@ namespace Nornetix.UI.Droid.Features.Messages.MessageControls.Attachments.Attach
                         break;
                     }
 
-                    case UploadingState.Failed:
+                    case UploadingState.Error:
                     {
                         loader.Visibility = ViewStates.Gone;
                         error.Visibility = ViewStates.Visible;
@@ -156,7 +156,7 @@ namespace Nornetix.UI.Droid.Features.Messages.MessageControls.Attachments.Attach
                         break;
                     }
 
-                    case UploadingState.Empty:
+                    case UploadingState.Idle:
                     {
                         loader.Visibility = ViewStates.Gone;
                         error.Visibility = ViewStates.Gone;

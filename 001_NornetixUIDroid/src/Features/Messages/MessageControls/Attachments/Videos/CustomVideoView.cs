@@ -2,6 +2,7 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.Widget;
+using Nornetix.Core.Data.Messages;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Files;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 using Nornetix.Core.Presentation.Messages.Chat.Reply;

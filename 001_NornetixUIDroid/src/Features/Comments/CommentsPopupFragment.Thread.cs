@@ -4,10 +4,12 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Framework.Recycling;
+using Nornetix.UI.Droid.Helpers;
 
 namespace Nornetix.UI.Droid.Features.Comments;
 

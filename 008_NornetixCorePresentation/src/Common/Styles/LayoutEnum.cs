@@ -12,7 +12,8 @@ namespace Nornetix.Core.Presentation.Common.Styles
         Center,
         Right,
         Stretch,
-        LeadingToTrailing
+        LeadingToTrailing,
+        RightVertical
     }
 
     public enum FontFamily

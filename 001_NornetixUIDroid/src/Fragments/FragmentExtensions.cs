@@ -19,5 +19,38 @@ namespace Nornetix.UI.Droid.Fragments
         {
             fragmentManager.BeginTransaction().Remove(fragment).Commit();
         }
+
+        /// <summary>
+        /// Puts a new fragment of the given type into the container and returns it; after
+        /// recreation the manager has restored the fragment there, and that one is returned.
+        /// </summary>
+        public static TFragment SetFragment<TFragment>(this FragmentManager fragmentManager, int containerId, bool addToBackStack = false)
+            where TFragment : Fragment, new()
+        {
+            if (fragmentManager.FindFragmentById(containerId) is TFragment existing)
+            {
+                return existing;
+            }
+
+            var fragment = new TFragment();
+            var transaction = fragmentManager.BeginTransaction().Replace(containerId, fragment);
+            if (addToBackStack)
+            {
+                transaction.AddToBackStack(null);
+            }
+
+            transaction.Commit();
+            return fragment;
+        }
+
+        /// <summary>
+        /// The fragment's own view model helper creates its <typeparamref name="TViewModel"/>.
+        /// </summary>
+        public static TFragment SetFragment<TFragment, TViewModel>(this FragmentManager fragmentManager, int containerId)
+            where TFragment : Fragment, IViewModelHost<TViewModel>, new()
+            where TViewModel : Core.Presentation.ViewModel
+        {
+            return fragmentManager.SetFragment<TFragment>(containerId);
+        }
     }
 }

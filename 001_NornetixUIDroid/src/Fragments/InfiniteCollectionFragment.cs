@@ -91,7 +91,7 @@ namespace Nornetix.UI.Droid.Fragments
                     context: Context,
                     orientation: DividerItemDecoration.Vertical,
                     color: dividerColor,
-                    height: dividerHeight));
+                    thickness: dividerHeight));
 
             refreshLayout = new SwipeRefreshLayout(Context)
             {

@@ -3,6 +3,7 @@ using Android.OS;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using Nornetix.Core.Presentation.Maps;
+using Nornetix.Core.Presentation.Common;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Maps;
 

@@ -174,7 +174,7 @@ namespace Nornetix.UI.Droid.Adapters.PASS.Skillmaster
                 var viewHolder = (MapChapterViewHolder) holder;
                 var data = (MapChapterEntry) node.Data;
                 viewHolder.Title.Text = data.Title;
-                viewHolder.SetExpanded(data.Expanded, animate: false);
+                viewHolder.SetExpanded(data.Expanded, animated: false);
 
                 Bind(viewHolder.PatientCare, data);
                 Bind(viewHolder.PatientCarePreview, data);

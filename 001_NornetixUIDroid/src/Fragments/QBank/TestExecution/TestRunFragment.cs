@@ -11,6 +11,7 @@ using Nornetix.UI.Droid.Framework.Widget;
 using Nornetix.Core.Presentation.QBank.TestExecution;
 using Nornetix.UI.Droid.Extensions;
 using AndroidX.ViewPager2.Widget;
+using Nornetix.Core.Presentation;
 
 namespace Nornetix.UI.Droid.Fragments.QBank.TestExecution
 {
@@ -28,7 +29,7 @@ namespace Nornetix.UI.Droid.Fragments.QBank.TestExecution
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            var view = inflater.Inflate(Resource.Layout.fragment_test_run, container, attachToContainer: false);
+            var view = inflater.Inflate(Resource.Layout.fragment_test_run, container, false);
 
             titleView = new TitleView(Context);
             content = (ViewGroup)view;
@@ -97,7 +98,7 @@ namespace Nornetix.UI.Droid.Fragments.QBank.TestExecution
 
             // Jumps without animation to the resolved page, such as the last seen question, so the
             // pages in between are not scrolled through.
-            pager.SetCurrentItem(ViewModel.CurrentPage, animate: false);
+            pager.SetCurrentItem(ViewModel.CurrentPage, false);
 
             if (!ViewModel.Test.AllowedToSeeQuestions())
             {

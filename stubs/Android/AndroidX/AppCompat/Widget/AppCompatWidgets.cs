@@ -128,6 +128,8 @@ namespace AndroidX.AppCompat.Widget
         protected AppCompatRadioButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
+
+        public Android.Content.Res.ColorStateList SupportButtonTintList { get; set; }
     }
 
     public class SwitchCompat : CompoundButton

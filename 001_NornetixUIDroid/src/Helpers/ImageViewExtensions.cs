@@ -31,5 +31,13 @@ namespace Nornetix.UI.Droid.Helpers
         {
             Glide.With(imageView.Context).Load(url).Fallback(defaultResourceId).Error(defaultResourceId).Into(imageView);
         }
+
+        /// <summary>
+        /// A user's photo; without one, the person placeholder.
+        /// </summary>
+        public static void DisplayUserAvatar(this ImageView imageView, string url)
+        {
+            imageView.SetImageBitmapFromUrlOrDefault(url, Resource.Drawable.ic_person_placeholder);
+        }
     }
 }

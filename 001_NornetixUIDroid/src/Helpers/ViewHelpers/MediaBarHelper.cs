@@ -28,7 +28,7 @@ namespace Nornetix.UI.Droid.Helpers.ViewHelpers
 		public MediaBarHelper(View mediaBar, QuestionViewModel questionViewModel)
 		{
 			this.mediaBar = mediaBar;
-			this.mediaBar.SetBackgroundColor(Color.ParseColor(UITheme.ColorSchema.ToolBarBackground));
+			this.mediaBar.SetBackgroundColor(Color.ParseColor(Core.Presentation.Common.UITheme.ColorSchema.ToolBarBackground));
 			this.questionViewModel = questionViewModel;
 
 		}

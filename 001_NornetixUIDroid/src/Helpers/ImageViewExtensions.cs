@@ -40,5 +40,13 @@ namespace Nornetix.UI.Droid.Helpers
         {
             Glide.With(imageView.Context).Clear(imageView);
         }
+
+        /// <summary>
+        /// A user's photo; without one, the person placeholder.
+        /// </summary>
+        public static void DisplayUserAvatar(this ImageView imageView, string url)
+        {
+            imageView.SetImageBitmapFromUrlOrDefault(url, Resource.Drawable.ic_person_placeholder);
+        }
     }
 }

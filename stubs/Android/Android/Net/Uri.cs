@@ -1,8 +1,12 @@
 // Stand-in of Android for this project: android.net.Uri, an immutable URI string and its parts.
 namespace Android.Net
 {
-    public abstract class Uri : Java.Lang.Object
+    public abstract class Uri : Java.Lang.Object, Android.OS.IParcelable
     {
+        public int DescribeContents() => 0;
+
+        public void WriteToParcel(Android.OS.Parcel dest, Android.OS.ParcelableWriteFlags flags) => dest.WriteParcelable(this, flags);
+
         public static Uri Empty { get; } = Parse(string.Empty);
 
         public static Uri Parse(string uriString) => new StringUri(uriString ?? throw new ArgumentNullException(nameof(uriString)));

@@ -84,5 +84,13 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls
         {
             view.SetPadding(view.PaddingLeft, view.PaddingTop, right, view.PaddingBottom);
         }
+
+        /// <summary>
+        /// Sets the bottom padding, keeping the other three.
+        /// </summary>
+        public static void SetPaddingBottom(this View view, int bottom)
+        {
+            view.SetPadding(view.PaddingLeft, view.PaddingTop, view.PaddingRight, bottom);
+        }
     }
 }

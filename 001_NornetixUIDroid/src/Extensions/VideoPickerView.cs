@@ -20,6 +20,7 @@ using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 using Nornetix.Core.Presentation.Common.Styles;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Utils;
 using Nornetix.UI.Droid.Helpers;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
 using Environment = Android.OS.Environment;
@@ -102,7 +103,7 @@ namespace Nornetix.UI.Droid.Extensions
 			{
 				Visibility = ViewStates.Gone
 			};
-			cancel.SetColorFilter(CaseColors.Silver.AndroidColor());
+			cancel.SetColorFilter(ColorGuide.Silver.AndroidColor());
 			cancel.SetImageResource(Resource.Drawable.close_x_day);
 			cancel.SetScaleType(ImageView.ScaleType.Center);
 			cancel.AddInto(this, x => x.Width(32.Dp()).Height(32.Dp()).AtRightOfParent().AtTopOfParent());

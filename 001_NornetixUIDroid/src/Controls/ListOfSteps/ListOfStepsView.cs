@@ -50,7 +50,7 @@ namespace Nornetix.UI.Droid.Controls.ListOfSteps
             Initialize(context, vm, subscriptions, style, cellWidth);
         }
 
-        public int EstimatedHeight => CellHeight.Dp().Px;
+        public DevicePoint EstimatedHeight => CellHeight.Dp();
 
         public void Initialize(Context context, IListOfStepsViewModel<T> vm, CompositeDisposable subscriptions,
             ListOfStepStyle style = null, float cellWidth = 87f)

@@ -5,12 +5,15 @@ using AndroidX.AppCompat.Widget;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Common.Styles;
+using Nornetix.Core.Presentation.Extensions;
+using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.ObservablePickerControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.TabControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts.CompositeLayoutControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Utils;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Helpers;
 
@@ -30,7 +33,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
             var activity = (AppCompatActivity)Activity;
             var host = (IReactiveActivity)Activity;
 
-            return new CompositeLayout(Context)
+            var layout = new CompositeLayout(Context)
             {
                 Items = new List<IComposition>
                 {
@@ -80,17 +83,17 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
                                 }),
                             }
                         }
-                        .Make(x => x.CurrentTab
-                            .Subscribe(index => ViewModel.SelectedSubtab = (AttachmentsViewModel.SubTab)index)
-                            .InScopeOf(Subscriptions))
+                        .As(out var tabs)
                     },
-                    new FullScreen
-                    {
-                        Item = new FullScreenBlockWithTitleLoadingView(Context)
-                            .ShowIfInProgress(ViewModel, Subscriptions)
-                    }
                 }
             };
+
+            // The selected tab decides whether Save uploads the image or the video.
+            tabs.CurrentTab
+                .Subscribe(index => ViewModel.SelectedSubtab = (AttachmentsViewModel.SubTab)index)
+                .InScopeOf(Subscriptions);
+
+            return layout;
         }
 
         private View Buttons() =>

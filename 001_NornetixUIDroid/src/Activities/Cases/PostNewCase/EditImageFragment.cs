@@ -114,7 +114,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
 																	bitmap
 																		.ToBitmap()
 																		.Save(path)
-																		.FailSafe()();
+																		.FailSafe().Invoke();
 																
 																	// The preview shows the edited bitmap right away,
 																	// without reloading from the saved file.

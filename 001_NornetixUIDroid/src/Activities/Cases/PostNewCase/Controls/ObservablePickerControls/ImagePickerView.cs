@@ -22,6 +22,7 @@ using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Messages.Chat.PlatformBinaries;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Extensions;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.VideoEditor.Utils;
 using Nornetix.UI.Droid.Extensions;
@@ -108,7 +109,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.ObservablePick
                                 .ToBitmap()
                                 .Save(pathForCroppedImage)
                                 .FailSafe()
-                                ();
+                                .Invoke();
                                 SetImage(pathForCroppedImage.Value);
                             })
                             .InScopeOf(subscriptions);
@@ -120,7 +121,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.ObservablePick
             {
                 Visibility = ViewStates.Gone
             };
-            cancel.SetColorFilter(CaseColors.Silver.AndroidColor());
+            cancel.SetColorFilter(ColorGuide.Silver.AndroidColor());
             cancel.SetImageResource(Resource.Drawable.close);
             cancel.SetScaleType(ImageView.ScaleType.Center);
             cancel.AddInto(this, x => x.Width(32.Dp()).Height(32.Dp()).AtRightOfParent().AtTopOfParent());

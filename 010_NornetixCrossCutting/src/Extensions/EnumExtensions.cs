@@ -28,5 +28,10 @@ namespace Nornetix.CrossCutting.Extensions
                 }
             }
         }
+
+        /// <summary>
+        /// The member's number as text (e.g. an impression's location).
+        /// </summary>
+        public static string IntStr(this Enum value) => Convert.ToInt64(value).ToString();
     }
 }

@@ -210,5 +210,17 @@ namespace Nornetix.Core.Presentation
         {
             return factory.Create<SpecialitySettingsViewModel>();
         }
+
+        /// <summary>
+        /// The user's completed SAE exams, as ShowCompletedSae opens them.
+        /// </summary>
+        public static CmeMyExamsViewModel CompletedSaeExams(this IViewModelFactory factory)
+        {
+            return factory.Create<CmeMyExamsViewModel>(new CmeMyExamsViewModel.Params
+            {
+                Title = Nornetix.Core.Infrastructure.Localization.Localizer.Localize("MenuCompletedSae"),
+                Active = false
+            });
+        }
     }
 }

@@ -48,7 +48,7 @@ namespace Nornetix.UI.Droid.Activities.Base
         protected override void LoadViewModel()
         {
             infiniteCollection.LoadMore.Done += LoadMore_Done;
-            infiniteCollection.LoadMore.ExecuteIfNotRunning(throwIfCancellationRequested: false);
+            infiniteCollection.LoadMore.ExecuteIfNotRunning(forwardErrors: false);
         }
 
         protected override BaseAdapter GetAdapter()
@@ -57,7 +57,7 @@ namespace Nornetix.UI.Droid.Activities.Base
 
         protected override void LoadMoreItems()
         {
-            this.infiniteCollection.LoadMore.ExecuteIfNotRunning(throwIfCancellationRequested: false);
+            this.infiniteCollection.LoadMore.ExecuteIfNotRunning(forwardErrors: false);
         }
 
         /// <summary>

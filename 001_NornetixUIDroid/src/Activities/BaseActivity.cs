@@ -19,6 +19,8 @@ namespace Nornetix.UI.Droid.Activities
         {
         }
 
+        protected Bindings Bindings { get; } = new Bindings();
+
         /// <summary>
         /// The screen's toolbar; null until CreateToolbar has run.
         /// </summary>

@@ -2,6 +2,7 @@ using System.Linq;
 using Android.Runtime;
 using AndroidX.Fragment.App;
 using Nornetix.Core.Presentation.Groups;
+using Nornetix.UI.Droid.Fragments.CME;
 
 namespace Nornetix.UI.Droid.Adapters.CME
 {

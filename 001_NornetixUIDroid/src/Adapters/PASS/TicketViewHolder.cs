@@ -81,7 +81,7 @@ namespace Nornetix.UI.Droid.Adapters.PASS
 
             // Any other ticket type leaves the skill or monthly fields as the previous bind left
             // them.
-            if (model.Type == TicketType.SkillMasterCert)
+            if (model.Type == TicketType.SkillEvaluation)
             {
                 SetSkillTicketFields(model.SkillTicket.Skill, model.SkillTicket.Procedure, model.SkillTicket.Level);
             }

@@ -46,7 +46,7 @@ namespace Nornetix.UI.Droid.Adapters.SiteSwitch
             description.SetTextColor(Color.ParseColor(model.Appearance.TipColor));
             // The check mark shows only for the session's current site; with no site, no row shows
             // it. Invisible keeps the row's layout steady.
-            selectedImage.Visibility = model.Id == Session.Site?.SiteId ? ViewStates.Visible : ViewStates.Invisible;
+            selectedImage.Visibility = model.Id == App.Session.Site?.SiteId ? ViewStates.Visible : ViewStates.Invisible;
 
             model.Appearance.ApplySiteNameAppearence(context, holderLayout);
 		}

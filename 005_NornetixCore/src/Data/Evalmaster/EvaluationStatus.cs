@@ -18,6 +18,7 @@ namespace Nornetix.Core.Data.Evalmaster
         Available = 11,
         Submitted = 12,
         Completed = 13,
-        InProgress = 14
+        InProgress = 14,
+        Missed = 15
     }
 }

@@ -19,6 +19,10 @@ namespace AndroidX.Fragment.App
 
         protected FragmentStatePagerAdapter(FragmentManager fm, int behavior) => fragmentManager = fm;
 
+        protected FragmentStatePagerAdapter(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
         public abstract Fragment GetItem(int position);
 
         public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
@@ -47,6 +51,10 @@ namespace AndroidX.Fragment.App
         }
 
         protected FragmentPagerAdapter(FragmentManager fm, int behavior) : base(fm, behavior)
+        {
+        }
+
+        protected FragmentPagerAdapter(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
 

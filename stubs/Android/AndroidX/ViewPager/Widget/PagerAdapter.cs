@@ -14,6 +14,14 @@ namespace AndroidX.ViewPager.Widget
 
         internal ViewPager Pager { get; set; }
 
+        protected PagerAdapter()
+        {
+        }
+
+        protected PagerAdapter(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
         public abstract int Count { get; }
 
         public abstract bool IsViewFromObject(View view, Java.Lang.Object @object);

@@ -74,7 +74,7 @@ namespace Nornetix.UI.Droid.Adapters.Evidence
             switch (model.ItemType)
             {
 
-                case EvidenceListItemEnum.Post:
+                case EvidenceListItemEnum.Evidence:
                     // The cast relies on ItemType matching the concrete class; a mismatch leaves
                     // post null and the next line throws.
                     var post = (model as PostItem);
@@ -111,19 +111,19 @@ namespace Nornetix.UI.Droid.Adapters.Evidence
 
                     switch (post.UserVoteState)
                     {
-                        case EvidenceUserVoteState.CanVote:
+                        case EvidenceUserVoteState.NotVote:
                             voteForButton.Visibility = ViewStates.Visible;
                             voteForButton.Text = Localizer.Localize("Vote");
                             break;
-                        case EvidenceUserVoteState.IsCase:
+                        case EvidenceUserVoteState.NotVoteHasCme:
                             voteForButton.Visibility = ViewStates.Visible;
                             voteForButton.Text = Labels.CaseVote;
                             break;
-                        case EvidenceUserVoteState.IsEfootprint:
+                        case EvidenceUserVoteState.VoteLessNeeded:
                             response.Visibility = ViewStates.Visible;
                             response.Text = Localizer.Localize("VotePending");
                             break;
-                        case EvidenceUserVoteState.EfootprtintWithValue:
+                        case EvidenceUserVoteState.VoteOk:
                             response.Visibility = ViewStates.Visible;
                             response.Text = string.Format("{0} {1}", post.Responses, Localizer.Localize("PostResponses"));
                             poollVallueTextView.Text = post.EFootPrintValueFor;
@@ -137,7 +137,7 @@ namespace Nornetix.UI.Droid.Adapters.Evidence
                     SetUpAsEvidenceIconTitle(post);
 
                     break;
-                case EvidenceListItemEnum.EFootprint:
+                case EvidenceListItemEnum.EFootPrint:
                     var footprint = (model as EFootprintItem);
                     title.Text = footprint.Name;
 
@@ -202,7 +202,7 @@ namespace Nornetix.UI.Droid.Adapters.Evidence
                 EvidenceIconTitle.Text = "CORE";
                 EvidenceIconTitle.SetBackgroundColor(Color.ParseColor("#AD26C1"));
             }
-            else if (post.EvidenceTypeId == EvidenceTypeEnum.IsTestedType)
+            else if (post.EvidenceTypeId == EvidenceTypeEnum.Tested)
             {
                 EvidenceIconTitle.Visibility = ViewStates.Visible;
                 EvidenceIconTitle.Text = "Tested";

@@ -25,7 +25,8 @@ public class EditTextMultilineWithDescriptionView : LinearLayout, IInputLayout
         FormItemStyle<LabelStyle> style,
         CompositeDisposable subscriptions,
         int minimumHeightDp = 250,
-        EditTextMultilineView input = null) : base(context)
+        EditTextMultilineView input = null,
+        int maxChars = 0) : base(context)
     {
         Orientation = Android.Widget.Orientation.Vertical;
 
@@ -33,10 +34,10 @@ public class EditTextMultilineWithDescriptionView : LinearLayout, IInputLayout
             .WithStyle(style)
             .AddInto(this, x => x.WidthOfParent().HeightOfSelf());
 
-        // A caller-supplied input takes precedence, and minimumHeightDp applies only when none is
-        // given. TitleAsPlaceholder is removed because the description view already shows the
+        // A caller-supplied input takes precedence, and minimumHeightDp and maxChars apply only when
+        // none is given. TitleAsPlaceholder is removed because the description view already shows the
         // title.
-        Input = (input ?? new EditTextMultilineView(context, minimumHeightDp: minimumHeightDp))
+        Input = (input ?? new EditTextMultilineView(context, maxLength: maxChars, minimumHeightDp: minimumHeightDp))
                 .WithStyle(style)
                 .BehaviorFor(vm)
                 .Without<TitleAsPlaceholder>()

@@ -6,6 +6,7 @@ using Android.Content;
 using Android.Views;
 using AndroidX.AppCompat.Widget;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 using Nornetix.Core.Presentation.Common.Styles;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
@@ -64,6 +65,18 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.ObservablePick
             viewModel.Enabled
                 .Subscribe(enabled => camera.Enabled = gallery.Enabled = files.Enabled = enabled)
                 .InScopeOf(subscriptions);
+            return this;
+        }
+
+        /// <summary>
+        /// The picker's background and one look for each of its three links.
+        /// </summary>
+        public PickerView WithStyle(PickerV2Style style)
+        {
+            this.ApplyStyle(style);
+            camera.ApplyStyle(style.Camera);
+            gallery.ApplyStyle(style.Gallery);
+            files.ApplyStyle(style.Files);
             return this;
         }
 

@@ -5,6 +5,7 @@ using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 using Nornetix.Core.Presentation.Common.Styles;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.EditTextControls;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.ObservablePickerControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.TabControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
@@ -55,7 +56,7 @@ public class AddVideoReferenceFragment : ReactiveFragment<AddVideoReferenceViewM
                     ITab.New(ViewModel.UploadedVideo, context => new ScrollLayout {
                         Item = new VerticalStackView(Context) {
                             Spacing = 8.Dp(),
-                            Items = new() {
+                            Items = new List<View> {
                                 new VideoPickerViewV2(Resource.Layout.recording_picker_v2_interceptor, this, Subscriptions, null).BindWith(ViewModel.UploadedVideo, Subscriptions),
                                 new EditTextWithDescriptionView(Context, ViewModel.Title, FormItemStyle.OptionalInput, Subscriptions),
                                 new EditTextMultilineWithDescriptionView(Context, ViewModel.Description, FormItemStyle.OptionalInput, Subscriptions, maxChars: 250),

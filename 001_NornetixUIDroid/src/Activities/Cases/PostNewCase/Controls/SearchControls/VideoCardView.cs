@@ -37,7 +37,11 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls
             view.AddInto(this, x => x.WidthOfParent().HeightOfSelf());
         }
 
-        public void Bind(VideoBrief model, bool goToDetailsOnClick)
+        /// <summary>
+        /// Without goToDetailsOnClick the card leaves taps to the list holding it (a search result
+        /// picks the video); with it, a tap opens the video.
+        /// </summary>
+        public void Bind(VideoBrief model, bool goToDetailsOnClick = false)
         {
             holder.UpdateData(model, goToDetailsOnClick);
         }
@@ -46,7 +50,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls
         /// External details are converted to a brief so that one holder path renders both kinds of
         /// video.
         /// </summary>
-        public void Bind(ExternalVideoDetails model, bool goToDetailsOnClick)
+        public void Bind(ExternalVideoDetails model, bool goToDetailsOnClick = false)
         {
             holder.UpdateData(VideoBrief.CreateFrom(model), goToDetailsOnClick);
         }

@@ -45,6 +45,11 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.TabControls
 
         public ViewStyle SeparatorStyle { get; set; }
 
+        /// <summary>
+        /// The header's side margin; the same as the pager's unless a derived layout sets its own.
+        /// </summary>
+        protected virtual DevicePoint HeaderMargin => HorizontalMargin;
+
         public Func<Context, IEnumerable<FieldViewModel>, ITabsHeaderView> Header { get; set; }
 
         public bool SwipeEnabled
@@ -69,7 +74,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.TabControls
         {
             var header = (Header ?? ((context, models) => new TabsHeaderView(context, models, subscriptions)))
                 .Invoke(Context, tabs.Select(x => x.Title).ToList());
-            header.Self.AddInto(this, x => x.WidthOfParent().HeightOfSelf().MarginHorizontal(HorizontalMargin));
+            header.Self.AddInto(this, x => x.WidthOfParent().HeightOfSelf().MarginHorizontal(HeaderMargin));
 
             if (SeparatorStyle != null)
             {

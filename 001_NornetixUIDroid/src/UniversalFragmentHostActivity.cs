@@ -1,10 +1,13 @@
 using System;
+using System.Reactive.Subjects;
 using Android.App;
+using Android.Content;
 using Android.Content.PM;
 using Android.OS;
 using AndroidX.Fragment.App;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.ObservablePickerControls;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Services;
 using Exception = System.Exception;
@@ -12,8 +15,11 @@ using Exception = System.Exception;
 namespace Nornetix.UI.Droid
 {
     [Activity (Label = "UniversalFragmentHostActivity", ScreenOrientation = ScreenOrientation.Portrait, LaunchMode = Android.Content.PM.LaunchMode.Multiple, ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize | ConfigChanges.KeyboardHidden)]
-    public class UniversalFragmentHostActivity : FragmentHostActivity
+    public class UniversalFragmentHostActivity : FragmentHostActivity, IReactiveActivity
     {
+        private readonly Subject<IReactiveActivity.PickingResult> pickingResults = new();
+        private readonly Subject<IReactiveActivity.GrantingPermissionsResult> grantingPermissionsResults = new();
+
         #region Overrides of FragmentHostActivity
 
         protected override Fragment CreateContent()
@@ -44,6 +50,30 @@ namespace Nornetix.UI.Droid
             }
 
             return instance;
+        }
+
+        #endregion
+
+        #region IReactiveActivity
+
+        /// <summary>
+        /// The hosted fragment's pickers start their picks on this activity and listen here for
+        /// the results and the permission answers.
+        /// </summary>
+        public IObservable<IReactiveActivity.PickingResult> PickingResults => pickingResults;
+
+        public IObservable<IReactiveActivity.GrantingPermissionsResult> GrantingPermissionsResults => grantingPermissionsResults;
+
+        protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+        {
+            base.OnActivityResult(requestCode, resultCode, data);
+            pickingResults.OnNext(new IReactiveActivity.PickingResult(requestCode, resultCode, data));
+        }
+
+        public override void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
+        {
+            base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
+            grantingPermissionsResults.OnNext(new IReactiveActivity.GrantingPermissionsResult(requestCode, permissions, grantResults));
         }
 
         #endregion

@@ -91,12 +91,12 @@ public class AddVideoReferenceViewModel : ReactiveViewModel, IHasInitializer<Add
 
             UploadedVideo = new VideoPickerViewModel(Subscriptions, navigation)
             {
-                Title = Localizer.Localize("Upload")
+                Title = "Upload"
             };
 
             Upload = new TextButtonViewModel()
             {
-                Title = Localizer.Localize("Upload"),
+                Title = "Upload",
                 Operation = new AsyncOperation(async ct =>
                 {
                     // Nothing is reported and the screen stays open until the video, its title

@@ -9,6 +9,7 @@ using Nornetix.CrossCutting.Data;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Extensions;
+using Nornetix.UI.Droid.Features.Sponsors;
 using Nornetix.UI.Droid.Framework.Recycling;
 
 namespace Nornetix.UI.Droid.Features.Events;
@@ -95,7 +96,7 @@ public class CourseChairViewHolder : RecyclerView.ViewHolder
 
             // Resolves the node at tap time from the position, so the callback gets the row's
             // current node after items move.
-            void AlternativeClickListener(RecyclerView.ViewHolder _, int position)
+            void AlternativeClickListener(View _, int position)
             {
                 var node = adapter.Tree.GetNode(position);
                 _callback?.Invoke(node);

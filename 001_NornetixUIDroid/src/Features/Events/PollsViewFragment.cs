@@ -1,5 +1,7 @@
 using Android.OS;
 using Android.Views;
+using Android.Widget;
+using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Events;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.UI.Droid.Features.Polls;

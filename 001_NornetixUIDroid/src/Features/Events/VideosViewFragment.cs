@@ -1,5 +1,6 @@
 using Android.OS;
 using Android.Views;
+using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Events;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.UI.Droid.Features.Videos;

@@ -62,8 +62,8 @@ namespace Nornetix.UI.Droid.Features.LearningGoals
             Bindings.Add(
                 this.SetBinding(
                     () => ViewModel.Load.State,
-                    fallbackValue: AsyncOperationState.NotLoaded,
-                    targetNullValue: AsyncOperationState.NotLoaded)
+                    fallbackValue: AsyncOperationState.Waiting,
+                    targetNullValue: AsyncOperationState.Waiting)
                 .WhenSourceChanges(() => View.ShowStateOf(ViewModel.Load)),
 
                     this.SetBinding(() => ViewModel.IsLoaded)

@@ -30,5 +30,6 @@ namespace Nornetix.Core.Data.Analytics
         VideoPage,
         CasePage,
         SponsorDetailsCompanyRepresentativeList,
+        CourseChair,
     }
 }

@@ -25,7 +25,7 @@ namespace Nornetix.UI.Droid.Features.Events.Attendees
         {
             ProfilePhoto = view.FindViewById<FeaturedAvatarView>(Resource.Id.profilePhoto);
             // Tags avatar impressions with the profile location code for analytics.
-            ProfilePhoto.Impression.Location = TargetLocationTypeEnum.Profile.IntStr();
+            ProfilePhoto.Impression.Location = TargetLocationTypeEnum.UserProfilePage.IntStr();
             ProfilePhoto.MakeOval();
             // A gray, center-cropped image view is the placeholder shown in the oval frame until a
             // picture loads.

@@ -9,6 +9,7 @@ using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Framework;
+using UITheme = Nornetix.Core.Presentation.Common.UITheme;
 
 namespace Nornetix.UI.Droid.Features.Events.Attendees
 {

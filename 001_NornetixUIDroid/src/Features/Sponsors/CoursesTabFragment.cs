@@ -1,6 +1,7 @@
 using Android.OS;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
+using GalaSoft.MvvmLight.Helpers;
 using Nornetix.CrossCutting.Data;
 using Nornetix.Core.Presentation.Sponsors;
 using Nornetix.UI.Droid.Extensions;

@@ -2,12 +2,14 @@ using System;
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
+using Nornetix.Core.Presentation.Common;
+using Nornetix.UI.Droid.Extensions;
 
 namespace Nornetix.UI.Droid.Features.Sponsors
 {
     /// <summary>
-    /// Helpers of the sponsor screen's tabs: the list put in a frame, and row taps reported with
-    /// the row's position.
+    /// Helpers of the sponsor screen's tabs: the list put in a frame, row taps reported with the
+    /// row's position, and the loading of a listing's first page.
     /// </summary>
     public static class TabViewExtensions
     {
@@ -34,6 +36,22 @@ namespace Nornetix.UI.Droid.Features.Sponsors
                     onClick(holder.ItemView, position);
             };
             return holder;
+        }
+
+        /// <summary>
+        /// Covers the view with the listing's loading state while it has no items (its first
+        /// page); once items are there, later pages load without covering them.
+        /// </summary>
+        public static void ShowMainLoadingOf(this View view, IInfiniteCollectionEx collection)
+        {
+            if (collection.Count == 0)
+            {
+                view.ShowStateOf(collection.LoadMore);
+            }
+            else if (view is ViewGroup group && group.FindViewById(Resource.Id.state_overlay) is { } overlay)
+            {
+                group.RemoveView(overlay);
+            }
         }
     }
 }

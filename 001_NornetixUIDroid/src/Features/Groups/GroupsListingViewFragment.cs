@@ -53,6 +53,7 @@ namespace Nornetix.UI.Droid.Features.Groups
             var root = new LinearLayout(Context) { Orientation = Orientation.Vertical };
 
             selector = new SegmentedControl(Context);
+            selector.TintColor = Android.Graphics.Color.ParseColor(Core.Presentation.Common.UITheme.ColorSchema.StateSwitchBackground);
             root.AddView(selector, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
 
             recyclerView = new RecyclerView(Context);

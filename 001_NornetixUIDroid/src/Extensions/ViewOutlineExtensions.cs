@@ -9,7 +9,7 @@ namespace Nornetix.UI.Droid.Extensions
 {
     public static class ViewOutlineExtensions
     {
-        public static void MakeOval(this View view)
+        public static T MakeOval<T>(this T view) where T : View
         {
             // A BackgroundDrawable rounds itself, so no outline clipping is set up in that case.
             if (view.Background is BackgroundDrawable backgroundDrawable)
@@ -22,6 +22,8 @@ namespace Nornetix.UI.Droid.Extensions
                 view.OutlineProvider = new OvalOutlineProvider();
                 view.ClipToOutline = true;
             }
+
+            return view;
         }
 
 

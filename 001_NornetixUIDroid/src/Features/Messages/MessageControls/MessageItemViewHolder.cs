@@ -184,7 +184,7 @@ namespace Nornetix.UI.Droid.Features.Messages.MessageControls
                 {
                     // Rotating by 180 mirrors the row for right-to-left threads; the containing
                     // list is presumably rotated too so content reads upright.
-                    if(direction.Direction == MessageViewModel.DirectionValue.RTL)
+                    if(direction.Direction == MessageViewModel.DirectionValue.RecentOnBottom)
                         itemView.Rotation = 180;
                     else itemView.Rotation = 0;
                 })

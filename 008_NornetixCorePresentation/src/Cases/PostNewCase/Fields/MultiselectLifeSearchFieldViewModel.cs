@@ -30,6 +30,11 @@ public class MultiselectLifeSearchFieldViewModel<T> : FieldViewModel<T[]>
     public LifeSearchFieldViewModel<T> Field { get; }
 
     /// <summary>
+    /// The search the items are picked from, under the name the attachment screens read.
+    /// </summary>
+    public LifeSearchFieldViewModel<T> SearchField => Field;
+
+    /// <summary>
     /// Gets the items picked so far.
     /// </summary>
     public IObservable<T[]> Selected => selected;

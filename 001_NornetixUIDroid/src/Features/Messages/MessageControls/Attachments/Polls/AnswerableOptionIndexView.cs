@@ -5,6 +5,7 @@ using AndroidX.AppCompat.Widget;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Common.Styles;
 using Nornetix.Core.Presentation.Extensions;
+using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
@@ -31,7 +32,7 @@ public class AnswerableOptionIndexView : RelativeLayout
             .Make(x =>
             {
                 x.Gravity = GravityFlags.Center;
-                x.TextAlignment = TextAlignment.Center;
+                x.TextAlignment = Android.Views.TextAlignment.Center;
             })
             .AddInto(this, x => x
                 .Width(32.Dp())

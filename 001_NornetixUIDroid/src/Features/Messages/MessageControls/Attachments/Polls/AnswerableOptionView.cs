@@ -11,6 +11,7 @@ using System.Reactive.Linq;
 using Nornetix.CrossCutting.Logging;
 using Nornetix.CrossCutting;
 using Nornetix.Core.Presentation.Extensions;
+using Nornetix.CrossCutting.Extensions;
 
 namespace Nornetix.UI.Droid.Features.Messages.MessageControls.Attachments.Polls;
 

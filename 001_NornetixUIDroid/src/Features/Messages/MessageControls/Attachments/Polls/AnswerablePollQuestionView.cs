@@ -31,7 +31,7 @@ public class AnswerablePollQuestionView : LayeredLayout
                 new VerticalStackView(context)
                 {
                     Spacing = 16.Dp()
-                }.BindWith<OptionDetailsViewModel>((vm, s) => new AnswerableOptionView(context, vm, s), viewModel.Options, subscriptions),
+                }.BindWith<VerticalStackView, OptionDetailsViewModel>((vm, s) => new AnswerableOptionView(context, vm, s), viewModel.Options, subscriptions),
                 new AppCompatTextView(context)
                     .Make(id =>
                     {

@@ -14,6 +14,8 @@ using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.EditTextControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.SearchControls;
+using SearchControls = Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.SearchControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.TabControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;

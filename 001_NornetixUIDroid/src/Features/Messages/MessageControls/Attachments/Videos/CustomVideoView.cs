@@ -6,6 +6,7 @@ using Nornetix.Core.Data.Messages;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Files;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 using Nornetix.Core.Presentation.Messages.Chat.Reply;
+using CustomVideoReference = Nornetix.Core.Presentation.Cases.PostNewCase.CustomVideoReference;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;

@@ -19,7 +19,8 @@ namespace Nornetix.UI.Droid.Features.Messages.MessageControls
 {
     /// <summary>
     /// The attachments of one message in a thread, stacked under its text in the order images,
-    /// videos, cases, polls, evidences; tapping one opens it through the comment actions.
+    /// videos, cases, polls, evidences; tapping an image, video or evidence opens it through the
+    /// comment actions.
     /// </summary>
     public class ThreadItemAttachmentView : LinearLayout
     {
@@ -49,6 +50,20 @@ namespace Nornetix.UI.Droid.Features.Messages.MessageControls
 
             foreach (var image in attachments.CommentAttachments.SelfOrEmpty())
             {
+                // Attachments of type 2 are images (as AttachmentThumbnailsSet reads them); any
+                // other file shows its name.
+                if (image.AttachmentType != 2)
+                {
+                    var file = new AppCompatTextView(Context);
+                    file.ApplyStyle(style.Title);
+                    file.Text = System.IO.Path.GetFileName(image.AttachmentUrl);
+                    file.ObserveClick()
+                        .Subscribe(x => actions?.OnImageClick(image))
+                        .InScopeOf(subscriptions);
+                    file.AddInto(this, x => x.WidthOfParent().HeightOfSelf().MarginBottom(8.Dp()));
+                    continue;
+                }
+
                 var view = new AppCompatImageView(Context);
                 view.ApplyStyle(style.Image);
                 view.SetScaleType(ImageView.ScaleType.FitCenter);
@@ -82,11 +97,9 @@ namespace Nornetix.UI.Droid.Features.Messages.MessageControls
 
             foreach (var caseBrief in attachments.CommentCases.SelfOrEmpty())
             {
-                var card = new CaseCardView(Context, caseBrief, subscriptions);
-                card.ObserveClick()
-                    .Subscribe(x => actions?.OnCaseClick(caseBrief))
-                    .InScopeOf(subscriptions);
-                card.AddInto(this, x => x.WidthOfParent().HeightOfSelf().MarginBottom(8.Dp()));
+                // The card opens its case itself when tapped.
+                new CaseCardView(Context, caseBrief, subscriptions)
+                    .AddInto(this, x => x.WidthOfParent().HeightOfSelf().MarginBottom(8.Dp()));
             }
 
             foreach (var poll in attachments.CommentPolls.SelfOrEmpty())

@@ -13,6 +13,7 @@ using Nornetix.Core.Presentation.Messages.Chat.Reply;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.EditTextControls;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.ObservablePickerControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.SearchControls;
 using SearchControls = Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.SearchControls;

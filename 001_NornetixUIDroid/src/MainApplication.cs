@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Android.App;
 using Android.Runtime;
@@ -10,6 +11,7 @@ using Nornetix.Core.Http.Misc;
 using Nornetix.Core.Infrastructure.Analytics;
 using Nornetix.Core.Infrastructure.ApplicationInfo;
 using Nornetix.Core.Infrastructure.Helpers;
+using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Services;
 using Nornetix.Core.Presentation.Media;
@@ -37,6 +39,7 @@ namespace Nornetix.UI.Droid
             base.OnCreate();
 
             AndroidAlertPresenter.Init(this);
+            Localizer.LocaleResolver = new LocaleResolver(CultureInfo.CurrentUICulture);
 
             ObjectFactory.Instance = SimpleInjectorObjectFactoryBuilder.BuildFactory(container =>
             {

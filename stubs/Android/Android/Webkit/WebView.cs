@@ -1,6 +1,7 @@
 // Stand-in of Android for this project: android.webkit.WebView. There is no browser engine here:
 // it keeps the last URL or data it was asked to load and whether it is paused, the JavaScript
-// interfaces added to it and the scripts it was asked to evaluate.
+// interfaces added to it, the scripts it was asked to evaluate, its settings and its client
+// (which it never calls by itself).
 using Android.Content;
 using Android.Runtime;
 using Android.Util;
@@ -33,6 +34,12 @@ namespace Android.Webkit
         public IReadOnlyDictionary<string, Java.Lang.Object> JavascriptInterfaces => javascriptInterfaces;
 
         public List<string> EvaluatedScripts { get; } = new();
+
+        public WebSettings Settings { get; } = new WebSettings();
+
+        public WebViewClient WebViewClient { get; private set; }
+
+        public virtual void SetWebViewClient(WebViewClient client) => WebViewClient = client;
 
         public virtual void LoadUrl(string url)
         {

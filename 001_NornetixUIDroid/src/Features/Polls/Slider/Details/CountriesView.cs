@@ -21,6 +21,7 @@ using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Utils;
+using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Groups.Analytics.Controls;
 using Nornetix.UI.Droid.Fragments.Person;
@@ -76,17 +77,17 @@ namespace Nornetix.UI.Droid.Features.Polls.Slider.Details
                 {
                     // Count is an observable number, so it is turned into text before BindTitle
                     // binds it to the count label inside the loading container.
-                    x.View.count.CustomBehaviorFor(x.ViewModel).With(y => y.View.Behavior(y.ViewModel.Count.Select(i => i.ToString()), y.Subscriptions, new IBehavior<IObservable<string>, AppCompatTextView>[]
+                    x.View.count.CustomBehavior(x.ViewModel).With(y => y.View.Behavior(y.ViewModel.Count.Select(i => i.ToString()), y.Subscriptions, new IBehavior<IObservable<string>, AppCompatTextView>[]
                     {
                         new BindTitle()
                     })).Apply(x.Subscriptions);
                     // The loading container follows the same view model, showing the transparent
                     // blocking loader over the count until loading ends.
                     x.View.loadingContainer.BehaviorFor(x.ViewModel).Apply(x.Subscriptions);
-                    x.View.title.CustomBehaviorFor(x.ViewModel.Title).With<BindTitle>().Apply(x.Subscriptions);
+                    x.View.title.CustomBehavior(x.ViewModel.Title).With<BindTitle>().Apply(x.Subscriptions);
                     // The order of these behaviors is kept as listed: loading and reloading, width
                     // from the UI, the URL, then the data-driven height.
-                    x.View.content.CustomBehaviorFor(x.ViewModel)
+                    x.View.content.CustomBehavior(x.ViewModel)
                         .With<WebControl.LoadAndReload>()
                         .With<WebControl.WidthFromUI>()
                         .With<WebControl.ViewFromUrl>()

@@ -4,6 +4,7 @@ using Android.Graphics.Drawables;
 using Nornetix.Core.Presentation.Polls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
+using Nornetix.UI.Droid.Controls.ContentPopUps;
 using Nornetix.UI.Droid.Helpers;
 
 namespace Nornetix.UI.Droid.Features.Polls.Slider.Details;

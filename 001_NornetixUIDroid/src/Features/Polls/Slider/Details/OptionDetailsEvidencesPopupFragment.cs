@@ -8,6 +8,7 @@ using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.TabControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments;
+using Nornetix.UI.Droid.Controls.ContentPopUps;
 using Nornetix.UI.Droid.Helpers;
 using static Nornetix.Core.Presentation.Polls.PollOptionViewModel;
 

@@ -7,7 +7,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Behaviors;
 /// <summary>
 /// Shows the field's title in the view's content label.
 /// </summary>
-public class BindTitle
+public partial class BindTitle
 {
     public void Apply(FieldViewModel viewModel, IWithContent view, CompositeDisposable subscriptions)
     {

@@ -210,5 +210,12 @@ namespace Nornetix.Core.Presentation
         {
             return factory.Create<SpecialitySettingsViewModel>();
         }
+
+        public static Nornetix.Core.Presentation.Polls.PollViewModel Poll(this IViewModelFactory factory, string id)
+        {
+            var result = factory.Create<Nornetix.Core.Presentation.Polls.PollViewModel>();
+            result.Initialize(id);
+            return result;
+        }
     }
 }

@@ -1,6 +1,7 @@
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
+using Nornetix.Core.Data.Polls;
 using Nornetix.Core.Presentation.Polls;
 
 namespace Nornetix.UI.Droid.Adapters.Cases
@@ -21,9 +22,14 @@ namespace Nornetix.UI.Droid.Adapters.Cases
 
         public void UpdateData(PollOptionViewModel option)
         {
-            answerText.Text = option.Option?.Text;
+            UpdateData(option.Option, option.OptionVote);
+        }
+
+        public void UpdateData(Option option, OptionVotes votes)
+        {
+            answerText.Text = option?.Text;
             // An option nobody voted for has no vote entry and shows 0%.
-            percentTaken.Text = $"{option.OptionVote?.Percentage ?? 0}%";
+            percentTaken.Text = $"{votes?.Percentage ?? 0}%";
         }
     }
 }

@@ -3,6 +3,7 @@ using Android.Views;
 using Android.Widget;
 
 using Nornetix.Core.Presentation.Polls;
+using Nornetix.UI.Droid.Fragments;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Helpers;
 

@@ -5,6 +5,7 @@ using Android.Widget;
 using Nornetix.Core.BusinessLogic.Polls;
 using Nornetix.Core.Infrastructure;
 using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Polls;
 using Nornetix.UI.Droid.Adapters.Cases;
 using System;

@@ -8,6 +8,8 @@ namespace Nornetix.Core.Data.Articles
         Evidence = 0,
         L1L2 = 1,
         Loe = 2,
-        Date = 3
+        Date = 3,
+        Popularity = 4,
+        Relevance = 5
     }
 }

@@ -43,13 +43,13 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
         private PlotView evidenceChart;
 
         private SegmentedControl sortSelector;
-        private SortMode currentSortMode = SortMode.Latest;
+        private SortMode currentSortMode = SortMode.Date;
 
         private readonly SortMode[] sortModes =
         {
             SortMode.Popularity,
             SortMode.Relevance,
-            SortMode.Latest
+            SortMode.Date
         };
 
         private ListView list;

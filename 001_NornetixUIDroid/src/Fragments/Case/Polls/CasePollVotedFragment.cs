@@ -4,7 +4,7 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
-using Nornetix.Core.BusinessLogic.Polls;
+using Nornetix.Core.Data.Polls;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Polls;
 using Nornetix.UI.Droid.Adapters.Cases;

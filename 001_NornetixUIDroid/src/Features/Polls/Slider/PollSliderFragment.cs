@@ -44,7 +44,12 @@ public class PollSliderFragment : AndroidX.Fragment.App.Fragment, ICommentsPopup
         // Looped positions map onto the real poll by modulo, as the adapter does.
         pager.PageSelected += (sender, args) => Slides.Current.Value = args.Position % Slides.Count;
 
-        return root;
+        // A voted poll opens its answer's evidence in this container, over the slides.
+        var frame = new FrameLayout(Context);
+        frame.AddView(root, new FrameLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
+        frame.AddView(new FrameLayout(Context) { Id = Resource.Id.poll_vote_popup }, new FrameLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
+
+        return frame;
     }
 
     public CommentsPopupViewModel GetPopupModelFor(CommentsPopupFragment fragment) => Slides.GetCurrent()?.CommentsPopup;

@@ -159,7 +159,7 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
             // fragment.
             ParentFragment.ChildFragmentManager.BeginTransaction()
                 .SetCustomAnimations(Resource.Animation.slide_in_left, Resource.Animation.slide_out_right)
-                .Replace(Resource.Id.casePollsLayout, fragment)
+                .Replace(Resource.Id.main_container, fragment)
                 .Commit();
         }
 

@@ -60,7 +60,7 @@ namespace Nornetix.UI.Droid.Features.Polls.Slider.Details
             Tabs = new ITabWithFragment<Tab>[]
             {
                 // Tab with article details view in it...
-                ITab<Tab>.New(Tab.Articles, () =>
+                ITab<Tab>.New(Tab.Evidences, () =>
                 {
                     // The factory builds a new fragment each time it runs and passes it the
                     // articles and the option from the view model.

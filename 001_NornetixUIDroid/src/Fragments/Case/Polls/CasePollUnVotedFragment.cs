@@ -5,6 +5,7 @@ using Android.Widget;
 using Nornetix.Core.BusinessLogic.Polls;
 using Nornetix.Core.Infrastructure;
 using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Polls;
 using Nornetix.UI.Droid.Adapters.Cases;
 using System;
@@ -158,7 +159,7 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
             // fragment.
             ParentFragment.ChildFragmentManager.BeginTransaction()
                 .SetCustomAnimations(Resource.Animation.slide_in_left, Resource.Animation.slide_out_right)
-                .Replace(Resource.Id.casePollsLayout, fragment)
+                .Replace(Resource.Id.main_container, fragment)
                 .Commit();
         }
 

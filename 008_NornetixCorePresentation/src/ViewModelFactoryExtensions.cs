@@ -221,7 +221,10 @@ namespace Nornetix.Core.Presentation
                 Title = Nornetix.Core.Infrastructure.Localization.Localizer.Localize("MenuCompletedSae"),
                 Active = false
             });
+        }
+
         public static Nornetix.Core.Presentation.Polls.PollViewModel Poll(this IViewModelFactory factory, string id)
+        {
             var result = factory.Create<Nornetix.Core.Presentation.Polls.PollViewModel>();
             result.Initialize(id);
             return result;

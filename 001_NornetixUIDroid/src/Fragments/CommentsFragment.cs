@@ -11,6 +11,8 @@ using Nornetix.UI.Droid.Helpers;
 using Nornetix.UI.Droid.Features.Messages.MessageControls.Reply;
 using AndroidX.Fragment.App;
 using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Common;
+using MessageInputView = Nornetix.UI.Droid.Controls.MessageInputView;
 
 namespace Nornetix.UI.Droid.Fragments
 {

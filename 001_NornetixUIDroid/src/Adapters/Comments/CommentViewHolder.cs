@@ -6,7 +6,10 @@ using Android.Text.Style;
 using Android.Views;
 using Nornetix.CrossCutting;
 using Nornetix.Core.BusinessLogic.Comments;
+using Nornetix.Core.Data.Articles;
+using Nornetix.Core.Data.Common;
 using Nornetix.Core.DataContracts.Comments;
+using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Comments;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Messages.Chat;
@@ -22,6 +25,7 @@ namespace Nornetix.UI.Droid.Adapters.Comments
     {
         private readonly MessageView messageView;
         private CommentActions actions;
+        private CompositeDisposable ownSubscriptions;
 
         public CommentViewHolder(View view)
         {
@@ -31,6 +35,15 @@ namespace Nornetix.UI.Droid.Adapters.Comments
         }
 
         public MessageView MessageView => messageView;
+
+        /// <summary>
+        /// Handlers for a tap on an image, video or article attachment, set by the list adapter.
+        /// </summary>
+        public Action<RemoteFile> ViewImageAttachment { get; set; }
+
+        public Action<ObjectLink> ViewVideoAttachment { get; set; }
+
+        public Action<ArticleListItem> ViewArticleAttachment { get; set; }
 
         public CommentActions Actions
         {
@@ -66,6 +79,16 @@ namespace Nornetix.UI.Droid.Adapters.Comments
                 Info = model.Info ?? new UserCommentInfo()
             };
             messageView.SetMessage(message, dataSubscriptions);
+        }
+
+        /// <summary>
+        /// Binds with the holder's own subscriptions, which the next bind disposes.
+        /// </summary>
+        public void UpdateData(Comment model)
+        {
+            ownSubscriptions?.Dispose();
+            ownSubscriptions = new CompositeDisposable();
+            UpdateData(model, ownSubscriptions);
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Lifecycle;
 using AndroidX.RecyclerView.Widget;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
 using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.Core.Presentation.Comments.Threads;

@@ -3,6 +3,7 @@ using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using Nornetix.Core.Presentation.Comments;
 using Nornetix.Core.Presentation.Extensions;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
 using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Comments;

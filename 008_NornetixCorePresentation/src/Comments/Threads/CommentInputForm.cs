@@ -16,6 +16,7 @@ using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Messages.Chat.PushNotificationCenterModels;
 using Nornetix.Core.Presentation.Messages.Chat.Reply;
 using Microsoft.Toolkit.Mvvm.ComponentModel;
+using Microsoft.Toolkit.Mvvm.Input;
 using Nornetix.CrossCutting;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.CrossCutting.Logging;
@@ -102,6 +103,11 @@ namespace Nornetix.Core.Presentation.Comments.Threads
                 AnyContent = text.IsNotEmpty() || hasAnyAttachments;
             }).InScopeOf(scope);
 
+            // Views bound to Text by property hear of each change of the message.
+            Message.Value.Subscribe(_ => OnPropertyChanged(nameof(Text))).InScopeOf(scope);
+
+            Send = new RelayCommand(SendComment);
+
             // Both prompts retry through SendComment, which reuses the transaction that is still
             // open.
             AttachmentsErrorPrompt = new(this, alertPresenter, retry: () => SendComment());
@@ -185,6 +191,20 @@ namespace Nornetix.Core.Presentation.Comments.Threads
         public bool AnyContent { get; private set; }
 
         public EditTextFieldViewModel Message { get; }
+
+        /// <summary>
+        /// The message's text, for views bound to the form by property.
+        /// </summary>
+        public string Text
+        {
+            get => Message.CurrentValue;
+            set => Message.Set(value);
+        }
+
+        /// <summary>
+        /// Sends the comment, as the send button does.
+        /// </summary>
+        public System.Windows.Input.ICommand Send { get; }
 
         public ITextButtonViewModelV2 SendButton { get; }
 

@@ -37,6 +37,10 @@ namespace Android.Widget
 
         public int DividerHeight { get; set; }
 
+        public bool FooterDividersEnabled { get; private set; } = true;
+
+        public void SetFooterDividersEnabled(bool footerDividersEnabled) => FooterDividersEnabled = footerDividersEnabled;
+
         public void AddHeaderView(View v)
         {
             headerViews.Add(v);

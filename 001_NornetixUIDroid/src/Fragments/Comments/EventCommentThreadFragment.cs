@@ -51,7 +51,7 @@ namespace Nornetix.UI.Droid.Fragments.Comments
           // used when the thread is not read-only.
           return new MessageInputWithAttachmentsView(context, new FormWithAttachmentsView(context, new VerticalStackView(context)
           {
-              Items =
+              Items = new View[]
               {
                   new AndroidX.AppCompat.Widget.AppCompatButton(context)
                     .ApplyStyle(ButtonStyle.Link)

@@ -13,6 +13,7 @@ using Nornetix.UI.Droid.Features.Search;
 namespace Nornetix.UI.Droid.Features.Content
 {
     [Activity(ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait, LaunchMode = Android.Content.PM.LaunchMode.SingleTop, WindowSoftInputMode = Android.Views.SoftInput.AdjustPan, Label = "TaggentContentActivity")]
+    [NavigatableActivity(typeof(Core.Presentation.Content.TaggentContentSubmenuViewModel))]
     public class TaggentContentActivity : BaseActivity, LayoutTransition.ITransitionListener
     {
         private ImageView backButton;

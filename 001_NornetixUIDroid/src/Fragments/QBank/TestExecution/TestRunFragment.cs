@@ -19,6 +19,7 @@ namespace Nornetix.UI.Droid.Fragments.QBank.TestExecution
     /// Pages through a test's questions. The page after the last question (index Questions.Count)
     /// is the end page that paging is locked onto.
     /// </summary>
+    [NavigatableFragment(typeof(TestRunViewModel), HostInActivity = true)]
     public class TestRunFragment : BaseViewModelFragment2<TestRunViewModel>, INavigationItemHost
     {
         public NavigationItem NavigationItem { get; } = new NavigationItem();

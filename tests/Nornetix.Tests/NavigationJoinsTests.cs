@@ -1,0 +1,76 @@
+using Android.App;
+using AndroidX.Fragment.App;
+using Nornetix.Core.BusinessLogic;
+using Nornetix.Core.BusinessLogic.Account;
+using Nornetix.Core.Presentation;
+using Nornetix.CrossCutting;
+using Xunit;
+
+namespace Nornetix.Tests;
+
+/// <summary>
+/// Screens joined to the view models 008 pushes: each push goes through the app's own
+/// INavigationService (001's AndroidNavigationService, as MainApplication registers it) on the
+/// Android stand-in, in a process of its own (the app's start sets statics once), signed in to
+/// site 5 of the local server. The screen started must be the one that names the view model,
+/// holding that view model.
+/// </summary>
+[Collection("App")]
+public class NavigationJoinsTests
+{
+    private readonly AppHost _host;
+
+    public NavigationJoinsTests(AppHost host)
+    {
+        _host = host;
+    }
+
+    [Theory]
+    [InlineData(nameof(ShowTestReview), "UniversalFragmentHostActivity > TestRunFragment > TestRunViewModel")]
+    [InlineData(nameof(ShowTaggedContent), "TaggentContentActivity > TaggentContentSubmenuFragment > TaggentContentSubmenuViewModel")]
+    public void Push_OfAJoinedViewModel_StartsTheScreenThatNamesIt(string push, string screen)
+    {
+        _host.Respond = (request, body) => request.Url.AbsolutePath switch
+        {
+            "/token" => (200, "{\"access_token\":\"a1\",\"refresh_token\":\"r1\",\"user_id\":\"u7\"}"),
+            "/2/api/users/u7" => (200, "{\"Id\":\"u7\",\"FirstName\":\"Ann\"}"),
+            "/5/api/specification" => (200, "{\"Specialties\":[]}"),
+            "/5/api/membership" => (200, "{\"Permissions\":[]}"),
+            _ => (404, ""),
+        };
+
+        Assert.Equal(screen, ChildProcess.Run(typeof(NavigationJoinsTests), push, network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl }));
+    }
+
+    private static async Task<string> ShowTestReview()
+    {
+        await SignIn();
+        ObjectFactory.Instance.Get<INavigationService>().ShowTestReview("T1");
+        return Shown();
+    }
+
+    private static async Task<string> ShowTaggedContent()
+    {
+        await SignIn();
+        ObjectFactory.Instance.Get<INavigationService>().ShowTaggedContent();
+        return Shown();
+    }
+
+    private static async Task SignIn()
+    {
+        await App.Session.Login(new Credentials { Username = "ann", Password = "secret" });
+        await App.Session.SetSite("5");
+    }
+
+    /// <summary>
+    /// The activity on top, the fragment it shows and that fragment's view model.
+    /// </summary>
+    private static string Shown()
+    {
+        var activity = Instrumentation.Current.Activities.Last();
+        var fragment = ((FragmentActivity)activity).SupportFragmentManager.Fragments.Last();
+        var model = fragment.GetType().GetProperty("ViewModel")!.GetValue(fragment);
+        return $"{activity.GetType().Name} > {fragment.GetType().Name} > {model!.GetType().Name}";
+    }
+}

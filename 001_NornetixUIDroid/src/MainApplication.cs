@@ -39,6 +39,7 @@ namespace Nornetix.UI.Droid
             base.OnCreate();
 
             AndroidAlertPresenter.Init(this);
+            ExceptionHandler.ErrorPresenter = AndroidAlertPresenter.Instance;
             Localizer.LocaleResolver = new LocaleResolver(CultureInfo.CurrentUICulture);
 
             ObjectFactory.Instance = SimpleInjectorObjectFactoryBuilder.BuildFactory(container =>

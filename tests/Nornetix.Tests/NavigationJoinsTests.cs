@@ -28,6 +28,7 @@ public class NavigationJoinsTests
     [Theory]
     [InlineData(nameof(ShowTestReview), "UniversalFragmentHostActivity > TestRunFragment > TestRunViewModel")]
     [InlineData(nameof(ShowTaggedContent), "TaggentContentActivity > TaggentContentSubmenuFragment > TaggentContentSubmenuViewModel")]
+    [InlineData(nameof(TopicsSpecialitiesList), "UniversalFragmentHostActivity > SpecialtyFragment > SelectSpecialityViewModel")]
     public void Push_OfAJoinedViewModel_StartsTheScreenThatNamesIt(string push, string screen)
     {
         _host.Respond = (request, body) => request.Url.AbsolutePath switch
@@ -54,6 +55,13 @@ public class NavigationJoinsTests
     {
         await SignIn();
         ObjectFactory.Instance.Get<INavigationService>().ShowTaggedContent();
+        return Shown();
+    }
+
+    private static async Task<string> TopicsSpecialitiesList()
+    {
+        await SignIn();
+        ObjectFactory.Instance.Get<INavigationService>().TopicsSpecialitiesList();
         return Shown();
     }
 

@@ -12,6 +12,7 @@ using Nornetix.UI.Droid.Helpers;
 
 namespace Nornetix.UI.Droid.Fragments.Topics;
 
+[NavigatableFragment(typeof(Nornetix.Core.Presentation.Topics.SelectSpecialityViewModel))]
 public class SpecialtyFragment : BaseViewModelFragment2<Nornetix.Core.Presentation.Topics.SelectSpecialityViewModel>, INavigationItemHost
 {
     private SpecialtiesListAdapter _adapter = null!;

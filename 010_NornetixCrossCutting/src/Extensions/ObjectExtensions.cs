@@ -47,6 +47,11 @@ namespace Nornetix.CrossCutting.Extensions
         }
 
         /// <summary>
+        /// Runs modify on the object and hands the object back (Make's other name).
+        /// </summary>
+        public static T With<T>(this T self, Action<T> modify) => self.Make(modify);
+
+        /// <summary>
         /// The Name of an INamed object, otherwise its class name.
         /// </summary>
         public static string GetNameOrClassName(this object self) => self is INamed named ? named.Name : self.GetType().Name;

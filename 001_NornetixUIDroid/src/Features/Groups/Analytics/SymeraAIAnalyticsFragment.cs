@@ -175,7 +175,7 @@ public class SymeraAIAnalyticsFragment : ReactiveFragment<SymeraAIStatisticsView
     public class SymeraAIResidentInfoView : RowLayoutView, IBindable<SymeraAIResidentInfoView, SymeraAIResidentViewModel>
     {
         private readonly ProgressView progress;
-        private readonly VerticalStackView progressDetails;
+        private readonly FrameLayout progressDetails;
         private readonly ResidentInfoView basicInfo;
         private readonly TimeProgressValueView target;
         private readonly TimeProgressValueView completed;

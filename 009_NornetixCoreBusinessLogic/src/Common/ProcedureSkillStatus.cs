@@ -11,6 +11,9 @@ namespace Nornetix.Core.BusinessLogic.Common
         Approved = 4,
         Closed = 5,
         Out = 6,
+        NotAttempted = 7,
+        Pass = 8,
+        Machine = 9,
     }
 
     /// <summary>

@@ -75,11 +75,11 @@ public class TechGuideSkillIconViewHolder : RecyclerView.ViewHolder
 
         if (backResource.HasValue)
         {
-            var subStatus = viewModel?.SkillSubStatus ?? ProcedureSkillStatusSubInfo.NotSet;
+            var subStatus = viewModel?.SkillSubStatus ?? ProcedureSkillStatusSubInfo.None;
             // With no sub-status the tint comes from the mastery level; otherwise a fixed tint
             // that differs between Pass and any other status.
-            var color = subStatus == ProcedureSkillStatusSubInfo.NotSet
-                ? Color.ParseColor("#" + ProgressColorsMap.ProgressColorsExt[ProgressType.SkillMastery][viewModel.Level])
+            var color = subStatus == ProcedureSkillStatusSubInfo.None
+                ? Color.ParseColor("#" + ProgressColorsMap.ProgressColorsExt[ProgressType.Faculty][viewModel.Level])
                 : viewModel.SkillStatus.Value == ProcedureSkillStatus.Pass
                     ? Color.ParseColor("#AB171A")
                     : Color.ParseColor("#F29C9E");
@@ -106,7 +106,7 @@ public class TechGuideSkillIconViewHolder : RecyclerView.ViewHolder
                            viewModel.SkillStatus.Value != ProcedureSkillStatus.Pass)
                           || tgModel.ShowRestrictionBanner
                           || !tgModel.ShowSkillStatus
-            ? Color.ParseColor("#" + ProgressColorsMap.ProgressTextColorsExt[ProgressType.SkillMastery][viewModel.Level])
+            ? Color.ParseColor("#" + ProgressColorsMap.ProgressTextColorsExt[ProgressType.Faculty][viewModel.Level])
             : Color.ParseColor("#2A65C0");
         item.SetTextColor(colorText);
 

@@ -74,13 +74,13 @@ public class TechGuideSkillViewHolder : Java.Lang.Object
         {
             progressIndicator?.SetProgress(
             skill?.TaskProgress,
-            ProgressType.TechnicalChecklist,
+            ProgressType.Tasks,
             null,
             ViewStates.Gone);
             previewHolder.ProgressIndicatorPreview
                 ?.SetProgressPercent(
                     skill?.TaskProgress,
-                    ProgressType.TechnicalChecklist,
+                    ProgressType.Tasks,
                     prog => Math.Max(1, (int)Math.Ceiling(prog / 20.0)),
                     ViewStates.Gone,
                     true);
@@ -95,14 +95,14 @@ public class TechGuideSkillViewHolder : Java.Lang.Object
         {
             smProgressIndicator?.SetProgress(
                     skill?.SmProgress,
-                    ProgressType.SelfMastery,
+                    ProgressType.Self,
                     null,
                     ViewStates.Gone);
             previewHolder
             ?.SmProgressIndicatorPreview
             ?.SetProgressPercent(
                     skill?.SmProgress,
-                    ProgressType.SelfMastery,
+                    ProgressType.Self,
                     prog => Math.Max(1, (int)Math.Ceiling(prog / 20.0)),
                     ViewStates.Gone,
                     true);

@@ -92,7 +92,7 @@ public class FollowSocialMediasScreenFragment : ReactiveFragment<FollowSocialMed
 
 				new VerticalStackView( context ) {
 					Spacing = 4.Dp(),
-					Items = new() {
+					Items = new View[] {
 						new AppCompatTextView( context ).ApplyStyle( MediaLinkStyle.Default.Title ).BindWith( data.Title ),
 						new AppCompatTextView( context ).ApplyStyle( MediaLinkStyle.Default.AccountName ).Multiline().BindWith( data.UserName ),
 						new AppCompatTextView( context ).ApplyStyle( MediaLinkStyle.Default.RealUserName ).VisibleIf( data.DisplayRealUserName ).BindWith( data.RealUserName ),

@@ -82,7 +82,7 @@ public class PersonCommentsAdapter : InfiniteCollectionAdapter<UserPublicComment
 		private CommentViewHolder( Android.Views.View itemView ) : base( itemView )
 		{
 			MessageView = ( MessageView )itemView;
-			MessageView.ImpressionLocation = Nornetix.Core.Data.Analytics.TargetLocationTypeEnum.CommentsCollection;
+			MessageView.ImpressionLocation = Nornetix.Core.Data.Analytics.TargetLocationTypeEnum.UserProfilePage;
 		}
 
 		public MessageView MessageView { get; }

@@ -116,7 +116,7 @@ namespace Nornetix.UI.Droid.Fragments.Person
                 EvidenceIconTitle.Visibility = ViewStates.Gone;
                 
                 switch (model.ItemType) {
-                    case EvidenceListItemEnum.PostItem: {
+                    case EvidenceListItemEnum.Evidence: {
 
                         var pubmed = (PostItem) model;
 
@@ -140,7 +140,7 @@ namespace Nornetix.UI.Droid.Fragments.Person
 						source.GoneIfEmpty();
 
 						articleSelfMasteryIdicator.SetProgressPercent(
-							pubmed.SmProgress, ProgressType.SelfMasteryArticle
+							pubmed.SmProgress, ProgressType.Articles
 						   , visibleIfNullEmptyOrZero: ViewStates.Gone);
 
 
@@ -154,19 +154,19 @@ namespace Nornetix.UI.Droid.Fragments.Person
 						poollVallueTextView.Visibility = ViewStates.Gone;
 						switch (pubmed.UserVoteState)
 						{
-							case EvidenceUserVoteState.CanVotePersonal_Switch:
+							case EvidenceUserVoteState.NotVote:
 								voteForButton.Visibility = ViewStates.Visible;
 								voteForButton.Text = Localizer.Localize("Vote");
 								break;
-							case EvidenceUserVoteState.CanVote:
+							case EvidenceUserVoteState.NotVoteHasCme:
 								voteForButton.Visibility = ViewStates.Visible;
 								voteForButton.Text = Labels.CaseVote;
 								break;
-							case EvidenceUserVoteState.HasVotePending:
+							case EvidenceUserVoteState.VoteLessNeeded:
 								response.Text = Localizer.Localize("VotePending");
 								response.Visibility = ViewStates.Visible;
 								break;
-							case EvidenceUserVoteState.HasPostVote:
+							case EvidenceUserVoteState.VoteOk:
 								response.Text = $"{pubmed.Responses} {Localizer.Localize("PostResponses")}";
 								response.Visibility = ViewStates.Visible;
 								poollVallueTextView.Text = pubmed.EFootPrintValueFor;

@@ -7,6 +7,7 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using GalaSoft.MvvmLight.Helpers;
 using Nornetix.CrossCutting.Extensions;
+using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.ProfileInfo;

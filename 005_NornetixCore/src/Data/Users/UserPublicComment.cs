@@ -20,4 +20,8 @@ public class UserPublicComment
     public string? CaseId { get; set; }
 
     public ContentLink Target { get; set; }
+
+    public int UserId { get; set; }
+
+    public int CommentId { get; set; }
 }

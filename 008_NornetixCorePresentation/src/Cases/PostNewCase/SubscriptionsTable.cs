@@ -28,6 +28,15 @@ public class SubscriptionsTable : IDisposable
     }
 
     /// <summary>
+    /// Drops the item's subscriptions and hands out a fresh composite for it.
+    /// </summary>
+    public CompositeDisposable ResetAndGetFor(object item)
+    {
+        ResetFor(item);
+        return this[item];
+    }
+
+    /// <summary>
     /// Creates an empty composite the first time an item is asked for, so this getter never returns
     /// null.
     /// </summary>

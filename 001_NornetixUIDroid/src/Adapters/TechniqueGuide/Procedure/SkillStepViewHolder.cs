@@ -61,7 +61,7 @@ namespace Nornetix.UI.Droid.Adapters.TechniqueGuide.Procedure
             progressCircle = itemView.FindViewById<SelfMasteryCircleProgressIndicator>(Resource.Id.self_mastery_progress_circle);
             progressCircle.OnClose = RefreshTgOnClose;
             progressCircle.OnOpen = BlockTGLoadOnOpenSm;
-            progressCircle.SetProgressType(ProgressType.SkillAvg);
+            progressCircle.SetProgressType(ProgressType.Self);
         }
 
         /// <summary>
@@ -131,8 +131,8 @@ namespace Nornetix.UI.Droid.Adapters.TechniqueGuide.Procedure
 
                 // Step indexes start at 1 while the progress lists start at 0; step 3 reads entry
                 // 2.
-                progressCircle.Circle.SetProgress(viewModel.SelfProgress[step.Index - 1].Value, ProgressType.SkillAvg);
-                progressCircle.SetProgressType(ProgressType.SkillAvg);
+                progressCircle.Circle.SetProgress(viewModel.SelfProgress[step.Index - 1].Value, ProgressType.Self);
+                progressCircle.SetProgressType(ProgressType.Self);
             }
             else progressCircle.Visibility = ViewStates.Gone;
 

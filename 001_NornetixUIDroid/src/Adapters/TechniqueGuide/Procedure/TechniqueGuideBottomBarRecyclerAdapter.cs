@@ -36,66 +36,66 @@ namespace Nornetix.UI.Droid.Adapters.TechniqueGuide.Procedure
             // Keys run 0, 1, 2… in insertion order with no gaps, so a key equals the adapter
             // position even when some actions are absent.
             var i = 0;
-            if(model[ProcedureSkillUserActionTypeEnum.ViewProcedureSteps]!=null)
+            if(model[ProcedureSkillUserActionTypeEnum.ReadSteps]!=null)
                 this.items.Add(i++,
                     new RoundProgressItem
                     {
                         Title = Localizer.Localize("TGActionSteps"),
                         PercentToShow = 100,
-                        ProgressType = ProgressType.Show,
-                        Checked = model.UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) && model[ProcedureSkillUserActionTypeEnum.ViewProcedureSteps].Completed,
+                        ProgressType = ProgressType.Tasks,
+                        Checked = model.UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) && model[ProcedureSkillUserActionTypeEnum.ReadSteps].Completed,
                         PictureResource = Resource.Drawable.Cell_Icon_TQItem_steps,
-                        ClickAction = OpenRespectfulTab(ProcedureSkillUserActionTypeEnum.ViewProcedureSteps)
+                        ClickAction = OpenRespectfulTab(ProcedureSkillUserActionTypeEnum.ReadSteps)
                     });
 
             // Video and articles show real progress only with the matching self-mastery
             // permission; otherwise the circle shows 0.
-            if (model[ProcedureSkillUserActionTypeEnum.WatchProcedureVideo] != null)
+            if (model[ProcedureSkillUserActionTypeEnum.WatchVideo] != null)
                 this.items.Add(i++,
                     new RoundProgressItem
                     {
                         Title = Localizer.Localize("TGActionVideo"),
-                        PercentToShow = model.UserHasPermission(UserPermission.ViewVideoSelfMasteryStatus) ? model[ProcedureSkillUserActionTypeEnum.WatchProcedureVideo]?.Progress??0 : 0,
-                        ProgressType = ProgressType.Show,
-                        Checked = model.UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) && model[ProcedureSkillUserActionTypeEnum.WatchProcedureVideo].Completed,
-                        ClickAction = OpenRespectfulTab(ProcedureSkillUserActionTypeEnum.WatchProcedureVideo)
+                        PercentToShow = model.UserHasPermission(UserPermission.ViewVideoSelfMasteryStatus) ? model[ProcedureSkillUserActionTypeEnum.WatchVideo]?.Progress??0 : 0,
+                        ProgressType = ProgressType.Tasks,
+                        Checked = model.UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) && model[ProcedureSkillUserActionTypeEnum.WatchVideo].Completed,
+                        ClickAction = OpenRespectfulTab(ProcedureSkillUserActionTypeEnum.WatchVideo)
                     });
 
-            if (model[ProcedureSkillUserActionTypeEnum.ViewEvidence] != null)
+            if (model[ProcedureSkillUserActionTypeEnum.ReadArticles] != null)
                 this.items.Add(i++,
                 new RoundProgressItem
                 {
                     Title = Localizer.Localize("TGActionArticles"),
-                    PercentToShow = model.UserHasPermission(UserPermission.ViewEvidenceSelfMasteryStatus) ?  model[ProcedureSkillUserActionTypeEnum.ViewEvidence]?.Progress??0 : 0,
-                    ProgressType = ProgressType.Show,
-                    Checked = model.UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) && model[ProcedureSkillUserActionTypeEnum.ViewEvidence].Completed,
-                    ClickAction = OpenRespectfulTab(ProcedureSkillUserActionTypeEnum.ViewEvidence)
+                    PercentToShow = model.UserHasPermission(UserPermission.ViewEvidenceSelfMasteryStatus) ?  model[ProcedureSkillUserActionTypeEnum.ReadArticles]?.Progress??0 : 0,
+                    ProgressType = ProgressType.Tasks,
+                    Checked = model.UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) && model[ProcedureSkillUserActionTypeEnum.ReadArticles].Completed,
+                    ClickAction = OpenRespectfulTab(ProcedureSkillUserActionTypeEnum.ReadArticles)
                 });
 
-            if (model[ProcedureSkillUserActionTypeEnum.TakePersonalMastery] != null)
+            if (model[ProcedureSkillUserActionTypeEnum.TakeQuiz] != null)
                 this.items.Add(i++,
                     new RoundProgressItem
                     {
                         Title = Localizer.Localize("TGActionTakeQuiz"),
                         PercentToShow = 100,
-                        ProgressType = ProgressType.Show,
-                        Checked = model.UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) && model[ProcedureSkillUserActionTypeEnum.TakePersonalMastery].Completed,
+                        ProgressType = ProgressType.Tasks,
+                        Checked = model.UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) && model[ProcedureSkillUserActionTypeEnum.TakeQuiz].Completed,
                         PictureResource = Resource.Drawable.Cell_Icon_TQItem_quiz,
-                        ClickAction = OpenRespectfulTab(ProcedureSkillUserActionTypeEnum.TakePersonalMastery)
+                        ClickAction = OpenRespectfulTab(ProcedureSkillUserActionTypeEnum.TakeQuiz)
                     });
 
             // Unlike the others, this item also appears with no action data if the user has the
             // permission; progress then falls back to the skill's overall progress and Checked
             // stays false.
-            if (model[ProcedureSkillUserActionTypeEnum.ViewTechniqueGuideSelfMasteryProgress] != null || model.UserHasPermission(UserPermission.ViewTechinqueGuideSelfMasteryStatus))
+            if (model[ProcedureSkillUserActionTypeEnum.SelfMastery] != null || model.UserHasPermission(UserPermission.ViewTechinqueGuideSelfMasteryStatus))
                 this.items.Add(i++,
                     new RoundProgressItem
                     {
                         Title = Localizer.Localize("TGActionSelfmastery"),
-                        PercentToShow = model[ProcedureSkillUserActionTypeEnum.ViewTechniqueGuideSelfMasteryProgress]?.Progress??model.Progress,
-                        ProgressType = ProgressType.Percent,
-                        Checked = model.UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) && model[ProcedureSkillUserActionTypeEnum.ViewTechniqueGuideSelfMasteryProgress]?.Completed == true,
-                        ClickAction = OpenRespectfulTab(ProcedureSkillUserActionTypeEnum.ViewTechniqueGuideSelfMasteryProgress)
+                        PercentToShow = model[ProcedureSkillUserActionTypeEnum.SelfMastery]?.Progress??model.Progress,
+                        ProgressType = ProgressType.Self,
+                        Checked = model.UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) && model[ProcedureSkillUserActionTypeEnum.SelfMastery]?.Completed == true,
+                        ClickAction = OpenRespectfulTab(ProcedureSkillUserActionTypeEnum.SelfMastery)
                     });
         }
 

@@ -40,6 +40,12 @@ namespace Nornetix.UI.Droid.Features.Search.KeywordSearch
             this.panel = panel;
         }
 
+        /// <summary>
+        /// Keeps the loading row collapsed while more results load; this list shows no loading
+        /// row, so it is always so.
+        /// </summary>
+        public bool IsLoaderAlwaysCollapsed { get; set; }
+
         public override int ItemCount => base.ItemCount + 1;
 
         public void SetHeader(View header)

@@ -78,6 +78,11 @@ namespace Nornetix.UI.Droid.Features.Search.KeywordSearch.Filters
         }
 
         /// <summary>
+        /// The parameters of the last result set, whose content types the buttons show.
+        /// </summary>
+        internal KeywordSearchParameters SearchParameters => searchParameters;
+
+        /// <summary>
         /// The next result set rebuilds the content type buttons.
         /// </summary>
         public void InvalidateContentFilter()
@@ -99,7 +104,7 @@ namespace Nornetix.UI.Droid.Features.Search.KeywordSearch.Filters
             contentFilterInitialized = true;
         }
 
-        private void SelectContentType(SearchContentType contentType)
+        internal void SelectContentType(SearchContentType contentType)
         {
             if (contentType.Selected)
                 return;
@@ -120,41 +125,6 @@ namespace Nornetix.UI.Droid.Features.Search.KeywordSearch.Filters
             new AlertDialog.Builder(Context)
                 .SetItems(options.Select(o => o.Title).ToArray(), (sender, args) => options[args.Which].Action?.Invoke())
                 .Show();
-        }
-
-        private class ContentFilterAdapter : RecyclerView.Adapter
-        {
-            private readonly SearchFiltersPanel panel;
-
-            public ContentFilterAdapter(SearchFiltersPanel panel)
-            {
-                this.panel = panel;
-            }
-
-            private System.Collections.Generic.List<SearchContentType> Types => panel.searchParameters.ContentFilterParameters.SearchContentTypes;
-
-            public override int ItemCount => Types.Count;
-
-            public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
-            {
-                var holder = ContentFilterItemHolder.Create(parent);
-                holder.ContentButtonClickHandler = (sender, args) =>
-                {
-                    var position = holder.BindingAdapterPosition;
-                    if (position != RecyclerView.NoPosition)
-                        panel.SelectContentType(Types[position]);
-                };
-                holder.ContentButton.Click += holder.ContentButtonClickHandler;
-                return holder;
-            }
-
-            public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
-            {
-                var contentHolder = (ContentFilterItemHolder)holder;
-                var type = Types[position];
-                contentHolder.Bind($"{type.ContentName} ({type.NumberOfItems})");
-                contentHolder.ContentButton.Selected = type.Selected;
-            }
         }
     }
 }

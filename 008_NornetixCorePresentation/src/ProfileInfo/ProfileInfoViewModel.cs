@@ -74,6 +74,9 @@ public class ProfileInfoViewModel : ReactiveViewModel, IScreen, IHasInitializer<
             IsFollowButtonVisible = profile.UserProfileInfo.SocialMediaLinks.SelfOrEmpty().Any();
             IsWebsiteButtonVisible = !string.IsNullOrEmpty(profile.UserProfileInfo?.Website);
             Profile = profile;
+            // The sections of the profile list; publications are listed on their own tab, so
+            // none are given here.
+            ProfileModel = new ProfileInfoModel.ProfileModel(profile, new List<Core.BusinessLogic.Evidence.EvidenceItem>());
             // IsLoaded has a private setter that raises no notification, so the change is
             // announced by hand.
             IsLoaded = true;
@@ -157,6 +160,8 @@ public class ProfileInfoViewModel : ReactiveViewModel, IScreen, IHasInitializer<
     public EditorialActivityChartViewModel Edit { get; private set; }
     
     public bool IsLoaded { get; private set; }
+
+    public ProfileInfoModel.ProfileModel? ProfileModel { get; private set; }
 
     public string Title { get; }
 

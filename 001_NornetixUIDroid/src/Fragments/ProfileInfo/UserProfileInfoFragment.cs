@@ -96,7 +96,7 @@ namespace Nornetix.UI.Droid.Fragments.ProfileInfo
             base.OnViewCreated(view, savedInstanceState);
 
             // Both bindings are kept in Bindings so the base class can release them with the view.
-            this.Bindings.Add(new[]
+            this.Bindings.Add(new Binding[]
             {
                 this.SetBinding(() => this.ViewModel.Load.State)
                     .WhenSourceChanges(() => View.ShowStateOf(this.ViewModel.Load)),

@@ -4,6 +4,7 @@ using System.Linq;
 using AndroidX.Fragment.App;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.TechniqueGuide;
+using Nornetix.UI.Droid.Fragments.TechniqueGuide;
 using _FragmentStatePagerAdapter = AndroidX.Fragment.App.FragmentStatePagerAdapter;
 
 namespace Nornetix.UI.Droid.Adapters.TechniqueGuide.Procedure

@@ -75,10 +75,10 @@ namespace Nornetix.UI.Droid.Features.Groups.Analytics
                 Tabs = new ITabWithFragment<Dimension>[]
                 {
                     ITab<Dimension>
-                        .New( Dimension.Questions,
+                        .New( Dimension.Units,
                             () => new DailyGoalsStatisticsFragment() ),
                     ITab<Dimension>
-                        .New( Dimension.AiAnalytics,
+                        .New( Dimension.Time,
                             () => new SymeraAIAnalyticsFragment() )
                 }
             }

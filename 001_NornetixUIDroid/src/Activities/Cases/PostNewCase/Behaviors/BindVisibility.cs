@@ -9,7 +9,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Behaviors;
 /// <summary>
 /// The view is shown while the value is true and gone (giving up its space) while it is false.
 /// </summary>
-public class BindVisibility : IBehavior<IObservable<bool>, View>
+public partial class BindVisibility : IBehavior<IObservable<bool>, View>
 {
     public void Apply(IObservable<bool> visibility, View view, CompositeDisposable subscriptions)
     {

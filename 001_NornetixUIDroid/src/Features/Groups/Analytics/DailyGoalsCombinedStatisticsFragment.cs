@@ -37,7 +37,7 @@ namespace Nornetix.UI.Droid.Features.Groups.Analytics
                 HorizontalMargin = 16.Dp(),
                 Header = new VerticalStackView
                 {
-                    Items = new[]
+                    Items = new View[]
                     {
                         8.Dp()
                             .OfSpace(),

@@ -1,5 +1,3 @@
-// Written from its callers (EventCommentThreadFragment, PollCommentsPopupFragment, the groups'
-// analytics and the poll details views), which no file held.
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields.Behaviors;
 
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Behaviors;
@@ -7,8 +5,9 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Behaviors;
 public static class CustomBehaviorExtensions
 {
     /// <summary>
-    /// An empty behavior set of the view and the given view model, to add behaviors to and apply.
+    /// An empty behavior set for the view and view model (008's CustomBehavior), to which the
+    /// caller adds the behaviors it wants.
     /// </summary>
-    public static BehaviorSet<TViewModel, TView> CustomBehaviorFor<TView, TViewModel>(this TView view, TViewModel viewModel) =>
-        new BehaviorSet<TViewModel, TView>(viewModel, view);
+    public static BehaviorSet<TViewModel, TView> CustomBehaviorFor<TView, TViewModel>(this TView view, TViewModel viewModel)
+        => view.CustomBehavior(viewModel);
 }

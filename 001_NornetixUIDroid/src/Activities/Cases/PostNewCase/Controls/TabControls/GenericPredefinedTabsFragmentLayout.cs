@@ -1,88 +1,74 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
-using AndroidX.ViewPager.Widget;
+using AndroidX.ViewPager2.Adapter;
+using AndroidX.ViewPager2.Widget;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields.Behaviors;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 using Nornetix.Core.Presentation.Extensions;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Helpers;
 
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.TabControls
 {
     /// <summary>
-    /// A fixed set of tabs whose contents are fragments of the host fragment, paged under a header.
-    /// Bound to a select field of the tabs' keys, the field's value picks the page shown and a swipe
-    /// to another page sets the field; a value with no tab of its own leaves the page as it is.
+    /// A fixed set of tabs whose pages are fragments of the host fragment: the Header view on top,
+    /// then a pager of the pages (its id is the one given). Bound to a select field, the field's
+    /// value picks the tab with that key, and a swipe to another page sets the field.
     /// </summary>
-    public class GenericPredefinedTabsFragmentLayout<T> : LinearLayout,
-        IBindable<GenericPredefinedTabsFragmentLayout<T>, SelectFieldViewModel<Localizable<T>>>
+    public class GenericPredefinedTabsFragmentLayout<T> : LinearLayout
     {
         private readonly Fragment host;
-        private readonly ContentSizedViewPager pager;
+        private readonly ViewPager2 pager;
+        private readonly FrameLayout header;
         private IReadOnlyList<ITabWithFragment<T>> tabs = Array.Empty<ITabWithFragment<T>>();
-        private View header;
         private DevicePoint horizontalMargin = 0.Dp();
 
-        public GenericPredefinedTabsFragmentLayout(Fragment host) : this(View.GenerateViewId(), host)
+        public GenericPredefinedTabsFragmentLayout(Fragment host)
+            : this(View.GenerateViewId(), host)
         {
         }
 
-        /// <summary>
-        /// The pager takes the id, so the tabs' fragments go into the container of that id.
-        /// </summary>
-        public GenericPredefinedTabsFragmentLayout(int id, Fragment host) : base(host.Context)
+        public GenericPredefinedTabsFragmentLayout(int id, Fragment host)
+            : base(host.Context)
         {
             this.host = host;
             Orientation = Orientation.Vertical;
 
-            pager = new ContentSizedViewPager(Context) { Id = id, SizeOfContent = false };
-            AddView(pager, new LayoutParams(ViewGroup.LayoutParams.MatchParent, 0, 1));
-        }
+            header = new FrameLayout(Context);
+            header.AddInto(this, x => x.WidthOfParent().HeightOfSelf());
 
-        /// <summary>
-        /// Shown above the pages; setting it again replaces the one before.
-        /// </summary>
-        public View Header
-        {
-            get => header;
-            set
-            {
-                if (header != null)
-                {
-                    RemoveView(header);
-                }
-
-                header = value;
-
-                if (header != null)
-                {
-                    AddView(header, 0, new LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
-                }
-            }
+            pager = new ViewPager2(Context) { Id = id };
+            pager.AddInto(this, x => x.WidthOfParent().HeightOfParent());
         }
 
         public bool SwipeEnabled
         {
-            get => pager.SwipeEnabled;
-            set => pager.SwipeEnabled = value;
+            get => pager.UserInputEnabled;
+            set => pager.UserInputEnabled = value;
         }
 
-        /// <summary>
-        /// The pages' side margin.
-        /// </summary>
         public DevicePoint HorizontalMargin
         {
             get => horizontalMargin;
             set
             {
                 horizontalMargin = value;
-                ((MarginLayoutParams)pager.LayoutParameters).SetMargins(value.Px, 0, value.Px, 0);
+                header.SetPadding(value.Px, header.PaddingTop, value.Px, header.PaddingBottom);
+            }
+        }
+
+        public View Header
+        {
+            set
+            {
+                header.RemoveAllViews();
+                value.AddInto(header, x => x.WidthOfParent().HeightOfSelf());
             }
         }
 
@@ -91,66 +77,71 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.TabControls
             set
             {
                 tabs = value.ToList();
-                pager.Adapter = new TabsAdapter(host.ChildFragmentManager, tabs);
+                pager.Adapter = new PagesAdapter(host, tabs);
             }
         }
 
-        public BehaviorSet<SelectFieldViewModel<Localizable<T>>, GenericPredefinedTabsFragmentLayout<T>> BehaviorFor(SelectFieldViewModel<Localizable<T>> viewModel)
-        {
-            return new BehaviorSet<SelectFieldViewModel<Localizable<T>>, GenericPredefinedTabsFragmentLayout<T>>(viewModel, this)
+        public BehaviorSet<SelectFieldViewModel<Localizable<T>>, GenericPredefinedTabsFragmentLayout<T>> BehaviorFor(SelectFieldViewModel<Localizable<T>> viewModel) =>
+            new BehaviorSet<SelectFieldViewModel<Localizable<T>>, GenericPredefinedTabsFragmentLayout<T>>(viewModel, this)
                 .With((vm, v, s) =>
                 {
                     vm.Value
                         .Where(x => x != null)
-                        .Subscribe(x =>
+                        .Select(x => v.IndexOf(x.Value))
+                        .Where(index => index >= 0)
+                        .Subscribe(index =>
                         {
-                            var index = v.IndexOf(x.Value);
-                            if (index >= 0 && v.pager.CurrentItem != index)
-                            {
+                            if (v.pager.CurrentItem != index)
                                 v.pager.SetCurrentItem(index, true);
-                            }
                         })
                         .InScopeOf(s);
 
-                    EventHandler<ViewPager.PageSelectedEventArgs> selected = (sender, e) =>
+                    var callback = new PageSelected(index =>
                     {
-                        var key = v.tabs[e.Position].Key;
+                        var key = v.tabs[index].Key;
                         var item = vm.DataSource?.Items.FirstOrDefault(x => EqualityComparer<T>.Default.Equals(x.Value, key));
-                        if (item != null)
-                        {
+                        if (item != null && !EqualityComparer<T>.Default.Equals(vm.CurrentValue.Value, key))
                             vm.Set(item);
-                        }
-                    };
-                    v.pager.PageSelected += selected;
-                    Disposable.Create(() => v.pager.PageSelected -= selected).InScopeOf(s);
+                    });
+                    v.pager.RegisterOnPageChangeCallback(callback);
+                    System.Reactive.Disposables.Disposable.Create(() => v.pager.UnregisterOnPageChangeCallback(callback)).InScopeOf(s);
                 });
-        }
 
         private int IndexOf(T key)
         {
             for (var i = 0; i < tabs.Count; i++)
             {
                 if (EqualityComparer<T>.Default.Equals(tabs[i].Key, key))
-                {
                     return i;
-                }
             }
 
             return -1;
         }
 
-        private class TabsAdapter : FragmentPagerAdapter
+        private class PagesAdapter : FragmentStateAdapter
         {
             private readonly IReadOnlyList<ITabWithFragment<T>> tabs;
 
-            public TabsAdapter(FragmentManager fragmentManager, IReadOnlyList<ITabWithFragment<T>> tabs) : base(fragmentManager)
+            public PagesAdapter(Fragment host, IReadOnlyList<ITabWithFragment<T>> tabs) : base(host)
             {
                 this.tabs = tabs;
             }
 
-            public override int Count => tabs.Count;
+            public override int ItemCount => tabs.Count;
 
-            public override Fragment GetItem(int position) => tabs[position].Content();
+            public override Fragment CreateFragment(int position) => tabs[position].CreateFragment();
+        }
+
+        private class PageSelected : ViewPager2.OnPageChangeCallback
+        {
+            private readonly Action<int> selected;
+
+            public PageSelected(Action<int> selected)
+            {
+                this.selected = selected;
+            }
+
+            public override void OnPageSelected(int position) => selected(position);
         }
     }
 }

@@ -4,34 +4,39 @@ using AndroidX.Fragment.App;
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.TabControls
 {
     /// <summary>
-    /// A tab known by its key among the items of a select field.
+    /// A tab known by its key (the value that selects it).
     /// </summary>
     public interface ITab<T>
     {
         T Key { get; }
 
-        static ITabWithFragment<T> New(T key, Func<Fragment> content)
-            => new TabWithFragment<T>(key, content);
+        /// <summary>
+        /// A tab whose page is a fragment, made by create when the page is first shown.
+        /// </summary>
+        static ITabWithFragment<T> New(T key, Func<Fragment> create)
+            => new TabWithFragment<T>(key, create);
     }
 
     /// <summary>
-    /// A tab whose content is a fragment, made anew each time Content is called.
+    /// A tab whose page is a fragment.
     /// </summary>
     public interface ITabWithFragment<T> : ITab<T>
     {
-        Func<Fragment> Content { get; }
+        Fragment CreateFragment();
     }
 
     public class TabWithFragment<T> : ITabWithFragment<T>
     {
-        public TabWithFragment(T key, Func<Fragment> content)
+        private readonly Func<Fragment> create;
+
+        public TabWithFragment(T key, Func<Fragment> create)
         {
             Key = key;
-            Content = content;
+            this.create = create;
         }
 
         public T Key { get; }
 
-        public Func<Fragment> Content { get; }
+        public Fragment CreateFragment() => create();
     }
 }

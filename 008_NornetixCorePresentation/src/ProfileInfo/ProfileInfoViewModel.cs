@@ -38,6 +38,7 @@ public class ProfileInfoViewModel : ReactiveViewModel, IScreen, IHasInitializer<
     private readonly IMainThread mainThread;
     private readonly ITenantProvider tenant;
     private UserInfo? _profile;
+    private ProfileInfoModel.ProfileModel? _profileModel;
 
     public ProfileInfoViewModel(INavigationService navigation, IApiService api, IMainThread mainThread, ITenantProvider tenant)
     {
@@ -51,8 +52,8 @@ public class ProfileInfoViewModel : ReactiveViewModel, IScreen, IHasInitializer<
         Follow = new RelayCommand<UserInfo>(ExecuteFollow);
 
         // The selector starts on the first tab. Until Init fills Items the array is empty, so
-        // picking that first item before data arrives would throw.
-        Tabs = new SelectFieldViewModel<Localizable<Tab>>(dataSource => dataSource.Items.First())
+        // the selector holds the Undefined tab until the load picks the first one.
+        Tabs = new SelectFieldViewModel<Localizable<Tab>>(dataSource => dataSource.Items.FirstOrDefault() ?? dataSource.Undefined)
         {
             DataSource = new TabsDataSource().As(out var tabs)
         };
@@ -68,15 +69,13 @@ public class ProfileInfoViewModel : ReactiveViewModel, IScreen, IHasInitializer<
             // The tabs are filled before Profile is set, so that HasTab already answers correctly
             // when views react to the profile change.
             tabs.Init(profile);
+            Tabs.ResetToDefault();
             
             // A null links list counts as none and hides the button. Here UserProfileInfo is not
             // null-guarded, unlike the website check below.
             IsFollowButtonVisible = profile.UserProfileInfo.SocialMediaLinks.SelfOrEmpty().Any();
             IsWebsiteButtonVisible = !string.IsNullOrEmpty(profile.UserProfileInfo?.Website);
             Profile = profile;
-            // The sections of the profile list; publications are listed on their own tab, so
-            // none are given here.
-            ProfileModel = new ProfileInfoModel.ProfileModel(profile, new List<Core.BusinessLogic.Evidence.EvidenceItem>());
             // IsLoaded has a private setter that raises no notification, so the change is
             // announced by hand.
             IsLoaded = true;
@@ -161,7 +160,13 @@ public class ProfileInfoViewModel : ReactiveViewModel, IScreen, IHasInitializer<
     
     public bool IsLoaded { get; private set; }
 
-    public ProfileInfoModel.ProfileModel? ProfileModel { get; private set; }
+    /// <summary>
+    /// The sections of the loaded profile as a list, built once when first asked for; publications
+    /// are listed on their own tab, so none are given here.
+    /// </summary>
+    public ProfileInfoModel.ProfileModel? ProfileModel => _profileModel ??= Profile == null
+        ? null
+        : new ProfileInfoModel.ProfileModel(Profile, new List<Core.BusinessLogic.Evidence.EvidenceItem>());
 
     public string Title { get; }
 

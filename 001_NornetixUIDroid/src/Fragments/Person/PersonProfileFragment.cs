@@ -28,7 +28,6 @@ namespace Nornetix.UI.Droid.Fragments.Person
 
         public override View CreateView()
         {
-            NavigationItem.Title = ViewModel.Title;
             pageContainer = new FrameLayout(Context) { Id = View.GenerateViewId() };
             pageContainer.SetMinimumHeight(400.Dp().Px);
             return new VerticalStackView(Context)
@@ -76,6 +75,7 @@ namespace Nornetix.UI.Droid.Fragments.Person
                 ProfileInfoViewModel.Tab.Comments => new PersonCommentsFragment(),
                 ProfileInfoViewModel.Tab.Learn => new LearnInfoFragment(),
                 ProfileInfoViewModel.Tab.Share => new ShareInfoFragment(),
+                ProfileInfoViewModel.Tab.Care => new CareInfoFragment(),
                 ProfileInfoViewModel.Tab.Edit => new EditorialActivityChartFragment(),
                 _ => null
             };

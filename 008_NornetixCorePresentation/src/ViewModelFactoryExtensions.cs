@@ -222,5 +222,12 @@ namespace Nornetix.Core.Presentation
                 Active = false
             });
         }
+
+        public static Nornetix.Core.Presentation.Polls.PollViewModel Poll(this IViewModelFactory factory, string id)
+        {
+            var result = factory.Create<Nornetix.Core.Presentation.Polls.PollViewModel>();
+            result.Initialize(id);
+            return result;
+        }
     }
 }

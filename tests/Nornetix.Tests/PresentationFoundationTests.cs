@@ -4,6 +4,7 @@ using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.Account;
 using Nornetix.Core.Infrastructure.Exceptions;
 using Nornetix.Core.Infrastructure.Helpers;
+using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Common.Methods;
 using Nornetix.CrossCutting;
@@ -132,6 +133,8 @@ public class PresentationFoundationTests
         _saved = ObjectFactory.Instance;
         ObjectFactory.Instance = new NavigationFactory((INavigationService)(object)navigation, _saved);
         ExceptionHandler.ErrorPresenter = (IAlertPresenter)(object)alerts;
+        // The message is localized, as the app's start sets up (MainApplication).
+        Localizer.LocaleResolver = new LocaleResolver(System.Globalization.CultureInfo.InvariantCulture);
         return (navigation, alerts);
     }
 

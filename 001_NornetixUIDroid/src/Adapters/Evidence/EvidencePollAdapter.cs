@@ -6,7 +6,7 @@ using Nornetix.UI.Droid.Fragments.EvidencePoll;
 
 namespace Nornetix.UI.Droid.Adapters.Evidence
 {
-    public class EvidencePollAdapter : FragmentPagerAdapter
+    public class EvidencePollAdapter : FragmentPagerAdapter, ILoopViewPagerAdapter
     {
         private PollViewModel polls;
 

@@ -65,6 +65,8 @@ namespace Android.Views
 
         public virtual bool Clickable { get; set; }
 
+        public virtual bool NestedScrollingEnabled { get; set; }
+
         public virtual bool LongClickable { get; set; }
 
         public virtual bool Focusable { get; set; }

@@ -50,7 +50,7 @@ namespace AndroidX.RecyclerView.Widget
 
         public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
 
-        public bool NestedScrollingEnabled { get; set; } = true;
+        public override bool NestedScrollingEnabled { get; set; } = true;
 
         public bool ClipToPadding { get; set; } = true;
 

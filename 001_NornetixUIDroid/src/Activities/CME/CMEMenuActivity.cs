@@ -1,5 +1,6 @@
 using System;
 using Android.App;
+using Android.Content;
 using Android.OS;
 using Android.Runtime;
 using Android.Widget;
@@ -30,7 +31,7 @@ namespace Nornetix.UI.Droid.Activities.CME
 
             var navigation = ObjectFactory.Instance.Get<INavigationService>();
             Bind(Resource.Id.cme_menu_active_sae, "MenuActiveSae", title => navigation.ShowSae(title));
-            Bind(Resource.Id.cme_menu_completed_sae, "MenuCompletedSae", title => navigation.ShowCompletedSae(title));
+            Bind(Resource.Id.cme_menu_completed_sae, "MenuCompletedSae", title => StartActivity(new Intent(this, typeof(CompletedCmeActivity))));
             Bind(Resource.Id.cme_menu_pocl, "MenuPocl", title => navigation.ShowPocl());
         }
 

@@ -1,6 +1,7 @@
 // Stand-in of Android for this project: androidx.viewpager2.adapter.FragmentStateAdapter, pages
 // that are fragments: each page's fragment (CreateFragment) is added to the host's fragment
-// manager into its page's frame.
+// manager into its page's frame; a fragment whose view is made later (its host not yet past
+// creating its own view) is placed in its frame when that view is made.
 using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
@@ -55,6 +56,30 @@ namespace AndroidX.ViewPager2.Adapter
             fragmentManager.BeginTransaction().Add(0, fragment, "f" + id).CommitNow();
             if (fragment.View != null)
             {
+                (fragment.View.Parent as ViewGroup)?.RemoveView(fragment.View);
+                frame.AddView(fragment.View);
+            }
+            else
+            {
+                fragment.ViewLifecycleOwnerLiveData.ObserveForever(new PlaceWhenViewCreated(fragment, frame));
+            }
+        }
+
+        sealed class PlaceWhenViewCreated : Java.Lang.Object, global::AndroidX.Lifecycle.IObserver
+        {
+            readonly AndroidX.Fragment.App.Fragment fragment;
+            readonly FrameLayout frame;
+
+            internal PlaceWhenViewCreated(AndroidX.Fragment.App.Fragment fragment, FrameLayout frame)
+            {
+                this.fragment = fragment;
+                this.frame = frame;
+            }
+
+            public void OnChanged(Java.Lang.Object value)
+            {
+                if (fragment.View == null || fragment.View.Parent == frame)
+                    return;
                 (fragment.View.Parent as ViewGroup)?.RemoveView(fragment.View);
                 frame.AddView(fragment.View);
             }

@@ -1,0 +1,332 @@
+using System.Globalization;
+using System.Reactive.Disposables;
+using System.Web;
+using Android.App;
+using Android.Content;
+using Android.Views;
+using Android.Widget;
+using AndroidX.AppCompat.Widget;
+using AndroidX.Fragment.App;
+using Newtonsoft.Json.Linq;
+using Nornetix.Core.BusinessLogic;
+using Nornetix.Core.BusinessLogic.Account;
+using Nornetix.Core.BusinessLogic.RemoteNotification;
+using Nornetix.Core.Data.Cases;
+using Nornetix.Core.Data.Comments;
+using Nornetix.Core.Data.Common;
+using Nornetix.Core.Http;
+using Nornetix.Core.Http.Misc;
+using Nornetix.Core.Infrastructure.Analytics;
+using Nornetix.Core.Infrastructure.ApplicationInfo;
+using Nornetix.Core.Infrastructure.Helpers;
+using Nornetix.Core.Infrastructure.Localization;
+using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Cases;
+using Nornetix.Core.Presentation.Cases.PostNewCase;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Services;
+using Nornetix.Core.Presentation.Comments;
+using Nornetix.Core.Presentation.Groups;
+using Nornetix.Core.Presentation.Messages.Chat;
+using Nornetix.Core.Presentation.Sponsors;
+using Nornetix.Core.Serialization;
+using Nornetix.CrossCutting;
+using Nornetix.Inject;
+using Nornetix.UI.Droid;
+using Nornetix.UI.Droid.Activities.Cases;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
+using Nornetix.UI.Droid.Activities.CME;
+using Nornetix.UI.Droid.Extensions;
+using Nornetix.UI.Droid.Features.Messages.MessageControls;
+using Nornetix.UI.Droid.Features.Sponsors;
+using SimpleInjector;
+using Xunit;
+using static Nornetix.Tests.PresentationFoundationTests;
+
+namespace Nornetix.Tests;
+
+/// <summary>
+/// 001's dashboards, sponsor, post-new-case and message attachment screens on the Android
+/// stand-in, signed in to site 5: each screen's view model comes from the app's composition root
+/// (011) with the navigation recorded and the API aimed at AppHost's listener, which records the
+/// site's requests with their queries.
+/// </summary>
+[Collection("App")]
+public class ScreenJobsTests : IDisposable
+{
+    private readonly AppHost _host;
+    private readonly IObjectFactory _saved;
+    private readonly Dictionary<string, string> _routes = new Dictionary<string, string>();
+    private readonly List<string> _requests = new List<string>();
+    private readonly Recorder<INavigationService> _navigation = Recorder<INavigationService>.Create();
+    private readonly List<Activity> _activities = new List<Activity>();
+
+    public ScreenJobsTests(AppHost host)
+    {
+        _host = host;
+        App.Session.Logout().Wait();
+        _host.Respond = (request, body) =>
+        {
+            var path = request.Url.AbsolutePath;
+            if (path.StartsWith("/5/api/") && path != "/5/api/specification" && path != "/5/api/membership" && !path.StartsWith("/5/api/passpeak"))
+            {
+                lock (_requests) _requests.Add($"{request.HttpMethod} {path}{request.Url.Query} {body}".TrimEnd());
+            }
+
+            return (request.HttpMethod, path) switch
+            {
+                (_, "/token") => (200, "{\"access_token\":\"a1\",\"refresh_token\":\"r1\",\"user_id\":\"u7\"}"),
+                (_, "/2/api/users/u7") => (200, "{\"Id\":\"u7\",\"FirstName\":\"Ann\",\"LastName\":\"Lee\"}"),
+                (_, "/5/api/specification") => (200, "{\"Specialties\":[]}"),
+                (_, "/5/api/membership") => (200, "{\"Permissions\":[]}"),
+                ("POST", "/5/api/cases") => (200, "{\"Id\":42,\"Guid\":\"g42\",\"Procedures\":[]}"),
+                _ when _routes.TryGetValue($"{request.HttpMethod} {path}", out var json) => (200, json),
+                _ => (200, "null"),
+            };
+        };
+        Localizer.LocaleResolver = new LocaleResolver(CultureInfo.InvariantCulture);
+        _saved = ObjectFactory.Instance;
+        var screens = SimpleInjectorObjectFactoryBuilder.BuildFactory(container =>
+        {
+            container.Options.AllowOverridingRegistrations = true;
+            foreach (var type in new[] { typeof(IAlertPresenter), typeof(IToasts), typeof(IRemoteDocuments), typeof(IHttpMessageHandlerFactory), typeof(IDevice) })
+                container.RegisterInstance(type, CompositionRootTests.Nothing.For(type));
+            container.RegisterInstance((INavigationService)(object)_navigation);
+            container.RegisterInstance(_host.Get<ISecureStorage>());
+            container.RegisterInstance(_host.Get<IRepository>());
+            container.RegisterInstance(_host.Get<IApiService>());
+            container.RegisterInstance(_host.Get<IAuthService>());
+            // The feature services' client, as the app builds it, aimed at the listener.
+            container.RegisterInstance<Nornetix.Core.HttpServices.Tools.IClient>(new Client(_host.BaseUrl)
+            {
+                Authenticator = new Authenticator(_host.Get<IAuthService>(), _host.Get<ApiTokensStorage>()),
+            });
+            container.Register<IAppInfoService, DefaultAppInfoService>(Lifestyle.Singleton);
+            container.Register<IFileUploadService, DisabledFileUploadService>(Lifestyle.Singleton);
+            // Analytics as the app's start registers them, with no engine sending anywhere.
+            container.Register<IEngine>(() => new CompositeEngine(), Lifestyle.Singleton);
+        });
+        ObjectFactory.Instance = screens;
+        ViewModelFactory.Init(screens);
+        App.Session.Login(new Credentials { Username = "ann", Password = "secret" }).Wait();
+        App.Session.SetSite("5").Wait();
+    }
+
+    public void Dispose()
+    {
+        foreach (var activity in _activities)
+            Instrumentation.Current.CallActivityOnDestroy(activity);
+        ObjectFactory.Instance = _saved;
+        ViewModelFactory.Init(_saved);
+        App.Session.Logout().Wait();
+        App.Session.Renew();
+    }
+
+    [Fact]
+    public void CasesDashboard_ListsTheSpecialitysRecentCases_AndThePopularSegmentReloadsThemByPopularity()
+    {
+        var respond = _host.Respond;
+        // The recent cases are two, the popular one only C-2.
+        _host.Respond = (request, body) =>
+        {
+            var recorded = respond(request, body);
+            if (request.Url.AbsolutePath != "/5/api/cases")
+                return recorded;
+            return (200, HttpUtility.ParseQueryString(request.Url.Query)["order"] == "Popular"
+                ? "{\"Total\":1,\"Items\":[{\"Id\":\"c2\",\"Code\":\"C-2\",\"Question\":\"Plate or nail?\",\"ResponsesCount\":9}]}"
+                : "{\"Total\":2,\"Items\":[{\"Id\":\"c1\",\"Code\":\"C-1\",\"Question\":\"Which graft?\",\"ResponsesCount\":3},{\"Id\":\"c2\",\"Code\":\"C-2\",\"Question\":\"Plate or nail?\",\"ResponsesCount\":9}]}");
+        };
+        _requests.Clear();
+
+        // The cases' service builds the site's URLs from the app's host setting, so the screen runs
+        // in a process started with it.
+        var shown = ChildProcess.Run(typeof(ScreenJobsTests), nameof(CasesDashboard), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("C-1 Which graft? 3 | C-2 Plate or nail? 9 / Popular / C-2 Plate or nail? 9", shown);
+        var asked = _requests.Where(x => x.StartsWith("GET /5/api/cases?")).Select(x => Query(x, "speciality", "order")).ToArray();
+        Assert.Equal(new[] { ("9", "Recent"), ("9", "Popular") }, asked);
+    }
+
+    /// <summary>
+    /// The dashboard opened as the case specialities open it, its rows, then its rows after the
+    /// user taps the Popular segment.
+    /// </summary>
+    internal static async Task<string> CasesDashboard()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().CaseDashboard(new ObjectLink("9", "Knee"));
+        var activity = Instrumentation.Current.Activities.OfType<CasesDashboardActivity>().Single();
+        var list = activity.FindViewById<ListView>(Resource.Id.dashboard_list);
+        await WaitFor(() => list.Adapter?.Count == 2);
+        var recent = Rows(list, Resource.Id.case_code, Resource.Id.case_question, Resource.Id.case_responses);
+
+        var segments = activity.FindViewById<RadioGroup>(Resource.Id.control_case_segement);
+        ((RadioButton)segments.GetChildAt(1)).PerformClick();
+        await WaitFor(() => list.Adapter?.Count == 1 && !activity.ViewModel.Cases.LoadMore.IsRunning.Value);
+
+        return $"{string.Join(" | ", recent)} / {activity.ViewModel.Mode} / {string.Join(" | ", Rows(list, Resource.Id.case_code, Resource.Id.case_question, Resource.Id.case_responses))}";
+    }
+
+    [Fact]
+    public async Task GroupCases_AsksForTheGroupsCases_AndWithNoneSaysNoCaseWasPosted()
+    {
+        _routes["GET /5/api/groups/42/cases"] = "{\"Total\":0,\"Items\":[]}";
+        var activity = Open(typeof(GroupCasesActivity), typeof(GroupCasesViewModel), new ObjectLink("42", "Residents"));
+        var message = activity.FindViewById<TextView>(Resource.Id.not_posted_message);
+
+        await WaitFor(() => message.Visibility == ViewStates.Visible);
+
+        Assert.Equal(ViewStates.Visible, message.Visibility);
+        Assert.Equal(activity.Resources.GetString(Resource.String.youhavnotpostedacase), message.Text);
+        Assert.StartsWith("GET /5/api/groups/42/cases", Assert.Single(_requests));
+    }
+
+    [Fact]
+    public void CmeMenu_CompletedSae_OpensTheCompletedExams_WithTheCertificateIconOnlyWhereThereIsOne()
+    {
+        _routes["GET /5/api/cme/completed"] = "[{\"GroupName\":\"Hip course\",\"HaveCertificate\":true,\"NextStepTitle\":\"Download\"},{\"GroupName\":\"Spine course\",\"NextStepTitle\":\"Done\"}]";
+        _requests.Clear();
+
+        var shown = ChildProcess.Run(typeof(ScreenJobsTests), nameof(CompletedCme), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("CompletedCmeActivity: Hip course Download Visible | Spine course Done Gone", shown);
+        // The completed groups only, not the active ones.
+        Assert.StartsWith("GET /5/api/cme/completed?", Assert.Single(_requests));
+    }
+
+    /// <summary>
+    /// The CME menu's completed SAE button, and the rows of the screen it opens.
+    /// </summary>
+    internal static async Task<string> CompletedCme()
+    {
+        await SignInToSite();
+        var menu = Instrumentation.Current.Launch(typeof(CMEMenuActivity), new Intent());
+        menu.FindViewById<Android.Widget.Button>(Resource.Id.cme_menu_completed_sae).PerformClick();
+        var activity = Instrumentation.Current.Activities.Last();
+        var list = activity.FindViewById<ListView>(Resource.Id.cme_list);
+        await WaitFor(() => list.Adapter?.Count == 2);
+
+        var rows = Enumerable.Range(0, list.Adapter.Count).Select(i => list.Adapter.GetView(i, null, list)).Select(row =>
+            $"{row.FindViewById<TextView>(Resource.Id.completedCmeLabel).Text} {row.FindViewById<TextView>(Resource.Id.cmeActionLabel).Text} {row.FindViewById(Resource.Id.cmeActionImage).Visibility}");
+        return $"{activity.GetType().Name}: {string.Join(" | ", rows)}";
+    }
+
+    [Fact]
+    public async Task SponsorOverview_ShowsTheLoadedSponsorsSections_LeavingOutTheEmptyOnes()
+    {
+        _routes["GET /5/api/sponsors/s1"] = "{\"Id\":\"s1\",\"Name\":\"Acme\",\"Description\":\"Implants since 1950\",\"ConsultingSurgeons\":[{\"Id\":\"u1\",\"FirstName\":\"Bo\",\"LastName\":\"Ek\"}],\"IndustryRepresentatives\":[]}";
+        var fragment = new SponsorViewFragment();
+        fragment.SetParametersReference(new ObjectLink("s1", "Acme"));
+        Host(fragment);
+
+        await WaitFor(() => Texts(fragment.View).Contains("Implants since 1950"));
+
+        var texts = Texts(fragment.View);
+        Assert.Contains("DESCRIPTION", texts);
+        Assert.Contains("CONSULTING SURGEONS", texts);
+        Assert.DoesNotContain("COMPANY REPRESENTATIVES", texts);
+        Assert.DoesNotContain("LOCATION", texts);
+        Assert.Equal("GET /5/api/sponsors/s1", _requests.First());
+    }
+
+    [Fact]
+    public async Task PostNewCase_PagerFollowsTheCurrentStep_AndThePostStepsButtonPostsTheCase()
+    {
+        var host = Open(typeof(UniversalFragmentHostActivity), typeof(PostNewCaseViewModel), PostNewCaseViewModel.Parameters.NewCase, typeof(PostNewCaseFragment));
+        var fragment = ((FragmentActivity)host).SupportFragmentManager.Fragments.OfType<PostNewCaseFragment>().Single();
+        var screen = fragment.ViewModel;
+        var pager = Descendants(fragment.View).OfType<AndroidX.ViewPager2.Widget.ViewPager2>().Single();
+        var patient = screen.PatientInfo;
+        patient.SetAgeWay = PatientInfoViewModel.WayToSetAge.Direct;
+        patient.Diagnosis.Set("Knee pain");
+        patient.ChiefComplaint.Set("Swelling");
+        patient.Age.Set("40");
+
+        screen.Set(screen.Post);
+        var postPage = screen.Steps.ToList().IndexOf(screen.Post);
+        await WaitFor(() => pager.CurrentItem == postPage);
+
+        Assert.Equal(postPage, pager.CurrentItem);
+        var post = fragment.ChildFragmentManager.Fragments.OfType<PostFragment>().Single();
+        screen.Post.Author.Set(PostViewModel.PostAuthor.Anonymous);
+        // The step's first button is its main action: post.
+        Descendants(post.View).OfType<AppCompatButton>().First().PerformClick();
+        await WaitFor(() => _requests.Any(x => x.Contains("/step5")));
+
+        var step5 = _requests.Single(x => x.Contains("/step5")).Split(' ', 3);
+        Assert.Equal(("POST", "/5/api/cases/42/step5"), (step5[0], step5[1]));
+        Assert.True((bool)JObject.Parse(step5[2])["IsAnonymous"]);
+    }
+
+    [Fact]
+    public void MessageAttachments_ShowAFileByItsNameAndAnImageAsAPicture_AndTheCaseCardOpensItsCase()
+    {
+        var view = new ThreadItemAttachmentView(Android.App.Application.Context);
+        view.SetActions(new CommentActions((INavigationService)(object)_navigation, (IRemoteDocuments)CompositionRootTests.Nothing.For(typeof(IRemoteDocuments))));
+
+        view.Set(new AttachmentsSet
+        {
+            CommentAttachments = new List<CommentAttachment>
+            {
+                new CommentAttachment { AttachmentType = 1, AttachmentUrl = "http://127.0.0.1/files/report.pdf" },
+                new CommentAttachment { AttachmentType = 2, AttachmentUrl = "http://127.0.0.1/files/xray.png" },
+            },
+            CommentCases = new List<CaseBrief> { new CaseBrief { Id = "c5", Code = "C-5", Question = "Which graft?" } },
+        }, new CompositeDisposable());
+
+        var rows = view.Children().ToList();
+        Assert.Equal(3, rows.Count);
+        Assert.Equal("report.pdf", ((TextView)rows[0]).Text);
+        Assert.IsAssignableFrom<ImageView>(rows[1]);
+        Assert.Contains("Which graft?", Texts(rows[2]));
+
+        ((ViewGroup)rows[2]).GetChildAt(0).PerformClick();
+
+        Assert.Equal(new[] { "Push" }, _navigation.Calls);
+    }
+
+    /// <summary>
+    /// Starts the activity as the app's navigation does: the intent names the view model and
+    /// carries its serialized parameters.
+    /// </summary>
+    private Activity Open(Type activityType, Type modelType, object parameters, Type fragmentType = null)
+    {
+        var intent = new Intent().SetModelType(modelType).SetParameters(Serializer.Current.Serialize(parameters));
+        if (fragmentType != null)
+            intent.SetFragmentType(fragmentType);
+        var activity = Instrumentation.Current.Launch(activityType, intent);
+        _activities.Add(activity);
+        return activity;
+    }
+
+    private static async Task SignInToSite()
+    {
+        await App.Session.Login(new Credentials { Username = "ann", Password = "secret" });
+        await App.Session.SetSite("5");
+    }
+
+    private void Host(Fragment fragment)
+    {
+        var activity = (FragmentActivity)Instrumentation.Current.Launch(typeof(FragmentActivity), new Intent());
+        _activities.Add(activity);
+        activity.SupportFragmentManager.BeginTransaction().Add(Android.Resource.Id.Content, fragment).Commit();
+    }
+
+    private static (string, string) Query(string request, string first, string second)
+    {
+        var query = HttpUtility.ParseQueryString(new Uri("http://h" + request.Split(' ')[1]).Query);
+        return (query[first], query[second]);
+    }
+
+    private static string[] Rows(ListView list, params int[] ids) =>
+        Enumerable.Range(0, list.Adapter.Count)
+            .Select(i => list.Adapter.GetView(i, null, list))
+            .Select(row => string.Join(" ", ids.Select(id => row.FindViewById<TextView>(id).Text)))
+            .ToArray();
+
+    private static IEnumerable<View> Descendants(View view) =>
+        new[] { view }.Concat(view is ViewGroup group ? group.Children().SelectMany(Descendants) : Enumerable.Empty<View>());
+
+    private static List<string> Texts(View view) => Descendants(view).OfType<TextView>().Select(x => x.Text).ToList();
+}

@@ -26,6 +26,7 @@ using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Services;
 using Nornetix.Core.Presentation.Comments;
 using Nornetix.Core.Presentation.Groups;
+using Nornetix.Core.Presentation.LearningGoals;
 using Nornetix.Core.Presentation.Messages.Chat;
 using Nornetix.Core.Presentation.Sponsors;
 using Nornetix.Core.Serialization;
@@ -36,6 +37,7 @@ using Nornetix.UI.Droid.Activities.Cases;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
 using Nornetix.UI.Droid.Activities.CME;
 using Nornetix.UI.Droid.Extensions;
+using Nornetix.UI.Droid.Features.LearningGoals;
 using Nornetix.UI.Droid.Features.Messages.MessageControls;
 using Nornetix.UI.Droid.Features.Sponsors;
 using SimpleInjector;
@@ -210,6 +212,39 @@ public class ScreenJobsTests : IDisposable
         var rows = Enumerable.Range(0, list.Adapter.Count).Select(i => list.Adapter.GetView(i, null, list)).Select(row =>
             $"{row.FindViewById<TextView>(Resource.Id.completedCmeLabel).Text} {row.FindViewById<TextView>(Resource.Id.cmeActionLabel).Text} {row.FindViewById(Resource.Id.cmeActionImage).Visibility}");
         return $"{activity.GetType().Name}: {string.Join(" | ", rows)}";
+    }
+
+    [Fact]
+    public void LearningGoals_ShowsOneStepPagePerStepTheSettingsList_InTheirOrder()
+    {
+        // Sorting first, then the current focus; no learning scope (rigor) or reinforcement step.
+        _routes["GET /5/api/learninggoals/contentsettings"] = "{\"Steps\":[3,1],\"CurrentFocus\":{\"Id\":4,\"Title\":\"Cardio plan\"},\"StudyPlans\":{},\"Customization\":{\"SortingList\":[]}}";
+
+        var shown = ChildProcess.Run(typeof(ScreenJobsTests), nameof(LearningGoals), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("LearningGoalsOrderFragment,LearningGoalsCurrentFocusFragment / page 0", shown);
+    }
+
+    /// <summary>
+    /// The learning goals screen opened as the study plan sessions open it: its pager's pages once
+    /// the settings loaded, and the page showing.
+    /// </summary>
+    internal static async Task<string> LearningGoals()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().Push<LearningGoalsViewModel>();
+        var host = (FragmentActivity)Instrumentation.Current.Activities.Last();
+        var fragment = host.SupportFragmentManager.Fragments.OfType<LearningGoalsFragment>().Single();
+        await WaitFor(() => fragment.ViewModel.IsLoaded);
+        await WaitFor(() => Descendants(fragment.View).OfType<AndroidX.ViewPager2.Widget.ViewPager2>().Any());
+
+        var pager = Descendants(fragment.View).OfType<AndroidX.ViewPager2.Widget.ViewPager2>().Single();
+        var pages = Descendants(pager).OfType<FrameLayout>()
+            .Select(frame => fragment.ChildFragmentManager.Fragments.FirstOrDefault(f => f.View != null && f.View.Parent == frame))
+            .Where(f => f != null)
+            .Select(f => f.GetType().Name);
+        return $"{string.Join(",", pages)} / page {pager.CurrentItem}";
     }
 
     [Fact]

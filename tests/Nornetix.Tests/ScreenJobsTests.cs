@@ -25,6 +25,7 @@ using Nornetix.Core.Presentation.Cases;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Services;
 using Nornetix.Core.Presentation.Comments;
+using Nornetix.Core.Presentation.Events;
 using Nornetix.Core.Presentation.Groups;
 using Nornetix.Core.Presentation.LearningGoals;
 using Nornetix.Core.Presentation.Messages.Chat;
@@ -37,6 +38,7 @@ using Nornetix.UI.Droid.Activities.Cases;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
 using Nornetix.UI.Droid.Activities.CME;
 using Nornetix.UI.Droid.Extensions;
+using Nornetix.UI.Droid.Features.Events.Attendees;
 using Nornetix.UI.Droid.Features.LearningGoals;
 using Nornetix.UI.Droid.Features.Messages.MessageControls;
 using Nornetix.UI.Droid.Features.Sponsors;
@@ -248,9 +250,35 @@ public class ScreenJobsTests : IDisposable
     }
 
     [Fact]
+    public async Task EventAttendees_ShowTheFirstTypesPeople_AndTheTypeTheUserPicksReloadsTheListFromItsLink()
+    {
+        _routes["GET /api/events/e1"] = "{\"Id\":\"e1\",\"Title\":\"Spine Summit\"}";
+        _routes["GET /api/events/e1/attendees/types"] =
+            $"[{{\"Href\":\"{_host.BaseUrl}api/events/e1/faculty\",\"Meta\":{{\"Name\":\"Faculty\"}}}},{{\"Href\":\"{_host.BaseUrl}api/events/e1/residents\",\"Meta\":{{\"Name\":\"Residents\"}}}}]";
+        _routes["GET /api/events/e1/faculty"] = "{\"Total\":1,\"Items\":[{\"Id\":\"101\",\"FirstName\":\"Bo\",\"LastName\":\"Ek\"}]}";
+        _routes["GET /api/events/e1/residents"] = "{\"Total\":1,\"Items\":[{\"Id\":\"102\",\"FirstName\":\"Cy\",\"LastName\":\"Do\"}]}";
+        var host = Open(typeof(UniversalFragmentHostActivity), typeof(AttendeesViewModel), new ObjectLink("e1", "Spine Summit"), typeof(AttendeesViewFragment));
+        var fragment = ((FragmentActivity)host).SupportFragmentManager.Fragments.OfType<AttendeesViewFragment>().Single();
+
+        await WaitFor(() => Texts(fragment.View).Any(x => x.Contains("Bo")));
+
+        var selector = Descendants(fragment.View).OfType<RadioGroup>().Single();
+        Assert.Equal(new[] { "Faculty", "Residents" }, Texts(selector));
+        Assert.Contains(Texts(fragment.View), x => x.Contains("Bo") && x.Contains("Ek"));
+
+        ((RadioButton)selector.GetChildAt(1)).PerformClick();
+        await WaitFor(() => Texts(fragment.View).Any(x => x.Contains("Cy")));
+
+        Assert.Equal(1, fragment.ViewModel.SelectedTypeIndex);
+        Assert.Contains(Texts(fragment.View), x => x.Contains("Cy") && x.Contains("Do"));
+        Assert.DoesNotContain(Texts(fragment.View), x => x.Contains("Bo"));
+        Assert.Contains(_host.Seen, x => x.StartsWith("GET /api/events/e1/residents"));
+    }
+
+    [Fact]
     public async Task SponsorOverview_ShowsTheLoadedSponsorsSections_LeavingOutTheEmptyOnes()
     {
-        _routes["GET /5/api/sponsors/s1"] = "{\"Id\":\"s1\",\"Name\":\"Acme\",\"Description\":\"Implants since 1950\",\"ConsultingSurgeons\":[{\"Id\":\"u1\",\"FirstName\":\"Bo\",\"LastName\":\"Ek\"}],\"IndustryRepresentatives\":[]}";
+        _routes["GET /5/api/sponsors/s1"] = "{\"Id\":\"s1\",\"Name\":\"Acme\",\"Description\":\"Implants since 1950\",\"ConsultingSurgeons\":[{\"Id\":\"101\",\"FirstName\":\"Bo\",\"LastName\":\"Ek\"}],\"IndustryRepresentatives\":[]}";
         var fragment = new SponsorViewFragment();
         fragment.SetParametersReference(new ObjectLink("s1", "Acme"));
         Host(fragment);

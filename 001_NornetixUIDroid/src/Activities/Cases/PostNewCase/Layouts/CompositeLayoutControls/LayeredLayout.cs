@@ -14,6 +14,7 @@ public class LayeredLayout : RelativeLayout
 {
     private View main;
     private View additional;
+    private bool sizeOfContent;
 
     public LayeredLayout() : this(CurrentContext.Instance)
     {
@@ -24,15 +25,37 @@ public class LayeredLayout : RelativeLayout
     }
 
     /// <summary>
-    /// Replaces every layer with the given ones.
+    /// Replaces every layer with the given ones. With SizeOfContent the first layer takes its own
+    /// height and the others cover it.
     /// </summary>
     public IEnumerable<View> Layers
     {
         set
         {
             RemoveAllViews();
+            View first = null;
             foreach (var layer in value)
-                layer.AddInto(this, x => x.WidthOfParent().HeightOfParent());
+            {
+                if (!sizeOfContent)
+                    layer.AddInto(this, x => x.WidthOfParent().HeightOfParent());
+                else if (first == null)
+                    (first = layer).AddInto(this, x => x.WidthOfParent().HeightOfSelf());
+                else
+                    layer.AddInto(this, x => x.WidthOfParent().IgnoreHeight().TopToTopOf(first).BottomToBottomOf(first));
+            }
+        }
+    }
+
+    /// <summary>
+    /// When true, the layout is as tall as its bottom layer (Main) instead of filling its parent.
+    /// </summary>
+    public bool SizeOfContent
+    {
+        get => sizeOfContent;
+        set
+        {
+            sizeOfContent = value;
+            Layers = Present();
         }
     }
 

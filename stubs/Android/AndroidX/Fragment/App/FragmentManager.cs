@@ -237,11 +237,16 @@ namespace AndroidX.Fragment.App
         void CreateView(Fragment f)
         {
             var container = FindContainer(f.ContainerId);
+            // As AndroidX's performCreateView: the view's lifecycle owner exists while
+            // OnCreateView runs, and goes again when no view is made.
+            f.ViewLifecycleOwnerOrNull = new FragmentViewLifecycleOwner();
             var view = f.PerformCreateView(LayoutInflater.From(HostContext), container, f.SavedState);
             if (view == null)
+            {
+                f.ViewLifecycleOwnerOrNull = null;
                 return;
+            }
             f.View = view;
-            f.ViewLifecycleOwnerOrNull = new FragmentViewLifecycleOwner();
             if (container != null)
             {
                 if (view.Parent is ViewGroup parent)

@@ -1,0 +1,257 @@
+using System.Globalization;
+using Android.App;
+using Android.Content;
+using Android.Views;
+using Android.Widget;
+using AndroidX.Fragment.App;
+using Newtonsoft.Json.Linq;
+using Nornetix.Core.BusinessLogic;
+using Nornetix.Core.BusinessLogic.Account;
+using Nornetix.Core.BusinessLogic.QBank;
+using Nornetix.Core.BusinessLogic.RemoteNotification;
+using Nornetix.Core.Data.Common;
+using Nornetix.Core.Http;
+using Nornetix.Core.Http.Misc;
+using Nornetix.Core.Infrastructure.Analytics;
+using Nornetix.Core.Infrastructure.ApplicationInfo;
+using Nornetix.Core.Infrastructure.Helpers;
+using Nornetix.Core.Infrastructure.Localization;
+using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Articles;
+using Nornetix.Core.Presentation.Common;
+using Nornetix.Core.Presentation.ProfileInfo;
+using Nornetix.Core.Presentation.QBank.TestExecution;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Services;
+using Nornetix.CrossCutting;
+using Nornetix.Inject;
+using Nornetix.UI.Droid;
+using Nornetix.UI.Droid.Extensions;
+using Nornetix.UI.Droid.Features.Articles;
+using Nornetix.UI.Droid.Fragments;
+using Nornetix.UI.Droid.Fragments.EvidencePoll;
+using Nornetix.UI.Droid.Fragments.Person;
+using SimpleInjector;
+using Xunit;
+using static Nornetix.Tests.PresentationFoundationTests;
+
+namespace Nornetix.Tests;
+
+/// <summary>
+/// More of 001's screens on the Android stand-in, as ScreenJobsTests hosts them: signed in to
+/// site 5, each screen's view model from the app's composition root (011) with the navigation
+/// recorded and the API aimed at AppHost's listener, which records the site's requests with their
+/// bodies.
+/// </summary>
+[Collection("App")]
+public class ScreenJobsTests2 : IDisposable
+{
+    private readonly AppHost _host;
+    private readonly IObjectFactory _saved;
+    private readonly Dictionary<string, string> _routes = new Dictionary<string, string>();
+    private readonly List<string> _requests = new List<string>();
+    private readonly Recorder<INavigationService> _navigation = Recorder<INavigationService>.Create();
+    private readonly List<Activity> _activities = new List<Activity>();
+
+    public ScreenJobsTests2(AppHost host)
+    {
+        _host = host;
+        App.Session.Logout().Wait();
+        _host.Respond = (request, body) =>
+        {
+            var path = request.Url.AbsolutePath;
+            if (path != "/token" && path != "/2/api/users/u7" && path != "/5/api/specification" && path != "/5/api/membership" && !path.StartsWith("/5/api/passpeak"))
+            {
+                lock (_requests) _requests.Add($"{request.HttpMethod} {path}{request.Url.Query} {body}".TrimEnd());
+            }
+
+            return (request.HttpMethod, path) switch
+            {
+                (_, "/token") => (200, "{\"access_token\":\"a1\",\"refresh_token\":\"r1\",\"user_id\":\"u7\"}"),
+                (_, "/2/api/users/u7") => (200, "{\"Id\":\"u7\",\"FirstName\":\"Ann\",\"LastName\":\"Lee\"}"),
+                (_, "/5/api/specification") => (200, "{\"Specialties\":[]}"),
+                (_, "/5/api/membership") => (200, "{\"Permissions\":[]}"),
+                _ when _routes.TryGetValue($"{request.HttpMethod} {path}", out var json) => (200, json),
+                _ => (200, "null"),
+            };
+        };
+        Localizer.LocaleResolver = new LocaleResolver(CultureInfo.InvariantCulture);
+        _saved = ObjectFactory.Instance;
+        var screens = SimpleInjectorObjectFactoryBuilder.BuildFactory(container =>
+        {
+            container.Options.AllowOverridingRegistrations = true;
+            foreach (var type in new[] { typeof(IAlertPresenter), typeof(IToasts), typeof(IRemoteDocuments), typeof(IHttpMessageHandlerFactory), typeof(IDevice), typeof(Nornetix.Core.Presentation.Media.IMediaPlayer) })
+                container.RegisterInstance(type, CompositionRootTests.Nothing.For(type));
+            container.RegisterInstance((INavigationService)(object)_navigation);
+            container.RegisterInstance(_host.Get<ISecureStorage>());
+            container.RegisterInstance(_host.Get<IRepository>());
+            container.RegisterInstance(_host.Get<IApiService>());
+            container.RegisterInstance(_host.Get<IAuthService>());
+            container.RegisterInstance<Nornetix.Core.HttpServices.Tools.IClient>(new Client(_host.BaseUrl)
+            {
+                Authenticator = new Authenticator(_host.Get<IAuthService>(), _host.Get<ApiTokensStorage>()),
+            });
+            container.Register<IAppInfoService, DefaultAppInfoService>(Lifestyle.Singleton);
+            container.Register<IFileUploadService, DisabledFileUploadService>(Lifestyle.Singleton);
+            container.Register<IEngine>(() => new CompositeEngine(), Lifestyle.Singleton);
+        });
+        ObjectFactory.Instance = screens;
+        ViewModelFactory.Init(screens);
+        App.Session.Login(new Credentials { Username = "ann", Password = "secret" }).Wait();
+        App.Session.SetSite("5").Wait();
+    }
+
+    public void Dispose()
+    {
+        foreach (var activity in _activities)
+            Instrumentation.Current.CallActivityOnDestroy(activity);
+        ObjectFactory.Instance = _saved;
+        ViewModelFactory.Init(_saved);
+        App.Session.Logout().Wait();
+        App.Session.Renew();
+    }
+
+    [Fact]
+    public async Task EvidenceArticle_AnsweringEveryPollAndVoting_SendsTheAnswers_ThenShowsTheResults()
+    {
+        _routes["GET /api/articles/77"] = "{\"Id\":\"77\",\"Title\":\"Graft study\",\"Type\":1," +
+            $"\"PollSetLink\":{{\"Href\":\"{_host.BaseUrl}5/api/poll/77\",\"Meta\":{{\"Voted\":false}}}}," +
+            $"\"CommentsLink\":{{\"Href\":\"{_host.BaseUrl}5/api/comments\",\"Meta\":{{\"Count\":0}}}}," +
+            $"\"CasesLink\":{{\"Href\":\"{_host.BaseUrl}5/api/articles/77/cases\"}}}}";
+        const string polls = "\"Polls\":[{\"Id\":1,\"Question\":\"Graft?\",\"Options\":[{\"Id\":11,\"Caption\":\"Auto\"},{\"Id\":12,\"Caption\":\"Allo\"}]}," +
+            "{\"Id\":2,\"Question\":\"Brace?\",\"Options\":[{\"Id\":21,\"Caption\":\"Yes\"},{\"Id\":22,\"Caption\":\"No\"}]}]";
+        var respond = _host.Respond;
+        _host.Respond = (request, body) =>
+        {
+            var recorded = respond(request, body);
+            if (request.Url.AbsolutePath == "/5/api/poll/save")
+                return (200, "{\"CanVote\":true,\"Polls\":[{\"Id\":1,\"UserReplied\":true,\"Results\":[{\"OptionId\":12,\"Count\":1,\"Total\":1}]},{\"Id\":2,\"UserReplied\":true,\"Results\":[{\"OptionId\":21,\"Count\":1,\"Total\":1}]}]}");
+            if (request.Url.AbsolutePath.EndsWith("/userattributes"))
+                return (200, "{}");
+            if (request.Url.AbsolutePath.StartsWith("/5/api/poll/"))
+                return (200, "{\"CanVote\":true," + polls + "}");
+            return recorded;
+        };
+        _requests.Clear();
+
+        // The poll service builds the site's URLs from the app's host setting, so the screen runs
+        // in a process started with it.
+        var shown = ChildProcess.Run(typeof(ScreenJobsTests2), nameof(EvidencePoll), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("Allo Auto Graft? / Brace? No Yes / results Visible EvidencePollResultFragment", shown);
+        var save = _requests.Single(x => x.StartsWith("POST /5/api/poll/save")).Split(' ', 3);
+        Assert.Equal(new[] { (1, 12), (2, 21) }, JArray.Parse(save[2]).Select(x => ((int)x["PollId"], (int)x["OptionId"])));
+    }
+
+    /// <summary>
+    /// The evidence article's poll pages, then the results once each poll has a choice and Vote is
+    /// pressed.
+    /// </summary>
+    internal static async Task<string> EvidencePoll()
+    {
+        await SignInToSite();
+        var fragment = new ArticleViewFragment();
+        fragment.SetParametersReference(new ArticleViewModel.Params { Id = "77" });
+        var activity = (FragmentActivity)Instrumentation.Current.Launch(typeof(FragmentActivity), new Intent());
+        activity.SupportFragmentManager.BeginTransaction().Add(Android.Resource.Id.Content, fragment).Commit();
+        // The host has no main thread: the loads go on on the pool, so the views are read once the
+        // polls' load is over, the pages it fills made.
+        await WaitFor(() => fragment.ViewModel?.EvidencePoll is { IsLoaded: true } poll && poll.Load.State != AsyncOperationState.Running);
+
+        var popup = Popup(fragment);
+        var pages = popup.ChildFragmentManager.Fragments.OfType<EvidencePollPageFragment>()
+            .Where(x => x.View != null)
+            .GroupBy(x => x.View.FindViewById<TextView>(Resource.Id.question).Text).Select(x => Descendants(x.First().View).OfType<TextView>().ToList()).ToList();
+        var shown = pages.Select(x => string.Join(" ", x.Where(t => t is RadioButton || t.Id == Resource.Id.question).Select(t => t.Text).OrderBy(t => t, StringComparer.Ordinal)));
+        var results = popup.View.FindViewById(Resource.Id.evidence_poll_results);
+        var vote = Descendants(popup.View).OfType<Button>().Single(x => x.Text == popup.GetString(Resource.String.evidence_poll_vote));
+        // The first poll's second option, the second poll's first.
+        pages.SelectMany(x => x).OfType<RadioButton>().First(x => x.Text == "Allo").PerformClick();
+        pages.SelectMany(x => x).OfType<RadioButton>().First(x => x.Text == "Yes").PerformClick();
+        // The vote's answer comes back on the pool; the screen's own handler runs first.
+        var voted = new TaskCompletionSource();
+        popup.ViewModel.Loaded += () => voted.TrySetResult();
+        vote.PerformClick();
+        await Task.WhenAny(voted.Task, Task.Delay(10000));
+
+        return $"{string.Join(" / ", shown)} / results {results.Visibility} {string.Join(",", popup.ChildFragmentManager.Fragments.OfType<EvidencePollResultFragment>().Select(x => x.GetType().Name))}";
+    }
+
+    private static EvidencePollPopupFragment Popup(Fragment article) =>
+        article.ChildFragmentManager.Fragments.OfType<ArticlePollsFragment>().SingleOrDefault()?
+            .ChildFragmentManager.Fragments.OfType<EvidencePollPopupFragment>().SingleOrDefault();
+
+    [Fact]
+    public async Task PersonProfile_PickingATab_ShowsThatTabsPage()
+    {
+        _routes["GET /2/api/users/9"] = "{\"Id\":\"9\",\"FirstName\":\"Bo\",\"LastName\":\"Ek\",\"UserProfileInfo\":{\"ProfileTabsAccessibilitySettings\":{\"ShouldShowCommentsTab\":true,\"ShouldShowLearningTab\":true}}}";
+        _routes["GET /5/api/statistics/9/rank"] = "{\"PreviousRank\":3,\"TotalCountForPreviousRank\":40}";
+        var fragment = new PersonProfileFragment();
+        fragment.SetParametersReference(new ObjectLink("9", "Bo Ek"));
+        Host(fragment);
+        await WaitFor(() => Texts(fragment.View).Contains("Learn Activity"));
+
+        Descendants(fragment.View).OfType<TextView>().Single(x => x.Text == "Learn Activity").PerformClick();
+        await WaitFor(() => fragment.ChildFragmentManager.Fragments.Any(x => x is LearnInfoFragment));
+
+        Assert.IsType<LearnInfoFragment>(Assert.Single(fragment.ChildFragmentManager.Fragments));
+    }
+
+    [Fact]
+    public async Task TestVersions_ChoosingAVersion_StartsItsRun_AndPutsTheTestRunScreen()
+    {
+        _routes["POST /5/api/tests/T2/start"] = "{\"TestCode\":\"T2\",\"TestName\":\"Knee quiz B\",\"Questions\":[],\"Answers\":[]}";
+        var versions = new[] { "T1", "T2" }.Select(code => new TestStartupVersion(false, false,
+            new Test(code, "Knee quiz " + code, null, 10, null, null, null, null, null, null, default, null))).ToList();
+        _requests.Clear();
+
+        // The tests' service builds the site's URLs from the app's host setting, so the screen
+        // runs in a process started with it.
+        var shown = ChildProcess.Run(typeof(ScreenJobsTests2), nameof(TestVersions), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("T2 / UniversalFragmentHostActivity > TestRunFragment > TestRunViewModel", shown);
+        Assert.StartsWith("POST /5/api/tests/T2/start", Assert.Single(_requests));
+    }
+
+    /// <summary>
+    /// The versions screen opened as the test overview opens it; its second version's start
+    /// button, the run made active, and the screen that opens.
+    /// </summary>
+    internal static async Task<string> TestVersions()
+    {
+        await SignInToSite();
+        var versions = new[] { "T1", "T2" }.Select(code => new TestStartupVersion(false, false,
+            new Test(code, "Knee quiz " + code, null, 10, null, null, null, null, null, null, default, null))).ToList();
+        ObjectFactory.Instance.Get<INavigationService>().Push<StartupVersionsViewModel>(versions);
+        var host = (FragmentActivity)Instrumentation.Current.Activities.Last();
+        var fragment = host.SupportFragmentManager.Fragments.OfType<AvailableTestVersionsFragment>().Single();
+        var list = fragment.View.FindViewById<ListView>(Resource.Id.list);
+
+        list.Adapter.GetView(1, null, list).FindViewById<Button>(Resource.Id.qbank_test_start).PerformClick();
+        await WaitFor(() => Instrumentation.Current.Activities.Last() != host);
+
+        var activity = Instrumentation.Current.Activities.Last();
+        var shown = ((FragmentActivity)activity).SupportFragmentManager.Fragments.Last();
+        var model = shown.GetType().GetProperty("ViewModel")!.GetValue(shown);
+        return $"{App.Session.ActiveTest?.Test?.TestCode} / {activity.GetType().Name} > {shown.GetType().Name} > {model?.GetType().Name}";
+    }
+
+    private static async Task SignInToSite()
+    {
+        await App.Session.Login(new Credentials { Username = "ann", Password = "secret" });
+        await App.Session.SetSite("5");
+    }
+
+    private void Host(Fragment fragment)
+    {
+        var activity = (FragmentActivity)Instrumentation.Current.Launch(typeof(FragmentActivity), new Intent());
+        _activities.Add(activity);
+        activity.SupportFragmentManager.BeginTransaction().Add(Android.Resource.Id.Content, fragment).Commit();
+    }
+
+    private static IEnumerable<View> Descendants(View view) =>
+        new[] { view }.Concat(view is ViewGroup group ? group.Children().SelectMany(Descendants) : Enumerable.Empty<View>());
+
+    private static List<string> Texts(View view) => Descendants(view).OfType<TextView>().Select(x => x.Text).ToList();
+}

@@ -27,6 +27,7 @@ using Nornetix.Inject;
 using Nornetix.UI.Droid;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Articles;
+using Nornetix.UI.Droid.Features.Groups.Analytics;
 using Nornetix.UI.Droid.Fragments;
 using Nornetix.UI.Droid.Fragments.EvidencePoll;
 using Nornetix.UI.Droid.Fragments.Person;
@@ -241,6 +242,21 @@ public class ScreenJobsTests2 : IDisposable
     {
         await App.Session.Login(new Credentials { Username = "ann", Password = "secret" });
         await App.Session.SetSite("5");
+    }
+
+    [Fact]
+    public async Task IndividualReports_AskForTheGroupsReport_AndShowEachResident()
+    {
+        _routes["GET /5/api/passanalytics/42/individual_reports"] = "{\"GroupName\":\"Residents 2026\",\"Residents\":[{\"ResidentId\":101,\"Name\":\"Bo Ek\",\"Focus\":\"Knee\"}]}";
+        _routes["GET /5/api/statistics/101/rank"] = "{\"PreviousRank\":3,\"TotalCountForPreviousRank\":40}";
+        var fragment = new IndividualReportsFragment();
+        fragment.SetParametersReference(new ObjectLink("42", "Residents"));
+        Host(fragment);
+
+        await WaitFor(() => Texts(fragment.View).Contains("Bo Ek"));
+
+        Assert.Contains("Bo Ek", Texts(fragment.View));
+        Assert.Contains(_requests, x => x.StartsWith("GET /5/api/passanalytics/42/individual_reports"));
     }
 
     private void Host(Fragment fragment)

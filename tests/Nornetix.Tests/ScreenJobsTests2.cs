@@ -27,6 +27,7 @@ using Nornetix.Inject;
 using Nornetix.UI.Droid;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Articles;
+using Nornetix.UI.Droid.Features.Cases;
 using Nornetix.UI.Droid.Features.Groups.Analytics;
 using Nornetix.UI.Droid.Fragments;
 using Nornetix.UI.Droid.Fragments.EvidencePoll;
@@ -181,6 +182,45 @@ public class ScreenJobsTests2 : IDisposable
     private static EvidencePollPopupFragment Popup(Fragment article) =>
         article.ChildFragmentManager.Fragments.OfType<ArticlePollsFragment>().SingleOrDefault()?
             .ChildFragmentManager.Fragments.OfType<EvidencePollPopupFragment>().SingleOrDefault();
+
+    [Fact]
+    public void CaseDetails_ShowsTheLoadedCase_AndTheCommentsButtonOpensTheCommentsPopup()
+    {
+        _routes["GET /5/api/cases/c1"] = "{\"Id\":\"c1\",\"Code\":\"C-1\",\"Diagnosis\":\"ACL tear\",\"ChiefComplaint\":\"Knee gives way\",\"CommentsCount\":4,\"Images\":[],\"Videos\":[],\"Procedures\":[],\"LinkedPolls\":[],\"Layout\":{\"Outcomes\":[]}}";
+        _routes["GET /5/api/content/Case/c1/userattributes"] = "{}";
+        _requests.Clear();
+
+        // The cases' service builds the site's URLs from the app's host setting, so the screen runs
+        // in a process started with it.
+        var shown = ChildProcess.Run(typeof(ScreenJobsTests2), nameof(CaseDetails), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("ACL tear / comments 4 / CaseCommentsPopupFragment", shown);
+        Assert.StartsWith("GET /5/api/cases/c1", _requests.First());
+    }
+
+    /// <summary>
+    /// The case screen's diagnosis once loaded, its comments button, then the pop-up that the
+    /// button opens.
+    /// </summary>
+    internal static async Task<string> CaseDetails()
+    {
+        await SignInToSite();
+        var fragment = new CaseDetailsFragment();
+        fragment.SetParametersReference(new ObjectLink("c1", "C-1"));
+        var activity = (FragmentActivity)Instrumentation.Current.Launch(typeof(FragmentActivity), new Intent());
+        activity.SupportFragmentManager.BeginTransaction().Add(Android.Resource.Id.Content, fragment).Commit();
+        var diagnosis = fragment.View.FindViewById<TextView>(Resource.Id.case_diagnosis);
+        var comments = fragment.View.FindViewById<Button>(Resource.Id.case_comments_button);
+        await WaitFor(() => fragment.ViewModel.Case != null && fragment.ViewModel.Load.State != AsyncOperationState.Running);
+        await WaitFor(() => comments.Visibility == ViewStates.Visible);
+
+        var loaded = $"{diagnosis.Text} / comments {comments.Text}";
+        comments.PerformClick();
+        await WaitFor(() => fragment.ChildFragmentManager.FindFragmentById(Resource.Id.case_comments_popup) != null);
+
+        return $"{loaded} / {fragment.ChildFragmentManager.FindFragmentById(Resource.Id.case_comments_popup)?.GetType().Name}";
+    }
 
     [Fact]
     public async Task PersonProfile_PickingATab_ShowsThatTabsPage()

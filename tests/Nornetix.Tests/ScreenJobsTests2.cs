@@ -9,6 +9,7 @@ using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.Account;
 using Nornetix.Core.BusinessLogic.QBank;
 using Nornetix.Core.BusinessLogic.RemoteNotification;
+using Nornetix.Core.Data.Comments;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Http;
 using Nornetix.Core.Http.Misc;
@@ -18,6 +19,7 @@ using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Articles;
+using Nornetix.Core.Presentation.Comments.Threads;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.ProfileInfo;
 using Nornetix.Core.Presentation.QBank.TestExecution;
@@ -27,6 +29,7 @@ using Nornetix.Inject;
 using Nornetix.UI.Droid;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Articles;
+using Nornetix.UI.Droid.Features.Comments;
 using Nornetix.UI.Droid.Features.Cases;
 using Nornetix.UI.Droid.Features.Groups.Analytics;
 using Nornetix.UI.Droid.Fragments;
@@ -220,6 +223,58 @@ public class ScreenJobsTests2 : IDisposable
         await WaitFor(() => fragment.ChildFragmentManager.FindFragmentById(Resource.Id.case_comments_popup) != null);
 
         return $"{loaded} / {fragment.ChildFragmentManager.FindFragmentById(Resource.Id.case_comments_popup)?.GetType().Name}";
+    }
+
+    [Fact]
+    public void CommentSubthread_TypingACommentAndSending_PostsIt()
+    {
+        _routes["GET /5/api/comments/range"] = "{\"Comments\":[],\"Total\":0}";
+        _routes["POST /5/api/comments/draft"] = "{\"Id\":501}";
+        _routes["POST /5/api/comments/501/publish"] = "{\"Id\":501,\"Text\":\"Autograft, as ever\",\"Rating\":{\"Value\":{\"Score\":0,\"VotesCount\":0}}}";
+        var respond = _host.Respond;
+        // The member may post comments.
+        _host.Respond = (request, body) => request.Url.AbsolutePath == "/5/api/membership"
+            ? (200, "{\"Permissions\":[\"PostComments\"]}")
+            : respond(request, body);
+        _requests.Clear();
+
+        // The comments' service builds the site's URLs from the app's host setting, so the screen
+        // runs in a process started with it.
+        var shown = ChildProcess.Run(typeof(ScreenJobsTests2), nameof(CommentSubthread), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("SEND enabled True / input emptied True", shown);
+        var posts = _requests.Where(x => x.StartsWith("POST ")).Select(x => x.Split(' ', 3)).ToList();
+        Assert.Equal(new[] { "/5/api/comments/draft", "/5/api/comments/501/publish" }, posts.Select(x => x[1].Split('?')[0]));
+        var draft = JObject.Parse(posts[0][2]);
+        Assert.Equal("Autograft, as ever", (string)draft["Text"]);
+        Assert.Equal("77", (string)draft["Target"]["Id"]);
+    }
+
+    /// <summary>
+    /// An article's comment thread opened as its comments open it; a comment typed into its input
+    /// and sent.
+    /// </summary>
+    internal static async Task<string> CommentSubthread()
+    {
+        // The host has no main thread, so the app's UI scheduler would be the pool; the thread's
+        // updates go one at a time, as on Android's main thread.
+        ((App.SchedulersImpl)App.Schedulers).UI = new System.Reactive.Concurrency.EventLoopScheduler();
+        await SignInToSite();
+        var fragment = new CommentSubthreadFragment();
+        fragment.SetParametersReference(new CommentSubthreadViewModel.Params { Target = new ContentLink { Id = "77", Type = ItemType.Article }, Title = "Graft study" });
+        var activity = (FragmentActivity)Instrumentation.Current.Launch(typeof(FragmentActivity), new Intent());
+        activity.SupportFragmentManager.BeginTransaction().Add(Android.Resource.Id.Content, fragment).Commit();
+        var input = Descendants(fragment.View).OfType<EditText>().Single();
+        var send = Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "SEND");
+
+        input.Text = "Autograft, as ever";
+        var enabled = send.Enabled;
+        send.PerformClick();
+        // The form empties once the comment is published.
+        await WaitFor(() => input.Text == string.Empty);
+
+        return $"{send.Text} enabled {enabled} / input emptied {input.Text == string.Empty}";
     }
 
     [Fact]

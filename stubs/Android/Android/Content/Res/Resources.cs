@@ -32,7 +32,14 @@ namespace Android.Content.Res
 
         public int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
 
-        public int GetInteger(int id) => int.Parse(ResourceTable.Value(ResourceTable.ValueOf(id).Value).Trim(), CultureInfo.InvariantCulture);
+        // The framework's animation times are Android's own (config_shortAnimTime 200 ms,
+        // config_mediumAnimTime 400 ms); the app's integers come from its resources.
+        public int GetInteger(int id) => id switch
+        {
+            Android.Resource.Integer.ConfigShortAnimTime => 200,
+            Android.Resource.Integer.ConfigMediumAnimTime => 400,
+            _ => int.Parse(ResourceTable.Value(ResourceTable.ValueOf(id).Value).Trim(), CultureInfo.InvariantCulture),
+        };
 
         public bool GetBoolean(int id) => bool.Parse(ResourceTable.Value(ResourceTable.ValueOf(id).Value).Trim());
 

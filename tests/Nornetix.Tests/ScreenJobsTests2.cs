@@ -116,7 +116,7 @@ public class ScreenJobsTests2 : IDisposable
     }
 
     [Fact]
-    public async Task EvidenceArticle_AnsweringEveryPollAndVoting_SendsTheAnswers_ThenShowsTheResults()
+    public void EvidenceArticle_AnsweringEveryPollAndVoting_SendsTheAnswers_ThenShowsTheResults()
     {
         _routes["GET /api/articles/77"] = "{\"Id\":\"77\",\"Title\":\"Graft study\",\"Type\":1," +
             $"\"PollSetLink\":{{\"Href\":\"{_host.BaseUrl}5/api/poll/77\",\"Meta\":{{\"Voted\":false}}}}," +
@@ -294,11 +294,9 @@ public class ScreenJobsTests2 : IDisposable
     }
 
     [Fact]
-    public async Task TestVersions_ChoosingAVersion_StartsItsRun_AndPutsTheTestRunScreen()
+    public void TestVersions_ChoosingAVersion_StartsItsRun_AndPutsTheTestRunScreen()
     {
         _routes["POST /5/api/tests/T2/start"] = "{\"TestCode\":\"T2\",\"TestName\":\"Knee quiz B\",\"Questions\":[],\"Answers\":[]}";
-        var versions = new[] { "T1", "T2" }.Select(code => new TestStartupVersion(false, false,
-            new Test(code, "Knee quiz " + code, null, 10, null, null, null, null, null, null, default, null))).ToList();
         _requests.Clear();
 
         // The tests' service builds the site's URLs from the app's host setting, so the screen

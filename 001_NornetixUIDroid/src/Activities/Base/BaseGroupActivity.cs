@@ -45,10 +45,11 @@ namespace Nornetix.UI.Droid.Activities.Base
             var list = FindViewById<LoadingListView>(Resource.Id.dashboard_list);
             var loadingIndicator = new CustomLoadingIndicator(FindViewById<LinearLayout>(Resource.Id.loadingIndicator));
 
+            // Before Init, which starts the first load, so its end is not missed.
+            Collection.LoadMore.End += LoadMore_End;
             dashboardHelper = new ListDashboardHelper<TItem, TViewHolder>(Collection, ListItemLayoutId);
             dashboardHelper.Init(list, loadingIndicator);
             dashboardHelper.BindEvents();
-            Collection.LoadMore.End += LoadMore_End;
         }
 
         protected override void OnDestroy()

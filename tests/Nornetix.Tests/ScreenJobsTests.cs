@@ -161,14 +161,17 @@ public class ScreenJobsTests : IDisposable
         ObjectFactory.Instance.Get<INavigationService>().CaseDashboard(new ObjectLink("9", "Knee"));
         var activity = Instrumentation.Current.Activities.OfType<CasesDashboardActivity>().Single();
         var list = activity.FindViewById<ListView>(Resource.Id.dashboard_list);
-        await WaitFor(() => list.Adapter?.Count == 2);
-        var recent = Rows(list, Resource.Id.case_code, Resource.Id.case_question, Resource.Id.case_responses);
+        // The screen swaps its list's adapter when a load ends (here on another thread than the
+        // test's), so the rows are read until they are there.
+        string[] recent = null, popular = null;
+        await WaitFor(() => (recent = Rows(list, Resource.Id.case_code, Resource.Id.case_question, Resource.Id.case_responses)).Length == 2);
 
         var segments = activity.FindViewById<RadioGroup>(Resource.Id.control_case_segement);
         ((RadioButton)segments.GetChildAt(1)).PerformClick();
-        await WaitFor(() => list.Adapter?.Count == 1 && !activity.ViewModel.Cases.LoadMore.IsRunning.Value);
+        await WaitFor(() => !activity.ViewModel.Cases.LoadMore.IsRunning.Value
+            && (popular = Rows(list, Resource.Id.case_code, Resource.Id.case_question, Resource.Id.case_responses)).Length == 1);
 
-        return $"{string.Join(" | ", recent)} / {activity.ViewModel.Mode} / {string.Join(" | ", Rows(list, Resource.Id.case_code, Resource.Id.case_question, Resource.Id.case_responses))}";
+        return $"{string.Join(" | ", recent)} / {activity.ViewModel.Mode} / {string.Join(" | ", popular)}";
     }
 
     [Fact]
@@ -383,8 +386,13 @@ public class ScreenJobsTests : IDisposable
     }
 
     private static string[] Rows(ListView list, params int[] ids) =>
-        Enumerable.Range(0, list.Adapter.Count)
-            .Select(i => list.Adapter.GetView(i, null, list))
+        list.Adapter is { } adapter
+            ? Rows(adapter, list, ids)
+            : Array.Empty<string>();
+
+    private static string[] Rows(IListAdapter adapter, ListView list, int[] ids) =>
+        Enumerable.Range(0, adapter.Count)
+            .Select(i => adapter.GetView(i, null, list))
             .Select(row => string.Join(" ", ids.Select(id => row.FindViewById<TextView>(id).Text)))
             .ToArray();
 

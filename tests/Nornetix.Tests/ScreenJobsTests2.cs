@@ -323,12 +323,18 @@ public class ScreenJobsTests2 : IDisposable
         var list = fragment.View.FindViewById<ListView>(Resource.Id.list);
 
         list.Adapter.GetView(1, null, list).FindViewById<Button>(Resource.Id.qbank_test_start).PerformClick();
-        await WaitFor(() => Instrumentation.Current.Activities.Last() != host);
+        // The run's screen comes up after the start's request: its activity, then its fragment
+        // with its view model.
+        string Shown()
+        {
+            var activity = Instrumentation.Current.Activities.Last();
+            var shown = ((FragmentActivity)activity).SupportFragmentManager.Fragments.LastOrDefault();
+            var model = shown?.GetType().GetProperty("ViewModel")!.GetValue(shown);
+            return activity == host || model == null ? null : $"{activity.GetType().Name} > {shown.GetType().Name} > {model.GetType().Name}";
+        }
+        await WaitFor(() => Shown() != null);
 
-        var activity = Instrumentation.Current.Activities.Last();
-        var shown = ((FragmentActivity)activity).SupportFragmentManager.Fragments.Last();
-        var model = shown.GetType().GetProperty("ViewModel")!.GetValue(shown);
-        return $"{App.Session.ActiveTest?.Test?.TestCode} / {activity.GetType().Name} > {shown.GetType().Name} > {model?.GetType().Name}";
+        return $"{App.Session.ActiveTest?.Test?.TestCode} / {Shown()}";
     }
 
     private static async Task SignInToSite()

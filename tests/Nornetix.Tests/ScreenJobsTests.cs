@@ -49,22 +49,21 @@ using static Nornetix.Tests.PresentationFoundationTests;
 namespace Nornetix.Tests;
 
 /// <summary>
-/// 001's dashboards, sponsor, post-new-case and message attachment screens on the Android
-/// stand-in, signed in to site 5: each screen's view model comes from the app's composition root
-/// (011) with the navigation recorded and the API aimed at AppHost's listener, which records the
-/// site's requests with their queries.
+/// How the screen tests host 001's screens on the Android stand-in, signed in to site 5: each
+/// screen's view model comes from the app's composition root (011) with the navigation recorded and
+/// the API aimed at AppHost's listener, which records the site's requests with their queries and
+/// bodies.
 /// </summary>
-[Collection("App")]
-public class ScreenJobsTests : IDisposable
+public abstract class ScreenJobsHost : IDisposable
 {
-    private readonly AppHost _host;
-    private readonly IObjectFactory _saved;
-    private readonly Dictionary<string, string> _routes = new Dictionary<string, string>();
-    private readonly List<string> _requests = new List<string>();
-    private readonly Recorder<INavigationService> _navigation = Recorder<INavigationService>.Create();
-    private readonly List<Activity> _activities = new List<Activity>();
+    protected readonly AppHost _host;
+    protected readonly IObjectFactory _saved;
+    protected readonly Dictionary<string, string> _routes = new Dictionary<string, string>();
+    protected readonly List<string> _requests = new List<string>();
+    protected readonly Recorder<INavigationService> _navigation = Recorder<INavigationService>.Create();
+    protected readonly List<Activity> _activities = new List<Activity>();
 
-    public ScreenJobsTests(AppHost host)
+    protected ScreenJobsHost(AppHost host)
     {
         _host = host;
         App.Session.Logout().Wait();
@@ -92,7 +91,7 @@ public class ScreenJobsTests : IDisposable
         var screens = SimpleInjectorObjectFactoryBuilder.BuildFactory(container =>
         {
             container.Options.AllowOverridingRegistrations = true;
-            foreach (var type in new[] { typeof(IAlertPresenter), typeof(IToasts), typeof(IRemoteDocuments), typeof(IHttpMessageHandlerFactory), typeof(IDevice) })
+            foreach (var type in new[] { typeof(IAlertPresenter), typeof(IToasts), typeof(IRemoteDocuments), typeof(IHttpMessageHandlerFactory), typeof(IDevice), typeof(Nornetix.Core.Presentation.Media.IMediaPlayer) })
                 container.RegisterInstance(type, CompositionRootTests.Nothing.For(type));
             container.RegisterInstance((INavigationService)(object)_navigation);
             container.RegisterInstance(_host.Get<ISecureStorage>());
@@ -123,6 +122,55 @@ public class ScreenJobsTests : IDisposable
         ViewModelFactory.Init(_saved);
         App.Session.Logout().Wait();
         App.Session.Renew();
+    }
+
+    protected static async Task SignInToSite()
+    {
+        await App.Session.Login(new Credentials { Username = "ann", Password = "secret" });
+        await App.Session.SetSite("5");
+    }
+
+    protected void Host(Fragment fragment)
+    {
+        var activity = (FragmentActivity)Instrumentation.Current.Launch(typeof(FragmentActivity), new Intent());
+        _activities.Add(activity);
+        activity.SupportFragmentManager.BeginTransaction().Add(Android.Resource.Id.Content, fragment).Commit();
+    }
+
+    protected static (string, string) Query(string request, string first, string second)
+    {
+        var query = HttpUtility.ParseQueryString(new Uri("http://h" + request.Split(' ')[1]).Query);
+        return (query[first], query[second]);
+    }
+
+    protected static string[] Rows(ListView list, params int[] ids) =>
+        list.Adapter is { } adapter
+            ? Rows(adapter, list, ids)
+            : Array.Empty<string>();
+
+    protected static string[] Rows(IListAdapter adapter, ListView list, int[] ids) =>
+        Enumerable.Range(0, adapter.Count)
+            .Select(i => adapter.GetView(i, null, list))
+            .Select(row => string.Join(" ", ids.Select(id => row.FindViewById<TextView>(id).Text)))
+            .ToArray();
+
+    protected static IEnumerable<View> Descendants(View view) =>
+        new[] { view }.Concat(view is ViewGroup group ? group.Children().SelectMany(Descendants) : Enumerable.Empty<View>());
+
+    protected static List<string> Texts(View view) => Descendants(view).OfType<TextView>().Select(x => x.Text).ToList();
+}
+
+/// <summary>
+/// 001's dashboards, sponsor, post-new-case and message attachment screens on the Android
+/// stand-in, signed in to site 5: each screen's view model comes from the app's composition root
+/// (011) with the navigation recorded and the API aimed at AppHost's listener, which records the
+/// site's requests with their queries.
+/// </summary>
+[Collection("App")]
+public class ScreenJobsTests : ScreenJobsHost
+{
+    public ScreenJobsTests(AppHost host) : base(host)
+    {
     }
 
     [Fact]
@@ -365,39 +413,4 @@ public class ScreenJobsTests : IDisposable
         _activities.Add(activity);
         return activity;
     }
-
-    private static async Task SignInToSite()
-    {
-        await App.Session.Login(new Credentials { Username = "ann", Password = "secret" });
-        await App.Session.SetSite("5");
-    }
-
-    private void Host(Fragment fragment)
-    {
-        var activity = (FragmentActivity)Instrumentation.Current.Launch(typeof(FragmentActivity), new Intent());
-        _activities.Add(activity);
-        activity.SupportFragmentManager.BeginTransaction().Add(Android.Resource.Id.Content, fragment).Commit();
-    }
-
-    private static (string, string) Query(string request, string first, string second)
-    {
-        var query = HttpUtility.ParseQueryString(new Uri("http://h" + request.Split(' ')[1]).Query);
-        return (query[first], query[second]);
-    }
-
-    private static string[] Rows(ListView list, params int[] ids) =>
-        list.Adapter is { } adapter
-            ? Rows(adapter, list, ids)
-            : Array.Empty<string>();
-
-    private static string[] Rows(IListAdapter adapter, ListView list, int[] ids) =>
-        Enumerable.Range(0, adapter.Count)
-            .Select(i => adapter.GetView(i, null, list))
-            .Select(row => string.Join(" ", ids.Select(id => row.FindViewById<TextView>(id).Text)))
-            .ToArray();
-
-    private static IEnumerable<View> Descendants(View view) =>
-        new[] { view }.Concat(view is ViewGroup group ? group.Children().SelectMany(Descendants) : Enumerable.Empty<View>());
-
-    private static List<string> Texts(View view) => Descendants(view).OfType<TextView>().Select(x => x.Text).ToList();
 }

@@ -1,4 +1,3 @@
-using System.Globalization;
 using Android.App;
 using Android.Content;
 using Android.Views;
@@ -6,26 +5,16 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 using Newtonsoft.Json.Linq;
 using Nornetix.Core.BusinessLogic;
-using Nornetix.Core.BusinessLogic.Account;
 using Nornetix.Core.BusinessLogic.QBank;
-using Nornetix.Core.BusinessLogic.RemoteNotification;
 using Nornetix.Core.Data.Comments;
 using Nornetix.Core.Data.Common;
-using Nornetix.Core.Http;
-using Nornetix.Core.Http.Misc;
-using Nornetix.Core.Infrastructure.Analytics;
-using Nornetix.Core.Infrastructure.ApplicationInfo;
-using Nornetix.Core.Infrastructure.Helpers;
-using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Articles;
 using Nornetix.Core.Presentation.Comments.Threads;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.ProfileInfo;
 using Nornetix.Core.Presentation.QBank.TestExecution;
-using Nornetix.Core.Presentation.Cases.PostNewCase.Services;
 using Nornetix.CrossCutting;
-using Nornetix.Inject;
 using Nornetix.UI.Droid;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Articles;
@@ -35,84 +24,19 @@ using Nornetix.UI.Droid.Features.Groups.Analytics;
 using Nornetix.UI.Droid.Fragments;
 using Nornetix.UI.Droid.Fragments.EvidencePoll;
 using Nornetix.UI.Droid.Fragments.Person;
-using SimpleInjector;
 using Xunit;
 using static Nornetix.Tests.PresentationFoundationTests;
 
 namespace Nornetix.Tests;
 
 /// <summary>
-/// More of 001's screens on the Android stand-in, as ScreenJobsTests hosts them: signed in to
-/// site 5, each screen's view model from the app's composition root (011) with the navigation
-/// recorded and the API aimed at AppHost's listener, which records the site's requests with their
-/// bodies.
+/// More of 001's screens on the Android stand-in, hosted as ScreenJobsHost hosts them.
 /// </summary>
 [Collection("App")]
-public class ScreenJobsTests2 : IDisposable
+public class ScreenJobsTests2 : ScreenJobsHost
 {
-    private readonly AppHost _host;
-    private readonly IObjectFactory _saved;
-    private readonly Dictionary<string, string> _routes = new Dictionary<string, string>();
-    private readonly List<string> _requests = new List<string>();
-    private readonly Recorder<INavigationService> _navigation = Recorder<INavigationService>.Create();
-    private readonly List<Activity> _activities = new List<Activity>();
-
-    public ScreenJobsTests2(AppHost host)
+    public ScreenJobsTests2(AppHost host) : base(host)
     {
-        _host = host;
-        App.Session.Logout().Wait();
-        _host.Respond = (request, body) =>
-        {
-            var path = request.Url.AbsolutePath;
-            if (path != "/token" && path != "/2/api/users/u7" && path != "/5/api/specification" && path != "/5/api/membership" && !path.StartsWith("/5/api/passpeak"))
-            {
-                lock (_requests) _requests.Add($"{request.HttpMethod} {path}{request.Url.Query} {body}".TrimEnd());
-            }
-
-            return (request.HttpMethod, path) switch
-            {
-                (_, "/token") => (200, "{\"access_token\":\"a1\",\"refresh_token\":\"r1\",\"user_id\":\"u7\"}"),
-                (_, "/2/api/users/u7") => (200, "{\"Id\":\"u7\",\"FirstName\":\"Ann\",\"LastName\":\"Lee\"}"),
-                (_, "/5/api/specification") => (200, "{\"Specialties\":[]}"),
-                (_, "/5/api/membership") => (200, "{\"Permissions\":[]}"),
-                _ when _routes.TryGetValue($"{request.HttpMethod} {path}", out var json) => (200, json),
-                _ => (200, "null"),
-            };
-        };
-        Localizer.LocaleResolver = new LocaleResolver(CultureInfo.InvariantCulture);
-        _saved = ObjectFactory.Instance;
-        var screens = SimpleInjectorObjectFactoryBuilder.BuildFactory(container =>
-        {
-            container.Options.AllowOverridingRegistrations = true;
-            foreach (var type in new[] { typeof(IAlertPresenter), typeof(IToasts), typeof(IRemoteDocuments), typeof(IHttpMessageHandlerFactory), typeof(IDevice), typeof(Nornetix.Core.Presentation.Media.IMediaPlayer) })
-                container.RegisterInstance(type, CompositionRootTests.Nothing.For(type));
-            container.RegisterInstance((INavigationService)(object)_navigation);
-            container.RegisterInstance(_host.Get<ISecureStorage>());
-            container.RegisterInstance(_host.Get<IRepository>());
-            container.RegisterInstance(_host.Get<IApiService>());
-            container.RegisterInstance(_host.Get<IAuthService>());
-            container.RegisterInstance<Nornetix.Core.HttpServices.Tools.IClient>(new Client(_host.BaseUrl)
-            {
-                Authenticator = new Authenticator(_host.Get<IAuthService>(), _host.Get<ApiTokensStorage>()),
-            });
-            container.Register<IAppInfoService, DefaultAppInfoService>(Lifestyle.Singleton);
-            container.Register<IFileUploadService, DisabledFileUploadService>(Lifestyle.Singleton);
-            container.Register<IEngine>(() => new CompositeEngine(), Lifestyle.Singleton);
-        });
-        ObjectFactory.Instance = screens;
-        ViewModelFactory.Init(screens);
-        App.Session.Login(new Credentials { Username = "ann", Password = "secret" }).Wait();
-        App.Session.SetSite("5").Wait();
-    }
-
-    public void Dispose()
-    {
-        foreach (var activity in _activities)
-            Instrumentation.Current.CallActivityOnDestroy(activity);
-        ObjectFactory.Instance = _saved;
-        ViewModelFactory.Init(_saved);
-        App.Session.Logout().Wait();
-        App.Session.Renew();
     }
 
     [Fact]
@@ -337,12 +261,6 @@ public class ScreenJobsTests2 : IDisposable
         return $"{App.Session.ActiveTest?.Test?.TestCode} / {Shown()}";
     }
 
-    private static async Task SignInToSite()
-    {
-        await App.Session.Login(new Credentials { Username = "ann", Password = "secret" });
-        await App.Session.SetSite("5");
-    }
-
     [Fact]
     public async Task IndividualReports_AskForTheGroupsReport_AndShowEachResident()
     {
@@ -357,16 +275,4 @@ public class ScreenJobsTests2 : IDisposable
         Assert.Contains("Bo Ek", Texts(fragment.View));
         Assert.Contains(_requests, x => x.StartsWith("GET /5/api/passanalytics/42/individual_reports"));
     }
-
-    private void Host(Fragment fragment)
-    {
-        var activity = (FragmentActivity)Instrumentation.Current.Launch(typeof(FragmentActivity), new Intent());
-        _activities.Add(activity);
-        activity.SupportFragmentManager.BeginTransaction().Add(Android.Resource.Id.Content, fragment).Commit();
-    }
-
-    private static IEnumerable<View> Descendants(View view) =>
-        new[] { view }.Concat(view is ViewGroup group ? group.Children().SelectMany(Descendants) : Enumerable.Empty<View>());
-
-    private static List<string> Texts(View view) => Descendants(view).OfType<TextView>().Select(x => x.Text).ToList();
 }

@@ -163,6 +163,12 @@ namespace Nornetix.UI.Droid
 
         private TViewModel CreateModelInstance()
         {
+            // A model handed over by reference, made by its opener, is shown as it is.
+            if (reference is TViewModel ready)
+            {
+                return ready;
+            }
+
             // Type.GetType with throwOnError true makes an unknown type name fail here instead of
             // returning null.
             var argument = component.GetArgument(TypeKey);

@@ -140,11 +140,15 @@ namespace Nornetix.UI.Droid.Services
 
         public void TopicsSpecialityTopics(ObjectLink speciality) => Push(new NavItem { Type = typeof(Core.Presentation.Topics.SpecialtyTopicMapViewModel), Parameters = speciality });
 
-        public void ShowTechniqueGuideSkill(TechniqueGuideViewModel model, int section, int skillIndex) => Push(new NavItem { Type = typeof(Core.Presentation.TechniqueGuide.SkillViewModel), Parameters = new object[] { section, skillIndex } });
+        /// <summary>
+        /// The skill's rows pass a 1-based skill number; the skill's model shares the open guide's
+        /// model, so it travels by reference, made as 008's factory makes it.
+        /// </summary>
+        public void ShowTechniqueGuideSkill(TechniqueGuideViewModel model, int section, int skillIndex) => PushByReference(ViewModelFactory.Instance.TechniqueGuideSkill(model, section, skillIndex - 1));
 
         public void ShowTechniqueGuideSkillVideos(string skillId) => Push(new NavItem { Type = typeof(Core.Presentation.Videos.TgSkillVideoViewModel), Parameters = skillId });
 
-        public void ShowRelatedEvidences(EvidenceTarget target, bool loadChart = true, int chunkSize = 10) => Push(new NavItem { Type = typeof(Core.Presentation.Evidence.RelatedEvidenceViewModel), Parameters = target });
+        public void ShowRelatedEvidences(EvidenceTarget target, bool loadChart = true, int chunkSize = 10) => PushByReference(ViewModelFactory.Instance.RelatedEvidenceViewModel(target, chunkSize, loadChart));
 
         public void ShowSpecialitySettings() => Push<Core.Presentation.Settings.SpecialitySettingsViewModel>();
 
@@ -158,7 +162,13 @@ namespace Nornetix.UI.Droid.Services
 
         public void ShowMediaCollectionModal(MediaCollectionModalViewModel model) => Present(new NavItem { Type = model.GetType(), Parameters = model });
 
-        public void ShowRequestSkillEvaluation(ObjectLink skillLink, string groupId) => Push(new NavItem { Type = typeof(Core.Presentation.Skills.Evaluation.RequestSkillEvaluationViewModel), Parameters = new object[] { skillLink, groupId } });
+        public void ShowRequestSkillEvaluation(ObjectLink skillLink, string groupId) => PushByReference(ViewModelFactory.Instance.RequestSkillEvaluation(skillLink, groupId));
+
+        /// <summary>
+        /// Opens the screen of a model that its Initialize overloads (not IHasInitializer) set up:
+        /// the model itself goes by reference to the screen, which shows it as it is.
+        /// </summary>
+        private void PushByReference(ViewModel model) => Start(CreateIntent(model.GetType()).SetParametersByRef(model), NavOptions.AnimatedPush());
 
         public void ShowOutdatedAppScreen() => ShowUrl("market://details?id=" + Context.PackageName, true);
 

@@ -183,7 +183,7 @@ public class TechniqueGuideViewModel : ViewModel, IHasInitializer<TechniqueGuide
                 {
                     if (Find(_targetSkillId, out var section, out var skillIndex))
                     {
-                        navigation.ShowTechniqueGuideSkill(this, section, skillIndex);
+                        navigation.ShowTechniqueGuideSkill(this, section, skillIndex + 1);
                     }
 
                     _targetSkillId = null;

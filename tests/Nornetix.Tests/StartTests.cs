@@ -16,6 +16,7 @@ public class StartTests
         var temp = Directory.CreateTempSubdirectory("start-");
         var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Start.dll"))
         {
+            RedirectStandardInput = true,
             RedirectStandardOutput = true,
             RedirectStandardError = true,
         };
@@ -24,6 +25,8 @@ public class StartTests
         start.Environment["NORNETIX_DATA_DIR"] = temp.FullName;
 
         using var process = Process.Start(start)!;
+        // No input: the device's user does nothing, and the program ends after the start.
+        process.StandardInput.Close();
         var output = process.StandardOutput.ReadToEnd();
         var errors = process.StandardError.ReadToEnd();
         process.WaitForExit();
@@ -31,6 +34,6 @@ public class StartTests
         Assert.True(process.ExitCode == 0, errors);
         var lines = output.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
         Assert.StartsWith("Screen: LoginActivity", lines[0]);
-        Assert.Contains("Button: Sign in", lines);
+        Assert.Contains("[Sign in]", lines);
     }
 }

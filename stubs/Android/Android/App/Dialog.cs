@@ -110,6 +110,7 @@ namespace Android.App
                 return;
             Create();
             IsShowing = true;
+            WindowManagerGlobal.Instance.Add(this);
             Content.IsWindowRoot = true;
             Content.DispatchAttachedToWindow();
             OnStart();
@@ -124,6 +125,7 @@ namespace Android.App
             if (!IsShowing)
                 return;
             IsShowing = false;
+            WindowManagerGlobal.Instance.Remove(this);
             OnStop();
             Content.DispatchDetachedFromWindow();
             Content.IsWindowRoot = false;

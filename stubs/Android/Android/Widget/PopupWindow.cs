@@ -37,6 +37,7 @@ namespace Android.Widget
         {
             Anchor = anchor;
             IsShowing = true;
+            Android.Views.WindowManagerGlobal.Instance.Add(this);
         }
 
         public virtual void Dismiss()
@@ -45,6 +46,7 @@ namespace Android.Widget
                 return;
 
             IsShowing = false;
+            Android.Views.WindowManagerGlobal.Instance.Remove(this);
             Anchor = null;
             DismissEvent?.Invoke(this, EventArgs.Empty);
         }

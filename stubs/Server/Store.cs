@@ -1,0 +1,162 @@
+// The plain stand-in of the app's server: its state, the documents of data/*.json keyed by the
+// routes the app calls. GET answers a document (a list filtered by the query's item fields and
+// sliced by skip/take), POST adds to a list or stores an action's body, PUT replaces, DELETE removes.
+using System.Collections.Specialized;
+using System.Text.Json.Nodes;
+
+namespace Nornetix.Server;
+
+public class Store
+{
+    static readonly string[] Paging = { "skip", "take" };
+    readonly Dictionary<string, JsonNode?> _routes = new(StringComparer.OrdinalIgnoreCase);
+    readonly HashSet<string> _public = new(StringComparer.OrdinalIgnoreCase);
+    readonly object _sync = new();
+
+    public JsonArray Users { get; } = new();
+
+    public int Count => _routes.Count;
+
+    public static Store Load(string folder)
+    {
+        var store = new Store();
+        foreach (var file in Directory.GetFiles(folder, "*.json").OrderBy(x => x, StringComparer.Ordinal))
+        {
+            foreach (var (key, value) in JsonNode.Parse(File.ReadAllText(file))!.AsObject())
+            {
+                if (key == "$users")
+                    foreach (var user in value!.AsArray())
+                        store.Users.Add(user!.DeepClone());
+                else if (key == "$public")
+                    store._public.UnionWith(value!.AsArray().Select(x => x!.GetValue<string>()));
+                else if (!key.StartsWith('$'))
+                    store._routes[key.Trim('/')] = value?.DeepClone();
+            }
+        }
+
+        return store;
+    }
+
+    public bool IsPublic(string path) => _public.Contains(path);
+
+    public (int, JsonNode?) Answer(string method, string path, NameValueCollection query, JsonNode? sent)
+    {
+        lock (_sync)
+        {
+            var found = Resolve(path, out var node);
+            switch (method)
+            {
+                case "GET":
+                    return found ? (200, Page(node, query)) : (404, null);
+                case "POST" when found && Items(node) is { } list:
+                    var item = sent?.DeepClone() ?? new JsonObject();
+                    if (item is JsonObject added && IsUnset(Field(added, "Id")))
+                        added[Name(added, "Id")] = NewId(list);
+                    list.Add(item);
+                    return (200, item.DeepClone());
+                case "POST":
+                case "PUT":
+                    if (found && node?.Parent is { } parent)
+                        Replace(parent, node, Keep(node, sent));
+                    else
+                        _routes[path] = Keep(node, sent);
+                    return (200, sent?.DeepClone());
+                case "DELETE" when found:
+                    if (node?.Parent is JsonArray owner)
+                        owner.Remove(node);
+                    else
+                        _routes.Remove(path);
+                    return (200, null);
+                default:
+                    return (404, null);
+            }
+        }
+    }
+
+    // The document at the longest route that starts the path, then the rest of the path through it:
+    // an object's property, or the item of a list whose Id is the segment.
+    bool Resolve(string path, out JsonNode? node)
+    {
+        node = null;
+        var segments = path.Split('/');
+        for (var length = segments.Length; length > 0; length--)
+        {
+            if (!_routes.TryGetValue(string.Join('/', segments.Take(length)), out node))
+                continue;
+            foreach (var segment in segments.Skip(length))
+            {
+                node = node is JsonObject obj && Field(obj, segment) is { } property ? property
+                    : Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, "Id"), segment));
+                if (node == null)
+                    return false;
+            }
+
+            return true;
+        }
+
+        return false;
+    }
+
+    static JsonNode? Page(JsonNode? node, NameValueCollection query)
+    {
+        if (Items(node) is not { } list)
+            return node?.DeepClone();
+        IEnumerable<JsonNode?> items = list;
+        foreach (var key in query.AllKeys.Where(x => x != null && !Paging.Contains(x, StringComparer.OrdinalIgnoreCase)))
+            if (list.Any(x => x is JsonObject item && Field(item, key!) != null))
+                items = items.Where(x => x is JsonObject item && Matches(Field(item, key!), query[key]!)).ToList();
+        var total = items.Count();
+        items = items.Skip(int.TryParse(query["skip"], out var skip) ? skip : 0);
+        if (int.TryParse(query["take"], out var take) && take > 0)
+            items = items.Take(take);
+        var page = new JsonArray(items.Select(x => x?.DeepClone()).ToArray());
+        if (node is not JsonObject paged)
+            return page;
+        var answer = paged.DeepClone().AsObject();
+        answer[Name(answer, "Items")] = page;
+        if (Field(answer, "Total") != null)
+            answer[Name(answer, "Total")] = total;
+        return answer;
+    }
+
+    // A list is a JSON array, or an object holding its items in "Items".
+    static JsonArray? Items(JsonNode? node) => node as JsonArray ?? (node is JsonObject obj ? Field(obj, "Items") as JsonArray : null);
+
+    static JsonNode? Field(JsonObject obj, string name) => obj.FirstOrDefault(x => string.Equals(x.Key, name, StringComparison.OrdinalIgnoreCase)).Value;
+
+    static string Name(JsonObject obj, string name) => obj.Select(x => x.Key).FirstOrDefault(x => string.Equals(x, name, StringComparison.OrdinalIgnoreCase)) ?? name;
+
+    static bool Same(JsonNode? value, string text) => value is JsonValue && string.Equals(value.ToString(), text, StringComparison.OrdinalIgnoreCase);
+
+    static bool Matches(JsonNode? value, string text) => value is JsonArray array ? array.Any(x => Same(x, text)) : Same(value, text);
+
+    static bool IsUnset(JsonNode? id) => id == null || id.ToString() is "" or "0" or "00000000-0000-0000-0000-000000000000";
+
+    // Numeric Ids (numbers or numeric strings) go on from the largest in the list, in its form;
+    // other lists get a new GUID.
+    static JsonNode NewId(JsonArray list)
+    {
+        var ids = list.OfType<JsonObject>().Select(x => Field(x, "Id")).ToList();
+        if (!ids.All(x => x is JsonValue && long.TryParse(x.ToString(), out _)))
+            return JsonValue.Create(Guid.NewGuid().ToString());
+        var next = ids.Select(x => long.Parse(x!.ToString())).DefaultIfEmpty(0).Max() + 1;
+        return ids.FirstOrDefault() is JsonValue first && first.TryGetValue<string>(out _) ? JsonValue.Create(next.ToString()) : JsonValue.Create(next);
+    }
+
+    // A replaced item keeps its Id when the sent one carries none.
+    static JsonNode? Keep(JsonNode? old, JsonNode? sent)
+    {
+        var copy = sent?.DeepClone();
+        if (old is JsonObject before && copy is JsonObject after && Field(before, "Id") is { } id && IsUnset(Field(after, "Id")))
+            after[Name(after, "Id")] = id.DeepClone();
+        return copy;
+    }
+
+    static void Replace(JsonNode parent, JsonNode old, JsonNode? value)
+    {
+        if (parent is JsonArray array)
+            array[array.IndexOf(old)] = value;
+        else
+            parent[old.GetPropertyName()] = value;
+    }
+}

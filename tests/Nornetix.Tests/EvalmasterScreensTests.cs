@@ -1,0 +1,204 @@
+using Android.App;
+using Android.Views;
+using Android.Widget;
+using AndroidX.Fragment.App;
+using Newtonsoft.Json.Linq;
+using Nornetix.Core.Data.Common;
+using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Evalmaster.FacultyDashboard;
+using Nornetix.CrossCutting;
+using Nornetix.UI.Droid;
+using Nornetix.UI.Droid.Features.PASS.Activities.Evalmaster;
+using Nornetix.UI.Droid.Fragments.Skills;
+using Nornetix.UI.Droid.Fragments.TechniqueGuide;
+using Xunit;
+using static Nornetix.Tests.PresentationFoundationTests;
+
+namespace Nornetix.Tests;
+
+/// <summary>
+/// The technique guide's, skills' and Evalmaster's screens on the Android stand-in, opened through
+/// the app's own navigation in a process started as the app starts, the API at the test's listener.
+/// </summary>
+[Collection("App")]
+public class EvalmasterScreensTests : ScreenJobsHost
+{
+    public EvalmasterScreensTests(AppHost host) : base(host)
+    {
+    }
+
+    private const string Guide = "{\"Id\":\"t1\",\"Title\":\"Knee arthroscopy\",\"Speciality\":{\"Id\":\"sp1\",\"Name\":\"Sports\"}," +
+        "\"Sections\":[{\"Name\":\"Portals\",\"Skills\":[" +
+        "{\"Id\":\"7\",\"Name\":\"Patient positioning\",\"Symbol\":\"A\",\"Level\":1,\"Steps\":[{\"Index\":1,\"Description\":\"Supine\",\"Pearls\":[],\"Pitfalls\":[]}]}," +
+        "{\"Id\":\"8\",\"Name\":\"Portal placement\",\"Symbol\":\"B\",\"Level\":2,\"CanSeeRequestEvaluation\":true,\"Steps\":[" +
+        "{\"Index\":1,\"Description\":\"Mark the landmarks\",\"Pearls\":[],\"Pitfalls\":[]},{\"Index\":2,\"Description\":\"Make the lateral portal\",\"Pearls\":[],\"Pitfalls\":[]}]}]}]}";
+
+    private void RouteGuide()
+    {
+        _routes["GET /5/api/techniqueguides/t1"] = Guide;
+        _routes["GET /5/api/technique/map"] = "{\"SubSpecialities\":[{\"SubSpeciality\":{\"Id\":\"sp1\",\"Name\":\"Sports\"},\"Sections\":[{\"Name\":\"Knee\",\"Chapters\":[{\"Name\":\"Arthroscopy\",\"Topics\":[{\"Id\":\"t1\",\"Title\":\"Knee arthroscopy\"}]}]}]}]}";
+        _routes["GET /5/api/caselogs/t1/count"] = "0";
+    }
+
+    private string Run(string scenario) =>
+        ChildProcess.Run(typeof(EvalmasterScreensTests), scenario, network: true, new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+    [Fact]
+    public void TechniqueGuide_ASkillsRow_OpensTheSkillsSteps()
+    {
+        RouteGuide();
+
+        Assert.Equal("Knee arthroscopy: Portals | A. Patient positioning | B. Portal placement / SkillFragment Portal placement: 1 Mark the landmarks | 2 Make the lateral portal", Run(nameof(SkillSteps)));
+        Assert.StartsWith("GET /5/api/techniqueguides/t1", _requests.First());
+    }
+
+    /// <summary>
+    /// The guide as the specialty map opens it, its rows, then the screen its second skill's row
+    /// opens, with the skill's steps.
+    /// </summary>
+    internal static async Task<string> SkillSteps()
+    {
+        var (guide, skill) = await OpenSkill();
+        var steps = skill.View.FindViewById<ListView>(Resource.Id.skill_steps);
+        var rows = Enumerable.Range(0, steps.Adapter.Count).Select(i => steps.Adapter.GetView(i, null, steps))
+            .Select(row => $"{row.FindViewById<TextView>(Resource.Id.skill_step_index).Text} {row.FindViewById<TextView>(Resource.Id.skill_step_name).Text}");
+        return $"{guide} / {skill.GetType().Name} {skill.View.FindViewById<TextView>(Resource.Id.skill_name).Text}: {string.Join(" | ", rows)}";
+    }
+
+    /// <summary>
+    /// Opens the guide t1, waits for its rows and taps the second skill's row.
+    /// </summary>
+    private static async Task<(string Rows, Fragment Skill)> OpenSkill()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowTechniqueGuide(new ObjectLink("t1", "Knee arthroscopy"));
+        var fragment = Hosted<TechniqueGuideFragment>();
+        var list = fragment.View.FindViewById<ListView>(Resource.Id.technique_skills);
+        await WaitFor(() => list.Adapter?.Count == 3);
+
+        var rows = Enumerable.Range(0, list.Adapter.Count).Select(i => list.Adapter.GetView(i, null, list))
+            .Select(row => row.FindViewById<TextView>(Resource.Id.level_letter) is { } letter
+                ? $"{letter.Text} {row.FindViewById<TextView>(Resource.Id.temp).Text}"
+                : row.FindViewById<TextView>(Resource.Id.temp).Text).ToList();
+        list.PerformItemClick(list.Adapter.GetView(2, null, list), 2, 2);
+        return ($"{fragment.View.FindViewById<TextView>(Resource.Id.technique_title).Text}: {string.Join(" | ", rows)}", Hosted<SkillFragment>());
+    }
+
+    private static T Hosted<T>() where T : Fragment =>
+        ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<T>().Single();
+
+    [Fact]
+    public void RequestSkillEvaluation_FromTheSkill_SendsTheSkillTheFacultyAndTheLocation()
+    {
+        RouteGuide();
+        _routes["GET /5/api/skillevaluations/options"] = "{\"Groups\":[{\"Group\":{\"Id\":\"12\",\"Title\":\"Ortho\"}," +
+            "\"Members\":[{\"Id\":\"m5\",\"User\":{\"Id\":\"u5\",\"FirstName\":\"Bo\",\"LastName\":\"Kim\"}}],\"Locations\":[{\"Id\":\"l1\",\"Title\":\"OR 3\"}]}]}";
+
+        Assert.Equal("Portal placement: DATE SURGEON LOCATION", Run(nameof(RequestEvaluation)));
+        var sent = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/skillevaluations?")).Split(' ', 3)[2]);
+        Assert.Equal(("8", "m5", "l1"), ((string)sent["Skill"], (string)sent["Faculty"], (string)sent["Location"]));
+    }
+
+    /// <summary>
+    /// The skill's request button, the request screen's pickers once the options loaded, then
+    /// its submit button.
+    /// </summary>
+    internal static async Task<string> RequestEvaluation()
+    {
+        var (_, skill) = await OpenSkill();
+        skill.View.FindViewById<Button>(Resource.Id.skill_request_evaluation).PerformClick();
+        var request = Hosted<RequestSkillEvaluationFragment>();
+        var options = request.View.FindViewById<ListView>(Resource.Id.request_skill_options);
+        await WaitFor(() => options.Adapter?.Count == 3);
+
+        var names = Enumerable.Range(0, 3).Select(i => options.Adapter.GetView(i, null, options).FindViewById<TextView>(Resource.Id.faculty_mse_name).Text);
+        var submit = request.View.FindViewById<Button>(Resource.Id.request_skill_submit);
+        submit.PerformClick();
+        await WaitFor(() => request.ViewModel.Submit.Operation.State != Core.Presentation.Common.AsyncOperationState.Running);
+        return $"{request.View.FindViewById<TextView>(Resource.Id.request_skill_title).Text}: {string.Join(" ", names)}";
+    }
+
+    [Fact]
+    public void GradeSkill_TryAgainWithoutAComment_ShowsTheCommentsError_AndSubmitSendsTheGradeOnceCommented()
+    {
+        _routes["GET /5/api/skillevaluations/e1"] = "{\"Id\":\"e1\",\"User\":{\"Id\":\"m7\",\"User\":{\"Id\":\"u7\",\"FirstName\":\"Cy\",\"LastName\":\"Diaz\"}}," +
+            "\"Skill\":{\"Id\":\"8\",\"Title\":\"Portal placement\"},\"Location\":\"OR 3\"}";
+        _routes["PUT /5/api/skillevaluations/e1/grade"] = "{\"Id\":\"e1\"}";
+
+        Assert.Equal("Portal placement / Comment is required. False / True True", Run(nameof(GradeSkill)));
+        var sent = JObject.Parse(_requests.Single(x => x.StartsWith("PUT /5/api/skillevaluations/e1/grade")).Split(' ', 3)[2]);
+        Assert.Equal((0, "Redo the portal"), ((int)sent["Grade"], (string)sent["Comment"]));
+    }
+
+    /// <summary>
+    /// The ticket as a notification opens it, Try Again with no comment (the error and submit's
+    /// state), then a comment and submit.
+    /// </summary>
+    internal static async Task<string> GradeSkill()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowSkillTicket("e1");
+        var grade = Hosted<GradeSkillFragment>();
+        await WaitFor(() => grade.ViewModel.IsLoaded);
+        var view = grade.View;
+        var error = view.FindViewById<TextView>(Resource.Id.grade_skill_comment_error);
+        var submit = view.FindViewById<Button>(Resource.Id.grade_skill_submit);
+
+        Descendants(view).OfType<RadioButton>().Single(x => x.Text == "Try Again").PerformClick();
+        var missing = $"{error.Text} {submit.Enabled}";
+        view.FindViewById<EditText>(Resource.Id.grade_skill_comment).Text = "Redo the portal";
+        var commented = $"{error.Visibility == ViewStates.Gone} {submit.Enabled}";
+        submit.PerformClick();
+        // Once graded, the screen goes back.
+        await WaitFor(() => grade.Activity.IsFinishing);
+        return $"{view.FindViewById<TextView>(Resource.Id.grade_skill_name).Text} / {missing} / {commented}";
+    }
+
+    [Fact]
+    public void FacultyDashboard_TriggeringAnEvaluation_OpensIt_AndItsScoresAreSubmitted()
+    {
+        var now = DateTime.Now;
+        var month = $"{{\"Year\":{now.Year},\"Month\":{now.Month}}}";
+        _routes["GET /5/api/monthlyevaluations/assigned"] = "{\"Items\":[]}";
+        _routes["GET /5/api/monthlyevaluation/timeline"] = $"{{\"Open\":[{{\"From\":{month},\"To\":{month},\"Frame\":{{\"StartDay\":1,\"EndDay\":5}}}}],\"Upcoming\":[]}}";
+        _routes["GET /5/api/monthlyevaluation/subjectsearch"] = "{\"Members\":[{\"Id\":\"m5\",\"User\":{\"Id\":\"u5\",\"FirstName\":\"Bo\",\"LastName\":\"Kim\"}},{\"Id\":\"m6\",\"User\":{\"Id\":\"u6\",\"FirstName\":\"Al\",\"LastName\":\"Moe\"}}]}";
+        _routes["POST /5/api/monthlyevaluations"] = "{\"Id\":\"me1\"}";
+        _routes["GET /5/api/monthlyevaluations/me1"] = $"{{\"Id\":\"me1\",\"Period\":{month},\"Recipient\":{{\"Id\":\"m6\",\"User\":{{\"Id\":\"u6\",\"FirstName\":\"Al\",\"LastName\":\"Moe\"}}}}," +
+            "\"Metadata\":{\"Criteria\":[{\"Id\":1,\"Title\":\"Knowledge\"},{\"Id\":2,\"Title\":\"Care\"}],\"Scores\":[{\"Id\":3,\"Title\":\"Meets\"},{\"Id\":4,\"Title\":\"Exceeds\"}]}}";
+
+        Assert.Equal("EvaluationActivity: Knowledge Meets Exceeds Care Meets Exceeds", Run(nameof(TriggerAndSubmit)));
+        var created = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/monthlyevaluations?")).Split(' ', 3)[2]);
+        Assert.Equal(("12", "u6"), ((string)created["Group"], (string)created["Subject"]));
+        var results = JObject.Parse(_requests.Single(x => x.StartsWith("PUT /5/api/monthlyevaluations/me1/results")).Split(' ', 3)[2]);
+        Assert.Equal((false, 4, 3), ((bool)results["IsDraft"], (int)results["Scoring"]["1"], (int)results["Scoring"]["2"]));
+    }
+
+    /// <summary>
+    /// The group home's faculty dashboard, its open month's button, the member picked on the
+    /// trigger screen, then the evaluation that opens, scored and submitted.
+    /// </summary>
+    internal static async Task<string> TriggerAndSubmit()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().Push<FacultyDashboardViewModel>(new ObjectLink("12", "Ortho"));
+        var dashboard = (FacultyDashboardActivity)Instrumentation.Current.Activities.Last();
+        await WaitFor(() => Descendants(dashboard.FindViewById(Resource.Id.evalmaster_sections)).OfType<Button>().Any());
+        Descendants(dashboard.FindViewById(Resource.Id.evalmaster_sections)).OfType<Button>().Single().PerformClick();
+
+        var trigger = (TriggerEvaluationActivity)Instrumentation.Current.Activities.Last();
+        await WaitFor(() => trigger.ViewModel.IsLoaded);
+        Descendants(trigger.FindViewById(Resource.Id.evalmaster_members)).OfType<RadioButton>().Single(x => x.Text.Contains("Moe")).PerformClick();
+        trigger.FindViewById<Button>(Resource.Id.evalmaster_trigger).PerformClick();
+        await WaitFor(() => Instrumentation.Current.Activities.LastOrDefault() is EvaluationActivity { ViewModel.IsLoaded: true });
+
+        var evaluation = (EvaluationActivity)Instrumentation.Current.Activities.Last();
+        var criteria = evaluation.FindViewById(Resource.Id.evalmaster_criteria);
+        var shown = string.Join(" ", Descendants(criteria).OfType<TextView>().Select(x => x.Text));
+        var groups = Descendants(criteria).OfType<RadioGroup>().ToList();
+        Descendants(groups[0]).OfType<RadioButton>().Single(x => x.Text == "Exceeds").PerformClick();
+        Descendants(groups[1]).OfType<RadioButton>().Single(x => x.Text == "Meets").PerformClick();
+        evaluation.FindViewById<Button>(Resource.Id.evalmaster_submit).PerformClick();
+        await WaitFor(() => !evaluation.ViewModel.Busy && evaluation.IsFinishing);
+        return $"{evaluation.GetType().Name}: {shown}";
+    }
+}

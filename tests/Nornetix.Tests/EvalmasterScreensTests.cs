@@ -201,4 +201,39 @@ public class EvalmasterScreensTests : ScreenJobsHost
         await WaitFor(() => !evaluation.ViewModel.Busy && evaluation.IsFinishing);
         return $"{evaluation.GetType().Name}: {shown}";
     }
+
+    [Fact]
+    public void SubmitEvaluation_FromTheResidentDashboard_SendsThePickedFaculty()
+    {
+        _routes["GET /5/api/monthlyevaluation/recipientlookup"] = "{\"Members\":[{\"Id\":\"m5\",\"User\":{\"Id\":\"u5\",\"FirstName\":\"Bo\",\"LastName\":\"Kim\"}},{\"Id\":\"m6\",\"User\":{\"Id\":\"u6\",\"FirstName\":\"Al\",\"LastName\":\"Moe\"}}]}";
+        _routes["POST /5/api/monthlyevaluations"] = "{\"Id\":\"me2\"}";
+
+        Assert.Equal("Select Faculty: Kim, Bo Moe, Al", Run(nameof(SubmitEvaluation)));
+        var created = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/monthlyevaluations?")).Split(' ', 3)[2]);
+        Assert.Equal(("12", "u5", 1), ((string)created["Group"], (string)created["Recipient"], (int)created["StaffType"]));
+    }
+
+    /// <summary>
+    /// The submit screen as the resident dashboard's available item opens it, its members once
+    /// loaded, then a member picked and submitted.
+    /// </summary>
+    internal static async Task<string> SubmitEvaluation()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().Push<Core.Presentation.Evalmaster.SubmitEvaluationViewModel>(new Core.Presentation.Evalmaster.SubmitEvaluationViewModel.Params
+        {
+            Group = new ObjectLink("12", "Ortho"),
+            EvaluationType = Core.Data.Evalmaster.EvaluationType.Faculty,
+            Period = new Core.Data.Evalmaster.MonthOfYear(2026, 11),
+            Token = Guid.NewGuid(),
+        });
+        var submit = (SubmitEvaluationActivity)Instrumentation.Current.Activities.Last();
+        await WaitFor(() => submit.ViewModel.IsLoaded);
+
+        var members = Descendants(submit.FindViewById(Resource.Id.evalmaster_members)).OfType<RadioButton>().ToList();
+        members.Single(x => x.Text.Contains("Kim")).PerformClick();
+        submit.FindViewById<Button>(Resource.Id.evalmaster_submit).PerformClick();
+        await WaitFor(() => submit.IsFinishing);
+        return $"{submit.FindViewById<TextView>(Resource.Id.evalmaster_prompt).Text}: {string.Join(" ", members.Select(x => x.Text))}";
+    }
 }

@@ -40,6 +40,33 @@ public class EvalmasterScreensTests : ScreenJobsHost
         _routes["GET /5/api/caselogs/t1/count"] = "0";
     }
 
+    [Fact]
+    public void TechniqueGuideSpecialties_ListTheMapsSpecialties_AndOneOpensItsTechniquesMap()
+    {
+        RouteGuide();
+
+        Assert.Equal("Sports / SpecialtyTechniqueMapFragment: Knee Arthroscopy", Run(nameof(Specialties)));
+    }
+
+    /// <summary>
+    /// The side menu's technique guide: its specialties' rows, then the map the first one opens.
+    /// </summary>
+    internal static async Task<string> Specialties()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().TechniqueGuideSpecialitiesList();
+        var specialties = Instrumentation.Current.Activities.Last();
+        var list = specialties.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(Resource.Id.list);
+        await WaitFor(() => list.ChildCount == 1);
+        var shown = string.Join(" ", Texts(list));
+        list.GetChildAt(0).PerformClick();
+
+        var map = Hosted<SpecialtyTechniqueMapFragment>();
+        var rows = map.View.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(Resource.Id.specialtyMapList);
+        await WaitFor(() => rows.ChildCount == 2);
+        return $"{shown} / {map.GetType().Name}: {string.Join(" ", Texts(rows).Where(x => x?.Any(char.IsLetter) == true))}";
+    }
+
     private string Run(string scenario) =>
         ChildProcess.Run(typeof(EvalmasterScreensTests), scenario, network: true, new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
 
@@ -74,14 +101,15 @@ public class EvalmasterScreensTests : ScreenJobsHost
         ObjectFactory.Instance.Get<INavigationService>().ShowTechniqueGuide(new ObjectLink("t1", "Knee arthroscopy"));
         var fragment = Hosted<TechniqueGuideFragment>();
         var list = fragment.View.FindViewById<ListView>(Resource.Id.technique_skills);
-        await WaitFor(() => list.Adapter?.Count == 3);
+        var title = fragment.View.FindViewById<TextView>(Resource.Id.technique_title);
+        await WaitFor(() => list.Adapter?.Count == 3 && !string.IsNullOrEmpty(title.Text));
 
         var rows = Enumerable.Range(0, list.Adapter.Count).Select(i => list.Adapter.GetView(i, null, list))
             .Select(row => row.FindViewById<TextView>(Resource.Id.level_letter) is { } letter
                 ? $"{letter.Text} {row.FindViewById<TextView>(Resource.Id.temp).Text}"
                 : row.FindViewById<TextView>(Resource.Id.temp).Text).ToList();
         list.PerformItemClick(list.Adapter.GetView(2, null, list), 2, 2);
-        return ($"{fragment.View.FindViewById<TextView>(Resource.Id.technique_title).Text}: {string.Join(" | ", rows)}", Hosted<SkillFragment>());
+        return ($"{title.Text}: {string.Join(" | ", rows)}", Hosted<SkillFragment>());
     }
 
     private static T Hosted<T>() where T : Fragment =>

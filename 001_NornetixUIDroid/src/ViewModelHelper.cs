@@ -30,6 +30,7 @@ namespace Nornetix.UI.Droid
         private const string ParametersKey = "viewmodel.parameters";
         private const string IgnoreParametersKey = "viewmodel.ignore.parameters";
         private const string TypeKey = "viewmodel.type";
+        private const string ParametersByRefKey = "viewmodel.parameters.reference";
 
         private readonly ModelComponent component;
 
@@ -163,6 +164,12 @@ namespace Nornetix.UI.Droid
 
         private TViewModel CreateModelInstance()
         {
+            // An activity's by-reference parameters come in its intent (a fragment's are handed to it).
+            if (reference == null && component.HasArgument(ParametersByRefKey))
+            {
+                reference = ParametersClipboard.Instance.Extract(component.GetArgument(ParametersByRefKey));
+            }
+
             // A model handed over by reference, made by its opener, is shown as it is.
             if (reference is TViewModel ready)
             {

@@ -112,6 +112,29 @@ public class EvalmasterScreensTests : ScreenJobsHost
         return ($"{title.Text}: {string.Join(" | ", rows)}", Hosted<SkillFragment>());
     }
 
+    /// <summary>
+    /// The views of a kind under a root once there are as many as expected; the loads fill them
+    /// on the pool, as the host has no main thread.
+    /// </summary>
+    private static async Task<List<T>> Shown<T>(View root, int count) where T : View
+    {
+        var views = new List<T>();
+        await WaitFor(() =>
+        {
+            try
+            {
+                views = Descendants(root).OfType<T>().ToList();
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
+
+            return views.Count == count;
+        });
+        return views;
+    }
+
     private static T Hosted<T>() where T : Fragment =>
         ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<T>().Single();
 
@@ -210,19 +233,17 @@ public class EvalmasterScreensTests : ScreenJobsHost
         await SignInToSite();
         ObjectFactory.Instance.Get<INavigationService>().Push<FacultyDashboardViewModel>(new ObjectLink("12", "Ortho"));
         var dashboard = (FacultyDashboardActivity)Instrumentation.Current.Activities.Last();
-        await WaitFor(() => Descendants(dashboard.FindViewById(Resource.Id.evalmaster_sections)).OfType<Button>().Any());
-        Descendants(dashboard.FindViewById(Resource.Id.evalmaster_sections)).OfType<Button>().Single().PerformClick();
+        (await Shown<Button>(dashboard.FindViewById(Resource.Id.evalmaster_sections), 1)).Single().PerformClick();
 
         var trigger = (TriggerEvaluationActivity)Instrumentation.Current.Activities.Last();
-        await WaitFor(() => trigger.ViewModel.IsLoaded);
-        Descendants(trigger.FindViewById(Resource.Id.evalmaster_members)).OfType<RadioButton>().Single(x => x.Text.Contains("Moe")).PerformClick();
+        (await Shown<RadioButton>(trigger.FindViewById(Resource.Id.evalmaster_members), 2)).Single(x => x.Text.Contains("Moe")).PerformClick();
         trigger.FindViewById<Button>(Resource.Id.evalmaster_trigger).PerformClick();
         await WaitFor(() => Instrumentation.Current.Activities.LastOrDefault() is EvaluationActivity { ViewModel.IsLoaded: true });
 
         var evaluation = (EvaluationActivity)Instrumentation.Current.Activities.Last();
         var criteria = evaluation.FindViewById(Resource.Id.evalmaster_criteria);
+        var groups = await Shown<RadioGroup>(criteria, 2);
         var shown = string.Join(" ", Descendants(criteria).OfType<TextView>().Select(x => x.Text));
-        var groups = Descendants(criteria).OfType<RadioGroup>().ToList();
         Descendants(groups[0]).OfType<RadioButton>().Single(x => x.Text == "Exceeds").PerformClick();
         Descendants(groups[1]).OfType<RadioButton>().Single(x => x.Text == "Meets").PerformClick();
         evaluation.FindViewById<Button>(Resource.Id.evalmaster_submit).PerformClick();
@@ -256,9 +277,7 @@ public class EvalmasterScreensTests : ScreenJobsHost
             Token = Guid.NewGuid(),
         });
         var submit = (SubmitEvaluationActivity)Instrumentation.Current.Activities.Last();
-        await WaitFor(() => submit.ViewModel.IsLoaded);
-
-        var members = Descendants(submit.FindViewById(Resource.Id.evalmaster_members)).OfType<RadioButton>().ToList();
+        var members = await Shown<RadioButton>(submit.FindViewById(Resource.Id.evalmaster_members), 2);
         members.Single(x => x.Text.Contains("Kim")).PerformClick();
         submit.FindViewById<Button>(Resource.Id.evalmaster_submit).PerformClick();
         await WaitFor(() => submit.IsFinishing);

@@ -13,8 +13,8 @@ using Nornetix.UI.Droid.Fragments.Base;
 namespace Nornetix.UI.Droid.Fragments.Skills;
 
 /// <summary>
-/// Grading a skill a member asked to be evaluated on: who and which skill, when and where, the
-/// three grades, the comment (required for Try Again, its error shown under it), submit and
+/// Grading a skill a member asked to be evaluated on: who and which skill, when and where (folded
+/// by a tap on the skill), the three grades, the comment (required for Try Again, its error shown under it), submit and
 /// decline.
 /// </summary>
 [NavigatableFragment(typeof(GradeSkillViewModel))]
@@ -66,8 +66,10 @@ public class GradeSkillFragment : BaseViewModelFragment2<GradeSkillViewModel>, I
         Bindings.Add(
             this.SetBinding(() => ViewModel.Load.State).WhenSourceChanges(() => View.ShowStateOf(ViewModel.Load)),
             this.SetBinding(() => ViewModel.IsLoaded).WhenSourceChanges(ShowTicket),
-            this.SetBinding(() => ViewModel.WaitingForComment).WhenSourceChanges(ShowCommentError));
-        Bindings.Add(submit.SetCommandEx(ViewModel.Submit), decline.SetCommandEx(ViewModel.Decline));
+            this.SetBinding(() => ViewModel.WaitingForComment).WhenSourceChanges(ShowCommentError),
+            this.SetBinding(() => ViewModel.Expanded).WhenSourceChanges(() => info.Visibility = ViewModel.Expanded ? ViewStates.Visible : ViewStates.Gone));
+        // The skill's name folds and unfolds when and where it was performed.
+        Bindings.Add(skill.SetCommandEx(ViewModel.Toggle), submit.SetCommandEx(ViewModel.Submit), decline.SetCommandEx(ViewModel.Decline));
     }
 
     private void ShowTicket()

@@ -7,7 +7,8 @@ namespace Nornetix.UI.Droid
 {
     /// <summary>
     /// An activity that shows one fragment, the one CreateContent gives, and takes its title from
-    /// the fragment's NavigationItem.
+    /// the fragment's NavigationItem. A root screen (one navigation Sets, once a site is chosen)
+    /// shows it under the toolbar, with the side menu and the account menu in its drawers.
     /// </summary>
     public abstract class FragmentHostActivity : BaseActivity
     {
@@ -20,7 +21,12 @@ namespace Nornetix.UI.Droid
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            SetContentView(Resource.Layout.activity_fragment_host);
+            var isRoot = Intent?.GetIntExtra("navigation.Type", -1) == (int)Core.Presentation.NavigationType.Set && Core.BusinessLogic.App.Session.Site != null;
+            SetContentView(isRoot ? Resource.Layout.activity_root_fragment_host : Resource.Layout.activity_fragment_host);
+            if (isRoot)
+            {
+                CreateToolbar();
+            }
 
             // After a restore the fragment manager brings the hosted fragment back itself.
             if (savedInstanceState == null)
@@ -39,7 +45,7 @@ namespace Nornetix.UI.Droid
             {
                 navigationItem = host.NavigationItem;
                 navigationItem.PropertyChanged += NavigationItem_PropertyChanged;
-                Title = navigationItem.Title;
+                SetTitle();
             }
         }
 
@@ -57,7 +63,16 @@ namespace Nornetix.UI.Droid
         {
             if (e.PropertyName == nameof(NavigationItem.Title))
             {
-                Title = navigationItem.Title;
+                SetTitle();
+            }
+        }
+
+        private void SetTitle()
+        {
+            Title = navigationItem.Title;
+            if (CustomToolbar != null)
+            {
+                CustomToolbar.Title = navigationItem.Title;
             }
         }
     }

@@ -37,14 +37,18 @@ namespace Nornetix.UI.Droid
                     withParametersByReference.SetParametersReference(ParametersClipboard.Instance.Extract(Intent.GetParametersByRef()));
                 }
             }
-            if (Intent.HasParameters())
+            if (Intent.HasParameters() || Intent.GetModelType() != null)
             {
                 // Existing arguments are kept, and the two keys are added to them.
                 var data = instance.Arguments ?? new Bundle();
 
                 // The fragment later reads these two keys to build its view model, so renaming
-                // them breaks that lookup.
-                data.PutString("viewmodel.parameters", Intent.GetRawParameters());
+                // them breaks that lookup. The model type goes also without parameters, for a
+                // fragment showing several view models.
+                if (Intent.HasParameters())
+                {
+                    data.PutString("viewmodel.parameters", Intent.GetRawParameters());
+                }
                 data.PutString("viewmodel.type", Intent.GetModelType());
                 instance.Arguments = data;
             }

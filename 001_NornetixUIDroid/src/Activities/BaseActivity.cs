@@ -2,6 +2,8 @@ using System;
 using Android.Runtime;
 using AndroidX.AppCompat.App;
 using AndroidX.DrawerLayout.Widget;
+using Nornetix.UI.Droid.Features.Account;
+using Nornetix.UI.Droid.Features.SideMenu;
 using Nornetix.UI.Droid.Helpers;
 
 namespace Nornetix.UI.Droid.Activities
@@ -28,7 +30,8 @@ namespace Nornetix.UI.Droid.Activities
 
         /// <summary>
         /// Builds the toolbar over the content view's toolbar and drawer; the layout must already
-        /// be set and hold the toolbar, drawer_layout and, optionally, the left and right drawers.
+        /// be set and hold the toolbar, drawer_layout and, optionally, the left and right drawers,
+        /// which get the side menu and the account menu.
         /// </summary>
         protected void CreateToolbar()
         {
@@ -40,6 +43,22 @@ namespace Nornetix.UI.Droid.Activities
                 FindViewById(Resource.Id.left_drawer),
                 FindViewById(Resource.Id.right_drawer),
                 this);
+
+            AddDrawerContent(Resource.Id.left_drawer, () => new SideMenuFragment());
+            AddDrawerContent(Resource.Id.right_drawer, () => new ProfileFragment());
+        }
+
+        /// <summary>
+        /// After a restore the fragment manager brings the drawer's fragment back itself.
+        /// </summary>
+        private void AddDrawerContent(int drawerId, Func<AndroidX.Fragment.App.Fragment> create)
+        {
+            if (FindViewById(drawerId) != null && SupportFragmentManager.FindFragmentById(drawerId) == null)
+            {
+                SupportFragmentManager.BeginTransaction()
+                    .Replace(drawerId, create())
+                    .Commit();
+            }
         }
     }
 }

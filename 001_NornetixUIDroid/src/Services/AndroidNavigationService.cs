@@ -81,6 +81,12 @@ namespace Nornetix.UI.Droid.Services
 
         private void Start(Intent intent, NavOptions options)
         {
+            if (options != null)
+            {
+                // Screens read the kind of navigation that opened them (a Set shows the side menu).
+                intent.PutExtra("navigation.Type", (int)options.Type);
+            }
+
             if (options?.Type is NavigationType.Set or NavigationType.Put)
             {
                 intent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);

@@ -269,7 +269,7 @@ IEnumerable<string> Names(View view)
     yield return Name(view);
 }
 
-// The shown views below a root, in order; a closed drawer is not shown.
+// The shown views below a root, in order; drawers show on their own, when open.
 IEnumerable<View> Shown(View root) =>
     root == null || root.Visibility != ViewStates.Visible
         ? Enumerable.Empty<View>()
@@ -282,7 +282,7 @@ IEnumerable<View> Children(View view)
     for (var i = 0; i < group.ChildCount; i++)
     {
         var child = group.GetChildAt(i);
-        if (child.Visibility == ViewStates.Visible && !(group is DrawerLayout drawers && IsDrawer(child) && !drawers.IsDrawerOpen(child)))
+        if (child.Visibility == ViewStates.Visible && !(group is DrawerLayout && IsDrawer(child)))
             yield return child;
     }
 }

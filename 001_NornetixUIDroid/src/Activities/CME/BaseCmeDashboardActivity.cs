@@ -74,8 +74,13 @@ namespace Nornetix.UI.Droid.Activities.CME
             content.ShowStateOf(ViewModel.Load);
             if (ViewModel.IsLoaded && list.Adapter == null)
             {
-                list.Adapter = new CompletedCmeListAdapter(this, ViewModel);
+                list.Adapter = CreateAdapter();
             }
         }
+
+        /// <summary>
+        /// The rows of the exams; the completed ones by default.
+        /// </summary>
+        protected virtual BaseAdapter CreateAdapter() => new CompletedCmeListAdapter(this, ViewModel);
     }
 }

@@ -54,7 +54,7 @@ public class ActivityByDateStatisticsViewModel : ReactiveViewModel, IHasInitiali
         passTitle = new PassTitleFromApiViewModel(api, tenant);
         DataSource<IDailyActivityReportViewModel> menuDataSource;
         Menu = new SelectFieldViewModel<IDailyActivityReportViewModel>(
-            x => x.Items.FirstOrDefault(a => a.ReportType == DailyActivityReportType.AverageActivitySummary) ?? x.Items.First())
+            x => x.Items.FirstOrDefault(a => a.ReportType == DailyActivityReportType.AverageActivitySummary) ?? x.Items.FirstOrDefault())
         {
             DataSource = new DataSource<IDailyActivityReportViewModel>(null, Array.Empty<IDailyActivityReportViewModel>()) { IsLoading = true }
                 .As(out menuDataSource)
@@ -83,6 +83,9 @@ public class ActivityByDateStatisticsViewModel : ReactiveViewModel, IHasInitiali
                 .Select(Factory)
                 .ToList()
                 .ForEach(x => reports.Add(x));
+            // The menu offers the supported reports; its default is then the summary.
+            menuDataSource.Items = reports.ToArray();
+            menuDataSource.IsLoading = false;
         }).HandleUnauthorized(false).FailSafe().InvokeAsync()).InScopeOf(Subscriptions);
 
         // Choosing a report triggers its fetch; null selections are ignored.

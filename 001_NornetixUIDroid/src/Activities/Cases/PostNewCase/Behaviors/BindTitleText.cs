@@ -1,5 +1,6 @@
 using System;
 using System.Reactive.Disposables;
+using System.Reactive.Linq;
 using Android.Widget;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields.Behaviors;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields.Traits;
@@ -31,6 +32,7 @@ public partial class BindTitle :
     public void Apply(IText viewModel, TextView view, CompositeDisposable subscriptions)
     {
         viewModel.TextChanged
+            .StartWith(viewModel.Text)
             .Subscribe(title => view.Text = title)
             .InScopeOf(subscriptions);
     }

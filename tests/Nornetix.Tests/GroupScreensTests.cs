@@ -1,0 +1,285 @@
+using Android.App;
+using Android.Views;
+using Android.Widget;
+using AndroidX.AppCompat.Widget;
+using AndroidX.Fragment.App;
+using Newtonsoft.Json.Linq;
+using Nornetix.Core.Data.Common;
+using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Groups.AnalyticsSection.DailyGoalsAnalytics;
+using Nornetix.CrossCutting;
+using Nornetix.UI.Droid;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.EditTextControls;
+using Nornetix.UI.Droid.Activities.CME;
+using Nornetix.UI.Droid.Extensions;
+using Nornetix.UI.Droid.Features.Groups;
+using Nornetix.UI.Droid.Features.Groups.Analytics;
+using Nornetix.UI.Droid.Fragments.CME;
+using Xunit;
+using static Nornetix.Tests.PresentationFoundationTests;
+
+namespace Nornetix.Tests;
+
+/// <summary>
+/// The screens of groups on the Android stand-in, hosted as ScreenJobsHost hosts them: a group's
+/// home, the member's to-do list, the SAE tracker, the CME survey and the group reports.
+/// </summary>
+[Collection("App")]
+public class GroupScreensTests : ScreenJobsHost
+{
+    public GroupScreensTests(AppHost host) : base(host)
+    {
+    }
+
+    private string RunInChild(string scenario) =>
+        // The groups' services build the site's URLs from the app's host setting, so the screen runs
+        // in a process started with it.
+        ChildProcess.Run(typeof(GroupScreensTests), scenario, network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+    [Fact]
+    public void GroupHome_ShowsTheGroupsSectionsAndItems_AndAnItemOpensWhatItLinksTo()
+    {
+        _routes["GET /5/api/groups/42/resources"] = "{\"Categories\":[{\"Id\":\"Functions\",\"Name\":\"My Program\"},{\"Id\":\"Analyze\",\"Name\":\"Analytics\"}]," +
+            "\"Items\":[{\"Id\":\"ActivityByDateReport\",\"CategoryId\":\"Analyze\",\"Name\":\"Activity By Date\"},{\"Id\":\"Todo\",\"CategoryId\":\"Functions\",\"Name\":\"To Do\"}]}";
+        _requests.Clear();
+
+        var shown = RunInChild(nameof(GroupHome));
+
+        Assert.Equal("My Program To Do Analytics Activity By Date / TodoListExFragment", shown);
+        Assert.StartsWith("GET /5/api/groups/42/resources", _requests.First());
+    }
+
+    /// <summary>
+    /// The group's home as the group listing opens it, its rows, then its To Do item tapped.
+    /// </summary>
+    internal static async Task<string> GroupHome()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowGroupHome(new ObjectLink("42", "Residents"));
+        var home = Shown<GroupHomeFragment>();
+        await WaitFor(() => home.ViewModel.IsLoaded && Texts(home.View).Contains("To Do"));
+        var rows = string.Join(" ", Texts(home.View).Where(x => !string.IsNullOrEmpty(x)));
+
+        ((View)Descendants(home.View).OfType<TextView>().Single(x => x.Text == "To Do").Parent).PerformClick();
+        await WaitFor(() => Shown<TodoListExFragment>() != null);
+
+        return $"{rows} / {Shown<TodoListExFragment>()?.GetType().Name}";
+    }
+
+    [Fact]
+    public void TodoList_ShowsTheRequestsWaitingForTheMember_AndARequestOpensItsEvaluation()
+    {
+        _routes["GET /5/api/tickets/all"] = "{\"MonthlyEvaluations\":[{\"Id\":\"me1\",\"Sender\":{\"Id\":\"m2\",\"User\":{\"FirstName\":\"Bo\",\"LastName\":\"Ek\"}},\"Period\":{\"Year\":2026,\"Month\":11},\"CreatedOn\":\"2026-12-01T09:00:00Z\"}]," +
+            "\"SkillEvaluations\":[{\"Id\":\"se1\",\"Sender\":{\"Id\":\"m3\",\"User\":{\"FirstName\":\"Cy\",\"LastName\":\"Dahl\"}},\"Procedure\":{\"Id\":\"p1\",\"Title\":\"Knee arthroscopy\"},\"Skill\":{\"Id\":\"s1\",\"Title\":\"Portal placement\"},\"Level\":2,\"CreatedOn\":\"2026-12-05T09:00:00Z\"}]}";
+        _requests.Clear();
+
+        var shown = RunInChild(nameof(TodoList));
+
+        // Newest first (the date order): the skill request, then the monthly evaluation.
+        Assert.Equal("Cy Dahl Knee arthroscopy | Bo Ek EvalMaster / GradeSkillViewModel", shown);
+        Assert.StartsWith("GET /5/api/tickets/all", Assert.Single(_requests));
+    }
+
+    /// <summary>
+    /// The to-do list as the group home opens it, its rows, then the first one tapped: the screen
+    /// of the view model it opens.
+    /// </summary>
+    internal static async Task<string> TodoList()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowGroupMemberTodoList(new ObjectLink("42", "Residents"));
+        var todo = Shown<TodoListExFragment>();
+        var list = todo.View.FindViewById<ListView>(Resource.Id.todo_list);
+        await WaitFor(() => list.Adapter?.Count == 2);
+
+        var rows = Rows(list, Resource.Id.username, Resource.Id.title1);
+        return $"{string.Join(" | ", rows)} / {Opened(() => list.PerformItemClick(list.Adapter.GetView(0, null, list), 0, 0))}";
+    }
+
+    [Fact]
+    public void SaeTracker_ShowsTheProgramsSteps_AndAnExamOpensItsDetails()
+    {
+        _routes["GET /5/api/cme/501"] = "{\"Id\":501,\"GroupName\":\"Knee SAE 2026\",\"State\":\"Started\",\"HaveSurvey\":true,\"WaitingSurvey\":true,\"SurveyId\":7," +
+            "\"Tests\":[{\"TestCode\":\"SAE1\",\"Title\":\"Knee SAE part 1\",\"Required\":true,\"Score\":85,\"Completed\":true,\"Succeed\":true}," +
+            "{\"TestCode\":\"SAE2\",\"Title\":\"Knee SAE part 2\",\"Required\":true}]}";
+        _requests.Clear();
+
+        var shown = RunInChild(nameof(SaeTracker));
+
+        Assert.Equal("Knee SAE 2026: Knee SAE part 1 85% | Knee SAE part 2 | Step 3: Survey | Step 4: Certificate / CmeSaeExamDetailsActivity: Knee SAE part 2 Take Quiz", shown);
+        Assert.StartsWith("GET /5/api/cme/501?", _requests.First());
+    }
+
+    /// <summary>
+    /// The SAE tracker as the CME list opens it, its steps' rows, then the second exam tapped and
+    /// the details screen that opens.
+    /// </summary>
+    internal static async Task<string> SaeTracker()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowSaeTracker(501);
+        var tracker = (CmeSaeTrackerActivity)Instrumentation.Current.Activities.Last();
+        var list = tracker.FindViewById<ListView>(Resource.Id.cme_tracker_list);
+        await WaitFor(() => list.Adapter?.Count == 5);
+
+        var rows = Enumerable.Range(1, 4).Select(i => list.Adapter.GetView(i, null, list))
+            .Select(row => $"{row.FindViewById<TextView>(Resource.Id.tracker_item_title).Text} {row.FindViewById<TextView>(Resource.Id.tracker_item_percent).Text}".Trim());
+        var title = tracker.FindViewById<TextView>(Resource.Id.cme_tracker_title).Text;
+        list.PerformItemClick(list.Adapter.GetView(2, null, list), 2, 2);
+        var details = (CmeSaeExamDetailsActivity)Instrumentation.Current.Activities.Last();
+
+        return $"{title}: {string.Join(" | ", rows)} / {details.GetType().Name}: " +
+               $"{details.FindViewById<TextView>(Resource.Id.tracker_item_title).Text} {details.FindViewById<Button>(Resource.Id.cme_exam_run).Text}";
+    }
+
+    [Fact]
+    public void CmeSurvey_AnsweringEachQuestionAndSubmitting_SendsTheAnswers()
+    {
+        _routes["GET /5/api/survey/cme/7"] = "{\"CmeId\":7,\"Title\":\"Course evaluation\",\"Questions\":[" +
+            "{\"Id\":1,\"Question\":\"Objectives met?\",\"QuestionType\":\"Option\",\"Options\":[{\"Id\":11,\"Caption\":\"Yes\"},{\"Id\":12,\"Caption\":\"No\"}]}," +
+            "{\"Id\":2,\"Question\":\"What helped?\",\"QuestionType\":\"List\",\"Options\":[{\"Id\":21,\"Caption\":\"Lectures\"},{\"Id\":22,\"Caption\":\"Cases\"}]}]}";
+        _requests.Clear();
+
+        var shown = RunInChild(nameof(CmeSurvey));
+
+        Assert.Equal("2 of 2 questions unanswered, Submit False / 0 of 2 questions unanswered, Submit True / closed True", shown);
+        var submit = _requests.Single(x => x.StartsWith("POST /5/api/survey/cme/submit")).Split(' ', 3);
+        var sent = JObject.Parse(submit[2]);
+        Assert.Equal(7, (int)sent["CmeId"]);
+        Assert.Equal(new[] { "1:11", "2:21,22" }, sent["DraftAnswer"]["Answers"].Select(x => $"{x["Id"]}:{string.Join(",", x["Options"])}"));
+    }
+
+    /// <summary>
+    /// The survey as the tracker's survey step opens it; the first question's Yes and both of the
+    /// second's choices tapped, then Submit.
+    /// </summary>
+    internal static async Task<string> CmeSurvey()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowSaeSurvey(7);
+        var survey = (CmeSurveyActivity)Instrumentation.Current.Activities.Last();
+        var state = survey.FindViewById<TextView>(Resource.Id.cme_survey_not_replied);
+        var submit = survey.FindViewById<Button>(Resource.Id.cme_survey_submit);
+        // The count shows once the pages are made, on the load's thread.
+        await WaitFor(() => state.Text != "");
+        var before = $"{state.Text}, Submit {submit.Enabled}";
+
+        void Answer(string question, params string[] choices)
+        {
+            var page = survey.SupportFragmentManager.Fragments.OfType<CmeSurveyFragment>()
+                .First(x => x.View?.FindViewById<TextView>(Resource.Id.cme_survey_question).Text == question);
+            var answers = page.View.FindViewById<ListView>(Resource.Id.cme_survey_answers);
+            foreach (var choice in choices)
+            {
+                var position = Enumerable.Range(0, answers.Adapter.Count)
+                    .First(i => answers.Adapter.GetView(i, null, answers).FindViewById<TextView>(Resource.Id.answerRow).Text == choice);
+                answers.PerformItemClick(answers.Adapter.GetView(position, null, answers), position, position);
+            }
+        }
+        Answer("Objectives met?", "Yes");
+        Answer("What helped?", "Lectures", "Cases");
+        var after = $"{state.Text}, Submit {submit.Enabled}";
+
+        submit.PerformClick();
+        await WaitFor(() => survey.IsFinishing);
+
+        return $"{before} / {after} / closed {survey.IsFinishing}";
+    }
+
+    [Fact]
+    public async Task ActivityByDate_AsksForTheGroupsReports_AndShowsTheSummarysChart()
+    {
+        _routes["GET /5/api/passanalytics/42"] = "{\"GroupName\":\"Residents 2026\"}";
+        _routes["GET /5/api/passanalytics/42/activity_by_date/activities"] = "[\"AverageActivitySummary\",\"AverageActivityByUser\"]";
+        _routes["GET /5/api/passanalytics/42/v2/activity_by_date"] = "{\"Description\":[{\"Name\":\"Learn\",\"Color\":\"#f00\",\"Type\":\"number\"}],\"DataFirstDecade\":[[\"1\",3,\"a\"]]}";
+        var fragment = new ActivityByDateStatisticsFragment();
+        fragment.SetParametersReference(new ObjectLink("42", "Residents"));
+        Host(fragment);
+
+        // The summary report is the menu's default: its dimensions, then its chart's time groupings.
+        await WaitFor(() => Texts(fragment.View).Contains("Week"));
+        await WaitFor(() => _requests.Any(x => x.Contains("/v2/activity_by_date?")));
+
+        var texts = Texts(fragment.View);
+        Assert.Contains("Residents 2026", texts);
+        Assert.Contains("Day", texts);
+        Assert.Contains("< Previous Period ", texts);
+        Assert.Contains(_requests, x => x.StartsWith("GET /5/api/passanalytics/42/v2/activity_by_date?reportType=AverageActivitySummary"));
+        Assert.Equal(new[] { "AverageActivitySummary", "AverageActivityByUser" }, fragment.ViewModel.Menu.DataSource.Items.Select(x => x.ReportType.ToString()));
+    }
+
+    [Fact]
+    public async Task ActivityByResident_PickingAReport_ShowsItsPeriodsWithTheResidentsWhoEnteredNothing()
+    {
+        _routes["GET /5/api/passanalytics/42"] = "{\"GroupName\":\"Residents 2026\"}";
+        _routes["GET /5/api/passanalytics/42/v2/activity_by_resident/activities"] = "[\"Combined\",\"Knowledge\"]";
+        _routes["GET /5/api/passanalytics/42/activity_by_resident/knowledge"] = "[{\"Year\":2026,\"Month\":11,\"Description\":[{\"Name\":\"Resident\",\"Type\":\"string\"},{\"Name\":\"Questions\",\"Type\":\"number\"}]," +
+            "\"Data\":[[\"Bo Ek\",120]],\"NotEnteredUsers\":[{\"Id\":\"3\",\"FirstName\":\"Cy\",\"LastName\":\"Dahl\"}]}]";
+        var fragment = new ActivityByResidentStatisticsFragment();
+        fragment.SetParametersReference(new ObjectLink("42", "Residents"));
+        Host(fragment);
+        await WaitFor(() => fragment.ViewModel.Menu.DataSource.Items.Length == 2);
+
+        // The report's drop-down, its Knowledge choice, then Done.
+        Descendants(fragment.View).OfType<DropDownFieldView>().Single().PerformClick();
+        var dialog = fragment.ChildFragmentManager.Fragments.OfType<DialogFragment>().Single();
+        Descendants(dialog.View).OfType<TextView>().Single(x => x.Text == "Knowledge Activity").PerformClick();
+        Descendants(dialog.View).OfType<TextView>().First(x => x.Text == "Done").PerformClick();
+        await WaitFor(() => Texts(fragment.View).Contains("Cy Dahl"));
+
+        var texts = Texts(fragment.View);
+        Assert.Contains("NOV", texts);
+        Assert.Contains("NOT TAKEN", texts);
+        Assert.Contains("Cy Dahl", texts);
+        Assert.Contains(_requests, x => x.StartsWith("GET /5/api/passanalytics/42/activity_by_resident/knowledge?showOnlyTop5=false"));
+        Assert.DoesNotContain(_requests, x => x.Contains("/activity_by_resident/combined"));
+    }
+
+    [Fact]
+    public async Task DailyGoalsCharts_AskForTheLastWeek_AndThePreviousPeriodAsksForTheWeekBefore()
+    {
+        _routes["GET /5/api/passanalytics/42/daily_goals/charts"] = "{\"Overall\":[[\"Day\",\"Met\"],[\"Dec 6\",3]],\"Learning\":[[\"Day\",\"Cards\"]],\"Reinforcement\":[[\"Day\",\"Questions\"]]}";
+        var fragment = new DailyGoalsChartsFragment();
+        fragment.SetParametersReference(new DailyGoalsChartsViewModel.Parameters { PassGroupId = 42, PassName = "Residents 2026" });
+        Host(fragment);
+        await WaitFor(() => _requests.Count(x => x.Contains("/daily_goals/charts")) == 1);
+
+        Descendants(fragment.View).OfType<AppCompatButton>().Single(x => x.Text == "< Previous Period ").PerformClick();
+        await WaitFor(() => _requests.Count(x => x.Contains("/daily_goals/charts")) == 2);
+
+        var texts = Texts(fragment.View);
+        Assert.Contains("Residents 2026", texts);
+        Assert.Contains("Overall", texts);
+        var windows = _requests.Where(x => x.Contains("/daily_goals/charts")).Select(x => Query(x, "from", "to"))
+            .Select(x => (DateTime.Parse(x.Item1), DateTime.Parse(x.Item2))).ToList();
+        Assert.Equal(7, (windows[0].Item2 - windows[0].Item1).Days);
+        Assert.Equal(windows[0].Item1, windows[1].Item2);
+    }
+
+    /// <summary>
+    /// The screen of the view model an action opens: the new activity's, or the one no screen
+    /// shows yet.
+    /// </summary>
+    private static string Opened(Action action)
+    {
+        var before = Instrumentation.Current.Activities.Last();
+        try
+        {
+            action();
+        }
+        catch (NotSupportedException e) when (e.Message.StartsWith("No screen shows "))
+        {
+            return e.Message["No screen shows ".Length..].TrimEnd('.');
+        }
+
+        var after = Instrumentation.Current.Activities.Last();
+        return after == before ? null : after.Intent.GetModelType()?.Split(',')[0].Split('.').Last();
+    }
+
+    private static T Shown<T>() where T : Fragment =>
+        Instrumentation.Current.Activities.OfType<FragmentActivity>()
+            .SelectMany(x => x.SupportFragmentManager.Fragments)
+            .OfType<T>()
+            .LastOrDefault();
+}

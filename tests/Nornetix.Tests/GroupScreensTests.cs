@@ -210,30 +210,36 @@ public class GroupScreensTests : ScreenJobsHost
     }
 
     [Fact]
-    public async Task ActivityByResident_PickingAReport_ShowsItsPeriodsWithTheResidentsWhoEnteredNothing()
+    public async Task ActivityByResident_ShowsTheDefaultReportsPeriods_AndPickingAnotherShowsItsOwn()
     {
+        // Each report's residents who entered nothing this month.
+        static string Month(string notEntered) =>
+            $"[{{\"Year\":{DateTime.Now.Year},\"Month\":{DateTime.Now.Month},\"Description\":[{{\"Name\":\"Resident\",\"Type\":\"string\"}},{{\"Name\":\"Points\",\"Type\":\"number\"}}]," +
+            $"\"Data\":[[\"Bo Ek\",12]],\"NotEnteredUsers\":[{{\"Id\":\"3\",\"FirstName\":\"{notEntered}\",\"LastName\":\"Dahl\"}}]}}]";
         _routes["GET /5/api/passanalytics/42"] = "{\"GroupName\":\"Residents 2026\"}";
-        _routes["GET /5/api/passanalytics/42/v2/activity_by_resident/activities"] = "[\"Combined\",\"Knowledge\"]";
-        _routes["GET /5/api/passanalytics/42/activity_by_resident/knowledge"] = "[{\"Year\":2026,\"Month\":11,\"Description\":[{\"Name\":\"Resident\",\"Type\":\"string\"},{\"Name\":\"Questions\",\"Type\":\"number\"}]," +
-            "\"Data\":[[\"Bo Ek\",120]],\"NotEnteredUsers\":[{\"Id\":\"3\",\"FirstName\":\"Cy\",\"LastName\":\"Dahl\"}]}]";
+        _routes["GET /5/api/passanalytics/42/v2/activity_by_resident/activities"] = "[\"SelfMastery\",\"Knowledge\"]";
+        _routes["GET /5/api/passanalytics/42/activity_by_resident/points_system"] = Month("Cy");
+        _routes["GET /5/api/passanalytics/42/activity_by_resident/knowledge"] = Month("Di");
         var fragment = new ActivityByResidentStatisticsFragment();
         fragment.SetParametersReference(new ObjectLink("42", "Residents"));
         Host(fragment);
-        await WaitFor(() => fragment.ViewModel.Menu.DataSource.Items.Length == 2);
+        await WaitFor(() => Texts(fragment.View).Contains("Cy Dahl"));
+        var first = Texts(fragment.View);
 
         // The report's drop-down, its Knowledge choice, then Done.
         Descendants(fragment.View).OfType<DropDownFieldView>().Single().PerformClick();
         var dialog = fragment.ChildFragmentManager.Fragments.OfType<DialogFragment>().Single();
         Descendants(dialog.View).OfType<TextView>().Single(x => x.Text == "Knowledge Activity").PerformClick();
         Descendants(dialog.View).OfType<TextView>().First(x => x.Text == "Done").PerformClick();
-        await WaitFor(() => Texts(fragment.View).Contains("Cy Dahl"));
+        await WaitFor(() => Texts(fragment.View).Contains("Di Dahl"));
 
+        Assert.Contains(DateTime.Now.ToString("MMM", System.Globalization.CultureInfo.InvariantCulture).ToUpper(), first);
+        Assert.Contains("NOT TAKEN", first);
         var texts = Texts(fragment.View);
-        Assert.Contains("NOV", texts);
-        Assert.Contains("NOT TAKEN", texts);
-        Assert.Contains("Cy Dahl", texts);
+        Assert.Contains("Di Dahl", texts);
+        Assert.DoesNotContain("Cy Dahl", texts);
+        Assert.Contains(_requests, x => x.StartsWith("GET /5/api/passanalytics/42/activity_by_resident/points_system?numberOfMonths=16"));
         Assert.Contains(_requests, x => x.StartsWith("GET /5/api/passanalytics/42/activity_by_resident/knowledge?showOnlyTop5=false"));
-        Assert.DoesNotContain(_requests, x => x.Contains("/activity_by_resident/combined"));
     }
 
     [Fact]

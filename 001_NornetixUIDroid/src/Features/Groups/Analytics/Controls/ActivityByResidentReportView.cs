@@ -6,6 +6,7 @@ using System.Reactive.Linq;
 using Android.Content;
 using Android.Views;
 using AndroidX.AppCompat.Widget;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Fields.Behaviors;
 using Nornetix.Core.Presentation.Common.Styles;
 using Nornetix.Core.Presentation.Extensions;
@@ -28,7 +29,8 @@ namespace Nornetix.UI.Droid.Features.Groups.Analytics.Controls
     /// <summary>
     /// One report of Activity By Residents, fetched when its page shows: a section per period (the
     /// month's title, its charts, and the residents or faculties who entered nothing, each with
-    /// its send-a-message button), rebuilt each time the report's load ends.
+    /// its send-a-message button), rebuilt each time the report's load ends (or at once when it has
+    /// already ended).
     /// </summary>
     public class ActivityByResidentReportView : VerticalStackView, IBindable<ActivityByResidentReportView, IReportViewModel>
     {
@@ -48,6 +50,7 @@ namespace Nornetix.UI.Droid.Features.Groups.Analytics.Controls
                         {
                             var scope = new CompositeDisposable();
                             periods.Disposable = scope;
+                            v.RemoveAllViews();
                             v.Items = Periods(vm).Select(period => v.Section(period, scope)).ToArray();
                         }))
                         .InScopeOf(s);
@@ -60,7 +63,7 @@ namespace Nornetix.UI.Droid.Features.Groups.Analytics.Controls
             PatientCareActivityReportViewModel x => x.IsBusy,
             EvalMasterReportViewModel x => x.IsBusy,
             NotificationsReportViewModel x => x.IsBusy,
-            PredefinedPeriodsReportViewModel x => x.IsBusy,
+            ILoadable x => x.IsBusy,
             _ => Observable.Return(false),
         };
 
@@ -70,6 +73,7 @@ namespace Nornetix.UI.Droid.Features.Groups.Analytics.Controls
             NotificationsReportViewModel x => x.Periods.Select(p => new Period(p.Title, new[] { p.BarChart })),
             KnowledgeReportViewModel x => x.Periods.Select(Residents),
             PredefinedPeriodsReportViewModel x => x.Periods.Select(Residents),
+            Core.Presentation.Groups.AnalyticsSection.ActivityByResidentAnalytics.SelfMasteryReportViewModel x => x.Periods.Select(Residents),
             PatientCareActivityReportViewModel x => x.Periods.Select(Faculties),
             EvalMasterReportViewModel x => x.Periods.Select(Faculties),
             _ => Enumerable.Empty<Period>(),

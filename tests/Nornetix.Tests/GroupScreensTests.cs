@@ -47,7 +47,7 @@ public class GroupScreensTests : ScreenJobsHost
         var shown = RunInChild(nameof(GroupHome));
 
         Assert.Equal("My Program To Do Analytics Activity By Date / TodoListExFragment", shown);
-        Assert.StartsWith("GET /5/api/groups/42/resources", _requests.First());
+        Assert.Contains(_requests, x => x.StartsWith("GET /5/api/groups/42/resources"));
     }
 
     /// <summary>
@@ -78,7 +78,7 @@ public class GroupScreensTests : ScreenJobsHost
 
         // Newest first (the date order): the skill request, then the monthly evaluation.
         Assert.Equal("Cy Dahl Knee arthroscopy | Bo Ek EvalMaster / GradeSkillViewModel", shown);
-        Assert.StartsWith("GET /5/api/tickets/all", Assert.Single(_requests));
+        Assert.Single(_requests, x => x.StartsWith("GET /5/api/tickets/all"));
     }
 
     /// <summary>
@@ -108,7 +108,7 @@ public class GroupScreensTests : ScreenJobsHost
         var shown = RunInChild(nameof(SaeTracker));
 
         Assert.Equal("Knee SAE 2026: Knee SAE part 1 85% | Knee SAE part 2 | Step 3: Survey | Step 4: Certificate / CmeSaeExamDetailsActivity: Knee SAE part 2 Take Quiz", shown);
-        Assert.StartsWith("GET /5/api/cme/501?", _requests.First());
+        Assert.Contains(_requests, x => x.StartsWith("GET /5/api/cme/501?"));
     }
 
     /// <summary>

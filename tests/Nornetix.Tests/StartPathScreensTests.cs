@@ -128,8 +128,13 @@ public class StartPathScreensTests : ScreenJobsHost
     internal static async Task<string> AccountMenuSignOut()
     {
         await SignInToSite();
+        // The account menu asks for the user and membership again when it starts; signing out
+        // waits for that, as a person's tap comes after it.
+        var refreshed = false;
+        App.Session.MembershipChanged += (s, e) => refreshed = true;
         ObjectFactory.Instance.Get<INavigationService>().ShowHomeDashboard();
         var home = Shown<ActivityFragment>();
+        await WaitFor(() => refreshed);
         home.Activity.FindViewById(Resource.Id.toolbar_profile_image).PerformClick();
         var open = home.Activity.FindViewById<DrawerLayout>(Resource.Id.drawer_layout).IsDrawerOpen(home.Activity.FindViewById(Resource.Id.right_drawer));
         var menu = (ProfileFragment)home.Activity.SupportFragmentManager.FindFragmentById(Resource.Id.right_drawer);

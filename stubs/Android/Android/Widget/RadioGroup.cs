@@ -33,6 +33,10 @@ namespace Android.Widget
             base.OnViewAdded(child);
             if (child is RadioButton button)
             {
+                // As Android's group does, a button added without an id gets one, so one check
+                // clears the others.
+                if (button.Id == View.NoId)
+                    button.Id = View.GenerateViewId();
                 button.OnCheckedChangedInternal = OnChildChecked;
                 if (button.Checked)
                     Check(button.Id);

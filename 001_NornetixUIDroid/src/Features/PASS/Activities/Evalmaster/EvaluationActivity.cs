@@ -15,7 +15,7 @@ using Nornetix.UI.Droid.Extensions;
 namespace Nornetix.UI.Droid.Features.PASS.Activities.Evalmaster
 {
     /// <summary>
-    /// One monthly evaluation: whom it is about and its month, each criterion with its scores (a
+    /// One monthly evaluation: who asked for it and its month, each criterion with its scores (a
     /// tap scores the criterion in the results), then submit, save as a draft or decline.
     /// </summary>
     [NavigatableActivity(typeof(EvaluationViewModel))]
@@ -74,7 +74,7 @@ namespace Nornetix.UI.Droid.Features.PASS.Activities.Evalmaster
             }
 
             this.FindViewById<TextView>(Resource.Id.evalmaster_period).Text = ViewModel.Period;
-            this.FindViewById<TextView>(Resource.Id.evalmaster_recipient).Text = evaluation.Recipient?.User?.GetQualifiedName();
+            this.FindViewById<TextView>(Resource.Id.evalmaster_sender).Text = evaluation.Sender?.User?.GetQualifiedName();
 
             this.criteria.RemoveAllViews();
             var scores = evaluation.Metadata?.Scores ?? new Score[0];

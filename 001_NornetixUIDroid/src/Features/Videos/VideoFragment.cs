@@ -1,0 +1,110 @@
+using Android.OS;
+using Android.Views;
+using Android.Webkit;
+using Android.Widget;
+using GalaSoft.MvvmLight.Helpers;
+using Nornetix.Core.Infrastructure.Localization;
+using Nornetix.Core.Presentation.Comments.Threads;
+using Nornetix.Core.Presentation.Videos;
+using Nornetix.UI.Droid.Extensions;
+using Nornetix.UI.Droid.Features.Comments;
+using Nornetix.UI.Droid.Fragments;
+using Nornetix.UI.Droid.Fragments.Base;
+using Nornetix.UI.Droid.Helpers;
+
+namespace Nornetix.UI.Droid.Features.Videos;
+
+/// <summary>
+/// A video's screen: the state of loading it, its title, its player (the video's embedded player in
+/// a web view, started as the video loads) and text, and the comments button, which opens the
+/// comments tab as a popup over the screen; closing the popup closes the tab.
+/// </summary>
+[NavigatableFragment(typeof(VideoViewModel))]
+public class VideoFragment : BaseViewModelFragment2<VideoViewModel>, INavigationItemHost, ICommentsPopupHost
+{
+    private TextView title = null!;
+    private TextView body = null!;
+    private Button commentsButton = null!;
+    private VideoWebView player = null!;
+
+    public NavigationItem NavigationItem { get; } = new();
+
+    public override View OnCreateView(LayoutInflater inflater, ViewGroup? container, Bundle? savedInstanceState)
+    {
+        var view = inflater.Inflate(Resource.Layout.fragment_video, container, false)!;
+        title = view.FindViewById<TextView>(Resource.Id.video_title)!;
+        body = view.FindViewById<TextView>(Resource.Id.video_body)!;
+        player = new VideoWebView(view.FindViewById<WebView>(Resource.Id.video_player)!, true);
+        commentsButton = view.FindViewById<Button>(Resource.Id.video_comments_button)!;
+        commentsButton.Text = Localizer.Localize("Comments");
+        commentsButton.Click += CommentsButton_Click;
+        return view;
+    }
+
+    public override void OnViewCreated(View view, Bundle? savedInstanceState)
+    {
+        base.OnViewCreated(view, savedInstanceState);
+
+        Bindings.Add(this.SetBinding(() => ViewModel.Load.State)
+            .WhenSourceChanges(() => View!.ShowStateOf(ViewModel.Load)));
+        Bindings.Add(this.SetBinding(() => ViewModel.Title)
+            .WhenSourceChanges(() =>
+            {
+                title.Text = ViewModel.Title;
+                NavigationItem.Title = ViewModel.Title;
+            }));
+        Bindings.Add(this.SetBinding(() => ViewModel.Video)
+            .WhenSourceChanges(() =>
+            {
+                if (ViewModel.Video == null)
+                    return;
+
+                body.Text = ViewModel.Video.Body;
+                player.LoadVideo(ViewModel.Video.Content);
+            }));
+        Bindings.Add(this.SetBinding(() => ViewModel.ActiveTab)
+            .WhenSourceChanges(() => ShowComments(ViewModel.ActiveTab == VideoTab.Comments)));
+    }
+
+    public override void OnPause()
+    {
+        player.OnPause();
+        base.OnPause();
+    }
+
+    public override void OnResume()
+    {
+        base.OnResume();
+        player.OnResume();
+    }
+
+    public override void OnDestroyView()
+    {
+        commentsButton.Click -= CommentsButton_Click;
+        base.OnDestroyView();
+    }
+
+    private void CommentsButton_Click(object? sender, System.EventArgs e)
+    {
+        ViewModel.OpenTab.Execute(VideoTab.Comments);
+    }
+
+    /// <summary>
+    /// Opens the comments popup in its container over the screen, or removes it.
+    /// </summary>
+    private void ShowComments(bool show)
+    {
+        var popup = ChildFragmentManager.FindFragmentById(Resource.Id.video_comments_popup);
+        if (show)
+        {
+            if (popup is not CommentsPopupFragment)
+                ChildFragmentManager.SetFragment<CommentsPopupFragment>(Resource.Id.video_comments_popup);
+        }
+        else if (popup != null)
+        {
+            ChildFragmentManager.BeginTransaction().Remove(popup).Commit();
+        }
+    }
+
+    public CommentsPopupViewModel GetPopupModelFor(CommentsPopupFragment fragment) => ViewModel.CommentsPopup;
+}

@@ -49,7 +49,7 @@ namespace Nornetix.UI.Droid
                 container.RegisterSingleton<IToasts, AndroidToasts>();
                 container.RegisterInstance<ISecureStorage>(new FileSecureStorage(Path.Combine(FilesDir.AbsolutePath, "secure")));
                 container.RegisterInstance<IRepository>(new FileRepository(Path.Combine(FilesDir.AbsolutePath, "content")));
-                container.RegisterSingleton<IAppInfoService, DefaultAppInfoService>();
+                container.RegisterSingleton<IAppInfoService, AndroidAppInfoService>();
                 container.RegisterSingleton<IHttpMessageHandlerFactory, HttpMessageHandlerFactory>();
                 container.RegisterSingleton<IDevice, PushDevice>();
                 container.RegisterSingleton<BaseOfflineContentDirectories, Features.OfflineContent.OfflineContentDirectories>();

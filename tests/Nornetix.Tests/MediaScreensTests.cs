@@ -1,0 +1,220 @@
+using Android.App;
+using Android.Views;
+using Android.Webkit;
+using Android.Widget;
+using AndroidX.Fragment.App;
+using Nornetix.Core.Data.Common;
+using Nornetix.Core.Presentation;
+using Nornetix.CrossCutting;
+using Nornetix.UI.Droid;
+using Nornetix.UI.Droid.Features.Content;
+using Nornetix.UI.Droid.Features.Evidence;
+using Nornetix.UI.Droid.Features.Podcasts;
+using Nornetix.UI.Droid.Features.Videos;
+using Xunit;
+using static Nornetix.Tests.PresentationFoundationTests;
+
+namespace Nornetix.Tests;
+
+/// <summary>
+/// 001's evidence, video, podcast and tagged-content screens, opened as the app's navigation opens
+/// them, in a process started as the app starts (the feature services build the site's URLs from
+/// the app's host setting), against ScreenJobsHost's listener.
+/// </summary>
+[Collection("App")]
+public class MediaScreensTests : ScreenJobsHost
+{
+    public MediaScreensTests(AppHost host) : base(host)
+    {
+    }
+
+    private string RunScreen(string scenario) =>
+        ChildProcess.Run(typeof(MediaScreensTests), scenario, network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+    private static T Shown<T>() where T : Fragment =>
+        ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<T>().Single();
+
+    private static IEnumerable<View> ListRows(ListView list) =>
+        Enumerable.Range(0, list.Adapter?.Count ?? 0).Select(i => list.Adapter.GetView(i, null, list));
+
+    [Fact]
+    public void EvidenceDashboard_ListsTheSpecialitysEvidence_AndARowOpensItsArticle()
+    {
+        _routes["GET /5/api/evidence/list"] = "{\"Total\":2,\"Items\":[" +
+            "{\"Id\":101,\"ItemType\":0,\"PostId\":101,\"Title\":\"Graft study\",\"JournalName\":\"JBJS\",\"Responses\":4}," +
+            "{\"Id\":103,\"ItemType\":1,\"Name\":\"Graft footprint\",\"AuthorFullName\":\"Ann Lee\"}]}";
+        _routes["GET /api/articles/101"] = "{\"Id\":\"101\",\"Title\":\"Graft study\",\"Type\":1}";
+        _requests.Clear();
+
+        var shown = RunScreen(nameof(EvidenceDashboard));
+
+        Assert.Equal("Knee: Graft study JBJS | Graft footprint Ann Lee / ArticleViewFragment", shown);
+        var asked = _requests.Where(x => x.StartsWith("GET /5/api/evidence/list?")).Select(x => Query(x, "Specialty", "take")).ToArray();
+        Assert.Equal(new[] { ("9", "20") }, asked);
+    }
+
+    /// <summary>
+    /// The evidence dashboard opened as the evidence specialities open it, its rows, then the
+    /// screen the first row's tap opens.
+    /// </summary>
+    internal static async Task<string> EvidenceDashboard()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowEvidenceDashboard(new ObjectLink("9", "Knee"));
+        var fragment = Shown<DashboardFragment>();
+        var list = fragment.View.FindViewById<ListView>(Resource.Id.evidence_list);
+        await WaitFor(() => list.Adapter.Count == 2);
+
+        var rows = ListRows(list).Select(row => $"{row.FindViewById<TextView>(Resource.Id.TitleView).Text} {row.FindViewById<TextView>(Resource.Id.JournalNameView).Text}");
+        list.PerformItemClick(list.Adapter.GetView(0, null, list), 0, 0);
+        var article = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.Single();
+        return $"{fragment.NavigationItem.Title}: {string.Join(" | ", rows)} / {article.GetType().Name}";
+    }
+
+    [Fact]
+    public void Video_OpenedFromTheVideosDashboard_StartsItsPlayer()
+    {
+        _routes["GET /5/api/videos"] = "{\"Total\":1,\"Items\":[{\"Id\":\"301\",\"Title\":\"Knee portals\",\"Body\":\"Portals.\",\"ViewsCount\":12}]}";
+        _routes["GET /5/api/videos/301"] = "{\"Id\":\"301\",\"Title\":\"Knee portals\",\"Body\":\"Standard portals.\",\"CommentsCount\":0,\"LinkedPolls\":[]," +
+            "\"Content\":{\"Link\":\"https://video.example.com/watch/301\",\"EmbeddedUrl\":\"https://video.example.com/embed/301\"}}";
+        _routes["GET /5/api/content/Video/301/userattributes"] = "{\"Progress\":0,\"IsTagged\":false}";
+        _requests.Clear();
+
+        var shown = RunScreen(nameof(VideoPlayer));
+
+        Assert.Equal("Knee portals / Knee portals: Standard portals. / https://video.example.com/embed/301?autoplay=1", shown);
+        Assert.Equal(("9", "Recent"), Query(_requests.First(x => x.StartsWith("GET /5/api/videos?")), "speciality", "order"));
+        Assert.Contains(_requests, x => x.StartsWith("GET /5/api/videos/301?"));
+    }
+
+    /// <summary>
+    /// The videos dashboard opened as the video specialities open it, its card's title, then the
+    /// video screen the card's tap opens, once loaded: its title, text and its player's page.
+    /// </summary>
+    internal static async Task<string> VideoPlayer()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowVideoDashboard(new ObjectLink("9", "Knee"));
+        var dashboard = Instrumentation.Current.Activities.OfType<VideoDashboardActivity>().Single();
+        var list = dashboard.FindViewById<ListView>(Resource.Id.dashboard_list);
+        View card = null;
+        await WaitFor(() => (card = ListRows(list).FirstOrDefault(x => x.FindViewById(Resource.Id.video_title) != null)) != null);
+        var title = card.FindViewById<TextView>(Resource.Id.video_title).Text;
+
+        card.PerformClick();
+        var video = Shown<VideoFragment>();
+        await WaitFor(() => video.ViewModel.IsLoaded);
+
+        var player = video.View.FindViewById<WebView>(Resource.Id.video_player);
+        return $"{title} / {video.NavigationItem.Title}: {video.View.FindViewById<TextView>(Resource.Id.video_body).Text} / {player.Url}";
+    }
+
+    [Fact]
+    public void Podcast_OpenedFromThePodcastsDashboard_PlaysThroughTheMediaPlayer_AndReportsThePlay()
+    {
+        _routes["GET /5/api/podcasts"] = "{\"Total\":1,\"Items\":[{\"Id\":\"401\",\"Title\":\"Cuff repair\",\"Duration\":1820,\"AssetUrl\":\"https://media.example.com/401.mp3\",\"ArtworkUrl\":\"\",\"Rating\":{\"Score\":4}}]}";
+        _routes["GET /5/api/podcasts/401"] = "{\"Id\":\"401\",\"Title\":\"Cuff repair\",\"Description\":\"Timing of repair.\",\"Duration\":1820,\"AssetUrl\":\"https://media.example.com/401.mp3\",\"ArtworkUrl\":\"\",\"Rating\":{\"Score\":4,\"VotesCount\":2}}";
+        _routes["GET /5/api/content/Podcast/401/userattributes"] = "{\"Progress\":0,\"IsTagged\":false}";
+        _routes["GET /5/api/comments/range"] = "{\"Comments\":[],\"Total\":0}";
+        _requests.Clear();
+
+        var shown = RunScreen(nameof(PodcastPlayer));
+
+        Assert.Equal("Cuff repair 30:20 / Cuff repair: Timing of repair. Listen / Pause", shown);
+        Assert.Equal(("9", "Recent"), Query(_requests.First(x => x.StartsWith("GET /5/api/podcasts?")), "specialty", "order"));
+        Assert.Contains(_requests, x => x.StartsWith("POST /5/api/podcasts/401/plays"));
+    }
+
+    /// <summary>
+    /// The podcasts dashboard opened as the podcast specialties open it, its row, then the episode
+    /// screen the row's tap opens, its play button before and after a tap.
+    /// </summary>
+    internal static async Task<string> PodcastPlayer()
+    {
+        await SignInToSite();
+        // The media player's controller tells its changes on the thread that registered it, and
+        // posts its time ticks there: the device's main thread, with its synchronization context.
+        SynchronizationContext.SetSynchronizationContext(new MainThread());
+        ObjectFactory.Instance.Get<INavigationService>().ShowPodcastDashboard(new ObjectLink("9", "Knee"));
+        var dashboard = Shown<PodcastDashboardFragment>();
+        var list = dashboard.View.FindViewById<ListView>(Resource.Id.podcast_list);
+        await WaitFor(() => list.Adapter.Count == 1);
+        var row = ListRows(list).Single();
+        var shownRow = $"{row.FindViewById<TextView>(Resource.Id.podcast_title).Text} {row.FindViewById<TextView>(Resource.Id.podcast_duration).Text}";
+
+        list.PerformItemClick(row, 0, 0);
+        var podcast = Shown<PodcastFragment>();
+        var description = podcast.View.FindViewById<TextView>(Resource.Id.podcast_description);
+        // The description shows once the episode and its playback are set (the load's last step).
+        await WaitFor(() => !string.IsNullOrEmpty(description.Text));
+        var play = podcast.View.FindViewById<Button>(Resource.Id.podcast_play_button);
+        var before = play.Text;
+
+        play.PerformClick();
+        await WaitFor(() => podcast.ViewModel.Playback.Playing);
+        var after = play.Text;
+        // The play is reported to the server without being awaited; its request goes out before
+        // the process ends.
+        await Task.Delay(1000);
+
+        return $"{shownRow} / {podcast.NavigationItem.Title}: {description.Text} {before} / {after}";
+    }
+
+    /// <summary>
+    /// The device's main thread as the app's callbacks see it: what is posted to it runs on the pool
+    /// with this context current.
+    /// </summary>
+    private sealed class MainThread : SynchronizationContext
+    {
+        public override void Post(SendOrPostCallback d, object state) =>
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                SetSynchronizationContext(this);
+                d(state);
+            });
+    }
+
+    [Fact]
+    public void TaggedContent_ListsTheTaggedItemsOfAKind_AndSavingAnUntagRemovesTheTag()
+    {
+        _routes["GET /5/api/taggedcontent/Video"] = "{\"Total\":2,\"Items\":[" +
+            "{\"ContentId\":\"video-301\",\"VisibleId\":\"301\",\"ContentTitle\":\"Knee portals\",\"Parent\":{\"Id\":\"71\",\"Title\":\"Knee arthroscopy\"}}," +
+            "{\"ContentId\":\"video-302\",\"VisibleId\":\"302\",\"ContentTitle\":\"Ankle approach\"}]}";
+        _requests.Clear();
+
+        var shown = RunScreen(nameof(TaggedItems));
+
+        Assert.Equal("ID Title / Topic 2: 301 Knee portals Knee arthroscopy True | 302 Ankle approach  True", shown);
+        Assert.Contains(_requests, x => x.StartsWith("DELETE /5/api/taggedcontent/Video/302?"));
+        Assert.DoesNotContain(_requests, x => x.StartsWith("DELETE /5/api/taggedcontent/Video/301"));
+    }
+
+    /// <summary>
+    /// The tagged videos opened as the tagged content menu opens them: the headers, count and rows,
+    /// then the second row's tag taken off and Save pressed.
+    /// </summary>
+    internal static async Task<string> TaggedItems()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowTaggedItems(ItemType.Video, "Videos");
+        var fragment = Shown<TaggentContentDashboardFragment>();
+        var list = fragment.View.FindViewById<ListView>(Resource.Id.taggedContent_list);
+        await WaitFor(() => list.Adapter.Count == 2);
+
+        var view = fragment.View;
+        var rows = ListRows(list).ToList();
+        var shown = $"{view.FindViewById<TextView>(Resource.Id.taggedContent_id_header).Text} {view.FindViewById<TextView>(Resource.Id.taggedContent_title_header).Text} " +
+            $"{view.FindViewById<TextView>(Resource.Id.taggedContent_count).Text}: " +
+            string.Join(" | ", rows.Select(row => string.Join(" ",
+                row.FindViewById<TextView>(Resource.Id.taggedContent_item_id).Text,
+                row.FindViewById<TextView>(Resource.Id.taggedContent_item_title).Text,
+                row.FindViewById<TextView>(Resource.Id.taggedContent_item_parent).Text,
+                row.FindViewById<CheckBox>(Resource.Id.taggedContent_item_tag).Checked)));
+
+        rows[1].FindViewById<CheckBox>(Resource.Id.taggedContent_item_tag).PerformClick();
+        view.FindViewById<Button>(Resource.Id.taggedContent_save_button).PerformClick();
+        await WaitFor(() => !fragment.ViewModel.SaveChanges.IsRunning.Value && !fragment.ViewModel.Items.LoadMore.IsRunning.Value);
+        return shown;
+    }
+}

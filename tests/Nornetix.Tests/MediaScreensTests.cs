@@ -76,7 +76,7 @@ public class MediaScreensTests : ScreenJobsHost
     public void Video_OpenedFromTheVideosDashboard_StartsItsPlayer()
     {
         _routes["GET /5/api/videos"] = "{\"Total\":1,\"Items\":[{\"Id\":\"301\",\"Title\":\"Knee portals\",\"Body\":\"Portals.\",\"ViewsCount\":12}]}";
-        _routes["GET /5/api/videos/301"] = "{\"Id\":\"301\",\"Title\":\"Knee portals\",\"Body\":\"Standard portals.\",\"CommentsCount\":0,\"LinkedPolls\":[]," +
+        _routes["GET /5/api/videos/301"] = "{\"Id\":\"301\",\"Title\":\"Knee portals\",\"Topic\":{\"Id\":\"71\",\"Title\":\"Knee arthroscopy\"},\"Body\":\"Standard portals.\",\"CommentsCount\":0,\"LinkedPolls\":[]," +
             "\"Content\":{\"Link\":\"https://video.example.com/watch/301\",\"EmbeddedUrl\":\"https://video.example.com/embed/301\"}}";
         _routes["GET /5/api/content/Video/301/userattributes"] = "{\"Progress\":0,\"IsTagged\":false}";
         _requests.Clear();

@@ -11,6 +11,12 @@ namespace Nornetix.Core.Presentation.PassPeak
 {
     public class PassPeakModel : ObservableObject
     {
+        public PassPeakModel(IPassPeakService service, ISchedulersProvider schedulers)
+        {
+            _service = service;
+            this.schedulers = schedulers;
+        }
+
         public string ItemId { get; private set; }
 
         public ObservableCollectionEx<PassPeakSection> Sections { get; } = new ObservableCollectionEx<PassPeakSection>();

@@ -25,6 +25,7 @@ namespace Nornetix.UI.Droid
         {
             View view = inflater.Inflate(Resource.Layout.fragment_select_speciality, container, false);
             list = view.FindViewById<RecyclerView>(Resource.Id.list);
+            list.SetLayoutManager(new LinearLayoutManager(Context));
             list.AddItemDecoration(Divider.Create(Context, 1, Resource.Color.color_general_border, 1)); 
             return view;    
         }

@@ -5,6 +5,7 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Media;
 using Nornetix.CrossCutting;
 using Nornetix.UI.Droid;
 using Nornetix.UI.Droid.Features.Content;
@@ -73,6 +74,42 @@ public class MediaScreensTests : ScreenJobsHost
     }
 
     [Fact]
+    public void PodcastSpecialties_ListTheSitesSpecialties_AndOneOpensItsPodcasts()
+    {
+        var respond = _host.Respond;
+        _host.Respond = (request, body) => request.Url.AbsolutePath == "/5/api/specification"
+            ? (200, "{\"Specialties\":[{\"Id\":\"9\",\"Title\":\"Knee\"},{\"Id\":\"12\",\"Title\":\"Spine\"}]}")
+            : respond(request, body);
+        _routes["GET /5/api/podcasts"] = "{\"Total\":0,\"Items\":[]}";
+        _requests.Clear();
+
+        var shown = RunScreen(nameof(PodcastSpecialties));
+
+        Assert.Equal("Podcasts: All | Knee | Spine / PodcastDashboardFragment", shown);
+        Assert.Equal(("9", "Recent"), Query(_requests.First(x => x.StartsWith("GET /5/api/podcasts?")), "specialty", "order"));
+    }
+
+    /// <summary>
+    /// The side menu's Podcasts: its specialty rows, then the screen the Knee row's tap opens.
+    /// </summary>
+    internal static async Task<string> PodcastSpecialties()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowPodcastSpecialtiesList();
+        var activity = Instrumentation.Current.Activities.OfType<SelectSpecialtyActivity>().Single();
+        var list = Descendants(activity.Window.DecorView).OfType<AndroidX.RecyclerView.Widget.RecyclerView>().Single();
+        await WaitFor(() => list.ChildCount == 3);
+
+        var rows = Enumerable.Range(0, list.ChildCount).Select(list.GetChildAt).ToList();
+        var titles = rows.Select(row => row.FindViewById<TextView>(Resource.Id.title).Text);
+        rows[1].PerformClick();
+        var opened = Shown<Fragment>();
+        if (opened is PodcastDashboardFragment dashboard)
+            await WaitFor(() => dashboard.ViewModel.Podcasts.Total.Value == 0);
+        return $"{activity.Title}: {string.Join(" | ", titles)} / {opened.GetType().Name}";
+    }
+
+    [Fact]
     public void Video_OpenedFromTheVideosDashboard_StartsItsPlayer()
     {
         _routes["GET /5/api/videos"] = "{\"Total\":1,\"Items\":[{\"Id\":\"301\",\"Title\":\"Knee portals\",\"Body\":\"Portals.\",\"ViewsCount\":12}]}";
@@ -133,8 +170,11 @@ public class MediaScreensTests : ScreenJobsHost
     internal static async Task<string> PodcastPlayer()
     {
         await SignInToSite();
-        // The media player's controller tells its changes on the thread that registered it, and
-        // posts its time ticks there: the device's main thread, with its synchronization context.
+        // The media player connects to the playback service on its first use; registered here, with
+        // no synchronization context, its controller tells the session's changes as they are made.
+        ObjectFactory.Instance.Get<IMediaPlayer>();
+        // The player posts its time ticks to the device's main thread, with its synchronization
+        // context.
         SynchronizationContext.SetSynchronizationContext(new MainThread());
         ObjectFactory.Instance.Get<INavigationService>().ShowPodcastDashboard(new ObjectLink("9", "Knee"));
         var dashboard = Shown<PodcastDashboardFragment>();

@@ -109,9 +109,10 @@ namespace Nornetix.UI.Droid.Features.Media
 			{
 				var bundle = new Bundle();
 				bundle.PutString("item.json", JsonConvert.SerializeObject(item));
+				// Set first: the controller may tell the new item's metadata before PlayFromMediaId returns.
+				next = item;
 				controller.GetTransportControls().Stop();
 				controller.GetTransportControls().PlayFromMediaId(item.Id, bundle);
-				next = item;
 			}
 		}
 

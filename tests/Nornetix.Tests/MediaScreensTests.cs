@@ -141,9 +141,10 @@ public class MediaScreensTests : ScreenJobsHost
 
         card.PerformClick();
         var video = Shown<VideoFragment>();
-        await WaitFor(() => video.ViewModel.IsLoaded);
-
         var player = video.View.FindViewById<WebView>(Resource.Id.video_player);
+        // The player is given the video once the screen hears of it (the load's last step).
+        await WaitFor(() => player.Url != null);
+
         return $"{title} / {video.NavigationItem.Title}: {video.View.FindViewById<TextView>(Resource.Id.video_body).Text} / {player.Url}";
     }
 
@@ -239,10 +240,11 @@ public class MediaScreensTests : ScreenJobsHost
         await SignInToSite();
         ObjectFactory.Instance.Get<INavigationService>().ShowTaggedItems(ItemType.Video, "Videos");
         var fragment = Shown<TaggentContentDashboardFragment>();
-        var list = fragment.View.FindViewById<ListView>(Resource.Id.taggedContent_list);
-        await WaitFor(() => list.Adapter.Count == 2);
-
         var view = fragment.View;
+        var list = view.FindViewById<ListView>(Resource.Id.taggedContent_list);
+        // The count follows the page's total, which comes with its rows.
+        await WaitFor(() => list.Adapter.Count == 2 && view.FindViewById<TextView>(Resource.Id.taggedContent_count).Text == "2");
+
         var rows = ListRows(list).ToList();
         var shown = $"{view.FindViewById<TextView>(Resource.Id.taggedContent_id_header).Text} {view.FindViewById<TextView>(Resource.Id.taggedContent_title_header).Text} " +
             $"{view.FindViewById<TextView>(Resource.Id.taggedContent_count).Text}: " +

@@ -6,6 +6,7 @@ using Android.Content;
 using Nornetix.Core.BusinessLogic.Evidence;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.TechniqueGuide;
 using Nornetix.Core.Serialization;
@@ -54,7 +55,13 @@ namespace Nornetix.UI.Droid.Services
         {
             var intent = CreateIntent(item.Type);
 
-            if (item.Parameters != null)
+            // Parameters that pass by reference (callbacks, a posting case's parts) go through
+            // the clipboard; the others travel serialized.
+            if (item.Parameters is IPassByReference)
+            {
+                intent.SetParametersByRef(item.Parameters);
+            }
+            else if (item.Parameters != null)
             {
                 intent.SetParameters(Serializer.Current.Serialize(item.Parameters));
             }

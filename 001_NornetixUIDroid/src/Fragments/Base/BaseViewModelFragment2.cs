@@ -30,6 +30,11 @@ namespace Nornetix.UI.Droid.Fragments.Base
 		{
 			base.OnViewCreated(view, savedInstanceState);
 
+			// A modal screen that its activity hosts closes by finishing that activity, unless it
+			// was given a handle.
+			if (ParentFragment == null && Activity is FragmentHostActivity && ViewModel is IModalViewModel { ModalHandle: null } modal)
+				modal.ModalHandle = new Core.Presentation.Settings.ActionModalHandle(() => Activity?.Finish());
+
 			// Binding of the screen title to the activity title.
 			if (this is INavigationItemHost host)
 			{

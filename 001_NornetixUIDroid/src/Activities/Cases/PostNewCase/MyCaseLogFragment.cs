@@ -7,6 +7,7 @@ using GalaSoft.MvvmLight.Helpers;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.MyCaseLogViewModels;
 using Nornetix.Core.Presentation.Common;
+using Nornetix.Core.Presentation.Extensions;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.WideViewControl;
 using Nornetix.UI.Droid.Extensions;

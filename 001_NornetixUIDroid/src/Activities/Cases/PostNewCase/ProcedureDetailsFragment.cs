@@ -12,6 +12,7 @@ using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.TabControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Helpers;
 using Nornetix.Core.Infrastructure.Localization;

@@ -19,6 +19,7 @@ using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Events;
 using Nornetix.UI.Droid.Features.Sponsors;
 using Nornetix.UI.Droid.Fragments.CaseLogs;
+using Nornetix.UI.Droid.Fragments.CaseLogs.FacultyMembers;
 using Xunit;
 using static Nornetix.Tests.PresentationFoundationTests;
 
@@ -56,7 +57,7 @@ public class EventScreensTests : ScreenJobsHost
         var shown = ChildProcess.Run(typeof(EventScreensTests), nameof(EventHomeToAgenda), network: true,
             new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
 
-        Assert.Equal("Overview,Agenda,Sponsors,Gold,Acme Implants / Thu, March 4,Fri, March 5 / Friday, March 5: Lumbar spine,Fusion or not,Cy Do", shown);
+        Assert.Equal("Overview,Agenda,Sponsors,1,Gold,Acme Implants / Thu, March 4,Fri, March 5 / Friday, March 5: 9.00am Lumbar spine,Fusion or not,Cy Do", shown);
     }
 
     /// <summary>
@@ -81,7 +82,7 @@ public class EventScreensTests : ScreenJobsHost
         var list = Descendants(agenda.View).OfType<ListView>().Single();
         await WaitFor(() => list.Adapter.Count > 0);
         var date = Descendants(agenda.View).OfType<TextView>().Single(x => x.Text?.StartsWith("Friday") == true).Text;
-        var sessions = Enumerable.Range(0, list.Adapter.Count).Select(i => ((TextView)list.Adapter.GetView(i, null, list)).Text.Split('\n')[0].Split(' ', 3).Last());
+        var sessions = Enumerable.Range(0, list.Adapter.Count).Select(i => ((TextView)list.Adapter.GetView(i, null, list)).Text.Split('\n')[0]);
 
         return $"{string.Join(",", menu)} / {string.Join(",", dates)} / {date}: {string.Join(",", sessions)}";
     }
@@ -112,7 +113,7 @@ public class EventScreensTests : ScreenJobsHost
         Row(home.View, "Overview").PerformClick();
         var overview = await Shown<OverviewFragment>();
         await WaitFor(() => Texts(overview.View).Contains("COURSE CHAIRS"));
-        var sections = Texts(overview.View).Where(x => x is "Spine Summit 2027" or "Two days of spine surgery." or "COURSE CHAIRS" || x?.StartsWith("Bo") == true).Distinct();
+        var sections = Texts(overview.View).Where(x => x is "Spine Summit 2027" or "Two days of spine surgery." or "COURSE CHAIRS" or "Bo Ek").Distinct();
 
         Row(home.View, "Sponsors").PerformClick();
         var sponsors = await Shown<SponsorsFragment>();
@@ -144,7 +145,7 @@ public class EventScreensTests : ScreenJobsHost
         await WaitFor(() => activity.IsFinishing);
 
         var link = _requests.Single(x => x.StartsWith("PUT /5/api/cases/42/polls/link")).Split(' ', 3);
-        Assert.Equal(77, (int)JObject.Parse(link[2])["PollId"]);
+        Assert.Equal(77, (int)JObject.Parse(link[2])["poll_id"]);
         Assert.True(activity.IsFinishing);
     }
 

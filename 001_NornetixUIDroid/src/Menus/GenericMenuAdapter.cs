@@ -27,9 +27,9 @@ public class GenericMenuAdapter : TreeAdapter
                 var header = new HeaderCellWithIconViewHolder(parent.Context);
                 header.ItemView.Click += (_, _) =>
                 {
-                    if (header.AdapterPosition == RecyclerView.NoPosition)
+                    if (header.BindingAdapterPosition == RecyclerView.NoPosition)
                         return;
-                    var node = Tree.GetNode(header.AdapterPosition);
+                    var node = Tree.GetNode(header.BindingAdapterPosition);
                     ToggleNode(node);
                     header.Content.Indicator.Collapsed = !node.Expanded;
                 };
@@ -38,8 +38,8 @@ public class GenericMenuAdapter : TreeAdapter
                 var item = new ListItemViewHolder(parent.Context);
                 item.ItemView.Click += (_, _) =>
                 {
-                    if (item.AdapterPosition != RecyclerView.NoPosition)
-                        Tree.GetNode(item.AdapterPosition).GetData<ListItem>()?.ExecuteAction();
+                    if (item.BindingAdapterPosition != RecyclerView.NoPosition)
+                        Tree.GetNode(item.BindingAdapterPosition).GetData<ListItem>()?.ExecuteAction();
                 };
                 return item;
             case MenuViewModel.Spacer:

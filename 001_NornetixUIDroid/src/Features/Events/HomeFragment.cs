@@ -59,9 +59,9 @@ namespace Nornetix.UI.Droid.Features.Events
                         var item = new ListItemViewHolder(parent.Context);
                         item.ItemView.Click += (_, _) =>
                         {
-                            if (item.AdapterPosition == RecyclerView.NoPosition)
+                            if (item.BindingAdapterPosition == RecyclerView.NoPosition)
                                 return;
-                            var node = Tree.GetNode(item.AdapterPosition);
+                            var node = Tree.GetNode(item.BindingAdapterPosition);
                             if (node.Data is Sponsor sponsor)
                                 model.ShowSponsorCommand.Execute(sponsor);
                             else

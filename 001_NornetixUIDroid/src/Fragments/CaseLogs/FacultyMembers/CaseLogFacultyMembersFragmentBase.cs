@@ -29,7 +29,7 @@ namespace Nornetix.UI.Droid.Fragments.CaseLogs.FacultyMembers
 
 		public override void OnCreate(Bundle savedInstanceState)
 		{
-			FacultyCollection = ObjectFactory.Instance.Get<IViewModelFactory>().Faculty();
+			FacultyCollection = ViewModelFactory.Instance.Faculty();
 
 			base.OnCreate(savedInstanceState);
 		}

@@ -10,6 +10,7 @@ using Nornetix.Core.Data.Cases.PostNewCase;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Steps.Polls.Import;
 using Nornetix.Core.Serialization;
 using Nornetix.CrossCutting;
@@ -17,6 +18,7 @@ using Nornetix.UI.Droid;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Events;
+using Nornetix.UI.Droid.Features.Messages.MessageControls.Attachments.Polls;
 using Nornetix.UI.Droid.Features.Sponsors;
 using Nornetix.UI.Droid.Fragments.CaseLogs;
 using Nornetix.UI.Droid.Fragments.CaseLogs.FacultyMembers;
@@ -124,6 +126,37 @@ public class EventScreensTests : ScreenJobsHost
         var sponsor = await Shown<SponsorViewFragment>();
 
         return $"{string.Join(",", sections)} / {string.Join(",", rows)} / {sponsor.GetType().Name}";
+    }
+
+    [Fact]
+    public void AddPoll_PushedWithItsCallback_OpensTheAttachmentForm_AndAttachHandsThePollBack()
+    {
+        var shown = ChildProcess.Run(typeof(EventScreensTests), nameof(AddPollAttachment), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("AddPollFragment Attach / Which graft? closed", shown);
+    }
+
+    /// <summary>
+    /// The poll attachment pushed as a reply's attachments push it, its form filled and its Attach
+    /// button pressed.
+    /// </summary>
+    internal static async Task<string> AddPollAttachment()
+    {
+        await SignInToSite();
+        PostingPoll attached = null;
+        ObjectFactory.Instance.Get<INavigationService>().Push<AddPollViewModel>(new AddPollViewModel.Parameters { Callback = poll => attached = poll });
+        var form = await Shown<AddPollFragment>();
+        var activity = form.Activity;
+        var poll = form.ViewModel.Poll;
+        poll.Question.Set("Which graft?");
+        poll.Options.ElementAt(0).Set("Auto");
+        poll.Options.ElementAt(1).Set("Allo");
+
+        Button(form.View, poll.SaveButton.Title).PerformClick();
+        await WaitFor(() => attached != null && activity.IsFinishing);
+
+        return $"{form.GetType().Name} {poll.SaveButton.Title} / {attached?.Data.Question ?? "none"} {(activity.IsFinishing ? "closed" : "open")}";
     }
 
     [Fact]

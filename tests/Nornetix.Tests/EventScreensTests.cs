@@ -82,7 +82,7 @@ public class EventScreensTests : ScreenJobsHost
         Row(days.View, "Fri, March 5").PerformClick();
         var agenda = await Shown<AgendaFragment>();
         var list = Descendants(agenda.View).OfType<ListView>().Single();
-        await WaitFor(() => list.Adapter.Count > 0);
+        await WaitFor(() => list.Adapter.Count == 3);
         var date = Descendants(agenda.View).OfType<TextView>().Single(x => x.Text?.StartsWith("Friday") == true).Text;
         var sessions = Enumerable.Range(0, list.Adapter.Count).Select(i => ((TextView)list.Adapter.GetView(i, null, list)).Text.Split('\n')[0]);
 
@@ -114,12 +114,12 @@ public class EventScreensTests : ScreenJobsHost
 
         Row(home.View, "Overview").PerformClick();
         var overview = await Shown<OverviewFragment>();
-        await WaitFor(() => Texts(overview.View).Contains("COURSE CHAIRS"));
+        await WaitFor(() => Texts(overview.View).Contains("COURSE CHAIRS") && Texts(overview.View).Contains("Bo Ek"));
         var sections = Texts(overview.View).Where(x => x is "Spine Summit 2027" or "Two days of spine surgery." or "COURSE CHAIRS" or "Bo Ek").Distinct();
 
         Row(home.View, "Sponsors").PerformClick();
         var sponsors = await Shown<SponsorsFragment>();
-        await WaitFor(() => RowTexts(sponsors.View).Contains("Acme Implants"));
+        await WaitFor(() => RowTexts(sponsors.View).Contains("CONSULTING SURGEONS"));
         var rows = RowTexts(sponsors.View).Where(x => !string.IsNullOrEmpty(x)).Select(x => x.StartsWith("Bo") ? "Bo Ek" : x).Distinct();
 
         Row(sponsors.View, "Acme Implants").PerformClick();

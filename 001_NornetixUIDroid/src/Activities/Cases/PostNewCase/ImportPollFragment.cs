@@ -4,7 +4,6 @@ using Android.Graphics.Drawables;
 using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.Widget;
-using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Steps.Polls.Import;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
@@ -42,7 +41,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
                 {
                     new ScreenLayout(Context)
                     {
-                        Header = new DialogHeaderView(Context, Subscriptions, () => ViewModel.Close()) { Title = Localizer.Localize("Import Polls") },
+                        Header = new DialogHeaderView(Context, Subscriptions, () => ViewModel.Close()) { Title = GetString(Resource.String.import_poll_title) },
                         Body = new PredefinedTabsLayout(Resource.Id.import_poll_pages, Context, Subscriptions)
                         {
                             HorizontalMargin = 16.Dp(),
@@ -50,7 +49,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
                             SwipeEnabled = false,
                             Tabs = new[]
                             {
-                                ITab.New(Localizer.Localize("Poll Id"), _ => new ScrollLayout(Context)
+                                ITab.New(byId.PollId.Title, _ => new ScrollLayout(Context)
                                 {
                                     Item = new VerticalStackView(Context)
                                     {
@@ -70,7 +69,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
                                         }
                                     }
                                 }),
-                                ITab.New(Localizer.Localize("Case Series"), _ => new CompositeLayout(Context)
+                                ITab.New(fromCaseSeries.CaseSeries.Title, _ => new CompositeLayout(Context)
                                 {
                                     Items = new IComposition[]
                                     {

@@ -35,7 +35,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
             return new ScreenLayout(Context)
             {
                 Background = new ColorDrawable(Color.White),
-                Header = new DialogHeaderView(Context, Subscriptions, () => ViewModel.Close()) { Title = Localizer.Localize("Procedure Details") },
+                Header = new DialogHeaderView(Context, Subscriptions, () => ViewModel.Close()) { Title = GetString(Resource.String.procedure_details_title) },
                 Body = new PredefinedTabsLayout(Resource.Id.pageView, Context, Subscriptions, transition: false).Make(pages =>
                 {
                     pages.SwipeEnabled = true;

@@ -11,6 +11,7 @@ using Nornetix.Core.Data.Common;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Others;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Steps.Polls.Import;
 using Nornetix.Core.Serialization;
 using Nornetix.CrossCutting;
@@ -198,6 +199,30 @@ public class EventScreensTests : ScreenJobsHost
         Assert.True(procedure.IsSaved);
         Assert.Equal("Knee arthroscopy", fragment.ViewModel.Description.CurrentValue);
         Assert.True(activity.IsFinishing);
+    }
+
+    [Fact]
+    public async Task EditVideo_TheUploadedVideosDetailsSaved_PutsItsMetadata_AndGoesBack()
+    {
+        _routes["PUT /5/api/cases/42/videos/9/metadata"] = "{\"Id\":9,\"FileName\":\"knee.mp4\",\"VideoType\":1,\"Description\":\"Arthroscopy, medial portal\"}";
+        var postingCase = ObjectFactory.Instance.Get<IPostingCase>();
+        postingCase.PatientInfo.ReadDataFrom(new CasePatientInfo { Id = 42 });
+        var video = postingCase.Videos.New();
+        video.ReadDataFrom(new VideoMetadata { Id = 9, FileName = "knee.mp4", VideoType = VideoType.PatientVideo, OperationType = OperationType.Preoperative.Key, Description = "Before" });
+        var intent = new Intent().SetModelType(typeof(EditVideoViewModel)).SetFragmentType(typeof(EditVideoFragment)).SetParametersByRef(video);
+        var activity = Instrumentation.Current.Launch(typeof(UniversalFragmentHostActivity), intent);
+        _activities.Add(activity);
+        var fragment = ((FragmentActivity)activity).SupportFragmentManager.Fragments.OfType<EditVideoFragment>().Single();
+
+        var description = Descendants(fragment.View).OfType<EditText>().Single();
+        Assert.Equal("Before", description.Text);
+        description.Text = "Arthroscopy, medial portal";
+        Button(fragment.View, "SAVE").PerformClick();
+        await WaitFor(() => _navigation.Calls.Contains("Back"));
+
+        var put = _requests.Single(x => x.StartsWith("PUT /5/api/cases/42/videos/9/metadata")).Split(' ', 3);
+        Assert.Equal("Arthroscopy, medial portal", (string)JObject.Parse(put[2])["Description"]);
+        Assert.Equal(new[] { "Back" }, _navigation.Calls);
     }
 
     [Fact]

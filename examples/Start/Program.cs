@@ -253,8 +253,10 @@ IEnumerable<View> Roots()
         yield return content;
 }
 
+// The name as written first, then in any case, then a text holding it.
 View Find(string text, Func<View, bool> kind) =>
-    Roots().Select(root => Shown(root).FirstOrDefault(v => kind(v) && Names(v).Any(x => Same(text, x)))).FirstOrDefault(x => x != null)
+    Roots().Select(root => Shown(root).FirstOrDefault(v => kind(v) && Names(v).Any(x => x?.Trim() == text))).FirstOrDefault(x => x != null)
+    ?? Roots().Select(root => Shown(root).FirstOrDefault(v => kind(v) && Names(v).Any(x => Same(text, x)))).FirstOrDefault(x => x != null)
     ?? Roots().Select(root => Shown(root).FirstOrDefault(v => kind(v) && v is TextView t && t.Text?.Contains(text, StringComparison.OrdinalIgnoreCase) == true)).FirstOrDefault(x => x != null);
 
 IEnumerable<string> Names(View view)

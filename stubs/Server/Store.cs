@@ -30,11 +30,21 @@ public class Store
                 else if (key == "$public")
                     store._public.UnionWith(value!.AsArray().Select(x => x!.GetValue<string>()));
                 else if (!key.StartsWith('$'))
-                    store._routes[key.Trim('/')] = value?.DeepClone();
+                    store.Add(key.Trim('/'), value?.DeepClone());
             }
         }
 
         return store;
+    }
+
+    // Two areas' lists at one route join, in the files' order; another document replaces.
+    void Add(string route, JsonNode? value)
+    {
+        if (_routes.TryGetValue(route, out var known) && known is JsonArray list && value is JsonArray more)
+            foreach (var item in more.ToList())
+                list.Add(item?.DeepClone());
+        else
+            _routes[route] = value;
     }
 
     public bool IsPublic(string path) => _public.Contains(path);

@@ -54,7 +54,12 @@ namespace Nornetix.UI.Droid.Services
         {
             var intent = CreateIntent(item.Type);
 
-            if (item.Parameters != null)
+            // Parameters holding callbacks or live objects (IPassByReference) travel by reference.
+            if (item.Parameters is Core.Presentation.Cases.PostNewCase.IPassByReference)
+            {
+                intent.SetParametersByRef(item.Parameters);
+            }
+            else if (item.Parameters != null)
             {
                 intent.SetParameters(Serializer.Current.Serialize(item.Parameters));
             }

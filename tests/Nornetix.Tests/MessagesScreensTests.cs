@@ -12,6 +12,7 @@ using Nornetix.Core.Presentation.Comments;
 using Nornetix.Core.Presentation.EditProfile;
 using Nornetix.Core.Presentation.Messages;
 using Nornetix.Core.Serialization;
+using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Messages;
 using Nornetix.UI.Droid.Features.ProfileUpdate;
 using Nornetix.UI.Droid.Fragments.Comments;
@@ -38,6 +39,10 @@ public class MessagesScreensTests : ScreenJobsHost
 
     public MessagesScreensTests(AppHost host) : base(host)
     {
+        // The editors move their results to the app's UI scheduler, which App.Initialize sets up;
+        // this host has no main thread, so the work goes on where it ends.
+        if (App.Schedulers == null)
+            typeof(App).GetProperty(nameof(App.Schedulers))!.SetValue(null, new App.SchedulersImpl { UI = System.Reactive.Concurrency.ImmediateScheduler.Instance, Background = System.Reactive.Concurrency.TaskPoolScheduler.Default });
         var respond = _host.Respond;
         _host.Respond = (request, body) =>
         {
@@ -99,5 +104,185 @@ public class MessagesScreensTests : ScreenJobsHost
         Assert.True(shown);
         var draft = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/messagingsystem/messages/draft")).Split(' ', 3)[2]);
         Assert.Equal((9, "Knee clinic", "Can you cover Friday?"), ((int)draft["ToUserID"], (string)draft["Subject"], (string)draft["Body"]));
+    }
+
+    [Fact]
+    public async Task UpdateProfile_ShowsTheProfilesSections_AndEditBiographyPresentsItsEditor()
+    {
+        _routes["GET /2/api/users/u7"] = Profile;
+        var fragment = new EditProfileFragment();
+        Host(fragment);
+        await WaitFor(() => Texts(fragment.View).Contains("Knee surgeon."));
+
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Edit Biography").PerformClick();
+
+        var shown = Texts(fragment.View);
+        Assert.Contains("Ann Lee, MD", shown);
+        Assert.Contains("Undergraduate: Boston University", shown);
+        Assert.Contains("Boston General", shown);
+        Assert.Contains("Twitter: https://twitter.com/annlee", shown);
+        Assert.Equal("Present", _navigation.Calls.Last());
+    }
+
+    [Fact]
+    public async Task BasicDataEditor_SavingAChangedName_PostsTheBasicData_AndCloses()
+    {
+        var fragment = await BasicDataEditor();
+
+        Field(fragment.View, "First name").Text = "Anna";
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Save").PerformClick();
+        await WaitFor(() => _requests.Any(x => x.StartsWith("POST /2/api/users/updatebasicdata")));
+        await WaitFor(() => fragment.Activity.IsFinishing);
+
+        var sent = JObject.Parse(_requests.Single(x => x.StartsWith("POST /2/api/users/updatebasicdata")).Split(' ', 3)[2]);
+        Assert.Equal(("Anna", "Lee", "ann@example.com", 9, "US"), ((string)sent["FirstName"], (string)sent["LastName"], (string)sent["AccountEmail"], (int)sent["Specialty"], (string)sent["Country"]));
+        Assert.True(fragment.Activity.IsFinishing);
+    }
+
+    [Fact]
+    public async Task BasicDataEditor_AnEmptyFirstName_ShowsOnItsField_AndNothingIsSaved()
+    {
+        var fragment = await BasicDataEditor();
+
+        var firstName = Field(fragment.View, "First name");
+        firstName.Text = "";
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Save").PerformClick();
+        await Task.Delay(200);
+
+        Assert.True(Invalid(firstName));
+        Assert.False(Invalid(Field(fragment.View, "Last name")));
+        Assert.DoesNotContain(_requests, x => x.StartsWith("POST /2/api/users/updatebasicdata"));
+        Assert.False(fragment.Activity.IsFinishing);
+    }
+
+    private async Task<UpdateBasicDataFragment> BasicDataEditor()
+    {
+        _routes["GET /2/api/users/userbasicdatadictionaries"] = Dictionaries;
+        var fragment = new UpdateBasicDataFragment();
+        fragment.SetParametersReference(Serializer.Current.Deserialize<UserInfo>(Profile));
+        Host(fragment);
+        await WaitFor(() => Texts(fragment.View).Contains("First name"));
+        return fragment;
+    }
+
+    [Fact]
+    public async Task BiographyEditor_SavingTheText_PostsTheBiography()
+    {
+        var fragment = new UpdateBiographyFragment();
+        fragment.SetParametersReference(Serializer.Current.Deserialize<UserInfo>(Profile));
+        Host(fragment);
+
+        Field(fragment.View, "Biography").Text = "Knee and hip surgeon.";
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Save").PerformClick();
+        await WaitFor(() => _requests.Any(x => x.StartsWith("POST /2/api/users/updatebiography")));
+
+        Assert.Equal("POST /2/api/users/updatebiography \"Knee and hip surgeon.\"", _requests.Single(x => x.StartsWith("POST /2/api/users/updatebiography")));
+    }
+
+    [Fact]
+    public async Task EducationEditor_SavingANameTypedOutsideTheNewSystem_PostsTheEducation()
+    {
+        var fragment = new UpdateEducationFragment();
+        fragment.SetParametersReference(new UpdateEducationViewModel.InitParameters { Profile = Serializer.Current.Deserialize<UserInfo>(Profile), EducationType = EducationType.Undergraduate });
+        Host(fragment);
+
+        // The education is not in the new system: its name is typed.
+        Descendants(fragment.View).OfType<CheckBox>().Single().PerformClick();
+        Field(fragment.View, "Undergraduate").Text = "Tufts University";
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Save").PerformClick();
+        await WaitFor(() => _requests.Any(x => x.StartsWith("POST /2/api/users/updateusereducation")));
+
+        var sent = JObject.Parse(_requests.Single(x => x.StartsWith("POST /2/api/users/updateusereducation")).Split(' ', 3)[2]);
+        Assert.Equal((1, false, "Tufts University"), ((int)sent["Type"], (bool)sent["ShowFromNewSystem"], (string)sent["Title"]));
+    }
+
+    [Fact]
+    public async Task HospitalEditor_SearchingByName_ListsTheHospitals_AndTappingOneAddsIt()
+    {
+        _routes["GET /2/api/users/hospitals"] = "[{\"HospitalId\":8,\"HospitalName\":\"Mass Children's\"}]";
+        var fragment = new UpdateHospitalAffilationFragment();
+        fragment.SetParametersReference(Serializer.Current.Deserialize<UserInfo>(Profile));
+        Host(fragment);
+
+        Field(fragment.View, "Enter the name of the hospital").Text = "Mass";
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Search").PerformClick();
+        await WaitFor(() => Texts(fragment.View).Contains("Mass Children's"));
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Mass Children's").PerformClick();
+        await WaitFor(() => _requests.Any(x => x.StartsWith("PUT /2/api/users/hospitalaffiliation")));
+
+        Assert.Equal("Mass", Query(_requests.First(x => x.StartsWith("GET /2/api/users/hospitals")), "query", "city").Item1);
+        var sent = JObject.Parse(_requests.Single(x => x.StartsWith("PUT /2/api/users/hospitalaffiliation")).Split(' ', 3)[2]);
+        Assert.Equal(8, (int)sent["HospitalId"]);
+    }
+
+    [Fact]
+    public async Task PrimaryPracticeEditor_SavingAChangedName_PostsThePractice()
+    {
+        _routes["GET /2/api/users/userbasicdatadictionaries"] = Dictionaries;
+        var fragment = new UpdatePrimaryPracticeFragment();
+        fragment.SetParametersReference(Serializer.Current.Deserialize<UserInfo>(Profile));
+        Host(fragment);
+        await WaitFor(() => Texts(fragment.View).Contains("Enter Practice Name"));
+
+        Field(fragment.View, "Enter Practice Name").Text = "Knee Clinic";
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Save").PerformClick();
+        await WaitFor(() => _requests.Any(x => x.StartsWith("POST /2/api/users/updateuserpractice")));
+
+        var sent = JObject.Parse(_requests.Single(x => x.StartsWith("POST /2/api/users/updateuserpractice")).Split(' ', 3)[2]);
+        Assert.Equal(("Knee Clinic", "US"), ((string)sent["Name"], (string)sent["Country"]));
+    }
+
+    [Fact]
+    public async Task SocialMediaEditor_SavingTheLink_PostsTheLinkOfItsKind()
+    {
+        _routes["POST /2/api/users/savesocialmedialink"] = "{}";
+        var fragment = new UpdateSocialMediaFragment();
+        fragment.SetParametersReference(new UpdateSocialMediaViewModel.InitParameters { Profile = Serializer.Current.Deserialize<UserInfo>(Profile), SocialMediaType = SocialMediaType.Twitter });
+        Host(fragment);
+
+        Field(fragment.View, "Enter Profile Link").Text = "https://twitter.com/ann";
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Save").PerformClick();
+        await WaitFor(() => _requests.Any(x => x.StartsWith("POST /2/api/users/savesocialmedialink")));
+
+        var sent = JObject.Parse(_requests.Single(x => x.StartsWith("POST /2/api/users/savesocialmedialink")).Split(' ', 3)[2]);
+        Assert.Equal((3, 1, "https://twitter.com/ann"), ((int)sent["SocialMediaLinkId"], (int)sent["SocialMediaTypeId"], (string)sent["Link"]));
+    }
+
+    [Fact]
+    public async Task TagsEditor_AddingATagAndSaving_PostsAllTheTags()
+    {
+        var fragment = new UpdateTagsFragment();
+        fragment.SetParametersReference(Serializer.Current.Deserialize<UserInfo>(Profile));
+        Host(fragment);
+
+        Descendants(fragment.View).OfType<EditText>().Single().Text = "Meniscus";
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Add").PerformClick();
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Save Tags").PerformClick();
+        await WaitFor(() => _requests.Any(x => x.StartsWith("POST /2/api/users/updateclinicalspecialities")));
+
+        var sent = JArray.Parse(_requests.Single(x => x.StartsWith("POST /2/api/users/updateclinicalspecialities")).Split(' ', 3)[2]);
+        Assert.Equal(new[] { "ACL", "Meniscus" }, sent.Select(x => (string)x));
+    }
+
+    /// <summary>
+    /// The edit field under the text that labels it, as a user finds it.
+    /// </summary>
+    private static EditText Field(View root, string label)
+    {
+        var shown = Descendants(root).ToList();
+        var at = shown.FindIndex(x => x is TextView and not EditText && ((TextView)x).Text == label);
+        return shown.Skip(at).OfType<EditText>().First();
+    }
+
+    /// <summary>
+    /// Whether the field's frame shows the invalid state's border.
+    /// </summary>
+    private static bool Invalid(EditText field)
+    {
+        var frame = (View)field.Parent;
+        while (frame is not Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.FieldView)
+            frame = (View)frame.Parent;
+        return frame.Background is Android.Graphics.Drawables.GradientDrawable { StrokeColor: { } stroke }
+            && stroke.DefaultColor == Nornetix.Core.Presentation.Cases.PostNewCase.Styles.CaseStyles.InvalidStateColor.AndroidColor().ToArgb();
     }
 }

@@ -148,7 +148,6 @@ public class MessagesScreensTests : ScreenJobsHost
         firstName.Text = "";
         Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Save").PerformClick();
         await Task.Delay(200);
-
         Assert.True(Invalid(firstName));
         Assert.False(Invalid(Field(fragment.View, "Last name")));
         Assert.DoesNotContain(_requests, x => x.StartsWith("POST /2/api/users/updatebasicdata"));
@@ -187,7 +186,7 @@ public class MessagesScreensTests : ScreenJobsHost
         Host(fragment);
 
         // The education is not in the new system: its name is typed.
-        Descendants(fragment.View).OfType<CheckBox>().Single().PerformClick();
+        Descendants(fragment.View).OfType<Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls.TitledCheckboxView>().Single().PerformClick();
         Field(fragment.View, "Undergraduate").Text = "Tufts University";
         Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Save").PerformClick();
         await WaitFor(() => _requests.Any(x => x.StartsWith("POST /2/api/users/updateusereducation")));
@@ -282,7 +281,7 @@ public class MessagesScreensTests : ScreenJobsHost
         var frame = (View)field.Parent;
         while (frame is not Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.FieldView)
             frame = (View)frame.Parent;
-        return frame.Background is Android.Graphics.Drawables.GradientDrawable { StrokeColor: { } stroke }
-            && stroke.DefaultColor == Nornetix.Core.Presentation.Cases.PostNewCase.Styles.CaseStyles.InvalidStateColor.AndroidColor().ToArgb();
+        return frame.Background is Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles.BackgroundDrawable background
+            && background.BorderColor == Nornetix.Core.Presentation.Cases.PostNewCase.Styles.CaseStyles.InvalidStateColor.AndroidColor();
     }
 }

@@ -5,9 +5,12 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 using Newtonsoft.Json.Linq;
 using Nornetix.Core.BusinessLogic;
+using Nornetix.Core.Data.Comments;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Users;
 using Nornetix.Core.DataContracts.Common;
+using Nornetix.Core.Presentation;
+using Nornetix.CrossCutting;
 using Nornetix.Core.Presentation.Comments;
 using Nornetix.Core.Presentation.EditProfile;
 using Nornetix.Core.Presentation.Messages;
@@ -112,15 +115,16 @@ public class MessagesScreensTests : ScreenJobsHost
         _routes["GET /2/api/users/u7"] = Profile;
         var fragment = new EditProfileFragment();
         Host(fragment);
-        await WaitFor(() => Texts(fragment.View).Contains("Knee surgeon."));
+        // The sections are made on the load's thread; the social media rows come last.
+        await WaitFor(() => Texts(fragment.View).Contains("Twitter: https://twitter.com/annlee"));
 
         Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Edit Biography").PerformClick();
 
         var shown = Texts(fragment.View);
         Assert.Contains("Ann Lee, MD", shown);
+        Assert.Contains("Knee surgeon.", shown);
         Assert.Contains("Undergraduate: Boston University", shown);
         Assert.Contains("Boston General", shown);
-        Assert.Contains("Twitter: https://twitter.com/annlee", shown);
         Assert.Equal("Present", _navigation.Calls.Last());
     }
 
@@ -283,5 +287,106 @@ public class MessagesScreensTests : ScreenJobsHost
             frame = (View)frame.Parent;
         return frame.Background is Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles.BackgroundDrawable background
             && background.BorderColor == Nornetix.Core.Presentation.Cases.PostNewCase.Styles.CaseStyles.InvalidStateColor.AndroidColor();
+    }
+
+    [Fact]
+    public void GroupDiscussion_ShowsItsComments_AndACommentTypedAndSentIsPosted()
+    {
+        _routes["GET /5/api/comments/range"] = "{\"Comments\":[{\"Id\":\"301\",\"Text\":\"The January rota is posted.\",\"Author\":{\"Id\":\"2\",\"FirstName\":\"Bo\",\"LastName\":\"Ek\"},\"Rating\":{\"Value\":{\"Score\":0,\"VotesCount\":0}}}],\"Total\":1}";
+        _routes["POST /5/api/comments/draft"] = "{\"Id\":502}";
+        _routes["POST /5/api/comments/502/publish"] = "{\"Id\":502,\"Text\":\"Swaps are on the board\",\"Rating\":{\"Value\":{\"Score\":0,\"VotesCount\":0}}}";
+        var respond = _host.Respond;
+        // The member may post comments.
+        _host.Respond = (request, body) => request.Url.AbsolutePath == "/5/api/membership"
+            ? (200, "{\"Permissions\":[\"PostComments\"]}")
+            : respond(request, body);
+        _requests.Clear();
+
+        // The comments' service builds the site's URLs from the app's host setting, so the screen
+        // runs in a process started with it.
+        var shown = ChildProcess.Run(typeof(MessagesScreensTests), nameof(GroupDiscussion), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("The January rota is posted. / Residents' announcements / input emptied True", shown);
+        var range = _requests.First(x => x.StartsWith("GET /5/api/comments/range"));
+        Assert.Equal(("g1", "Group"), Query(range, "id", "type"));
+        var draft = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/comments/draft")).Split(' ', 3)[2]);
+        Assert.Equal(("Swaps are on the board", "g1"), ((string)draft["Text"], (string)draft["Target"]["Id"]));
+        Assert.Contains(_requests, x => x.StartsWith("POST /5/api/comments/502/publish"));
+    }
+
+    /// <summary>
+    /// A group's discussion opened as the group home's announcements open it; a comment typed into
+    /// its input and sent.
+    /// </summary>
+    internal static async Task<string> GroupDiscussion()
+    {
+        // The host has no main thread, so the app's UI scheduler would be the pool; the thread's
+        // updates go one at a time, as on Android's main thread.
+        ((App.SchedulersImpl)App.Schedulers).UI = new System.Reactive.Concurrency.EventLoopScheduler();
+        await SignInToSite();
+        var fragment = new CommentThreadFragment();
+        fragment.SetParametersReference(new CommentThreadViewModel.Parameters { Title = "Residents' announcements", Target = new ContentLink { Id = "g1", Type = ItemType.Group } });
+        var activity = (FragmentActivity)Instrumentation.Current.Launch(typeof(FragmentActivity), new Intent());
+        activity.SupportFragmentManager.BeginTransaction().Add(Android.Resource.Id.Content, fragment).Commit();
+        await WaitFor(() => Texts(fragment.View).Contains("The January rota is posted."));
+        var comment = Texts(fragment.View).FirstOrDefault(x => x == "The January rota is posted.");
+        var input = Descendants(fragment.View).OfType<EditText>().Single();
+        var send = Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "SEND");
+
+        input.Text = "Swaps are on the board";
+        send.PerformClick();
+        // The form empties once the comment is published.
+        await WaitFor(() => input.Text == string.Empty);
+
+        return $"{comment} / {fragment.NavigationItem.Title} / input emptied {input.Text == string.Empty}";
+    }
+
+    [Fact]
+    public void Messages_TheInboxListsItsMessages_AndARowOpensItsConversation()
+    {
+        _routes["GET /5/api/messagingsystem/messages/unreadcount"] = "1";
+        _routes["GET /5/api/messagingsystem/messages"] = "{\"Total\":1,\"Items\":[{\"MessageId\":4,\"MessageSubject\":\"Journal club\",\"MessageBody\":\"The ACL paper\",\"IsRead\":false,\"CreatedOn\":\"2026-12-08T15:30:00Z\",\"FromUserFirstname\":\"Cy\",\"FromUserLastname\":\"Mo\"}]}";
+        _routes["GET /5/api/messagingsystem/messages/thread/desc"] = "{\"Total\":1,\"Items\":[{\"MessageId\":4,\"MessageSubject\":\"Journal club\",\"MessageBody\":\"The ACL paper\",\"CreatedOn\":\"2026-12-08T15:30:00Z\",\"FromUserID\":\"3\"}]}";
+        _requests.Clear();
+
+        // The messages' service builds the site's URLs from the app's host setting, so the screens
+        // run in a process started with it.
+        var shown = ChildProcess.Run(typeof(MessagesScreensTests), nameof(MessagesFolders), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("Inbox (1),Sent,Deleted / Cy Mo Journal club / MessageFragment Journal club", shown);
+        Assert.Equal("0", Query(_requests.First(x => x.StartsWith("GET /5/api/messagingsystem/messages?")), "messageType", "take").Item1);
+        Assert.StartsWith("GET /5/api/messagingsystem/messages/thread/desc?messageId=4", _requests.Last(x => x.Contains("/thread/desc")));
+    }
+
+    /// <summary>
+    /// The messages menu opened as the account menu opens it, its Inbox, then the inbox's message.
+    /// </summary>
+    internal static async Task<string> MessagesFolders()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowMessagesSubmenu();
+        T Top<T>() where T : Fragment => ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<T>().SingleOrDefault();
+        var menu = Top<MessagesSubmenuFragment>();
+        var folders = menu.View.FindViewById<ListView>(Nornetix.UI.Droid.Resource.Id.messages_submenu_list);
+        await WaitFor(() => menu.ViewModel.IsLoaded);
+        await Task.Delay(100);
+        string Row(ListView list, int i) => string.Join(" ", Texts(list.Adapter.GetView(i, null, list)).Where(x => !string.IsNullOrEmpty(x)));
+        var menuRows = string.Join(",", Enumerable.Range(0, folders.Adapter.Count).Select(i => Row(folders, i)));
+
+        folders.PerformItemClick(null, 0, 0);
+        await WaitFor(() => Top<MessagesFragment>() != null);
+        var inbox = Top<MessagesFragment>();
+        var list = inbox.View.FindViewById<ListView>(Nornetix.UI.Droid.Resource.Id.messages_list);
+        await WaitFor(() => list.Adapter.Count > 0);
+        var row = list.Adapter.GetView(0, null, list);
+        var shownRow = string.Join(" ", new[] { Nornetix.UI.Droid.Resource.Id.message_sender, Nornetix.UI.Droid.Resource.Id.message_subject }.Select(id => row.FindViewById<TextView>(id).Text));
+
+        row.PerformClick();
+        await WaitFor(() => Top<MessageFragment>()?.ViewModel.Ready == true);
+        var thread = Top<MessageFragment>();
+
+        return $"{menuRows} / {shownRow} / {thread.GetType().Name} {thread.NavigationItem.Title}";
     }
 }

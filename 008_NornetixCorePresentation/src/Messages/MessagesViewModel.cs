@@ -130,12 +130,9 @@ public class MessagesViewModel : ViewModel, ITitleProvider, IScreen, ITrackable,
     }
     public void TriggerLoadingIfNeeded()
     {
-        // Reloads only when the collection reports that loading is needed, so returning to the
-        // screen keeps the loaded pages.
-        if (Messages.TriggerLoadingIfNeeded())
-        {
-            Messages.Reload();
-        }
+        // Loads only when the collection reports that loading is needed, so returning to the
+        // screen keeps the loaded pages; the trigger itself starts the first page.
+        Messages.TriggerLoadingIfNeeded();
     }
 
     protected override void OnStart()

@@ -36,7 +36,7 @@ public class MessagesSubmenuFragment : BaseViewModelFragment2<MessagesSubmenuVie
         compose.Click += Compose_Click;
 
         // The inbox row shows the unread count once it is loaded.
-        Bindings.Add(this.SetBinding(() => ViewModel.UnreadCount)
+        Bindings.Add(this.SetBinding(() => ViewModel.IsLoaded)
                          .WhenSourceChanges(() => list.Adapter = new ArrayAdapter(Context, Resource.Layout.ListItemText, Resource.Id.TextItem, (System.Collections.IList)Rows())));
         Bindings.Add(this.SetBinding(() => ViewModel.Load.State)
                          .WhenSourceChanges(() => view.ShowStateOf(ViewModel.Load)));

@@ -389,4 +389,34 @@ public class MessagesScreensTests : ScreenJobsHost
 
         return $"{menuRows} / {shownRow} / {thread.GetType().Name} {thread.NavigationItem.Title}";
     }
+
+    [Fact]
+    public void AddImage_OpenedFromAReply_HostsItsScreenWithTheAttachingCallback()
+    {
+        var shown = ChildProcess.Run(typeof(MessagesScreensTests), nameof(AddImage), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("AddImageFragment Image Attachment / callback True", shown);
+    }
+
+    /// <summary>
+    /// The image attachment's screen opened as a reply's attachments open it: its parameters hold
+    /// the callback that attaches the picked image, so they travel by reference.
+    /// </summary>
+    internal static async Task<string> AddImage()
+    {
+        await SignInToSite();
+        var attached = false;
+        ObjectFactory.Instance.Get<INavigationService>().Push<Nornetix.Core.Presentation.Messages.Chat.Reply.AddImageViewModel>(
+            new Nornetix.Core.Presentation.Messages.Chat.Reply.AddImageViewModel.Parameters { Callback = _ => attached = true });
+        var screen = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments
+            .OfType<Nornetix.UI.Droid.Features.Messages.MessageControls.Attachments.Images.AddImageFragment>().Single();
+        // The screen's image: a picked one makes Attach hand it to the callback.
+        var bitmap = new SkiaSharp.SKBitmap(4, 4);
+        bitmap.Erase(SkiaSharp.SKColors.Teal);
+        screen.ViewModel.Image.Set(new Nornetix.Core.Presentation.Messages.Chat.PlatformBinaries.ImageFromSkiaSharp(bitmap));
+        await screen.ViewModel.Attach.Operation.Run();
+
+        return $"{screen.GetType().Name} {screen.ViewModel.Title} / callback {attached}";
+    }
 }

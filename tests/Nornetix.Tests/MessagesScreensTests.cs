@@ -419,4 +419,50 @@ public class MessagesScreensTests : ScreenJobsHost
 
         return $"{screen.GetType().Name} {screen.ViewModel.Title} / callback {attached}";
     }
+
+    [Fact]
+    public void UpdateProfile_ABiographySavedInItsEditor_ShowsOnUpdateProfile()
+    {
+        _routes["GET /2/api/users/u7"] = Profile;
+
+        // The editors open through the app's navigation, so the screens run in a process started
+        // as the app starts.
+        var shown = ChildProcess.Run(typeof(MessagesScreensTests), nameof(BiographySaved), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("UpdateBiographyFragment / EditProfileFragment biography Knee and hip surgeon. / editor closed True", shown);
+        Assert.Contains(_requests, x => x.StartsWith("POST /2/api/users/updatebiography"));
+    }
+
+    /// <summary>
+    /// Update Profile opened as the account menu opens it, its biography's editor, a new text
+    /// saved, then Update Profile again.
+    /// </summary>
+    internal static async Task<string> BiographySaved()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().Push<EditProfileViewModel>();
+        T Top<T>() where T : Fragment => ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<T>().SingleOrDefault();
+        var profile = Top<EditProfileFragment>();
+        await WaitFor(() => Texts(profile.View).Contains("Knee surgeon."));
+        await Task.Delay(100);
+        Descendants(profile.View).OfType<Button>().Single(x => x.Text == "Edit Biography").PerformClick();
+        var editor = Top<UpdateBiographyFragment>();
+
+        Field(editor.View, "Biography").Text = "Knee and hip surgeon.";
+        Descendants(editor.View).OfType<Button>().Single(x => x.Text == "Save").PerformClick();
+        await WaitFor(() => editor.Activity.IsFinishing);
+        var closed = editor.Activity.IsFinishing;
+        // The editor's screen ends, as the device ends a finished activity, and Update Profile's
+        // comes back.
+        var instrumentation = Instrumentation.Current;
+        instrumentation.CallActivityOnPause(editor.Activity);
+        instrumentation.CallActivityOnStop(editor.Activity);
+        instrumentation.CallActivityOnDestroy(editor.Activity);
+        instrumentation.CallActivityOnRestart(profile.Activity);
+        instrumentation.CallActivityOnStart(profile.Activity);
+        instrumentation.CallActivityOnResume(profile.Activity);
+
+        return $"{editor.GetType().Name} / {Top<EditProfileFragment>()?.GetType().Name} biography {Texts(profile.View).SkipWhile(x => x != "Biography").Skip(1).FirstOrDefault()} / editor closed {closed}";
+    }
 }

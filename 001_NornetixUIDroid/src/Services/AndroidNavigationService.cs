@@ -54,8 +54,12 @@ namespace Nornetix.UI.Droid.Services
         {
             var intent = CreateIntent(item.Type);
 
-            // Parameters holding callbacks or live objects (IPassByReference) travel by reference.
-            if (item.Parameters is Core.Presentation.Cases.PostNewCase.IPassByReference)
+            // Parameters holding callbacks or live objects (IPassByReference) travel by reference,
+            // and so do a presented modal's: it edits the presenter's own objects, which stay alive
+            // beneath it.
+            if (item.Parameters is Core.Presentation.Cases.PostNewCase.IPassByReference
+                || item.Parameters != null && options?.Type == NavigationType.Present && typeof(IModalViewModel).IsAssignableFrom(item.Type)
+                && fragments.TryGetValue(item.Type, out var modal) && typeof(IWithParametersByReference).IsAssignableFrom(modal))
             {
                 intent.SetParametersByRef(item.Parameters);
             }

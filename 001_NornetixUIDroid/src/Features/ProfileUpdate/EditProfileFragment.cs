@@ -60,6 +60,17 @@ public class EditProfileFragment : BaseViewModelFragment2<EditProfileViewModel>,
         return scroll;
     }
 
+    /// <summary>
+    /// An editor changes the profile it was handed, this screen's own, while this screen is
+    /// stopped beneath it; the sections show the profile as it is again.
+    /// </summary>
+    public override void OnStart()
+    {
+        base.OnStart();
+        if (sections != null)
+            Show();
+    }
+
     private void Show()
     {
         var profile = ViewModel.Profile;

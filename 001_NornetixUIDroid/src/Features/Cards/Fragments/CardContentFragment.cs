@@ -100,7 +100,8 @@ public class CardContentFragment : BaseFragment
         Bindings.Clear();
 
         pager.Visibility = options.Position.TotalCount > 0 ? ViewStates.Visible : ViewStates.Gone;
-        pager.Text = $"{options.Position.Index} / {options.Position.TotalCount}";
+        // The page's index is zero-based; the position shown counts from one.
+        pager.Text = $"{options.Position.Index + 1} / {options.Position.TotalCount}";
         hints.Visibility = options.ShowHints ? ViewStates.Visible : ViewStates.Gone;
 
         Bindings.Add(this.SetBinding(() => card.Card).WhenSourceChanges(() =>

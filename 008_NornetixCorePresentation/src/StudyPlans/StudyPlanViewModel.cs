@@ -55,6 +55,7 @@ namespace Nornetix.Core.Presentation.StudyPlans
                 // explicitly.
                 OnPropertyChanged(nameof(Plan));
                 OnPropertyChanged(nameof(IsLoaded));
+                OnPropertyChanged(nameof(Title));
             });
             // The days screen receives the same pass group and custom flag so it loads the same
             // plan.

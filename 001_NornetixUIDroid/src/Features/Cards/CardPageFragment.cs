@@ -111,7 +111,8 @@ public class CardPageFragment : BaseFragment, IViewModelProvider<CardPageViewMod
 
     private void SetViewAsBusy()
     {
-        View.SetBusy(page.Flashcard.IsBusy);
+        // The binding is made in OnCreate and runs at once, before the page has its view.
+        View?.SetBusy(page.Flashcard.IsBusy);
     }
 
     private void OnCardsPagerInfoClick() 

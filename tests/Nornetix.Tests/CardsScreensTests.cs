@@ -1,0 +1,150 @@
+using Android.App;
+using Android.Content;
+using Android.Views;
+using Android.Widget;
+using AndroidX.Fragment.App;
+using Newtonsoft.Json.Linq;
+using Nornetix.Core.Data.Common;
+using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Cards;
+using Nornetix.Core.Presentation.StudyPlans;
+using Nornetix.Core.Serialization;
+using Nornetix.CrossCutting;
+using Nornetix.UI.Droid;
+using Nornetix.UI.Droid.Extensions;
+using Nornetix.UI.Droid.Features.Cards;
+using Nornetix.UI.Droid.Features.StudyPlans;
+using Xunit;
+using static Nornetix.Tests.PresentationFoundationTests;
+
+namespace Nornetix.Tests;
+
+/// <summary>
+/// 001's cards and study plan screens on the Android stand-in, hosted as ScreenJobsHost hosts
+/// them.
+/// </summary>
+[Collection("App")]
+public class CardsScreensTests : ScreenJobsHost
+{
+    public CardsScreensTests(AppHost host) : base(host)
+    {
+    }
+
+    [Fact]
+    public void CardDeck_AnsweringEachCardThenComplete_ShowsTheTakesResults()
+    {
+        // Deck 1 holds cards 101 and 102; starting it makes take 7.
+        _routes["POST /5/api/cardsets/1/start"] = "{\"Id\":\"7\",\"Title\":\"Take\"}";
+        _routes["GET /5/api/cardsets/1"] = "{\"Id\":1,\"Code\":\"KNEE1\",\"Title\":\"Knee basics\",\"CardsCount\":2,\"Cards\":[101,102]}";
+        _routes["GET /5/api/flashcards/101"] = "{\"Id\":101,\"Question\":\"Graft?\",\"ContentUrl\":\"http://127.0.0.1/cards/101\"}";
+        _routes["GET /5/api/flashcards/102"] = "{\"Id\":102,\"Question\":\"Brace?\",\"ContentUrl\":\"http://127.0.0.1/cards/102\"}";
+        _routes["GET /5/api/content/FlashCard/101/userattributes"] = "{}";
+        _routes["GET /5/api/content/FlashCard/102/userattributes"] = "{}";
+        _routes["GET /5/api/cardsettake/7"] = "{\"Id\":7,\"CardSet\":{\"Id\":\"1\",\"Title\":\"Knee basics\"},\"Records\":[" +
+            "{\"CardId\":101,\"Question\":\"Graft?\",\"Mastery\":60,\"Breadcrumb\":[{\"Title\":\"Knee\"}]}," +
+            "{\"CardId\":102,\"Question\":\"Brace?\",\"Mastery\":100,\"Breadcrumb\":[{\"Title\":\"Knee\"}]}]}";
+        _requests.Clear();
+
+        // The card's attributes and mastery services build the site's URLs from the app's host
+        // setting, so the screen runs in a process started with it.
+        var shown = ChildProcess.Run(typeof(CardsScreensTests), nameof(CardDeckTake), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("Knee basics: 1 / 2, 2 / 2, complete / page 2 / CardDeckTakeResultsFragment Knee basics: 1 Knee Graft? 60% | 2 Knee Brace? 100%", shown);
+        var saved = _requests.Where(x => x.StartsWith("POST /5/api/selfprogress/Card")).Select(x => JObject.Parse(x.Split(' ', 3)[2])).ToArray();
+        Assert.Equal(new[] { ("101", 60, 1), ("102", 100, 1) }, saved.Select(x => ((string)x["id"], (int)x["progress"], (int)x["FlashCardSetId"])));
+        Assert.Contains(_requests, x => x.StartsWith("POST /5/api/cardsettake/7/complete?"));
+        Assert.StartsWith("GET /5/api/cardsettake/7?", _requests.Last());
+    }
+
+    /// <summary>
+    /// The deck opened as the deck master opens it: its pages' positions, the page shown after a
+    /// response on each card, then the results screen the completion page's Complete opens.
+    /// </summary>
+    internal static async Task<string> CardDeckTake()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().Push<CardDeckViewModel>(CardDeckViewModel.Params.Deck(new ObjectLink("1", "Knee")));
+        var deck = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<CardDeckFragment>().Single();
+        await WaitFor(() => deck.ChildFragmentManager.Fragments.OfType<CompletePageFragment>().Any());
+        var cards = deck.ChildFragmentManager.Fragments.OfType<CardPageFragment>().ToList();
+        var complete = deck.ChildFragmentManager.Fragments.OfType<CompletePageFragment>().Single();
+        await WaitFor(() => cards.All(x => ((IViewModelProvider<Nornetix.Core.Presentation.Cards.Slider.CardPageViewModel>)x).GetModelInstance().Flashcard.Card != null));
+        var pages = cards.Select(x => x.View.FindViewById<TextView>(Resource.Id.pager).Text).Append(complete.Page.Completable ? "complete" : "none");
+
+        // A card is answered with its 60% and 100% responses.
+        cards[0].View.FindViewById<Button>(Resource.Id.mastery60).PerformClick();
+        cards[1].View.FindViewById<Button>(Resource.Id.mastery100).PerformClick();
+        var pager = Descendants(deck.View).OfType<AndroidX.ViewPager.Widget.ViewPager>().Single();
+        var after = pager.CurrentItem;
+
+        complete.View.FindViewById<Button>(Resource.Id.complete).PerformClick();
+        CardDeckTakeResultsFragment results = null;
+        await WaitFor(() => (results = (Instrumentation.Current.Activities.LastOrDefault() as FragmentActivity)?.SupportFragmentManager.Fragments.OfType<CardDeckTakeResultsFragment>().SingleOrDefault()) != null);
+        var list = Descendants(results.View).OfType<AndroidX.RecyclerView.Widget.RecyclerView>().Single();
+        await WaitFor(() => list.ChildCount == 2);
+        // A row's texts, less its Review button.
+        var rows = Enumerable.Range(0, list.ChildCount).Select(i => string.Join(" ", Texts(list.GetChildAt(i)).SkipLast(1)));
+
+        return $"{deck.ViewModel.Title}: {string.Join(", ", pages)} / page {after} / {results.GetType().Name} {results.ViewModel.Title}: {string.Join(" | ", rows)}";
+    }
+
+    [Fact]
+    public async Task EnterDeckCode_StartFindsTheDeckByItsCode_AndOpensIt()
+    {
+        _routes["GET /5/api/cardsets"] = "{\"Id\":\"1\",\"Title\":\"Knee basics\"}";
+        var activity = Open(typeof(UniversalFragmentHostActivity), typeof(EnterDeckCodeViewModel), null, typeof(EnterDeckCodeFragment));
+        var fragment = ((FragmentActivity)activity).SupportFragmentManager.Fragments.OfType<EnterDeckCodeFragment>().Single();
+        var code = fragment.View.FindViewById<EditText>(Resource.Id.deckCode);
+        var start = fragment.View.FindViewById<Button>(Resource.Id.start);
+        var enabledBefore = start.Enabled;
+
+        code.Text = "KNEE1";
+        start.PerformClick();
+        await WaitFor(() => _navigation.Calls.Count > 0);
+
+        Assert.False(enabledBefore);
+        Assert.Equal(new[] { "Put" }, _navigation.Calls);
+        Assert.Equal(new[] { "GET /5/api/cardsets?code=KNEE1" }, _requests);
+    }
+
+    [Fact]
+    public async Task StudyPlan_ShowsThePlansDays_AndATappedDayOpensIt()
+    {
+        var start = DateTime.Today.AddDays(-1);
+        _routes["GET /5/api/userstudyplans/4"] = "{\"Id\":\"4\",\"Title\":\"Knee plan\",\"StartDate\":\"" + start.ToString("yyyy-MM-dd") + "\"," +
+            "\"Plan\":{\"Days\":[{\"PrimarySpecialtyId\":\"9\"},{\"PrimarySpecialtyId\":\"9\"},{\"PrimarySpecialtyId\":\"3\"}]," +
+            "\"Specialties\":[{\"Id\":\"9\",\"Title\":\"Knee\"},{\"Id\":\"3\",\"Title\":\"Hip\"}]}}";
+        _routes["GET /5/api/userstudyplans/4/progress"] = "{\"DailyCompletion\":{\"1\":100,\"2\":40}}";
+        var activity = Open(typeof(UniversalFragmentHostActivity), typeof(StudyPlanViewModel),
+            StudyPlanViewModel.Parameters(new ObjectLink("4", null), DisplayMode.List, 0, true), typeof(StudyPlanFragment));
+        var fragment = ((FragmentActivity)activity).SupportFragmentManager.Fragments.OfType<StudyPlanFragment>().Single();
+        var days = fragment.View.FindViewById<LinearLayout>(Resource.Id.days);
+
+        await WaitFor(() => days.ChildCount == 3 && Texts(days).Contains("40%"));
+
+        var rows = Enumerable.Range(0, days.ChildCount).Select(i => Texts(days.GetChildAt(i))).ToList();
+        Assert.Equal("Knee plan", fragment.NavigationItem.Title);
+        Assert.Equal(new[] { "Day 1", start.ToShortDateString(), "Knee", "100%" }, rows[0]);
+        Assert.Equal(new[] { "Day 3", start.AddDays(2).ToShortDateString(), "Hip", "" }, rows[2]);
+        Assert.Equal("GET /5/api/userstudyplans/4?passGroupId=0&isCustomStudyPlan=True", _requests.First());
+
+        days.GetChildAt(1).PerformClick();
+
+        Assert.Equal(new[] { "Push" }, _navigation.Calls);
+    }
+
+    /// <summary>
+    /// Starts the activity as the app's navigation does: the intent names the view model and
+    /// carries its serialized parameters.
+    /// </summary>
+    private Activity Open(Type activityType, Type modelType, object parameters, Type fragmentType)
+    {
+        var intent = new Intent().SetModelType(modelType).SetFragmentType(fragmentType);
+        if (parameters != null)
+            intent.SetParameters(Serializer.Current.Serialize(parameters));
+        var activity = Instrumentation.Current.Launch(activityType, intent);
+        _activities.Add(activity);
+        return activity;
+    }
+}

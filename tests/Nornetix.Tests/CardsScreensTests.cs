@@ -51,7 +51,7 @@ public class CardsScreensTests : ScreenJobsHost
             new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
 
         Assert.Equal("Knee basics: 1 / 2, 2 / 2, complete / page 2 / CardDeckTakeResultsFragment Knee basics: 1 Knee Graft? 60% | 2 Knee Brace? 100%", shown);
-        var saved = _requests.Where(x => x.StartsWith("POST /5/api/selfprogress/Card")).Select(x => JObject.Parse(x.Split(' ', 3)[2])).ToArray();
+        var saved = _requests.Where(x => x.StartsWith("POST /5/api/selfprogress/Card")).Select(x => JObject.Parse(x.Split(" ", 3)[2])).OrderBy(x => (string)x["id"]).ToArray();
         Assert.Equal(new[] { ("101", 60, 1), ("102", 100, 1) }, saved.Select(x => ((string)x["id"], (int)x["progress"], (int)x["FlashCardSetId"])));
         Assert.Contains(_requests, x => x.StartsWith("POST /5/api/cardsettake/7/complete?"));
         Assert.StartsWith("GET /5/api/cardsettake/7?", _requests.Last());
@@ -66,7 +66,8 @@ public class CardsScreensTests : ScreenJobsHost
         await SignInToSite();
         ObjectFactory.Instance.Get<INavigationService>().Push<CardDeckViewModel>(CardDeckViewModel.Params.Deck(new ObjectLink("1", "Knee")));
         var deck = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<CardDeckFragment>().Single();
-        await WaitFor(() => deck.ChildFragmentManager.Fragments.OfType<CompletePageFragment>().Any());
+        // The load ends on the pool: the pages are read once it is over, the pages it made there.
+        await WaitFor(() => deck.ViewModel.Slides != null && deck.ViewModel.Load.State != Nornetix.Core.Presentation.Common.AsyncOperationState.Running);
         var cards = deck.ChildFragmentManager.Fragments.OfType<CardPageFragment>().ToList();
         var complete = deck.ChildFragmentManager.Fragments.OfType<CompletePageFragment>().Single();
         await WaitFor(() => cards.All(x => ((IViewModelProvider<Nornetix.Core.Presentation.Cards.Slider.CardPageViewModel>)x).GetModelInstance().Flashcard.Card != null));
@@ -80,7 +81,9 @@ public class CardsScreensTests : ScreenJobsHost
 
         complete.View.FindViewById<Button>(Resource.Id.complete).PerformClick();
         CardDeckTakeResultsFragment results = null;
-        await WaitFor(() => (results = (Instrumentation.Current.Activities.LastOrDefault() as FragmentActivity)?.SupportFragmentManager.Fragments.OfType<CardDeckTakeResultsFragment>().SingleOrDefault()) != null);
+        // The results open on the pool, where the completion's answer comes.
+        await WaitFor(() => (results = (Instrumentation.Current.Activities.LastOrDefault() as FragmentActivity)?.SupportFragmentManager.Fragments.OfType<CardDeckTakeResultsFragment>().SingleOrDefault())?.View is { } view
+            && Descendants(view).OfType<AndroidX.RecyclerView.Widget.RecyclerView>().Any());
         var list = Descendants(results.View).OfType<AndroidX.RecyclerView.Widget.RecyclerView>().Single();
         await WaitFor(() => list.ChildCount == 2);
         // A row's texts, less its Review button.
@@ -121,7 +124,8 @@ public class CardsScreensTests : ScreenJobsHost
         var fragment = ((FragmentActivity)activity).SupportFragmentManager.Fragments.OfType<StudyPlanFragment>().Single();
         var days = fragment.View.FindViewById<LinearLayout>(Resource.Id.days);
 
-        await WaitFor(() => days.ChildCount == 3 && Texts(days).Contains("40%"));
+        await WaitFor(() => fragment.ViewModel.IsLoaded && fragment.ViewModel.Load.State != Nornetix.Core.Presentation.Common.AsyncOperationState.Running
+            && days.ChildCount == 3 && Texts(days).Contains("40%"));
 
         var rows = Enumerable.Range(0, days.ChildCount).Select(i => Texts(days.GetChildAt(i))).ToList();
         Assert.Equal("Knee plan", fragment.NavigationItem.Title);

@@ -125,7 +125,7 @@ public class CardsScreensTests : ScreenJobsHost
         var days = fragment.View.FindViewById<LinearLayout>(Resource.Id.days);
 
         await WaitFor(() => fragment.ViewModel.IsLoaded && fragment.ViewModel.Load.State != Nornetix.Core.Presentation.Common.AsyncOperationState.Running
-            && days.ChildCount == 3 && Texts(days).Contains("40%"));
+            && days.ChildCount == 3 && Texts(days).Contains("100%") && Texts(days).Contains("40%"));
 
         var rows = Enumerable.Range(0, days.ChildCount).Select(i => Texts(days.GetChildAt(i))).ToList();
         Assert.Equal("Knee plan", fragment.NavigationItem.Title);

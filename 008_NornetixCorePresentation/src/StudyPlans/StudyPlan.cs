@@ -99,7 +99,9 @@ namespace Nornetix.Core.Presentation.StudyPlans
                 });
             var updated = updates.Where(u => u.Day == number).Select(u => u.Progress);
 
-            return cached.Merge(updated)
+            // The updates are listened to before the cache is read, so an update arriving in between
+            // is not lost.
+            return updated.Merge(cached)
                     .Replay(1)
                     .RefCount();
         }

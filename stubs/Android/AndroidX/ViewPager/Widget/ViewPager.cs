@@ -1,5 +1,6 @@
 // Stand-in of Android for this project: androidx.viewpager.widget.ViewPager, pages from a
-// PagerAdapter, one shown at a time; setting the current item tells the page listeners.
+// PagerAdapter, one shown at a time (the others gone); setting the current item tells the page
+// listeners.
 using Android.Content;
 using Android.Runtime;
 using Android.Util;
@@ -72,6 +73,7 @@ namespace AndroidX.ViewPager.Widget
                 return;
             currentItem = item;
             adapter.SetPrimaryItem(this, item, items.TryGetValue(item, out var obj) ? obj : null);
+            ShowCurrent();
             foreach (var listener in listeners.ToList())
                 listener.OnPageSelected(item);
             PageSelected?.Invoke(this, new PageSelectedEventArgs(item));
@@ -99,6 +101,15 @@ namespace AndroidX.ViewPager.Widget
             if (adapter.Count > 0)
                 adapter.SetPrimaryItem(this, currentItem, items[currentItem]);
             adapter.FinishUpdate(this);
+            ShowCurrent();
+        }
+
+        // Only the current page shows, as on a phone.
+        void ShowCurrent()
+        {
+            items.TryGetValue(currentItem, out var current);
+            for (var i = 0; i < ChildCount; i++)
+                GetChildAt(i).Visibility = current != null && adapter.IsViewFromObject(GetChildAt(i), current) ? ViewStates.Visible : ViewStates.Gone;
         }
 
         void Clear()

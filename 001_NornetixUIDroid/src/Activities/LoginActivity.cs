@@ -11,7 +11,7 @@ namespace Nornetix.UI.Droid.Activities
 {
     /// <summary>
     /// The sign-in screen: signs the user in through the session and then opens the start page
-    /// as the launch does.
+    /// as the launch does; Create Account opens the registration.
     /// </summary>
     [Activity(Label = "Sign in")]
     public class LoginActivity : BaseActivity
@@ -39,6 +39,9 @@ namespace Nornetix.UI.Droid.Activities
                 var next = await NavigationServiceExtensions.ResolveStartupPageNavigation();
                 next(ObjectFactory.Instance.Get<INavigationService>());
             };
+
+            FindViewById<Button>(Resource.Id.login_register).Click += (s, e) =>
+                ObjectFactory.Instance.Get<INavigationService>().ShowRegistration();
         }
     }
 }

@@ -143,4 +143,62 @@ public class StartPathScreensTests : ScreenJobsHost
 
         return $"{user} / Notifications {items.Contains("Notifications")} / open {open} / {logout.Text} / {Instrumentation.Current.Activities.Last().GetType().Name} signed in {App.Session.IsAuthenticated}";
     }
+
+    [Fact]
+    public void Notifications_ShowTheUsersNotifications_AndTappingOneMarksItRead()
+    {
+        _routes["GET /5/api/notificationsystem/activenotifications"] = "{\"Total\":1,\"Items\":[{\"NotificationGuid\":\"3f1c2a10-0000-4000-8000-000000000001\"," +
+            "\"NotificationHeader\":\"New case vote\",\"NotificationTextMessage\":\"Cy Do voted on your case C-1.\",\"CreatedAt\":\"2026-12-10T08:00:00Z\",\"NotificationState\":1}]}";
+        _requests.Clear();
+
+        // The notifications' service builds the site's URLs from the app's host setting, so the
+        // screen runs in a process started with it.
+        var shown = ChildProcess.Run(typeof(StartPathScreensTests), nameof(NotificationsMarkRead), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("New case vote, Cy Do voted on your case C-1. / mark as read Visible / Gone", shown);
+        Assert.Equal("1", Query(_requests.First(x => x.StartsWith("GET /5/api/notificationsystem/activenotifications")), "notificationType", "take").Item1);
+        var change = _requests.Single(x => x.StartsWith("PUT /5/api/notificationsystem/notificationchangesdata")).Split(' ', 3);
+        var sent = Newtonsoft.Json.Linq.JArray.Parse(change[2]).Single();
+        Assert.Equal(("3f1c2a10-0000-4000-8000-000000000001", 3), ((string)sent["NotificationGuid"], (int)sent["NotificationState"]));
+    }
+
+    /// <summary>
+    /// The notifications opened as the account menu opens them, the row's texts, then the row
+    /// tapped.
+    /// </summary>
+    internal static async Task<string> NotificationsMarkRead()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowNotifications();
+        var fragment = Shown<Nornetix.UI.Droid.Features.Notifications.NotificationsFragment>();
+        await WaitFor(() => Texts(fragment.View).Contains("New case vote"));
+        var markAsRead = Descendants(fragment.View).Single(x => x.Id == Resource.Id.markAsReadAction);
+        var before = markAsRead.Visibility;
+        var texts = Texts(fragment.View).Where(x => x is "New case vote" or "Cy Do voted on your case C-1.");
+
+        Descendants(fragment.View).Single(x => x.Id == Resource.Id.content).PerformClick();
+        await WaitFor(() => Descendants(fragment.View).Single(x => x.Id == Resource.Id.markAsReadAction).Visibility == ViewStates.Gone);
+
+        return $"{string.Join(", ", texts)} / mark as read {before} / {Descendants(fragment.View).Single(x => x.Id == Resource.Id.markAsReadAction).Visibility}";
+    }
+
+    [Fact]
+    public async Task Registration_ABadEmail_ShowsItsErrorOnTheField_AndSendsNothing()
+    {
+        var fragment = new CreateAccountFragment();
+        Host(fragment);
+        await WaitFor(() => Descendants(fragment.View).OfType<EditText>().Any());
+        var email = Descendants(fragment.View).OfType<EditText>().Single(x => x.Hint == "Email");
+        _requests.Clear();
+
+        email.Text = "not-an-email";
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Create Account").PerformClick();
+
+        var row = (ViewGroup)email.Parent;
+        var error = (TextView)row.GetChildAt(1);
+        Assert.Equal((ViewStates.Visible, "'Email' is not a valid email address."), (error.Visibility, error.Text));
+        Assert.Equal("not-an-email", fragment.ViewModel.Email);
+        Assert.DoesNotContain(_host.Seen, x => x.Contains("/2/api/account"));
+    }
 }

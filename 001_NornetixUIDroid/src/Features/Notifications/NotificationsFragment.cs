@@ -1,9 +1,12 @@
 using Android.OS;
 using Android.Views;
+using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using AndroidX.SwipeRefreshLayout.Widget;
 using Nornetix.Core.Data.Notifications;
+using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Notifications;
+using Nornetix.CrossCutting;
 using Nornetix.UI.Droid.BindingHelpers;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments.Base;
@@ -14,7 +17,7 @@ namespace Nornetix.UI.Droid.Features.Notifications
     /// <summary>
     /// The user's notifications, paged as the list scrolls and refreshed by a pull; a row
     /// (item_notification, PassNotificationViewHolder) is marked read when tapped, and its swipe
-    /// actions mark it read or delete it.
+    /// actions mark it read or delete it. Settings opens the notifications' settings.
     /// </summary>
     [NavigatableFragment(typeof(NotificationsViewModel))]
     public class NotificationsFragment : BaseViewModelFragment2<NotificationsViewModel>, INavigationItemHost
@@ -36,7 +39,13 @@ namespace Nornetix.UI.Droid.Features.Notifications
             recyclerView.SetAdapter(adapter);
 
             refreshLayout = recyclerView.MakeRefreshable();
-            return refreshLayout.MakeRelative();
+
+            var root = new LinearLayout(container.Context) { Orientation = Orientation.Vertical };
+            var settings = new Button(container.Context) { Text = GetString(Resource.String.notifications_settings) };
+            settings.Click += (_, _) => ObjectFactory.Instance.Get<INavigationService>().ShowNotificationsSettings();
+            root.AddView(settings);
+            root.AddView(refreshLayout, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, 0, 1));
+            return root.MakeRelative();
         }
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)

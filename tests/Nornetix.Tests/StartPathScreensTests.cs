@@ -193,7 +193,8 @@ public class StartPathScreensTests : ScreenJobsHost
     {
         var fragment = new CreateAccountFragment();
         Host(fragment);
-        await WaitFor(() => Descendants(fragment.View).OfType<EditText>().Any());
+        // The form is made once its options are loaded, on the pool.
+        await WaitFor(() => Descendants(fragment.View).OfType<Button>().Any(x => x.Text == "Cancel"));
         var email = Descendants(fragment.View).OfType<EditText>().Single(x => x.Hint == "Email");
         _requests.Clear();
 

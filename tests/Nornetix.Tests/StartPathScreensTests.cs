@@ -9,6 +9,7 @@ using Nornetix.Core.BusinessLogic.Account;
 using Nornetix.Core.Presentation;
 using Nornetix.CrossCutting;
 using Nornetix.UI.Droid.Activities;
+using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid;
 using Nornetix.UI.Droid.Features.Account;
 using Nornetix.UI.Droid.Features.Home;
@@ -206,5 +207,53 @@ public class StartPathScreensTests : ScreenJobsHost
         Assert.Equal((ViewStates.Visible, "'Email' is not a valid email address."), (error.Visibility, error.Text));
         Assert.Equal("not-an-email", fragment.ViewModel.Email);
         Assert.DoesNotContain(_host.Seen, x => x.Contains("/2/api/account"));
+    }
+
+    [Fact]
+    public void SmartLearningDashboard_TheLandingOfAMemberWithSmartLearning_ShowsTheModesPanels()
+    {
+        _routes["GET /5/api/userdashboard"] = "{\"Cards\":{\"ScheduledActivitiesCount\":8,\"CompletedActivitiesCount\":3},\"Questions\":{\"ScheduledActivitiesCount\":5,\"CompletedActivitiesCount\":1}}";
+        var respond = _host.Respond;
+        _host.Respond = (request, body) => request.Url.AbsolutePath == "/5/api/membership"
+            ? (200, "{\"Permissions\":[],\"Properties\":{\"SmartLearning\":{\"Allowed\":true,\"Enabled\":true}}}")
+            : respond(request, body);
+
+        var shown = ChildProcess.Run(typeof(StartPathScreensTests), nameof(SmartLearningLanding), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("Combined: Learn & Reinforce (8) | 3 of 8 done, 5 due | View | Take | Learn & Reinforce (5) | 1 of 5 done, 4 due | View | Take", shown);
+        Assert.Contains(_requests, x => x.StartsWith("GET /5/api/userdashboard"));
+    }
+
+    /// <summary>
+    /// The landing page a member with smart learning gets, once its dashboard is loaded: the mode
+    /// chosen and its panels.
+    /// </summary>
+    internal static async Task<string> SmartLearningLanding()
+    {
+        await SignInToSite();
+        (await NavigationServiceExtensions.ResolveLandingPageNavigation())(ObjectFactory.Instance.Get<INavigationService>());
+        var dashboard = Shown<Nornetix.UI.Droid.Features.SmartLearning.UserDashboardFragment>();
+        await WaitFor(() => dashboard.ViewModel.IsLoaded && Texts(dashboard.View).Contains("Take"));
+
+        var modes = Descendants(dashboard.View).OfType<RadioButton>().ToList();
+        var panels = Texts(dashboard.View).SkipWhile(x => x != modes.Last().Text).Skip(1);
+        return $"{modes.Single(x => x.Checked).Text}: {string.Join(" | ", panels)}";
+    }
+
+    [Fact]
+    public async Task FeatureNotAvailable_ShowsItsMessage_AndOkClosesItsScreen()
+    {
+        var intent = new Intent().SetModelType(typeof(Nornetix.Core.Presentation.Topics.FeatureNotAvailableModel))
+            .SetFragmentType(typeof(Nornetix.UI.Droid.Fragments.Topics.FeatureNotAvailableFragment));
+        var activity = (FragmentActivity)Instrumentation.Current.Launch(typeof(UniversalFragmentHostActivity), intent);
+        _activities.Add(activity);
+        var notice = activity.SupportFragmentManager.Fragments.Single();
+
+        Assert.Contains("This feature available in online version only.", Texts(notice.View).Single(x => x?.StartsWith("You are in offline mode.") == true));
+        Descendants(notice.View).OfType<Button>().Single(x => x.Text == "Ok").PerformClick();
+        await WaitFor(() => activity.IsFinishing);
+
+        Assert.True(activity.IsFinishing);
     }
 }

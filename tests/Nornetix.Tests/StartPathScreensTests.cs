@@ -9,6 +9,7 @@ using Nornetix.Core.BusinessLogic.Account;
 using Nornetix.Core.Presentation;
 using Nornetix.CrossCutting;
 using Nornetix.UI.Droid.Activities;
+using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid;
 using Nornetix.UI.Droid.Features.Account;
 using Nornetix.UI.Droid.Features.Home;
@@ -147,5 +148,112 @@ public class StartPathScreensTests : ScreenJobsHost
         await WaitFor(() => Instrumentation.Current.Activities.Last() is LoginActivity);
 
         return $"{user} / Notifications {items.Contains("Notifications")} / open {open} / {logout.Text} / {Instrumentation.Current.Activities.Last().GetType().Name} signed in {App.Session.IsAuthenticated}";
+    }
+
+    [Fact]
+    public void Notifications_ShowTheUsersNotifications_AndTappingOneMarksItRead()
+    {
+        _routes["GET /5/api/notificationsystem/activenotifications"] = "{\"Total\":1,\"Items\":[{\"NotificationGuid\":\"3f1c2a10-0000-4000-8000-000000000001\"," +
+            "\"NotificationHeader\":\"New case vote\",\"NotificationTextMessage\":\"Cy Do voted on your case C-1.\",\"CreatedAt\":\"2026-12-10T08:00:00Z\",\"NotificationState\":1}]}";
+        _requests.Clear();
+
+        // The notifications' service builds the site's URLs from the app's host setting, so the
+        // screen runs in a process started with it.
+        var shown = ChildProcess.Run(typeof(StartPathScreensTests), nameof(NotificationsMarkRead), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("New case vote, Cy Do voted on your case C-1. / mark as read Visible / Gone", shown);
+        Assert.Equal("1", Query(_requests.First(x => x.StartsWith("GET /5/api/notificationsystem/activenotifications")), "notificationType", "take").Item1);
+        var change = _requests.Single(x => x.StartsWith("PUT /5/api/notificationsystem/notificationchangesdata")).Split(' ', 3);
+        var sent = Newtonsoft.Json.Linq.JArray.Parse(change[2]).Single();
+        Assert.Equal(("3f1c2a10-0000-4000-8000-000000000001", 3), ((string)sent["NotificationGuid"], (int)sent["NotificationState"]));
+    }
+
+    /// <summary>
+    /// The notifications opened as the account menu opens them, the row's texts, then the row
+    /// tapped.
+    /// </summary>
+    internal static async Task<string> NotificationsMarkRead()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowNotifications();
+        var fragment = Shown<Nornetix.UI.Droid.Features.Notifications.NotificationsFragment>();
+        await WaitFor(() => Texts(fragment.View).Contains("New case vote"));
+        var markAsRead = Descendants(fragment.View).Single(x => x.Id == Resource.Id.markAsReadAction);
+        var before = markAsRead.Visibility;
+        var texts = Texts(fragment.View).Where(x => x is "New case vote" or "Cy Do voted on your case C-1.");
+
+        Descendants(fragment.View).Single(x => x.Id == Resource.Id.content).PerformClick();
+        await WaitFor(() => Descendants(fragment.View).Single(x => x.Id == Resource.Id.markAsReadAction).Visibility == ViewStates.Gone);
+
+        return $"{string.Join(", ", texts)} / mark as read {before} / {Descendants(fragment.View).Single(x => x.Id == Resource.Id.markAsReadAction).Visibility}";
+    }
+
+    [Fact]
+    public async Task Registration_ABadEmail_ShowsItsErrorOnTheField_AndSendsNothing()
+    {
+        var fragment = new CreateAccountFragment();
+        Host(fragment);
+        // The form is made once its options are loaded, on the pool.
+        await WaitFor(() => Descendants(fragment.View).OfType<Button>().Any(x => x.Text == "Cancel"));
+        var email = Descendants(fragment.View).OfType<EditText>().Single(x => x.Hint == "Email");
+        _requests.Clear();
+
+        email.Text = "not-an-email";
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Create Account").PerformClick();
+
+        var row = (ViewGroup)email.Parent;
+        var error = (TextView)row.GetChildAt(1);
+        Assert.Equal((ViewStates.Visible, "'Email' is not a valid email address."), (error.Visibility, error.Text));
+        Assert.Equal("not-an-email", fragment.ViewModel.Email);
+        Assert.DoesNotContain(_host.Seen, x => x.Contains("/2/api/account"));
+    }
+
+    [Fact]
+    public void SmartLearningDashboard_TheLandingOfAMemberWithSmartLearning_ShowsTheModesPanels()
+    {
+        _routes["GET /5/api/userdashboard"] = "{\"Cards\":{\"ScheduledActivitiesCount\":8,\"CompletedActivitiesCount\":3},\"Questions\":{\"ScheduledActivitiesCount\":5,\"CompletedActivitiesCount\":1}}";
+        var respond = _host.Respond;
+        _host.Respond = (request, body) => request.Url.AbsolutePath == "/5/api/membership"
+            ? (200, "{\"Permissions\":[],\"Properties\":{\"SmartLearning\":{\"Allowed\":true,\"Enabled\":true}}}")
+            : respond(request, body);
+
+        var shown = ChildProcess.Run(typeof(StartPathScreensTests), nameof(SmartLearningLanding), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("Combined: Learn & Reinforce (8) | 3 of 8 done, 5 due | View | Take | Learn & Reinforce (5) | 1 of 5 done, 4 due | View | Take", shown);
+        Assert.Contains(_requests, x => x.StartsWith("GET /5/api/userdashboard"));
+    }
+
+    /// <summary>
+    /// The landing page a member with smart learning gets, once its dashboard is loaded: the mode
+    /// chosen and its panels.
+    /// </summary>
+    internal static async Task<string> SmartLearningLanding()
+    {
+        await SignInToSite();
+        (await NavigationServiceExtensions.ResolveLandingPageNavigation())(ObjectFactory.Instance.Get<INavigationService>());
+        var dashboard = Shown<Nornetix.UI.Droid.Features.SmartLearning.UserDashboardFragment>();
+        await WaitFor(() => dashboard.ViewModel.IsLoaded && Texts(dashboard.View).Contains("Take"));
+
+        var modes = Descendants(dashboard.View).OfType<RadioButton>().ToList();
+        var panels = Texts(dashboard.View).SkipWhile(x => x != modes.Last().Text).Skip(1);
+        return $"{modes.Single(x => x.Checked).Text}: {string.Join(" | ", panels)}";
+    }
+
+    [Fact]
+    public async Task FeatureNotAvailable_ShowsItsMessage_AndOkClosesItsScreen()
+    {
+        var intent = new Intent().SetModelType(typeof(Nornetix.Core.Presentation.Topics.FeatureNotAvailableModel))
+            .SetFragmentType(typeof(Nornetix.UI.Droid.Fragments.Topics.FeatureNotAvailableFragment));
+        var activity = (FragmentActivity)Instrumentation.Current.Launch(typeof(UniversalFragmentHostActivity), intent);
+        _activities.Add(activity);
+        var notice = activity.SupportFragmentManager.Fragments.Single();
+
+        Assert.Contains("This feature available in online version only.", Texts(notice.View).Single(x => x?.StartsWith("You are in offline mode.") == true));
+        Descendants(notice.View).OfType<Button>().Single(x => x.Text == "Ok").PerformClick();
+        await WaitFor(() => activity.IsFinishing);
+
+        Assert.True(activity.IsFinishing);
     }
 }

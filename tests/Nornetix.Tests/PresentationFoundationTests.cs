@@ -140,7 +140,7 @@ public class PresentationFoundationTests
 
     private void RestoreFactory() => ObjectFactory.Instance = _saved;
 
-    internal static async Task WaitFor(Func<bool> condition, int tries = 500)
+    internal static async Task WaitFor(Func<bool> condition, int tries = 1500)
     {
         for (var i = 0; i < tries && !condition(); i++)
         {

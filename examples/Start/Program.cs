@@ -19,6 +19,7 @@ var mainThread = new MainThread();
 SynchronizationContext.SetSynchronizationContext(mainThread);
 var started = new HashSet<Activity>();
 var toasts = 0;
+Spinner dropDown = null;
 
 Run(() =>
 {
@@ -57,22 +58,17 @@ void Act(string action)
 // clicks: its own click handler, else the list's item click for a list's row.
 void Tap(string text)
 {
-    var view = Find(text, v => true);
-    for (; view != null; view = view.Parent as View)
+    if (dropDown != null)
     {
-        if (view.Enabled && (view.HasOnClickListeners || view.Clickable))
-        {
-            view.PerformClick();
-            return;
-        }
-
-        if (view.Parent is AdapterView list)
-        {
-            var position = list.IndexOfChild(view);
-            list.PerformItemClick(view, position, list.RawAdapter?.GetItemId(position) ?? position);
-            return;
-        }
+        var choice = Choices(dropDown).ToList().FindIndex(x => Same(text, x));
+        if (choice >= 0)
+            dropDown.SetSelection(choice);
+        dropDown = null;
+        return;
     }
+
+    if (Matches(text, v => true).Any(Touch))
+        return;
 
     foreach (var toolbar in Roots().SelectMany(Shown).OfType<AndroidX.AppCompat.Widget.Toolbar>())
     {
@@ -90,6 +86,34 @@ void Tap(string text)
     }
 
     Console.WriteLine($"  (nothing shown is \"{text}\")");
+}
+
+// From the touched view up to the first that takes the touch; false when none does.
+bool Touch(View view)
+{
+    for (; view != null; view = view.Parent as View)
+    {
+        if (view is Spinner spinner && spinner.Enabled)
+        {
+            dropDown = spinner;
+            return true;
+        }
+
+        if (view.Enabled && (view.HasOnClickListeners || view.Clickable))
+        {
+            view.PerformClick();
+            return true;
+        }
+
+        if (view.Parent is AdapterView list)
+        {
+            var position = list.IndexOfChild(view);
+            list.PerformItemClick(view, position, list.RawAdapter?.GetItemId(position) ?? position);
+            return true;
+        }
+    }
+
+    return false;
 }
 
 void Type(string label, string text)
@@ -112,6 +136,12 @@ void Type(string label, string text)
 // The back key goes to the window on top: a dialog or pop-up, else an open drawer, else the screen.
 void Back()
 {
+    if (dropDown != null)
+    {
+        dropDown = null;
+        return;
+    }
+
     switch (WindowManagerGlobal.Instance.Windows.LastOrDefault())
     {
         case Dialog dialog:
@@ -187,6 +217,8 @@ string Show(bool peek = false)
         Print(root, text);
     }
 
+    if (dropDown != null)
+        text.AppendLine("Drop-down:").AppendJoin("", Choices(dropDown).Select(x => $"  - {x}\n"));
     foreach (var (layout, drawer) in Drawers().Where(x => x.Layout.IsDrawerOpen(x.Drawer)))
     {
         text.AppendLine("Drawer:");
@@ -213,7 +245,7 @@ void Print(View root, System.Text.StringBuilder text, string indent = "  ")
 {
     foreach (var view in Children(root))
     {
-        if (view is AdapterView or RecyclerView)
+        if (view is AdapterView and not Spinner or RecyclerView)
         {
             foreach (var row in Children(view))
                 if (string.Join(" | ", Shown(row).Select(Describe).Where(x => x != null)) is { Length: > 0 } line)
@@ -233,6 +265,7 @@ string Describe(View view)
     return view switch
     {
         EditText edit => $"[{edit.Hint ?? Name(edit)}: {edit.Text}]{state}",
+        Spinner spinner => $"[{spinner.ContentDescription ?? Name(spinner)}: {Choices(spinner).ElementAtOrDefault(spinner.SelectedItemPosition)} v]{state}",
         CompoundButton check => $"[{(check.Checked ? "x" : " ")}] {check.Text}{state}",
         Button button => $"[{button.Text}]{state}",
         TextView label when !string.IsNullOrWhiteSpace(label.Text) => label.Text.Trim() + state,
@@ -253,11 +286,15 @@ IEnumerable<View> Roots()
         yield return content;
 }
 
-// The name as written first, then in any case, then a text holding it.
-View Find(string text, Func<View, bool> kind) =>
-    Roots().Select(root => Shown(root).FirstOrDefault(v => kind(v) && Names(v).Any(x => x?.Trim() == text))).FirstOrDefault(x => x != null)
-    ?? Roots().Select(root => Shown(root).FirstOrDefault(v => kind(v) && Names(v).Any(x => Same(text, x)))).FirstOrDefault(x => x != null)
-    ?? Roots().Select(root => Shown(root).FirstOrDefault(v => kind(v) && v is TextView t && t.Text?.Contains(text, StringComparison.OrdinalIgnoreCase) == true)).FirstOrDefault(x => x != null);
+// In each window from the top: the name as written first, then in any case, then a text holding it.
+View Find(string text, Func<View, bool> kind) => Matches(text, kind).FirstOrDefault();
+
+IEnumerable<View> Matches(string text, Func<View, bool> kind) =>
+    Roots().Select(root => Shown(root).Where(kind).ToList()).SelectMany(shown =>
+        shown.Where(v => Names(v).Any(x => x?.Trim() == text))
+            .Concat(shown.Where(v => Names(v).Any(x => Same(text, x))))
+            .Concat(shown.Where(v => v is TextView t && t.Text?.Contains(text, StringComparison.OrdinalIgnoreCase) == true)))
+        .Distinct();
 
 IEnumerable<string> Names(View view)
 {
@@ -267,9 +304,16 @@ IEnumerable<string> Names(View view)
         yield return text.Hint;
     }
 
+    if (view is Spinner spinner)
+        yield return Choices(spinner).ElementAtOrDefault(spinner.SelectedItemPosition);
     yield return view.ContentDescription;
     yield return Name(view);
 }
+
+// A drop-down's items, as its adapter shows them.
+IEnumerable<string> Choices(Spinner spinner) =>
+    Enumerable.Range(0, spinner.Adapter?.Count ?? 0)
+        .Select(i => string.Join(" ", Shown(spinner.Adapter.GetDropDownView(i, null, spinner)).OfType<TextView>().Select(x => x.Text?.Trim()).Where(x => !string.IsNullOrEmpty(x))));
 
 // The shown views below a root, in order; drawers show on their own, when open.
 IEnumerable<View> Shown(View root) =>

@@ -208,7 +208,10 @@ string Show(bool peek = false)
     var top = Top();
     if (top == null)
         return "Screen: none (the app has closed)\n";
-    var fragments = top is FragmentActivity host ? host.SupportFragmentManager.Fragments.Where(x => x.IsVisible).Select(x => x.GetType().Name) : Enumerable.Empty<string>();
+    // The screen's own fragments; a drawer's show with the drawer.
+    var fragments = top is FragmentActivity host
+        ? host.SupportFragmentManager.Fragments.Where(x => x.IsVisible && !Drawers().Any(d => AllViews(d.Drawer).Contains(x.View))).Select(x => x.GetType().Name)
+        : Enumerable.Empty<string>();
     text.AppendLine($"Screen: {string.Join(" > ", fragments.Prepend(top.GetType().Name))}{(string.IsNullOrEmpty(top.Title) ? "" : $" ({top.Title})")}");
     foreach (var window in WindowManagerGlobal.Instance.Windows)
     {

@@ -1,0 +1,107 @@
+using Android.App;
+using Android.Views;
+using Android.Widget;
+using AndroidX.Fragment.App;
+using AndroidX.RecyclerView.Widget;
+using Newtonsoft.Json.Linq;
+using Nornetix.Core.Presentation;
+using Nornetix.CrossCutting;
+using Nornetix.UI.Droid;
+using Xunit;
+using static Nornetix.Tests.PresentationFoundationTests;
+
+namespace Nornetix.Tests;
+
+/// <summary>
+/// 001's screens of the question bank, topics' extras, notes and offline content, hosted as
+/// ScreenJobsHost hosts them; where a service builds the site's URLs from the app's host setting,
+/// the screens run in a process started with it, opened through the app's own navigation.
+/// </summary>
+[Collection("App")]
+public class QBankScreensTests : ScreenJobsHost
+{
+    public QBankScreensTests(AppHost host) : base(host)
+    {
+    }
+
+    private string RunChild(string scenario) =>
+        ChildProcess.Run(typeof(QBankScreensTests), scenario, network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+    [Fact]
+    public void PersonalTest_FromTheQBankHome_FilteredNamedAndCreated_StartsAndOpensItsRun()
+    {
+        _routes["GET /5/api/questions/lookup/options"] = "{\"Filters\":[{\"Name\":\"Specialties\",\"DisplayName\":\"Specialties\",\"Type\":1," +
+            "\"Selection\":{\"Type\":2,\"All\":{\"Title\":\"All specialties\",\"Type\":2},\"Options\":[{\"Name\":\"9\",\"Title\":\"Orthopaedics\",\"Accessible\":true},{\"Name\":\"12\",\"Title\":\"Sports Medicine\",\"Accessible\":true}]}}]}";
+        _routes["POST /5/api/questions/lookup/counting"] = "{\"MatchAllCount\":12}";
+        _routes["POST /5/api/testdefinitions/personal"] = "{\"TestCode\":\"P-7\"}";
+        _routes["POST /5/api/tests/P-7/start"] = "{\"TestCode\":\"P-7\",\"TestName\":\"Knee\",\"Questions\":[],\"Answers\":[]}";
+        _requests.Clear();
+
+        var shown = RunChild(nameof(PersonalTest));
+
+        Assert.Equal("All specialties Orthopaedics Sports Medicine / 12 Questions / UniversalFragmentHostActivity > TestRunFragment > TestRunViewModel", shown);
+        var counted = JObject.Parse(_requests.Last(x => x.StartsWith("POST /5/api/questions/lookup/counting")).Split(' ', 3)[2]);
+        Assert.Equal(new[] { "9" }, counted["Filters"]["Specialties"].Select(x => (string)x));
+        var created = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/testdefinitions/personal")).Split(' ', 3)[2]);
+        Assert.Equal(("Knee", 5, (int)Nornetix.Core.Data.QBank.TestExecutionMode.Testing, "9"),
+            ((string)created["TestName"], (int)created["QuestionsBundle"]["Size"], (int)created["ExecutionMode"], (string)created["QuestionsBundle"]["QuestionsLookup"]["Filters"]["Specialties"][0]));
+        Assert.Contains(_requests, x => x.StartsWith("POST /5/api/tests/P-7/start"));
+    }
+
+    /// <summary>
+    /// The QBank home's Create Personal Test, Orthopaedics picked, Next; then the test's name and
+    /// Testing Mode, Create; and the screen that opens.
+    /// </summary>
+    internal static async Task<string> PersonalTest()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowQBankHome();
+        var home = Top<Fragment>();
+        await WaitFor(() => Descendants(home.View).OfType<TextView>().Any(x => x.Text == "Create Personal Test"));
+        Row(home.View, "Create Personal Test").PerformClick();
+
+        var filter = Top<Fragment>();
+        await WaitFor(() => Descendants(filter.View).OfType<CheckBox>().Any());
+        var options = string.Join(" ", Descendants(filter.View).OfType<CheckBox>().Select(x => x.Text));
+        Descendants(filter.View).OfType<CheckBox>().Single(x => x.Text == "Orthopaedics").PerformClick();
+        var next = Descendants(filter.View).OfType<Button>().Single(x => x.Text == "Next");
+        var total = filter.View.FindViewById<TextView>(Resource.Id.question_filter_total);
+        await WaitFor(() => next.Enabled && total.Text != string.Empty);
+        var counted = total.Text;
+        next.PerformClick();
+
+        var properties = Top<Fragment>();
+        Descendants(properties.View).OfType<RadioButton>().Single(x => x.Text == "Testing Mode").PerformClick();
+        properties.View.FindViewById<EditText>(Resource.Id.personal_test_name).Text = "Knee";
+        properties.View.FindViewById<Button>(Resource.Id.personal_test_create).PerformClick();
+        await WaitFor(() => Instrumentation.Current.Activities.Last() is FragmentActivity run && run.SupportFragmentManager.Fragments.LastOrDefault() is { } shown && shown != properties);
+
+        return $"{options} / {counted} / {Shown()}";
+    }
+
+    /// <summary>
+    /// The fragment the top activity shows.
+    /// </summary>
+    private static T Top<T>() where T : Fragment =>
+        ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<T>().Last();
+
+    private static string Shown()
+    {
+        var activity = Instrumentation.Current.Activities.Last();
+        var shown = ((FragmentActivity)activity).SupportFragmentManager.Fragments.LastOrDefault();
+        var model = shown?.GetType().GetProperty("ViewModel")?.GetValue(shown);
+        return $"{activity.GetType().Name} > {shown?.GetType().Name} > {model?.GetType().Name}";
+    }
+
+    /// <summary>
+    /// The row of a list that holds the text: the child of the recycler view it is in.
+    /// </summary>
+    private static View Row(View root, string text)
+    {
+        View view = Descendants(root).OfType<TextView>().First(x => x.Text == text);
+        while (view.Parent is View parent && parent is not RecyclerView)
+            view = parent;
+        return view;
+    }
+}

@@ -61,7 +61,7 @@ public class QBankScreensTests : ScreenJobsHost
         await WaitFor(() => Descendants(home.View).OfType<TextView>().Any(x => x.Text == "Create Personal Test"));
         Row(home.View, "Create Personal Test").PerformClick();
 
-        var filter = Top<Fragment>();
+        var filter = await Next(home);
         await WaitFor(() => Descendants(filter.View).OfType<CheckBox>().Any());
         var options = string.Join(" ", Descendants(filter.View).OfType<CheckBox>().Select(x => x.Text));
         Descendants(filter.View).OfType<CheckBox>().Single(x => x.Text == "Orthopaedics").PerformClick();
@@ -71,7 +71,7 @@ public class QBankScreensTests : ScreenJobsHost
         var counted = total.Text;
         next.PerformClick();
 
-        var properties = Top<Fragment>();
+        var properties = await Next(filter);
         Descendants(properties.View).OfType<RadioButton>().Single(x => x.Text == "Testing Mode").PerformClick();
         properties.View.FindViewById<EditText>(Resource.Id.personal_test_name).Text = "Knee";
         properties.View.FindViewById<Button>(Resource.Id.personal_test_create).PerformClick();
@@ -80,11 +80,58 @@ public class QBankScreensTests : ScreenJobsHost
         return $"{options} / {counted} / {Shown()}";
     }
 
+    [Fact]
+    public void StandaloneQuestion_AnsweredAndItsExplanationOpened_SendsTheAnswer_AndShowsTheCorrectOption()
+    {
+        _routes["GET /5/api/questions/q101"] = "{\"QuestionReference\":\"q101\",\"Identifier\":101,\"Answer\":2,\"Discussion\":\"A tear of the ACL.\",\"QuestionNotes\":[]," +
+            "\"Body\":{\"QuestionText\":\"Which ligament?\",\"Images\":[],\"Videos\":[],\"AnswerOptions\":[{\"OptionNumber\":1,\"OptionText\":\"PCL\"},{\"OptionNumber\":2,\"OptionText\":\"ACL\"}]}}";
+        _routes["PUT /5/api/questions/q101/response"] = "{}";
+        _requests.Clear();
+
+        var shown = RunChild(nameof(StandaloneQuestion));
+
+        Assert.Equal("Which ligament? / A. PCL | B. ACL / B. ACL \u2713 / A tear of the ACL. Visible", shown);
+        var answer = JObject.Parse(_requests.Single(x => x.StartsWith("PUT /5/api/questions/q101/response")).Split(' ', 3)[2]);
+        Assert.Equal((2, false), ((int)answer["answer"], (bool)answer["typed"]));
+    }
+
+    /// <summary>
+    /// A question opened by its link, its second option chosen and its explanation opened.
+    /// </summary>
+    internal static async Task<string> StandaloneQuestion()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowQuestion(new Nornetix.Core.Data.Common.ObjectLink("q101", "QID 101"));
+        var question = Top<Fragment>();
+        RadioButton[] Options() => Descendants(question.View).OfType<RadioButton>().ToArray();
+        await WaitFor(() => Options().Length == 2);
+        var text = question.View.FindViewById<TextView>(Resource.Id.question_text).Text;
+        var before = string.Join(" | ", Options().Select(x => x.Text));
+
+        Options()[1].PerformClick();
+        var response = question.View.FindViewById<Button>(Resource.Id.button_response);
+        await WaitFor(() => response.Visibility == ViewStates.Visible);
+        response.PerformClick();
+        var discussion = question.View.FindViewById<TextView>(Resource.Id.question_discussion);
+        await WaitFor(() => discussion.Visibility == ViewStates.Visible && Options()[1].Text.EndsWith("\u2713"));
+
+        return $"{text} / {before} / {Options()[1].Text} / {discussion.Text} {discussion.Visibility}";
+    }
+
     /// <summary>
     /// The fragment the top activity shows.
     /// </summary>
     private static T Top<T>() where T : Fragment =>
         ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<T>().Last();
+
+    /// <summary>
+    /// The screen that opens over the given one, once it is there.
+    /// </summary>
+    private static async Task<Fragment> Next(Fragment previous)
+    {
+        await WaitFor(() => Top<Fragment>() != previous);
+        return Top<Fragment>();
+    }
 
     private static string Shown()
     {

@@ -3,10 +3,14 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
+using AndroidX.ViewPager.Widget;
 using Newtonsoft.Json.Linq;
 using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Topics;
 using Nornetix.CrossCutting;
 using Nornetix.UI.Droid;
+using Nornetix.UI.Droid.Extensions;
+using Nornetix.UI.Droid.Fragments.Topics;
 using Xunit;
 using static Nornetix.Tests.PresentationFoundationTests;
 
@@ -118,11 +122,43 @@ public class QBankScreensTests : ScreenJobsHost
         return $"{text} / {before} / {Options()[1].Text} / {discussion.Text} {discussion.Visibility}";
     }
 
+    [Fact]
+    public void TopicBundle_OpensAtTheTopic_AmongItsChaptersTopics_AndSwipingRetitlesIt()
+    {
+        _routes["GET /5/api/topicmap"] = "{\"Categories\":[{\"Specialty\":{\"Id\":\"9\",\"Title\":\"Orthopaedics\"},\"Sections\":[{\"Title\":\"Knee\"," +
+            "\"Chapters\":[{\"Title\":\"Ligaments\",\"Topics\":[{\"Id\":\"t1\",\"Title\":\"ACL\"},{\"Id\":\"t2\",\"Title\":\"PCL\"}]}]}]}]}";
+        _routes["GET /5/api/topics/t1"] = "{\"Id\":\"t1\",\"Title\":\"ACL\"}";
+        _routes["GET /5/api/topics/t2"] = "{\"Id\":\"t2\",\"Title\":\"PCL\"}";
+        _requests.Clear();
+
+        var shown = RunChild(nameof(TopicBundle));
+
+        Assert.Equal("2 pages at 1 PCL / at 0 ACL", shown);
+        Assert.Contains(_requests, x => x.StartsWith("GET /5/api/topicmap"));
+    }
+
+    /// <summary>
+    /// A topic opened as the app opens one (its bundle), then the page before it.
+    /// </summary>
+    internal static async Task<string> TopicBundle()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowTopic(new Nornetix.Core.Data.Common.ObjectLink("t2", "PCL"));
+        var bundle = (TopicsBundleFragment)Top<Fragment>();
+        var pager = bundle.View.FindViewById<ViewPager>(Resource.Id.topics_pager);
+        await WaitFor(() => pager.Adapter != null && pager.CurrentItem == 1);
+        var opened = $"{pager.Adapter.Count} pages at {pager.CurrentItem} {bundle.NavigationItem.Title}";
+
+        pager.SetCurrentItem(0, false);
+
+        return $"{opened} / at {bundle.ViewModel.Bundle.Index.Value} {bundle.NavigationItem.Title}";
+    }
+
     /// <summary>
     /// The fragment the top activity shows.
     /// </summary>
     private static T Top<T>() where T : Fragment =>
-        ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<T>().Last();
+        ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<T>().LastOrDefault();
 
     /// <summary>
     /// The screen that opens over the given one, once it is there.

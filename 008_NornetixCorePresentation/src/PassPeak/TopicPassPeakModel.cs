@@ -17,7 +17,7 @@ namespace Nornetix.Core.Presentation.PassPeak
     public class TopicPassPeakModel : ObservableObject
     {
         private readonly IPassPeakService _service;
-        private readonly CompositeDisposable _subscriptions;
+        private readonly CompositeDisposable _subscriptions = new CompositeDisposable();
         private const int _maxItemsPerSection = 3;
         public Action? ModelHasBeenUpdated;
 
@@ -35,6 +35,11 @@ namespace Nornetix.Core.Presentation.PassPeak
         public IList<EvidenceType>? ImportanceLevels { get; set; }
 
         public string? Focus { get; private set; }
+
+        public TopicPassPeakModel(IPassPeakService service)
+        {
+            _service = service;
+        }
 
         public void StartMonitoring()
         {

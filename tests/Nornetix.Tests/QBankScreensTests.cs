@@ -154,6 +154,50 @@ public class QBankScreensTests : ScreenJobsHost
         return $"{opened} / at {bundle.ViewModel.Bundle.Index.Value} {bundle.NavigationItem.Title}";
     }
 
+    [Fact]
+    public void NotesAndHighlights_ListsTheNotes_AndTheHighlightsSegmentListsTheHighlights()
+    {
+        var respond = _host.Respond;
+        _host.Respond = (request, body) =>
+        {
+            var recorded = respond(request, body);
+            if (request.Url.AbsolutePath != "/5/api/notesandhighlights")
+                return recorded;
+            return (200, System.Web.HttpUtility.ParseQueryString(request.Url.Query)["notesIsRequired"] == "True"
+                ? "{\"Total\":2,\"Items\":[{\"NoteId\":1,\"IsNote\":true,\"NoteType\":1,\"SubSpecialtyName\":\"Knee\",\"TopicTitle\":\"ACL\",\"Text\":\"Check the graft\",\"ActionDate\":\"2026-11-02T10:00:00Z\"}," +
+                    "{\"NoteId\":2,\"IsNote\":true,\"NoteType\":1,\"SubSpecialtyName\":\"Hip\",\"Text\":\"Ask about FAI\",\"ActionDate\":\"2026-11-03T10:00:00Z\"}]}"
+                : "{\"Total\":1,\"Items\":[{\"NoteId\":3,\"IsHighlight\":true,\"NoteType\":1,\"SubSpecialtyName\":\"Knee\",\"HighlightText\":\"tear\",\"ActionDate\":\"2026-11-04T10:00:00Z\"}]}");
+        };
+        _requests.Clear();
+
+        var shown = RunChild(nameof(NotesAndHighlights));
+
+        Assert.Equal("2: Knee / ACL Check the graft | Hip Ask about FAI / 1: Knee tear", shown);
+        var asked = _requests.Where(x => x.StartsWith("GET /5/api/notesandhighlights")).Select(x => Query(x, "notesIsRequired", "take")).ToArray();
+        Assert.Equal(new[] { ("True", "8"), ("False", "8") }, asked);
+    }
+
+    /// <summary>
+    /// Notes and highlights opened as the account menu opens them, then its Highlights segment.
+    /// </summary>
+    internal static async Task<string> NotesAndHighlights()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowNotesAndHighlights();
+        var notes = Top<Fragment>();
+        var list = notes.View.FindViewById<RecyclerView>(Resource.Id.notes_list);
+        var count = notes.View.FindViewById<TextView>(Resource.Id.notes_count);
+        string Rows() => string.Join(" | ", Descendants(list).Where(x => x.FindViewById<TextView>(Resource.Id.note_text) is { } text && x.Parent == list)
+            .Select(x => $"{x.FindViewById<TextView>(Resource.Id.note_path).Text} {x.FindViewById<TextView>(Resource.Id.note_text).Text}"));
+        await WaitFor(() => count.Text == "2" && Rows().Contains("Hip"));
+        var listed = $"{count.Text}: {Rows()}";
+
+        Descendants(notes.View).OfType<RadioButton>().Single(x => x.Text == "Highlights").PerformClick();
+        await WaitFor(() => count.Text == "1" && Rows().Contains("tear"));
+
+        return $"{listed} / {count.Text}: {Rows()}";
+    }
+
     /// <summary>
     /// The fragment the top activity shows.
     /// </summary>

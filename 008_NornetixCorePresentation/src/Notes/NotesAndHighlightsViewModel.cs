@@ -220,12 +220,9 @@ namespace Nornetix.Core.Presentation.Notes
 
         public void TriggerLoadingIfNeeded() 
         {
-            // Reloads only when the collection reports that loading is needed, so returning to the
+            // Loads only when the collection reports that loading is needed, so returning to the
             // screen keeps the loaded pages.
-            if (NotesAndHighlights.TriggerLoadingIfNeeded())
-            {
-                NotesAndHighlights.Reload();
-            }
+            NotesAndHighlights.TriggerLoadingIfNeeded();
         }
 
         protected override void OnStart()

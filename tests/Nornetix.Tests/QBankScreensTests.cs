@@ -198,6 +198,56 @@ public class QBankScreensTests : ScreenJobsHost
         return $"{listed} / {count.Text}: {Rows()}";
     }
 
+    [Fact]
+    public void OfflineTopics_FromTheOfflineContentMenu_DownloadConfirmed_AsksForTheTopicsPack()
+    {
+        _routes["GET /5/api/datatoofflineusage/topicspackinfo"] = "{\"RemoteTopicsCount\":1,\"PackFileName\":\"topics-5.zip\",\"PackFileSize\":5767168," +
+            "\"FilesInfo\":[{\"Id\":1,\"Title\":\"ACL\",\"Size\":10,\"RowVersion\":\"AAAAAAAAB9E=\",\"ImagesInfo\":[]}]}";
+        // The user may keep topics offline.
+        var respond = _host.Respond;
+        _host.Respond = (request, body) => request.Url.AbsolutePath == "/5/api/membership"
+            ? (200, "{\"Permissions\":[\"ManageOfflineTopics\"]}")
+            : respond(request, body);
+        _requests.Clear();
+
+        var shown = RunChild(nameof(OfflineTopics));
+
+        Assert.Equal("Manage Topics / No topics downloaded yet, Download topics enabled / Do you want to download offline topics? It will take 5mb disk space.", shown);
+        Assert.Contains(_requests, x => x.StartsWith("GET /5/api/datatoofflineusage/topicspackinfo"));
+        Assert.Contains(_requests, x => x.StartsWith("GET /5/api/datatoofflineusage/topicspack?packFileName=topics-5.zip"));
+    }
+
+    /// <summary>
+    /// The offline content menu as the account menu opens it, its topics' row, Download, and Yes
+    /// on the confirmation; it ends once the pack is asked for.
+    /// </summary>
+    internal static async Task<string> OfflineTopics()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowOfflineContentMenu();
+        var menu = Top<Fragment>();
+        var list = menu.View.FindViewById<ListView>(Resource.Id.list);
+        var rows = string.Join(" | ", Enumerable.Range(0, list.Adapter.Count).Select(i => ((TextView)list.Adapter.GetView(i, null, list)).Text));
+        list.PerformItemClick(list.GetChildAt(0), 0, 0);
+
+        var manage = await Next(menu);
+        var state = manage.View.FindViewById<TextView>(Resource.Id.offline_topics_state);
+        var download = manage.View.FindViewById<Button>(Resource.Id.offline_topics_download);
+        await WaitFor(() => state.Text == "No topics downloaded yet");
+        var before = $"{state.Text}, {download.Text} {(download.Enabled ? "enabled" : "disabled")}";
+        download.PerformClick();
+
+        AndroidX.AppCompat.App.AlertDialog Confirmation() => WindowManagerGlobal.Instance.Windows.OfType<AndroidX.AppCompat.App.AlertDialog>().LastOrDefault();
+        await WaitFor(() => Confirmation() != null);
+        var message = Confirmation().Message;
+        Confirmation().GetButton((int)Android.Content.DialogButtonType.Positive).PerformClick();
+        // The pack is asked for as the download begins (the state may be past it already).
+        await WaitFor(() => state.Text != "No topics downloaded yet", 100);
+        await Task.Delay(1000);
+
+        return $"{rows} / {before} / {message}";
+    }
+
     /// <summary>
     /// The fragment the top activity shows.
     /// </summary>

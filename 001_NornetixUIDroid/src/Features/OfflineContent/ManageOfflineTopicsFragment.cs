@@ -53,15 +53,17 @@ namespace Nornetix.UI.Droid.Features.OfflineContent
             Bindings.Add(this.SetBinding(() => ViewModel.IsBusy).WhenSourceChanges(Update));
             Bindings.Add(this.SetBinding(() => ViewModel.DownloadProgress).WhenSourceChanges(Update));
 
-            // The states are published without replay, so the screen starts from the current one.
             ViewModel.ObservableContentState
-                .StartWith(ObjectFactory.Instance.Get<IStatesPattern<ContentState>>().CurrentState)
                 .Subscribe(x =>
                 {
                     current = x;
                     Update();
                 })
                 .InScopeOf(ViewScope);
+            // The states are published without replay, so the screen starts from the current one,
+            // read once it follows them.
+            current = ObjectFactory.Instance.Get<IStatesPattern<ContentState>>().CurrentState;
+            Update();
         }
 
         private void Update()

@@ -30,6 +30,7 @@ public class SpecialtyFragment : BaseViewModelFragment2<Nornetix.Core.Presentati
         };
 
         _list = view.FindViewById<RecyclerView>(Resource.Id.list)!;
+        _list.SetLayoutManager(new LinearLayoutManager(Context));
 
         // One divider between rows, drawn in the gray color resource; the meaning of the two 1
         // arguments is set by Divider.Create.

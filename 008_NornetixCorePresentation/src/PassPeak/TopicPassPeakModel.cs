@@ -39,6 +39,19 @@ namespace Nornetix.Core.Presentation.PassPeak
         public TopicPassPeakModel(IPassPeakService service)
         {
             _service = service;
+            // The panel's tiles: the named ones, then podcasts and red flags, which the topic and
+            // the sections name.
+            Questions = new PassPeakItem(ItemType.Question);
+            FlashCards = new PassPeakItem(ItemType.FlashCard);
+            Articles = new PassPeakItem(ItemType.Evidence);
+            Videos = new PassPeakItem(ItemType.Video);
+            Cases = new PassPeakItem(ItemType.Case);
+            Items = new[] { Questions, FlashCards, Articles, Videos, Cases, new PassPeakItem(ItemType.Podcast), new PassPeakItem(ItemType.RedFlag) };
+            foreach (var item in Items)
+                item.PropertyChanged += OnItemPropertyChanged;
+            Sections = new ObservableCollectionEx<PassPeakSection>();
+            VisibleItems = new ObservableCollectionEx<PassPeakItem>();
+            RefreshVisibleItemsAndSections(true);
         }
 
         public void StartMonitoring()

@@ -3,6 +3,7 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.ViewPager2.Widget;
 using GalaSoft.MvvmLight.Helpers;
+using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Topics;
 using Nornetix.UI.Droid.Adapters.Topics;
 using Nornetix.UI.Droid.Extensions;
@@ -68,6 +69,9 @@ namespace Nornetix.UI.Droid.Fragments.Topics
                     if (ViewModel.Questions.Index >= 0 && questions.CurrentItem != ViewModel.Questions.Index)
                         questions.SetCurrentItem(ViewModel.Questions.Index, false);
                 }));
+
+            // The topic loads once its page shows.
+            ViewModel.LoadTopic.ExecuteIfNotRunning();
         }
 
         public override void OnDestroyView()

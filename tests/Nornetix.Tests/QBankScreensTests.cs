@@ -127,14 +127,17 @@ public class QBankScreensTests : ScreenJobsHost
     {
         _routes["GET /5/api/topicmap"] = "{\"Categories\":[{\"Specialty\":{\"Id\":\"9\",\"Title\":\"Orthopaedics\"},\"Sections\":[{\"Title\":\"Knee\"," +
             "\"Chapters\":[{\"Title\":\"Ligaments\",\"Topics\":[{\"Id\":\"t1\",\"Title\":\"ACL\"},{\"Id\":\"t2\",\"Title\":\"PCL\"}]}]}]}]}";
-        _routes["GET /5/api/topics/t1"] = "{\"Id\":\"t1\",\"Title\":\"ACL\"}";
-        _routes["GET /5/api/topics/t2"] = "{\"Id\":\"t2\",\"Title\":\"PCL\"}";
+        _routes["GET /5/api/topics/t1"] = "{\"Id\":\"t1\",\"Title\":\"ACL\",\"PrimaryImages\":[],\"TopicNotes\":[]}";
+        _routes["GET /5/api/topics/t2"] = "{\"Id\":\"t2\",\"Title\":\"PCL\",\"PrimaryImages\":[],\"TopicNotes\":[]}";
+        _routes["GET /5/api/comments/range"] = "{\"Comments\":[],\"Total\":0}";
         _requests.Clear();
 
         var shown = RunChild(nameof(TopicBundle));
 
         Assert.Equal("2 pages at 1 PCL / at 0 ACL", shown);
         Assert.Contains(_requests, x => x.StartsWith("GET /5/api/topicmap"));
+        // Each page loads its topic.
+        Assert.Contains(_requests, x => x.StartsWith("GET /5/api/topics/t2"));
     }
 
     /// <summary>

@@ -17,7 +17,7 @@ namespace Nornetix.Core.Presentation.PassPeak
     public class TopicPassPeakModel : ObservableObject
     {
         private readonly IPassPeakService _service;
-        private readonly CompositeDisposable _subscriptions;
+        private readonly CompositeDisposable _subscriptions = new CompositeDisposable();
         private const int _maxItemsPerSection = 3;
         public Action? ModelHasBeenUpdated;
 
@@ -35,6 +35,24 @@ namespace Nornetix.Core.Presentation.PassPeak
         public IList<EvidenceType>? ImportanceLevels { get; set; }
 
         public string? Focus { get; private set; }
+
+        public TopicPassPeakModel(IPassPeakService service)
+        {
+            _service = service;
+            // The panel's tiles: the named ones, then podcasts and red flags, which the topic and
+            // the sections name.
+            Questions = new PassPeakItem(ItemType.Question);
+            FlashCards = new PassPeakItem(ItemType.FlashCard);
+            Articles = new PassPeakItem(ItemType.Evidence);
+            Videos = new PassPeakItem(ItemType.Video);
+            Cases = new PassPeakItem(ItemType.Case);
+            Items = new[] { Questions, FlashCards, Articles, Videos, Cases, new PassPeakItem(ItemType.Podcast), new PassPeakItem(ItemType.RedFlag) };
+            foreach (var item in Items)
+                item.PropertyChanged += OnItemPropertyChanged;
+            Sections = new ObservableCollectionEx<PassPeakSection>();
+            VisibleItems = new ObservableCollectionEx<PassPeakItem>();
+            RefreshVisibleItemsAndSections(true);
+        }
 
         public void StartMonitoring()
         {

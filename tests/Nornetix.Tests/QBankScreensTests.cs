@@ -151,6 +151,8 @@ public class QBankScreensTests : ScreenJobsHost
         var pager = bundle.View.FindViewById<ViewPager>(Resource.Id.topics_pager);
         await WaitFor(() => pager.Adapter != null && pager.CurrentItem == 1);
         var opened = $"{pager.Adapter.Count} pages at {pager.CurrentItem} {bundle.NavigationItem.Title}";
+        // The shown page's topic is loaded before the swipe.
+        await WaitFor(() => bundle.ChildFragmentManager.Fragments.OfType<TopicFragment>().Any(x => x.ViewModel?.Topic?.Id == "t2"));
 
         pager.SetCurrentItem(0, false);
 

@@ -1,6 +1,8 @@
 // The plain stand-in of the app's server: its state, the documents of data/*.json keyed by the
 // routes the app calls. GET answers a document (a list filtered by the query's item fields and
-// sliced by skip/take), POST adds to a list or stores an action's body, PUT replaces, DELETE removes.
+// sliced by skip/take); POST adds to a list, answers the result a route holds, or stores an
+// action's body where none is; PUT replaces, DELETE removes. A query sent as a POST ($queries)
+// answers as a GET of the route it reads.
 using System.Collections.Specialized;
 using System.Text.Json.Nodes;
 
@@ -11,6 +13,7 @@ public class Store
     static readonly string[] Paging = { "skip", "take" };
     readonly Dictionary<string, JsonNode?> _routes = new(StringComparer.OrdinalIgnoreCase);
     readonly HashSet<string> _public = new(StringComparer.OrdinalIgnoreCase);
+    readonly Dictionary<string, string> _queries = new(StringComparer.OrdinalIgnoreCase);
     readonly object _sync = new();
 
     public JsonArray Users { get; } = new();
@@ -29,6 +32,9 @@ public class Store
                         store.Users.Add(user!.DeepClone());
                 else if (key == "$public")
                     store._public.UnionWith(value!.AsArray().Select(x => x!.GetValue<string>()));
+                else if (key == "$queries")
+                    foreach (var (route, reads) in value!.AsObject())
+                        store._queries[route] = reads!.GetValue<string>();
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }
@@ -54,16 +60,22 @@ public class Store
         lock (_sync)
         {
             var found = Resolve(path, out var node);
+            if (method == "POST" && _queries.TryGetValue(path, out var reads))
+                (method, found) = ("GET", Resolve(reads, out node));
             switch (method)
             {
                 case "GET":
                     return found ? (200, Page(node, query)) : (404, null);
                 case "POST" when found && Items(node) is { } list:
-                    var item = sent?.DeepClone() ?? new JsonObject();
-                    if (item is JsonObject added && IsUnset(Field(added, "Id")))
-                        added[Name(added, "Id")] = NewId(list);
-                    list.Add(item);
-                    return (200, item.DeepClone());
+                    // A sent list adds each of its items, and the added ones answer.
+                    var added = (sent as JsonArray)?.Select(x => Add(list, x)).ToArray();
+                    return (200, added != null ? new JsonArray(added) : Add(list, sent));
+                case "POST" when found && node != null:
+                    // A route holding its result (a count, a created test's code) answers it.
+                    return (200, node.DeepClone());
+                case "POST" when sent == null && path.LastIndexOf('/') is > 0 and var end && Resolve(path[..end], out var subject) && subject is JsonObject:
+                    // An action with nothing sent (start, complete...) answers what it acts on.
+                    return (200, subject.DeepClone());
                 case "POST":
                 case "PUT":
                     if (found && node?.Parent is { } parent)
@@ -81,6 +93,15 @@ public class Store
                     return (404, null);
             }
         }
+    }
+
+    static JsonNode Add(JsonArray list, JsonNode? sent)
+    {
+        var item = sent?.DeepClone() ?? new JsonObject();
+        if (item is JsonObject added && IsUnset(Field(added, "Id")))
+            added[Name(added, "Id")] = NewId(list);
+        list.Add(item);
+        return item.DeepClone();
     }
 
     // The document at the longest route that starts the path, then the rest of the path through it:

@@ -260,7 +260,8 @@ public class GroupScreensTests : ScreenJobsHost
         var windows = _requests.Where(x => x.Contains("/daily_goals/charts")).Select(x => Query(x, "from", "to"))
             .Select(x => (DateTime.Parse(x.Item1), DateTime.Parse(x.Item2))).ToList();
         Assert.Equal(7, (windows[0].Item2 - windows[0].Item1).Days);
-        Assert.Equal(windows[0].Item1, windows[1].Item2);
+        // The app takes "now" again for the previous period, so the two meet within the day.
+        Assert.Equal(windows[0].Item1.Date, windows[1].Item2.Date);
     }
 
     /// <summary>

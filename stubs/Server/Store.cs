@@ -73,8 +73,12 @@ public class Store
                 case "POST" when found && node != null:
                     // A route holding its result (a count, a created test's code) answers it.
                     return (200, node.DeepClone());
-                case "POST" when sent == null && path.LastIndexOf('/') is > 0 and var end && Resolve(path[..end], out var subject) && subject is JsonObject:
+                case "POST" when sent == null && Subject(path) is { } subject:
                     // An action with nothing sent (start, complete...) answers what it acts on.
+                    return (200, subject.DeepClone());
+                case "PUT" when !found && Subject(path) is { } subject:
+                    // An action's body put under an item (a grade) is stored, and the item answers.
+                    _routes[path] = sent?.DeepClone();
                     return (200, subject.DeepClone());
                 case "POST":
                 case "PUT":
@@ -94,6 +98,10 @@ public class Store
             }
         }
     }
+
+    // The item an action's path ends under, when the path's parent is one.
+    JsonObject? Subject(string path) =>
+        path.LastIndexOf('/') is > 0 and var end && Resolve(path[..end], out var subject) ? subject as JsonObject : null;
 
     static JsonNode Add(JsonArray list, JsonNode? sent)
     {

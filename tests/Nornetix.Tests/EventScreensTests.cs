@@ -181,6 +181,8 @@ public class EventScreensTests : ScreenJobsHost
         var link = _requests.Single(x => x.StartsWith("PUT /5/api/cases/42/polls/link")).Split(' ', 3);
         Assert.Equal(77, (int)JObject.Parse(link[2])["poll_id"]);
         Assert.True(activity.IsFinishing);
+        // The case's own poll, as the link answered it, joins the case's polls (the Imported tab).
+        Assert.Contains(ObjectFactory.Instance.Get<IPostingCase>().Polls, x => x.IsImported && x.Data.Id == 501);
     }
 
     [Fact]

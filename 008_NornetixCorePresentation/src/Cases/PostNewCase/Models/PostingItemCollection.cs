@@ -8,7 +8,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 
 /// <summary>
 /// The parts of a case draft of one kind. An item made by New joins the collection once it is
-/// saved and leaves it once it is deleted; Added and Removed report each move.
+/// saved or attached and leaves it once it is deleted; Added and Removed report each move.
 /// </summary>
 public class PostingItemCollection<T> : IEnumerable<T>, IAbleToReset
 {
@@ -38,7 +38,7 @@ public class PostingItemCollection<T> : IEnumerable<T>, IAbleToReset
     public IObservable<T> ItemChanged => itemChanged;
 
     /// <summary>
-    /// Reports a new order of the items.
+    /// Reports a change of the items: one added or removed, or a new order.
     /// </summary>
     public IObservable<Unit> Changed => changed;
 
@@ -56,6 +56,11 @@ public class PostingItemCollection<T> : IEnumerable<T>, IAbleToReset
         if (item is INotifySave<T> saveable)
         {
             saveable.Saved.Subscribe(x => Add(x));
+        }
+
+        if (item is INotifyAttach<T> attachable)
+        {
+            attachable.Attached.Subscribe(x => Add(x));
         }
 
         if (item is INotifyDelete<T> deletable)
@@ -83,6 +88,7 @@ public class PostingItemCollection<T> : IEnumerable<T>, IAbleToReset
 
         items.Add(item);
         added.OnNext(item);
+        changed.OnNext(Unit.Default);
     }
 
     public void Remove(T item)
@@ -90,6 +96,7 @@ public class PostingItemCollection<T> : IEnumerable<T>, IAbleToReset
         if (items.Remove(item))
         {
             removed.OnNext(item);
+            changed.OnNext(Unit.Default);
         }
     }
 

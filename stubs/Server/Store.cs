@@ -2,7 +2,7 @@
 // routes the app calls. GET answers a document (a list filtered by the query's item fields and
 // sliced by skip/take); POST adds to a list, answers the result a route holds, or stores an
 // action's body where none is; PUT replaces, DELETE removes. A query sent as a POST ($queries)
-// answers as a GET of the route it reads.
+// answers as a GET of the route it reads; a lookup ($finds) answers the item its field names.
 using System.Collections.Specialized;
 using System.Text.Json.Nodes;
 
@@ -14,6 +14,7 @@ public class Store
     readonly Dictionary<string, JsonNode?> _routes = new(StringComparer.OrdinalIgnoreCase);
     readonly HashSet<string> _public = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _queries = new(StringComparer.OrdinalIgnoreCase);
+    readonly Dictionary<string, string> _finds = new(StringComparer.OrdinalIgnoreCase);
     readonly object _sync = new();
 
     public JsonArray Users { get; } = new();
@@ -35,6 +36,9 @@ public class Store
                 else if (key == "$queries")
                     foreach (var (route, reads) in value!.AsObject())
                         store._queries[route] = reads!.GetValue<string>();
+                else if (key == "$finds")
+                    foreach (var (route, field) in value!.AsObject())
+                        store._finds[route] = field!.GetValue<string>();
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }
@@ -64,6 +68,9 @@ public class Store
                 (method, found) = ("GET", Resolve(reads, out node));
             switch (method)
             {
+                case "GET" when found && _finds.TryGetValue(path, out var by) && query[by] is { } wanted:
+                    // A lookup by one field answers the first item that has it.
+                    return Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, by), wanted)) is { } one ? (200, one.DeepClone()) : (404, null);
                 case "GET":
                     return found ? (200, Page(node, query)) : (404, null);
                 case "POST" when found && Items(node) is { } list:

@@ -1,10 +1,13 @@
 // The plain stand-in of the app's server: its state, the documents of data/*.json keyed by the
 // routes the app calls. GET answers a document (a list filtered by the query's item fields and
 // sliced by skip/take); POST adds to a list, answers the result a route holds, or stores an
-// action's body where none is; PUT replaces, DELETE removes. A query sent as a POST ($queries)
-// answers as a GET of the route it reads; a lookup ($finds) answers the item its field names.
+// action's body where none is; PUT replaces, DELETE removes. A query sent as a POST or PUT ($queries)
+// answers as a GET of the route it reads; a lookup ($finds) answers the item its field names; what
+// a route is sent is also stored where another route reads it ($stores). Routes of $queries and
+// $stores may hold "*" for any one segment, and "{Field}" in what they name takes the sent field.
 using System.Collections.Specialized;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 
 namespace Nornetix.Server;
 
@@ -15,6 +18,7 @@ public class Store
     readonly HashSet<string> _public = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _queries = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _finds = new(StringComparer.OrdinalIgnoreCase);
+    readonly List<(string Route, string Target, JsonNode? Template)> _stores = new();
     readonly object _sync = new();
 
     public JsonArray Users { get; } = new();
@@ -39,6 +43,10 @@ public class Store
                 else if (key == "$finds")
                     foreach (var (route, field) in value!.AsObject())
                         store._finds[route] = field!.GetValue<string>();
+                else if (key == "$stores")
+                    foreach (var (route, targets) in value!.AsObject())
+                        foreach (var (target, template) in targets!.AsObject())
+                            store._stores.Add((route, target, template?.DeepClone()));
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }
@@ -63,9 +71,12 @@ public class Store
     {
         lock (_sync)
         {
+            if (method is "POST" or "PUT")
+                foreach (var (_, target, template) in _stores.Where(x => Matches(x.Route, path)))
+                    StoreAt(Fill(JsonValue.Create(target), sent)!.ToString(), template == null ? sent : Fill(template, sent));
             var found = Resolve(path, out var node);
-            if (method == "POST" && _queries.TryGetValue(path, out var reads))
-                (method, found) = ("GET", Resolve(reads, out node));
+            if (method is "POST" or "PUT" && _queries.FirstOrDefault(x => Matches(x.Key, path)).Value is { } reads)
+                (method, found) = ("GET", Resolve(Fill(JsonValue.Create(reads), sent)!.ToString(), out node));
             switch (method)
             {
                 case "GET" when found && _finds.TryGetValue(path, out var by) && query[by] is { } wanted:
@@ -105,6 +116,38 @@ public class Store
             }
         }
     }
+
+    // What another route was sent, kept where this one reads it: added to a list, its fields set on
+    // an item, or stored as the route's document.
+    void StoreAt(string target, JsonNode? item)
+    {
+        if (!Resolve(target, out var node))
+            _routes[target] = item?.DeepClone();
+        else if (Items(node) is { } list)
+            Add(list, item);
+        else if (node is JsonObject known && item is JsonObject fields)
+            foreach (var (key, value) in fields)
+                known[Name(known, key)] = value?.DeepClone();
+    }
+
+    static bool Matches(string route, string path)
+    {
+        var (parts, segments) = (route.Split('/'), path.Split('/'));
+        return parts.Length == segments.Length && parts.Zip(segments).All(x => x.First == "*" || string.Equals(x.First, x.Second, StringComparison.OrdinalIgnoreCase));
+    }
+
+    // A template with the sent fields in: "{Field}" alone takes the field's value, within a text its text.
+    static JsonNode? Fill(JsonNode? template, JsonNode? sent) => template switch
+    {
+        JsonObject obj => new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Fill(x.Value, sent)))),
+        JsonArray array => new JsonArray(array.Select(x => Fill(x, sent)).ToArray()),
+        JsonValue value when value.TryGetValue<string>(out var text) && text.Contains('{') =>
+            Regex.Match(text, @"^\{(\w+)\}$") is { Success: true } whole ? Sent(sent, whole.Groups[1].Value)?.DeepClone()
+                : JsonValue.Create(Regex.Replace(text, @"\{(\w+)\}", x => Sent(sent, x.Groups[1].Value)?.ToString() ?? "")),
+        _ => template?.DeepClone(),
+    };
+
+    static JsonNode? Sent(JsonNode? sent, string name) => sent is JsonObject obj ? Field(obj, name) : null;
 
     // The item an action's path ends under, when the path's parent is one.
     JsonObject? Subject(string path) =>

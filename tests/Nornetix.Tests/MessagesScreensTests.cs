@@ -296,10 +296,14 @@ public class MessagesScreensTests : ScreenJobsHost
         _routes["POST /5/api/comments/draft"] = "{\"Id\":502}";
         _routes["POST /5/api/comments/502/publish"] = "{\"Id\":502,\"Text\":\"Swaps are on the board\",\"Rating\":{\"Value\":{\"Score\":0,\"VotesCount\":0}}}";
         var respond = _host.Respond;
-        // The member may post comments.
-        _host.Respond = (request, body) => request.Url.AbsolutePath == "/5/api/membership"
-            ? (200, "{\"Permissions\":[\"PostComments\"]}")
-            : respond(request, body);
+        // The member may post comments; the page below the last comment holds none.
+        _host.Respond = (request, body) =>
+        {
+            if (request.Url.AbsolutePath == "/5/api/membership")
+                return (200, "{\"Permissions\":[\"PostComments\"]}");
+            var answer = respond(request, body);
+            return string.IsNullOrEmpty(request.QueryString["below"]) ? answer : (200, "{\"Comments\":[],\"Total\":1}");
+        };
         _requests.Clear();
 
         // The comments' service builds the site's URLs from the app's host setting, so the screen
@@ -307,9 +311,11 @@ public class MessagesScreensTests : ScreenJobsHost
         var shown = ChildProcess.Run(typeof(MessagesScreensTests), nameof(GroupDiscussion), network: true,
             new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
 
-        Assert.Equal("The January rota is posted. / Residents' announcements / input emptied True", shown);
-        var range = _requests.First(x => x.StartsWith("GET /5/api/comments/range"));
-        Assert.Equal(("g1", "Group"), Query(range, "id", "type"));
+        Assert.Equal("The January rota is posted. / Residents' announcements / loading ended True / input emptied True", shown);
+        var ranges = _requests.Where(x => x.StartsWith("GET /5/api/comments/range")).ToList();
+        Assert.Equal(("g1", "Group"), Query(ranges[0], "id", "type"));
+        // The next page is asked for below the last comment, once: it holds none, so loading ends.
+        Assert.Equal(new[] { "", "301" }, ranges.Select(x => Query(x, "below", "take").Item1));
         var draft = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/comments/draft")).Split(' ', 3)[2]);
         Assert.Equal(("Swaps are on the board", "g1"), ((string)draft["Text"], (string)draft["Target"]["Id"]));
         Assert.Contains(_requests, x => x.StartsWith("POST /5/api/comments/502/publish"));
@@ -331,6 +337,10 @@ public class MessagesScreensTests : ScreenJobsHost
         activity.SupportFragmentManager.BeginTransaction().Add(Android.Resource.Id.Content, fragment).Commit();
         await WaitFor(() => Texts(fragment.View).Contains("The January rota is posted."));
         var comment = Texts(fragment.View).FirstOrDefault(x => x == "The January rota is posted.");
+        // The thread's "load more" row goes once a page brings no more comments.
+        bool Loading() => fragment.ViewModel.Thread.Items.OfType<Nornetix.Core.Presentation.Comments.Threads.CommentThread.LoaderItem>().Any();
+        await WaitFor(() => !Loading());
+        var loaded = !Loading();
         var input = Descendants(fragment.View).OfType<EditText>().Single();
         var send = Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "SEND");
 
@@ -339,7 +349,7 @@ public class MessagesScreensTests : ScreenJobsHost
         // The form empties once the comment is published.
         await WaitFor(() => input.Text == string.Empty);
 
-        return $"{comment} / {fragment.NavigationItem.Title} / input emptied {input.Text == string.Empty}";
+        return $"{comment} / {fragment.NavigationItem.Title} / loading ended {loaded} / input emptied {input.Text == string.Empty}";
     }
 
     [Fact]

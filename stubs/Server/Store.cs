@@ -123,11 +123,15 @@ public class Store
     {
         if (!Resolve(target, out var node))
             _routes[target] = item?.DeepClone();
-        else if (Items(node) is { } list)
+        else if (Items(node) is { } list && item is not JsonArray)
             Add(list, item);
         else if (node is JsonObject known && item is JsonObject fields)
             foreach (var (key, value) in fields)
                 known[Name(known, key)] = value?.DeepClone();
+        else if (node?.Parent is { } parent)
+            Replace(parent, node, item?.DeepClone());
+        else
+            _routes[target] = item?.DeepClone();
     }
 
     static bool Matches(string route, string path)
@@ -136,18 +140,20 @@ public class Store
         return parts.Length == segments.Length && parts.Zip(segments).All(x => x.First == "*" || string.Equals(x.First, x.Second, StringComparison.OrdinalIgnoreCase));
     }
 
-    // A template with the sent fields in: "{Field}" alone takes the field's value, within a text its text.
+    // A template with the sent fields in: "{Field}" alone takes the field's value (a dotted path one
+    // within it, "{}" the whole body), within a text its text.
     static JsonNode? Fill(JsonNode? template, JsonNode? sent) => template switch
     {
         JsonObject obj => new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Fill(x.Value, sent)))),
         JsonArray array => new JsonArray(array.Select(x => Fill(x, sent)).ToArray()),
         JsonValue value when value.TryGetValue<string>(out var text) && text.Contains('{') =>
-            Regex.Match(text, @"^\{(\w+)\}$") is { Success: true } whole ? Sent(sent, whole.Groups[1].Value)?.DeepClone()
-                : JsonValue.Create(Regex.Replace(text, @"\{(\w+)\}", x => Sent(sent, x.Groups[1].Value)?.ToString() ?? "")),
+            Regex.Match(text, @"^\{([\w.]*)\}$") is { Success: true } whole ? Sent(sent, whole.Groups[1].Value)?.DeepClone()
+                : JsonValue.Create(Regex.Replace(text, @"\{([\w.]*)\}", x => Sent(sent, x.Groups[1].Value)?.ToString() ?? "")),
         _ => template?.DeepClone(),
     };
 
-    static JsonNode? Sent(JsonNode? sent, string name) => sent is JsonObject obj ? Field(obj, name) : null;
+    static JsonNode? Sent(JsonNode? sent, string path) =>
+        path.Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(sent, (node, name) => node is JsonObject obj ? Field(obj, name) : null);
 
     // The item an action's path ends under, when the path's parent is one.
     JsonObject? Subject(string path) =>

@@ -3,8 +3,9 @@
 // sliced by skip/take); POST adds to a list, answers the result a route holds, or stores an
 // action's body where none is; PUT replaces, DELETE removes. A query sent as a POST or PUT ($queries)
 // answers as a GET of the route it reads; a lookup ($finds) answers the item its field names; what
-// a route is sent is also stored where another route reads it ($stores). Routes of $queries and
-// $stores may hold "*" for any one segment, and "{Field}" in what they name takes the sent field.
+// a route is sent is also stored where another route reads it ($stores); $lists names the routes
+// below items that hold a list, empty until one is added. Routes of $queries, $stores and $lists
+// may hold "*" for any one segment, and "{Field}" in what they name takes the sent field.
 using System.Collections.Specialized;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -19,6 +20,7 @@ public class Store
     readonly Dictionary<string, string> _queries = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _finds = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, string Target, JsonNode? Template)> _stores = new();
+    readonly List<string> _lists = new();
     readonly object _sync = new();
 
     public JsonArray Users { get; } = new();
@@ -43,6 +45,8 @@ public class Store
                 else if (key == "$finds")
                     foreach (var (route, field) in value!.AsObject())
                         store._finds[route] = field!.GetValue<string>();
+                else if (key == "$lists")
+                    store._lists.AddRange(value!.AsArray().Select(x => x!.GetValue<string>()));
                 else if (key == "$stores")
                     foreach (var (route, targets) in value!.AsObject())
                         foreach (var (target, template) in targets!.AsObject())
@@ -71,6 +75,8 @@ public class Store
     {
         lock (_sync)
         {
+            if (!Resolve(path, out _) && _lists.Any(x => Matches(x, path)))
+                _routes[path] = new JsonArray();
             if (method is "POST" or "PUT")
                 foreach (var (_, target, template) in _stores.Where(x => Matches(x.Route, path)))
                     StoreAt(Fill(JsonValue.Create(target), sent)!.ToString(), template == null ? sent : Fill(template, sent));
@@ -164,6 +170,10 @@ public class Store
         var item = sent?.DeepClone() ?? new JsonObject();
         if (item is JsonObject added && IsUnset(Field(added, "Id")))
             added[Name(added, "Id")] = NewId(list);
+        // Its parts sent with an unset Id (a poll's options) get theirs too.
+        foreach (var parts in (item as JsonObject)?.Select(x => x.Value).OfType<JsonArray>() ?? [])
+            foreach (var part in parts.OfType<JsonObject>().Where(x => x.Any(y => y.Key.Equals("Id", StringComparison.OrdinalIgnoreCase)) && IsUnset(Field(x, "Id"))))
+                part[Name(part, "Id")] = NewId(parts.OfType<JsonObject>().Select(x => Field(x, "Id")).Where(x => !IsUnset(x)).ToList());
         list.Add(item);
         return item.DeepClone();
     }
@@ -229,9 +239,10 @@ public class Store
 
     // Numeric Ids (numbers or numeric strings) go on from the largest in the list, in its form;
     // other lists get a new GUID.
-    static JsonNode NewId(JsonArray list)
+    static JsonNode NewId(JsonArray list) => NewId(list.OfType<JsonObject>().Select(x => Field(x, "Id")).ToList());
+
+    static JsonNode NewId(List<JsonNode?> ids)
     {
-        var ids = list.OfType<JsonObject>().Select(x => Field(x, "Id")).ToList();
         if (!ids.All(x => x is JsonValue && long.TryParse(x.ToString(), out _)))
             return JsonValue.Create(Guid.NewGuid().ToString());
         var next = ids.Select(x => long.Parse(x!.ToString())).DefaultIfEmpty(0).Max() + 1;

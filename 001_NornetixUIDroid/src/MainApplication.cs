@@ -13,6 +13,7 @@ using Nornetix.Core.Infrastructure.ApplicationInfo;
 using Nornetix.Core.Infrastructure.Helpers;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Lifecycle;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Services;
 using Nornetix.Core.Presentation.Media;
 using Nornetix.CrossCutting;
@@ -60,6 +61,7 @@ namespace Nornetix.UI.Droid
                 container.RegisterSingleton<IMediaPlayer, Features.Media.MediaPlayer>();
             });
             ViewModelFactory.Init(ObjectFactory.Instance);
+            RegisterActivityLifecycleCallbacks(new ActivityLifecycleHandler(ObjectFactory.Instance.Get<IApplicationLifecycle>()));
 
             App.Initialize(new AppEnvironment
             {

@@ -204,10 +204,12 @@ public class QBankScreensTests : ScreenJobsHost
     }
 
     [Fact]
-    public void OfflineTopics_FromTheOfflineContentMenu_DownloadConfirmed_AsksForTheTopicsPack()
+    public void OfflineTopics_FromTheOfflineContentMenu_DownloadConfirmed_KeepsThePacksTopicsOffline()
     {
         _routes["GET /5/api/datatoofflineusage/topicspackinfo"] = "{\"RemoteTopicsCount\":1,\"PackFileName\":\"topics-5.zip\",\"PackFileSize\":5767168," +
             "\"FilesInfo\":[{\"Id\":1,\"Title\":\"ACL\",\"Size\":10,\"RowVersion\":\"AAAAAAAAB9E=\",\"ImagesInfo\":[]}]}";
+        // The unpacked pack keeps the map's topics that it holds.
+        _routes["GET /5/api/topicmap"] = "{\"Categories\":[{\"Specialty\":{\"Id\":\"9\"},\"Sections\":[{\"Chapters\":[{\"Topics\":[{\"Id\":\"1\",\"Title\":\"ACL\"}]}]}]}]}";
         // The user may keep topics offline.
         var respond = _host.Respond;
         _host.Respond = (request, body) => request.Url.AbsolutePath == "/5/api/membership"
@@ -217,14 +219,15 @@ public class QBankScreensTests : ScreenJobsHost
 
         var shown = RunChild(nameof(OfflineTopics));
 
-        Assert.Equal("Manage Topics / No topics downloaded yet, Download topics enabled / Do you want to download offline topics? It will take 5mb disk space.", shown);
+        Assert.Equal("Manage Topics / No topics downloaded yet, Download topics enabled / Do you want to download offline topics? It will take 5mb disk space. / All topics are available offline", shown);
         Assert.Contains(_requests, x => x.StartsWith("GET /5/api/datatoofflineusage/topicspackinfo"));
         Assert.Contains(_requests, x => x.StartsWith("GET /5/api/datatoofflineusage/topicspack?packFileName=topics-5.zip"));
+        Assert.Contains(_requests, x => x.StartsWith("POST /5/api/topics/trackOfflineTopicsLoad/1"));
     }
 
     /// <summary>
     /// The offline content menu as the account menu opens it, its topics' row, Download, and Yes
-    /// on the confirmation; it ends once the pack is asked for.
+    /// on the confirmation; it ends once the pack is unpacked (the app is in the foreground).
     /// </summary>
     internal static async Task<string> OfflineTopics()
     {
@@ -246,11 +249,9 @@ public class QBankScreensTests : ScreenJobsHost
         await WaitFor(() => Confirmation() != null);
         var message = Confirmation().Message;
         Confirmation().GetButton((int)Android.Content.DialogButtonType.Positive).PerformClick();
-        // The pack is asked for as the download begins (the state may be past it already).
-        await WaitFor(() => state.Text != "No topics downloaded yet", 100);
-        await Task.Delay(1000);
+        await WaitFor(() => state.Text == "All topics are available offline");
 
-        return $"{rows} / {before} / {message}";
+        return $"{rows} / {before} / {message} / {state.Text}";
     }
 
     /// <summary>

@@ -15,6 +15,14 @@ using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using Nornetix.UI.Droid;
 
+// The device gives the app its documents folder (Android's files folder for the app): Documents in
+// the folder NORNETIX_DATA_DIR names, where the stand-in keeps the app's preferences.
+if (Environment.GetEnvironmentVariable("NORNETIX_DATA_DIR") is { Length: > 0 } dataFolder)
+{
+    Environment.SetEnvironmentVariable("HOME", dataFolder);
+    Directory.CreateDirectory(Path.Combine(dataFolder, "Documents"));
+}
+
 var mainThread = new MainThread();
 SynchronizationContext.SetSynchronizationContext(mainThread);
 var started = new HashSet<Activity>();

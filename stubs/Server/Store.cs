@@ -3,7 +3,8 @@
 // sliced by skip/take); POST adds to a list, answers the result a route holds, or stores an
 // action's body where none is; PUT replaces, DELETE removes. A query sent as a POST or PUT ($queries)
 // answers as a GET of the route it reads; a lookup ($finds) answers the item its field names; what
-// a route is sent is also stored where another route reads it ($stores); $lists names the routes
+// a route is sent is also stored where another route reads it ($stores), and a DELETE also removes
+// from another route's list the items its query's fields match ($removes); $lists names the routes
 // below items that hold a list, empty until one is added. Routes of $queries, $stores and $lists
 // may hold "*" for any one segment, and "{Field}" in what they name takes the sent field.
 using System.Collections.Specialized;
@@ -21,6 +22,7 @@ public class Store
     readonly Dictionary<string, string> _finds = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, string Target, JsonNode? Template)> _stores = new();
     readonly List<string> _lists = new();
+    readonly Dictionary<string, string> _removes = new(StringComparer.OrdinalIgnoreCase);
     readonly object _sync = new();
 
     public JsonArray Users { get; } = new();
@@ -45,6 +47,9 @@ public class Store
                 else if (key == "$finds")
                     foreach (var (route, field) in value!.AsObject())
                         store._finds[route] = field!.GetValue<string>();
+                else if (key == "$removes")
+                    foreach (var (route, target) in value!.AsObject())
+                        store._removes[route] = target!.GetValue<string>();
                 else if (key == "$lists")
                     store._lists.AddRange(value!.AsArray().Select(x => x!.GetValue<string>()));
                 else if (key == "$stores")
@@ -80,6 +85,9 @@ public class Store
             if (method is "POST" or "PUT")
                 foreach (var (_, target, template) in _stores.Where(x => Matches(x.Route, path)))
                     StoreAt(Fill(JsonValue.Create(target), sent)!.ToString(), template == null ? sent : Fill(template, sent));
+            if (method == "DELETE" && _removes.TryGetValue(path, out var from) && Resolve(from, out var listed) && Items(listed) is { } items)
+                foreach (var gone in items.Where(x => x is JsonObject item && Matched(item, query)).ToList())
+                    items.Remove(gone);
             var found = Resolve(path, out var node);
             if (method is "POST" or "PUT" && _queries.FirstOrDefault(x => Matches(x.Key, path)).Value is { } reads)
                 (method, found) = ("GET", Resolve(Fill(JsonValue.Create(reads), sent)!.ToString(), out node));
@@ -138,6 +146,13 @@ public class Store
             Replace(parent, node, item?.DeepClone());
         else
             _routes[target] = item?.DeepClone();
+    }
+
+    // An item that each query parameter naming one of its fields matches, at least one.
+    static bool Matched(JsonObject item, NameValueCollection query)
+    {
+        var fields = query.AllKeys.Where(x => x != null && Field(item, x) != null).ToList();
+        return fields.Count > 0 && fields.All(x => Matches(Field(item, x!), query[x]!));
     }
 
     static bool Matches(string route, string path)

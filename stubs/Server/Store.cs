@@ -83,14 +83,14 @@ public class Store
             if (!Resolve(path, out _) && _lists.Any(x => Matches(x, path)))
                 _routes[path] = new JsonArray();
             if (method is "POST" or "PUT")
-                foreach (var (_, target, template) in _stores.Where(x => Matches(x.Route, path)))
-                    StoreAt(Fill(JsonValue.Create(target), sent)!.ToString(), template == null ? sent : Fill(template, sent));
+                foreach (var (route, target, template) in _stores.Where(x => Matches(x.Route, path)))
+                    StoreAt(Fill(JsonValue.Create(target), sent, Wild(route, path))!.ToString(), template == null ? sent : Fill(template, sent, Wild(route, path)));
             if (method == "DELETE" && _removes.TryGetValue(path, out var from) && Resolve(from, out var listed) && Items(listed) is { } items)
                 foreach (var gone in items.Where(x => x is JsonObject item && Matched(item, query)).ToList())
                     items.Remove(gone);
             var found = Resolve(path, out var node);
-            if (method is "POST" or "PUT" && _queries.FirstOrDefault(x => Matches(x.Key, path)).Value is { } reads)
-                (method, found) = ("GET", Resolve(Fill(JsonValue.Create(reads), sent)!.ToString(), out node));
+            if (method is "POST" or "PUT" && _queries.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } reads } asked)
+                (method, found) = ("GET", Resolve(Fill(JsonValue.Create(reads), sent, Wild(asked.Key, path))!.ToString(), out node));
             switch (method)
             {
                 case "GET" when found && _finds.TryGetValue(path, out var by) && query[by] is { } wanted:
@@ -161,20 +161,29 @@ public class Store
         return parts.Length == segments.Length && parts.Zip(segments).All(x => x.First == "*" || string.Equals(x.First, x.Second, StringComparison.OrdinalIgnoreCase));
     }
 
+    // The path's segments that a route's "*" stands for.
+    static string[] Wild(string route, string path) =>
+        route.Split('/').Zip(path.Split('/')).Where(x => x.First == "*").Select(x => x.Second).ToArray();
+
     // A template with the sent fields in: "{Field}" alone takes the field's value (a dotted path one
-    // within it, "{}" the whole body), within a text its text.
-    static JsonNode? Fill(JsonNode? template, JsonNode? sent) => template switch
+    // within it, "{}" the whole body, "{1}" the path's first "*" segment, "{$now}" the time), within
+    // a text its text.
+    static JsonNode? Fill(JsonNode? template, JsonNode? sent, string[] wild) => template switch
     {
-        JsonObject obj => new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Fill(x.Value, sent)))),
-        JsonArray array => new JsonArray(array.Select(x => Fill(x, sent)).ToArray()),
+        JsonObject obj => new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Fill(x.Value, sent, wild)))),
+        JsonArray array => new JsonArray(array.Select(x => Fill(x, sent, wild)).ToArray()),
         JsonValue value when value.TryGetValue<string>(out var text) && text.Contains('{') =>
-            Regex.Match(text, @"^\{([\w.]*)\}$") is { Success: true } whole ? Sent(sent, whole.Groups[1].Value)?.DeepClone()
-                : JsonValue.Create(Regex.Replace(text, @"\{([\w.]*)\}", x => Sent(sent, x.Groups[1].Value)?.ToString() ?? "")),
+            Regex.Match(text, @"^\{([\w.$]*)\}$") is { Success: true } whole ? Sent(sent, whole.Groups[1].Value, wild)?.DeepClone()
+                : JsonValue.Create(Regex.Replace(text, @"\{([\w.$]*)\}", x => Sent(sent, x.Groups[1].Value, wild)?.ToString() ?? "")),
         _ => template?.DeepClone(),
     };
 
-    static JsonNode? Sent(JsonNode? sent, string path) =>
-        path.Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(sent, (node, name) => node is JsonObject obj ? Field(obj, name) : null);
+    static JsonNode? Sent(JsonNode? sent, string path, string[] wild) => path switch
+    {
+        "$now" => JsonValue.Create(DateTime.UtcNow),
+        _ when int.TryParse(path, out var index) && index > 0 && index <= wild.Length => JsonValue.Create(wild[index - 1]),
+        _ => path.Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(sent, (node, name) => node is JsonObject obj ? Field(obj, name) : null),
+    };
 
     // The item an action's path ends under, when the path's parent is one.
     JsonObject? Subject(string path) =>

@@ -2,11 +2,12 @@
 // routes the app calls. GET answers a document (a list filtered by the query's item fields and
 // sliced by skip/take); POST adds to a list, answers the result a route holds, or stores an
 // action's body where none is; PUT replaces, DELETE removes. A query sent as a POST or PUT ($queries)
-// answers as a GET of the route it reads; a lookup ($finds) answers the item its field names; what
-// a route is sent is also stored where another route reads it ($stores), and a DELETE also removes
-// from another route's list the items its query's fields match ($removes); $lists names the routes
-// below items that hold a list, empty until one is added. Routes of $queries, $stores and $lists
-// may hold "*" for any one segment, and "{Field}" in what they name takes the sent field.
+// answers as a GET of the route it reads, as a GET of a route ($reads) does, filled from its query;
+// a lookup ($finds) answers the item its field names; what a route is sent is also stored where
+// another route reads it ($stores), and a DELETE also removes from another route's list the items
+// its query's fields match ($removes); $lists names the routes below items that hold a list, empty
+// until one is added. Routes of $queries, $stores and $lists may hold "*" for any one segment, and
+// "{Field}" in what they name takes the sent field.
 using System.Collections.Specialized;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -20,6 +21,7 @@ public class Store
     readonly HashSet<string> _public = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _queries = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _finds = new(StringComparer.OrdinalIgnoreCase);
+    readonly Dictionary<string, string> _reads = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, string Target, JsonNode? Template)> _stores = new();
     readonly List<string> _lists = new();
     readonly Dictionary<string, string> _removes = new(StringComparer.OrdinalIgnoreCase);
@@ -47,6 +49,9 @@ public class Store
                 else if (key == "$finds")
                     foreach (var (route, field) in value!.AsObject())
                         store._finds[route] = field!.GetValue<string>();
+                else if (key == "$reads")
+                    foreach (var (route, reads) in value!.AsObject())
+                        store._reads[route] = reads!.GetValue<string>();
                 else if (key == "$removes")
                     foreach (var (route, target) in value!.AsObject())
                         store._removes[route] = target!.GetValue<string>();
@@ -89,6 +94,8 @@ public class Store
                 foreach (var gone in items.Where(x => x is JsonObject item && Matched(item, query)).ToList())
                     items.Remove(gone);
             var found = Resolve(path, out var node);
+            if (method == "GET" && _reads.TryGetValue(path, out var shows))
+                found = Resolve(Fill(JsonValue.Create(shows), new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x]))), [])!.ToString(), out node);
             if (method is "POST" or "PUT" && _queries.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } reads } asked)
                 (method, found) = ("GET", Resolve(Fill(JsonValue.Create(reads), sent, Wild(asked.Key, path))!.ToString(), out node));
             switch (method)

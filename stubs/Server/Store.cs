@@ -34,6 +34,11 @@ public class Store
     public static Store Load(string folder)
     {
         var store = new Store();
+        // The declarations that name, for a route, the route or field it goes by.
+        var named = new Dictionary<string, Dictionary<string, string>>
+        {
+            ["$queries"] = store._queries, ["$finds"] = store._finds, ["$reads"] = store._reads, ["$removes"] = store._removes,
+        };
         foreach (var file in Directory.GetFiles(folder, "*.json").OrderBy(x => x, StringComparer.Ordinal))
         {
             foreach (var (key, value) in JsonNode.Parse(File.ReadAllText(file))!.AsObject())
@@ -43,18 +48,9 @@ public class Store
                         store.Users.Add(user!.DeepClone());
                 else if (key == "$public")
                     store._public.UnionWith(value!.AsArray().Select(x => x!.GetValue<string>()));
-                else if (key == "$queries")
-                    foreach (var (route, reads) in value!.AsObject())
-                        store._queries[route] = reads!.GetValue<string>();
-                else if (key == "$finds")
-                    foreach (var (route, field) in value!.AsObject())
-                        store._finds[route] = field!.GetValue<string>();
-                else if (key == "$reads")
-                    foreach (var (route, reads) in value!.AsObject())
-                        store._reads[route] = reads!.GetValue<string>();
-                else if (key == "$removes")
-                    foreach (var (route, target) in value!.AsObject())
-                        store._removes[route] = target!.GetValue<string>();
+                else if (named.TryGetValue(key, out var names))
+                    foreach (var (route, name) in value!.AsObject())
+                        names[route] = name!.GetValue<string>();
                 else if (key == "$lists")
                     store._lists.AddRange(value!.AsArray().Select(x => x!.GetValue<string>()));
                 else if (key == "$stores")

@@ -85,6 +85,46 @@ public class QBankScreensTests : ScreenJobsHost
     }
 
     [Fact]
+    public void TestMaster_ATappedTestOpensOnce_AndNotAgainWhenTheMasterComesBack()
+    {
+        _routes["GET /5/api/users/u7/tests/personal"] = "{\"Total\":1,\"Items\":[{\"TestCode\":\"P-2\",\"TestName\":\"Hip basics\",\"Kind\":0,\"ExamType\":0,\"StateSnapshot\":{\"State\":0}}]}";
+        _routes["GET /5/api/users/u7/tests/group"] = "{\"Total\":0,\"Items\":[]}";
+        _routes["GET /5/api/users/u7/questionssummary"] = "{\"PercentCorrect\":50}";
+        _routes["GET /5/api/tests/P-2"] = "{\"TestCode\":\"P-2\",\"TestName\":\"Hip basics\"}";
+        _routes["GET /5/api/teststartup"] = "[{\"TestCode\":\"P-2\",\"RequireConfirmation\":true,\"Test\":{\"TestCode\":\"P-2\"}}]";
+
+        var shown = RunChild(nameof(TestMasterLeft));
+
+        Assert.Equal("TestCodeConfirmationFragment / PersonalTestMasterFragment", shown);
+    }
+
+    /// <summary>
+    /// The test master, its test tapped, and the opened test's screen left as the back key leaves
+    /// it: ended, and the master's screen back in front.
+    /// </summary>
+    internal static async Task<string> TestMasterLeft()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowQbankPersonalTestmaster();
+        var master = Top<Fragment>();
+        await WaitFor(() => Descendants(master.View).OfType<TextView>().Any(x => x.Text == "Hip basics"));
+        Row(master.View, "Hip basics").PerformClick();
+        var test = await Next(master);
+
+        var instrumentation = Instrumentation.Current;
+        test.Activity.Finish();
+        instrumentation.CallActivityOnPause(test.Activity);
+        instrumentation.CallActivityOnStop(test.Activity);
+        instrumentation.CallActivityOnDestroy(test.Activity);
+        instrumentation.CallActivityOnRestart(master.Activity);
+        instrumentation.CallActivityOnStart(master.Activity);
+        instrumentation.CallActivityOnResume(master.Activity);
+        await Task.Delay(500);
+
+        return $"{test.GetType().Name} / {Top<Fragment>().GetType().Name}";
+    }
+
+    [Fact]
     public void StandaloneQuestion_AnsweredAndItsExplanationOpened_SendsTheAnswer_AndShowsTheCorrectOption()
     {
         _routes["GET /5/api/questions/q101"] = "{\"QuestionReference\":\"q101\",\"Identifier\":101,\"Answer\":2,\"Discussion\":\"A tear of the ACL.\",\"QuestionNotes\":[]," +

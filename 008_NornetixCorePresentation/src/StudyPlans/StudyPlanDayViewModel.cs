@@ -444,12 +444,12 @@ namespace Nornetix.Core.Presentation.StudyPlans
                         WhenBecomeActive(() =>
                         {
                             _navigation.Push<TestRunViewModel>(model.Key);
-                        });
+                        }, runOnce: true);
 
                     }
                     catch (Exception ex)
                     {
-                        WhenBecomeActive(() => { ExceptionHandler.Handle(ex); });
+                        WhenBecomeActive(() => { ExceptionHandler.Handle(ex); }, runOnce: true);
                     }
                     finally
                     {
@@ -777,10 +777,10 @@ namespace Nornetix.Core.Presentation.StudyPlans
                         })
                         .Subscribe(navItem =>
                         {
-                            WhenBecomeActive(() => { _navigation.Push(navItem); });
+                            WhenBecomeActive(() => { _navigation.Push(navItem); }, runOnce: true);
                         }, error =>
                         {
-                            WhenBecomeActive(() => { ExceptionHandler.Handle(error); });
+                            WhenBecomeActive(() => { ExceptionHandler.Handle(error); }, runOnce: true);
                         });
                 }
             };

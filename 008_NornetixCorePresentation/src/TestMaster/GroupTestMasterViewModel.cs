@@ -136,14 +136,14 @@ public class GroupTestMasterViewModel : ViewModel, IScreen, ITrackable, IHasInit
                     WhenBecomeActive(() =>
                     {
                         _navigation.Push(navItem);
-                    });
+                    }, runOnce: true);
                 },
                 error =>
                 {
                     WhenBecomeActive(() =>
                     {
                         ExceptionHandler.Handle(error);
-                    });
+                    }, runOnce: true);
                 });
 
         return tcs.Task;

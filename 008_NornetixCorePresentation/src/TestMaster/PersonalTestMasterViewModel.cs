@@ -87,14 +87,14 @@ namespace Nornetix.Core.Presentation.TestMaster
                         WhenBecomeActive(() =>
                         {
                             _navigation.Push(navItem);
-                        });
+                        }, runOnce: true);
                     },
                     error =>
                     {
                         WhenBecomeActive(() =>
                         {
                             ExceptionHandler.Handle(error);
-                        });
+                        }, runOnce: true);
                     });
 
             return tcs.Task;

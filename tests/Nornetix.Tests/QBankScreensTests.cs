@@ -163,18 +163,21 @@ public class QBankScreensTests : ScreenJobsHost
     }
 
     [Fact]
-    public void TopicBundle_OpensAtTheTopic_AmongItsChaptersTopics_AndSwipingRetitlesIt()
+    public void TopicBundle_OpensAtTheTopic_AmongItsChaptersTopics_ShowingItsTitleAndQuestions_AndSwipingRetitlesIt()
     {
         _routes["GET /5/api/topicmap"] = "{\"Categories\":[{\"Specialty\":{\"Id\":\"9\",\"Title\":\"Orthopaedics\"},\"Sections\":[{\"Title\":\"Knee\"," +
             "\"Chapters\":[{\"Title\":\"Ligaments\",\"Topics\":[{\"Id\":\"t1\",\"Title\":\"ACL\"},{\"Id\":\"t2\",\"Title\":\"PCL\"}]}]}]}]}";
         _routes["GET /5/api/topics/t1"] = "{\"Id\":\"t1\",\"Title\":\"ACL\",\"PrimaryImages\":[],\"TopicNotes\":[]}";
         _routes["GET /5/api/topics/t2"] = "{\"Id\":\"t2\",\"Title\":\"PCL\",\"PrimaryImages\":[],\"TopicNotes\":[]}";
         _routes["GET /5/api/comments/range"] = "{\"Comments\":[],\"Total\":0}";
+        _routes["GET /5/api/content/Topic/t1/userattributes"] = _routes["GET /5/api/content/Topic/t2/userattributes"] = "{\"Progress\":0}";
+        _routes["GET /5/api/topics/t2/questions"] = "{\"Total\":1,\"Items\":[{\"Identifier\":102,\"InScope\":true,\"Question\":{\"QuestionReference\":\"q102\",\"Identifier\":102," +
+            "\"QuestionNotes\":[],\"Body\":{\"QuestionText\":\"Which ligament?\",\"Images\":[],\"Videos\":[],\"AnswerOptions\":[]}}}]}";
         _requests.Clear();
 
         var shown = RunChild(nameof(TopicBundle));
 
-        Assert.Equal("2 pages at 1 PCL / at 0 ACL", shown);
+        Assert.Equal("2 pages at 1 PCL / PCL: Which ligament?, overlay False / at 0 ACL", shown);
         Assert.Contains(_requests, x => x.StartsWith("GET /5/api/topicmap"));
         // Each page loads its topic.
         Assert.Contains(_requests, x => x.StartsWith("GET /5/api/topics/t2"));
@@ -193,10 +196,16 @@ public class QBankScreensTests : ScreenJobsHost
         var opened = $"{pager.Adapter.Count} pages at {pager.CurrentItem} {bundle.NavigationItem.Title}";
         // The shown page's topic is loaded before the swipe.
         await WaitFor(() => bundle.ChildFragmentManager.Fragments.OfType<TopicFragment>().Any(x => x.ViewModel?.Topic?.Id == "t2"));
+        // The page shows its title and its question, and no load's overlay is left over the bundle.
+        var page = bundle.ChildFragmentManager.Fragments.OfType<TopicFragment>().Single(x => x.ViewModel.Topic?.Id == "t2");
+        string Question() => Descendants(page.View.FindViewById(Resource.Id.questions)).OfType<TextView>().FirstOrDefault(x => x.Id == Resource.Id.question)?.Text;
+        bool Overlay() => Descendants(bundle.View).Any(x => x.Id == Resource.Id.state_overlay);
+        await WaitFor(() => !string.IsNullOrEmpty(Question()) && !Overlay());
+        var shown = $"{page.View.FindViewById<TextView>(Resource.Id.title).Text}: {Question()}, overlay {Overlay()}";
 
         pager.SetCurrentItem(0, false);
 
-        return $"{opened} / at {bundle.ViewModel.Bundle.Index.Value} {bundle.NavigationItem.Title}";
+        return $"{opened} / {shown} / at {bundle.ViewModel.Bundle.Index.Value} {bundle.NavigationItem.Title}";
     }
 
     [Fact]

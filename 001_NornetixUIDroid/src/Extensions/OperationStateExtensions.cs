@@ -26,7 +26,8 @@ namespace Nornetix.UI.Droid.Extensions
             if (view is not ViewGroup group || operation == null)
                 return;
 
-            var overlay = group.FindViewById<FrameLayout>(Resource.Id.state_overlay);
+            // The group's own overlay, not one of a page or child screen inside it.
+            var overlay = Enumerable.Range(0, group.ChildCount).Select(group.GetChildAt).OfType<FrameLayout>().FirstOrDefault(x => x.Id == Resource.Id.state_overlay);
             if (operation.State == AsyncOperationState.Waiting)
             {
                 if (overlay != null)

@@ -57,11 +57,15 @@ namespace Nornetix.UI.Droid.Fragments.Topics
 
             Bindings.Add(this.SetBinding(() => ViewModel.LoadTopic.State)
                 .WhenSourceChanges(() => View.ShowStateOf(ViewModel.LoadTopic)));
-            Bindings.Add(this.SetBinding(() => ViewModel.Topic)
+            // The load sets Topic, which tells of no change: the title shows, and the topic's
+            // questions load, once the load has ended.
+            Bindings.Add(this.SetBinding(() => ViewModel.LoadTopic.State)
                 .WhenSourceChanges(() =>
                 {
                     title.Text = ViewModel.Topic?.Title;
                     NavigationItem.Title = ViewModel.Topic?.Title;
+                    if (ViewModel.Topic != null)
+                        ViewModel.Questions.Load.ExecuteIfNotRunning();
                 }));
             Bindings.Add(this.SetBinding(() => ViewModel.Questions.Index)
                 .WhenSourceChanges(() =>

@@ -31,6 +31,18 @@ public class CardsScreensTests : ScreenJobsHost
     }
 
     [Fact]
+    public void CreateCardDeck_TheScreensButtonAndNameField_ShowTheirTexts()
+    {
+        var parent = new FrameLayout(Android.App.Application.Context);
+
+        var screen = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.screen_cards_create_deck, null);
+        var name = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.item_create_cards_deck_input_field, parent, false);
+
+        Assert.Equal("Create deck", screen.FindViewById<Button>(Resource.Id.proceedButton).Text);
+        Assert.Equal("Deck name", name.FindViewById<EditText>(Resource.Id.editText).Hint);
+    }
+
+    [Fact]
     public void CardDeck_AnsweringEachCardThenComplete_ShowsTheTakesResults()
     {
         // Deck 1 holds cards 101 and 102; starting it makes take 7.

@@ -4,6 +4,7 @@ using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.Account;
 using Nornetix.Core.Presentation;
 using Nornetix.CrossCutting;
+using Nornetix.UI.Droid;
 using Xunit;
 
 namespace Nornetix.Tests;
@@ -42,6 +43,31 @@ public class NavigationJoinsTests
 
         Assert.Equal(screen, ChildProcess.Run(typeof(NavigationJoinsTests), push, network: true,
             new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl }));
+    }
+
+    [Fact]
+    public void TopicsSpecialitiesList_OpensTopicsAsASectionOfTheSideMenu_WithItsDrawers()
+    {
+        _host.Respond = (request, body) => request.Url.AbsolutePath switch
+        {
+            "/token" => (200, "{\"access_token\":\"a1\",\"refresh_token\":\"r1\",\"user_id\":\"u7\"}"),
+            "/2/api/users/u7" => (200, "{\"Id\":\"u7\",\"FirstName\":\"Ann\"}"),
+            "/5/api/specification" => (200, "{\"Specialties\":[]}"),
+            "/5/api/membership" => (200, "{\"Permissions\":[]}"),
+            _ => (404, ""),
+        };
+
+        Assert.Equal("SpecialtyFragment, left SideMenuFragment, right ProfileFragment", ChildProcess.Run(typeof(NavigationJoinsTests), nameof(TopicsDrawers), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl }));
+    }
+
+    private static async Task<string> TopicsDrawers()
+    {
+        await SignIn();
+        ObjectFactory.Instance.Get<INavigationService>().TopicsSpecialitiesList();
+        var activity = (FragmentActivity)Instrumentation.Current.Activities.Last();
+        var fragments = activity.SupportFragmentManager;
+        return $"{fragments.FindFragmentById(Resource.Id.containerLayout)?.GetType().Name}, left {fragments.FindFragmentById(Resource.Id.left_drawer)?.GetType().Name}, right {fragments.FindFragmentById(Resource.Id.right_drawer)?.GetType().Name}";
     }
 
     private static async Task<string> ShowTestReview()

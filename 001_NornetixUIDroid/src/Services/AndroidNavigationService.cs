@@ -152,7 +152,7 @@ namespace Nornetix.UI.Droid.Services
 
         public void OpenPdfLink(string url) => ShowUrl(url, true);
 
-        public void TopicsSpecialitiesList() => Push<Core.Presentation.Topics.SelectSpecialityViewModel>();
+        public void TopicsSpecialitiesList() => Set<Core.Presentation.Topics.SelectSpecialityViewModel>();
 
         public void TopicsSpecialityTopics(ObjectLink speciality) => Push(new NavItem { Type = typeof(Core.Presentation.Topics.SpecialtyTopicMapViewModel), Parameters = speciality });
 

@@ -204,12 +204,15 @@ public class ScreenJobsTests2 : ScreenJobsHost
     [Fact]
     public async Task PersonProfile_PickingATab_ShowsThatTabsPage()
     {
-        _routes["GET /2/api/users/9"] = "{\"Id\":\"9\",\"FirstName\":\"Bo\",\"LastName\":\"Ek\",\"UserProfileInfo\":{\"ProfileTabsAccessibilitySettings\":{\"ShouldShowCommentsTab\":true,\"ShouldShowLearningTab\":true}}}";
+        _routes["GET /2/api/users/9"] = "{\"Id\":\"9\",\"FirstName\":\"Bo\",\"LastName\":\"Ek\",\"UserProfileInfo\":{\"ProfileTabsAccessibilitySettings\":{\"ShouldShowCommentsTab\":true,\"ShouldShowLearningTab\":true}," +
+            "\"Expertise\":[],\"EducationInfo\":[],\"Affiliations\":[],\"SocialMediaLinks\":[]}}";
         _routes["GET /5/api/statistics/9/rank"] = "{\"PreviousRank\":3,\"TotalCountForPreviousRank\":40}";
         var fragment = new PersonProfileFragment();
         fragment.SetParametersReference(new ObjectLink("9", "Bo Ek"));
         Host(fragment);
-        await WaitFor(() => Texts(fragment.View).Contains("Learn Activity"));
+        await WaitFor(() => Texts(fragment.View).Contains("Learn Activity") && Texts(fragment.View).Any(x => x.StartsWith("Bo Ek")));
+        // The Info tab opens first: the profile's info page over the profile's model.
+        Assert.IsType<PersonInfoFragment>(Assert.Single(fragment.ChildFragmentManager.Fragments));
 
         Descendants(fragment.View).OfType<TextView>().Single(x => x.Text == "Learn Activity").PerformClick();
         await WaitFor(() => fragment.ChildFragmentManager.Fragments.Any(x => x is LearnInfoFragment));

@@ -71,6 +71,7 @@ namespace Nornetix.UI.Droid.Fragments.Person
         {
             AndroidX.Fragment.App.Fragment page = tab switch
             {
+                ProfileInfoViewModel.Tab.Info => new PersonInfoFragment(),
                 ProfileInfoViewModel.Tab.Publications => PersonPublicationsFragment.Create(),
                 ProfileInfoViewModel.Tab.Comments => new PersonCommentsFragment(),
                 ProfileInfoViewModel.Tab.Learn => new LearnInfoFragment(),

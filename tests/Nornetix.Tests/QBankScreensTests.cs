@@ -314,7 +314,7 @@ public class QBankScreensTests : ScreenJobsHost
     /// </summary>
     private static async Task<Fragment> Next(Fragment previous)
     {
-        await WaitFor(() => Top<Fragment>() != previous);
+        await WaitFor(() => Top<Fragment>() is { Activity: not null } top && top != previous);
         return Top<Fragment>();
     }
 

@@ -10,6 +10,7 @@ using Nornetix.CrossCutting;
 using Nornetix.UI.Droid;
 using Nornetix.UI.Droid.Features.Content;
 using Nornetix.UI.Droid.Features.Evidence;
+using Nornetix.UI.Droid.Features.Articles;
 using Nornetix.UI.Droid.Features.Podcasts;
 using Nornetix.UI.Droid.Features.Videos;
 using Xunit;
@@ -71,6 +72,34 @@ public class MediaScreensTests : ScreenJobsHost
         list.PerformItemClick(list.Adapter.GetView(0, null, list), 0, 0);
         var article = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.Single();
         return $"{fragment.NavigationItem.Title}: {string.Join(" | ", rows)} / {article.GetType().Name}";
+    }
+
+    [Fact]
+    public void EvidenceArticle_CommentsButton_OpensTheArticlesComments()
+    {
+        _routes["GET /api/articles/101"] = "{\"Id\":\"101\",\"Title\":\"Graft study\",\"Type\":1,\"CommentsLink\":{\"Href\":\"5/api/comments/range?id=101&type=Evidence\",\"Meta\":{\"Count\":1}}}";
+        _routes["GET /5/api/content/Evidence/101/userattributes"] = "{\"Progress\":0,\"IsTagged\":false}";
+        _requests.Clear();
+
+        var shown = RunScreen(nameof(EvidenceArticleComments));
+
+        Assert.Equal("Graft study: Comments / CommentsPopupFragment", shown);
+    }
+
+    /// <summary>
+    /// An evidence article opened as its dashboard row opens it, then its comments button tapped.
+    /// </summary>
+    internal static async Task<string> EvidenceArticleComments()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowArticle(new ObjectLink { Id = "101" });
+        var article = Shown<ArticleViewFragment>();
+        await WaitFor(() => article.ViewModel.Article != null);
+        var button = article.View.FindViewById<Button>(Resource.Id.article_comments_button);
+
+        button.PerformClick();
+        var popup = article.ChildFragmentManager.FindFragmentById(Resource.Id.article_comments_popup);
+        return $"{article.View.FindViewById<TextView>(Resource.Id.title).Text}: {button.Text} / {popup?.GetType().Name}";
     }
 
     [Fact]

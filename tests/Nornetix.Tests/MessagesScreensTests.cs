@@ -465,13 +465,7 @@ public class MessagesScreensTests : ScreenJobsHost
         var closed = editor.Activity.IsFinishing;
         // The editor's screen ends, as the device ends a finished activity, and Update Profile's
         // comes back.
-        var instrumentation = Instrumentation.Current;
-        instrumentation.CallActivityOnPause(editor.Activity);
-        instrumentation.CallActivityOnStop(editor.Activity);
-        instrumentation.CallActivityOnDestroy(editor.Activity);
-        instrumentation.CallActivityOnRestart(profile.Activity);
-        instrumentation.CallActivityOnStart(profile.Activity);
-        instrumentation.CallActivityOnResume(profile.Activity);
+        EndAndReturn(editor.Activity, profile.Activity);
 
         return $"{editor.GetType().Name} / {Top<EditProfileFragment>()?.GetType().Name} biography {Texts(profile.View).SkipWhile(x => x != "Biography").Skip(1).FirstOrDefault()} / editor closed {closed}";
     }

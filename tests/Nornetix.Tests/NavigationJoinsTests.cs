@@ -26,12 +26,8 @@ public class NavigationJoinsTests
         _host = host;
     }
 
-    [Theory]
-    [InlineData(nameof(ShowTestReview), "UniversalFragmentHostActivity > TestRunFragment > TestRunViewModel")]
-    [InlineData(nameof(ShowTaggedContent), "TaggentContentActivity > TaggentContentSubmenuFragment > TaggentContentSubmenuViewModel")]
-    [InlineData(nameof(TopicsSpecialitiesList), "UniversalFragmentHostActivity > SpecialtyFragment > SelectSpecialityViewModel")]
-    public void Push_OfAJoinedViewModel_StartsTheScreenThatNamesIt(string push, string screen)
-    {
+    // The listener signs the user in to site 5 and knows nothing else.
+    private void AnswerSignIn() =>
         _host.Respond = (request, body) => request.Url.AbsolutePath switch
         {
             "/token" => (200, "{\"access_token\":\"a1\",\"refresh_token\":\"r1\",\"user_id\":\"u7\"}"),
@@ -40,6 +36,14 @@ public class NavigationJoinsTests
             "/5/api/membership" => (200, "{\"Permissions\":[]}"),
             _ => (404, ""),
         };
+
+    [Theory]
+    [InlineData(nameof(ShowTestReview), "UniversalFragmentHostActivity > TestRunFragment > TestRunViewModel")]
+    [InlineData(nameof(ShowTaggedContent), "TaggentContentActivity > TaggentContentSubmenuFragment > TaggentContentSubmenuViewModel")]
+    [InlineData(nameof(TopicsSpecialitiesList), "UniversalFragmentHostActivity > SpecialtyFragment > SelectSpecialityViewModel")]
+    public void Push_OfAJoinedViewModel_StartsTheScreenThatNamesIt(string push, string screen)
+    {
+        AnswerSignIn();
 
         Assert.Equal(screen, ChildProcess.Run(typeof(NavigationJoinsTests), push, network: true,
             new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl }));
@@ -48,14 +52,7 @@ public class NavigationJoinsTests
     [Fact]
     public void TopicsSpecialitiesList_OpensTopicsAsASectionOfTheSideMenu_WithItsDrawers()
     {
-        _host.Respond = (request, body) => request.Url.AbsolutePath switch
-        {
-            "/token" => (200, "{\"access_token\":\"a1\",\"refresh_token\":\"r1\",\"user_id\":\"u7\"}"),
-            "/2/api/users/u7" => (200, "{\"Id\":\"u7\",\"FirstName\":\"Ann\"}"),
-            "/5/api/specification" => (200, "{\"Specialties\":[]}"),
-            "/5/api/membership" => (200, "{\"Permissions\":[]}"),
-            _ => (404, ""),
-        };
+        AnswerSignIn();
 
         Assert.Equal("SpecialtyFragment, left SideMenuFragment, right ProfileFragment", ChildProcess.Run(typeof(NavigationJoinsTests), nameof(TopicsDrawers), network: true,
             new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl }));

@@ -111,14 +111,8 @@ public class QBankScreensTests : ScreenJobsHost
         Row(master.View, "Hip basics").PerformClick();
         var test = await Next(master);
 
-        var instrumentation = Instrumentation.Current;
         test.Activity.Finish();
-        instrumentation.CallActivityOnPause(test.Activity);
-        instrumentation.CallActivityOnStop(test.Activity);
-        instrumentation.CallActivityOnDestroy(test.Activity);
-        instrumentation.CallActivityOnRestart(master.Activity);
-        instrumentation.CallActivityOnStart(master.Activity);
-        instrumentation.CallActivityOnResume(master.Activity);
+        EndAndReturn(test.Activity, master.Activity);
         await Task.Delay(500);
 
         return $"{test.GetType().Name} / {Top<Fragment>().GetType().Name}";

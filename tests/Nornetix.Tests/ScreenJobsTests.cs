@@ -130,6 +130,21 @@ public abstract class ScreenJobsHost : IDisposable
         await App.Session.SetSite("5");
     }
 
+    /// <summary>
+    /// The device's part when a screen has finished: its activity is destroyed and the one below
+    /// comes back to the front.
+    /// </summary>
+    protected static void EndAndReturn(Activity ended, Activity below)
+    {
+        var instrumentation = Instrumentation.Current;
+        instrumentation.CallActivityOnPause(ended);
+        instrumentation.CallActivityOnStop(ended);
+        instrumentation.CallActivityOnDestroy(ended);
+        instrumentation.CallActivityOnRestart(below);
+        instrumentation.CallActivityOnStart(below);
+        instrumentation.CallActivityOnResume(below);
+    }
+
     protected void Host(Fragment fragment)
     {
         var activity = (FragmentActivity)Instrumentation.Current.Launch(typeof(FragmentActivity), new Intent());

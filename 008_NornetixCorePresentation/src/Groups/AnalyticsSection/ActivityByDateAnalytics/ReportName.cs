@@ -25,6 +25,12 @@ namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByDateAnaly
                 Nornetix.Core.Data.PassStatistics.DailyActivityReportType.Notifications => "Notifications",
                 Nornetix.Core.Data.PassStatistics.DailyActivityReportType.Procedure => "Procedure",
                 Nornetix.Core.Data.PassStatistics.DailyActivityReportType.Knowledge => "Knowledge Activity",
+                Nornetix.Core.Data.PassStatistics.DailyActivityReportType.AverageActivitySummary => "Average Activity Summary",
+                Nornetix.Core.Data.PassStatistics.DailyActivityReportType.AverageActivityTimeValue => "Average Activity Time",
+                Nornetix.Core.Data.PassStatistics.DailyActivityReportType.AverageActivityByUser => "Average Activity By User",
+                Nornetix.Core.Data.PassStatistics.DailyActivityReportType.AverageActivityByUserGroupLevel => "Average Activity By Level",
+                Nornetix.Core.Data.PassStatistics.DailyActivityReportType.AverageActivityByPass => "Average Activity By Pass",
+                Nornetix.Core.Data.PassStatistics.DailyActivityReportType.AverageActivityByDay => "Average Activity By Day",
                 _ => "N/A"
             };
         }

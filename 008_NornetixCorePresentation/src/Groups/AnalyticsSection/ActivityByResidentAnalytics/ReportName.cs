@@ -52,6 +52,7 @@ namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByResidentA
                 ActivityByResidentReportType.Procedure => "Procedure",
                 ActivityByResidentReportType.Knowledge => "Knowledge Activity",
                 ActivityByResidentReportType.Time => "Time Spent",
+                ActivityByResidentReportType.SelfMastery => Nornetix.Core.Infrastructure.Resources.Localization.Resources.SelfMastery,
                 _ => "N/A"
             };
         }

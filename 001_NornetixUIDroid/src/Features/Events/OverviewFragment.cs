@@ -1,3 +1,4 @@
+using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
@@ -81,7 +82,12 @@ namespace Nornetix.UI.Droid.Features.Events
                     case EventSections.Header:
                         var register = new AppCompatButton(parent.Context) { Text = parent.Context.GetString(Resource.String.event_overview_register) };
                         var header = new TextHolder(new LinearLayout(parent.Context) { Orientation = Orientation.Vertical }, register);
-                        register.Click += (_, _) => model.TrackLead.Execute(header.Link);
+                        // Register opens the registration page outside the app and tracks the lead.
+                        register.Click += (_, _) =>
+                        {
+                            parent.Context.StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(header.Link)));
+                            model.TrackLead.Execute(header.Link);
+                        };
                         return header;
                     default:
                         return new TextHolder(new LinearLayout(parent.Context) { Orientation = Orientation.Vertical });

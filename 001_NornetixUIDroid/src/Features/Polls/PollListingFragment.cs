@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 
 using Android.OS;
 using Android.Views;
@@ -8,7 +9,10 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using AndroidX.SwipeRefreshLayout.Widget;
 
+using GalaSoft.MvvmLight.Helpers;
+
 using Nornetix.Core.Presentation.Polls;
+using Nornetix.UI.Droid.BindingHelpers;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments;
 using Nornetix.UI.Droid.Framework.Recycling;
@@ -71,6 +75,32 @@ public class PollListingFragment : BaseFragment
 
         return this.refreshLayout.MakeRelative();
     }
+
+    public override void OnViewCreated(View view, Bundle? savedInstanceState)
+    {
+        base.OnViewCreated(view, savedInstanceState);
+
+        // The header set from outside (an event's banner), the polls under their own header row,
+        // and the footer, as one list; a tapped poll opens through the listing's ViewPoll. The
+        // adapter tells its rows by their own view types, so the types are not isolated.
+        this.recyclerView.SetAdapter(new ConcatAdapter(
+            new ConcatAdapter.Config.Builder().SetIsolateViewTypes(false).Build(),
+            this.headerAdapter = new SimpleViewAdapter(Resource.Id.header_spacer),
+            this.adapter = new Adapter(Listing.Polls) { OnItemClick = item => Listing.ViewPoll.Execute(item) },
+            this.footerAdapter = new SimpleViewAdapter(Resource.Id.footer_progress)));
+
+        ((INotifyCollectionChanged)Listing.Polls).CollectionChanged += OnPollsChanged;
+        Bindings.Add(this.SetBinding(() => Listing.Load.State).WhenSourceChanges(ShowLoadState));
+        Bindings.Add(new RefreshLayoutBinding(this.refreshLayout!, Listing.Refresh));
+    }
+
+    public override void OnDestroyView()
+    {
+        ((INotifyCollectionChanged)Listing.Polls).CollectionChanged -= OnPollsChanged;
+        base.OnDestroyView();
+    }
+
+    private void OnPollsChanged(object? sender, NotifyCollectionChangedEventArgs e) => this.adapter.NotifyDataSetChanged();
 
     private void ShowLoadState()
     {

@@ -6,11 +6,17 @@
 // a lookup ($finds) answers the item its field names; what a route is sent is also stored where
 // another route reads it ($stores), and a DELETE also removes from another route's list the items
 // its query's fields match ($removes); $lists names the routes below items that hold a list, empty
-// until one is added. Routes of $queries, $stores and $lists may hold "*" for any one segment, and
-// "{Field}" in what they name takes the sent field.
+// until one is added. $searches names the query parameter (or a query's sent field) whose text the
+// items a route answers hold, in any string field, nested too; $counts answers a route with a
+// template whose routes ("route?field=value" for filters of its own) are each replaced by the count
+// of that list's items the filters sent keep; $fields names, for a list, a filter's item field under
+// another name or nested ("Speciality.Id"), and the sent body's fields, at any depth, it is filtered
+// by (a POST query's or count's lookup). Routes of $queries, $stores, $lists and $fields may hold
+// "*" for any one segment, and "{Field}" in what they name takes the sent field.
 using System.Collections.Specialized;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
+using System.Web;
 
 namespace Nornetix.Server;
 
@@ -25,6 +31,9 @@ public class Store
     readonly List<(string Route, string Target, JsonNode? Template)> _stores = new();
     readonly List<string> _lists = new();
     readonly Dictionary<string, string> _removes = new(StringComparer.OrdinalIgnoreCase);
+    readonly Dictionary<string, string> _searches = new(StringComparer.OrdinalIgnoreCase);
+    readonly Dictionary<string, JsonNode?> _counts = new(StringComparer.OrdinalIgnoreCase);
+    readonly List<(string Route, Dictionary<string, string> Fields)> _fields = new();
     readonly object _sync = new();
 
     public JsonArray Users { get; } = new();
@@ -38,6 +47,7 @@ public class Store
         var named = new Dictionary<string, Dictionary<string, string>>
         {
             ["$queries"] = store._queries, ["$finds"] = store._finds, ["$reads"] = store._reads, ["$removes"] = store._removes,
+            ["$searches"] = store._searches,
         };
         foreach (var file in Directory.GetFiles(folder, "*.json").OrderBy(x => x, StringComparer.Ordinal))
         {
@@ -57,6 +67,12 @@ public class Store
                     foreach (var (route, targets) in value!.AsObject())
                         foreach (var (target, template) in targets!.AsObject())
                             store._stores.Add((route, target, template?.DeepClone()));
+                else if (key == "$counts")
+                    foreach (var (route, template) in value!.AsObject())
+                        store._counts[route] = template?.DeepClone();
+                else if (key == "$fields")
+                    foreach (var (route, fields) in value!.AsObject())
+                        store._fields.Add((route, fields!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }
@@ -89,18 +105,21 @@ public class Store
             if (method == "DELETE" && _removes.TryGetValue(path, out var from) && Resolve(from, out var listed) && Items(listed) is { } items)
                 foreach (var gone in items.Where(x => x is JsonObject item && Matched(item, query)).ToList())
                     items.Remove(gone);
-            var found = Resolve(path, out var node);
+            if (_counts.TryGetValue(path, out var counted))
+                return (200, Counted(counted, query, sent));
+            var (at, asks) = (path, (JsonNode?)null);
             if (method == "GET" && _reads.TryGetValue(path, out var shows))
-                found = Resolve(Fill(JsonValue.Create(shows), new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x]))), [])!.ToString(), out node);
+                at = Fill(JsonValue.Create(shows), new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x]))), [])!.ToString();
             if (method is "POST" or "PUT" && _queries.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } reads } asked)
-                (method, found) = ("GET", Resolve(Fill(JsonValue.Create(reads), sent, Wild(asked.Key, path))!.ToString(), out node));
+                (method, at, asks) = ("GET", Fill(JsonValue.Create(reads), sent, Wild(asked.Key, path))!.ToString(), sent);
+            var found = Resolve(at, out var node);
             switch (method)
             {
                 case "GET" when found && _finds.TryGetValue(path, out var by) && query[by] is { } wanted:
                     // A lookup by one field answers the first item that has it.
                     return Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, by), wanted)) is { } one ? (200, one.DeepClone()) : (404, null);
                 case "GET":
-                    return found ? (200, Page(node, query)) : (404, null);
+                    return found ? (200, Page(node, Filter(Items(node), at, query, asks, _searches.TryGetValue(path, out var by2) ? Text(by2, query, asks) : null), query)) : (404, null);
                 case "POST" when found && Items(node) is { } list:
                     // A sent list adds each of its items, and the added ones answer.
                     var added = (sent as JsonArray)?.Select(x => Add(list, x)).ToArray();
@@ -229,19 +248,16 @@ public class Store
         return false;
     }
 
-    static JsonNode? Page(JsonNode? node, NameValueCollection query)
+    // A list's page: its items kept by the filters, sliced by skip/take, with Total set.
+    static JsonNode? Page(JsonNode? node, List<JsonNode?>? items, NameValueCollection query)
     {
-        if (Items(node) is not { } list)
+        if (items == null)
             return node?.DeepClone();
-        IEnumerable<JsonNode?> items = list;
-        foreach (var key in query.AllKeys.Where(x => x != null && !Paging.Contains(x, StringComparer.OrdinalIgnoreCase)))
-            if (list.Any(x => x is JsonObject item && Field(item, key!) != null))
-                items = items.Where(x => x is JsonObject item && Matches(Field(item, key!), query[key]!)).ToList();
-        var total = items.Count();
-        items = items.Skip(int.TryParse(query["skip"], out var skip) ? skip : 0);
+        var total = items.Count;
+        IEnumerable<JsonNode?> slice = items.Skip(int.TryParse(query["skip"], out var skip) ? skip : 0);
         if (int.TryParse(query["take"], out var take) && take > 0)
-            items = items.Take(take);
-        var page = new JsonArray(items.Select(x => x?.DeepClone()).ToArray());
+            slice = slice.Take(take);
+        var page = new JsonArray(slice.Select(x => x?.DeepClone()).ToArray());
         if (node is not JsonObject paged)
             return page;
         var answer = paged.DeepClone().AsObject();
@@ -250,6 +266,71 @@ public class Store
             answer[Name(answer, "Total")] = total;
         return answer;
     }
+
+    // The items of a list that the filters sent keep: each query parameter (and each field of a
+    // query's or count's body, at any depth, that $fields names for the list) filters by the item's
+    // field of its name, or of the dotted path $fields gives it, where the list's items carry that
+    // field; a sent list keeps the items holding any of its values, an empty one or null keeps all.
+    // A search's text keeps the items whose text holds it.
+    List<JsonNode?>? Filter(JsonArray? list, string route, NameValueCollection query, JsonNode? sent, string? text)
+    {
+        if (list == null)
+            return null;
+        var names = _fields.Where(x => Matches(x.Route, route)).SelectMany(x => x.Fields).GroupBy(x => x.Key, StringComparer.OrdinalIgnoreCase).ToDictionary(x => x.Key, x => x.First().Value, StringComparer.OrdinalIgnoreCase);
+        var filters = query.AllKeys.OfType<string>().Where(x => !Paging.Contains(x, StringComparer.OrdinalIgnoreCase))
+            .Select(x => (x, query.GetValues(x) is { Length: > 1 } values ? new JsonArray(values.Select(y => (JsonNode?)y).ToArray()) : (JsonNode?)query[x]))
+            .Concat(Fields(sent).Where(x => names.ContainsKey(x.Key)));
+        IEnumerable<JsonNode?> items = list;
+        foreach (var (key, wanted) in filters.Where(x => x.Item2 is JsonValue or JsonArray { Count: > 0 }))
+        {
+            var field = names.TryGetValue(key, out var renamed) ? renamed : key;
+            if (list.Any(x => At(x, field) != null))
+                items = items.Where(x => wanted is JsonArray any ? any.Any(y => Matches(At(x, field), y!.ToString())) : Matches(At(x, field), wanted!.ToString()));
+        }
+
+        return (string.IsNullOrEmpty(text) ? items : items.Where(x => Holds(x, text))).ToList();
+    }
+
+    // A count's answer: its template with each route named (with "?field=value" filters of its own)
+    // replaced by the count of that list's items that the filters sent keep.
+    JsonNode? Counted(JsonNode? template, NameValueCollection query, JsonNode? sent)
+    {
+        if (template is JsonObject obj)
+            return new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Counted(x.Value, query, sent))));
+        if (template is not JsonValue value || !value.TryGetValue<string>(out var route))
+            return template?.DeepClone();
+        var parts = route.Split('?', 2);
+        var filters = new NameValueCollection(query);
+        if (parts.Length > 1)
+            filters.Add(HttpUtility.ParseQueryString(parts[1]));
+        return JsonValue.Create(Resolve(parts[0], out var node) ? Filter(Items(node), parts[0], filters, sent, null)?.Count ?? 0 : 0);
+    }
+
+    // A search's text: the query parameter $searches names, or the sent field of that name.
+    static string? Text(string name, NameValueCollection query, JsonNode? sent) =>
+        query[name] ?? Fields(sent).FirstOrDefault(x => string.Equals(x.Key, name, StringComparison.OrdinalIgnoreCase)).Value?.ToString();
+
+    // A body's fields at any depth (a lookup's Filters within it).
+    static IEnumerable<(string Key, JsonNode? Value)> Fields(JsonNode? sent) =>
+        sent is JsonObject obj ? obj.SelectMany(x => x.Value is JsonObject ? Fields(x.Value) : [(x.Key, x.Value)]) : [];
+
+    // The value at a dotted path in an item; through a list, the values of its items.
+    static JsonNode? At(JsonNode? node, string path) =>
+        path.Split('.').Aggregate(node, (x, name) => x switch
+        {
+            JsonObject obj => Field(obj, name),
+            JsonArray list => new JsonArray(list.Select(y => y is JsonObject item ? Field(item, name)?.DeepClone() : null).Where(y => y != null).ToArray()),
+            _ => null,
+        });
+
+    // Whether any text within a node (a string field, nested too) holds the text, in any case.
+    static bool Holds(JsonNode? node, string text) => node switch
+    {
+        JsonObject obj => obj.Any(x => Holds(x.Value, text)),
+        JsonArray list => list.Any(x => Holds(x, text)),
+        JsonValue value => value.TryGetValue<string>(out var held) && held.Contains(text, StringComparison.OrdinalIgnoreCase),
+        _ => false,
+    };
 
     // A list is a JSON array, or an object holding its items in "Items".
     static JsonArray? Items(JsonNode? node) => node as JsonArray ?? (node is JsonObject obj ? Field(obj, "Items") as JsonArray : null);

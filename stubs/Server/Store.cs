@@ -34,6 +34,8 @@ public class Store
     readonly Dictionary<string, string> _searches = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonNode?> _counts = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, Dictionary<string, string> Fields)> _fields = new();
+    // $drops: what an action of a route takes off a list, the one item its path (filled) names.
+    readonly Dictionary<string, string> _drops = new(StringComparer.OrdinalIgnoreCase);
     readonly object _sync = new();
 
     public JsonArray Users { get; } = new();
@@ -47,7 +49,7 @@ public class Store
         var named = new Dictionary<string, Dictionary<string, string>>
         {
             ["$queries"] = store._queries, ["$finds"] = store._finds, ["$reads"] = store._reads, ["$removes"] = store._removes,
-            ["$searches"] = store._searches,
+            ["$searches"] = store._searches, ["$drops"] = store._drops,
         };
         foreach (var file in Directory.GetFiles(folder, "*.json").OrderBy(x => x, StringComparer.Ordinal))
         {
@@ -105,6 +107,11 @@ public class Store
             if (method == "DELETE" && _removes.TryGetValue(path, out var from) && Resolve(from, out var listed) && Items(listed) is { } items)
                 foreach (var gone in items.Where(x => x is JsonObject item && Matched(item, query)).ToList())
                     items.Remove(gone);
+            // An action that settles an item (a graded ticket) takes it off the list that showed it.
+            if (method is "POST" or "PUT")
+                foreach (var (route, item) in _drops.Where(x => Matches(x.Key, path)))
+                    if (Resolve(Fill(JsonValue.Create(item), sent, Wild(route, path))!.ToString(), out var dropped) && dropped?.Parent is JsonArray holder)
+                        holder.Remove(dropped);
             if (_counts.TryGetValue(path, out var counted))
                 return (200, Counted(counted, query, sent));
             var (at, asks) = (path, (JsonNode?)null);

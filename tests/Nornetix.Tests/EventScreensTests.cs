@@ -10,6 +10,7 @@ using Nornetix.Core.Data.Cases.PostNewCase;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
+using Nornetix.Core.Presentation.Events;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Models.Others;
 using Nornetix.Core.Presentation.Cases.PostNewCase.Steps.Polls.Import;
@@ -127,6 +128,79 @@ public class EventScreensTests : ScreenJobsHost
         var sponsor = await Shown<SponsorViewFragment>();
 
         return $"{string.Join(",", sections)} / {string.Join(",", rows)} / {sponsor.GetType().Name}";
+    }
+
+    [Fact]
+    public void EventPolls_APollVoted_ShowsItsResults_AndSendsTheChosenOption()
+    {
+        _routes["GET /api/events/e1"] = Event.Replace("\"SponsorsLink\"", "\"PollsLink\":{\"Href\":\"api/events/e1/polls\",\"Meta\":{\"Count\":1}},\"SponsorsLink\"");
+        _routes["GET /api/events/e1/polls"] = "{\"Total\":1,\"Items\":[{\"Id\":\"201\",\"Identifier\":\"P1\",\"Question\":\"Fuse a stenosis?\"}]}";
+        _routes["GET /5/api/poll/201"] = "{\"Id\":\"201\",\"Definition\":{\"Question\":\"Fuse a stenosis?\",\"Options\":[{\"Id\":1,\"Text\":\"Decompress\"},{\"Id\":2,\"Text\":\"Fuse\"}]}}";
+        _routes["POST /5/api/poll/201/voting"] = "{\"PollId\":\"201\",\"Votes\":[{\"OptionId\":1,\"Count\":3,\"Total\":4},{\"OptionId\":2,\"Count\":1,\"Total\":4}]}";
+
+        var shown = ChildProcess.Run(typeof(EventScreensTests), nameof(EventPollVoted), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("Polls,1 / P1,Fuse a stenosis? / Decompress,75%,Fuse,25%", shown);
+        var vote = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/poll/201/voting")).Split(' ', 3)[2]);
+        Assert.Equal(2, (int)vote["OptionId"]);
+    }
+
+    /// <summary>
+    /// The event's Polls row, the polls it lists, then the poll opened, its second option chosen
+    /// and voted: the results its page shows.
+    /// </summary>
+    internal static async Task<string> EventPollVoted()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowEvent(new ObjectLink("e1", "Spine Summit"));
+        var home = await Shown<HomeFragment>();
+        await WaitFor(() => RowTexts(home.View).Contains("Polls"));
+        var menu = RowTexts(home.View).SkipWhile(x => x != "Polls").Take(2);
+
+        Row(home.View, "Polls").PerformClick();
+        var polls = await Shown<PollsViewFragment>();
+        await WaitFor(() => RowTexts(polls.View).Contains("Fuse a stenosis?"));
+        var listed = RowTexts(polls.View).Where(x => x is "P1" or "Fuse a stenosis?");
+
+        Row(polls.View, "Fuse a stenosis?").PerformClick();
+        var slider = await Shown<Nornetix.UI.Droid.Features.Polls.PollSliderViewFragment>();
+        // The poll's page in the slider, once loaded.
+        static IEnumerable<Fragment> Below(Fragment fragment) => fragment.ChildFragmentManager.Fragments.SelectMany(x => Below(x).Prepend(x));
+        IEnumerable<Fragment> Pages() => Below(slider).Where(x => x.View != null);
+        Nornetix.UI.Droid.Fragments.Case.Polls.CasePollUnVotedFragment page = null;
+        await WaitFor(() => (page = Pages().OfType<Nornetix.UI.Droid.Fragments.Case.Polls.CasePollUnVotedFragment>().FirstOrDefault(x => Texts(x.View).Contains("Fuse"))) != null);
+        Row(page.View, "Fuse").PerformClick();
+        page.View.FindViewById(Resource.Id.voteButtonLayout).PerformClick();
+        Nornetix.UI.Droid.Fragments.Case.Polls.CasePollVotedFragment voted = null;
+        await WaitFor(() => (voted = Pages().OfType<Nornetix.UI.Droid.Fragments.Case.Polls.CasePollVotedFragment>().FirstOrDefault()) != null && RowTexts(voted.View).Contains("25%"));
+
+        return $"{string.Join(",", menu)} / {string.Join(",", listed)} / {string.Join(",", RowTexts(voted.View))}";
+    }
+
+    [Fact]
+    public async Task EventOverview_Register_OpensTheRegistrationPage_AndTracksTheLead()
+    {
+        // Registering sends the event's id as an integer.
+        _routes["GET /api/events/1"] = Event.Replace("\"Id\":\"e1\"", "\"Id\":\"1\",\"RegistrationUrl\":\"https://example.com/spine\"");
+        var respond = _host.Respond;
+        string lead = null;
+        _host.Respond = (request, body) =>
+        {
+            if (request.Url.AbsolutePath == "/api/events/tracklead")
+                lead = body;
+            return respond(request, body);
+        };
+        var activity = Open(typeof(OverviewViewModel), new ObjectLink("1", "Spine Summit"), typeof(OverviewFragment));
+        var overview = ((FragmentActivity)activity).SupportFragmentManager.Fragments.OfType<OverviewFragment>().Single();
+        await WaitFor(() => Descendants(overview.View).OfType<Android.Widget.Button>().Any(x => x.Text == "Register" && x.Visibility == ViewStates.Visible));
+
+        Button(overview.View, "Register").PerformClick();
+        await WaitFor(() => lead != null);
+
+        var page = Instrumentation.Current.StartedIntents.Last();
+        Assert.Equal((Intent.ActionView, "https://example.com/spine"), (page.Action, page.Data?.ToString()));
+        Assert.Equal((1, "https://example.com/spine"), ((int)JObject.Parse(lead)["EventId"], (string)JObject.Parse(lead)["Link"]));
     }
 
     [Fact]

@@ -243,6 +243,28 @@ public class GroupScreensTests : ScreenJobsHost
     }
 
     [Fact]
+    public async Task ReportPickers_NameEachReportTheyList()
+    {
+        _routes["GET /5/api/passanalytics/42"] = "{\"GroupName\":\"Residents 2026\"}";
+        _routes["GET /5/api/passanalytics/42/activity_by_date/activities"] = "[\"AverageActivitySummary\",\"AverageActivityByDay\"]";
+        _routes["GET /5/api/passanalytics/42/v2/activity_by_resident/activities"] = "[\"SelfMastery\",\"Knowledge\"]";
+
+        // Each screen's report drop-down opened: the names its dialog lists.
+        async Task<List<string>> Picker(Fragment fragment, string shown)
+        {
+            ((IWithParametersByReference)fragment).SetParametersReference(new ObjectLink("42", "Residents"));
+            Host(fragment);
+            await WaitFor(() => Texts(fragment.View).Contains(shown));
+            Descendants(fragment.View).OfType<DropDownFieldView>().Single().PerformClick();
+            var dialog = fragment.ChildFragmentManager.Fragments.OfType<DialogFragment>().Single();
+            return Texts(dialog.View).Where(x => x is not ("Cancel" or "Done" or "" or null)).ToList();
+        }
+
+        Assert.Equal(new[] { "Average Activity Summary", "Average Activity By Day" }, await Picker(new ActivityByDateStatisticsFragment(), "Average Activity Summary"));
+        Assert.Equal(new[] { "SelfMastery", "Knowledge Activity" }, await Picker(new ActivityByResidentStatisticsFragment(), "SelfMastery"));
+    }
+
+    [Fact]
     public async Task DailyGoalsCharts_AskForTheLastWeek_AndThePreviousPeriodAsksForTheWeekBefore()
     {
         _routes["GET /5/api/passanalytics/42/daily_goals/charts"] = "{\"Overall\":[[\"Day\",\"Met\"],[\"Dec 6\",3]],\"Learning\":[[\"Day\",\"Cards\"]],\"Reinforcement\":[[\"Day\",\"Questions\"]]}";

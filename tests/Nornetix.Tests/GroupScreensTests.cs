@@ -15,6 +15,7 @@ using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Groups;
 using Nornetix.UI.Droid.Features.Groups.Analytics;
 using Nornetix.UI.Droid.Fragments.CME;
+using Nornetix.UI.Droid.Fragments.Skills;
 using Xunit;
 using static Nornetix.Tests.PresentationFoundationTests;
 
@@ -95,6 +96,53 @@ public class GroupScreensTests : ScreenJobsHost
 
         var rows = Rows(list, Resource.Id.username, Resource.Id.title1);
         return $"{string.Join(" | ", rows)} / {Opened(() => list.PerformItemClick(list.Adapter.GetView(0, null, list), 0, 0))}";
+    }
+
+    [Fact]
+    public void TodoList_ASkillTicketGraded_LeavesTheList()
+    {
+        const string monthly = "{\"Id\":\"me1\",\"Sender\":{\"Id\":\"m2\",\"User\":{\"FirstName\":\"Bo\",\"LastName\":\"Ek\"}},\"Period\":{\"Year\":2026,\"Month\":11},\"CreatedOn\":\"2026-12-01T09:00:00Z\"}";
+        _routes["GET /5/api/tickets/all"] = $"{{\"MonthlyEvaluations\":[{monthly}],\"SkillEvaluations\":[{{\"Id\":\"se1\",\"Sender\":{{\"Id\":\"m3\",\"User\":{{\"FirstName\":\"Cy\",\"LastName\":\"Dahl\"}}}}," +
+            "\"Procedure\":{\"Id\":\"p1\",\"Title\":\"Knee arthroscopy\"},\"Skill\":{\"Id\":\"s1\",\"Title\":\"Portal placement\"},\"Level\":2,\"CreatedOn\":\"2026-12-05T09:00:00Z\"}]}";
+        _routes["GET /5/api/skillevaluations/se1"] = "{\"Id\":\"se1\",\"User\":{\"Id\":\"m3\",\"User\":{\"Id\":\"u3\",\"FirstName\":\"Cy\",\"LastName\":\"Dahl\"}},\"Skill\":{\"Id\":\"s1\",\"Title\":\"Portal placement\"}}";
+        _routes["PUT /5/api/skillevaluations/se1/grade"] = "{\"Id\":\"se1\",\"Grade\":{\"Value\":3,\"Comment\":\"Steady\"}}";
+        // Once graded, the listener's to-do list no longer holds the ticket, as the server's.
+        var respond = _host.Respond;
+        _host.Respond = (request, body) =>
+        {
+            if (request.Url.AbsolutePath == "/5/api/skillevaluations/se1/grade")
+                _routes["GET /5/api/tickets/all"] = $"{{\"MonthlyEvaluations\":[{monthly}],\"SkillEvaluations\":[]}}";
+            return respond(request, body);
+        };
+
+        Assert.Equal("Cy Dahl | Bo Ek / Bo Ek", RunInChild(nameof(GradedTicket)));
+        Assert.Contains(_requests, x => x.StartsWith("PUT /5/api/skillevaluations/se1/grade"));
+    }
+
+    /// <summary>
+    /// The to-do list's skill ticket opened, graded Good with a comment and submitted; the list
+    /// as it shows again once the grading screen has ended.
+    /// </summary>
+    internal static async Task<string> GradedTicket()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowGroupMemberTodoList(new ObjectLink("42", "Residents"));
+        var todo = Shown<TodoListExFragment>();
+        var list = todo.View.FindViewById<ListView>(Resource.Id.todo_list);
+        await WaitFor(() => list.Adapter?.Count == 2);
+        var before = Rows(list, Resource.Id.username);
+
+        list.PerformItemClick(list.Adapter.GetView(0, null, list), 0, 0);
+        var grade = Shown<GradeSkillFragment>();
+        await WaitFor(() => grade.ViewModel.IsLoaded);
+        Descendants(grade.View).OfType<RadioButton>().Single(x => x.Text == "Good").PerformClick();
+        grade.View.FindViewById<EditText>(Resource.Id.grade_skill_comment).Text = "Steady";
+        grade.View.FindViewById<Button>(Resource.Id.grade_skill_submit).PerformClick();
+        await WaitFor(() => grade.Activity.IsFinishing);
+        EndAndReturn(grade.Activity, todo.Activity);
+        await WaitFor(() => list.Adapter?.Count == 1);
+
+        return $"{string.Join(" | ", before)} / {string.Join(" | ", Rows(list, Resource.Id.username))}";
     }
 
     [Fact]
@@ -185,6 +233,66 @@ public class GroupScreensTests : ScreenJobsHost
         await WaitFor(() => survey.IsFinishing);
 
         return $"{before} / {after} / closed {survey.IsFinishing}";
+    }
+
+    [Fact]
+    public void CmeSurvey_AnAnswerSaved_ShowsOnReopening()
+    {
+        const string survey = "{\"CmeId\":7,\"Title\":\"Course evaluation\",\"Questions\":[" +
+            "{\"Id\":1,\"Question\":\"Objectives met?\",\"QuestionType\":\"Option\",\"Options\":[{\"Id\":11,\"Caption\":\"Yes\"},{\"Id\":12,\"Caption\":\"No\"}]}," +
+            "{\"Id\":2,\"Question\":\"What helped?\",\"QuestionType\":\"List\",\"Options\":[{\"Id\":21,\"Caption\":\"Lectures\"}]}]}";
+        _routes["GET /5/api/survey/cme/7"] = survey;
+        // The listener keeps the saved draft in the survey, as the server does.
+        var respond = _host.Respond;
+        _host.Respond = (request, body) =>
+        {
+            if (request.Url.AbsolutePath == "/5/api/survey/cme/draft")
+            {
+                var kept = JObject.Parse(survey);
+                kept["DraftAnswer"] = JObject.Parse(body)["DraftAnswer"];
+                _routes["GET /5/api/survey/cme/7"] = kept.ToString();
+            }
+
+            return respond(request, body);
+        };
+
+        var shown = RunInChild(nameof(CmeSurveySavedAndReopened));
+
+        Assert.Equal("1 of 2 questions unanswered: Yes", shown);
+        Assert.Contains(_requests, x => x.StartsWith("POST /5/api/survey/cme/draft"));
+    }
+
+    /// <summary>
+    /// The survey opened, its first question's Yes tapped and saved, then the survey opened again:
+    /// its count and the choices it shows picked.
+    /// </summary>
+    internal static async Task<string> CmeSurveySavedAndReopened()
+    {
+        await SignInToSite();
+
+        async Task<CmeSurveyActivity> Open()
+        {
+            ObjectFactory.Instance.Get<INavigationService>().ShowSaeSurvey(7);
+            var survey = (CmeSurveyActivity)Instrumentation.Current.Activities.Last();
+            await WaitFor(() => survey.FindViewById<TextView>(Resource.Id.cme_survey_not_replied).Text != "");
+            return survey;
+        }
+
+        ListView Answers(CmeSurveyActivity survey) =>
+            survey.SupportFragmentManager.Fragments.OfType<CmeSurveyFragment>()
+                .First(x => x.View?.FindViewById<TextView>(Resource.Id.cme_survey_question).Text == "Objectives met?").View.FindViewById<ListView>(Resource.Id.cme_survey_answers);
+
+        var first = await Open();
+        var answers = Answers(first);
+        answers.PerformItemClick(answers.Adapter.GetView(0, null, answers), 0, 0);
+        first.FindViewById<Button>(Resource.Id.cme_survey_save).PerformClick();
+        await WaitFor(() => first.IsFinishing);
+
+        var again = await Open();
+        answers = Answers(again);
+        var picked = Enumerable.Range(0, answers.Adapter.Count).Select(i => answers.Adapter.GetView(i, null, answers))
+            .Where(x => x.FindViewById<CompoundButton>(Resource.Id.answerRadioBtn).Checked).Select(x => x.FindViewById<TextView>(Resource.Id.answerRow).Text);
+        return $"{again.FindViewById<TextView>(Resource.Id.cme_survey_not_replied).Text}: {string.Join(",", picked)}";
     }
 
     [Fact]

@@ -83,7 +83,7 @@ public class CardsScreensTests : ScreenJobsHost
         var cards = deck.ChildFragmentManager.Fragments.OfType<CardPageFragment>().ToList();
         var complete = deck.ChildFragmentManager.Fragments.OfType<CompletePageFragment>().Single();
         await WaitFor(() => cards.All(x => ((IViewModelProvider<Nornetix.Core.Presentation.Cards.Slider.CardPageViewModel>)x).GetModelInstance().Flashcard.Card != null));
-        var pages = cards.Select(x => x.View.FindViewById<TextView>(Resource.Id.pager).Text).Append(complete.Page.Completable ? "complete" : "none");
+        var pages = cards.Select(x => x.View.FindViewById<TextView>(Resource.Id.pager).Text).Append(complete.Page.Completable ? "complete" : "none").ToList();
 
         // A card is answered with its 60% and 100% responses.
         cards[0].View.FindViewById<Button>(Resource.Id.mastery60).PerformClick();

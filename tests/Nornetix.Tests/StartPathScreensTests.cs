@@ -98,33 +98,37 @@ public class StartPathScreensTests : ScreenJobsHost
         ObjectFactory.Instance.Get<INavigationService>().ShowHomeDashboard();
         var home = Shown<ActivityFragment>();
         var drawer = home.Activity.FindViewById<DrawerLayout>(Resource.Id.drawer_layout);
+        var left = home.Activity.FindViewById(Resource.Id.left_drawer);
         home.Activity.FindViewById(Resource.Id.toolbar_action).PerformClick();
-        var open = drawer.IsDrawerOpen(home.Activity.FindViewById(Resource.Id.left_drawer));
+        var open = drawer.IsDrawerOpen(left);
         var menu = (SideMenuFragment)home.Activity.SupportFragmentManager.FindFragmentById(Resource.Id.left_drawer);
+        var site = menu.View.FindViewById<TextView>(Resource.Id.side_menu_site).Text;
         var list = menu.View.FindViewById<ListView>(Resource.Id.side_menu_list);
         var rows = Rows(list, Resource.Id.menu_item_title);
         var events = Array.IndexOf(rows, "Events");
+        // The section opens as a new task, in place of the home's screen.
         list.PerformItemClick(null, events, events);
 
-        var closed = !drawer.IsDrawerOpen(home.Activity.FindViewById(Resource.Id.left_drawer));
+        var closed = !drawer.IsDrawerOpen(left);
         var top = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.FindFragmentById(Resource.Id.containerLayout);
-        return $"{menu.View.FindViewById<TextView>(Resource.Id.side_menu_site).Text} / {string.Join(",", rows.Take(3))} / open {open} / closed {closed} / {top?.GetType().Name}";
+        return $"{site} / {string.Join(",", rows.Take(3))} / open {open} / closed {closed} / {top?.GetType().Name}";
     }
 
     [Fact]
-    public void AccountMenu_SignOut_EndsTheSessionAndOpensTheSignIn()
+    public void AccountMenu_SignOut_EndsTheSessionAndOpensTheSignIn_AndBackThenLeavesTheApp()
     {
         _routes["GET /5/api/activity/advanced"] = Feed;
 
         var shown = ChildProcess.Run(typeof(StartPathScreensTests), nameof(AccountMenuSignOut), network: true,
             new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
 
-        Assert.Equal("Ann Lee / Notifications True / open True / Logout / LoginActivity signed in False", shown);
+        Assert.Equal("Ann Lee / Notifications True / open True / Logout / LoginActivity signed in False / back: none", shown);
     }
 
     /// <summary>
     /// The home dashboard's profile button, the account menu it opens (the user and its items),
-    /// then its sign-out button.
+    /// then its sign-out button, and the back key on the sign-in screen it opens (a new task: the
+    /// signed-in screens are gone).
     /// </summary>
     internal static async Task<string> AccountMenuSignOut()
     {
@@ -146,8 +150,11 @@ public class StartPathScreensTests : ScreenJobsHost
         var logout = menu.View.FindViewById<Button>(Resource.Id.profile_logout);
         logout.PerformClick();
         await WaitFor(() => Instrumentation.Current.Activities.Last() is LoginActivity);
+        var signIn = Instrumentation.Current.Activities.Last();
+        signIn.OnBackPressed();
+        var left = Instrumentation.Current.Activities.Where(x => !x.IsFinishing).Select(x => x.GetType().Name).DefaultIfEmpty("none");
 
-        return $"{user} / Notifications {items.Contains("Notifications")} / open {open} / {logout.Text} / {Instrumentation.Current.Activities.Last().GetType().Name} signed in {App.Session.IsAuthenticated}";
+        return $"{user} / Notifications {items.Contains("Notifications")} / open {open} / {logout.Text} / {signIn.GetType().Name} signed in {App.Session.IsAuthenticated} / back: {string.Join(",", left)}";
     }
 
     [Fact]

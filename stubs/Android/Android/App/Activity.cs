@@ -39,7 +39,7 @@ namespace Android.App
 
         public View CurrentFocus => null;
 
-        public bool IsFinishing { get; private set; }
+        public bool IsFinishing { get; internal set; }
 
         public bool IsDestroyed { get; private set; }
 

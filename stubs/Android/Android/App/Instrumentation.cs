@@ -1,7 +1,8 @@
 // Stand-in of Android for this project: android.app.Instrumentation, what the host calls to run an
 // application's and activities' lifecycles. StartActivity of a screen's class makes that activity
 // and runs it to resumed (the starting one paused and stopped), as the system would; other intents
-// (a browser, a share sheet...) are only kept in StartedIntents.
+// (a browser, a share sheet...) are only kept in StartedIntents. An intent with NewTask | ClearTask
+// starts a new task: the old task's activities are finished and destroyed once the new one shows.
 using Android.Content;
 using Android.OS;
 
@@ -71,11 +72,17 @@ namespace Android.App
             if (type == null || !typeof(Activity).IsAssignableFrom(type))
                 return;
             var caller = who as Activity;
+            var cleared = intent.Flags.HasFlag(ActivityFlags.NewTask | ActivityFlags.ClearTask) ? Activities.ToList() : new List<Activity>();
             if (caller != null && !caller.IsFinishing)
                 CallActivityOnPause(caller);
             Launch(type, intent);
             if (caller != null)
                 CallActivityOnStop(caller);
+            foreach (var old in cleared)
+            {
+                old.IsFinishing = true;
+                CallActivityOnDestroy(old);
+            }
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Reactive.Linq;
 using Android.App;
 using Android.Views;
 using Android.Webkit;
@@ -178,7 +179,7 @@ public class MediaScreensTests : ScreenJobsHost
     }
 
     [Fact]
-    public void Podcast_OpenedFromThePodcastsDashboard_PlaysThroughTheMediaPlayer_AndReportsThePlay()
+    public void Podcast_OpenedFromThePodcastsDashboard_PlaysThroughTheMediaPlayer_AndReportsThePlay_ItsTimePlayedMovingWhileItPlays()
     {
         _routes["GET /5/api/podcasts"] = "{\"Total\":1,\"Items\":[{\"Id\":\"401\",\"Title\":\"Cuff repair\",\"Duration\":1820,\"AssetUrl\":\"https://media.example.com/401.mp3\",\"ArtworkUrl\":\"\",\"Rating\":{\"Score\":4}}]}";
         _routes["GET /5/api/podcasts/401"] = "{\"Id\":\"401\",\"Title\":\"Cuff repair\",\"Description\":\"Timing of repair.\",\"Duration\":1820,\"AssetUrl\":\"https://media.example.com/401.mp3\",\"ArtworkUrl\":\"\",\"Rating\":{\"Score\":4,\"VotesCount\":2}}";
@@ -188,21 +189,23 @@ public class MediaScreensTests : ScreenJobsHost
 
         var shown = RunScreen(nameof(PodcastPlayer));
 
-        Assert.Equal("Cuff repair 30:20 / Cuff repair: Timing of repair. Listen / Pause", shown);
+        Assert.Equal("Cuff repair 30:20 / Cuff repair: Timing of repair. Listen / Pause / played True, held on pause True", shown);
         Assert.Equal(("9", "Recent"), Query(_requests.First(x => x.StartsWith("GET /5/api/podcasts?")), "specialty", "order"));
         Assert.Contains(_requests, x => x.StartsWith("POST /5/api/podcasts/401/plays"));
     }
 
     /// <summary>
     /// The podcasts dashboard opened as the podcast specialties open it, its row, then the episode
-    /// screen the row's tap opens, its play button before and after a tap.
+    /// screen the row's tap opens, its play button before and after a tap, and the media player's
+    /// time played while it plays and once paused (the screen shows it once the media tells its
+    /// length, which a player that decodes nothing never learns).
     /// </summary>
     internal static async Task<string> PodcastPlayer()
     {
         await SignInToSite();
         // The media player connects to the playback service on its first use; registered here, with
         // no synchronization context, its controller tells the session's changes as they are made.
-        ObjectFactory.Instance.Get<IMediaPlayer>();
+        var player = ObjectFactory.Instance.Get<IMediaPlayer>();
         // The player posts its time ticks to the device's main thread, with its synchronization
         // context.
         SynchronizationContext.SetSynchronizationContext(new MainThread());
@@ -224,11 +227,23 @@ public class MediaScreensTests : ScreenJobsHost
         play.PerformClick();
         await WaitFor(() => podcast.ViewModel.Playback.Playing);
         var after = play.Text;
+        // The time played as a subscriber to the player's time hears it first.
+        double Played()
+        {
+            double time = 0;
+            player.TimeInfo.Take(1).Subscribe(x => time = x.CurrentTime);
+            return time;
+        }
+        await WaitFor(() => Played() >= 1);
+        var played = Played() >= 1;
+        play.PerformClick();
+        await WaitFor(() => !podcast.ViewModel.Playback.Playing);
+        var paused = Played();
         // The play is reported to the server without being awaited; its request goes out before
         // the process ends.
-        await Task.Delay(1000);
+        await Task.Delay(1500);
 
-        return $"{shownRow} / {podcast.NavigationItem.Title}: {description.Text} {before} / {after}";
+        return $"{shownRow} / {podcast.NavigationItem.Title}: {description.Text} {before} / {after} / played {played}, held on pause {Played() == paused}";
     }
 
     /// <summary>

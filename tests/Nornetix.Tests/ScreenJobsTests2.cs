@@ -67,14 +67,14 @@ public class ScreenJobsTests2 : ScreenJobsHost
         var shown = ChildProcess.Run(typeof(ScreenJobsTests2), nameof(EvidencePoll), network: true,
             new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
 
-        Assert.Equal("Allo Auto Graft? / Brace? No Yes / results Visible EvidencePollResultFragment", shown);
+        Assert.Equal("Allo Auto Graft? / Brace? No Yes / results Visible EvidencePollResultFragment / pages 3 of 2000, after a move 3", shown);
         var save = _requests.Single(x => x.StartsWith("POST /5/api/poll/save")).Split(' ', 3);
         Assert.Equal(new[] { (1, 12), (2, 21) }, JArray.Parse(save[2]).Select(x => ((int)x["PollId"], (int)x["OptionId"])));
     }
 
     /// <summary>
     /// The evidence article's poll pages, then the results once each poll has a choice and Vote is
-    /// pressed.
+    /// pressed: the results' looping pager's pages built, then again once it moves to the next.
     /// </summary>
     internal static async Task<string> EvidencePoll()
     {
@@ -103,7 +103,12 @@ public class ScreenJobsTests2 : ScreenJobsHost
         vote.PerformClick();
         await Task.WhenAny(voted.Task, Task.Delay(10000));
 
-        return $"{string.Join(" / ", shown)} / results {results.Visibility} {string.Join(",", popup.ChildFragmentManager.Fragments.OfType<EvidencePollResultFragment>().Select(x => x.GetType().Name))}";
+        var result = popup.ChildFragmentManager.Fragments.OfType<EvidencePollResultFragment>().Single();
+        var pager = Descendants(result.View).OfType<AndroidX.ViewPager.Widget.ViewPager>().Single();
+        var near = result.ChildFragmentManager.Fragments.Count;
+        pager.CurrentItem++;
+
+        return $"{string.Join(" / ", shown)} / results {results.Visibility} {result.GetType().Name} / pages {near} of {pager.Adapter.Count}, after a move {result.ChildFragmentManager.Fragments.Count}";
     }
 
     private static EvidencePollPopupFragment Popup(Fragment article) =>

@@ -1,7 +1,8 @@
 // Stand-in of Android for this project: androidx.recyclerview.widget.RecyclerView. When first
 // looked at after its adapter is set or changes, it makes one view holder per item (create, then
 // bind) and shows their views as its children; a changed item is bound again. There is no
-// scrolling window: every item has its view. Scrolling calls tell the scroll listeners.
+// scrolling window: every item has its view, except in a ViewPager2, where the pages near the
+// current one have theirs and the current one shows. Scrolling calls tell the scroll listeners.
 using Android.Content;
 using Android.Graphics;
 using Android.Runtime;
@@ -227,6 +228,13 @@ namespace AndroidX.RecyclerView.Widget
             Scroll?.Invoke(this, new ScrollEventArgs(dx, dy));
         }
 
+        // A ViewPager2's window: the positions that have a view, and the one that shows.
+        internal Func<int, bool> Laid { get; set; }
+
+        internal Func<int, bool> Shows { get; set; }
+
+        internal void LayOutAgain() => dirty = true;
+
         internal override void EnsureChildren()
         {
             if (!dirty || populating)
@@ -240,6 +248,8 @@ namespace AndroidX.RecyclerView.Widget
                     return;
                 for (var position = 0; position < adapter.ItemCount; position++)
                 {
+                    if (Laid?.Invoke(position) == false)
+                        continue;
                     var holder = adapter.CreateViewHolder(this, adapter.GetItemViewType(position));
                     holder.Owner = this;
                     adapter.BindViewHolder(holder, position);
@@ -247,6 +257,8 @@ namespace AndroidX.RecyclerView.Widget
                     if (holder.ItemView.Parent is ViewGroup parent)
                         parent.RemoveView(holder.ItemView);
                     AddView(holder.ItemView, holder.ItemView.LayoutParameters ?? layoutManager.GenerateDefaultLayoutParams());
+                    if (Shows?.Invoke(position) == false)
+                        holder.ItemView.Visibility = ViewStates.Gone;
                     foreach (var listener in attachListeners.ToList())
                         listener.OnChildViewAttachedToWindow(holder.ItemView);
                     adapter.OnViewAttachedToWindow(holder);

@@ -1,6 +1,7 @@
 // Stand-in of Android for this project: androidx.viewpager.widget.ViewPager, pages from a
-// PagerAdapter, one shown at a time (the others gone); setting the current item tells the page
-// listeners.
+// PagerAdapter, one shown at a time (the others gone); the current page and OffscreenPageLimit
+// pages on each side are built, the others destroyed, as the current item moves; setting the
+// current item tells the page listeners.
 using Android.Content;
 using Android.Runtime;
 using Android.Util;
@@ -17,6 +18,7 @@ namespace AndroidX.ViewPager.Widget
         readonly List<IOnPageChangeListener> listeners = new();
         PagerAdapter adapter;
         int currentItem;
+        int offscreenPageLimit = 1;
 
         public ViewPager(Context context) : base(context)
         {
@@ -59,7 +61,16 @@ namespace AndroidX.ViewPager.Widget
             set => SetCurrentItem(value, true);
         }
 
-        public int OffscreenPageLimit { get; set; } = 1;
+        public int OffscreenPageLimit
+        {
+            get => offscreenPageLimit;
+            set
+            {
+                offscreenPageLimit = Math.Max(1, value);
+                if (adapter != null)
+                    Fill();
+            }
+        }
 
         public int PageMargin { get; set; }
 
@@ -72,8 +83,7 @@ namespace AndroidX.ViewPager.Widget
             if (item == currentItem)
                 return;
             currentItem = item;
-            adapter.SetPrimaryItem(this, item, items.TryGetValue(item, out var obj) ? obj : null);
-            ShowCurrent();
+            Fill();
             foreach (var listener in listeners.ToList())
                 listener.OnPageSelected(item);
             PageSelected?.Invoke(this, new PageSelectedEventArgs(item));
@@ -91,15 +101,33 @@ namespace AndroidX.ViewPager.Widget
 
         readonly Dictionary<int, Java.Lang.Object> items = new();
 
-        // Every page is made (InstantiateItem) and kept.
+        // A new adapter or a data change: the pages are made again.
         internal void Populate()
         {
             Clear();
+            Fill();
+        }
+
+        // The pages within OffscreenPageLimit of the current one are made (InstantiateItem) and
+        // kept, the others destroyed.
+        void Fill()
+        {
             adapter.StartUpdate(this);
-            for (var i = 0; i < adapter.Count; i++)
-                items[i] = adapter.InstantiateItem(this, i);
-            if (adapter.Count > 0)
-                adapter.SetPrimaryItem(this, currentItem, items[currentItem]);
+            var first = currentItem - offscreenPageLimit;
+            var last = Math.Min(adapter.Count - 1, currentItem + offscreenPageLimit);
+            foreach (var (position, item) in items.Where(x => x.Key < first || x.Key > last).ToList())
+            {
+                items.Remove(position);
+                adapter.DestroyItem(this, position, item);
+            }
+            // As Android's: the current page first, then those before it, then those after.
+            Make(currentItem);
+            for (var i = currentItem - 1; i >= Math.Max(0, first); i--)
+                Make(i);
+            for (var i = currentItem + 1; i <= last; i++)
+                Make(i);
+            if (items.TryGetValue(currentItem, out var current))
+                adapter.SetPrimaryItem(this, currentItem, current);
             adapter.FinishUpdate(this);
             ShowCurrent();
         }
@@ -110,6 +138,12 @@ namespace AndroidX.ViewPager.Widget
             items.TryGetValue(currentItem, out var current);
             for (var i = 0; i < ChildCount; i++)
                 GetChildAt(i).Visibility = current != null && adapter.IsViewFromObject(GetChildAt(i), current) ? ViewStates.Visible : ViewStates.Gone;
+        }
+
+        void Make(int position)
+        {
+            if (position < adapter.Count && !items.ContainsKey(position))
+                items[position] = adapter.InstantiateItem(this, position);
         }
 
         void Clear()

@@ -1,5 +1,6 @@
 // Stand-in of Android for this project: androidx.viewpager2.widget.ViewPager2, pages from a
-// RecyclerView adapter, one shown at a time; setting the current item tells the page callbacks.
+// RecyclerView adapter, one shown at a time: the current page, and OffscreenPageLimit pages on each
+// side, are laid out, the others as the current item moves; setting it tells the page callbacks.
 using Android.Content;
 using Android.Runtime;
 using Android.Util;
@@ -19,6 +20,7 @@ namespace AndroidX.ViewPager2.Widget
         readonly AndroidX.RecyclerView.Widget.RecyclerView recyclerView;
         readonly List<OnPageChangeCallback> callbacks = new();
         int currentItem;
+        int offscreenPageLimit = OffscreenPageLimitDefault;
 
         public ViewPager2(Context context) : this(context, null)
         {
@@ -28,6 +30,8 @@ namespace AndroidX.ViewPager2.Widget
         {
             recyclerView = new AndroidX.RecyclerView.Widget.RecyclerView(context);
             recyclerView.SetLayoutManager(new AndroidX.RecyclerView.Widget.LinearLayoutManager(context, OrientationHorizontal, false));
+            recyclerView.Laid = position => Math.Abs(position - currentItem) <= Math.Max(0, offscreenPageLimit);
+            recyclerView.Shows = position => position == currentItem;
             AddView(recyclerView, new LayoutParams(LayoutParams.MatchParent, LayoutParams.MatchParent));
         }
 
@@ -49,7 +53,15 @@ namespace AndroidX.ViewPager2.Widget
 
         public int Orientation { get; set; } = OrientationHorizontal;
 
-        public int OffscreenPageLimit { get; set; } = OffscreenPageLimitDefault;
+        public int OffscreenPageLimit
+        {
+            get => offscreenPageLimit;
+            set
+            {
+                offscreenPageLimit = value;
+                recyclerView.LayOutAgain();
+            }
+        }
 
         public bool UserInputEnabled { get; set; } = true;
 
@@ -64,6 +76,7 @@ namespace AndroidX.ViewPager2.Widget
             if (item == currentItem)
                 return;
             currentItem = item;
+            recyclerView.LayOutAgain();
             foreach (var callback in callbacks.ToList())
                 callback.OnPageSelected(item);
         }

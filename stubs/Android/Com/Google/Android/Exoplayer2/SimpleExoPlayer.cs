@@ -1,6 +1,7 @@
 // Stand-in of ExoPlayer for this project: com.google.android.exoplayer2.SimpleExoPlayer. It plays
 // nothing: it keeps what is set on it (media source, play-when-ready, position, audio settings),
-// is ready as soon as it is prepared with a source, and tells its listeners of each change.
+// is ready as soon as it is prepared with a source, and tells its listeners of each change. Its
+// position goes on with the time while it plays (ready and play-when-ready), as a player's does.
 using Android.Content;
 using Com.Google.Android.Exoplayer2.Audio;
 using Com.Google.Android.Exoplayer2.Source;
@@ -12,6 +13,8 @@ namespace Com.Google.Android.Exoplayer2
         // A list, walked by index: a listener added while an event is told hears that event too.
         readonly List<IPlayer.IListener> listeners = new();
         bool playWhenReady;
+        long position;
+        long since;
 
         SimpleExoPlayer(Builder builder)
         {
@@ -35,7 +38,7 @@ namespace Com.Google.Android.Exoplayer2
 
         public int PlaybackState { get; private set; } = IPlayer.StateIdle;
 
-        public long CurrentPosition { get; private set; }
+        public long CurrentPosition => position + (playWhenReady && PlaybackState == IPlayer.StateReady ? Environment.TickCount64 - since : 0);
 
         public long Duration => C.TimeUnset;
 
@@ -46,6 +49,7 @@ namespace Com.Google.Android.Exoplayer2
             {
                 if (playWhenReady == value)
                     return;
+                Hold();
                 playWhenReady = value;
                 Tell(l => l.OnPlayWhenReadyChanged(value, 1));
                 Tell(l => l.OnPlayerStateChanged(value, PlaybackState));
@@ -70,7 +74,7 @@ namespace Com.Google.Android.Exoplayer2
         {
             MediaSource = mediaSource;
             if (resetPosition)
-                CurrentPosition = 0;
+                position = 0;
         }
 
         public void Prepare()
@@ -81,7 +85,8 @@ namespace Com.Google.Android.Exoplayer2
 
         public void SeekTo(long positionMs)
         {
-            CurrentPosition = Math.Max(0, positionMs);
+            position = Math.Max(0, positionMs);
+            since = Environment.TickCount64;
             Tell(l => l.OnPositionDiscontinuity(1));
         }
 
@@ -97,9 +102,17 @@ namespace Com.Google.Android.Exoplayer2
         {
             if (PlaybackState == state)
                 return;
+            Hold();
             PlaybackState = state;
             Tell(l => l.OnPlaybackStateChanged(state));
             Tell(l => l.OnPlayerStateChanged(playWhenReady, state));
+        }
+
+        // The position reached, kept before playing starts or stops.
+        void Hold()
+        {
+            position = CurrentPosition;
+            since = Environment.TickCount64;
         }
 
         void Tell(Action<IPlayer.IListener> @event)

@@ -1,6 +1,7 @@
 // Stand-in of AndroidX Media for this project: android.support.v4.media.session.MediaSessionCompat.
 // It keeps its state and metadata, tells its controllers when they change, and hands the
-// controllers' commands to its callback.
+// controllers' commands to its callback. As Android's, a controller reads a playing state's
+// position moved on by the time since it was set.
 using Android.App;
 using Android.Content;
 
@@ -22,7 +23,11 @@ namespace Android.Support.V4.Media.Session
 
         internal Callback CommandCallback { get; private set; }
 
-        internal PlaybackStateCompat PlaybackState { get; private set; }
+        PlaybackStateCompat state;
+
+        internal PlaybackStateCompat PlaybackState => state?.State == PlaybackStateCompat.StatePlaying
+            ? new PlaybackStateCompat(state.State, state.Position + Environment.TickCount64 - state.LastPositionUpdateTime)
+            : state;
 
         internal MediaMetadataCompat Metadata { get; private set; }
 
@@ -32,7 +37,7 @@ namespace Android.Support.V4.Media.Session
 
         public void SetPlaybackState(PlaybackStateCompat state)
         {
-            PlaybackState = state;
+            this.state = state;
             foreach (var callback in ControllerCallbacks.ToArray())
                 callback.Dispatch(() => callback.OnPlaybackStateChanged(state));
         }

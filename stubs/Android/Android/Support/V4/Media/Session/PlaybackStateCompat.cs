@@ -1,5 +1,5 @@
 // Stand-in of AndroidX Media for this project: android.support.v4.media.session.PlaybackStateCompat,
-// a media session's state and position.
+// a media session's state and position, and when that position was taken.
 namespace Android.Support.V4.Media.Session
 {
     public sealed class PlaybackStateCompat : Java.Lang.Object
@@ -17,10 +17,13 @@ namespace Android.Support.V4.Media.Session
         {
             State = state;
             Position = position;
+            LastPositionUpdateTime = Environment.TickCount64;
         }
 
         public int State { get; }
 
         public long Position { get; }
+
+        public long LastPositionUpdateTime { get; }
     }
 }

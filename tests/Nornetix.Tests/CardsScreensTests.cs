@@ -80,16 +80,18 @@ public class CardsScreensTests : ScreenJobsHost
         var deck = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<CardDeckFragment>().Single();
         // The load ends on the pool: the pages are read once it is over, the pages it made there.
         await WaitFor(() => deck.ViewModel.Slides != null && deck.ViewModel.Load.State != Nornetix.Core.Presentation.Common.AsyncOperationState.Running);
+        // The pager builds the pages near the first: the two cards.
         var cards = deck.ChildFragmentManager.Fragments.OfType<CardPageFragment>().ToList();
-        var complete = deck.ChildFragmentManager.Fragments.OfType<CompletePageFragment>().Single();
         await WaitFor(() => cards.All(x => ((IViewModelProvider<Nornetix.Core.Presentation.Cards.Slider.CardPageViewModel>)x).GetModelInstance().Flashcard.Card != null));
-        var pages = cards.Select(x => x.View.FindViewById<TextView>(Resource.Id.pager).Text).Append(complete.Page.Completable ? "complete" : "none").ToList();
+        var pages = cards.Select(x => x.View.FindViewById<TextView>(Resource.Id.pager).Text).ToList();
 
         // A card is answered with its 60% and 100% responses.
         cards[0].View.FindViewById<Button>(Resource.Id.mastery60).PerformClick();
         cards[1].View.FindViewById<Button>(Resource.Id.mastery100).PerformClick();
         var pager = Descendants(deck.View).OfType<AndroidX.ViewPager.Widget.ViewPager>().Single();
         var after = pager.CurrentItem;
+        var complete = deck.ChildFragmentManager.Fragments.OfType<CompletePageFragment>().Single();
+        pages.Add(complete.Page.Completable ? "complete" : "none");
 
         complete.View.FindViewById<Button>(Resource.Id.complete).PerformClick();
         CardDeckTakeResultsFragment results = null;

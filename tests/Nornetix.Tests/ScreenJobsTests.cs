@@ -296,7 +296,7 @@ public class ScreenJobsTests : ScreenJobsHost
 
     /// <summary>
     /// The learning goals screen opened as the study plan sessions open it: its pager's pages once
-    /// the settings loaded, and the page showing.
+    /// the settings loaded, each shown as the pager moves to it, and the page showing first.
     /// </summary>
     internal static async Task<string> LearningGoals()
     {
@@ -308,11 +308,16 @@ public class ScreenJobsTests : ScreenJobsHost
         await WaitFor(() => Descendants(fragment.View).OfType<AndroidX.ViewPager2.Widget.ViewPager2>().Any());
 
         var pager = Descendants(fragment.View).OfType<AndroidX.ViewPager2.Widget.ViewPager2>().Single();
-        var pages = Descendants(pager).OfType<FrameLayout>()
-            .Select(frame => fragment.ChildFragmentManager.Fragments.FirstOrDefault(f => f.View != null && f.View.Parent == frame))
-            .Where(f => f != null)
-            .Select(f => f.GetType().Name);
-        return $"{string.Join(",", pages)} / page {pager.CurrentItem}";
+        var first = pager.CurrentItem;
+        // The pager shows its current page; the next comes as it moves.
+        var pages = Enumerable.Range(0, pager.Adapter.ItemCount).Select(i =>
+        {
+            pager.CurrentItem = i;
+            return Descendants(pager).OfType<FrameLayout>().Where(frame => frame.Visibility == ViewStates.Visible)
+                .Select(frame => fragment.ChildFragmentManager.Fragments.FirstOrDefault(f => f.View != null && f.View.Parent == frame))
+                .Single(f => f != null).GetType().Name;
+        }).ToList();
+        return $"{string.Join(",", pages)} / page {first}";
     }
 
     [Fact]

@@ -1,7 +1,8 @@
 // Stand-in of Android for this project: androidx.fragment.app.FragmentManager. It keeps the added
-// fragments and the back stack, runs each transaction at once when committed, and moves every
-// fragment to its host's state: attach, create, create the view (put into its container, found
-// by id in the host's views), start, resume, and back down.
+// fragments and the back stack, runs a committed transaction later on the main thread (posted to
+// the main looper's handler), or before when its host moves, the back stack pops or the pending
+// ones are run, and moves every fragment to its host's state: attach, create, create the view (put
+// into its container, found by id in the host's views), start, resume, and back down.
 using Android.Content;
 using Android.OS;
 using Android.Views;
@@ -12,6 +13,7 @@ namespace AndroidX.Fragment.App
     {
         readonly List<Fragment> added = new();
         readonly List<BackStackRecord> backStack = new();
+        readonly List<BackStackRecord> pending = new();
         readonly List<IOnBackStackChangedListener> backStackListeners = new();
         int state = Fragment.Initializing;
 
@@ -51,7 +53,23 @@ namespace AndroidX.Fragment.App
         public Fragment FindFragmentByTag(string tag)
             => tag == null ? null : added.LastOrDefault(f => f.Tag == tag) ?? backStack.SelectMany(r => r.Fragments).LastOrDefault(f => f.Tag == tag);
 
-        public bool ExecutePendingTransactions() => false;
+        public bool ExecutePendingTransactions()
+        {
+            var ran = pending.Count > 0;
+            while (pending.Count > 0)
+            {
+                var record = pending[0];
+                pending.RemoveAt(0);
+                record.Execute();
+            }
+            return ran;
+        }
+
+        internal void Enqueue(BackStackRecord record)
+        {
+            pending.Add(record);
+            new Handler(Looper.MainLooper).Post(() => ExecutePendingTransactions());
+        }
 
         public void AddOnBackStackChangedListener(IOnBackStackChangedListener listener) => backStackListeners.Add(listener);
 
@@ -63,6 +81,7 @@ namespace AndroidX.Fragment.App
 
         public bool PopBackStackImmediate()
         {
+            ExecutePendingTransactions();
             if (backStack.Count == 0)
                 return false;
             var record = backStack[^1];
@@ -138,6 +157,7 @@ namespace AndroidX.Fragment.App
         // The host moved (activity or parent fragment): every added fragment follows.
         internal void DispatchState(int newState)
         {
+            ExecutePendingTransactions();
             state = newState;
             foreach (var fragment in added.ToList())
                 MoveToState(fragment, fragment.IsDetached ? Math.Min(newState, Fragment.Created) : newState);

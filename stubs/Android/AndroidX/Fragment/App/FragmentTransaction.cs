@@ -1,6 +1,6 @@
 // Stand-in of Android for this project: androidx.fragment.app.FragmentTransaction, fragment
-// operations run together when committed (at once here, commit or commitNow alike), and undone
-// in reverse when popped from the back stack.
+// operations run together when committed (commit: later, on the main thread; commitNow: at once),
+// and undone in reverse when popped from the back stack.
 namespace AndroidX.Fragment.App
 {
     public abstract class FragmentTransaction : Java.Lang.Object
@@ -115,26 +115,34 @@ namespace AndroidX.Fragment.App
 
         public IEnumerable<Fragment> Fragments => Ops.Select(o => o.Fragment).Concat(Ops.SelectMany(o => o.Removed));
 
-        int Execute()
+        int Commit(bool now)
         {
             if (committed)
                 throw new Java.Lang.IllegalStateException("commit already called");
             committed = true;
             if (AddedToBackStack)
                 Id = nextId++;
-            manager.Execute(this);
-            foreach (var action in onCommit)
-                action();
+            if (now)
+                Execute();
+            else
+                manager.Enqueue(this);
             return Id;
         }
 
-        public override int Commit() => Execute();
+        internal void Execute()
+        {
+            manager.Execute(this);
+            foreach (var action in onCommit)
+                action();
+        }
 
-        public override int CommitAllowingStateLoss() => Execute();
+        public override int Commit() => Commit(false);
 
-        public override void CommitNow() => Execute();
+        public override int CommitAllowingStateLoss() => Commit(false);
 
-        public override void CommitNowAllowingStateLoss() => Execute();
+        public override void CommitNow() => Commit(true);
+
+        public override void CommitNowAllowingStateLoss() => Commit(true);
 
         internal void Run()
         {

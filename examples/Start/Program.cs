@@ -1,19 +1,26 @@
 // Does Android's part of the app's start on the stand-in, and no more: creates the Application,
 // runs its OnCreate, starts the launcher activity through its lifecycle, then prints the screen that
 // shows and its texts. Then it plays the device's input: one action a line from standard input
-// (`tap TEXT`, `type LABEL: TEXT`, `back`), delivered through the views as a touch, typed text or
-// the back key would be; once the app's work has settled it prints what shows. It holds no app logic.
+// (`tap TEXT`, `type LABEL: TEXT`, `enter`, `swipe left|right`, `pick FILE`, `back`), delivered
+// through the views as a touch, typed text, a key or the gallery's answer would be, on the app's one
+// main thread (the main looper, run on this program's thread); once the app's work has settled it
+// prints what shows and what the app opened outside itself. It holds no app logic.
 using System.Collections.Concurrent;
 using System.Reflection;
 using Android.App;
 using Android.Content;
+using Android.Provider;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using AndroidX.DrawerLayout.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
+using AndroidX.ViewPager.Widget;
+using AndroidX.ViewPager2.Widget;
 using Nornetix.UI.Droid;
+using Handler = Android.OS.Handler;
+using Looper = Android.OS.Looper;
 
 // The device gives the app its documents folder (Android's files folder for the app): Documents in
 // the folder NORNETIX_DATA_DIR names, where the stand-in keeps the app's preferences.
@@ -23,47 +30,81 @@ if (Environment.GetEnvironmentVariable("NORNETIX_DATA_DIR") is { Length: > 0 } d
     Directory.CreateDirectory(Path.Combine(dataFolder, "Documents"));
 }
 
-var mainThread = new MainThread();
-SynchronizationContext.SetSynchronizationContext(mainThread);
+// This thread is the app's main thread: it runs the main looper's queue, one item at a time in the
+// order posted. The device (its input and screen) is a thread beside it that posts each action to
+// that queue, as a touch or key reaches a phone's main thread, and waits for it.
+Looper.PrepareMainLooper();
+var mainThread = new Handler(Looper.MainLooper);
+var errors = new ConcurrentQueue<Exception>();
 var started = new HashSet<Activity>();
 var toasts = 0;
+var opened = 0;
 Spinner dropDown = null;
+EditText typedInto = null;
 
-Run(() =>
+var device = new Thread(() =>
 {
-    var app = new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
-    Instrumentation.Current.CallApplicationOnCreate(app);
-    var launcher = typeof(MainApplication).Assembly.GetTypes()
-        .Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
-    Instrumentation.Current.Launch(launcher, new Intent(app, launcher));
-});
-Settle();
-Console.Write(Show());
-
-for (string line; (line = Console.ReadLine()) != null;)
-{
-    if (string.IsNullOrWhiteSpace(line))
-        continue;
-    Console.WriteLine($"> {line}");
-    Run(() => Act(line.Trim()));
+    Run(() =>
+    {
+        var app = new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
+        Instrumentation.Current.CallApplicationOnCreate(app);
+        var launcher = typeof(MainApplication).Assembly.GetTypes()
+            .Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+        Instrumentation.Current.Launch(launcher, new Intent(app, launcher));
+    });
     Settle();
-    Console.Write(Show());
+    Console.Write(Call(() => Show()));
+
+    for (string line; (line = Console.ReadLine()) != null;)
+    {
+        if (string.IsNullOrWhiteSpace(line))
+            continue;
+        Console.WriteLine($"> {line}");
+        Run(() => Act(line.Trim()));
+        Settle();
+        Console.Write(Call(() => Show()));
+    }
+
+    Looper.MainLooper.Quit();
+});
+device.Start();
+
+// What an item of the app's work throws is shown rather than ending the program (on a phone it
+// would end the app); the loop goes on.
+for (var looping = true; looping;)
+{
+    try
+    {
+        Looper.Loop();
+        looping = false;
+    }
+    catch (Exception e)
+    {
+        errors.Enqueue(e is TargetInvocationException { InnerException: { } inner } ? inner : e);
+    }
 }
 
 void Act(string action)
 {
     if (action == "back")
         Back();
+    else if (action == "enter")
+        Enter();
+    else if (action is "swipe left" or "swipe right")
+        Swipe(action == "swipe left" ? 1 : -1);
+    else if (action.StartsWith("pick "))
+        Pick(action[5..].Trim());
     else if (action.StartsWith("tap "))
         Tap(action[4..].Trim());
     else if (action.StartsWith("type ") && action.IndexOf(':') is var colon and > 0)
         Type(action[5..colon].Trim(), action[(colon + 1)..].Trim());
     else
-        Console.WriteLine("  (actions: tap TEXT, type LABEL: TEXT, back)");
+        Console.WriteLine("  (actions: tap TEXT, type LABEL: TEXT, enter, swipe left, swipe right, pick FILE, back)");
 }
 
-// A touch goes to the first shown view that the text names, and from it up to the view that takes
-// clicks: its own click handler, else the list's item click for a list's row.
+// A touch goes to the first shown view that the text names (of several, one that takes clicks, a
+// button, first), and from it up to the view that takes clicks: its own click handler, else the
+// list's item click for a list's row.
 void Tap(string text)
 {
     if (dropDown != null)
@@ -75,8 +116,9 @@ void Tap(string text)
         return;
     }
 
-    if (Matches(text, v => true).Any(Touch))
-        return;
+    foreach (var shown in MatchesByWindow(text, v => true))
+        if (shown.Where(TakesClicks).Concat(shown.Where(v => !TakesClicks(v))).Any(Touch))
+            return;
 
     foreach (var toolbar in Roots().SelectMany(Shown).OfType<AndroidX.AppCompat.Widget.Toolbar>())
     {
@@ -107,9 +149,13 @@ bool Touch(View view)
             return true;
         }
 
-        if (view.Enabled && (view.HasOnClickListeners || view.Clickable))
+        // A disabled button takes the touch and does nothing.
+        if (TakesClicks(view))
         {
-            view.PerformClick();
+            if (view.Enabled)
+                view.PerformClick();
+            else
+                Console.WriteLine($"  (\"{Names(view).FirstOrDefault(x => !string.IsNullOrWhiteSpace(x))?.Trim()}\" is disabled)");
             return true;
         }
 
@@ -137,11 +183,88 @@ void Type(string label, string text)
 
     if (field == null)
         Console.WriteLine($"  (no field is \"{label}\")");
+    else if (!field.Enabled)
+        Console.WriteLine($"  (\"{label}\" is disabled: nothing typed)");
     else
+    {
         field.Text = text;
+        typedInto = field;
+    }
 }
 
-// The back key goes to the window on top: a dialog or pop-up, else an open drawer, else the screen.
+// The keyboard's action key (Search, Done...) on the field last typed into, as long as it shows.
+void Enter()
+{
+    if (typedInto == null || !Roots().SelectMany(Shown).Contains(typedInto))
+    {
+        Console.WriteLine("  (no field typed into shows)");
+        return;
+    }
+
+    var action = typedInto.ImeOptions & Android.Views.InputMethods.ImeAction.ImeMaskAction;
+    typedInto.OnEditorAction(action == Android.Views.InputMethods.ImeAction.Unspecified ? Android.Views.InputMethods.ImeAction.Done : action);
+}
+
+// A finger moving the shown pager by one page (left: the next page); the innermost pager that can
+// move takes it.
+void Swipe(int by)
+{
+    foreach (var pager in Roots().Take(1).SelectMany(Shown).Where(x => x is ViewPager or ViewPager2).Reverse())
+    {
+        switch (pager)
+        {
+            case ViewPager viewPager when viewPager.CurrentItem is var at:
+                viewPager.SetCurrentItem(at + by, true);
+                if (viewPager.CurrentItem != at)
+                    return;
+                break;
+            case ViewPager2 { UserInputEnabled: true } viewPager2 when viewPager2.CurrentItem is var at:
+                viewPager2.SetCurrentItem(at + by, true);
+                if (viewPager2.CurrentItem != at)
+                    return;
+                break;
+        }
+    }
+
+    Console.WriteLine("  (no shown pager moves that way)");
+}
+
+// The gallery's (or the camera's) answer to the newest request the app waits on: the picture FILE,
+// as a content URI of the media store in the result (the camera writes it where it was asked to).
+void Pick(string file)
+{
+    var path = Path.GetFullPath(file);
+    var awaited = Instrumentation.Current.AwaitedResults.LastOrDefault().Intent;
+    if (awaited == null)
+    {
+        Console.WriteLine("  (nothing waits for a picked file)");
+        return;
+    }
+
+    if (!File.Exists(path))
+    {
+        Console.WriteLine($"  (no file \"{file}\")");
+        return;
+    }
+
+    var resolver = Top()?.ContentResolver ?? new ContentResolver();
+    Intent data = null;
+    if (awaited.GetParcelableExtra(MediaStore.ExtraOutput) is Android.Net.Uri output)
+    {
+        using var picture = File.OpenRead(path);
+        using var target = resolver.OpenOutputStream(output);
+        picture.CopyTo(target);
+    }
+    else
+    {
+        data = new Intent().SetData(Android.Net.Uri.Parse(MediaStore.Images.Media.InsertImage(resolver, path, Path.GetFileName(path), null)));
+    }
+
+    Instrumentation.Current.SendResult(Result.Ok, data);
+}
+
+// The back key goes to the window on top: the gallery or camera the app waits on (which answers
+// cancelled), a dialog or pop-up, else an open drawer, else the screen.
 void Back()
 {
     if (dropDown != null)
@@ -149,6 +272,9 @@ void Back()
         dropDown = null;
         return;
     }
+
+    if (Instrumentation.Current.SendResult(Result.Canceled, null))
+        return;
 
     switch (WindowManagerGlobal.Instance.Windows.LastOrDefault())
     {
@@ -175,7 +301,7 @@ void Settle()
     for (var waited = 0; waited < 20000 && quiet < 6; waited += 150)
     {
         Thread.Sleep(150);
-        Run(() =>
+        var (now, idle) = Call(() =>
         {
             foreach (var activity in Instrumentation.Current.Activities.Where(x => x.IsFinishing).ToList())
             {
@@ -189,9 +315,10 @@ void Settle()
                     Instrumentation.Current.CallActivityOnResume(top);
                 }
             }
+
+            return (Snapshot(), Looper.MainLooper.Queue.IsIdle);
         });
-        var now = Snapshot();
-        quiet = now == last && mainThread.Pending == 0 ? quiet + 1 : 0;
+        quiet = now == last && idle ? quiet + 1 : 0;
         last = now;
     }
 
@@ -243,7 +370,11 @@ string Show(bool peek = false)
         foreach (var toast in Toast.Shown.Skip(toasts).ToList())
             text.AppendLine($"Toast: {toast}");
         toasts = Toast.Shown.Count;
-        while (mainThread.Errors.TryDequeue(out var error))
+        // What the app opened outside itself: a web page's address, else the intent's action.
+        foreach (var intent in Instrumentation.Current.StartedIntents.Skip(opened).Where(x => x.Component == null).ToList())
+            text.AppendLine($"Opens: {intent.Data?.ToString() ?? string.Join(" ", intent.Action, intent.Type).Trim()}");
+        opened = Instrumentation.Current.StartedIntents.Count;
+        while (errors.TryDequeue(out var error))
             text.AppendLine($"Error: {error.GetType().FullName}: {error.Message}");
     }
 
@@ -298,14 +429,16 @@ IEnumerable<View> Roots()
 }
 
 // In each window from the top: the name as written first, then in any case, then a text holding it.
-View Find(string text, Func<View, bool> kind) => Matches(text, kind).FirstOrDefault();
+View Find(string text, Func<View, bool> kind) => MatchesByWindow(text, kind).SelectMany(x => x).FirstOrDefault();
 
-IEnumerable<View> Matches(string text, Func<View, bool> kind) =>
-    Roots().Select(root => Shown(root).Where(kind).ToList()).SelectMany(shown =>
+IEnumerable<List<View>> MatchesByWindow(string text, Func<View, bool> kind) =>
+    Roots().Select(root => Shown(root).Where(kind).ToList()).Select(shown =>
         shown.Where(v => Names(v).Any(x => x?.Trim() == text))
             .Concat(shown.Where(v => Names(v).Any(x => Same(text, x))))
-            .Concat(shown.Where(v => v is TextView t && t.Text?.Contains(text, StringComparison.OrdinalIgnoreCase) == true)))
-        .Distinct();
+            .Concat(shown.Where(v => v is TextView t && t.Text?.Contains(text, StringComparison.OrdinalIgnoreCase) == true))
+            .Distinct().ToList());
+
+static bool TakesClicks(View view) => view.HasOnClickListeners || view.Clickable;
 
 IEnumerable<string> Names(View view)
 {
@@ -373,47 +506,34 @@ static bool Same(string wanted, string text) => text != null && string.Equals(wa
 
 static Activity Top() => Instrumentation.Current.Activities.LastOrDefault(x => !x.IsFinishing);
 
-// The app's work on its main thread; what it throws is shown rather than ending the program.
-void Run(Action action)
+// Hands work to the app's main thread, behind what is queued there, and waits for it; what it throws
+// is shown rather than ending the program. A main thread that does not come back is told.
+T Call<T>(Func<T> work)
 {
-    try
+    var result = default(T);
+    var done = new ManualResetEventSlim();
+    mainThread.Post(() =>
     {
-        action();
-    }
-    catch (Exception e)
-    {
-        mainThread.Errors.Enqueue(e is TargetInvocationException { InnerException: { } inner } ? inner : e);
-    }
-}
-
-// The device's main thread as the app's awaits see it: their continuations run on the pool, and what one
-// throws is kept to be shown (on a phone it would end the app).
-sealed class MainThread : SynchronizationContext
-{
-    int pending;
-
-    public ConcurrentQueue<Exception> Errors { get; } = new();
-
-    public int Pending => pending;
-
-    public override void Post(SendOrPostCallback callback, object state)
-    {
-        Interlocked.Increment(ref pending);
-        ThreadPool.QueueUserWorkItem(_ =>
+        try
         {
-            SetSynchronizationContext(this);
-            try
-            {
-                callback(state);
-            }
-            catch (Exception e)
-            {
-                Errors.Enqueue(e);
-            }
-            finally
-            {
-                Interlocked.Decrement(ref pending);
-            }
-        });
-    }
+            result = work();
+        }
+        catch (Exception e)
+        {
+            errors.Enqueue(e is TargetInvocationException { InnerException: { } inner } ? inner : e);
+        }
+        finally
+        {
+            done.Set();
+        }
+    });
+    if (!done.Wait(TimeSpan.FromSeconds(30)))
+        Console.WriteLine("  (the app's main thread has not come back in 30 s)");
+    return result;
 }
+
+void Run(Action action) => Call(() =>
+{
+    action();
+    return 0;
+});

@@ -171,9 +171,16 @@ namespace Android.App
 
         public T FindViewById<T>(int id) where T : View => Content.FindViewById<T>(id);
 
-        public void RunOnUiThread(Action action) => action();
+        // At once on the main thread, else queued to it.
+        public void RunOnUiThread(Action action)
+        {
+            if (Looper.MainLooper.IsCurrentThread)
+                action();
+            else
+                new Handler(Looper.MainLooper).Post(action);
+        }
 
-        public void RunOnUiThread(Java.Lang.IRunnable action) => action.Run();
+        public void RunOnUiThread(Java.Lang.IRunnable action) => RunOnUiThread(action.Run);
 
         public void SetResult(Result resultCode) => SetResult(resultCode, null);
 

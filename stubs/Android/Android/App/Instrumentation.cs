@@ -1,7 +1,8 @@
 // Stand-in of Android for this project: android.app.Instrumentation, what the host calls to run an
 // application's and activities' lifecycles. StartActivity of a screen's class makes that activity
 // and runs it to resumed (the starting one paused and stopped), as the system would; other intents
-// (a browser, a share sheet...) are only kept in StartedIntents.
+// (a browser, a share sheet...) are only kept in StartedIntents, and one started for a result (the
+// gallery, the camera) waits in AwaitedResults for its answer (SendResult).
 using Android.Content;
 using Android.OS;
 
@@ -14,6 +15,21 @@ namespace Android.App
         public List<Intent> StartedIntents { get; } = new();
 
         public List<Activity> Activities { get; } = new();
+
+        // The intents outside the app whose result the app waits for, the newest last, each with
+        // where its answer goes.
+        public List<(Intent Intent, Action<Result, Intent> Answer)> AwaitedResults { get; } = new();
+
+        // Answers the newest awaited result; false when none is awaited.
+        public bool SendResult(Result resultCode, Intent data)
+        {
+            if (AwaitedResults.Count == 0)
+                return false;
+            var awaited = AwaitedResults[^1];
+            AwaitedResults.RemoveAt(AwaitedResults.Count - 1);
+            awaited.Answer(resultCode, data);
+            return true;
+        }
 
         public void CallApplicationOnCreate(Application app) => app.OnCreate();
 
@@ -69,7 +85,11 @@ namespace Android.App
             StartedIntents.Add(intent);
             var type = intent.Component?.Type;
             if (type == null || !typeof(Activity).IsAssignableFrom(type))
+            {
+                if (requestCode >= 0 && who is Activity waiting)
+                    AwaitedResults.Add((intent, (resultCode, data) => waiting.DispatchActivityResult(requestCode, resultCode, data)));
                 return;
+            }
             var caller = who as Activity;
             if (caller != null && !caller.IsFinishing)
                 CallActivityOnPause(caller);

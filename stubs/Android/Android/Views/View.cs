@@ -222,20 +222,14 @@ namespace Android.Views
             onFocusChangeListener?.OnFocusChange(this, gainFocus);
         }
 
-        // Runs at once: the stand-in has no separate UI thread to queue it on.
-        public bool Post(Action action)
-        {
-            action();
-            return true;
-        }
+        // Queued on the main thread (Looper's stand-in: at once until a host runs its loop).
+        static readonly Android.OS.Handler MainHandler = new(Android.OS.Looper.MainLooper);
 
-        public bool Post(Java.Lang.IRunnable action)
-        {
-            action.Run();
-            return true;
-        }
+        public bool Post(Action action) => MainHandler.Post(action);
 
-        public bool PostDelayed(Action action, long delayMillis) => Post(action);
+        public bool Post(Java.Lang.IRunnable action) => MainHandler.Post(action);
+
+        public bool PostDelayed(Action action, long delayMillis) => MainHandler.PostDelayed(action, delayMillis);
 
         public void PostOnAnimation(Java.Lang.IRunnable action) => Post(action);
 
@@ -243,9 +237,13 @@ namespace Android.Views
 
         public bool KeepScreenOn { get; set; }
 
-        public bool PostDelayed(Java.Lang.IRunnable action, long delayMillis) => Post(action);
+        public bool PostDelayed(Java.Lang.IRunnable action, long delayMillis) => MainHandler.PostDelayed(action, delayMillis);
 
-        public bool RemoveCallbacks(Java.Lang.IRunnable action) => true;
+        public bool RemoveCallbacks(Java.Lang.IRunnable action)
+        {
+            MainHandler.RemoveCallbacks(action);
+            return true;
+        }
 
         public ViewPropertyAnimator Animate() => new ViewPropertyAnimator(this);
 

@@ -30,6 +30,10 @@ namespace Android.Widget
             if (value != null)
                 text = new Java.Lang.String(value);
             Hint = ResourceTable.Value(attrs.GetAttributeValue(XmlAttributeSet.AndroidNs, "hint"));
+            // The keyboard's action key: android:imeOptions="actionSearch" and the like.
+            var ime = attrs.GetAttributeValue(XmlAttributeSet.AndroidNs, "imeOptions")?.Split('|').FirstOrDefault(x => x.StartsWith("action"));
+            if (ime != null && Enum.TryParse<Android.Views.InputMethods.ImeAction>(ime["action".Length..], true, out var action))
+                ImeOptions = action;
             var size = attrs.GetAttributeValue(XmlAttributeSet.AndroidNs, "textSize");
             if (size != null)
                 TextSize = ResourceTable.Dimension(size, context.Resources.DisplayMetrics);

@@ -1,6 +1,6 @@
 // Stand-in of Android for this project: androidx.activity.result's launcher and callback. Launching
-// starts the contract's intent; the host answers with DispatchResult, which the contract turns
-// into the callback's value.
+// starts the contract's intent, awaiting its result; the host answers with DispatchResult (or the
+// instrumentation's SendResult), which the contract turns into the callback's value.
 
 using Android.Content;
 using AndroidX.Activity.Result.Contract;
@@ -25,7 +25,10 @@ namespace AndroidX.Activity.Result
         public void Launch(Java.Lang.Object input)
         {
             Launched.Add(this);
-            context().StartActivity(contract.CreateIntent(context(), input));
+            var intent = contract.CreateIntent(context(), input);
+            if (intent.Component == null)
+                Android.App.Instrumentation.Current.AwaitedResults.Add((intent, DispatchResult));
+            context().StartActivity(intent);
         }
 
         public void DispatchResult(Android.App.Result resultCode, Intent intent) => callback.OnActivityResult(contract.ParseResult((int)resultCode, intent));

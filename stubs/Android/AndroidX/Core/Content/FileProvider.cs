@@ -1,5 +1,6 @@
 // Stand-in of AndroidX for this project: androidx.core.content.FileProvider. A file's content URI is
-// content://<authority>/files/<file name>; with no provider declared, any authority is accepted.
+// content://<authority>/files/<file name>, served by the content resolver; with no provider
+// declared, any authority is accepted.
 using Android.Content;
 using Uri = Android.Net.Uri;
 
@@ -7,7 +8,11 @@ namespace AndroidX.Core.Content
 {
     public class FileProvider
     {
-        public static Uri GetUriForFile(Context context, string authority, Java.IO.File file) =>
-            Uri.Parse($"content://{authority}/files/{Android.Net.Uri.Encode(file.Name)}");
+        public static Uri GetUriForFile(Context context, string authority, Java.IO.File file)
+        {
+            var uri = Uri.Parse($"content://{authority}/files/{Android.Net.Uri.Encode(file.Name)}");
+            ContentResolver.Served[uri.ToString()] = file.AbsolutePath;
+            return uri;
+        }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in of AndroidX Media for this project: android.support.v4.media.session.MediaControllerCompat,
 // a client of a media session by its token: reads its state, sends it commands, and hears of its
-// changes on the thread that registered (its SynchronizationContext, else at once).
+// changes on the main thread's queue once a host runs it, else on the thread that registered (its
+// SynchronizationContext, else at once).
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -35,7 +36,9 @@ namespace Android.Support.V4.Media.Session
 
             internal void Dispatch(Action action)
             {
-                if (Context == null)
+                if (Looper.MainLooper.Prepared)
+                    new Handler(Looper.MainLooper).Post(action);
+                else if (Context == null)
                     action();
                 else
                     Context.Post(_ => action(), null);

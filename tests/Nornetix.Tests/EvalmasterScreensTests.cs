@@ -206,7 +206,7 @@ public class EvalmasterScreensTests : ScreenJobsHost
     }
 
     [Fact]
-    public void FacultyDashboard_TriggeringAnEvaluation_OpensIt_AndItsScoresAreSubmitted()
+    public void FacultyDashboard_TriggeringAnEvaluation_OpensItWithItsMemberAndCriteria_AndItsScoresAreSubmitted()
     {
         var now = DateTime.Now;
         var month = $"{{\"Year\":{now.Year},\"Month\":{now.Month}}}";
@@ -214,10 +214,11 @@ public class EvalmasterScreensTests : ScreenJobsHost
         _routes["GET /5/api/monthlyevaluation/timeline"] = $"{{\"Open\":[{{\"From\":{month},\"To\":{month},\"Frame\":{{\"StartDay\":1,\"EndDay\":5}}}}],\"Upcoming\":[]}}";
         _routes["GET /5/api/monthlyevaluation/subjectsearch"] = "{\"Members\":[{\"Id\":\"m5\",\"User\":{\"Id\":\"u5\",\"FirstName\":\"Bo\",\"LastName\":\"Kim\"}},{\"Id\":\"m6\",\"User\":{\"Id\":\"u6\",\"FirstName\":\"Al\",\"LastName\":\"Moe\"}}]}";
         _routes["POST /5/api/monthlyevaluations"] = "{\"Id\":\"me1\"}";
-        _routes["GET /5/api/monthlyevaluations/me1"] = $"{{\"Id\":\"me1\",\"Period\":{month},\"Recipient\":{{\"Id\":\"m6\",\"User\":{{\"Id\":\"u6\",\"FirstName\":\"Al\",\"LastName\":\"Moe\"}}}}," +
+        // The evaluated member is its sender, as a resident's request to be evaluated has it.
+        _routes["GET /5/api/monthlyevaluations/me1"] = $"{{\"Id\":\"me1\",\"Period\":{month},\"Sender\":{{\"Id\":\"m6\",\"User\":{{\"Id\":\"u6\",\"FirstName\":\"Al\",\"LastName\":\"Moe\"}}}}," +
             "\"Metadata\":{\"Criteria\":[{\"Id\":1,\"Title\":\"Knowledge\"},{\"Id\":2,\"Title\":\"Care\"}],\"Scores\":[{\"Id\":3,\"Title\":\"Meets\"},{\"Id\":4,\"Title\":\"Exceeds\"}]}}";
 
-        Assert.Equal("EvaluationActivity: Knowledge Meets Exceeds Care Meets Exceeds", Run(nameof(TriggerAndSubmit)));
+        Assert.Equal("EvaluationActivity: Moe, Al / Knowledge Meets Exceeds Care Meets Exceeds", Run(nameof(TriggerAndSubmit)));
         var created = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/monthlyevaluations?")).Split(' ', 3)[2]);
         Assert.Equal(("12", "u6"), ((string)created["Group"], (string)created["Subject"]));
         var results = JObject.Parse(_requests.Single(x => x.StartsWith("PUT /5/api/monthlyevaluations/me1/results")).Split(' ', 3)[2]);
@@ -248,7 +249,7 @@ public class EvalmasterScreensTests : ScreenJobsHost
         Descendants(groups[1]).OfType<RadioButton>().Single(x => x.Text == "Meets").PerformClick();
         evaluation.FindViewById<Button>(Resource.Id.evalmaster_submit).PerformClick();
         await WaitFor(() => !evaluation.ViewModel.Busy && evaluation.IsFinishing);
-        return $"{evaluation.GetType().Name}: {shown}";
+        return $"{evaluation.GetType().Name}: {evaluation.FindViewById<TextView>(Resource.Id.evalmaster_sender).Text} / {shown}";
     }
 
     [Fact]

@@ -11,8 +11,11 @@
 // template whose routes ("route?field=value" for filters of its own) are each replaced by the count
 // of that list's items the filters sent keep; $fields names, for a list, a filter's item field under
 // another name or nested ("Speciality.Id"), and the sent body's fields, at any depth, it is filtered
-// by (a POST query's or count's lookup). Routes of $queries, $stores, $lists and $fields may hold
-// "*" for any one segment, and "{Field}" in what they name takes the sent field.
+// by (a POST query's or count's lookup); $votes counts a vote sent into its poll's results and marks
+// the poll voted (Vote). A created item (added to a list, by a POST or a $stores template) takes one
+// new Id in every list it joins, and a new Guid where a list's items carry one; a POST whose $stores
+// add to a list answers the added item. Routes of $queries, $stores, $lists, $fields and $votes may
+// hold "*" for any one segment, and "{Field}" in what they name takes the sent field.
 using System.Collections.Specialized;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -34,7 +37,12 @@ public class Store
     readonly Dictionary<string, string> _searches = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonNode?> _counts = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, Dictionary<string, string> Fields)> _fields = new();
+    readonly Dictionary<string, JsonObject> _votes = new(StringComparer.OrdinalIgnoreCase);
     readonly object _sync = new();
+    // The request's own: its query, and the Id and Guid an item it creates takes in every list.
+    NameValueCollection _query = new();
+    (JsonNode? Id, string Guid) _made;
+    readonly HashSet<JsonArray> _joined = new(ReferenceEqualityComparer.Instance);
 
     public JsonArray Users { get; } = new();
 
@@ -70,6 +78,9 @@ public class Store
                 else if (key == "$counts")
                     foreach (var (route, template) in value!.AsObject())
                         store._counts[route] = template?.DeepClone();
+                else if (key == "$votes")
+                    foreach (var (route, vote) in value!.AsObject())
+                        store._votes[route] = vote!.DeepClone().AsObject();
                 else if (key == "$fields")
                     foreach (var (route, fields) in value!.AsObject())
                         store._fields.Add((route, fields!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
@@ -99,9 +110,19 @@ public class Store
         {
             if (!Resolve(path, out _) && _lists.Any(x => Matches(x, path)))
                 _routes[path] = new JsonArray();
-            if (method is "POST" or "PUT")
-                foreach (var (route, target, template) in _stores.Where(x => Matches(x.Route, path)))
-                    StoreAt(Fill(JsonValue.Create(target), sent, Wild(route, path))!.ToString(), template == null ? sent : Fill(template, sent, Wild(route, path)));
+            var stores = _stores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path)).Select(x => (Target: Fill(JsonValue.Create(x.Target), sent, Wild(x.Route, path))!.ToString(), x.Route, x.Template)).ToList();
+            _query = query;
+            _made = (stores.Select(x => x.Target).Prepend(path).Select(x => Resolve(x, out var list) ? Items(list) : null).FirstOrDefault(x => x != null) is { } first ? NewId(first) : null, Guid.NewGuid().ToString());
+            JsonNode? created = null;
+            _joined.Clear();
+            foreach (var (target, route, template) in stores)
+            {
+                var stored = StoreAt(target, template == null ? sent : Fill(template, sent, Wild(route, path)));
+                created ??= stored;
+            }
+
+            if (method == "POST" && _votes.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } vote } voting)
+                return Vote(vote, sent, Wild(voting.Key, path)) is { } results ? (200, results) : (404, null);
             if (method == "DELETE" && _removes.TryGetValue(path, out var from) && Resolve(from, out var listed) && Items(listed) is { } items)
                 foreach (var gone in items.Where(x => x is JsonObject item && Matched(item, query)).ToList())
                     items.Remove(gone);
@@ -120,6 +141,9 @@ public class Store
                     return Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, by), wanted)) is { } one ? (200, one.DeepClone()) : (404, null);
                 case "GET":
                     return found ? (200, Page(node, Filter(Items(node), at, query, asks, _searches.TryGetValue(path, out var by2) ? Text(by2, query, asks) : null), query)) : (404, null);
+                case "POST" when found && Items(node) is { } list && _joined.Contains(list):
+                    // Its $stores template made the item it adds.
+                    return (200, created);
                 case "POST" when found && Items(node) is { } list:
                     // A sent list adds each of its items, and the added ones answer.
                     var added = (sent as JsonArray)?.Select(x => Add(list, x)).ToArray();
@@ -140,7 +164,7 @@ public class Store
                         Replace(parent, node, Keep(node, sent));
                     else
                         _routes[path] = Keep(node, sent);
-                    return (200, sent?.DeepClone());
+                    return (200, created ?? sent?.DeepClone());
                 case "DELETE" when found:
                     if (node?.Parent is JsonArray owner)
                         owner.Remove(node);
@@ -153,14 +177,17 @@ public class Store
         }
     }
 
-    // What another route was sent, kept where this one reads it: added to a list, its fields set on
-    // an item, or stored as the route's document.
-    void StoreAt(string target, JsonNode? item)
+    // What another route was sent, kept where this one reads it: added to a list (the added item
+    // answers), its fields set on an item, or stored as the route's document.
+    JsonNode? StoreAt(string target, JsonNode? item)
     {
         if (!Resolve(target, out var node))
             _routes[target] = item?.DeepClone();
         else if (Items(node) is { } list && item is not JsonArray)
-            Add(list, item);
+        {
+            _joined.Add(list);
+            return Add(list, item);
+        }
         else if (node is JsonObject known && item is JsonObject fields)
             foreach (var (key, value) in fields)
                 known[Name(known, key)] = value?.DeepClone();
@@ -168,6 +195,59 @@ public class Store
             Replace(parent, node, item?.DeepClone());
         else
             _routes[target] = item?.DeepClone();
+        return null;
+    }
+
+    // A vote sent (one, or a list of them) is counted into its poll's results: the declaration's
+    // Poll names where the poll is (a "*" stands for any stored route's segment), Option the option
+    // voted for, Results the path of its results within the poll (entries by OptionId with Count
+    // and Total, and IsCurrentUserChoice where they carry it), Voted its flag set true; Answer the
+    // path within the poll that answers, or else the document the poll is found in.
+    JsonNode? Vote(JsonObject vote, JsonNode? sent, string[] wild)
+    {
+        JsonNode? answer = null;
+        foreach (var one in sent as JsonArray ?? new JsonArray(sent?.DeepClone()))
+        {
+            var option = Fill(Field(vote, "Option"), one, wild);
+            var polls = Field(vote, "Poll") is JsonArray many ? many.Select(x => Fill(x, one, wild)!.ToString()) : [Fill(Field(vote, "Poll"), one, wild)!.ToString()];
+            foreach (var (poll, document) in polls.SelectMany(Polls).DistinctBy(x => x.Poll, ReferenceEqualityComparer.Instance))
+            {
+                if (At(poll, Field(vote, "Results")!.ToString()) is not JsonArray results || option == null)
+                    continue;
+                var chosen = results.OfType<JsonObject>().FirstOrDefault(x => Same(Field(x, "OptionId"), option.ToString()));
+                if (chosen == null)
+                    results.Add(chosen = new JsonObject { ["OptionId"] = option.DeepClone(), ["Count"] = 0, ["Total"] = 0 });
+                chosen[Name(chosen, "Count")] = (Field(chosen, "Count")?.GetValue<int>() ?? 0) + 1;
+                var total = results.OfType<JsonObject>().Sum(x => Field(x, "Count")?.GetValue<int>() ?? 0);
+                var chooses = results.OfType<JsonObject>().Any(x => Field(x, "IsCurrentUserChoice") != null);
+                foreach (var result in results.OfType<JsonObject>())
+                {
+                    result[Name(result, "Total")] = total;
+                    if (chooses)
+                        result[Name(result, "IsCurrentUserChoice")] = result == chosen;
+                }
+
+                poll[Name(poll, Field(vote, "Voted")!.ToString())] = true;
+                answer ??= Field(vote, "Answer") is { } part ? At(poll, part.ToString()) : document;
+            }
+        }
+
+        return answer?.DeepClone();
+    }
+
+    // The polls a route names, each with the stored document it is found in; a "*" in the route
+    // stands for a segment of any stored route.
+    IEnumerable<(JsonObject Poll, JsonNode? Document)> Polls(string route)
+    {
+        var segments = route.Split('/');
+        foreach (var (key, document) in _routes.ToList())
+        {
+            var length = key.Split('/').Length;
+            var rest = segments.Skip(length).ToArray();
+            if (length <= segments.Length && Matches(string.Join('/', segments.Take(length)), key) && !rest.Contains("*")
+                && Resolve(string.Join('/', rest.Prepend(key)), out var node) && node is JsonObject poll)
+                yield return (poll, document);
+        }
     }
 
     // An item that each query parameter naming one of its fields matches, at least one.
@@ -188,21 +268,27 @@ public class Store
         route.Split('/').Zip(path.Split('/')).Where(x => x.First == "*").Select(x => x.Second).ToArray();
 
     // A template with the sent fields in: "{Field}" alone takes the field's value (a dotted path one
-    // within it, "{}" the whole body, "{1}" the path's first "*" segment, "{$now}" the time), within
-    // a text its text.
-    static JsonNode? Fill(JsonNode? template, JsonNode? sent, string[] wild) => template switch
+    // within it, "{}" the whole body, "{1}" the path's first "*" segment, "{$now}" the time, "{$id}"
+    // and "{$guid}" the Id and Guid of the item the request creates, "{@route}" the items of a list
+    // that the filters sent keep, "{@route:Field}" their field, "{#route}" their count), within a
+    // text its text.
+    JsonNode? Fill(JsonNode? template, JsonNode? sent, string[] wild) => template switch
     {
         JsonObject obj => new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Fill(x.Value, sent, wild)))),
         JsonArray array => new JsonArray(array.Select(x => Fill(x, sent, wild)).ToArray()),
         JsonValue value when value.TryGetValue<string>(out var text) && text.Contains('{') =>
-            Regex.Match(text, @"^\{([\w.$]*)\}$") is { Success: true } whole ? Sent(sent, whole.Groups[1].Value, wild)?.DeepClone()
-                : JsonValue.Create(Regex.Replace(text, @"\{([\w.$]*)\}", x => Sent(sent, x.Groups[1].Value, wild)?.ToString() ?? "")),
+            Regex.Match(text, @"^\{([^{}]*)\}$") is { Success: true } whole ? Sent(sent, whole.Groups[1].Value, wild)?.DeepClone()
+                : JsonValue.Create(Regex.Replace(text, @"\{([^{}]*)\}", x => Sent(sent, x.Groups[1].Value, wild)?.ToString() ?? "")),
         _ => template?.DeepClone(),
     };
 
-    static JsonNode? Sent(JsonNode? sent, string path, string[] wild) => path switch
+    JsonNode? Sent(JsonNode? sent, string path, string[] wild) => path switch
     {
         "$now" => JsonValue.Create(DateTime.UtcNow),
+        "$id" => _made.Id?.DeepClone(),
+        "$guid" => JsonValue.Create(_made.Guid),
+        ['@' or '#', .. var list] when list.Split(':') is var named && Resolve(named[0], out var node) && Filter(Items(node), named[0], _query, sent, null) is { } kept =>
+            path[0] == '#' ? JsonValue.Create(kept.Count) : new JsonArray(kept.Select(x => (named.Length < 2 ? x : At(x, named[1]))?.DeepClone()).ToArray()),
         _ when int.TryParse(path, out var index) && index > 0 && index <= wild.Length => JsonValue.Create(wild[index - 1]),
         _ => path.Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(sent, (node, name) => node is JsonObject obj ? Field(obj, name) : null),
     };
@@ -211,11 +297,18 @@ public class Store
     JsonObject? Subject(string path) =>
         path.LastIndexOf('/') is > 0 and var end && Resolve(path[..end], out var subject) ? subject as JsonObject : null;
 
-    static JsonNode Add(JsonArray list, JsonNode? sent)
+    // An added item takes the request's new Id where it fits the list (the Id of what it creates, in
+    // every list it joins), and its Guid where the list's items carry one.
+    JsonNode Add(JsonArray list, JsonNode? sent)
     {
         var item = sent?.DeepClone() ?? new JsonObject();
+        var id = NewId(list);
+        if (_made.Id is { } made && long.TryParse(made.ToString(), out _) == long.TryParse(id.ToString(), out _) && made.GetValueKind() == id.GetValueKind() && !list.OfType<JsonObject>().Any(x => Same(Field(x, "Id"), made.ToString())))
+            id = made.DeepClone();
         if (item is JsonObject added && IsUnset(Field(added, "Id")))
-            added[Name(added, "Id")] = NewId(list);
+            added[Name(added, "Id")] = id;
+        if (item is JsonObject guided && list.OfType<JsonObject>().Any(x => Field(x, "Guid") != null) && IsUnset(Field(guided, "Guid")))
+            guided[Name(guided, "Guid")] = _made.Guid;
         // Its parts sent with an unset Id (a poll's options) get theirs too.
         foreach (var parts in (item as JsonObject)?.Select(x => x.Value).OfType<JsonArray>() ?? [])
             foreach (var part in parts.OfType<JsonObject>().Where(x => x.Any(y => y.Key.Equals("Id", StringComparison.OrdinalIgnoreCase)) && IsUnset(Field(x, "Id"))))
@@ -225,7 +318,7 @@ public class Store
     }
 
     // The document at the longest route that starts the path, then the rest of the path through it:
-    // an object's property, or the item of a list whose Id is the segment.
+    // an object's property, or the item of a list whose Id (or Guid) is the segment.
     bool Resolve(string path, out JsonNode? node)
     {
         node = null;
@@ -237,7 +330,7 @@ public class Store
             foreach (var segment in segments.Skip(length))
             {
                 node = node is JsonObject obj && Field(obj, segment) is { } property ? property
-                    : Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, "Id"), segment));
+                    : Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, "Id"), segment)) ?? Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, "Guid"), segment));
                 if (node == null)
                     return false;
             }

@@ -92,10 +92,11 @@ public class Store
         return store;
     }
 
-    // Two areas' lists at one route join, in the files' order; another document replaces.
+    // Two areas' lists at one route join (arrays, or the Items of objects), in the files' order;
+    // another document replaces.
     void Add(string route, JsonNode? value)
     {
-        if (_routes.TryGetValue(route, out var known) && known is JsonArray list && value is JsonArray more)
+        if (_routes.TryGetValue(route, out var known) && Items(known) is { } list && Items(value) is { } more && known!.GetValueKind() == value!.GetValueKind())
             foreach (var item in more.ToList())
                 list.Add(item?.DeepClone());
         else
@@ -110,14 +111,16 @@ public class Store
         {
             if (!Resolve(path, out _) && _lists.Any(x => Matches(x, path)))
                 _routes[path] = new JsonArray();
-            var stores = _stores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path)).Select(x => (Target: Fill(JsonValue.Create(x.Target), sent, Wild(x.Route, path))!.ToString(), x.Route, x.Template)).ToList();
+            // A sent list is stored through a template item by item.
+            var stores = _stores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path))
+                .SelectMany(x => (x.Template != null && sent is JsonArray many ? many.ToArray() : [sent]).Select(one => (Target: Fill(JsonValue.Create(x.Target), one, Wild(x.Route, path))!.ToString(), x.Route, x.Template, Sent: one))).ToList();
             _query = query;
             _made = (stores.Select(x => x.Target).Prepend(path).Select(x => Resolve(x, out var list) ? Items(list) : null).FirstOrDefault(x => x != null) is { } first ? NewId(first) : null, Guid.NewGuid().ToString());
             JsonNode? created = null;
             _joined.Clear();
-            foreach (var (target, route, template) in stores)
+            foreach (var (target, route, template, one) in stores)
             {
-                var stored = StoreAt(target, template == null ? sent : Fill(template, sent, Wild(route, path)));
+                var stored = StoreAt(target, template == null ? sent : Fill(template, one, Wild(route, path)));
                 created ??= stored;
             }
 
@@ -130,7 +133,12 @@ public class Store
                 return (200, Counted(counted, query, sent));
             var (at, asks) = (path, (JsonNode?)null);
             if (method == "GET" && _reads.TryGetValue(path, out var shows))
-                at = Fill(JsonValue.Create(shows), new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x]))), [])!.ToString();
+            {
+                // A route read may carry "?field=value" filters of its own.
+                var read = Fill(JsonValue.Create(shows), new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x]))), [])!.ToString().Split('?', 2);
+                (at, query) = (read[0], read.Length > 1 ? new NameValueCollection(query) { HttpUtility.ParseQueryString(read[1]) } : query);
+            }
+
             if (method is "POST" or "PUT" && _queries.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } reads } asked)
                 (method, at, asks) = ("GET", Fill(JsonValue.Create(reads), sent, Wild(asked.Key, path))!.ToString(), sent);
             var found = Resolve(at, out var node);
@@ -318,27 +326,30 @@ public class Store
     }
 
     // The document at the longest route that starts the path, then the rest of the path through it:
-    // an object's property, or the item of a list whose Id (or Guid) is the segment.
+    // an object's property, or the item of a list whose Id (or Guid) is the segment; a "*" segment
+    // goes through the first property or item the rest resolves in.
     bool Resolve(string path, out JsonNode? node)
     {
         node = null;
         var segments = path.Split('/');
         for (var length = segments.Length; length > 0; length--)
         {
-            if (!_routes.TryGetValue(string.Join('/', segments.Take(length)), out node))
-                continue;
-            foreach (var segment in segments.Skip(length))
-            {
-                node = node is JsonObject obj && Field(obj, segment) is { } property ? property
-                    : Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, "Id"), segment)) ?? Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, "Guid"), segment));
-                if (node == null)
-                    return false;
-            }
-
-            return true;
+            if (_routes.TryGetValue(string.Join('/', segments.Take(length)), out var document))
+                return (node = Walk(document, segments[length..])) != null || length == segments.Length;
         }
 
         return false;
+    }
+
+    static JsonNode? Walk(JsonNode? node, string[] segments)
+    {
+        if (segments.Length == 0 || node == null)
+            return node;
+        if (segments[0] == "*")
+            return (node is JsonObject all ? all.Select(x => x.Value) : Items(node) ?? []).Select(x => Walk(x, segments[1..])).FirstOrDefault(x => x != null);
+        var next = node is JsonObject obj && Field(obj, segments[0]) is { } property ? property
+            : Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, "Id"), segments[0])) ?? Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, "Guid"), segments[0]));
+        return Walk(next, segments[1..]);
     }
 
     // A list's page: its items kept by the filters, sliced by skip/take, with Total set.

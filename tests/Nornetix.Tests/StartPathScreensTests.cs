@@ -256,4 +256,133 @@ public class StartPathScreensTests : ScreenJobsHost
 
         Assert.True(activity.IsFinishing);
     }
+    [Fact]
+    public void NotificationSettings_AChannelTurnedOff_SendsItsState_AndShowsOffOnReopening()
+    {
+        // The listener keeps the channel's state sent, as the server does.
+        var enabled = "true";
+        var respond = _host.Respond;
+        _host.Respond = (request, body) =>
+        {
+            var recorded = respond(request, body);
+            if (request.Url.AbsolutePath.TrimEnd('/') == "/5/api/notificationsystem/changesubscribestate")
+                enabled = (string)Newtonsoft.Json.Linq.JObject.Parse(body)["Enabled"] == "False" ? "false" : "true";
+            return request.Url.AbsolutePath == "/5/api/notificationsystem/notificationsourcesinfo"
+                ? (200, "[{\"Name\":\"Cases\",\"SourceChannelsInfo\":[{\"NotificationChannelId\":10,\"DisplayName\":\"Votes on my cases\",\"Enabled\":" + enabled + "}]}]")
+                : recorded;
+        };
+
+        var shown = ChildProcess.Run(typeof(StartPathScreensTests), nameof(NotificationSettingTurnedOff), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("Votes on my cases: on / off after reopening", shown);
+        var sent = Newtonsoft.Json.Linq.JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/notificationsystem/changesubscribestate")).Split(' ', 3)[2]);
+        Assert.Equal((10, false), ((int)sent["NotificationsChannelId"], (bool)sent["Enabled"]));
+    }
+
+    /// <summary>
+    /// The notifications' settings opened from the notifications' Settings button, the channel's
+    /// switch tapped, then the screen closed and the settings opened again.
+    /// </summary>
+    internal static async Task<string> NotificationSettingTurnedOff()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowNotifications();
+        var notifications = Shown<Nornetix.UI.Droid.Features.Notifications.NotificationsFragment>();
+        Descendants(notifications.View).OfType<Button>().Single(x => x.Text == "Settings").PerformClick();
+        var settings = Shown<Nornetix.UI.Droid.Features.Notifications.NotificationsSettingsFragment>();
+        await WaitFor(() => Texts(settings.View).Contains("Votes on my cases"));
+        var toggle = Descendants(settings.View).OfType<AndroidX.AppCompat.Widget.SwitchCompat>().Single();
+        var before = toggle.Checked;
+        toggle.PerformClick();
+        // The change is sent on the pool; the person reopens the screen once the server holds it.
+        var service = ObjectFactory.Instance.Get<Nornetix.Core.BusinessLogic.NotificationSystem.NotificationSystemService.Interface.INotificationSystemService>();
+        await WaitFor(() => !service.GetNotificationSourcesInfoAsync(CancellationToken.None).Result.Single().SourceChannelsInfo.Single().Enabled);
+
+        settings.Activity.OnBackPressed();
+        Descendants(notifications.View).OfType<Button>().Single(x => x.Text == "Settings").PerformClick();
+        var reopened = Shown<Nornetix.UI.Droid.Features.Notifications.NotificationsSettingsFragment>();
+        await WaitFor(() => reopened != settings && Texts(reopened.View).Contains("Votes on my cases"));
+        var after = Descendants(reopened.View).OfType<AndroidX.AppCompat.Widget.SwitchCompat>().Single().Checked;
+        return $"Votes on my cases: {(before ? "on" : "off")} / {(after ? "on" : "off")} after reopening";
+    }
+
+    [Fact]
+    public void Search_TwoKeywords_ShowTheirOwnResults_AndAResultOpensItsPage()
+    {
+        var respond = _host.Respond;
+        _host.Respond = (request, body) =>
+        {
+            var recorded = respond(request, body);
+            return (request.Url.AbsolutePath, request.QueryString["query"]) switch
+            {
+                ("/5/api/search", "acl") => (200, "{\"Total\":1,\"Items\":[{\"Type\":\"Topic\",\"Id\":\"t1\",\"Title\":\"ACL\"}]}"),
+                ("/5/api/search", "ankle") => (200, "{\"Total\":1,\"Items\":[{\"Type\":\"Post\",\"Id\":\"102\",\"Title\":\"Early weight bearing\"}]}"),
+                ("/api/articles/102", _) => (200, "{\"Id\":102,\"Title\":\"Early weight bearing\"}"),
+                _ => recorded,
+            };
+        };
+
+        var shown = ChildProcess.Run(typeof(StartPathScreensTests), nameof(SearchTwoKeywords), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("acl: ACL / ankle: Early weight bearing / ArticleViewFragment", shown);
+        Assert.Equal(new[] { "acl", "ankle" }, _requests.Where(x => x.StartsWith("GET /5/api/search")).Select(x => Query(x, "query", "take").Item1).Where(x => x is "acl" or "ankle").Distinct());
+    }
+
+    /// <summary>
+    /// The home dashboard's search button, two keywords typed in its dialog, then the second one's
+    /// result tapped.
+    /// </summary>
+    internal static async Task<string> SearchTwoKeywords()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowHomeDashboard();
+        var home = Shown<ActivityFragment>();
+        home.Activity.FindViewById(Resource.Id.toolbar_search).PerformClick();
+        var dialog = WindowManagerGlobal.Instance.Windows.OfType<Nornetix.UI.Droid.Features.Search.SearchDialog>().Single();
+        var input = dialog.FindViewById<EditText>(Resource.Id.searchInput);
+        var results = dialog.FindViewById<ListView>(Resource.Id.searchResults);
+        var shown = new List<string>();
+        foreach (var (keyword, title) in new[] { ("acl", "ACL"), ("ankle", "Early weight bearing") })
+        {
+            input.Text = keyword;
+            await WaitFor(() => Rows(results, Resource.Id.title) is [var row] && row == title);
+            shown.Add($"{keyword}: {string.Join(", ", Rows(results, Resource.Id.title))}");
+        }
+
+        results.PerformItemClick(null, 0, 0);
+        await WaitFor(() => Shown<Nornetix.UI.Droid.Features.Articles.ArticleViewFragment>() != null);
+        return $"{string.Join(" / ", shown)} / {Shown<Nornetix.UI.Droid.Features.Articles.ArticleViewFragment>().GetType().Name}";
+    }
+
+    [Fact]
+    public void ChangeSite_ASiteOtherThanTheFirst_OpensItsHomeWithItsFeed()
+    {
+        _routes["GET /2/api/specification"] = "{\"Specialties\":[]}";
+        _routes["GET /2/api/membership"] = "{\"Permissions\":[]}";
+        _routes["GET /2/api/activity/advanced"] = Feed.Replace("ACL repair", "Hip arthroscopy");
+
+        var shown = ChildProcess.Run(typeof(StartPathScreensTests), nameof(ChangeSiteToOrtho), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("SelectSiteDialogFragment: ORTHO / site 2 / ActivityFragment: Hip arthroscopy", shown);
+        Assert.Contains(_host.Seen, x => x.StartsWith("GET /2/api/activity/advanced"));
+    }
+
+    /// <summary>
+    /// Signed in to site 5, the site choice opened as the side menu's Change site opens it, then
+    /// ORTHO tapped.
+    /// </summary>
+    internal static async Task<string> ChangeSiteToOrtho()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowSelectSiteDialog();
+        var choice = Shown<SelectSiteDialogFragment>();
+        var list = choice.View.FindViewById<ListView>(Resource.Id.select_site_list);
+        var site = Rows(list, Resource.Id.site_name).ToList().IndexOf("ORTHO");
+        list.PerformItemClick(null, site, site);
+        await WaitFor(() => Shown<ActivityFragment>() is { } home && Texts(home.View).Contains("Hip arthroscopy"));
+        return $"{choice.GetType().Name}: ORTHO / site {App.Session.Site.SiteId} / {Shown<ActivityFragment>().GetType().Name}: Hip arthroscopy";
+    }
 }

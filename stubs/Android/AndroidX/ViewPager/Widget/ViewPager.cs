@@ -140,6 +140,15 @@ namespace AndroidX.ViewPager.Widget
                 GetChildAt(i).Visibility = current != null && adapter.IsViewFromObject(GetChildAt(i), current) ? ViewStates.Visible : ViewStates.Gone;
         }
 
+        // A page's view added later (a page fragment's, made once its host's view is) shows only
+        // when it is the current page's.
+        public override void OnViewAdded(View child)
+        {
+            base.OnViewAdded(child);
+            if (adapter != null)
+                ShowCurrent();
+        }
+
         void Make(int position)
         {
             if (position < adapter.Count && !items.ContainsKey(position))

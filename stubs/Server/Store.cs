@@ -115,14 +115,17 @@ public class Store
                 _routes[path] = new JsonArray();
             // A sent list is stored through a template item by item.
             var stores = _stores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path))
-                .SelectMany(x => (x.Template != null && sent is JsonArray many ? many.ToArray() : [sent]).Select(one => (Target: Fill(JsonValue.Create(x.Target), one, Wild(x.Route, path))!.ToString(), x.Route, x.Template, Sent: one))).ToList();
+                .SelectMany(x => (x.Template != null && sent is JsonArray many ? many.ToArray() : [sent]).Select(one => (x.Target, x.Route, x.Template, Sent: one))).ToList();
+            // A target is filled once the new Id is known, so "{$id}" in it names the created item.
+            string Target(string target, string route, JsonNode? one) => Fill(JsonValue.Create(target), one, Wild(route, path))!.ToString();
             _query = query;
-            _made = (stores.Select(x => x.Target).Prepend(path).Select(x => Resolve(x, out var list) ? Items(list) : null).FirstOrDefault(x => x != null) is { } first ? NewId(first) : null, Guid.NewGuid().ToString());
+            _made = (null, Guid.NewGuid().ToString());
+            _made = (stores.Select(x => Target(x.Target, x.Route, x.Sent)).Prepend(path).Select(x => Resolve(x, out var list) ? Items(list) : null).FirstOrDefault(x => x != null) is { } first ? NewId(first) : null, _made.Guid);
             JsonNode? created = null;
             _joined.Clear();
             foreach (var (target, route, template, one) in stores)
             {
-                var stored = StoreAt(target, template == null ? sent : Fill(template, one, Wild(route, path)));
+                var stored = StoreAt(Target(target, route, one), template == null ? sent : Fill(template, one, Wild(route, path)));
                 created ??= stored;
             }
 
@@ -285,8 +288,8 @@ public class Store
     // A template with the sent fields in: "{Field}" alone takes the field's value (a dotted path one
     // within it, "{}" the whole body, "{1}" the path's first "*" segment, "{$now}" the time, "{$id}"
     // and "{$guid}" the Id and Guid of the item the request creates, "{@route}" the items of a list
-    // that the filters sent keep, "{@route:Field}" their field, "{#route}" their count), within a
-    // text its text.
+    // that the filters sent keep, "{@route:Field}" their field, "{^route}" the first of them,
+    // "{#route}" their count), within a text its text.
     JsonNode? Fill(JsonNode? template, JsonNode? sent, string[] wild) => template switch
     {
         JsonObject obj => new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Fill(x.Value, sent, wild)))),
@@ -302,6 +305,8 @@ public class Store
         "$now" => JsonValue.Create(DateTime.UtcNow),
         "$id" => _made.Id?.DeepClone(),
         "$guid" => JsonValue.Create(_made.Guid),
+        // "{^route}" the first of those items (one looked up by a field sent).
+        ['^', .. var first] => Sent(sent, "@" + first, wild) is JsonArray { Count: > 0 } kept ? kept[0]!.DeepClone() : null,
         ['@' or '#', .. var list] when list.Split(':') is var named && Resolve(named[0], out var node) && Filter(Items(node), named[0], _query, sent, null) is { } kept =>
             path[0] == '#' ? JsonValue.Create(kept.Count) : new JsonArray(kept.Select(x => (named.Length < 2 ? x : At(x, named[1]))?.DeepClone()).ToArray()),
         _ when int.TryParse(path, out var index) && index > 0 && index <= wild.Length => JsonValue.Create(wild[index - 1]),

@@ -188,7 +188,7 @@ public class GroupReportTests : IDisposable
     [InlineData(DailyActivityReportType.Procedure, "Procedure")]
     [InlineData(DailyActivityReportType.Knowledge, "Knowledge Activity")]
     [InlineData(DailyActivityReportType.PointSystem, "N/A")]
-    [InlineData(DailyActivityReportType.AverageActivitySummary, "N/A")]
+    [InlineData(DailyActivityReportType.AverageActivitySummary, "Average Activity Summary")]
     public void DateReport_TitleIsTheNameOfItsType_OthersAreNA(DailyActivityReportType type, string title)
     {
         Assert.Equal(title, new DateReportName(type).ToString());

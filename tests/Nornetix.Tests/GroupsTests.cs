@@ -19,7 +19,7 @@ public class GroupsTests
     [InlineData(ActivityByResidentReportType.Procedure, "Procedure")]
     [InlineData(ActivityByResidentReportType.Knowledge, "Knowledge Activity")]
     [InlineData(ActivityByResidentReportType.Time, "Time Spent")]
-    [InlineData(ActivityByResidentReportType.SelfMastery, "N/A")]
+    [InlineData(ActivityByResidentReportType.SelfMastery, "SelfMastery")]
     public void Report_title_is_the_name_of_its_type(ActivityByResidentReportType type, string title)
     {
         Assert.Equal(title, new ResidentReportName(type).ToString());

@@ -179,6 +179,63 @@ public class MediaScreensTests : ScreenJobsHost
     }
 
     [Fact]
+    public void Video_CommentsPopup_OpensAndCloses()
+    {
+        _routes["GET /5/api/videos/301"] = "{\"Id\":\"301\",\"Title\":\"Knee portals\",\"Body\":\"Standard portals.\",\"CommentsCount\":0,\"LinkedPolls\":[]," +
+            "\"Content\":{\"Link\":\"https://video.example.com/watch/301\",\"EmbeddedUrl\":\"https://video.example.com/embed/301\"}}";
+        _routes["GET /5/api/content/Video/301/userattributes"] = "{\"Progress\":0,\"IsTagged\":false}";
+        _routes["GET /5/api/comments/range"] = "{\"Comments\":[],\"Total\":0}";
+
+        var shown = RunScreen(nameof(VideoComments));
+
+        Assert.Equal("CommentsPopupFragment / closed True", shown);
+    }
+
+    /// <summary>
+    /// A video's Comments, then the pop-up's close, on the device's main thread: the close hands
+    /// back to the video screen before the pop-up goes.
+    /// </summary>
+    internal static Task<string> VideoComments() => OnMainThread(async () =>
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowVideo(new ObjectLink("301", "Knee portals"));
+        var video = Shown<VideoFragment>();
+        await WaitFor(() => video.ViewModel.Video != null);
+
+        video.View.FindViewById<Button>(Resource.Id.video_comments_button).PerformClick();
+        Fragment popup = null;
+        await WaitFor(() => (popup = video.ChildFragmentManager.FindFragmentById(Resource.Id.video_comments_popup)) != null);
+        popup.View.FindViewById(Resource.Id.button_close).PerformClick();
+        await WaitFor(() => video.ChildFragmentManager.FindFragmentById(Resource.Id.video_comments_popup) == null);
+
+        return $"{popup.GetType().Name} / closed {video.ChildFragmentManager.FindFragmentById(Resource.Id.video_comments_popup) == null}";
+    });
+
+    /// <summary>
+    /// A scenario on the device's main thread, as examples/Start runs the app: this thread runs the
+    /// main looper's queue, where the app's posted work and awaits go, until the scenario ends.
+    /// </summary>
+    private static Task<string> OnMainThread(Func<Task<string>> scenario)
+    {
+        Android.OS.Looper.PrepareMainLooper();
+        var shown = new TaskCompletionSource<string>();
+        new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(async () =>
+        {
+            try
+            {
+                shown.SetResult(await scenario());
+            }
+            catch (Exception e)
+            {
+                shown.SetException(e);
+            }
+            Android.OS.Looper.MainLooper.Quit();
+        });
+        Android.OS.Looper.Loop();
+        return shown.Task;
+    }
+
+    [Fact]
     public void Podcast_OpenedFromThePodcastsDashboard_PlaysThroughTheMediaPlayer_AndReportsThePlay_ItsTimePlayedMovingWhileItPlays()
     {
         _routes["GET /5/api/podcasts"] = "{\"Total\":1,\"Items\":[{\"Id\":\"401\",\"Title\":\"Cuff repair\",\"Duration\":1820,\"AssetUrl\":\"https://media.example.com/401.mp3\",\"ArtworkUrl\":\"\",\"Rating\":{\"Score\":4}}]}";

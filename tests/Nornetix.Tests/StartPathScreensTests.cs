@@ -149,7 +149,8 @@ public class StartPathScreensTests : ScreenJobsHost
         var items = Rows(menu.View.FindViewById<ListView>(Resource.Id.profile_menu_list), Resource.Id.menu_item_title);
         var logout = menu.View.FindViewById<Button>(Resource.Id.profile_logout);
         logout.PerformClick();
-        await WaitFor(() => Instrumentation.Current.Activities.Last() is LoginActivity);
+        // The sign-in opens in a new task: the home's screen goes once the sign-in shows.
+        await WaitFor(() => Instrumentation.Current.Activities.ToArray() is [LoginActivity]);
         var signIn = Instrumentation.Current.Activities.Last();
         signIn.OnBackPressed();
         var left = Instrumentation.Current.Activities.Where(x => !x.IsFinishing).Select(x => x.GetType().Name).DefaultIfEmpty("none");

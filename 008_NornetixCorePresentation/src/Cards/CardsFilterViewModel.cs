@@ -169,5 +169,17 @@ public class CardsFilterViewModel : ViewModel, IScreen, ITrackable, ITitleProvid
 
     private void ExecuteReset()
     {
+        // Nothing to put back before the options are loaded.
+        if (_options == null)
+        {
+            return;
+        }
+
+        // Each filter goes back to the defaults it was built with; its change counts again.
+        foreach (ContentFiltering filtering in _filterings)
+        {
+            ContentFilter filter = _options.Filters.FirstOrDefault(x => x.Name == filtering.Key);
+            filtering.SetValue(filter?.Selection?.Defaults?.ToArray<object>());
+        }
     }
 }

@@ -3,10 +3,13 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using GalaSoft.MvvmLight.Helpers;
+using Nornetix.Core.Presentation.Common.TreeInterfaces;
+using Nornetix.Core.Presentation.Events;
 using Nornetix.Core.Presentation.Mastery;
 using Nornetix.Core.Presentation.QBank;
 using Nornetix.Core.Presentation.StudyPlans;
 using Nornetix.CrossCutting.Data;
+using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Framework.Recycling;
@@ -14,18 +17,35 @@ using Nornetix.UI.Droid.Framework.Recycling;
 namespace Nornetix.UI.Droid.Features.StudyPlans
 {
     /// <summary>
-    /// One day of a study plan, a page of the days pager: the day's steps, each headed by its title
-    /// and listing its topics, techniques, content and tests; a tap opens the item.
+    /// One day of a study plan, a page of the days pager: the day's completion, and either its
+    /// conference sessions (title, chairs, pre-reading, schedule) or its reading, the steps each
+    /// headed by its title and listing its topics, techniques, content and tests; a tap opens the
+    /// item. The Conference/Reading choice shows only on a day with sessions.
     /// </summary>
     public class StudyPlanDayViewFragment : BaseViewModelFragment2<StudyPlanDayViewModel>
     {
         private RecyclerView list;
+        private ArcProgressView completion;
+        private SegmentedControl selector;
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            var root = new LinearLayout(Context) { Orientation = Orientation.Vertical };
+
+            completion = new ArcProgressView(Context);
+            completion.Title.Text = "Completed";
+            root.AddView(completion, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent) { Gravity = GravityFlags.CenterHorizontal });
+
+            selector = new SegmentedControl(Context);
+            selector.TintColor = Android.Graphics.Color.ParseColor(Core.Presentation.Common.UITheme.ColorSchema.StateSwitchBackground);
+            selector.SetSegments(new[] { "Conference", "Reading" });
+            selector.Visibility = ViewStates.Gone;
+            root.AddView(selector, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
+
             list = new RecyclerView(Context);
             list.SetLayoutManager(new LinearLayoutManager(Context));
-            return list.MakeRelative();
+            root.AddView(list, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, 0, 1));
+            return root.MakeRelative();
         }
 
         public override void OnViewCreated(View view, Bundle savedInstanceState)
@@ -37,9 +57,109 @@ namespace Nornetix.UI.Droid.Features.StudyPlans
                 this.SetBinding(() => ViewModel.IsLoaded).WhenSourceChanges(() =>
                 {
                     if (ViewModel.IsLoaded)
-                        list.SetAdapter(new DayAdapter(ViewModel.BuildLayout()));
+                    {
+                        selector.SetVisibleOrGone(ViewModel.HasConferences);
+                        ShowSelectedType();
+                    }
                 }),
+                this.SetBinding(() => ViewModel.SelectedTypeIndex).WhenSourceChanges(() =>
+                {
+                    selector.SelectedIndex = ViewModel.SelectedTypeIndex;
+                    ShowSelectedType();
+                }),
+                this.SetBinding(() => ViewModel.Completion).WhenSourceChanges(() => completion.Percent = ViewModel.Completion),
                 this.SetBinding(() => ViewModel.IsBusy).WhenSourceChanges(() => View.SetBusy(ViewModel.IsBusy)));
+
+            selector.CheckedChange += Selector_CheckedChange;
+        }
+
+        public override void OnDestroyView()
+        {
+            selector.CheckedChange -= Selector_CheckedChange;
+            base.OnDestroyView();
+        }
+
+        private void Selector_CheckedChange(object sender, RadioGroup.CheckedChangeEventArgs e)
+        {
+            if (selector.SelectedIndex >= 0)
+                ViewModel.SelectedTypeIndex = selector.SelectedIndex;
+        }
+
+        /// <summary>
+        /// Index 0 is the day's conference sessions, any other its reading.
+        /// </summary>
+        private void ShowSelectedType()
+        {
+            if (!ViewModel.IsLoaded)
+                return;
+            if (ViewModel.HasConferences && ViewModel.SelectedTypeIndex == 0)
+                list.SetAdapter(new ConferenceAdapter(ViewModel.BuildConferenceLayout()));
+            else
+                list.SetAdapter(new DayAdapter(ViewModel.BuildLayout()));
+        }
+
+        private class ConferenceAdapter : TreeAdapter
+        {
+            private static readonly TimeFormatter12Hours Time = new TimeFormatter12Hours();
+            private readonly StudyPlanDayViewModel.ConferenceLayout layout;
+
+            public ConferenceAdapter(StudyPlanDayViewModel.ConferenceLayout layout)
+            {
+                this.layout = layout;
+                SetTree(layout.Tree);
+            }
+
+            public override RecyclerView.ViewHolder OnCreateNodeViewHolder(ViewGroup parent, int viewType)
+            {
+                switch ((ConferenceItemType)viewType)
+                {
+                    case ConferenceItemType.Title:
+                        return ConferenceTitleViewHolder.Create(parent);
+                    case ConferenceItemType.CourseChair:
+                        return ConferenceCourseChairViewHolder.Create(parent);
+                    case ConferenceItemType.TimeSlot:
+                        return ConferenceTimeSlotViewHolder.Create(parent);
+                    case ConferenceItemType.Document:
+                        return ConferenceDocumentViewHolder.Create(parent);
+                    default:
+                        return new TextViewHolder(new TextView(parent.Context));
+                }
+            }
+
+            public override void OnBindNodeViewHolder(RecyclerView.ViewHolder holder, Node node)
+            {
+                var content = (node.Data as ITreeNode)?.NodeContent;
+                switch (holder)
+                {
+                    case ConferenceTitleViewHolder title:
+                        var texts = content?.GetData<IList<string>>();
+                        title.Header.Text = texts?.ElementAtOrDefault(0);
+                        title.Time.Text = texts?.ElementAtOrDefault(1);
+                        title.Location.Text = texts?.ElementAtOrDefault(2);
+                        break;
+                    case ConferenceCourseChairViewHolder chairs:
+                        // The first chair by name, the others as a count; a tap lists them all.
+                        var moderators = content?.GetData<ConferenceModeratorsModel>()?.Moderators ?? new List<Core.Data.UserBrief>();
+                        chairs.Moderators.Text = moderators.Select(x => $"{x.FirstName} {x.LastName}").FirstOrDefault();
+                        chairs.ModeratorsAdditionalCount.Text = moderators.Count > 1 ? $"+{moderators.Count - 1}" : null;
+                        chairs.OnClick = () => layout.NavigateTo(node);
+                        break;
+                    case ConferenceTimeSlotViewHolder timeslot:
+                        var slot = content?.GetData<Core.Data.Events.Timeslot>();
+                        timeslot.Title.Text = slot?.Label;
+                        timeslot.Speakers.Text = slot == null ? null : string.Join(", ", slot.Speakers.Select(x => x.Title));
+                        timeslot.StartTime.Text = Time.Format(slot?.StartTime);
+                        timeslot.EndTime.Text = Time.Format(slot?.EndTime);
+                        break;
+                    case ConferenceDocumentViewHolder document:
+                        document.Bind(content?.GetData<Core.Data.Files.File>());
+                        document.OnClick = () => layout.NavigateTo(node);
+                        break;
+                    case TextViewHolder text:
+                        text.Text.Text = node.Data is ConferenceSectionItem section ? section.Title : null;
+                        break;
+                }
+            }
         }
 
         private class DayAdapter : TreeAdapter

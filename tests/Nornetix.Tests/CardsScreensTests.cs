@@ -13,6 +13,10 @@ using Nornetix.CrossCutting;
 using Nornetix.UI.Droid;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Cards;
+using Nornetix.UI.Droid.Features.Cards.CardDeck;
+using Nornetix.UI.Droid.Features.Groups;
+using Nornetix.UI.Droid.Features.LearningGoals;
+using Nornetix.UI.Droid.Fragments.Common;
 using Nornetix.UI.Droid.Features.StudyPlans;
 using Xunit;
 using static Nornetix.Tests.PresentationFoundationTests;
@@ -149,6 +153,175 @@ public class CardsScreensTests : ScreenJobsHost
 
         Assert.Equal(new[] { "Push" }, _navigation.Calls);
     }
+
+    [Fact]
+    public void CardsFilter_ResetPutsEachFilterBackToItsStart_AndTheCountFollows()
+    {
+        _routes["GET /5/api/flashcards/lookup/options"] = "{\"Filters\":[{\"Name\":\"complexity\",\"DisplayName\":\"Complexity\",\"Type\":1," +
+            "\"Selection\":{\"Type\":2,\"All\":{\"Title\":\"Any\",\"Type\":2},\"Defaults\":[],\"Options\":[{\"Name\":\"1\",\"Title\":\"Basic\",\"Accessible\":true}]}}]}";
+        _routes["POST /5/api/flashcards/lookup/counting"] = "{\"MatchAllCount\":4}";
+
+        var shown = RunInChild(nameof(CardsFilterReset));
+
+        Assert.EndsWith("[\"1\"] / []", shown);
+        Assert.EndsWith("{\"Filters\":{\"complexity\":[]}}", _requests.Last(x => x.StartsWith("POST /5/api/flashcards/lookup/counting")));
+    }
+
+    /// <summary>
+    /// The deck filter as the cards menu opens it: an option chosen, then Reset tapped.
+    /// </summary>
+    internal static async Task<string> CardsFilterReset()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().Push<CardsFilterViewModel>();
+        CardsFilterFragment fragment = null;
+        await WaitFor(() => (fragment = Shown<CardsFilterFragment>())?.View != null && fragment.ViewModel.Filterings.Count == 1);
+        var complexity = fragment.ViewModel.Filterings.Single();
+        complexity.SetValue(new object[] { "1" });
+        var chosen = Newtonsoft.Json.JsonConvert.SerializeObject(complexity.GetValue());
+
+        fragment.View.FindViewById<Button>(Resource.Id.reset).PerformClick();
+        // The count follows the filters' change after its 0.3 s throttle.
+        await Task.Delay(1000);
+
+        return $"{chosen} / {Newtonsoft.Json.JsonConvert.SerializeObject(complexity.GetValue())}";
+    }
+
+    [Fact]
+    public async Task CreateCardDeck_SendsTheNameGiven_AndOpensTheDeckAnswered()
+    {
+        _routes["POST /5/api/cardsets"] = "{\"Id\":\"4\",\"Title\":\"Ann's knee review\"}";
+        var activity = Open(typeof(UniversalFragmentHostActivity), typeof(CreateCardDeckViewModel),
+            new CreateCardDeckViewModel.Params { AvailableCardsCount = 4, CardsLookup = new Nornetix.Core.Data.Cards.Lookup.FlashCardLookup() }, typeof(CreateCardDeckFragment));
+        var fragment = ((FragmentActivity)activity).SupportFragmentManager.Fragments.OfType<CreateCardDeckFragment>().Single();
+
+        Descendants(fragment.View).OfType<EditText>().Single(x => x.Hint == "Deck name").Text = "Ann's knee review";
+        fragment.View.FindViewById<Button>(Resource.Id.proceedButton).PerformClick();
+        await WaitFor(() => _navigation.Calls.Count > 0);
+
+        Assert.Equal(new[] { "Put" }, _navigation.Calls);
+        Assert.Contains("\"Title\":\"Ann's knee review\"", Assert.Single(_requests, x => x.StartsWith("POST /5/api/cardsets")));
+    }
+
+    [Fact]
+    public void GroupHome_StudyPlanResource_OpensThePlansHome()
+    {
+        _routes["GET /5/api/groups/42/resources"] = "{\"Categories\":[{\"Id\":\"Functions\",\"Name\":\"My Program\"}]," +
+            "\"Items\":[{\"Id\":\"StudyPlanCore\",\"CategoryId\":\"Functions\",\"Name\":\"Study Plan\",\"Data\":{\"Id\":\"4\"}}]}";
+        _routes["GET /5/api/userstudyplans/4/info"] = "{\"Id\":\"4\",\"Title\":\"Knee plan\",\"StartDate\":\"2026-12-08\",\"Duration\":14}";
+        _routes["GET /5/api/userstudyplans/4/progress"] = "{\"Completion\":38,\"Total\":100}";
+
+        var shown = RunInChild(nameof(GroupStudyPlan));
+
+        Assert.Equal("StudyPlanHomeFragment Curriculum", shown);
+    }
+
+    /// <summary>
+    /// The group's home as the group listing opens it, then its Study Plan row tapped.
+    /// </summary>
+    internal static async Task<string> GroupStudyPlan()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowGroupHome(new ObjectLink("42", "Residents"));
+        var home = Shown<GroupHomeFragment>();
+        await WaitFor(() => home.ViewModel.IsLoaded && Texts(home.View).Contains("Study Plan"));
+
+        ((View)Descendants(home.View).OfType<TextView>().Single(x => x.Text == "Study Plan").Parent).PerformClick();
+        await WaitFor(() => Shown<StudyPlanHomeFragment>() != null);
+
+        var plan = Shown<StudyPlanHomeFragment>();
+        return $"{plan?.GetType().Name} {plan?.ViewModel.Title}";
+    }
+
+    [Fact]
+    public void StudyPlanDay_ShowsItsConferenceSessions_AndTheirModeratorsOpenTheAuthorsList()
+    {
+        _routes["GET /5/api/userstudyplans/4/info"] = "{\"Id\":\"4\",\"Title\":\"Knee plan\",\"StartDate\":\"2026-12-08\",\"Duration\":1}";
+        _routes["GET /5/api/userstudyplans/4/days/1"] = "{\"Id\":1,\"PrimarySpecialty\":{\"Id\":\"9\",\"Title\":\"Knee\"},\"Progress\":{\"Completion\":40}," +
+            "\"StudyPlanDayEventSessions\":[{\"EventId\":1,\"EventSessionId\":11,\"CoreTypeId\":1,\"Name\":\"Knee rounds\",\"StartTime\":\"07:00:00\",\"EndTime\":\"09:00:00\",\"Location\":\"4B\"," +
+            "\"Moderators\":[{\"Id\":\"101\",\"FirstName\":\"Bo\",\"LastName\":\"Ek\"},{\"Id\":\"102\",\"FirstName\":\"Cy\",\"LastName\":\"Do\"}]," +
+            "\"Timeslots\":[{\"Id\":\"1\",\"StartTime\":\"07:00:00\",\"EndTime\":\"08:00:00\",\"Label\":\"Graft choice\",\"Speakers\":[{\"Id\":\"101\",\"Title\":\"Bo Ek\"}],\"Attachments\":{}}]}]}";
+
+        var shown = RunInChild(nameof(ConferenceDay));
+
+        Assert.Equal("Knee rounds | 7.00am - 9.00am | 4B | Bo Ek | +1 | Conference Schedule | Graft choice | Bo Ek | 7.00am | 8.00am / AuthorsListFragment: Bo Ek, Cy Do", shown);
+    }
+
+    /// <summary>
+    /// The plan's first day as the plan's list opens it, its conference rows, then its chairs row
+    /// tapped.
+    /// </summary>
+    internal static async Task<string> ConferenceDay()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowStudyPlanDay(new ObjectLink("4", "Knee plan"), 0, 0, false, null);
+        StudyPlanDayViewFragment day = null;
+        await WaitFor(() => (day = Shown<StudyPlanDayViewFragment>())?.View != null && day.ViewModel.IsLoaded);
+        var list = Descendants(day.View).OfType<AndroidX.RecyclerView.Widget.RecyclerView>().Single();
+        await WaitFor(() => list.ChildCount == 5);
+        var rows = Enumerable.Range(0, list.ChildCount).Select(i => string.Join(" | ", Texts(list.GetChildAt(i)).Where(x => !string.IsNullOrEmpty(x)))).ToList();
+
+        list.GetChildAt(rows.IndexOf("Bo Ek | +1")).PerformClick();
+        await WaitFor(() => Shown<AuthorsListFragment>()?.View != null && Texts(Shown<AuthorsListFragment>().View).Contains("Cy Do"));
+
+        var authors = Shown<AuthorsListFragment>();
+        return $"{string.Join(" | ", rows)} / {authors?.GetType().Name}: {string.Join(", ", Texts(authors.View).Where(x => !string.IsNullOrEmpty(x)))}";
+    }
+
+    [Fact]
+    public void LearningGoals_ChangedStartDate_IsSent_AndMovesThePlansDates()
+    {
+        _routes["GET /5/api/learninggoals/contentsettings"] = "{\"Steps\":[1],\"CurrentFocus\":{\"Type\":1,\"Id\":4,\"Title\":\"Knee plan\"," +
+            "\"StartDate\":\"2026-12-08T00:00:00\",\"EndDate\":\"2026-12-21T00:00:00\"},\"StudyPlans\":{}}";
+
+        var shown = RunInChild(nameof(LearningGoalsStartDate));
+
+        Assert.Equal("12/08/2026 - 12/21/2026 / 12/15/2026 - 12/28/2026", shown);
+        Assert.Contains(_requests, x => x.StartsWith("POST /5/api/learninggoals/changestartdate") && x.EndsWith("newStartDate=12%2F15%2F2026+00%3A00%3A00"));
+    }
+
+    /// <summary>
+    /// Learning Goals as the account menu opens it, its plan's dates, then the start date changed
+    /// through its picker and saved.
+    /// </summary>
+    internal static async Task<string> LearningGoalsStartDate()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().Push<Nornetix.Core.Presentation.LearningGoals.LearningGoalsViewModel>();
+        LearningGoalsFragment focus = null;
+        await WaitFor(() => (focus = Shown<LearningGoalsFragment>())?.View != null && Texts(focus.View).Contains("Knee plan"));
+        string Dates() => Texts(focus.View).FirstOrDefault(x => x?.Contains(" - ") == true);
+        var before = Dates();
+
+        Descendants(focus.View).OfType<Button>().Single(x => x.Text == "Change start date").PerformClick();
+        ChangeStudyPlanStartDateFragment change = null;
+        await WaitFor(() => (change = Shown<ChangeStudyPlanStartDateFragment>())?.View != null);
+        Descendants(change.View).OfType<TextView>().Single(x => x.Text == "12/08/2026").PerformClick();
+        var picker = WindowManagerGlobal.Instance.Windows.OfType<DatePickerDialog>().Last();
+        picker.UpdateDate(2026, 11, 15);
+        picker.OnClick(picker, -1);
+        change.View.FindViewById<Button>(Resource.Id.save).PerformClick();
+        await WaitFor(() => Dates() != before);
+
+        return $"{before} / {Dates()}";
+    }
+
+    private string RunInChild(string scenario) =>
+        // The screens' services build the site's URLs from the app's host setting, so they run in
+        // a process started with it.
+        ChildProcess.Run(typeof(CardsScreensTests), scenario, network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+    // A screen's fragment, or a page within one (a plan's day, a learning goals step).
+    private static T Shown<T>() where T : Fragment =>
+        Instrumentation.Current.Activities.OfType<FragmentActivity>()
+            .SelectMany(x => x.SupportFragmentManager.Fragments)
+            .SelectMany(Within)
+            .OfType<T>()
+            .LastOrDefault();
+
+    private static IEnumerable<Fragment> Within(Fragment fragment) =>
+        fragment.ChildFragmentManager.Fragments.SelectMany(Within).Prepend(fragment);
 
     /// <summary>
     /// Starts the activity as the app's navigation does: the intent names the view model and

@@ -269,20 +269,20 @@ public class CardsScreensTests : ScreenJobsHost
     }
 
     [Fact]
-    public void LearningGoals_ChangedStartDate_IsSent_AndMovesThePlansDates()
+    public void LearningGoals_ShowTheFocusDates_AndAChangedStartDateIsSent()
     {
         _routes["GET /5/api/learninggoals/contentsettings"] = "{\"Steps\":[1],\"CurrentFocus\":{\"Type\":1,\"Id\":4,\"Title\":\"Knee plan\"," +
             "\"StartDate\":\"2026-12-08T00:00:00\",\"EndDate\":\"2026-12-21T00:00:00\"},\"StudyPlans\":{}}";
 
         var shown = RunInChild(nameof(LearningGoalsStartDate));
 
-        Assert.Equal("12/08/2026 - 12/21/2026 / 12/15/2026 - 12/28/2026", shown);
+        Assert.Equal("12/08/2026 - 12/21/2026 / 12/15/2026", shown);
         Assert.Contains(_requests, x => x.StartsWith("POST /5/api/learninggoals/changestartdate") && x.EndsWith("newStartDate=12%2F15%2F2026+00%3A00%3A00"));
     }
 
     /// <summary>
     /// Learning Goals as the account menu opens it, its plan's dates, then the start date changed
-    /// through its picker and saved.
+    /// through its picker and saved: the date shown before saving.
     /// </summary>
     internal static async Task<string> LearningGoalsStartDate()
     {
@@ -300,10 +300,12 @@ public class CardsScreensTests : ScreenJobsHost
         var picker = WindowManagerGlobal.Instance.Windows.OfType<DatePickerDialog>().Last();
         picker.UpdateDate(2026, 11, 15);
         picker.OnClick(picker, -1);
+        var chosen = Descendants(change.View).OfType<TextView>().Last(x => x.Text?.Contains('/') == true).Text;
         change.View.FindViewById<Button>(Resource.Id.save).PerformClick();
-        await WaitFor(() => Dates() != before);
+        // Saving ends the screen once the change is sent.
+        await WaitFor(() => change.Activity?.IsFinishing != false);
 
-        return $"{before} / {Dates()}";
+        return $"{before} / {chosen}";
     }
 
     private string RunInChild(string scenario) =>

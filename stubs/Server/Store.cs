@@ -34,6 +34,7 @@ public class Store
     readonly Dictionary<string, string> _searches = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonNode?> _counts = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, Dictionary<string, string> Fields)> _fields = new();
+    readonly List<(string Route, string At, string From)> _joins = new();
     readonly object _sync = new();
 
     public JsonArray Users { get; } = new();
@@ -73,6 +74,10 @@ public class Store
                 else if (key == "$fields")
                     foreach (var (route, fields) in value!.AsObject())
                         store._fields.Add((route, fields!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
+                else if (key == "$joins")
+                    foreach (var (route, joins) in value!.AsObject())
+                        foreach (var (at, from) in joins!.AsObject())
+                            store._joins.Add((route, at, from!.GetValue<string>()));
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }
@@ -119,7 +124,7 @@ public class Store
                     // A lookup by one field answers the first item that has it.
                     return Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, by), wanted)) is { } one ? (200, one.DeepClone()) : (404, null);
                 case "GET":
-                    return found ? (200, Page(node, Filter(Items(node), at, query, asks, _searches.TryGetValue(path, out var by2) ? Text(by2, query, asks) : null), query)) : (404, null);
+                    return found ? (200, Joined(path, Page(node, Filter(Items(node), at, query, asks, _searches.TryGetValue(path, out var by2) ? Text(by2, query, asks) : null), query))) : (404, null);
                 case "POST" when found && Items(node) is { } list:
                     // A sent list adds each of its items, and the added ones answer.
                     var added = (sent as JsonArray)?.Select(x => Add(list, x)).ToArray();
@@ -151,6 +156,28 @@ public class Store
                     return (404, null);
             }
         }
+    }
+
+    // $joins: a field of the items an answer lists is read from the last item (the latest saved) of
+    // another list whose fields match theirs, as a take's records' mastery from the marks saved for
+    // their cards: "Records.Mastery": "5/api/selfprogress/Card?id={CardId}#progress".
+    JsonNode? Joined(string path, JsonNode? answer)
+    {
+        foreach (var (_, at, from) in _joins.Where(x => Matches(x.Route, path)))
+        {
+            var end = Math.Max(at.LastIndexOf('.'), 0);
+            var list = at[..end].Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(answer, (node, name) => node is JsonObject obj ? Field(obj, name) : null);
+            foreach (var item in Items(list)?.OfType<JsonObject>() ?? [])
+            {
+                var source = Fill(JsonValue.Create(from), item, [])!.ToString().Split('#');
+                var route = source[0].Split('?');
+                var filters = HttpUtility.ParseQueryString(route.Length > 1 ? route[1] : "");
+                if (Resolve(route[0], out var node) && Items(node)?.OfType<JsonObject>().LastOrDefault(x => Matched(x, filters)) is { } match && Field(match, source[1]) is { } value)
+                    item[Name(item, at[(at.LastIndexOf('.') + 1)..])] = value.DeepClone();
+            }
+        }
+
+        return answer;
     }
 
     // What another route was sent, kept where this one reads it: added to a list, its fields set on

@@ -35,6 +35,7 @@ public class Store
     readonly Dictionary<string, JsonNode?> _counts = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, Dictionary<string, string> Fields)> _fields = new();
     readonly List<(string Route, string At, string From)> _joins = new();
+    readonly List<(string Route, string Parameter, Dictionary<string, string> Orders)> _orders = new();
     readonly object _sync = new();
 
     public JsonArray Users { get; } = new();
@@ -78,6 +79,10 @@ public class Store
                     foreach (var (route, joins) in value!.AsObject())
                         foreach (var (at, from) in joins!.AsObject())
                             store._joins.Add((route, at, from!.GetValue<string>()));
+                else if (key == "$orders")
+                    foreach (var (route, parameters) in value!.AsObject())
+                        foreach (var (parameter, orders) in parameters!.AsObject())
+                            store._orders.Add((route, parameter, orders!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }
@@ -124,7 +129,7 @@ public class Store
                     // A lookup by one field answers the first item that has it.
                     return Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, by), wanted)) is { } one ? (200, one.DeepClone()) : (404, null);
                 case "GET":
-                    return found ? (200, Joined(path, Page(node, Filter(Items(node), at, query, asks, _searches.TryGetValue(path, out var by2) ? Text(by2, query, asks) : null), query))) : (404, null);
+                    return found ? (200, Joined(path, Page(node, Ordered(path, query, Filter(Items(node), at, query, asks, _searches.TryGetValue(path, out var by2) ? Text(by2, query, asks) : null)), query))) : (404, null);
                 case "POST" when found && Items(node) is { } list:
                     // A sent list adds each of its items, and the added ones answer.
                     var added = (sent as JsonArray)?.Select(x => Add(list, x)).ToArray();
@@ -178,6 +183,22 @@ public class Store
         }
 
         return answer;
+    }
+
+    // $orders: a list ordered by the field that its query's parameter names for the value sent, "-"
+    // before it for the largest first (numbers by value, other fields by text, as ISO dates sort):
+    // "order": {"Recent": "-CreatedOn", "Popular": "-ViewsCount"}.
+    List<JsonNode?>? Ordered(string path, NameValueCollection query, List<JsonNode?>? items)
+    {
+        foreach (var (_, parameter, orders) in _orders.Where(x => Matches(x.Route, path)))
+        {
+            if (items == null || query[parameter] is not { } chosen || !orders.TryGetValue(chosen, out var by))
+                continue;
+            var keyed = items.Select(x => (Item: x, Text: At(x, by.TrimStart('-'))?.ToString() ?? "")).Select(x => (x.Item, Number: double.TryParse(x.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : double.MinValue, x.Text));
+            items = (by.StartsWith('-') ? keyed.OrderByDescending(x => (x.Number, x.Text)) : keyed.OrderBy(x => (x.Number, x.Text))).Select(x => x.Item).ToList();
+        }
+
+        return items;
     }
 
     // What another route was sent, kept where this one reads it: added to a list, its fields set on

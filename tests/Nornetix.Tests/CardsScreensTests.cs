@@ -177,14 +177,22 @@ public class CardsScreensTests : ScreenJobsHost
         await SignInToSite();
         ObjectFactory.Instance.Get<INavigationService>().Push<CardsFilterViewModel>();
         CardsFilterFragment fragment = null;
-        await WaitFor(() => (fragment = Shown<CardsFilterFragment>())?.View != null && fragment.ViewModel.Filterings.Count == 1);
+        await WaitFor(() => (fragment = Shown<CardsFilterFragment>())?.View != null && fragment.ViewModel.Filterings.Count == 1
+            && fragment.ViewModel.Total.State == Nornetix.Core.Presentation.Common.DynamicValueState.Ready);
+        // Each count the filters' changes bring (after a 0.3 s throttle) ends ready.
+        var counted = 0;
+        fragment.ViewModel.PropertyChanged += (sender, args) =>
+        {
+            if (args.PropertyName == nameof(CardsFilterViewModel.Total) && fragment.ViewModel.Total.State == Nornetix.Core.Presentation.Common.DynamicValueState.Ready)
+                counted++;
+        };
         var complexity = fragment.ViewModel.Filterings.Single();
         complexity.SetValue(new object[] { "1" });
         var chosen = Newtonsoft.Json.JsonConvert.SerializeObject(complexity.GetValue());
+        await WaitFor(() => counted == 1);
 
         fragment.View.FindViewById<Button>(Resource.Id.reset).PerformClick();
-        // The count follows the filters' change after its 0.3 s throttle.
-        await Task.Delay(1000);
+        await WaitFor(() => counted == 2);
 
         return $"{chosen} / {Newtonsoft.Json.JsonConvert.SerializeObject(complexity.GetValue())}";
     }

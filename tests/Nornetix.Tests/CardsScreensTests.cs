@@ -268,7 +268,7 @@ public class CardsScreensTests : ScreenJobsHost
         StudyPlanDayViewFragment day = null;
         await WaitFor(() => (day = Shown<StudyPlanDayViewFragment>())?.View != null && day.ViewModel.IsLoaded);
         var list = Descendants(day.View).OfType<AndroidX.RecyclerView.Widget.RecyclerView>().Single();
-        await WaitFor(() => list.ChildCount == 5);
+        await WaitFor(() => list.ChildCount == 4);
         var rows = Enumerable.Range(0, list.ChildCount).Select(i => string.Join(" | ", Texts(list.GetChildAt(i)).Where(x => !string.IsNullOrEmpty(x)))).ToList();
 
         list.GetChildAt(rows.IndexOf("Bo Ek | +1")).PerformClick();

@@ -195,16 +195,17 @@ public class Store
         }
     }
 
-    // $joins: a field of the items an answer lists is read from the last item (the latest saved) of
-    // another list whose fields match theirs, as a take's records' mastery from the marks saved for
-    // their cards: "Records.Mastery": "5/api/selfprogress/Card?id={CardId}#progress".
+    // $joins: a field of the items an answer lists (or of an object in it) is read from the last
+    // item (the latest saved) of another list whose fields match theirs, as a take's records'
+    // mastery from the marks saved for their cards: "Records.Mastery": "5/api/selfprogress/Card?id={CardId}#progress".
     JsonNode? Joined(string path, JsonNode? answer)
     {
         foreach (var (_, at, from) in _joins.Where(x => Matches(x.Route, path)))
         {
             var end = Math.Max(at.LastIndexOf('.'), 0);
             var list = at[..end].Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(answer, (node, name) => node is JsonObject obj ? Field(obj, name) : null);
-            foreach (var item in Items(list)?.OfType<JsonObject>() ?? [])
+            // The items of a list there, or the one object there (a take's deck).
+            foreach (var item in list is JsonObject one && Items(one) == null ? [one] : Items(list)?.OfType<JsonObject>() ?? [])
             {
                 var source = Fill(JsonValue.Create(from), item, [])!.ToString().Split('#');
                 var route = source[0].Split('?');

@@ -37,6 +37,8 @@ public class Store
     readonly Dictionary<string, string> _searches = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonNode?> _counts = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, Dictionary<string, string> Fields)> _fields = new();
+    readonly List<(string Route, string At, string From)> _joins = new();
+    readonly List<(string Route, string Parameter, Dictionary<string, string> Orders)> _orders = new();
     readonly Dictionary<string, JsonObject> _votes = new(StringComparer.OrdinalIgnoreCase);
     // $drops: what an action of a route takes off a list, the one item its path (filled) names.
     readonly Dictionary<string, string> _drops = new(StringComparer.OrdinalIgnoreCase);
@@ -86,6 +88,14 @@ public class Store
                 else if (key == "$fields")
                     foreach (var (route, fields) in value!.AsObject())
                         store._fields.Add((route, fields!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
+                else if (key == "$joins")
+                    foreach (var (route, joins) in value!.AsObject())
+                        foreach (var (at, from) in joins!.AsObject())
+                            store._joins.Add((route, at, from!.GetValue<string>()));
+                else if (key == "$orders")
+                    foreach (var (route, parameters) in value!.AsObject())
+                        foreach (var (parameter, orders) in parameters!.AsObject())
+                            store._orders.Add((route, parameter, orders!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }
@@ -158,7 +168,7 @@ public class Store
                     // A lookup by one field answers the first item that has it.
                     return Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, by), wanted)) is { } one ? (200, one.DeepClone()) : (404, null);
                 case "GET":
-                    return found ? (200, Page(node, Filter(Items(node), at, query, asks, _searches.TryGetValue(path, out var by2) ? Text(by2, query, asks) : null), query)) : (404, null);
+                    return found ? (200, Joined(path, Page(node, Ordered(path, query, Filter(Items(node), at, query, asks, _searches.TryGetValue(path, out var by2) ? Text(by2, query, asks) : null)), query))) : (404, null);
                 case "POST" when found && Items(node) is { } list && _joined.Contains(list):
                     // Its $stores template made the item it adds.
                     return (200, created);
@@ -193,6 +203,45 @@ public class Store
                     return (404, null);
             }
         }
+    }
+
+    // $joins: a field of the items an answer lists (or of an object in it) is read from the last
+    // item (the latest saved) of another list whose fields match theirs, as a take's records'
+    // mastery from the marks saved for their cards: "Records.Mastery": "5/api/selfprogress/Card?id={CardId}#progress".
+    JsonNode? Joined(string path, JsonNode? answer)
+    {
+        foreach (var (_, at, from) in _joins.Where(x => Matches(x.Route, path)))
+        {
+            var end = Math.Max(at.LastIndexOf('.'), 0);
+            var list = at[..end].Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(answer, (node, name) => node is JsonObject obj ? Field(obj, name) : null);
+            // The items of a list there, or the one object there (a take's deck).
+            foreach (var item in list is JsonObject one && Items(one) == null ? [one] : Items(list)?.OfType<JsonObject>() ?? [])
+            {
+                var source = Fill(JsonValue.Create(from), item, [])!.ToString().Split('#');
+                var route = source[0].Split('?');
+                var filters = HttpUtility.ParseQueryString(route.Length > 1 ? route[1] : "");
+                if (Resolve(route[0], out var node) && Items(node)?.OfType<JsonObject>().LastOrDefault(x => Matched(x, filters)) is { } match && Field(match, source[1]) is { } value)
+                    item[Name(item, at[(at.LastIndexOf('.') + 1)..])] = value.DeepClone();
+            }
+        }
+
+        return answer;
+    }
+
+    // $orders: a list ordered by the field that its query's parameter names for the value sent, "-"
+    // before it for the largest first (numbers by value, other fields by text, as ISO dates sort):
+    // "order": {"Recent": "-CreatedOn", "Popular": "-ViewsCount"}.
+    List<JsonNode?>? Ordered(string path, NameValueCollection query, List<JsonNode?>? items)
+    {
+        foreach (var (_, parameter, orders) in _orders.Where(x => Matches(x.Route, path)))
+        {
+            if (items == null || query[parameter] is not { } chosen || !orders.TryGetValue(chosen, out var by))
+                continue;
+            var keyed = items.Select(x => (Item: x, Text: At(x, by.TrimStart('-'))?.ToString() ?? "")).Select(x => (x.Item, Number: double.TryParse(x.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : double.MinValue, x.Text));
+            items = (by.StartsWith('-') ? keyed.OrderByDescending(x => (x.Number, x.Text)) : keyed.OrderBy(x => (x.Number, x.Text))).Select(x => x.Item).ToList();
+        }
+
+        return items;
     }
 
     // What another route was sent, kept where this one reads it: added to a list (the added item

@@ -180,8 +180,9 @@ public class Store
                     // A route holding its result (a count, a created test's code) answers it.
                     return (200, node.DeepClone());
                 case "POST" when sent == null && Subject(path) is { } subject:
-                    // An action with nothing sent (start, complete...) answers what it acts on.
-                    return (200, subject.DeepClone());
+                    // An action with nothing sent (start, complete...) answers what it acts on, or
+                    // the item its $stores made (a new deck's take).
+                    return (200, (created ?? subject).DeepClone());
                 case "PUT" when !found && Subject(path) is { } subject:
                     // An action's body put under an item (a grade) is stored, and the item answers.
                     _routes[path] = sent?.DeepClone();

@@ -318,6 +318,31 @@ public class CardsScreensTests : ScreenJobsHost
         return $"{before} / {chosen}";
     }
 
+    [Fact]
+    public void LearningGoalsRigor_ShowsEachComplexityLevelsText()
+    {
+        _routes["GET /5/api/learninggoals/contentsettings"] = "{\"Steps\":[2],\"LearningScope\":{\"ComplexitySettings\":{\"Question\":[0]},\"ImportanceSettings\":{\"Question\":[0]}," +
+            "\"IncludeProgressSettings\":{\"Question\":true},\"DataItems\":{\"Question\":{\"Count\":10,\"CountNotTaken\":6,\"Time\":600}},\"Total\":{\"Count\":10,\"CountNotTaken\":6,\"Time\":600},\"TotalDays\":14,\"HoursPerDay\":2}," +
+            "\"CurrentFocus\":{\"Type\":1,\"Id\":4,\"Title\":\"Knee plan\",\"StartDate\":\"2026-12-08T00:00:00\",\"EndDate\":\"2026-12-21T00:00:00\"},\"StudyPlans\":{}}";
+
+        var shown = RunInChild(nameof(LearningGoalsRigor));
+
+        Assert.Equal("PGY1 & PGY2, PGY3, PGY4, PGY5, Fellow,", shown);
+    }
+
+    /// <summary>
+    /// Learning Goals opened on its rigor step: the complexity check boxes of its questions' row.
+    /// </summary>
+    internal static async Task<string> LearningGoalsRigor()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().Push<Nornetix.Core.Presentation.LearningGoals.LearningGoalsViewModel>();
+        LinearLayout levels = null;
+        await WaitFor(() => (levels = Shown<LearningGoalsFragment>()?.View is { } view ? Descendants(view).OfType<LinearLayout>().FirstOrDefault(x => x.Id == Resource.Id.learning_goals_rigor_complexity) : null) is { ChildCount: > 0 });
+
+        return string.Join(", ", Enumerable.Range(0, levels.ChildCount).Select(i => ((CheckBox)levels.GetChildAt(i)).Text));
+    }
+
     private string RunInChild(string scenario) =>
         // The screens' services build the site's URLs from the app's host setting, so they run in
         // a process started with it.

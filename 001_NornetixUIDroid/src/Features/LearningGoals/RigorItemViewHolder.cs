@@ -50,7 +50,7 @@ public class RigorItemViewHolder : RecyclerView.ViewHolder
         }
 
         Fill(ImportanceFilters, importance.Values.Select(f => (f.Name, (LearningGoalsRigorViewModel.FilterState)f)), Changed);
-        Fill(ComplexityFilters, complexity.Values.Select(f => (f.ComplexityLevel.ToString(), (LearningGoalsRigorViewModel.FilterState)f)), Changed);
+        Fill(ComplexityFilters, complexity.Values.Select(f => (f.ComplexityLevel.Name, (LearningGoalsRigorViewModel.FilterState)f)), Changed);
     }
 
     private static void Fill(LinearLayout container, IEnumerable<(string Title, LearningGoalsRigorViewModel.FilterState State)> filters, Action changed)

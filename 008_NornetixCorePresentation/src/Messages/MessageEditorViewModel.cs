@@ -183,6 +183,9 @@ namespace Nornetix.Core.Presentation.Messages
         public void Initialize(Params parameters)
         {
             Recipient.Set(parameters.ToUserInfo);
+            // Set ignores a null, so the required rule is run here: with no recipient it fails and
+            // SEND stays disabled, as the subject's and body's rules keep it.
+            Recipient.ValidateManually();
         }
 
         /// <summary>

@@ -96,7 +96,7 @@ public class EditProfileFragment : BaseViewModelFragment2<EditProfileViewModel>,
         Row(info.Biography);
         Action(Localizer.Localize("EditBiography"), () => ViewModel.EditBiography.Execute(null));
 
-        Section(Localizer.Localize("ClinicalExpertise"));
+        Section(Localizer.Localize("ClinicalSpecialties"));
         Row(string.Join(", ", info.Expertise ?? Array.Empty<string>()));
         Action(Localizer.Localize("EditClinicalExpertise"), () => ViewModel.EditTags.Execute(null));
 

@@ -29,7 +29,7 @@ public class UpdateTagsFragment : ProfileEditorFragment<UpdateTagsViewModel>
     protected override IEnumerable<View> Fields()
     {
         yield return new TagsListView(Context).BindWith(ViewModel.Tags, Subscriptions);
-        var tag = new EditText(Context) { Hint = Localizer.Localize("ClinicalExpertise") };
+        var tag = new EditText(Context) { Hint = Localizer.Localize("ClinicalSpecialties") };
         yield return tag;
         var add = new Button(Context) { Text = Localizer.Localize("Add") };
         add.Click += (sender, args) =>

@@ -1,6 +1,7 @@
 // Stand-in of Android for this project: android.widget.AdapterView, a view of an adapter's items.
 // It makes a child view for every item when the adapter is set or says its data changed (there
-// is no scrolling window), and raises ItemClick when an item is clicked (PerformItemClick).
+// is no scrolling window), and raises ItemClick when an item is clicked (PerformItemClick). A
+// spinner given an adapter with items selects the first, as Android's does.
 using Android.Content;
 using Android.Database;
 using Android.Runtime;
@@ -53,8 +54,27 @@ namespace Android.Widget
 
         public virtual Java.Lang.Object SelectedItem => SelectedItemPosition >= 0 ? GetItemAtPosition(SelectedItemPosition) : null;
 
+        // Android's spinner selects its first item when it is given an adapter that has items, and
+        // tells its listeners at the next layout; the stand-in has no layout pass, so it tells them
+        // when the view is attached to its window, unless a selection was made (and told) since.
+        bool selectionUntold;
+
+        protected void SelectFirstItem()
+        {
+            SelectedItemPosition = Count > 0 ? 0 : InvalidPosition;
+            selectionUntold = Count > 0;
+        }
+
+        internal override void DispatchAttachedToWindow()
+        {
+            base.DispatchAttachedToWindow();
+            if (selectionUntold)
+                SetSelection(SelectedItemPosition);
+        }
+
         public virtual void SetSelection(int position)
         {
+            selectionUntold = false;
             SelectedItemPosition = position;
             if (position >= 0 && position < Count)
             {

@@ -1,6 +1,6 @@
 // Stand-in of Android for this project: android.widget.Spinner, a drop-down of an adapter's items.
-// It keeps its adapter; the code (or the host) picks an item with SetSelection, which raises
-// ItemSelected (see AdapterView).
+// It keeps its adapter, whose first item it selects (see AdapterView); the code (or the host) picks
+// an item with SetSelection, which raises ItemSelected.
 using Android.Content;
 using Android.Runtime;
 using Android.Util;
@@ -21,6 +21,16 @@ namespace Android.Widget
         {
         }
 
-        public override ISpinnerAdapter Adapter { get; set; }
+        ISpinnerAdapter adapter;
+
+        public override ISpinnerAdapter Adapter
+        {
+            get => adapter;
+            set
+            {
+                adapter = value;
+                SelectFirstItem();
+            }
+        }
     }
 }

@@ -17,14 +17,15 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
 
 /// <summary>
 /// Multi-line text input of a string field in a framed box; the input may be given (e.g. one with
-/// autocomplete). maxLength cuts what the user types; minimumHeightDp sets the box's least height.
+/// autocomplete). minimumHeightDp sets the box's least height (the third argument, as callers that
+/// pass it unnamed mean it); maxLength, given by name, cuts what the user types.
 /// </summary>
 public class EditTextMultilineView : FrameLayout, IBindable<EditTextMultilineView, FieldViewModel<string>>
 {
     private readonly int maxLength;
     private ViewStyle style = new();
 
-    public EditTextMultilineView(Context context, EditText input = null, int maxLength = 0, int minimumHeightDp = 0) : base(context.SelfOrCurrent())
+    public EditTextMultilineView(Context context, EditText input = null, int minimumHeightDp = 0, int maxLength = 0) : base(context.SelfOrCurrent())
     {
         this.maxLength = maxLength;
         Input = input ?? new AppCompatEditText(Context);

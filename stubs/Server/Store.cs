@@ -138,6 +138,12 @@ public class Store
     // an item, or stored as the route's document.
     void StoreAt(string target, JsonNode? item)
     {
+        if (target.Split("/**/") is [var route, var id])
+        {
+            StoreBelow(route, id, item);
+            return;
+        }
+
         if (!Resolve(target, out var node))
             _routes[target] = item?.DeepClone();
         else if (Items(node) is { } list && item is not JsonArray)
@@ -150,6 +156,22 @@ public class Store
         else
             _routes[target] = item?.DeepClone();
     }
+
+    // A target "route/**/id" reaches the item whose Id is id at any depth below the route (a
+    // guide's step by its complex id); the sent fields are set on it, nothing when none is there.
+    void StoreBelow(string route, string id, JsonNode? item)
+    {
+        if (Resolve(route, out var root) && Below(root).OfType<JsonObject>().FirstOrDefault(x => Same(Field(x, "Id"), id)) is { } known && item is JsonObject fields)
+            foreach (var (key, value) in fields)
+                known[Name(known, key)] = value?.DeepClone();
+    }
+
+    static IEnumerable<JsonNode?> Below(JsonNode? node) => node switch
+    {
+        JsonObject obj => obj.SelectMany(x => Below(x.Value).Prepend(x.Value)),
+        JsonArray list => list.SelectMany(x => Below(x).Prepend(x)),
+        _ => [],
+    };
 
     // An item that each query parameter naming one of its fields matches, at least one.
     static bool Matched(JsonObject item, NameValueCollection query)

@@ -34,6 +34,8 @@ public class Store
     readonly Dictionary<string, string> _searches = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonNode?> _counts = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, Dictionary<string, string> Fields)> _fields = new();
+    readonly Dictionary<string, JsonObject> _marks = new(StringComparer.OrdinalIgnoreCase);
+    readonly Dictionary<string, JsonObject> _after = new(StringComparer.OrdinalIgnoreCase);
     readonly object _sync = new();
 
     public JsonArray Users { get; } = new();
@@ -73,6 +75,9 @@ public class Store
                 else if (key == "$fields")
                     foreach (var (route, fields) in value!.AsObject())
                         store._fields.Add((route, fields!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
+                else if (key is "$marks" or "$after")
+                    foreach (var (route, named2) in value!.AsObject())
+                        (key == "$marks" ? store._marks : store._after)[route] = named2!.AsObject();
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }
@@ -105,6 +110,8 @@ public class Store
             if (method == "DELETE" && _removes.TryGetValue(path, out var from) && Resolve(from, out var listed) && Items(listed) is { } items)
                 foreach (var gone in items.Where(x => x is JsonObject item && Matched(item, query)).ToList())
                     items.Remove(gone);
+            if (method == "GET" && _marks.TryGetValue(path, out var marks))
+                Mark(marks, query);
             if (_counts.TryGetValue(path, out var counted))
                 return (200, Counted(counted, query, sent));
             var (at, asks) = (path, (JsonNode?)null);
@@ -119,7 +126,7 @@ public class Store
                     // A lookup by one field answers the first item that has it.
                     return Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, by), wanted)) is { } one ? (200, one.DeepClone()) : (404, null);
                 case "GET":
-                    return found ? (200, Page(node, Filter(Items(node), at, query, asks, _searches.TryGetValue(path, out var by2) ? Text(by2, query, asks) : null), query)) : (404, null);
+                    return found ? (200, Page(node, After(path, query, Filter(Items(node), at, query, asks, _searches.TryGetValue(path, out var by2) ? Text(by2, query, asks) : null)), query)) : (404, null);
                 case "POST" when found && Items(node) is { } list:
                     // A sent list adds each of its items, and the added ones answer.
                     var added = (sent as JsonArray)?.Select(x => Add(list, x)).ToArray();
@@ -191,6 +198,31 @@ public class Store
         JsonArray list => list.SelectMany(x => Below(x).Prepend(x)),
         _ => [],
     };
+
+    // $marks: a GET of the route (a message's thread read) sets the fields named on the items of
+    // each list named that its query's fields match (the message, now read).
+    void Mark(JsonObject marks, NameValueCollection query)
+    {
+        foreach (var (route, fields) in marks)
+            if (Resolve(route, out var listed) && Items(listed) is { } items && fields is JsonObject set)
+                foreach (var item in items.OfType<JsonObject>().Where(x => Matched(x, query)))
+                    foreach (var (key, value) in set)
+                        item[Name(item, key)] = value?.DeepClone();
+    }
+
+    // $after: the route answers only the items whose time field (named for a query parameter) is
+    // later than the time the parameter sends (a thread's part after its last load).
+    List<JsonNode?>? After(string route, NameValueCollection query, List<JsonNode?>? items)
+    {
+        if (items == null || !_after.TryGetValue(route, out var after))
+            return items;
+        foreach (var (name, field) in after)
+            // A time's "+" sent unescaped in a query reads as a space.
+            if (query[name] is { } text && DateTimeOffset.TryParse(text.Replace(' ', '+'), out var since))
+                items = items.Where(x => x is JsonObject item && Field(item, field!.ToString()) is JsonValue value
+                    && (value.TryGetValue<DateTimeOffset>(out var time) || DateTimeOffset.TryParse(value.ToString(), out time)) && time > since).ToList();
+        return items;
+    }
 
     // An item that each query parameter naming one of its fields matches, at least one.
     static bool Matched(JsonObject item, NameValueCollection query)

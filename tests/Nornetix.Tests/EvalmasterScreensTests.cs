@@ -93,12 +93,12 @@ public class EvalmasterScreensTests : ScreenJobsHost
     }
 
     /// <summary>
-    /// Opens the guide t1, waits for its rows and taps the second skill's row.
+    /// Opens the guide (t1 unless told), waits for its rows and taps the second skill's row.
     /// </summary>
-    private static async Task<(string Rows, Fragment Skill)> OpenSkill()
+    private static async Task<(string Rows, Fragment Skill)> OpenSkill(string guide = "t1")
     {
         await SignInToSite();
-        ObjectFactory.Instance.Get<INavigationService>().ShowTechniqueGuide(new ObjectLink("t1", "Knee arthroscopy"));
+        ObjectFactory.Instance.Get<INavigationService>().ShowTechniqueGuide(new ObjectLink(guide, "Knee arthroscopy"));
         var fragment = Hosted<TechniqueGuideFragment>();
         var list = fragment.View.FindViewById<ListView>(Resource.Id.technique_skills);
         var title = fragment.View.FindViewById<TextView>(Resource.Id.technique_title);
@@ -167,6 +167,93 @@ public class EvalmasterScreensTests : ScreenJobsHost
         submit.PerformClick();
         await WaitFor(() => request.ViewModel.Submit.Operation.State != Core.Presentation.Common.AsyncOperationState.Running);
         return $"{request.View.FindViewById<TextView>(Resource.Id.request_skill_title).Text}: {string.Join(" ", names)}";
+    }
+
+    [Fact]
+    public void SkillStep_ProgressMarked_ShowsOnReopeningTheGuide()
+    {
+        // A guide whose id is a number, as the saves send it.
+        RouteGuide();
+        _routes["GET /5/api/technique/map"] = _routes["GET /5/api/technique/map"].Replace("\"t1\"", "\"301\"");
+        var guide = Guide.Replace("{\"Id\":\"t1\"", "{\"Id\":\"301\"");
+        _routes["GET /5/api/techniqueguides/301"] = guide;
+        _routes["GET /5/api/caselogs/301/count"] = "0";
+        _routes["POST /5/api/selfprogress/Skill"] = "[]";
+        // The user may track their mastery; as the server keeps it, the step's progress sent is in
+        // the guide read next.
+        var respond = _host.Respond;
+        _host.Respond = (request, body) =>
+        {
+            if (request.Url.AbsolutePath == "/5/api/membership")
+                return (200, "{\"Permissions\":[\"SMviewTG\"]}");
+            if (request.HttpMethod == "POST" && request.Url.AbsolutePath == "/5/api/selfprogress/Skill")
+                _routes["GET /5/api/techniqueguides/301"] = guide.Replace("{\"Index\":1,\"Description\":\"Mark", $"{{\"Index\":1,\"SmProgress\":{JObject.Parse(body)["progress"]},\"Description\":\"Mark");
+            return respond(request, body);
+        };
+
+        Assert.Equal("20% / 20%", Run(nameof(ProgressReopened)));
+        var sent = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/selfprogress/Skill")).Split(' ', 3)[2]);
+        Assert.Equal(("301|8|1", 20), ((string)sent["id"], (int)sent["progress"]));
+    }
+
+    /// <summary>
+    /// The skill's first step's progress circle tapped once, then the guide opened again as the map
+    /// opens it and the same skill: the step's progress each time.
+    /// </summary>
+    internal static async Task<string> ProgressReopened()
+    {
+        var (_, skill) = await OpenSkill("301");
+        View First(Fragment shown) => shown.View.FindViewById<ListView>(Resource.Id.skill_steps).GetChildAt(0);
+        string Progress(Fragment shown) => Texts(First(shown)).FirstOrDefault(x => x?.EndsWith('%') == true);
+        First(skill).FindViewById(Resource.Id.self_mastery_progress_circle).PerformClick();
+        var marked = Progress(skill);
+        // The save waits for more taps a moment before it is sent.
+        await Task.Delay(600);
+        await WaitFor(() => !((SkillFragment)skill).ViewModel.ChangeSelfProgress.IsRunning.Value);
+
+        ObjectFactory.Instance.Get<INavigationService>().ShowTechniqueGuide(new ObjectLink("301", "Knee arthroscopy"));
+        var guide = Hosted<TechniqueGuideFragment>();
+        var list = guide.View.FindViewById<ListView>(Resource.Id.technique_skills);
+        await WaitFor(() => list.Adapter?.Count == 3);
+        list.PerformItemClick(list.Adapter.GetView(2, null, list), 2, 2);
+        var reopened = Hosted<SkillFragment>();
+        await WaitFor(() => First(reopened) != null && Progress(reopened) == "20%");
+        return $"{marked} / {Progress(reopened)}";
+    }
+
+    [Fact]
+    public void RequestSkillEvaluation_AFacultyMemberAndALocationPicked_AreSent()
+    {
+        RouteGuide();
+        _routes["GET /5/api/skillevaluations/options"] = "{\"Groups\":[{\"Group\":{\"Id\":\"12\",\"Title\":\"Ortho\"}," +
+            "\"Members\":[{\"Id\":\"m5\",\"User\":{\"Id\":\"u5\",\"FirstName\":\"Bo\",\"LastName\":\"Kim\"}},{\"Id\":\"m6\",\"User\":{\"Id\":\"u6\",\"FirstName\":\"Al\",\"LastName\":\"Moe\"}}]," +
+            "\"Locations\":[{\"Id\":\"l1\",\"Title\":\"OR 3\"},{\"Id\":\"l2\",\"Title\":\"Skills lab\"}]}]}";
+
+        Assert.Equal("SURGEON 0 LOCATION 0 / SURGEON 1 LOCATION 1", Run(nameof(RequestPicked)));
+        var sent = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/skillevaluations?")).Split(' ', 3)[2]);
+        Assert.Equal(("m6", "l2"), ((string)sent["Faculty"], (string)sent["Location"]));
+    }
+
+    /// <summary>
+    /// The request screen's SURGEON and LOCATION pickers (their first items selected), each's
+    /// second item picked, then submit.
+    /// </summary>
+    internal static async Task<string> RequestPicked()
+    {
+        var (_, skill) = await OpenSkill();
+        skill.View.FindViewById<Button>(Resource.Id.skill_request_evaluation).PerformClick();
+        var request = Hosted<RequestSkillEvaluationFragment>();
+        var options = request.View.FindViewById<ListView>(Resource.Id.request_skill_options);
+        await WaitFor(() => options.ChildCount == 3);
+        var rows = Enumerable.Range(1, 2).Select(options.GetChildAt).ToList();
+        string Shown() => string.Join(" ", rows.Select(x => $"{x.FindViewById<TextView>(Resource.Id.faculty_mse_name).Text} {x.FindViewById<Spinner>(Resource.Id.faculty_mse_picker).SelectedItemPosition}"));
+        var first = Shown();
+
+        foreach (var row in rows)
+            row.FindViewById<Spinner>(Resource.Id.faculty_mse_picker).SetSelection(1);
+        request.View.FindViewById<Button>(Resource.Id.request_skill_submit).PerformClick();
+        await WaitFor(() => request.ViewModel.Submit.Operation.State != Core.Presentation.Common.AsyncOperationState.Running);
+        return $"{first} / {Shown()}";
     }
 
     [Fact]

@@ -87,6 +87,112 @@ public class MessagesScreensTests : ScreenJobsHost
         Assert.Contains(_requests, x => x.StartsWith("POST /5/api/messagingsystem/messages/9/publish"));
     }
 
+    private const string Thread = "{\"Total\":2,\"Items\":[" +
+        "{\"MessageId\":2,\"OriginalMessageId\":1,\"MessageSubject\":\"Knee clinic\",\"MessageBody\":\"Yes, I can take it.\",\"CreatedOn\":\"2026-12-10T10:00:00Z\",\"FromUserID\":\"u7\"}," +
+        "{\"MessageId\":1,\"OriginalMessageId\":1,\"MessageSubject\":\"Knee clinic\",\"MessageBody\":\"Can you cover Friday?\",\"CreatedOn\":\"2026-12-10T09:00:00Z\",\"FromUserID\":\"2\"}]}";
+
+    /// <summary>
+    /// The conversation of message 1 hosted, its replies drafted as 9; a reply typed and sent.
+    /// </summary>
+    private async Task<MessageFragment> Reply(MessageFragment fragment, string text)
+    {
+        _routes["GET /5/api/messagingsystem/messages/thread/desc"] = Thread;
+        _routes["POST /5/api/messagingsystem/messages/1/draft"] = "{\"MessageId\":9}";
+        _routes["POST /5/api/messagingsystem/messages/9/publish"] = "{\"MessageId\":9,\"OriginalMessageId\":1}";
+        if (fragment == null)
+        {
+            fragment = new MessageFragment();
+            fragment.SetParametersReference(new MessageViewModel.Params { OriginalMessageId = 1 });
+            Host(fragment);
+            await WaitFor(() => Texts(fragment.View).Contains("Can you cover Friday?"));
+        }
+
+        var published = _requests.Count(x => x.StartsWith("POST /5/api/messagingsystem/messages/9/publish"));
+        Descendants(fragment.View).OfType<EditText>().Single().Text = text;
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "SEND").PerformClick();
+        await WaitFor(() => _requests.Count(x => x.StartsWith("POST /5/api/messagingsystem/messages/9/publish")) > published);
+        return fragment;
+    }
+
+    private static string Part(string id, string text, string time) =>
+        $"{{\"Total\":1,\"Items\":[{{\"MessageId\":{id},\"OriginalMessageId\":1,\"MessageBody\":\"{text}\",\"CreatedOn\":\"{time}\",\"FromUserID\":\"u7\"}}]}}";
+
+    [Fact]
+    public async Task Reply_OfEightyCharacters_IsSentAndShownWhole()
+    {
+        var text = "Friday works: I will take the knee clinic list, the two add-ons and a late cast.";
+        _routes["GET /5/api/messagingsystem/messages/thread/desc/part"] = Part("9", text, "2026-12-14T09:00:00Z");
+
+        var fragment = await Reply(null, text);
+        await WaitFor(() => Texts(fragment.View).Contains(text));
+
+        Assert.Equal(80, text.Length);
+        var draft = _requests.Single(x => x.StartsWith("POST /5/api/messagingsystem/messages/1/draft")).Split(' ', 3);
+        Assert.Equal(text, (string)JObject.Parse(draft[2])["Text"]);
+    }
+
+    [Fact]
+    public async Task SecondReply_ShowsOnce_AndTheFirstStaysOnce()
+    {
+        _routes["GET /5/api/messagingsystem/messages/thread/desc/part"] = Part("9", "First note", "2026-12-14T09:00:00Z");
+        var fragment = await Reply(null, "First note");
+        await WaitFor(() => Texts(fragment.View).Contains("First note"));
+        // The server answers what lies after the part's time: the second reply alone.
+        _routes["GET /5/api/messagingsystem/messages/thread/desc/part"] = Part("10", "Second note", "2026-12-14T09:01:00Z");
+        await Reply(fragment, "Second note");
+        await WaitFor(() => Texts(fragment.View).Contains("Second note"));
+
+        Assert.Equal((1, 1), (Texts(fragment.View).Count(x => x == "First note"), Texts(fragment.View).Count(x => x == "Second note")));
+        var since = _requests.Where(x => x.StartsWith("GET /5/api/messagingsystem/messages/thread/desc/part?"))
+            .Select(x => DateTime.Parse(System.Web.HttpUtility.ParseQueryString(new Uri("http://h" + x.Split(' ')[1]).Query)["startingFrom"])).ToList();
+        Assert.Equal(2, since.Count);
+        Assert.True(since[1] > since[0]);
+    }
+
+    [Fact]
+    public void Delete_InAThread_DeletesTheMessageItNames()
+    {
+        _routes["GET /5/api/messagingsystem/messages/thread/desc"] = Thread;
+
+        var shown = ChildProcess.Run(typeof(MessagesScreensTests), nameof(ThreadDeleted), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("Thread: Knee clinic / Сonfirm delete / left True", shown);
+        Assert.Contains(_requests, x => x.StartsWith("DELETE /5/api/messagingsystem/messages/2?"));
+    }
+
+    /// <summary>
+    /// The conversation of message 1 opened through the app's navigation, its Delete, and the
+    /// confirmation's Ok.
+    /// </summary>
+    internal static async Task<string> ThreadDeleted()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().Push<MessageViewModel>(new MessageViewModel.Params { OriginalMessageId = 1, SelectedMessageTime = DateTime.UtcNow });
+        var thread = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<MessageFragment>().Single();
+        await WaitFor(() => thread.ViewModel.Ready);
+        Descendants(thread.View).OfType<Button>().Single(x => x.Text == "Delete").PerformClick();
+        await WaitFor(() => Android.Views.WindowManagerGlobal.Instance.Windows.OfType<Dialog>().Any());
+        var dialog = Android.Views.WindowManagerGlobal.Instance.Windows.OfType<Dialog>().Last().FindViewById(Android.Resource.Id.Content);
+        var question = Texts(dialog).FirstOrDefault(x => !string.IsNullOrEmpty(x));
+        Descendants(dialog).OfType<Button>().Single(x => x.Text == "Ok").PerformClick();
+        await WaitFor(() => thread.Activity.IsFinishing);
+
+        return $"{thread.NavigationItem.Title} / {question} / left {thread.Activity.IsFinishing}";
+    }
+
+    [Fact]
+    public async Task EducationEditor_ShowsTheEntryItOpensFor()
+    {
+        var fragment = new UpdateEducationFragment();
+        fragment.SetParametersReference(new UpdateEducationViewModel.InitParameters { Profile = Serializer.Current.Deserialize<UserInfo>(Profile), EducationType = EducationType.Undergraduate });
+        Host(fragment);
+
+        var search = Descendants(fragment.View).OfType<Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.SearchFieldView>().Single();
+        await WaitFor(() => Texts(search).Contains("Boston University"));
+        Assert.Equal("Boston University", Field(fragment.View, "Undergraduate").Text);
+    }
+
     [Fact]
     public async Task NewMessageToAPerson_TypedAndSent_IsDraftedToThatPersonAndPublished()
     {

@@ -311,7 +311,7 @@ public class Store
             // A time's "+" sent unescaped in a query reads as a space.
             if (query[name] is { } text && DateTimeOffset.TryParse(text.Replace(' ', '+'), out var since))
                 items = items.Where(x => x is JsonObject item && Field(item, field!.ToString()) is JsonValue value
-                    && (value.TryGetValue<DateTimeOffset>(out var time) || DateTimeOffset.TryParse(value.ToString(), out time)) && time > since).ToList();
+                    && DateTimeOffset.TryParse(value.ToJsonString().Trim('"'), out var time) && time > since).ToList();
         return items;
     }
 

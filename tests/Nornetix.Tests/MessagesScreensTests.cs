@@ -127,6 +127,7 @@ public class MessagesScreensTests : ScreenJobsHost
         await WaitFor(() => Texts(fragment.View).Contains(text));
 
         Assert.Equal(80, text.Length);
+        Assert.Contains(text, Texts(fragment.View));
         var draft = _requests.Single(x => x.StartsWith("POST /5/api/messagingsystem/messages/1/draft")).Split(' ', 3);
         Assert.Equal(text, (string)JObject.Parse(draft[2])["Text"]);
     }
@@ -190,6 +191,7 @@ public class MessagesScreensTests : ScreenJobsHost
 
         var search = Descendants(fragment.View).OfType<Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.SearchFieldView>().Single();
         await WaitFor(() => Texts(search).Contains("Boston University"));
+        Assert.Contains("Boston University", Texts(search));
         Assert.Equal("Boston University", Field(fragment.View, "Undergraduate").Text);
     }
 

@@ -263,7 +263,8 @@ public class UpdateEducationViewModel : ReactiveViewModel, ITrackable, IHasIniti
 
 
         // The entry this editor opens for (its type's first, when it names a school) shows in its
-        // type's search field and in the name field, so saving it unchanged keeps it.
+        // type's search field (set: the field already holds its placeholder, which Init keeps) and
+        // in the name field, so saving it unchanged keeps it.
         var entry = profile.UserProfileInfo.EducationInfo.FirstOrDefault(i => i.EducationType == educationType);
         if (!string.IsNullOrEmpty(entry?.School))
         {
@@ -271,19 +272,19 @@ public class UpdateEducationViewModel : ReactiveViewModel, ITrackable, IHasIniti
             switch (educationType)
             {
                 case EducationType.Undergraduate:
-                    Undergraduate.Init(new AdapterToLocalizable<UserUniversityInfo>(new UserUniversityInfo { Id = entry.UserEducationId, Name = entry.School, Logo = entry.LogoUrl }, x => x.Name));
+                    Undergraduate.Set(new AdapterToLocalizable<UserUniversityInfo>(new UserUniversityInfo { Id = entry.UserEducationId, Name = entry.School, Logo = entry.LogoUrl }, x => x.Name));
                     break;
                 case EducationType.MedicalProffessionalSchool:
-                    MedicalProffessionalSchools.Init(new AdapterToLocalizable<UserMedicalSchoolInfo>(new UserMedicalSchoolInfo { Id = entry.UserEducationId, Name = entry.School, Logo = entry.LogoUrl }, x => x.Name));
+                    MedicalProffessionalSchools.Set(new AdapterToLocalizable<UserMedicalSchoolInfo>(new UserMedicalSchoolInfo { Id = entry.UserEducationId, Name = entry.School, Logo = entry.LogoUrl }, x => x.Name));
                     break;
                 case EducationType.Internship:
-                    Internships.Init(new AdapterToLocalizable<UserInternshipInfo>(new UserInternshipInfo { Id = entry.UserEducationId, Name = entry.School, Logo = entry.LogoUrl }, x => x.Name));
+                    Internships.Set(new AdapterToLocalizable<UserInternshipInfo>(new UserInternshipInfo { Id = entry.UserEducationId, Name = entry.School, Logo = entry.LogoUrl }, x => x.Name));
                     break;
                 case EducationType.Residency:
-                    Residency.Init(new AdapterToLocalizable<UserResidencyInfo>(new UserResidencyInfo { Id = entry.UserEducationId, Name = entry.School, Logo = entry.LogoUrl }, x => x.Name));
+                    Residency.Set(new AdapterToLocalizable<UserResidencyInfo>(new UserResidencyInfo { Id = entry.UserEducationId, Name = entry.School, Logo = entry.LogoUrl }, x => x.Name));
                     break;
                 case EducationType.Fellowship:
-                    Fellowships.Init(new AdapterToLocalizable<UserFellowshipInfo>(new UserFellowshipInfo { Id = entry.UserEducationId, Name = entry.School, Logo = entry.LogoUrl }, x => x.Name));
+                    Fellowships.Set(new AdapterToLocalizable<UserFellowshipInfo>(new UserFellowshipInfo { Id = entry.UserEducationId, Name = entry.School, Logo = entry.LogoUrl }, x => x.Name));
                     break;
             }
         }

@@ -9,8 +9,9 @@
 // until one is added. $searches names the query parameter (or a query's sent field) whose text the
 // items a route answers hold, in any string field, nested too; $counts answers a route with a
 // template whose routes ("route?field=value" for filters of its own) are each replaced by the count
-// of that list's items the filters sent keep; $fields names, for a list, a filter's item field under
-// another name or nested ("Speciality.Id"), and the sent body's fields, at any depth, it is filtered
+// of that list's items the filters sent keep, or whose "{@route}" and "{#route}" take those items
+// and their count (a keyword search's hits, in the page within its answer); $fields names, for a
+// list, a filter's item field under another name or nested ("Speciality.Id"), and the sent body's fields, at any depth, it is filtered
 // by (a POST query's or count's lookup); $votes counts a vote sent into its poll's results and marks
 // the poll voted (Vote). A created item (added to a list, by a POST or a $stores template) takes one
 // new Id in every list it joins, and a new Guid where a list's items carry one; a POST whose $stores
@@ -41,6 +42,7 @@ public class Store
     readonly object _sync = new();
     // The request's own: its query, and the Id and Guid an item it creates takes in every list.
     NameValueCollection _query = new();
+    string? _text;
     (JsonNode? Id, string Guid) _made;
     readonly HashSet<JsonArray> _joined = new(ReferenceEqualityComparer.Instance);
 
@@ -115,6 +117,7 @@ public class Store
             var stores = _stores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path))
                 .SelectMany(x => (x.Template != null && sent is JsonArray many ? many.ToArray() : [sent]).Select(one => (Target: Fill(JsonValue.Create(x.Target), one, Wild(x.Route, path))!.ToString(), x.Route, x.Template, Sent: one))).ToList();
             _query = query;
+            _text = _searches.TryGetValue(path, out var searched) ? Text(searched, query, sent) : null;
             _made = (stores.Select(x => x.Target).Prepend(path).Select(x => Resolve(x, out var list) ? Items(list) : null).FirstOrDefault(x => x != null) is { } first ? NewId(first) : null, Guid.NewGuid().ToString());
             JsonNode? created = null;
             _joined.Clear();
@@ -148,7 +151,7 @@ public class Store
                     // A lookup by one field answers the first item that has it.
                     return Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, by), wanted)) is { } one ? (200, one.DeepClone()) : (404, null);
                 case "GET":
-                    return found ? (200, Page(node, Filter(Items(node), at, query, asks, _searches.TryGetValue(path, out var by2) ? Text(by2, query, asks) : null), query)) : (404, null);
+                    return found ? (200, Page(node, Filter(Items(node), at, query, asks, _text), query)) : (404, null);
                 case "POST" when found && Items(node) is { } list && _joined.Contains(list):
                     // Its $stores template made the item it adds.
                     return (200, created);
@@ -278,7 +281,7 @@ public class Store
     // A template with the sent fields in: "{Field}" alone takes the field's value (a dotted path one
     // within it, "{}" the whole body, "{1}" the path's first "*" segment, "{$now}" the time, "{$id}"
     // and "{$guid}" the Id and Guid of the item the request creates, "{@route}" the items of a list
-    // that the filters sent keep, "{@route:Field}" their field, "{#route}" their count), within a
+    // that the filters sent (and the search's text, where $searches names the route asked) keep, "{@route:Field}" their field, "{#route}" their count), within a
     // text its text.
     JsonNode? Fill(JsonNode? template, JsonNode? sent, string[] wild) => template switch
     {
@@ -295,7 +298,7 @@ public class Store
         "$now" => JsonValue.Create(DateTime.UtcNow),
         "$id" => _made.Id?.DeepClone(),
         "$guid" => JsonValue.Create(_made.Guid),
-        ['@' or '#', .. var list] when list.Split(':') is var named && Resolve(named[0], out var node) && Filter(Items(node), named[0], _query, sent, null) is { } kept =>
+        ['@' or '#', .. var list] when list.Split(':') is var named && Resolve(named[0], out var node) && Filter(Items(node), named[0], _query, sent, _text) is { } kept =>
             path[0] == '#' ? JsonValue.Create(kept.Count) : new JsonArray(kept.Select(x => (named.Length < 2 ? x : At(x, named[1]))?.DeepClone()).ToArray()),
         _ when int.TryParse(path, out var index) && index > 0 && index <= wild.Length => JsonValue.Create(wild[index - 1]),
         _ => path.Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(sent, (node, name) => node is JsonObject obj ? Field(obj, name) : null),
@@ -396,18 +399,21 @@ public class Store
     }
 
     // A count's answer: its template with each route named (with "?field=value" filters of its own)
-    // replaced by the count of that list's items that the filters sent keep.
+    // replaced by the count of that list's items that the filters sent (and the search's text) keep;
+    // a text with "{...}" in it is filled as a $stores template is ("{@route}", "{#route}").
     JsonNode? Counted(JsonNode? template, NameValueCollection query, JsonNode? sent)
     {
         if (template is JsonObject obj)
             return new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Counted(x.Value, query, sent))));
         if (template is not JsonValue value || !value.TryGetValue<string>(out var route))
             return template?.DeepClone();
+        if (route.Contains('{'))
+            return Fill(template, sent, []);
         var parts = route.Split('?', 2);
         var filters = new NameValueCollection(query);
         if (parts.Length > 1)
             filters.Add(HttpUtility.ParseQueryString(parts[1]));
-        return JsonValue.Create(Resolve(parts[0], out var node) ? Filter(Items(node), parts[0], filters, sent, null)?.Count ?? 0 : 0);
+        return JsonValue.Create(Resolve(parts[0], out var node) ? Filter(Items(node), parts[0], filters, sent, _text)?.Count ?? 0 : 0);
     }
 
     // A search's text: the query parameter $searches names, or the sent field of that name.

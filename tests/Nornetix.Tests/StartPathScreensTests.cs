@@ -321,10 +321,11 @@ public class StartPathScreensTests : ScreenJobsHost
         _host.Respond = (request, body) =>
         {
             var recorded = respond(request, body);
-            return (request.Url.AbsolutePath, request.QueryString["query"]) switch
+            return (request.Url.AbsolutePath, request.QueryString["search"]) switch
             {
-                ("/5/api/search", "acl") => (200, "{\"Total\":1,\"Items\":[{\"Type\":\"Topic\",\"Id\":\"t1\",\"Title\":\"ACL\"}]}"),
-                ("/5/api/search", "ankle") => (200, "{\"Total\":1,\"Items\":[{\"Type\":\"Post\",\"Id\":\"102\",\"Title\":\"Early weight bearing\"}]}"),
+                ("/5/api/search", _) => (200, "{\"Total\":0,\"Items\":[]}"),
+                ("/5/api/keywordsearch", "acl") => (200, Hits("{\"Type\":\"Topic\",\"Id\":\"t1\",\"Title\":\"ACL\",\"TopicHit\":{\"TopicId\":1,\"Title\":\"ACL\",\"Images\":[]}}")),
+                ("/5/api/keywordsearch", "ankle") => (200, Hits("{\"Type\":\"Post\",\"Id\":\"102\",\"Title\":\"Early weight bearing\",\"ArticleHit\":{\"Id\":\"102\",\"Title\":\"Early weight bearing\"}}")),
                 ("/api/articles/102", _) => (200, "{\"Id\":102,\"Title\":\"Early weight bearing\"}"),
                 _ => recorded,
             };
@@ -334,11 +335,15 @@ public class StartPathScreensTests : ScreenJobsHost
             new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
 
         Assert.Equal("acl: ACL / ankle: Early weight bearing / ArticleViewFragment", shown);
-        Assert.Equal(new[] { "acl", "ankle" }, _requests.Where(x => x.StartsWith("GET /5/api/search")).Select(x => Query(x, "query", "take").Item1).Where(x => x is "acl" or "ankle").Distinct());
+        Assert.Equal(new[] { "acl", "ankle" }, _requests.Where(x => x.StartsWith("GET /5/api/keywordsearch")).Select(x => Query(x, "search", "take").Item1).Distinct());
     }
 
+    private static string Hits(string hit) =>
+        "{\"SearchHits\":{\"Total\":1,\"Items\":[" + hit + "]},\"ResultsMap\":{},\"TotalResultsCount\":1,\"SortFiltersForResult\":[]}";
+
     /// <summary>
-    /// The home dashboard's search button, two keywords typed in its dialog, then the second one's
+    /// The home dashboard's search button, a keyword typed in its dialog and the keyboard's search
+    /// key (the keyword search's screen), then a second keyword typed there with Done, and its
     /// result tapped.
     /// </summary>
     internal static async Task<string> SearchTwoKeywords()
@@ -349,16 +354,24 @@ public class StartPathScreensTests : ScreenJobsHost
         home.Activity.FindViewById(Resource.Id.toolbar_search).PerformClick();
         var dialog = WindowManagerGlobal.Instance.Windows.OfType<Nornetix.UI.Droid.Features.Search.SearchDialog>().Single();
         var input = dialog.FindViewById<EditText>(Resource.Id.searchInput);
-        var results = dialog.FindViewById<ListView>(Resource.Id.searchResults);
+        input.Text = "acl";
+        input.OnEditorAction(Android.Views.InputMethods.ImeAction.Search);
+        await WaitFor(() => Shown<Nornetix.UI.Droid.Features.Search.KeywordSearch.KeywordSearchFragment>() != null);
+        var search = Shown<Nornetix.UI.Droid.Features.Search.KeywordSearch.KeywordSearchFragment>();
+        var results = search.View.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(Resource.Id.KeywordSearchResultList);
+        // The list's first row is the filters' panel; each hit's row starts with its title.
+        IEnumerable<View> HitRows() => results.Children().Skip(1);
+        string Titles() => string.Join(", ", HitRows().Select(x => Texts(x).First(y => !string.IsNullOrEmpty(y))));
         var shown = new List<string>();
-        foreach (var (keyword, title) in new[] { ("acl", "ACL"), ("ankle", "Early weight bearing") })
-        {
-            input.Text = keyword;
-            await WaitFor(() => Rows(results, Resource.Id.title) is [var row] && row == title);
-            shown.Add($"{keyword}: {string.Join(", ", Rows(results, Resource.Id.title))}");
-        }
+        await WaitFor(() => Titles() == "ACL");
+        shown.Add($"acl: {Titles()}");
+        var query = search.View.FindViewById<EditText>(Resource.Id.NewSearchQuery);
+        query.Text = "ankle";
+        query.OnEditorAction(Android.Views.InputMethods.ImeAction.Done);
+        await WaitFor(() => Titles() == "Early weight bearing");
+        shown.Add($"ankle: {Titles()}");
 
-        results.PerformItemClick(null, 0, 0);
+        HitRows().Single().PerformClick();
         await WaitFor(() => Shown<Nornetix.UI.Droid.Features.Articles.ArticleViewFragment>() != null);
         return $"{string.Join(" / ", shown)} / {Shown<Nornetix.UI.Droid.Features.Articles.ArticleViewFragment>().GetType().Name}";
     }

@@ -11,8 +11,8 @@
 // template whose routes ("route?field=value" for filters of its own) are each replaced by the count
 // of that list's items the filters sent keep, or whose "{@route}" and "{#route}" take those items
 // and their count (a keyword search's hits, in the page within its answer); $fields names, for a
-// list, a filter's item field under another name or nested ("Speciality.Id"), and the sent body's fields, at any depth, it is filtered
-// by (a POST query's or count's lookup); $votes counts a vote sent into its poll's results and marks
+// list, a filter's item field under another name or nested ("Speciality.Id"), and the sent body's
+// fields, at any depth, it is filtered by (a POST query's or count's lookup); $votes counts a vote sent into its poll's results and marks
 // the poll voted (Vote). A created item (added to a list, by a POST or a $stores template) takes one
 // new Id in every list it joins, and a new Guid where a list's items carry one; a POST whose $stores
 // add to a list answers the added item. Routes of $queries, $stores, $lists, $fields and $votes may
@@ -38,7 +38,11 @@ public class Store
     readonly Dictionary<string, string> _searches = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonNode?> _counts = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, Dictionary<string, string> Fields)> _fields = new();
+    readonly List<(string Route, string At, string From)> _joins = new();
+    readonly List<(string Route, string Parameter, Dictionary<string, string> Orders)> _orders = new();
     readonly Dictionary<string, JsonObject> _votes = new(StringComparer.OrdinalIgnoreCase);
+    // $drops: what an action of a route takes off a list, the one item its path (filled) names.
+    readonly Dictionary<string, string> _drops = new(StringComparer.OrdinalIgnoreCase);
     readonly object _sync = new();
     // The request's own: its query, and the Id and Guid an item it creates takes in every list.
     NameValueCollection _query = new();
@@ -57,7 +61,7 @@ public class Store
         var named = new Dictionary<string, Dictionary<string, string>>
         {
             ["$queries"] = store._queries, ["$finds"] = store._finds, ["$reads"] = store._reads, ["$removes"] = store._removes,
-            ["$searches"] = store._searches,
+            ["$searches"] = store._searches, ["$drops"] = store._drops,
         };
         foreach (var file in Directory.GetFiles(folder, "*.json").OrderBy(x => x, StringComparer.Ordinal))
         {
@@ -86,6 +90,14 @@ public class Store
                 else if (key == "$fields")
                     foreach (var (route, fields) in value!.AsObject())
                         store._fields.Add((route, fields!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
+                else if (key == "$joins")
+                    foreach (var (route, joins) in value!.AsObject())
+                        foreach (var (at, from) in joins!.AsObject())
+                            store._joins.Add((route, at, from!.GetValue<string>()));
+                else if (key == "$orders")
+                    foreach (var (route, parameters) in value!.AsObject())
+                        foreach (var (parameter, orders) in parameters!.AsObject())
+                            store._orders.Add((route, parameter, orders!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }
@@ -115,15 +127,18 @@ public class Store
                 _routes[path] = new JsonArray();
             // A sent list is stored through a template item by item.
             var stores = _stores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path))
-                .SelectMany(x => (x.Template != null && sent is JsonArray many ? many.ToArray() : [sent]).Select(one => (Target: Fill(JsonValue.Create(x.Target), one, Wild(x.Route, path))!.ToString(), x.Route, x.Template, Sent: one))).ToList();
+                .SelectMany(x => (x.Template != null && sent is JsonArray many ? many.ToArray() : [sent]).Select(one => (x.Target, x.Route, x.Template, Sent: one))).ToList();
+            // A target is filled once the new Id is known, so "{$id}" in it names the created item.
+            string Target(string target, string route, JsonNode? one) => Fill(JsonValue.Create(target), one, Wild(route, path))!.ToString();
             _query = query;
             _text = _searches.TryGetValue(path, out var searched) ? Text(searched, query, sent) : null;
-            _made = (stores.Select(x => x.Target).Prepend(path).Select(x => Resolve(x, out var list) ? Items(list) : null).FirstOrDefault(x => x != null) is { } first ? NewId(first) : null, Guid.NewGuid().ToString());
+            _made = (null, Guid.NewGuid().ToString());
+            _made = (stores.Select(x => Target(x.Target, x.Route, x.Sent)).Prepend(path).Select(x => Resolve(x, out var list) ? Items(list) : null).FirstOrDefault(x => x != null) is { } first ? NewId(first) : null, _made.Guid);
             JsonNode? created = null;
             _joined.Clear();
             foreach (var (target, route, template, one) in stores)
             {
-                var stored = StoreAt(target, template == null ? sent : Fill(template, one, Wild(route, path)));
+                var stored = StoreAt(Target(target, route, one), template == null ? sent : Fill(template, one, Wild(route, path)));
                 created ??= stored;
             }
 
@@ -132,6 +147,11 @@ public class Store
             if (method == "DELETE" && _removes.TryGetValue(path, out var from) && Resolve(from, out var listed) && Items(listed) is { } items)
                 foreach (var gone in items.Where(x => x is JsonObject item && Matched(item, query)).ToList())
                     items.Remove(gone);
+            // An action that settles an item (a graded ticket) takes it off the list that showed it.
+            if (method is "POST" or "PUT")
+                foreach (var (route, item) in _drops.Where(x => Matches(x.Key, path)))
+                    if (Resolve(Fill(JsonValue.Create(item), sent, Wild(route, path))!.ToString(), out var dropped) && dropped?.Parent is JsonArray holder)
+                        holder.Remove(dropped);
             if (_counts.TryGetValue(path, out var counted))
                 return (200, Counted(counted, query, sent));
             var (at, asks) = (path, (JsonNode?)null);
@@ -151,7 +171,7 @@ public class Store
                     // A lookup by one field answers the first item that has it.
                     return Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, by), wanted)) is { } one ? (200, one.DeepClone()) : (404, null);
                 case "GET":
-                    return found ? (200, Page(node, Filter(Items(node), at, query, asks, _text), query)) : (404, null);
+                    return found ? (200, Joined(path, Page(node, Ordered(path, query, Filter(Items(node), at, query, asks, _text)), query))) : (404, null);
                 case "POST" when found && Items(node) is { } list && _joined.Contains(list):
                     // Its $stores template made the item it adds.
                     return (200, created);
@@ -186,6 +206,45 @@ public class Store
                     return (404, null);
             }
         }
+    }
+
+    // $joins: a field of the items an answer lists (or of an object in it) is read from the last
+    // item (the latest saved) of another list whose fields match theirs, as a take's records'
+    // mastery from the marks saved for their cards: "Records.Mastery": "5/api/selfprogress/Card?id={CardId}#progress".
+    JsonNode? Joined(string path, JsonNode? answer)
+    {
+        foreach (var (_, at, from) in _joins.Where(x => Matches(x.Route, path)))
+        {
+            var end = Math.Max(at.LastIndexOf('.'), 0);
+            var list = at[..end].Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(answer, (node, name) => node is JsonObject obj ? Field(obj, name) : null);
+            // The items of a list there, or the one object there (a take's deck).
+            foreach (var item in list is JsonObject one && Items(one) == null ? [one] : Items(list)?.OfType<JsonObject>() ?? [])
+            {
+                var source = Fill(JsonValue.Create(from), item, [])!.ToString().Split('#');
+                var route = source[0].Split('?');
+                var filters = HttpUtility.ParseQueryString(route.Length > 1 ? route[1] : "");
+                if (Resolve(route[0], out var node) && Items(node)?.OfType<JsonObject>().LastOrDefault(x => Matched(x, filters)) is { } match && Field(match, source[1]) is { } value)
+                    item[Name(item, at[(at.LastIndexOf('.') + 1)..])] = value.DeepClone();
+            }
+        }
+
+        return answer;
+    }
+
+    // $orders: a list ordered by the field that its query's parameter names for the value sent, "-"
+    // before it for the largest first (numbers by value, other fields by text, as ISO dates sort):
+    // "order": {"Recent": "-CreatedOn", "Popular": "-ViewsCount"}.
+    List<JsonNode?>? Ordered(string path, NameValueCollection query, List<JsonNode?>? items)
+    {
+        foreach (var (_, parameter, orders) in _orders.Where(x => Matches(x.Route, path)))
+        {
+            if (items == null || query[parameter] is not { } chosen || !orders.TryGetValue(chosen, out var by))
+                continue;
+            var keyed = items.Select(x => (Item: x, Text: At(x, by.TrimStart('-'))?.ToString() ?? "")).Select(x => (x.Item, Number: double.TryParse(x.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : double.MinValue, x.Text));
+            items = (by.StartsWith('-') ? keyed.OrderByDescending(x => (x.Number, x.Text)) : keyed.OrderBy(x => (x.Number, x.Text))).Select(x => x.Item).ToList();
+        }
+
+        return items;
     }
 
     // What another route was sent, kept where this one reads it: added to a list (the added item
@@ -281,7 +340,8 @@ public class Store
     // A template with the sent fields in: "{Field}" alone takes the field's value (a dotted path one
     // within it, "{}" the whole body, "{1}" the path's first "*" segment, "{$now}" the time, "{$id}"
     // and "{$guid}" the Id and Guid of the item the request creates, "{@route}" the items of a list
-    // that the filters sent (and the search's text, where $searches names the route asked) keep, "{@route:Field}" their field, "{#route}" their count), within a
+    // that the filters sent (and the search's text, where $searches names the route asked) keep,
+    // "{@route:Field}" their field, "{^route}" the first of them, "{#route}" their count), within a
     // text its text.
     JsonNode? Fill(JsonNode? template, JsonNode? sent, string[] wild) => template switch
     {
@@ -298,6 +358,8 @@ public class Store
         "$now" => JsonValue.Create(DateTime.UtcNow),
         "$id" => _made.Id?.DeepClone(),
         "$guid" => JsonValue.Create(_made.Guid),
+        // "{^route}" the first of those items (one looked up by a field sent).
+        ['^', .. var first] => Sent(sent, "@" + first, wild) is JsonArray { Count: > 0 } kept ? kept[0]!.DeepClone() : null,
         ['@' or '#', .. var list] when list.Split(':') is var named && Resolve(named[0], out var node) && Filter(Items(node), named[0], _query, sent, _text) is { } kept =>
             path[0] == '#' ? JsonValue.Create(kept.Count) : new JsonArray(kept.Select(x => (named.Length < 2 ? x : At(x, named[1]))?.DeepClone()).ToArray()),
         _ when int.TryParse(path, out var index) && index > 0 && index <= wild.Length => JsonValue.Create(wild[index - 1]),

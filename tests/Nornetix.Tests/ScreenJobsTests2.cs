@@ -223,6 +223,9 @@ public class ScreenJobsTests2 : ScreenJobsHost
         await WaitFor(() => fragment.ChildFragmentManager.Fragments.Any(x => x is LearnInfoFragment));
 
         Assert.IsType<LearnInfoFragment>(Assert.Single(fragment.ChildFragmentManager.Fragments));
+        // The Learn page shows the member's rank the statistics route answers, under the chart.
+        await WaitFor(() => Texts(fragment.View).Contains("3 / 40"));
+        Assert.Contains("3 / 40", Texts(fragment.View));
     }
 
     [Fact]

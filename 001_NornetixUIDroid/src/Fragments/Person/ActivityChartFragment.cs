@@ -2,15 +2,17 @@ using Android.Views;
 using Nornetix.Core.Presentation.ProfileInfo.ActivityCharts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
+using Nornetix.UI.Droid.Features.Groups.Analytics.Controls;
 using Nornetix.UI.Droid.Helpers;
 
 namespace Nornetix.UI.Droid.Fragments.Person
 {
     /// <summary>
-    /// A profile's activity chart section (learning or sharing): the dimension and period selectors
-    /// above the chart. Each kind takes its view model from the parent profile fragment.
+    /// A profile's activity chart section (learning, sharing or care): the dimension and period
+    /// selectors above the chart, and the member's ranks under it. Each kind takes its view model
+    /// from the parent profile fragment.
     /// </summary>
-    public abstract class ActivityChartFragment : ReactiveFragment<ActivityChartViewModel>
+    public abstract class ActivityChartFragment : BaseViewModelFragmentWithoutCleanup<ActivityChartViewModel>
     {
         public override View CreateView()
             => new ScrollLayout {
@@ -18,19 +20,7 @@ namespace Nornetix.UI.Droid.Fragments.Person
                     Items = new View[] {
                         8.Dp().OfSpace(),
 
-                        new HorizontalSelectionView(Context, 16.Dp())
-                            .ApplyStyle(ActivityChartStyle.Default.Dimensions)
-                            .BehaviorFor(ViewModel.Dimensions)
-                            .Apply(Subscriptions),
-
-                        8.Dp().OfSpace(),
-
-                        new HorizontalSelectionView(Context, 16.Dp())
-                            .ApplyStyle(ActivityChartStyle.Default.Periods)
-                            .BehaviorFor(ViewModel.Periods)
-                            .Apply(Subscriptions),
-
-                        new ActivityChartView(Context)
+                        new ActivityChartWithStatisticsView(Context)
                             .BehaviorFor(ViewModel)
                             .Apply(Subscriptions),
                     },

@@ -1,3 +1,5 @@
+using Android.OS;
+using AndroidX.Lifecycle;
 using Nornetix.Core.Presentation.ProfileInfo;
 using Nornetix.UI.Droid.Fragments.ProfileInfo;
 
@@ -11,4 +13,15 @@ public class PersonInfoFragment : UserProfileInfoFragment
 	/// </summary>
 	public override ProfileInfoViewModel CreateModelInstance() =>
 		( ParentFragment as PersonProfileFragment ).ViewModel;
+
+	/// <summary>
+	/// The model is the parent's: it is not destroyed when another tab's page replaces this one.
+	/// </summary>
+	public override void OnCreate( Bundle savedInstanceState )
+	{
+		base.OnCreate( savedInstanceState );
+
+		var container = (ViewModelContainer)new ViewModelProvider( this ).Get( Java.Lang.Class.FromType( typeof(ViewModelContainer) ) );
+		container.SuppressCleanUp = true;
+	}
 }

@@ -15,7 +15,9 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
     /// <summary>
     /// The smart-learning dashboard (the landing for members with smart learning, and the account
     /// menu's item): the day, the mode chosen in its segments, and the chosen mode's activity
-    /// panels, each with its counts and its View and Take buttons.
+    /// panels, each with its counts and its View and Take buttons; the Genetic mode shows the day's
+    /// sessions (time spent of the target, the learning goals' prompt, the daily goal and the
+    /// start of a session).
     /// </summary>
     [NavigatableFragment(typeof(UserDashboardViewModel))]
     public class UserDashboardFragment : BaseViewModelFragment2<UserDashboardViewModel>, INavigationItemHost
@@ -52,6 +54,8 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
                 this.SetBinding(() => ViewModel.Busy)
                     .WhenSourceChanges(() => Activity?.RunOnUiThread(Update)),
                 this.SetBinding(() => ViewModel.SelectedModeIndex)
+                    .WhenSourceChanges(() => Activity?.RunOnUiThread(Update)),
+                this.SetBinding(() => ViewModel.Sessions)
                     .WhenSourceChanges(() => Activity?.RunOnUiThread(Update)));
 
             modes.CheckedChange += Modes_CheckedChange;
@@ -95,8 +99,33 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
                     break;
                 case UserDashboardViewModel.ActivityMode.Genetic:
                     panels.AddView(new TextView(Context) { Text = GetString(Resource.String.user_dashboard_sessions) });
+                    AddSessions(ViewModel.Sessions);
                     break;
             }
+        }
+
+        private void AddSessions(SessionsWidget sessions)
+        {
+            if (sessions == null)
+            {
+                return;
+            }
+
+            panels.AddView(new TextView(Context) { Text = GetString(Resource.String.user_dashboard_session_time, sessions.TimeSpentFormatted, sessions.TargetTimeFormatted, sessions.PercentComplete) });
+            if (sessions.LearningGoalsUpdateNeeded)
+            {
+                panels.AddView(new TextView(Context) { Text = sessions.LearningGoalsUpdateMessage });
+                var goals = new Button(Context) { Text = GetString(Resource.String.user_dashboard_change_goals) };
+                goals.Click += (_, _) => sessions.ChangeGoalsCommand.Execute(null);
+                panels.AddView(goals);
+            }
+
+            var configure = new Button(Context) { Text = GetString(Resource.String.user_dashboard_daily_goal) };
+            configure.Click += (_, _) => sessions.ConfigureCommand.Execute(null);
+            panels.AddView(configure);
+            var start = new Button(Context) { Text = GetString(Resource.String.user_dashboard_start_session), Enabled = !sessions.Loading };
+            start.Click += (_, _) => sessions.StartSessionCommand.Execute(null);
+            panels.AddView(start);
         }
 
         private void AddPanels(params Core.Presentation.SmartLearning.Activities[] activities)

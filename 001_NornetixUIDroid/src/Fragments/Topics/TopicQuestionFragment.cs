@@ -1,15 +1,18 @@
+using System.Reactive.Disposables;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
 using GalaSoft.MvvmLight.Helpers;
 using Nornetix.Core.Presentation.Topics;
+using Nornetix.UI.Droid.Features.QBank;
 using Nornetix.UI.Droid.Fragments.Base;
 
 namespace Nornetix.UI.Droid.Fragments.Topics
 {
     /// <summary>
     /// One question linked to a topic, paged inside TopicFragment; its model comes from the parent
-    /// topic's questions by the identifier kept in the arguments.
+    /// topic's questions by the identifier kept in the arguments. The question shows as the test's
+    /// questions do (QuestionViewHolder): its options, the chosen answer and its explanation.
     /// </summary>
     public class TopicQuestionFragment : ParentControlledViewmodelFragment<TopicLinkedQuestionViewModel>
     {
@@ -17,7 +20,9 @@ namespace Nornetix.UI.Droid.Fragments.Topics
 
         private View progress;
         private TextView error;
-        private TextView question;
+        private View question;
+        private QuestionViewHolder questionHolder;
+        private CompositeDisposable questionScope = new CompositeDisposable();
 
         public static TopicQuestionFragment Create(int identifier)
         {
@@ -34,7 +39,8 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             var view = inflater.Inflate(Resource.Layout.fragment_topic_question, container, false);
             progress = view.FindViewById(Resource.Id.progress);
             error = view.FindViewById<TextView>(Resource.Id.error);
-            question = view.FindViewById<TextView>(Resource.Id.question);
+            question = view.FindViewById(Resource.Id.question);
+            questionHolder = new QuestionViewHolder(question);
             return view;
         }
 
@@ -47,12 +53,13 @@ namespace Nornetix.UI.Droid.Fragments.Topics
         public override void OnStop()
         {
             Bindings.Clear();
+            questionScope.Dispose();
             base.OnStop();
         }
 
         /// <summary>
         /// Until the question is loaded only the progress shows; then either the access error or
-        /// the question's text.
+        /// the question, bound while the fragment is started.
         /// </summary>
         private void Show()
         {
@@ -64,7 +71,11 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             error.Visibility = accessible ? ViewStates.Gone : ViewStates.Visible;
             error.Text = accessible ? null : ViewModel.GetAccessErrorMessage();
             question.Visibility = accessible ? ViewStates.Visible : ViewStates.Gone;
-            question.Text = accessible ? ViewModel.GetQuestion()?.Question?.Body?.QuestionText : null;
+            // A question loaded again is bound afresh, the earlier one let go.
+            questionScope.Dispose();
+            questionScope = new CompositeDisposable();
+            if (accessible && ViewModel.GetQuestion() is { } model)
+                questionHolder.Bind(model, questionScope);
         }
     }
 }

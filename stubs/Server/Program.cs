@@ -45,9 +45,10 @@ void Answer(HttpListenerContext context)
     }
 
     Console.WriteLine($"{request.HttpMethod} /{path}{request.Url.Query} {(path == "token" ? "" : body)} -> {status}".Replace("  ", " "));
-    var bytes = Encoding.UTF8.GetBytes(answer?.ToJsonString() ?? "");
+    var file = store.IsFile(path) && answer is JsonValue value && value.TryGetValue<string>(out var text) ? text : null;
+    var bytes = Encoding.UTF8.GetBytes(file ?? answer?.ToJsonString() ?? "");
     context.Response.StatusCode = status;
-    context.Response.ContentType = "application/json; charset=utf-8";
+    context.Response.ContentType = file != null ? "application/octet-stream" : "application/json; charset=utf-8";
     context.Response.ContentLength64 = bytes.Length;
     context.Response.OutputStream.Write(bytes);
     context.Response.Close();

@@ -19,12 +19,16 @@ public class Store
     static readonly string[] Paging = { "skip", "take" };
     readonly Dictionary<string, JsonNode?> _routes = new(StringComparer.OrdinalIgnoreCase);
     readonly HashSet<string> _public = new(StringComparer.OrdinalIgnoreCase);
+    readonly HashSet<string> _files = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _queries = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _finds = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _reads = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, string Target, JsonNode? Template)> _stores = new();
     readonly List<string> _lists = new();
     readonly Dictionary<string, string> _removes = new(StringComparer.OrdinalIgnoreCase);
+    readonly List<(string Route, string List, JsonNode? Template)> _deletes = new();
+    readonly List<(string Route, string Test, JsonArray Summaries)> _scores = new();
+    readonly HashSet<string> _lookups = new(StringComparer.OrdinalIgnoreCase);
     readonly object _sync = new();
 
     public JsonArray Users { get; } = new();
@@ -48,6 +52,8 @@ public class Store
                         store.Users.Add(user!.DeepClone());
                 else if (key == "$public")
                     store._public.UnionWith(value!.AsArray().Select(x => x!.GetValue<string>()));
+                else if (key == "$files")
+                    store._files.UnionWith(value!.AsArray().Select(x => x!.GetValue<string>()));
                 else if (named.TryGetValue(key, out var names))
                     foreach (var (route, name) in value!.AsObject())
                         names[route] = name!.GetValue<string>();
@@ -57,6 +63,16 @@ public class Store
                     foreach (var (route, targets) in value!.AsObject())
                         foreach (var (target, template) in targets!.AsObject())
                             store._stores.Add((route, target, template?.DeepClone()));
+                else if (key == "$scores")
+                    foreach (var (route, tests) in value!.AsObject())
+                        foreach (var (test, summaries) in tests!.AsObject())
+                            store._scores.Add((route, test, summaries!.AsArray()));
+                else if (key == "$lookups")
+                    store._lookups.UnionWith(value!.AsArray().Select(x => x!.GetValue<string>()));
+                else if (key == "$deletes")
+                    foreach (var (route, lists) in value!.AsObject())
+                        foreach (var (list, template) in lists!.AsObject())
+                            store._deletes.Add((route, list, template?.DeepClone()));
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }
@@ -77,6 +93,9 @@ public class Store
 
     public bool IsPublic(string path) => _public.Contains(path);
 
+    // A file's route ($files) answers its text document as the file's bytes, not as JSON.
+    public bool IsFile(string path) => _files.Contains(path);
+
     public (int, JsonNode?) Answer(string method, string path, NameValueCollection query, JsonNode? sent)
     {
         lock (_sync)
@@ -89,6 +108,23 @@ public class Store
             if (method == "DELETE" && _removes.TryGetValue(path, out var from) && Resolve(from, out var listed) && Items(listed) is { } items)
                 foreach (var gone in items.Where(x => x is JsonObject item && Matched(item, query)).ToList())
                     items.Remove(gone);
+            if (method == "DELETE" && _deletes.Where(x => Matches(x.Route, path)).ToList() is { Count: > 0 } deletes)
+            {
+                // A delete that names its items ($deletes: by its body's fields, or all of a kind)
+                // removes from the list those whose fields hold each of the template's, and only those.
+                foreach (var (route, list, template) in deletes)
+                    if (Resolve(list, out var held) && Items(held) is { } all && Fill(template, sent, Wild(route, path)) is JsonObject named)
+                        foreach (var gone in all.Where(x => x is JsonObject item && named.All(y => y.Value is JsonValue && Same(Field(item, y.Key), y.Value.ToString()))).ToList())
+                            all.Remove(gone);
+                return (200, null);
+            }
+
+            foreach (var (route, test, summaries) in _scores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path)))
+                Score(Fill(JsonValue.Create(test), sent, Wild(route, path))!.ToString(), summaries.Select(x => Fill(x, sent, Wild(route, path))!.ToString()));
+            if (method == "GET" && _lookups.Contains(path) && Resolve(path, out var looked) && Items(looked) is { } looks && !looks.Any(x => x is JsonObject item && Matched(item, query)))
+                // A lookup ($lookups) that no item answers is not found.
+                return (404, null);
+
             var found = Resolve(path, out var node);
             if (method == "GET" && _reads.TryGetValue(path, out var shows))
                 found = Resolve(Fill(JsonValue.Create(shows), new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x]))), [])!.ToString(), out node);
@@ -149,6 +185,23 @@ public class Store
             Replace(parent, node, item?.DeepClone());
         else
             _routes[target] = item?.DeepClone();
+    }
+
+    // A test's score ($scores): its kept answers (the last for each question) counted against its
+    // questions' correct options, set on each summary named.
+    void Score(string test, IEnumerable<string> summaries)
+    {
+        if (!Resolve(test, out var node) || node is not JsonObject taken)
+            return;
+        var questions = Items(Field(taken, "Questions"))?.OfType<JsonObject>().ToList() ?? [];
+        var kept = (Items(Field(taken, "Answers")) ?? []).OfType<JsonObject>().GroupBy(x => Field(x, "QuestionReference")?.ToString() ?? "")
+            .ToDictionary(x => x.Key, x => Field(x.Last(), "Answer")?.ToString());
+        var answered = questions.Where(x => kept.GetValueOrDefault(Field(x, "QuestionReference")?.ToString() ?? "") is { } answer and not "0").ToList();
+        var correct = answered.Count(x => Same(Field(x, "Answer"), kept[Field(x, "QuestionReference")!.ToString()]!));
+        foreach (var summary in summaries)
+            if (Resolve(summary, out var counts) && counts is JsonObject score)
+                foreach (var (name, count) in new[] { ("Correct", correct), ("Incorrect", answered.Count - correct), ("Total", questions.Count), ("Unanswered", questions.Count - answered.Count) })
+                    score[Name(score, name)] = count;
     }
 
     // An item that each query parameter naming one of its fields matches, at least one.

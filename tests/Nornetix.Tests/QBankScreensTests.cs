@@ -17,7 +17,7 @@ using static Nornetix.Tests.PresentationFoundationTests;
 namespace Nornetix.Tests;
 
 /// <summary>
-/// 001's screens of the question bank, topics' extras, notes and offline content, hosted as
+/// 001's screens of the question bank, topics' extras, notes, offline content and smart learning, hosted as
 /// ScreenJobsHost hosts them; where a service builds the site's URLs from the app's host setting,
 /// the screens run in a process started with it, opened through the app's own navigation.
 /// </summary>
@@ -192,7 +192,7 @@ public class QBankScreensTests : ScreenJobsHost
         await WaitFor(() => bundle.ChildFragmentManager.Fragments.OfType<TopicFragment>().Any(x => x.ViewModel?.Topic?.Id == "t2"));
         // The page shows its title and its question, and no load's overlay is left over the bundle.
         var page = bundle.ChildFragmentManager.Fragments.OfType<TopicFragment>().Single(x => x.ViewModel.Topic?.Id == "t2");
-        string Question() => Descendants(page.View.FindViewById(Resource.Id.questions)).OfType<TextView>().FirstOrDefault(x => x.Id == Resource.Id.question)?.Text;
+        string Question() => Descendants(page.View.FindViewById(Resource.Id.questions)).OfType<TextView>().FirstOrDefault(x => x.Id == Resource.Id.question_text)?.Text;
         bool Overlay() => Descendants(bundle.View).Any(x => x.Id == Resource.Id.state_overlay);
         await WaitFor(() => !string.IsNullOrEmpty(Question()) && !Overlay());
         var shown = $"{page.View.FindViewById<TextView>(Resource.Id.title).Text}: {Question()}, overlay {Overlay()}";
@@ -244,6 +244,258 @@ public class QBankScreensTests : ScreenJobsHost
         await WaitFor(() => count.Text == "1" && Rows().Contains("tear"));
 
         return $"{listed} / {count.Text}: {Rows()}";
+    }
+
+    [Fact]
+    public void TopicQuestion_AnsweredAndItsExplanationOpened_SendsTheAnswer_AndShowsItsResult()
+    {
+        _routes["GET /5/api/topicmap"] = "{\"Categories\":[{\"Specialty\":{\"Id\":\"9\",\"Title\":\"Orthopaedics\"},\"Sections\":[{\"Title\":\"Knee\"," +
+            "\"Chapters\":[{\"Title\":\"Ligaments\",\"Topics\":[{\"Id\":\"t1\",\"Title\":\"ACL\"},{\"Id\":\"t2\",\"Title\":\"PCL\"}]}]}]}]}";
+        _routes["GET /5/api/topics/t1"] = "{\"Id\":\"t1\",\"Title\":\"ACL\",\"PrimaryImages\":[],\"TopicNotes\":[]}";
+        _routes["GET /5/api/topics/t2"] = "{\"Id\":\"t2\",\"Title\":\"PCL\",\"PrimaryImages\":[],\"TopicNotes\":[]}";
+        _routes["GET /5/api/comments/range"] = "{\"Comments\":[],\"Total\":0}";
+        _routes["GET /5/api/content/Topic/t1/userattributes"] = _routes["GET /5/api/content/Topic/t2/userattributes"] = "{\"Progress\":0}";
+        _routes["GET /5/api/topics/t2/questions"] = "{\"Total\":1,\"Items\":[{\"Identifier\":102,\"InScope\":true,\"Question\":{\"QuestionReference\":\"q102\",\"Identifier\":102,\"Answer\":1," +
+            "\"Discussion\":\"The drawer test checks the PCL.\",\"QuestionNotes\":[],\"Body\":{\"QuestionText\":\"Which ligament?\",\"Images\":[],\"Videos\":[]," +
+            "\"AnswerOptions\":[{\"OptionNumber\":1,\"OptionText\":\"PCL\"},{\"OptionNumber\":2,\"OptionText\":\"ACL\"}]}}}]}";
+        _routes["PUT /5/api/questions/q102/response"] = "{\"Count\":1}";
+        _requests.Clear();
+
+        var shown = RunChild(nameof(TopicQuestion));
+
+        Assert.Equal("Which ligament? / A. PCL | B. ACL / A. PCL \u2713 / The drawer test checks the PCL.", shown);
+        var answer = JObject.Parse(_requests.Single(x => x.StartsWith("PUT /5/api/questions/q102/response")).Split(' ', 3)[2]);
+        Assert.Equal(1, (int)answer["answer"]);
+    }
+
+    /// <summary>
+    /// A topic's page as its bundle opens it: its question's first option chosen and the
+    /// explanation opened.
+    /// </summary>
+    internal static async Task<string> TopicQuestion()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowTopic(new Nornetix.Core.Data.Common.ObjectLink("t2", "PCL"));
+        var bundle = (TopicsBundleFragment)Top<Fragment>();
+        var pager = bundle.View.FindViewById<ViewPager>(Resource.Id.topics_pager);
+        await WaitFor(() => pager.Adapter != null && pager.CurrentItem == 1);
+        await WaitFor(() => bundle.ChildFragmentManager.Fragments.OfType<TopicFragment>().Any(x => x.ViewModel?.Topic?.Id == "t2"));
+        var topic = bundle.ChildFragmentManager.Fragments.OfType<TopicFragment>().Single(x => x.ViewModel.Topic?.Id == "t2");
+        var page = topic.View.FindViewById(Resource.Id.questions);
+        RadioButton[] Options() => Descendants(page).OfType<RadioButton>().ToArray();
+        await WaitFor(() => Options().Length == 2);
+        var before = string.Join(" | ", Options().Select(x => x.Text));
+
+        Options()[0].PerformClick();
+        var response = page.FindViewById<Button>(Resource.Id.button_response);
+        await WaitFor(() => response.Visibility == ViewStates.Visible);
+        response.PerformClick();
+        var discussion = page.FindViewById<TextView>(Resource.Id.question_discussion);
+        await WaitFor(() => discussion.Visibility == ViewStates.Visible && Options()[0].Text.EndsWith("\u2713"));
+        // The answer sent has answered.
+        await WaitFor(() => topic.ChildFragmentManager.Fragments.OfType<TopicQuestionFragment>().Any(x => x.ViewModel?.GetQuestion()?.QuestionCount != null));
+
+        return $"{page.FindViewById<TextView>(Resource.Id.question_text).Text} / {before} / {Options()[0].Text} / {discussion.Text}";
+    }
+
+    [Fact]
+    public void QuestionFilter_ChoosingAnOption_CountsTheQuestionsItKeeps()
+    {
+        _routes["GET /5/api/questions/lookup/options"] = "{\"Filters\":[{\"Name\":\"Specialties\",\"DisplayName\":\"Specialties\",\"Type\":1," +
+            "\"Selection\":{\"Type\":2,\"All\":{\"Title\":\"All specialties\",\"Type\":2},\"Options\":[{\"Name\":\"9\",\"Title\":\"Orthopaedics\",\"Accessible\":true},{\"Name\":\"12\",\"Title\":\"Sports Medicine\",\"Accessible\":true}]}}]}";
+        var respond = _host.Respond;
+        _host.Respond = (request, body) => request.Url.AbsolutePath == "/5/api/questions/lookup/counting"
+            ? (200, $"{{\"MatchAllCount\":{(body.Contains("\"12\"") ? 3 : 12)}}}")
+            : respond(request, body);
+
+        var shown = RunChild(nameof(QuestionFilterCount));
+
+        Assert.Equal("12 Questions / 3 Questions", shown);
+    }
+
+    /// <summary>
+    /// The personal test's filter as the QBank home opens it, then Sports Medicine chosen.
+    /// </summary>
+    internal static async Task<string> QuestionFilterCount()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowQBankHome();
+        var home = Top<Fragment>();
+        await WaitFor(() => Descendants(home.View).OfType<TextView>().Any(x => x.Text == "Create Personal Test"));
+        Row(home.View, "Create Personal Test").PerformClick();
+        var filter = await Next(home);
+        var total = filter.View.FindViewById<TextView>(Resource.Id.question_filter_total);
+        await WaitFor(() => total.Text == "12 Questions");
+        var before = total.Text;
+
+        Descendants(filter.View).OfType<CheckBox>().Single(x => x.Text == "Sports Medicine").PerformClick();
+        await WaitFor(() => total.Text != before && total.Text.EndsWith("Questions"));
+
+        return $"{before} / {total.Text}";
+    }
+
+    [Fact]
+    public void PersonalPractice_SubmittedWithARightAndAWrongAnswer_ScoresThem()
+    {
+        _routes["GET /5/api/questions/lookup/options"] = "{\"Filters\":[]}";
+        _routes["POST /5/api/questions/lookup/counting"] = "{\"MatchAllCount\":2}";
+        _routes["POST /5/api/questions/lookup/bundle"] = "[{\"QuestionReference\":\"q1\",\"Identifier\":1,\"Answer\":2,\"QuestionNotes\":[],\"Body\":{\"QuestionText\":\"Which ligament?\",\"Images\":[],\"Videos\":[],\"AnswerOptions\":[{\"OptionNumber\":1,\"OptionText\":\"PCL\"},{\"OptionNumber\":2,\"OptionText\":\"ACL\"}]}}," +
+            "{\"QuestionReference\":\"q2\",\"Identifier\":2,\"Answer\":1,\"QuestionNotes\":[],\"Body\":{\"QuestionText\":\"Which test?\",\"Images\":[],\"Videos\":[],\"AnswerOptions\":[{\"OptionNumber\":1,\"OptionText\":\"Drawer\"},{\"OptionNumber\":2,\"OptionText\":\"Lachman\"}]}}]";
+
+        var shown = RunChild(nameof(PracticeScored));
+
+        Assert.Equal("50% | Correct: 1 of 2 | Incorrect: 1", shown);
+    }
+
+    /// <summary>
+    /// A practice test built from the QBank home, its first question answered right and its
+    /// second wrong, then submitted.
+    /// </summary>
+    internal static async Task<string> PracticeScored()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowQBankHome();
+        var home = Top<Fragment>();
+        await WaitFor(() => Descendants(home.View).OfType<TextView>().Any(x => x.Text == "Create Personal Test"));
+        Row(home.View, "Create Personal Test").PerformClick();
+        var filter = await Next(home);
+        var next = Descendants(filter.View).OfType<Button>().Single(x => x.Text == "Next");
+        await WaitFor(() => next.Enabled);
+        next.PerformClick();
+        var properties = await Next(filter);
+        properties.View.FindViewById<Button>(Resource.Id.personal_test_create).PerformClick();
+
+        var run = await Next(properties);
+        RadioButton Option(string text) => Descendants(run.View).OfType<RadioButton>().FirstOrDefault(x => x.Text == text);
+        await WaitFor(() => Option("B. Lachman") != null);
+        Option("B. ACL").PerformClick();
+        Option("B. Lachman").PerformClick();
+        Descendants(run.View).OfType<Button>().First(x => x.Text == "SUBMIT").PerformClick();
+        await WaitFor(() => Descendants(run.View).OfType<TextView>().Any(x => x.Id == Resource.Id.result_score && x.Text != string.Empty));
+        TextView Result(int id) => Descendants(run.View).OfType<TextView>().First(x => x.Id == id);
+
+        return $"{Result(Resource.Id.result_score).Text} | {Result(Resource.Id.result_correct).Text} | {Result(Resource.Id.result_incorrect).Text}";
+    }
+
+    [Fact]
+    public void CreatedTest_OpenedByItsCode_ShowsItsNameAndSize()
+    {
+        _routes["GET /5/api/teststartup"] = "[{\"TestCode\":\"P-7\",\"RequireConfirmation\":true,\"Test\":{\"TestCode\":\"P-7\",\"TestName\":\"Ann learning test\",\"QuestionsCount\":15,\"ExecutionMode\":1}}]";
+        _requests.Clear();
+
+        var shown = RunChild(nameof(TestOpenedByCode));
+
+        Assert.Equal("TestCodeConfirmationFragment: Ann learning test, 15 Questions", shown);
+        Assert.Equal("P-7", Query(_requests.Single(x => x.StartsWith("GET /5/api/teststartup")), "testCode", "testCode").Item1);
+    }
+
+    /// <summary>
+    /// The test code's screen as the QBank home opens it, a code typed and Start.
+    /// </summary>
+    internal static async Task<string> TestOpenedByCode()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowQbankEnterTestCode();
+        var startup = Top<Fragment>();
+        startup.View.FindViewById<EditText>(Resource.Id.test_startup_code).Text = "P-7";
+        startup.View.FindViewById<Button>(Resource.Id.test_startup_start).PerformClick();
+        var confirmation = await Next(startup);
+        await WaitFor(() => Descendants(confirmation.View).OfType<TextView>().Any(x => x.Text?.StartsWith("15 Questions") == true));
+        var texts = Descendants(confirmation.View).OfType<TextView>().Select(x => x.Text).ToList();
+
+        return $"{confirmation.GetType().Name}: {texts.First(x => x == "Ann learning test")}, {texts.First(x => x.StartsWith("15 Questions")).Split(',')[0]}";
+    }
+
+    [Fact]
+    public void NoteDeleted_SendsItsIdInTheBody_AndTheOtherNoteStays()
+    {
+        var notes = new List<string>
+        {
+            "{\"NoteId\":1,\"IsNote\":true,\"NoteType\":1,\"SubSpecialtyName\":\"Knee\",\"Text\":\"Check the graft\",\"ActionDate\":\"2026-11-02T10:00:00Z\"}",
+            "{\"NoteId\":2,\"IsNote\":true,\"NoteType\":1,\"SubSpecialtyName\":\"Hip\",\"Text\":\"Ask about FAI\",\"ActionDate\":\"2026-11-03T10:00:00Z\"}",
+        };
+        var respond = _host.Respond;
+        _host.Respond = (request, body) =>
+        {
+            var recorded = respond(request, body);
+            if (request.Url.AbsolutePath != "/5/api/notesandhighlights")
+                return recorded;
+            if (request.HttpMethod == "DELETE")
+                notes.RemoveAll(x => x.StartsWith($"{{\"NoteId\":{(int)JObject.Parse(body)["NoteId"]},"));
+            return (200, $"{{\"Total\":{notes.Count},\"Items\":[{string.Join(",", notes)}]}}");
+        };
+        _requests.Clear();
+
+        var shown = RunChild(nameof(NoteDeleted));
+
+        Assert.Equal("2 / 1: Hip Ask about FAI", shown);
+        var deleted = JObject.Parse(_requests.Single(x => x.StartsWith("DELETE /5/api/notesandhighlights")).Split(' ', 3)[2]);
+        Assert.Equal((1, 1), ((int)deleted["NoteId"], (int)deleted["NoteType"]));
+    }
+
+    /// <summary>
+    /// Notes and highlights as the account menu opens them, the first note's delete confirmed.
+    /// </summary>
+    internal static async Task<string> NoteDeleted()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowNotesAndHighlights();
+        var notes = Top<Fragment>();
+        var list = notes.View.FindViewById<RecyclerView>(Resource.Id.notes_list);
+        var count = notes.View.FindViewById<TextView>(Resource.Id.notes_count);
+        string Rows() => string.Join(" | ", Descendants(list).Where(x => x.FindViewById<TextView>(Resource.Id.note_text) is { } text && x.Parent == list)
+            .Select(x => $"{x.FindViewById<TextView>(Resource.Id.note_path).Text} {x.FindViewById<TextView>(Resource.Id.note_text).Text}"));
+        await WaitFor(() => count.Text == "2" && Rows().Contains("Hip"));
+        var before = count.Text;
+
+        Descendants(list).First(x => x.Id == Resource.Id.note_delete).PerformClick();
+        AndroidX.AppCompat.App.AlertDialog Confirmation() => WindowManagerGlobal.Instance.Windows.OfType<AndroidX.AppCompat.App.AlertDialog>().LastOrDefault();
+        await WaitFor(() => Confirmation() != null);
+        Confirmation().GetButton((int)Android.Content.DialogButtonType.Positive).PerformClick();
+        await WaitFor(() => count.Text == "1" && !Rows().Contains("Knee"));
+
+        return $"{before} / {count.Text}: {Rows()}";
+    }
+
+    [Fact]
+    public void SmartLearningSession_StartedFromTheDashboard_OpensTheSessionRun()
+    {
+        _routes["GET /5/api/userdashboard"] = "{\"Questions\":{\"ScheduledActivitiesCount\":5,\"CompletedActivitiesCount\":1},\"GeneticSessions\":{\"Statistics\":{\"TargetTime\":\"00:30:00\",\"TimeSpent\":\"00:06:00\"}}}";
+        _routes["POST /5/api/smartlearning/sessions"] = "{\"Id\":\"s1\"}";
+        _routes["GET /5/api/smartlearning/stats"] = "{\"TargetTime\":\"00:30:00\",\"TimeSpent\":\"00:06:00\"}";
+        _routes["GET /5/api/smartlearning/sessions/s1/items/current"] = "{\"Id\":\"101\",\"Type\":2}";
+        var respond = _host.Respond;
+        _host.Respond = (request, body) => request.Url.AbsolutePath == "/5/api/membership"
+            ? (200, "{\"Permissions\":[],\"Properties\":{\"SmartLearning\":{\"Allowed\":true,\"Enabled\":true}}}")
+            : respond(request, body);
+        _requests.Clear();
+
+        var shown = RunChild(nameof(SmartLearningSession));
+
+        Assert.Equal("06:00 of 30 min today, 20 percent / UniversalFragmentHostActivity > SessionRunFragment > SessionRunViewModel", shown);
+        Assert.Contains(_requests, x => x.StartsWith("POST /5/api/smartlearning/sessions"));
+        Assert.Contains(_requests, x => x.StartsWith("GET /5/api/smartlearning/sessions/s1/items/current"));
+    }
+
+    /// <summary>
+    /// The landing of a member with smart learning, its Genetic mode chosen and a session started.
+    /// </summary>
+    internal static async Task<string> SmartLearningSession()
+    {
+        await SignInToSite();
+        (await NavigationServiceExtensions.ResolveLandingPageNavigation())(ObjectFactory.Instance.Get<INavigationService>());
+        var dashboard = Top<Nornetix.UI.Droid.Features.SmartLearning.UserDashboardFragment>();
+        await WaitFor(() => dashboard.ViewModel.IsLoaded && Descendants(dashboard.View).OfType<RadioButton>().Any(x => x.Text == "Genetic"));
+        Descendants(dashboard.View).OfType<RadioButton>().Single(x => x.Text == "Genetic").PerformClick();
+        Button Start() => Descendants(dashboard.View).OfType<Button>().FirstOrDefault(x => x.Text == "Start session");
+        await WaitFor(() => Start() != null);
+        var time = Descendants(dashboard.View).OfType<TextView>().Single(x => x.Text?.Contains(" min today") == true).Text;
+
+        Start().PerformClick();
+        var run = (Nornetix.UI.Droid.Features.SmartLearning.GeneticsSessions.SessionRunFragment)await Next(dashboard);
+        await WaitFor(() => run.ViewModel?.CurrentItem != null);
+
+        return $"{time} / {Shown()}";
     }
 
     [Fact]

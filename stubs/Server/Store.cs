@@ -16,6 +16,9 @@
 // new Id in every list it joins, and a new Guid where a list's items carry one; a POST whose $stores
 // add to a list answers the added item. Routes of $queries, $stores, $lists, $fields and $votes may
 // hold "*" for any one segment, and "{Field}" in what they name takes the sent field.
+// $files names the routes whose text answers as a file; $deletes what a DELETE removes instead of
+// its route (the items its body or kind names); $scores scores a test from its kept answers;
+// $lookups the lists whose GET answers not-found when no item matches the query.
 using System.Collections.Specialized;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;

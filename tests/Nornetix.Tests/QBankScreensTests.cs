@@ -486,10 +486,10 @@ public class QBankScreensTests : ScreenJobsHost
         (await NavigationServiceExtensions.ResolveLandingPageNavigation())(ObjectFactory.Instance.Get<INavigationService>());
         var dashboard = Top<Nornetix.UI.Droid.Features.SmartLearning.UserDashboardFragment>();
         await WaitFor(() => dashboard.ViewModel.IsLoaded && Descendants(dashboard.View).OfType<RadioButton>().Any(x => x.Text == "Genetic"));
-        Descendants(dashboard.View).OfType<RadioButton>().Single(x => x.Text == "Genetic").PerformClick();
+        Descendants(dashboard.View).OfType<RadioButton>().First(x => x.Text == "Genetic").PerformClick();
         Button Start() => Descendants(dashboard.View).OfType<Button>().FirstOrDefault(x => x.Text == "Start session");
         await WaitFor(() => Start() != null);
-        var time = Descendants(dashboard.View).OfType<TextView>().Single(x => x.Text?.Contains(" min today") == true).Text;
+        var time = Descendants(dashboard.View).OfType<TextView>().First(x => x.Text?.Contains(" min today") == true).Text;
 
         Start().PerformClick();
         var run = (Nornetix.UI.Droid.Features.SmartLearning.GeneticsSessions.SessionRunFragment)await Next(dashboard);

@@ -126,6 +126,12 @@ namespace Nornetix.UI.Droid.Controls
             .With(x =>
             {
                 x.View.form.BehaviorFor(x.ViewModel).Apply(x.Subscriptions);
+                // The form takes touches (Clickable): a tap on it while inactive starts a comment
+                // on the thread itself, with no reply path, as a comment's Reply starts one on it.
+                x.View.form.ObserveClick().Where(_ => !x.ViewModel.Active).Subscribe(_ =>
+                {
+                    x.ViewModel.Active = true;
+                }).InScopeOf(x.Subscriptions);
                 x.View.form.Close.ObserveClick().Subscribe(a =>
                 {
                     if (x.View.PopUpMode)

@@ -138,7 +138,9 @@ namespace Nornetix.Core.Presentation.Comments.Threads
                 if (executionState is Completed)
                 {
                     SendButton.Title.Text = "SEND";
-                    SendButton.Enability.IsEnabled = true;
+                    // SEND follows the text, as before the first post: a cleared form stays
+                    // disabled until something valid is typed again.
+                    SendButton.Enability.IsEnabled = Message.CurrentValue.IsNotEmpty() && !Message.CurrentIsInvalid;
 
                     Message.CurrentEnabled = true;
 

@@ -44,9 +44,10 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.WideViewModels
         public Color Color { get; }
 
         /// <summary>
-        /// Only the key is stored. The text is looked up again on every call.
+        /// Only the key is stored. The text is looked up again on every call; a text made to take a
+        /// number ("Comments {0}") names the column, so its place is left empty.
         /// </summary>
-        public string ToLocalizedString() => Localizer.Localize(localizationKey);
+        public string ToLocalizedString() => string.Format(Localizer.Localize(localizationKey), string.Empty).Trim();
     }
 
     public class TextContent : ITextContent, IContent

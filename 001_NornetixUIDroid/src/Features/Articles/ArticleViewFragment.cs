@@ -1,27 +1,75 @@
+using System;
+using System.Linq;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
+using AndroidX.CoordinatorLayout.Widget;
+using AndroidX.ViewPager.Widget;
 using GalaSoft.MvvmLight.Helpers;
+using Nornetix.Core.BusinessLogic.ArticleNotes.Models;
+using Nornetix.Core.Data.Cases;
+using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Articles;
 using Nornetix.Core.Presentation.Comments.Threads;
+using Nornetix.Core.Presentation.Common;
+using Nornetix.Core.Presentation.Mastery;
+using Nornetix.Core.Presentation.Notes;
+using Nornetix.Core.Presentation.QBank.Questions;
+using Nornetix.Core.Presentation.Extensions;
+using Nornetix.CrossCutting.Extensions;
+using System.Reactive.Linq;
 using Nornetix.Core.Infrastructure.Localization;
+using Nornetix.UI.Droid.Adapters.Base;
+using Nornetix.UI.Droid.Adapters.Cases;
+using Nornetix.UI.Droid.Adapters.QBank.TestExecution;
+using Nornetix.UI.Droid.Controls.Article;
+using Nornetix.UI.Droid.Controls.Notes;
+using Nornetix.UI.Droid.Controls.ProgressIndicator;
+using Nornetix.UI.Droid.Features.Articles.ArticleSetControls;
 using Nornetix.UI.Droid.Features.Comments;
+using Nornetix.UI.Droid.Features.QBank;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments;
 using Nornetix.UI.Droid.Fragments.Base;
+using Nornetix.UI.Droid.Helpers.ViewHelpers;
 
 namespace Nornetix.UI.Droid.Features.Articles
 {
 	/// <summary>
-	/// The article screen: its title and, once the article is loaded with a poll set, its polls
-	/// (ArticlePollsFragment, which takes this screen's view model); the comments button opens the
-	/// article's comments as a popup over the screen, closing it removes it.
+	/// The article screen, in its scroll view (ArticleScrollView): its title, self progress and tag,
+	/// text and links (each opened by OpenLinkCommand), and, once the article is loaded with a poll
+	/// set, its polls (ArticlePollsFragment, which takes this screen's view model) with the
+	/// evidence footprint's legend (FootprintLegendView); the cases related to it; its questions, a
+	/// page shown as a standalone question is (QuestionViewHolder) with its media bar
+	/// (MediaBarHelper); its notes in the notes panel (NoteView cards in a
+	/// SwipeableNotesViewContainer sliding in by NotesViewSheetBehavior), where a note is added.
+	/// The comments button opens the article's comments as a popup over the screen, closing it
+	/// removes it.
 	/// </summary>
 	[NavigatableFragment(typeof(ArticleViewModel))]
 	public class ArticleViewFragment : BaseViewModelFragment2<ArticleViewModel>, INavigationItemHost, ICommentsPopupHost
 	{
 		private TextView title;
 		private Button commentsButton;
+		private ArticleScrollView scroll;
+		private SelfMasteryCircleProgressIndicator selfProgress;
+		private CheckBox tagged;
+		private TextView body;
+		private LinearLayout links;
+		private FrameLayout footprint;
+		private TextView casesTitle;
+		private ListView cases;
+		private TextView questionsTitle;
+		private FrameLayout question;
+		private View mediaBar;
+		private ViewPager mediaPager;
+		private Button notesButton;
+		private SwipeableNotesViewContainer notesPanel;
+		private NotesViewSheetBehavior notesBehavior;
+		private LinearLayout notesList;
+		private EditText noteText;
+		private Button addNote;
+		private QuestionPage questionPage;
 
 		public NavigationItem NavigationItem { get; } = new NavigationItem();
 
@@ -32,6 +80,30 @@ namespace Nornetix.UI.Droid.Features.Articles
 			commentsButton = view.FindViewById<Button>(Resource.Id.article_comments_button);
 			commentsButton.Text = Localizer.Localize("Comments");
 			commentsButton.Click += CommentsButton_Click;
+			scroll = view.FindViewById<ArticleScrollView>(Resource.Id.article_scroll);
+			selfProgress = view.FindViewById<SelfMasteryCircleProgressIndicator>(Resource.Id.article_self_progress);
+			tagged = view.FindViewById<CheckBox>(Resource.Id.article_tagged);
+			tagged.Text = Localizer.Localize("Tag");
+			body = view.FindViewById<TextView>(Resource.Id.article_body);
+			links = view.FindViewById<LinearLayout>(Resource.Id.article_links);
+			footprint = view.FindViewById<FrameLayout>(Resource.Id.article_footprint);
+			casesTitle = view.FindViewById<TextView>(Resource.Id.article_cases_title);
+			cases = view.FindViewById<ListView>(Resource.Id.article_cases);
+			questionsTitle = view.FindViewById<TextView>(Resource.Id.article_questions_title);
+			question = view.FindViewById<FrameLayout>(Resource.Id.article_question);
+			mediaBar = view.FindViewById(Resource.Id.article_media_bar);
+			mediaPager = view.FindViewById<ViewPager>(Resource.Id.article_media_pager);
+			notesButton = view.FindViewById<Button>(Resource.Id.article_notes_button);
+			notesPanel = view.FindViewById<SwipeableNotesViewContainer>(Resource.Id.article_notes_panel);
+			notesList = view.FindViewById<LinearLayout>(Resource.Id.article_notes_list);
+			noteText = view.FindViewById<EditText>(Resource.Id.article_note_text);
+			noteText.Hint = GetString(Resource.String.article_note_hint);
+			addNote = view.FindViewById<Button>(Resource.Id.article_add_note);
+			addNote.Text = Localizer.Localize("Add");
+
+			// The notes panel slides in from the side over the article.
+			notesBehavior = new NotesViewSheetBehavior();
+			((CoordinatorLayout.LayoutParams)notesPanel.LayoutParameters).Behavior = notesBehavior;
 			return view;
 		}
 
@@ -39,15 +111,49 @@ namespace Nornetix.UI.Droid.Features.Articles
 		{
 			base.OnViewCreated(view, savedInstanceState);
 
+			selfProgress.SetProgressType(ProgressType.Self);
+			Bindings.Add(selfProgress.Circle.Bind(ViewModel.SelfProgress));
+			Bindings.Add(selfProgress.Bind(ViewModel.IsTagged));
+
 			Bindings.Add(this.SetBinding(() => ViewModel.Load.State)
-				.WhenSourceChanges(() => View.ShowStateOf(ViewModel.Load)));
+				.WhenSourceChanges(() =>
+				{
+					View.ShowStateOf(ViewModel.Load);
+					// The questions are set last by the load, and tell of no change of their own;
+					// the related cases, reset by the load, are asked for once it is done.
+					if (questionPage == null && ViewModel.Questions != null)
+					{
+						ShowQuestions();
+						ViewModel.Cases.LoadMore.ExecuteIfNotRunning(forwardErrors: false);
+					}
+				}));
 			Bindings.Add(this.SetBinding(() => ViewModel.Article)
 				.WhenSourceChanges(ShowArticle));
+			Bindings.Add(this.SetBinding(() => ViewModel.IsTagged.Value)
+				.WhenSourceChanges(() => tagged.Checked = ViewModel.IsTagged.Value == true));
+
+			// The related cases page in as the list shows them.
+			cases.Adapter = new InfiniteCollectionExAdapter<CaseBrief, InfiniteCollectionEx<CaseBrief>, CaseViewHolder>(
+				ViewModel.Cases, Resource.Layout.activity_dashboard);
+			Bindings.Add(this.SetBinding(() => ViewModel.Cases.Total.Value)
+				.WhenSourceChanges(() => casesTitle.Text = $"{Localizer.Localize("Cases")} ({ViewModel.Cases.Total.Value ?? 0})"));
+
+			notesButton.Visibility = ViewModel.NotesEnabled ? ViewStates.Visible : ViewStates.Gone;
+			ViewModel.NoteSet.Notes.Events().CollectionChanged += Notes_CollectionChanged;
+			ShowNotes();
+
+			tagged.CheckedChange += Tagged_CheckedChange;
+			notesButton.Click += NotesButton_Click;
+			addNote.Click += AddNote_Click;
 		}
 
 		public override void OnDestroyView()
 		{
 			commentsButton.Click -= CommentsButton_Click;
+			tagged.CheckedChange -= Tagged_CheckedChange;
+			notesButton.Click -= NotesButton_Click;
+			addNote.Click -= AddNote_Click;
+			ViewModel.NoteSet.Notes.Events().CollectionChanged -= Notes_CollectionChanged;
 			base.OnDestroyView();
 		}
 
@@ -71,6 +177,16 @@ namespace Nornetix.UI.Droid.Features.Articles
 			}
 
 			title.Text = ViewModel.Article.Title;
+			body.Text = ViewModel.Article.Body?.Data;
+
+			// Each of the article's links opens through the model's command.
+			links.RemoveAllViews();
+			foreach (var link in ViewModel.Article.Links)
+			{
+				var button = new Button(Context) { Text = link.Title ?? link.Href?.ToString() };
+				button.Click += (_, _) => ViewModel.OpenLinkCommand.Execute(link);
+				links.AddView(button);
+			}
 
 			// Only an article with a poll set has polls (the evidence poll or the case polls); the
 			// polls fragment reads them from this screen's model when it is created.
@@ -78,6 +194,118 @@ namespace Nornetix.UI.Droid.Features.Articles
 			{
 				ChildFragmentManager.SetFragment<ArticlePollsFragment>(Resource.Id.article_polls_container);
 			}
+
+			// The footprint's legend shows with the article's evidence footprint.
+			footprint.RemoveAllViews();
+			if (ViewModel.EFootprint != null)
+			{
+				footprint.AddView(new FootprintLegendView(Context));
+			}
+
+			// Once shown, a requested child (a note, a question) may be scrolled to.
+			scroll.EnableScrollToChild();
+		}
+
+		/// <summary>
+		/// The questions' title, and the current page shown as a standalone question is, with the
+		/// media bar of its images and videos.
+		/// </summary>
+		private void ShowQuestions()
+		{
+			var questions = ViewModel.Questions;
+			var any = questions?.PageCount > 0;
+			questionsTitle.Visibility = question.Visibility = any ? ViewStates.Visible : ViewStates.Gone;
+			if (!any)
+			{
+				return;
+			}
+
+			questionsTitle.Text = questions.Title;
+			questionPage = questions.GetPage(questions.PageIndex);
+			question.RemoveAllViews();
+			var page = LayoutInflater.From(Context).Inflate(Resource.Layout.fragment_question, question, false);
+			question.AddView(page);
+			new QuestionViewHolder(page).Bind(questionPage, ViewScope);
+
+			var media = new MediaBarHelper(mediaBar, questionPage);
+			MediaPagerAdapter adapter = null;
+			questionPage.ObserveProperty(m => m.Question)
+				.Subscribe(_ =>
+				{
+					var q = questionPage.Question;
+					if (q?.Body == null)
+						return;
+					adapter ??= new MediaPagerAdapter(ChildFragmentManager, q.Body.Images, q.ResponseImages, q.Body.Videos, q.ResponseVideos);
+					media.ToogleMediaBar(adapter, mediaPager);
+				})
+				.InScopeOf(ViewScope);
+			questionPage.ResponseExpanded.ObserveProperty(m => m.Value, false)
+				.Subscribe(_ => media.ToogleMediaBar(adapter, mediaPager))
+				.InScopeOf(ViewScope);
+			questionPage.Load.ExecuteIfNotRunning();
+		}
+
+		private void Notes_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) => ShowNotes();
+
+		/// <summary>
+		/// A card per note, in the notes panel.
+		/// </summary>
+		private void ShowNotes()
+		{
+			notesButton.Text = GetString(Resource.String.article_notes, ViewModel.NoteSet.Notes.Count);
+			notesList.RemoveAllViews();
+			var position = 0;
+			foreach (var note in ViewModel.NoteSet.Notes)
+			{
+				notesList.AddView(new NoteView(Context, note, View.GenerateViewId(), position++));
+			}
+		}
+
+		private void NotesButton_Click(object sender, EventArgs e)
+		{
+			if (notesPanel.Visibility == ViewStates.Visible)
+			{
+				notesBehavior.Collapse();
+				notesPanel.Visibility = ViewStates.Gone;
+			}
+			else
+			{
+				notesPanel.Visibility = ViewStates.Visible;
+				notesBehavior.Expand();
+			}
+		}
+
+		/// <summary>
+		/// A note typed in the panel is added to the article's notes, as a note on the article.
+		/// </summary>
+		private void AddNote_Click(object sender, EventArgs e)
+		{
+			var article = ViewModel.Article;
+			if (article == null || string.IsNullOrWhiteSpace(noteText.Text))
+			{
+				return;
+			}
+
+			var note = new ArticleNote
+			{
+				PostId = int.Parse(article.Id),
+				Text = noteText.Text,
+				IsNote = true,
+				IsHighlight = false,
+				ActionDate = DateTime.Now,
+				SpecialtyId = int.TryParse(article.Specialty?.Id, out var specialty) ? specialty : 0,
+				MobileStartPosition = 0,
+				MobileEndPosition = 0,
+			};
+			ViewModel.NoteSet.AddNoteOrHighlightCommand.Execute(
+				new ArticleNoteContainer(note).WithPath(article.Specialty, article.Topic?.Title, "PMID: " + article.PMID));
+			noteText.Text = string.Empty;
+		}
+
+		private void Tagged_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
+		{
+			if (ViewModel.IsTagged.Value != e.IsChecked)
+				ViewModel.IsTagged.Value = e.IsChecked;
 		}
 	}
 }

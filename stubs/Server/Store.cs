@@ -40,6 +40,10 @@ public class Store
 
     public int Count => _routes.Count;
 
+    // The comment threads ($threads): route -> its kept list, the fields its items belong to it by,
+    // and the name of the range's list.
+    readonly List<(string Route, JsonObject Thread)> _threads = new();
+
     public static Store Load(string folder)
     {
         var store = new Store();
@@ -73,6 +77,9 @@ public class Store
                 else if (key == "$fields")
                     foreach (var (route, fields) in value!.AsObject())
                         store._fields.Add((route, fields!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
+                else if (key == "$threads")
+                    foreach (var (route, thread) in value!.AsObject())
+                        store._threads.Add((route, thread!.DeepClone().AsObject()));
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }
@@ -107,6 +114,8 @@ public class Store
                     items.Remove(gone);
             if (_counts.TryGetValue(path, out var counted))
                 return (200, Counted(counted, query, sent));
+            if (method == "GET" && _threads.FirstOrDefault(x => Matches(x.Route, path)) is { Thread: { } thread } threaded)
+                return (200, Thread(thread, query, Wild(threaded.Route, path)));
             var (at, asks) = (path, (JsonNode?)null);
             if (method == "GET" && _reads.TryGetValue(path, out var shows))
                 at = Fill(JsonValue.Create(shows), new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x]))), [])!.ToString();
@@ -304,6 +313,42 @@ public class Store
         if (parts.Length > 1)
             filters.Add(HttpUtility.ParseQueryString(parts[1]));
         return JsonValue.Create(Resolve(parts[0], out var node) ? Filter(Items(node), parts[0], filters, sent, null)?.Count ?? 0 : 0);
+    }
+
+    // A comment thread's range: the items of its kept list ("List") whose fields, by dotted paths,
+    // hold the values "Match" fills from the path's "*" segments and the query (the target a
+    // comment was sent for); a subthread ("root" names its comment) keeps that comment and its
+    // replies (by "ParentId"); a later page ("below" names the last item shown) the items after
+    // it, so the page below the last one holds none; at most "take". Answered as the range, its
+    // items under the name "Items" gives, with the thread's Total.
+    JsonNode Thread(JsonObject thread, NameValueCollection query, string[] wild)
+    {
+        var asked = new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x])));
+        var match = Fill(Field(thread, "Match"), asked, wild) as JsonObject ?? new JsonObject();
+        var items = (Resolve(Field(thread, "List")!.ToString(), out var list) ? Items(list) : null)?
+            .Where(x => match.All(m => Matches(At(x, m.Key), m.Value?.ToString() ?? ""))).ToList() ?? [];
+        if (query["root"] is { Length: > 0 } root)
+            items = items.Where(x => Lineage(items, x).Any(y => Same(Field(y, "Id"), root))).ToList();
+        var total = items.Count;
+        if (query["below"] is { Length: > 0 } below)
+            items = items.SkipWhile(x => !(x is JsonObject one && Same(Field(one, "Id"), below))).Skip(1).ToList();
+        if (int.TryParse(query["take"], out var take) && take > 0)
+            items = items.Take(take).ToList();
+        return new JsonObject
+        {
+            ["Total"] = total,
+            [Field(thread, "Items")?.ToString() ?? "Items"] = new JsonArray(items.Select(x => x?.DeepClone()).ToArray()),
+        };
+    }
+
+    // A thread's item and the items it replies to, up to the thread's top.
+    static IEnumerable<JsonObject> Lineage(List<JsonNode?> items, JsonNode? item)
+    {
+        for (var seen = 0; item is JsonObject one && seen <= items.Count; seen++)
+        {
+            yield return one;
+            item = Field(one, "ParentId") is JsonValue parent ? items.FirstOrDefault(x => x is JsonObject y && Same(Field(y, "Id"), parent.ToString())) : null;
+        }
     }
 
     // A search's text: the query parameter $searches names, or the sent field of that name.

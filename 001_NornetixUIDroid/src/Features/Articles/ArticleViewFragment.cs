@@ -4,6 +4,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.CoordinatorLayout.Widget;
+using AndroidX.RecyclerView.Widget;
 using AndroidX.ViewPager.Widget;
 using GalaSoft.MvvmLight.Helpers;
 using Nornetix.Core.BusinessLogic.ArticleNotes.Models;
@@ -42,7 +43,8 @@ namespace Nornetix.UI.Droid.Features.Articles
 	/// evidence footprint's legend (FootprintLegendView); the cases related to it; its questions, a
 	/// page shown as a standalone question is (QuestionViewHolder) with its media bar
 	/// (MediaBarHelper); its notes in the notes panel (NoteView cards in a
-	/// SwipeableNotesViewContainer sliding in by NotesViewSheetBehavior), where a note is added.
+	/// SwipeableNotesViewContainer sliding in by NotesViewSheetBehavior, and closing by
+	/// NotesViewResizeAnimation), where a tapped note shows its files and images and a note is added.
 	/// The comments button opens the article's comments as a popup over the screen, closing it
 	/// removes it.
 	/// </summary>
@@ -67,6 +69,8 @@ namespace Nornetix.UI.Droid.Features.Articles
 		private SwipeableNotesViewContainer notesPanel;
 		private NotesViewSheetBehavior notesBehavior;
 		private LinearLayout notesList;
+		private ListView noteFiles;
+		private RecyclerView noteImages;
 		private EditText noteText;
 		private Button addNote;
 		private QuestionPage questionPage;
@@ -96,6 +100,9 @@ namespace Nornetix.UI.Droid.Features.Articles
 			notesButton = view.FindViewById<Button>(Resource.Id.article_notes_button);
 			notesPanel = view.FindViewById<SwipeableNotesViewContainer>(Resource.Id.article_notes_panel);
 			notesList = view.FindViewById<LinearLayout>(Resource.Id.article_notes_list);
+			noteFiles = view.FindViewById<ListView>(Resource.Id.article_note_files);
+			noteImages = view.FindViewById<RecyclerView>(Resource.Id.article_note_images);
+			noteImages.SetLayoutManager(new LinearLayoutManager(Context, LinearLayoutManager.Horizontal, false));
 			noteText = view.FindViewById<EditText>(Resource.Id.article_note_text);
 			noteText.Hint = GetString(Resource.String.article_note_hint);
 			addNote = view.FindViewById<Button>(Resource.Id.article_add_note);
@@ -257,16 +264,45 @@ namespace Nornetix.UI.Droid.Features.Articles
 			var position = 0;
 			foreach (var note in ViewModel.NoteSet.Notes)
 			{
-				notesList.AddView(new NoteView(Context, note, View.GenerateViewId(), position++));
+				var card = new NoteView(Context, note, View.GenerateViewId(), position++);
+				card.Click += (_, _) => SelectNote(card);
+				notesList.AddView(card);
 			}
 		}
+
+		/// <summary>
+		/// The tapped note is marked, and its files and images listed; a tap on one opens it.
+		/// </summary>
+		private void SelectNote(NoteView card)
+		{
+			foreach (var other in Descendants(notesList).OfType<NoteView>())
+			{
+				other.SetSelectState(other == card, Android.Graphics.Color.ParseColor("#4571A7"));
+			}
+
+			var payload = new NoteActionResultPayload { NoteContainer = card.NoteModel };
+			noteFiles.Adapter = new NoteAttachmentsAdapter(Context, payload) { ViewAttachmentAction = ViewModel.NoteSet.ShowDocument.Execute };
+			noteImages.SetAdapter(new NoteImageAttachmentsAdapter(Context, payload) { ViewAttachmentAction = ViewModel.NoteSet.ShowDocument.Execute });
+		}
+
+		private static System.Collections.Generic.IEnumerable<View> Descendants(ViewGroup group) =>
+			Enumerable.Range(0, group.ChildCount).Select(group.GetChildAt);
 
 		private void NotesButton_Click(object sender, EventArgs e)
 		{
 			if (notesPanel.Visibility == ViewStates.Visible)
 			{
+				// The panel narrows away, then is gone.
 				notesBehavior.Collapse();
-				notesPanel.Visibility = ViewStates.Gone;
+				var close = new NotesViewResizeAnimation(notesPanel);
+				close.PrepareAnimation(notesPanel.Width, 0);
+				close.Duration = Resources.GetInteger(Android.Resource.Integer.ConfigShortAnimTime);
+				close.SetAnimationListener(new NotesViewAnimationListener(() =>
+				{
+					notesPanel.Visibility = ViewStates.Gone;
+					notesPanel.LayoutParameters.Width = ViewGroup.LayoutParams.MatchParent;
+				}));
+				notesPanel.StartAnimation(close);
 			}
 			else
 			{

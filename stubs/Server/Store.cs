@@ -422,7 +422,7 @@ public class Store
     // A comment thread's range: the items of its kept list ("List") whose fields, by dotted paths,
     // hold the values "Match" fills from the path's "*" segments and the query (the target a
     // comment was sent for); a subthread ("root" names its comment) keeps that comment and its
-    // replies (by "ParentId"); a later page ("below" names the last item shown) the items after
+    // replies (by "ParentId"); the newest first where asked; a later page ("below" names the last item shown) the items after
     // it, so the page below the last one holds none; at most "take". Answered as the range, its
     // items under the name "Items" gives, with the thread's Total.
     JsonNode Thread(JsonObject thread, NameValueCollection query, string[] wild)
@@ -433,6 +433,10 @@ public class Store
             .Where(x => match.All(m => Matches(At(x, m.Key), m.Value?.ToString() ?? ""))).ToList() ?? [];
         if (query["root"] is { Length: > 0 } root)
             items = items.Where(x => Lineage(items, x).Any(y => Same(Field(y, "Id"), root))).ToList();
+        // Asked for the newest first ("Newest" names the query that asks it): the latest comments
+        // first, each with its replies after it, in the order they were kept.
+        if (Field(thread, "Newest") is JsonObject newest && newest.All(x => string.Equals(query[x.Key], x.Value?.ToString(), StringComparison.OrdinalIgnoreCase)))
+            items = items.Select((x, i) => (Item: x, At: i)).OrderByDescending(x => items.IndexOf(Lineage(items, x.Item).Last())).ThenBy(x => x.At).Select(x => x.Item).ToList();
         var total = items.Count;
         if (query["below"] is { Length: > 0 } below)
             items = items.SkipWhile(x => !(x is JsonObject one && Same(Field(one, "Id"), below))).Skip(1).ToList();

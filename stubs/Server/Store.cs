@@ -9,13 +9,17 @@
 // until one is added. $searches names the query parameter (or a query's sent field) whose text the
 // items a route answers hold, in any string field, nested too; $counts answers a route with a
 // template whose routes ("route?field=value" for filters of its own) are each replaced by the count
-// of that list's items the filters sent keep; $fields names, for a list, a filter's item field under
-// another name or nested ("Speciality.Id"), and the sent body's fields, at any depth, it is filtered
-// by (a POST query's or count's lookup); $votes counts a vote sent into its poll's results and marks
+// of that list's items the filters sent keep, or whose "{@route}" and "{#route}" take those items
+// and their count (a keyword search's hits, in the page within its answer); $fields names, for a
+// list, a filter's item field under another name or nested ("Speciality.Id"), and the sent body's
+// fields, at any depth, it is filtered by (a POST query's or count's lookup); $votes counts a vote sent into its poll's results and marks
 // the poll voted (Vote). A created item (added to a list, by a POST or a $stores template) takes one
 // new Id in every list it joins, and a new Guid where a list's items carry one; a POST whose $stores
 // add to a list answers the added item. Routes of $queries, $stores, $lists, $fields and $votes may
-// hold "*" for any one segment, and "{Field}" in what they name takes the sent field.
+// hold "*" for any one segment, and "{Field}" in what they name takes the sent field; a $stores
+// target's "**" reaches an item by its Id at any depth. A GET of a $marks route sets fields on the
+// items of a list its query's fields match (a message read); an $after route answers only the
+// items whose time field is later than the time a query parameter sends.
 using System.Collections.Specialized;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -42,9 +46,12 @@ public class Store
     readonly Dictionary<string, JsonObject> _votes = new(StringComparer.OrdinalIgnoreCase);
     // $drops: what an action of a route takes off a list, the one item its path (filled) names.
     readonly Dictionary<string, string> _drops = new(StringComparer.OrdinalIgnoreCase);
+    readonly Dictionary<string, JsonObject> _marks = new(StringComparer.OrdinalIgnoreCase);
+    readonly Dictionary<string, JsonObject> _after = new(StringComparer.OrdinalIgnoreCase);
     readonly object _sync = new();
     // The request's own: its query, and the Id and Guid an item it creates takes in every list.
     NameValueCollection _query = new();
+    string? _text;
     (JsonNode? Id, string Guid) _made;
     readonly HashSet<JsonArray> _joined = new(ReferenceEqualityComparer.Instance);
 
@@ -103,6 +110,9 @@ public class Store
                     foreach (var (route, parameters) in value!.AsObject())
                         foreach (var (parameter, orders) in parameters!.AsObject())
                             store._orders.Add((route, parameter, orders!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
+                else if (key is "$marks" or "$after")
+                    foreach (var (route, named2) in value!.AsObject())
+                        (key == "$marks" ? store._marks : store._after)[route] = named2!.AsObject();
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }
@@ -136,6 +146,7 @@ public class Store
             // A target is filled once the new Id is known, so "{$id}" in it names the created item.
             string Target(string target, string route, JsonNode? one) => Fill(JsonValue.Create(target), one, Wild(route, path))!.ToString();
             _query = query;
+            _text = _searches.TryGetValue(path, out var searched) ? Text(searched, query, sent) : null;
             _made = (null, Guid.NewGuid().ToString());
             _made = (stores.Select(x => Target(x.Target, x.Route, x.Sent)).Prepend(path).Select(x => Resolve(x, out var list) ? Items(list) : null).FirstOrDefault(x => x != null) is { } first ? NewId(first) : null, _made.Guid);
             JsonNode? created = null;
@@ -156,6 +167,8 @@ public class Store
                 foreach (var (route, item) in _drops.Where(x => Matches(x.Key, path)))
                     if (Resolve(Fill(JsonValue.Create(item), sent, Wild(route, path))!.ToString(), out var dropped) && dropped?.Parent is JsonArray holder)
                         holder.Remove(dropped);
+            if (method == "GET" && _marks.TryGetValue(path, out var marks))
+                Mark(marks, query);
             if (_counts.TryGetValue(path, out var counted))
                 return (200, Counted(counted, query, sent));
             if (method == "GET" && _threads.FirstOrDefault(x => Matches(x.Route, path)) is { Thread: { } thread } threaded)
@@ -177,7 +190,7 @@ public class Store
                     // A lookup by one field answers the first item that has it.
                     return Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, by), wanted)) is { } one ? (200, one.DeepClone()) : (404, null);
                 case "GET":
-                    return found ? (200, Joined(path, Page(node, Ordered(path, query, Filter(Items(node), at, query, asks, _searches.TryGetValue(path, out var by2) ? Text(by2, query, asks) : null)), query))) : (404, null);
+                    return found ? (200, Joined(path, Page(node, After(path, query, Ordered(path, query, Filter(Items(node), at, query, asks, _text))), query))) : (404, null);
                 case "POST" when found && Items(node) is { } list && _joined.Contains(list):
                     // Its $stores template made the item it adds.
                     return (200, created);
@@ -257,6 +270,12 @@ public class Store
     // answers), its fields set on an item, or stored as the route's document.
     JsonNode? StoreAt(string target, JsonNode? item)
     {
+        if (target.Split("/**/") is [var route, var id])
+        {
+            StoreBelow(route, id, item);
+            return null;
+        }
+
         if (!Resolve(target, out var node))
             _routes[target] = item?.DeepClone();
         else if (Items(node) is { } list && item is not JsonArray)
@@ -326,6 +345,47 @@ public class Store
         }
     }
 
+    // A target "route/**/id" reaches the item whose Id is id at any depth below the route (a
+    // guide's step by its complex id); the sent fields are set on it, nothing when none is there.
+    void StoreBelow(string route, string id, JsonNode? item)
+    {
+        if (Resolve(route, out var root) && Below(root).OfType<JsonObject>().FirstOrDefault(x => Same(Field(x, "Id"), id)) is { } known && item is JsonObject fields)
+            foreach (var (key, value) in fields)
+                known[Name(known, key)] = value?.DeepClone();
+    }
+
+    static IEnumerable<JsonNode?> Below(JsonNode? node) => node switch
+    {
+        JsonObject obj => obj.SelectMany(x => Below(x.Value).Prepend(x.Value)),
+        JsonArray list => list.SelectMany(x => Below(x).Prepend(x)),
+        _ => [],
+    };
+
+    // $marks: a GET of the route (a message's thread read) sets the fields named on the items of
+    // each list named that its query's fields match (the message, now read).
+    void Mark(JsonObject marks, NameValueCollection query)
+    {
+        foreach (var (route, fields) in marks)
+            if (Resolve(route, out var listed) && Items(listed) is { } items && fields is JsonObject set)
+                foreach (var item in items.OfType<JsonObject>().Where(x => Matched(x, query)))
+                    foreach (var (key, value) in set)
+                        item[Name(item, key)] = value?.DeepClone();
+    }
+
+    // $after: the route answers only the items whose time field (named for a query parameter) is
+    // later than the time the parameter sends (a thread's part after its last load).
+    List<JsonNode?>? After(string route, NameValueCollection query, List<JsonNode?>? items)
+    {
+        if (items == null || !_after.TryGetValue(route, out var after))
+            return items;
+        foreach (var (name, field) in after)
+            // A time's "+" sent unescaped in a query reads as a space.
+            if (query[name] is { } text && DateTimeOffset.TryParse(text.Replace(' ', '+'), out var since))
+                items = items.Where(x => x is JsonObject item && Field(item, field!.ToString()) is JsonValue value
+                    && DateTimeOffset.TryParse(value.ToJsonString().Trim('"'), out var time) && time > since).ToList();
+        return items;
+    }
+
     // An item that each query parameter naming one of its fields matches, at least one.
     static bool Matched(JsonObject item, NameValueCollection query)
     {
@@ -346,8 +406,9 @@ public class Store
     // A template with the sent fields in: "{Field}" alone takes the field's value (a dotted path one
     // within it, "{}" the whole body, "{1}" the path's first "*" segment, "{$now}" the time, "{$id}"
     // and "{$guid}" the Id and Guid of the item the request creates, "{@route}" the items of a list
-    // that the filters sent keep, "{@route:Field}" their field, "{^route}" the first of them,
-    // "{#route}" their count), within a text its text.
+    // that the filters sent (and the search's text, where $searches names the route asked) keep,
+    // "{@route:Field}" their field, "{^route}" the first of them, "{#route}" their count), within a
+    // text its text.
     JsonNode? Fill(JsonNode? template, JsonNode? sent, string[] wild) => template switch
     {
         JsonObject obj => new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Fill(x.Value, sent, wild)))),
@@ -365,7 +426,7 @@ public class Store
         "$guid" => JsonValue.Create(_made.Guid),
         // "{^route}" the first of those items (one looked up by a field sent).
         ['^', .. var first] => Sent(sent, "@" + first, wild) is JsonArray { Count: > 0 } kept ? kept[0]!.DeepClone() : null,
-        ['@' or '#', .. var list] when list.Split(':') is var named && Resolve(named[0], out var node) && Filter(Items(node), named[0], _query, sent, null) is { } kept =>
+        ['@' or '#', .. var list] when list.Split(':') is var named && Resolve(named[0], out var node) && Filter(Items(node), named[0], _query, sent, _text) is { } kept =>
             path[0] == '#' ? JsonValue.Create(kept.Count) : new JsonArray(kept.Select(x => (named.Length < 2 ? x : At(x, named[1]))?.DeepClone()).ToArray()),
         _ when int.TryParse(path, out var index) && index > 0 && index <= wild.Length => JsonValue.Create(wild[index - 1]),
         _ => path.Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(sent, (node, name) => node is JsonObject obj ? Field(obj, name) : null),
@@ -466,18 +527,21 @@ public class Store
     }
 
     // A count's answer: its template with each route named (with "?field=value" filters of its own)
-    // replaced by the count of that list's items that the filters sent keep.
+    // replaced by the count of that list's items that the filters sent (and the search's text) keep;
+    // a text with "{...}" in it is filled as a $stores template is ("{@route}", "{#route}").
     JsonNode? Counted(JsonNode? template, NameValueCollection query, JsonNode? sent)
     {
         if (template is JsonObject obj)
             return new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Counted(x.Value, query, sent))));
         if (template is not JsonValue value || !value.TryGetValue<string>(out var route))
             return template?.DeepClone();
+        if (route.Contains('{'))
+            return Fill(template, sent, []);
         var parts = route.Split('?', 2);
         var filters = new NameValueCollection(query);
         if (parts.Length > 1)
             filters.Add(HttpUtility.ParseQueryString(parts[1]));
-        return JsonValue.Create(Resolve(parts[0], out var node) ? Filter(Items(node), parts[0], filters, sent, null)?.Count ?? 0 : 0);
+        return JsonValue.Create(Resolve(parts[0], out var node) ? Filter(Items(node), parts[0], filters, sent, _text)?.Count ?? 0 : 0);
     }
 
     // A comment thread's range: the items of its kept list ("List") whose fields, by dotted paths,

@@ -66,6 +66,10 @@ public class Store
 
     public int Count => _routes.Count;
 
+    // The comment threads ($threads): route -> its kept list, the fields its items belong to it by,
+    // and the name of the range's list.
+    readonly List<(string Route, JsonObject Thread)> _threads = new();
+
     public static Store Load(string folder)
     {
         var store = new Store();
@@ -114,6 +118,9 @@ public class Store
                 else if (key == "$fields")
                     foreach (var (route, fields) in value!.AsObject())
                         store._fields.Add((route, fields!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
+                else if (key == "$threads")
+                    foreach (var (route, thread) in value!.AsObject())
+                        store._threads.Add((route, thread!.DeepClone().AsObject()));
                 else if (key == "$joins")
                     foreach (var (route, joins) in value!.AsObject())
                         foreach (var (at, from) in joins!.AsObject())
@@ -202,6 +209,8 @@ public class Store
                 Mark(marks, query);
             if (_counts.TryGetValue(path, out var counted))
                 return (200, Counted(counted, query, sent));
+            if (method == "GET" && _threads.FirstOrDefault(x => Matches(x.Route, path)) is { Thread: { } thread } threaded)
+                return (200, Thread(thread, query, Wild(threaded.Route, path)));
             var (at, asks) = (path, (JsonNode?)null);
             if (method == "GET" && _reads.TryGetValue(path, out var shows))
             {
@@ -588,6 +597,46 @@ public class Store
         if (parts.Length > 1)
             filters.Add(HttpUtility.ParseQueryString(parts[1]));
         return JsonValue.Create(Resolve(parts[0], out var node) ? Filter(Items(node), parts[0], filters, sent, _text)?.Count ?? 0 : 0);
+    }
+
+    // A comment thread's range: the items of its kept list ("List") whose fields, by dotted paths,
+    // hold the values "Match" fills from the path's "*" segments and the query (the target a
+    // comment was sent for); a subthread ("root" names its comment) keeps that comment and its
+    // replies (by "ParentId"); the newest first where asked; a later page ("below" names the last item shown) the items after
+    // it, so the page below the last one holds none; at most "take". Answered as the range, its
+    // items under the name "Items" gives, with the thread's Total.
+    JsonNode Thread(JsonObject thread, NameValueCollection query, string[] wild)
+    {
+        var asked = new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x])));
+        var match = Fill(Field(thread, "Match"), asked, wild) as JsonObject ?? new JsonObject();
+        var items = (Resolve(Field(thread, "List")!.ToString(), out var list) ? Items(list) : null)?
+            .Where(x => match.All(m => Matches(At(x, m.Key), m.Value?.ToString() ?? ""))).ToList() ?? [];
+        if (query["root"] is { Length: > 0 } root)
+            items = items.Where(x => Lineage(items, x).Any(y => Same(Field(y, "Id"), root))).ToList();
+        // Asked for the newest first ("Newest" names the query that asks it): the latest comments
+        // first, each with its replies after it, in the order they were kept.
+        if (Field(thread, "Newest") is JsonObject newest && newest.All(x => string.Equals(query[x.Key], x.Value?.ToString(), StringComparison.OrdinalIgnoreCase)))
+            items = items.Select((x, i) => (Item: x, At: i)).OrderByDescending(x => items.IndexOf(Lineage(items, x.Item).Last())).ThenBy(x => x.At).Select(x => x.Item).ToList();
+        var total = items.Count;
+        if (query["below"] is { Length: > 0 } below)
+            items = items.SkipWhile(x => !(x is JsonObject one && Same(Field(one, "Id"), below))).Skip(1).ToList();
+        if (int.TryParse(query["take"], out var take) && take > 0)
+            items = items.Take(take).ToList();
+        return new JsonObject
+        {
+            ["Total"] = total,
+            [Field(thread, "Items")?.ToString() ?? "Items"] = new JsonArray(items.Select(x => x?.DeepClone()).ToArray()),
+        };
+    }
+
+    // A thread's item and the items it replies to, up to the thread's top.
+    static IEnumerable<JsonObject> Lineage(List<JsonNode?> items, JsonNode? item)
+    {
+        for (var seen = 0; item is JsonObject one && seen <= items.Count; seen++)
+        {
+            yield return one;
+            item = Field(one, "ParentId") is JsonValue parent ? items.FirstOrDefault(x => x is JsonObject y && Same(Field(y, "Id"), parent.ToString())) : null;
+        }
     }
 
     // A search's text: the query parameter $searches names, or the sent field of that name.

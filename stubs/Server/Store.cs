@@ -20,6 +20,9 @@
 // target's "**" reaches an item by its Id at any depth. A GET of a $marks route sets fields on the
 // items of a list its query's fields match (a message read); an $after route answers only the
 // items whose time field is later than the time a query parameter sends.
+// $files names the routes whose text answers as a file; $deletes what a DELETE removes instead of
+// its route (the items its body or kind names); $scores scores a test from its kept answers;
+// $lookups the lists whose GET answers not-found when no item matches the query.
 using System.Collections.Specialized;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -32,12 +35,16 @@ public class Store
     static readonly string[] Paging = { "skip", "take" };
     readonly Dictionary<string, JsonNode?> _routes = new(StringComparer.OrdinalIgnoreCase);
     readonly HashSet<string> _public = new(StringComparer.OrdinalIgnoreCase);
+    readonly HashSet<string> _files = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _queries = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _finds = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _reads = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, string Target, JsonNode? Template)> _stores = new();
     readonly List<string> _lists = new();
     readonly Dictionary<string, string> _removes = new(StringComparer.OrdinalIgnoreCase);
+    readonly List<(string Route, string List, JsonNode? Template)> _deletes = new();
+    readonly List<(string Route, string Test, JsonArray Summaries)> _scores = new();
+    readonly HashSet<string> _lookups = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _searches = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonNode?> _counts = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, Dictionary<string, string> Fields)> _fields = new();
@@ -59,6 +66,10 @@ public class Store
 
     public int Count => _routes.Count;
 
+    // The comment threads ($threads): route -> its kept list, the fields its items belong to it by,
+    // and the name of the range's list.
+    readonly List<(string Route, JsonObject Thread)> _threads = new();
+
     public static Store Load(string folder)
     {
         var store = new Store();
@@ -77,6 +88,8 @@ public class Store
                         store.Users.Add(user!.DeepClone());
                 else if (key == "$public")
                     store._public.UnionWith(value!.AsArray().Select(x => x!.GetValue<string>()));
+                else if (key == "$files")
+                    store._files.UnionWith(value!.AsArray().Select(x => x!.GetValue<string>()));
                 else if (named.TryGetValue(key, out var names))
                     foreach (var (route, name) in value!.AsObject())
                         names[route] = name!.GetValue<string>();
@@ -86,6 +99,16 @@ public class Store
                     foreach (var (route, targets) in value!.AsObject())
                         foreach (var (target, template) in targets!.AsObject())
                             store._stores.Add((route, target, template?.DeepClone()));
+                else if (key == "$scores")
+                    foreach (var (route, tests) in value!.AsObject())
+                        foreach (var (test, summaries) in tests!.AsObject())
+                            store._scores.Add((route, test, summaries!.AsArray()));
+                else if (key == "$lookups")
+                    store._lookups.UnionWith(value!.AsArray().Select(x => x!.GetValue<string>()));
+                else if (key == "$deletes")
+                    foreach (var (route, lists) in value!.AsObject())
+                        foreach (var (list, template) in lists!.AsObject())
+                            store._deletes.Add((route, list, template?.DeepClone()));
                 else if (key == "$counts")
                     foreach (var (route, template) in value!.AsObject())
                         store._counts[route] = template?.DeepClone();
@@ -95,6 +118,9 @@ public class Store
                 else if (key == "$fields")
                     foreach (var (route, fields) in value!.AsObject())
                         store._fields.Add((route, fields!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
+                else if (key == "$threads")
+                    foreach (var (route, thread) in value!.AsObject())
+                        store._threads.Add((route, thread!.DeepClone().AsObject()));
                 else if (key == "$joins")
                     foreach (var (route, joins) in value!.AsObject())
                         foreach (var (at, from) in joins!.AsObject())
@@ -127,6 +153,9 @@ public class Store
 
     public bool IsPublic(string path) => _public.Contains(path);
 
+    // A file's route ($files) answers its text document as the file's bytes, not as JSON.
+    public bool IsFile(string path) => _files.Contains(path);
+
     public (int, JsonNode?) Answer(string method, string path, NameValueCollection query, JsonNode? sent)
     {
         lock (_sync)
@@ -155,6 +184,22 @@ public class Store
             if (method == "DELETE" && _removes.TryGetValue(path, out var from) && Resolve(from, out var listed) && Items(listed) is { } items)
                 foreach (var gone in items.Where(x => x is JsonObject item && Matched(item, query)).ToList())
                     items.Remove(gone);
+            if (method == "DELETE" && _deletes.Where(x => Matches(x.Route, path)).ToList() is { Count: > 0 } deletes)
+            {
+                // A delete that names its items ($deletes: by its body's fields, or all of a kind)
+                // removes from the list those whose fields hold each of the template's, and only those.
+                foreach (var (route, list, template) in deletes)
+                    if (Resolve(list, out var held) && Items(held) is { } all && Fill(template, sent, Wild(route, path)) is JsonObject named)
+                        foreach (var gone in all.Where(x => x is JsonObject item && named.All(y => y.Value is JsonValue && Same(Field(item, y.Key), y.Value.ToString()))).ToList())
+                            all.Remove(gone);
+                return (200, null);
+            }
+
+            foreach (var (route, test, summaries) in _scores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path)))
+                Score(Fill(JsonValue.Create(test), sent, Wild(route, path))!.ToString(), summaries.Select(x => Fill(x, sent, Wild(route, path))!.ToString()));
+            if (method == "GET" && _lookups.Contains(path) && Resolve(path, out var looked) && Items(looked) is { } looks && !looks.Any(x => x is JsonObject item && Matched(item, query)))
+                // A lookup ($lookups) that no item answers is not found.
+                return (404, null);
             // An action that settles an item (a graded ticket) takes it off the list that showed it.
             if (method is "POST" or "PUT")
                 foreach (var (route, item) in _drops.Where(x => Matches(x.Key, path)))
@@ -164,6 +209,8 @@ public class Store
                 Mark(marks, query);
             if (_counts.TryGetValue(path, out var counted))
                 return (200, Counted(counted, query, sent));
+            if (method == "GET" && _threads.FirstOrDefault(x => Matches(x.Route, path)) is { Thread: { } thread } threaded)
+                return (200, Thread(thread, query, Wild(threaded.Route, path)));
             var (at, asks) = (path, (JsonNode?)null);
             if (method == "GET" && _reads.TryGetValue(path, out var shows))
             {
@@ -334,6 +381,23 @@ public class Store
                 && Resolve(string.Join('/', rest.Prepend(key)), out var node) && node is JsonObject poll)
                 yield return (poll, document);
         }
+    }
+
+    // A test's score ($scores): its kept answers (the last for each question) counted against its
+    // questions' correct options, set on each summary named.
+    void Score(string test, IEnumerable<string> summaries)
+    {
+        if (!Resolve(test, out var node) || node is not JsonObject taken)
+            return;
+        var questions = Items(Field(taken, "Questions"))?.OfType<JsonObject>().ToList() ?? [];
+        var kept = (Items(Field(taken, "Answers")) ?? []).OfType<JsonObject>().GroupBy(x => Field(x, "QuestionReference")?.ToString() ?? "")
+            .ToDictionary(x => x.Key, x => Field(x.Last(), "Answer")?.ToString());
+        var answered = questions.Where(x => kept.GetValueOrDefault(Field(x, "QuestionReference")?.ToString() ?? "") is { } answer and not "0").ToList();
+        var correct = answered.Count(x => Same(Field(x, "Answer"), kept[Field(x, "QuestionReference")!.ToString()]!));
+        foreach (var summary in summaries)
+            if (Resolve(summary, out var counts) && counts is JsonObject score)
+                foreach (var (name, count) in new[] { ("Correct", correct), ("Incorrect", answered.Count - correct), ("Total", questions.Count), ("Unanswered", questions.Count - answered.Count) })
+                    score[Name(score, name)] = count;
     }
 
     // A target "route/**/id" reaches the item whose Id is id at any depth below the route (a
@@ -533,6 +597,46 @@ public class Store
         if (parts.Length > 1)
             filters.Add(HttpUtility.ParseQueryString(parts[1]));
         return JsonValue.Create(Resolve(parts[0], out var node) ? Filter(Items(node), parts[0], filters, sent, _text)?.Count ?? 0 : 0);
+    }
+
+    // A comment thread's range: the items of its kept list ("List") whose fields, by dotted paths,
+    // hold the values "Match" fills from the path's "*" segments and the query (the target a
+    // comment was sent for); a subthread ("root" names its comment) keeps that comment and its
+    // replies (by "ParentId"); the newest first where asked; a later page ("below" names the last item shown) the items after
+    // it, so the page below the last one holds none; at most "take". Answered as the range, its
+    // items under the name "Items" gives, with the thread's Total.
+    JsonNode Thread(JsonObject thread, NameValueCollection query, string[] wild)
+    {
+        var asked = new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x])));
+        var match = Fill(Field(thread, "Match"), asked, wild) as JsonObject ?? new JsonObject();
+        var items = (Resolve(Field(thread, "List")!.ToString(), out var list) ? Items(list) : null)?
+            .Where(x => match.All(m => Matches(At(x, m.Key), m.Value?.ToString() ?? ""))).ToList() ?? [];
+        if (query["root"] is { Length: > 0 } root)
+            items = items.Where(x => Lineage(items, x).Any(y => Same(Field(y, "Id"), root))).ToList();
+        // Asked for the newest first ("Newest" names the query that asks it): the latest comments
+        // first, each with its replies after it, in the order they were kept.
+        if (Field(thread, "Newest") is JsonObject newest && newest.All(x => string.Equals(query[x.Key], x.Value?.ToString(), StringComparison.OrdinalIgnoreCase)))
+            items = items.Select((x, i) => (Item: x, At: i)).OrderByDescending(x => items.IndexOf(Lineage(items, x.Item).Last())).ThenBy(x => x.At).Select(x => x.Item).ToList();
+        var total = items.Count;
+        if (query["below"] is { Length: > 0 } below)
+            items = items.SkipWhile(x => !(x is JsonObject one && Same(Field(one, "Id"), below))).Skip(1).ToList();
+        if (int.TryParse(query["take"], out var take) && take > 0)
+            items = items.Take(take).ToList();
+        return new JsonObject
+        {
+            ["Total"] = total,
+            [Field(thread, "Items")?.ToString() ?? "Items"] = new JsonArray(items.Select(x => x?.DeepClone()).ToArray()),
+        };
+    }
+
+    // A thread's item and the items it replies to, up to the thread's top.
+    static IEnumerable<JsonObject> Lineage(List<JsonNode?> items, JsonNode? item)
+    {
+        for (var seen = 0; item is JsonObject one && seen <= items.Count; seen++)
+        {
+            yield return one;
+            item = Field(one, "ParentId") is JsonValue parent ? items.FirstOrDefault(x => x is JsonObject y && Same(Field(y, "Id"), parent.ToString())) : null;
+        }
     }
 
     // A search's text: the query parameter $searches names, or the sent field of that name.

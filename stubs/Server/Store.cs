@@ -9,13 +9,20 @@
 // until one is added. $searches names the query parameter (or a query's sent field) whose text the
 // items a route answers hold, in any string field, nested too; $counts answers a route with a
 // template whose routes ("route?field=value" for filters of its own) are each replaced by the count
-// of that list's items the filters sent keep; $fields names, for a list, a filter's item field under
-// another name or nested ("Speciality.Id"), and the sent body's fields, at any depth, it is filtered
-// by (a POST query's or count's lookup); $votes counts a vote sent into its poll's results and marks
+// of that list's items the filters sent keep, or whose "{@route}" and "{#route}" take those items
+// and their count (a keyword search's hits, in the page within its answer); $fields names, for a
+// list, a filter's item field under another name or nested ("Speciality.Id"), and the sent body's
+// fields, at any depth, it is filtered by (a POST query's or count's lookup); $votes counts a vote sent into its poll's results and marks
 // the poll voted (Vote). A created item (added to a list, by a POST or a $stores template) takes one
 // new Id in every list it joins, and a new Guid where a list's items carry one; a POST whose $stores
 // add to a list answers the added item. Routes of $queries, $stores, $lists, $fields and $votes may
-// hold "*" for any one segment, and "{Field}" in what they name takes the sent field.
+// hold "*" for any one segment, and "{Field}" in what they name takes the sent field; a $stores
+// target's "**" reaches an item by its Id at any depth. A GET of a $marks route sets fields on the
+// items of a list its query's fields match (a message read); an $after route answers only the
+// items whose time field is later than the time a query parameter sends.
+// $files names the routes whose text answers as a file; $deletes what a DELETE removes instead of
+// its route (the items its body or kind names); $scores scores a test from its kept answers;
+// $lookups the lists whose GET answers not-found when no item matches the query.
 using System.Collections.Specialized;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -28,12 +35,16 @@ public class Store
     static readonly string[] Paging = { "skip", "take" };
     readonly Dictionary<string, JsonNode?> _routes = new(StringComparer.OrdinalIgnoreCase);
     readonly HashSet<string> _public = new(StringComparer.OrdinalIgnoreCase);
+    readonly HashSet<string> _files = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _queries = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _finds = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _reads = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, string Target, JsonNode? Template)> _stores = new();
     readonly List<string> _lists = new();
     readonly Dictionary<string, string> _removes = new(StringComparer.OrdinalIgnoreCase);
+    readonly List<(string Route, string List, JsonNode? Template)> _deletes = new();
+    readonly List<(string Route, string Test, JsonArray Summaries)> _scores = new();
+    readonly HashSet<string> _lookups = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _searches = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonNode?> _counts = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, Dictionary<string, string> Fields)> _fields = new();
@@ -42,15 +53,22 @@ public class Store
     readonly Dictionary<string, JsonObject> _votes = new(StringComparer.OrdinalIgnoreCase);
     // $drops: what an action of a route takes off a list, the one item its path (filled) names.
     readonly Dictionary<string, string> _drops = new(StringComparer.OrdinalIgnoreCase);
+    readonly Dictionary<string, JsonObject> _marks = new(StringComparer.OrdinalIgnoreCase);
+    readonly Dictionary<string, JsonObject> _after = new(StringComparer.OrdinalIgnoreCase);
     readonly object _sync = new();
     // The request's own: its query, and the Id and Guid an item it creates takes in every list.
     NameValueCollection _query = new();
+    string? _text;
     (JsonNode? Id, string Guid) _made;
     readonly HashSet<JsonArray> _joined = new(ReferenceEqualityComparer.Instance);
 
     public JsonArray Users { get; } = new();
 
     public int Count => _routes.Count;
+
+    // The comment threads ($threads): route -> its kept list, the fields its items belong to it by,
+    // and the name of the range's list.
+    readonly List<(string Route, JsonObject Thread)> _threads = new();
 
     public static Store Load(string folder)
     {
@@ -70,6 +88,8 @@ public class Store
                         store.Users.Add(user!.DeepClone());
                 else if (key == "$public")
                     store._public.UnionWith(value!.AsArray().Select(x => x!.GetValue<string>()));
+                else if (key == "$files")
+                    store._files.UnionWith(value!.AsArray().Select(x => x!.GetValue<string>()));
                 else if (named.TryGetValue(key, out var names))
                     foreach (var (route, name) in value!.AsObject())
                         names[route] = name!.GetValue<string>();
@@ -79,6 +99,16 @@ public class Store
                     foreach (var (route, targets) in value!.AsObject())
                         foreach (var (target, template) in targets!.AsObject())
                             store._stores.Add((route, target, template?.DeepClone()));
+                else if (key == "$scores")
+                    foreach (var (route, tests) in value!.AsObject())
+                        foreach (var (test, summaries) in tests!.AsObject())
+                            store._scores.Add((route, test, summaries!.AsArray()));
+                else if (key == "$lookups")
+                    store._lookups.UnionWith(value!.AsArray().Select(x => x!.GetValue<string>()));
+                else if (key == "$deletes")
+                    foreach (var (route, lists) in value!.AsObject())
+                        foreach (var (list, template) in lists!.AsObject())
+                            store._deletes.Add((route, list, template?.DeepClone()));
                 else if (key == "$counts")
                     foreach (var (route, template) in value!.AsObject())
                         store._counts[route] = template?.DeepClone();
@@ -88,6 +118,9 @@ public class Store
                 else if (key == "$fields")
                     foreach (var (route, fields) in value!.AsObject())
                         store._fields.Add((route, fields!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
+                else if (key == "$threads")
+                    foreach (var (route, thread) in value!.AsObject())
+                        store._threads.Add((route, thread!.DeepClone().AsObject()));
                 else if (key == "$joins")
                     foreach (var (route, joins) in value!.AsObject())
                         foreach (var (at, from) in joins!.AsObject())
@@ -96,6 +129,9 @@ public class Store
                     foreach (var (route, parameters) in value!.AsObject())
                         foreach (var (parameter, orders) in parameters!.AsObject())
                             store._orders.Add((route, parameter, orders!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
+                else if (key is "$marks" or "$after")
+                    foreach (var (route, named2) in value!.AsObject())
+                        (key == "$marks" ? store._marks : store._after)[route] = named2!.AsObject();
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }
@@ -117,6 +153,9 @@ public class Store
 
     public bool IsPublic(string path) => _public.Contains(path);
 
+    // A file's route ($files) answers its text document as the file's bytes, not as JSON.
+    public bool IsFile(string path) => _files.Contains(path);
+
     public (int, JsonNode?) Answer(string method, string path, NameValueCollection query, JsonNode? sent)
     {
         lock (_sync)
@@ -129,6 +168,7 @@ public class Store
             // A target is filled once the new Id is known, so "{$id}" in it names the created item.
             string Target(string target, string route, JsonNode? one) => Fill(JsonValue.Create(target), one, Wild(route, path))!.ToString();
             _query = query;
+            _text = _searches.TryGetValue(path, out var searched) ? Text(searched, query, sent) : null;
             _made = (null, Guid.NewGuid().ToString());
             _made = (stores.Select(x => Target(x.Target, x.Route, x.Sent)).Prepend(path).Select(x => Resolve(x, out var list) ? Items(list) : null).FirstOrDefault(x => x != null) is { } first ? NewId(first) : null, _made.Guid);
             JsonNode? created = null;
@@ -144,13 +184,33 @@ public class Store
             if (method == "DELETE" && _removes.TryGetValue(path, out var from) && Resolve(from, out var listed) && Items(listed) is { } items)
                 foreach (var gone in items.Where(x => x is JsonObject item && Matched(item, query)).ToList())
                     items.Remove(gone);
+            if (method == "DELETE" && _deletes.Where(x => Matches(x.Route, path)).ToList() is { Count: > 0 } deletes)
+            {
+                // A delete that names its items ($deletes: by its body's fields, or all of a kind)
+                // removes from the list those whose fields hold each of the template's, and only those.
+                foreach (var (route, list, template) in deletes)
+                    if (Resolve(list, out var held) && Items(held) is { } all && Fill(template, sent, Wild(route, path)) is JsonObject named)
+                        foreach (var gone in all.Where(x => x is JsonObject item && named.All(y => y.Value is JsonValue && Same(Field(item, y.Key), y.Value.ToString()))).ToList())
+                            all.Remove(gone);
+                return (200, null);
+            }
+
+            foreach (var (route, test, summaries) in _scores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path)))
+                Score(Fill(JsonValue.Create(test), sent, Wild(route, path))!.ToString(), summaries.Select(x => Fill(x, sent, Wild(route, path))!.ToString()));
+            if (method == "GET" && _lookups.Contains(path) && Resolve(path, out var looked) && Items(looked) is { } looks && !looks.Any(x => x is JsonObject item && Matched(item, query)))
+                // A lookup ($lookups) that no item answers is not found.
+                return (404, null);
             // An action that settles an item (a graded ticket) takes it off the list that showed it.
             if (method is "POST" or "PUT")
                 foreach (var (route, item) in _drops.Where(x => Matches(x.Key, path)))
                     if (Resolve(Fill(JsonValue.Create(item), sent, Wild(route, path))!.ToString(), out var dropped) && dropped?.Parent is JsonArray holder)
                         holder.Remove(dropped);
+            if (method == "GET" && _marks.TryGetValue(path, out var marks))
+                Mark(marks, query);
             if (_counts.TryGetValue(path, out var counted))
                 return (200, Counted(counted, query, sent));
+            if (method == "GET" && _threads.FirstOrDefault(x => Matches(x.Route, path)) is { Thread: { } thread } threaded)
+                return (200, Thread(thread, query, Wild(threaded.Route, path)));
             var (at, asks) = (path, (JsonNode?)null);
             if (method == "GET" && _reads.TryGetValue(path, out var shows))
             {
@@ -168,7 +228,7 @@ public class Store
                     // A lookup by one field answers the first item that has it.
                     return Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, by), wanted)) is { } one ? (200, one.DeepClone()) : (404, null);
                 case "GET":
-                    return found ? (200, Joined(path, Page(node, Ordered(path, query, Filter(Items(node), at, query, asks, _searches.TryGetValue(path, out var by2) ? Text(by2, query, asks) : null)), query))) : (404, null);
+                    return found ? (200, Joined(path, Page(node, After(path, query, Ordered(path, query, Filter(Items(node), at, query, asks, _text))), query))) : (404, null);
                 case "POST" when found && Items(node) is { } list && _joined.Contains(list):
                     // Its $stores template made the item it adds.
                     return (200, created);
@@ -249,6 +309,12 @@ public class Store
     // answers), its fields set on an item, or stored as the route's document.
     JsonNode? StoreAt(string target, JsonNode? item)
     {
+        if (target.Split("/**/") is [var route, var id])
+        {
+            StoreBelow(route, id, item);
+            return null;
+        }
+
         if (!Resolve(target, out var node))
             _routes[target] = item?.DeepClone();
         else if (Items(node) is { } list && item is not JsonArray)
@@ -318,6 +384,64 @@ public class Store
         }
     }
 
+    // A test's score ($scores): its kept answers (the last for each question) counted against its
+    // questions' correct options, set on each summary named.
+    void Score(string test, IEnumerable<string> summaries)
+    {
+        if (!Resolve(test, out var node) || node is not JsonObject taken)
+            return;
+        var questions = Items(Field(taken, "Questions"))?.OfType<JsonObject>().ToList() ?? [];
+        var kept = (Items(Field(taken, "Answers")) ?? []).OfType<JsonObject>().GroupBy(x => Field(x, "QuestionReference")?.ToString() ?? "")
+            .ToDictionary(x => x.Key, x => Field(x.Last(), "Answer")?.ToString());
+        var answered = questions.Where(x => kept.GetValueOrDefault(Field(x, "QuestionReference")?.ToString() ?? "") is { } answer and not "0").ToList();
+        var correct = answered.Count(x => Same(Field(x, "Answer"), kept[Field(x, "QuestionReference")!.ToString()]!));
+        foreach (var summary in summaries)
+            if (Resolve(summary, out var counts) && counts is JsonObject score)
+                foreach (var (name, count) in new[] { ("Correct", correct), ("Incorrect", answered.Count - correct), ("Total", questions.Count), ("Unanswered", questions.Count - answered.Count) })
+                    score[Name(score, name)] = count;
+    }
+
+    // A target "route/**/id" reaches the item whose Id is id at any depth below the route (a
+    // guide's step by its complex id); the sent fields are set on it, nothing when none is there.
+    void StoreBelow(string route, string id, JsonNode? item)
+    {
+        if (Resolve(route, out var root) && Below(root).OfType<JsonObject>().FirstOrDefault(x => Same(Field(x, "Id"), id)) is { } known && item is JsonObject fields)
+            foreach (var (key, value) in fields)
+                known[Name(known, key)] = value?.DeepClone();
+    }
+
+    static IEnumerable<JsonNode?> Below(JsonNode? node) => node switch
+    {
+        JsonObject obj => obj.SelectMany(x => Below(x.Value).Prepend(x.Value)),
+        JsonArray list => list.SelectMany(x => Below(x).Prepend(x)),
+        _ => [],
+    };
+
+    // $marks: a GET of the route (a message's thread read) sets the fields named on the items of
+    // each list named that its query's fields match (the message, now read).
+    void Mark(JsonObject marks, NameValueCollection query)
+    {
+        foreach (var (route, fields) in marks)
+            if (Resolve(route, out var listed) && Items(listed) is { } items && fields is JsonObject set)
+                foreach (var item in items.OfType<JsonObject>().Where(x => Matched(x, query)))
+                    foreach (var (key, value) in set)
+                        item[Name(item, key)] = value?.DeepClone();
+    }
+
+    // $after: the route answers only the items whose time field (named for a query parameter) is
+    // later than the time the parameter sends (a thread's part after its last load).
+    List<JsonNode?>? After(string route, NameValueCollection query, List<JsonNode?>? items)
+    {
+        if (items == null || !_after.TryGetValue(route, out var after))
+            return items;
+        foreach (var (name, field) in after)
+            // A time's "+" sent unescaped in a query reads as a space.
+            if (query[name] is { } text && DateTimeOffset.TryParse(text.Replace(' ', '+'), out var since))
+                items = items.Where(x => x is JsonObject item && Field(item, field!.ToString()) is JsonValue value
+                    && DateTimeOffset.TryParse(value.ToJsonString().Trim('"'), out var time) && time > since).ToList();
+        return items;
+    }
+
     // An item that each query parameter naming one of its fields matches, at least one.
     static bool Matched(JsonObject item, NameValueCollection query)
     {
@@ -338,8 +462,9 @@ public class Store
     // A template with the sent fields in: "{Field}" alone takes the field's value (a dotted path one
     // within it, "{}" the whole body, "{1}" the path's first "*" segment, "{$now}" the time, "{$id}"
     // and "{$guid}" the Id and Guid of the item the request creates, "{@route}" the items of a list
-    // that the filters sent keep, "{@route:Field}" their field, "{^route}" the first of them,
-    // "{#route}" their count), within a text its text.
+    // that the filters sent (and the search's text, where $searches names the route asked) keep,
+    // "{@route:Field}" their field, "{^route}" the first of them, "{#route}" their count), within a
+    // text its text.
     JsonNode? Fill(JsonNode? template, JsonNode? sent, string[] wild) => template switch
     {
         JsonObject obj => new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Fill(x.Value, sent, wild)))),
@@ -357,7 +482,7 @@ public class Store
         "$guid" => JsonValue.Create(_made.Guid),
         // "{^route}" the first of those items (one looked up by a field sent).
         ['^', .. var first] => Sent(sent, "@" + first, wild) is JsonArray { Count: > 0 } kept ? kept[0]!.DeepClone() : null,
-        ['@' or '#', .. var list] when list.Split(':') is var named && Resolve(named[0], out var node) && Filter(Items(node), named[0], _query, sent, null) is { } kept =>
+        ['@' or '#', .. var list] when list.Split(':') is var named && Resolve(named[0], out var node) && Filter(Items(node), named[0], _query, sent, _text) is { } kept =>
             path[0] == '#' ? JsonValue.Create(kept.Count) : new JsonArray(kept.Select(x => (named.Length < 2 ? x : At(x, named[1]))?.DeepClone()).ToArray()),
         _ when int.TryParse(path, out var index) && index > 0 && index <= wild.Length => JsonValue.Create(wild[index - 1]),
         _ => path.Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(sent, (node, name) => node is JsonObject obj ? Field(obj, name) : null),
@@ -458,18 +583,61 @@ public class Store
     }
 
     // A count's answer: its template with each route named (with "?field=value" filters of its own)
-    // replaced by the count of that list's items that the filters sent keep.
+    // replaced by the count of that list's items that the filters sent (and the search's text) keep;
+    // a text with "{...}" in it is filled as a $stores template is ("{@route}", "{#route}").
     JsonNode? Counted(JsonNode? template, NameValueCollection query, JsonNode? sent)
     {
         if (template is JsonObject obj)
             return new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Counted(x.Value, query, sent))));
         if (template is not JsonValue value || !value.TryGetValue<string>(out var route))
             return template?.DeepClone();
+        if (route.Contains('{'))
+            return Fill(template, sent, []);
         var parts = route.Split('?', 2);
         var filters = new NameValueCollection(query);
         if (parts.Length > 1)
             filters.Add(HttpUtility.ParseQueryString(parts[1]));
-        return JsonValue.Create(Resolve(parts[0], out var node) ? Filter(Items(node), parts[0], filters, sent, null)?.Count ?? 0 : 0);
+        return JsonValue.Create(Resolve(parts[0], out var node) ? Filter(Items(node), parts[0], filters, sent, _text)?.Count ?? 0 : 0);
+    }
+
+    // A comment thread's range: the items of its kept list ("List") whose fields, by dotted paths,
+    // hold the values "Match" fills from the path's "*" segments and the query (the target a
+    // comment was sent for); a subthread ("root" names its comment) keeps that comment and its
+    // replies (by "ParentId"); the newest first where asked; a later page ("below" names the last item shown) the items after
+    // it, so the page below the last one holds none; at most "take". Answered as the range, its
+    // items under the name "Items" gives, with the thread's Total.
+    JsonNode Thread(JsonObject thread, NameValueCollection query, string[] wild)
+    {
+        var asked = new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x])));
+        var match = Fill(Field(thread, "Match"), asked, wild) as JsonObject ?? new JsonObject();
+        var items = (Resolve(Field(thread, "List")!.ToString(), out var list) ? Items(list) : null)?
+            .Where(x => match.All(m => Matches(At(x, m.Key), m.Value?.ToString() ?? ""))).ToList() ?? [];
+        if (query["root"] is { Length: > 0 } root)
+            items = items.Where(x => Lineage(items, x).Any(y => Same(Field(y, "Id"), root))).ToList();
+        // Asked for the newest first ("Newest" names the query that asks it): the latest comments
+        // first, each with its replies after it, in the order they were kept.
+        if (Field(thread, "Newest") is JsonObject newest && newest.All(x => string.Equals(query[x.Key], x.Value?.ToString(), StringComparison.OrdinalIgnoreCase)))
+            items = items.Select((x, i) => (Item: x, At: i)).OrderByDescending(x => items.IndexOf(Lineage(items, x.Item).Last())).ThenBy(x => x.At).Select(x => x.Item).ToList();
+        var total = items.Count;
+        if (query["below"] is { Length: > 0 } below)
+            items = items.SkipWhile(x => !(x is JsonObject one && Same(Field(one, "Id"), below))).Skip(1).ToList();
+        if (int.TryParse(query["take"], out var take) && take > 0)
+            items = items.Take(take).ToList();
+        return new JsonObject
+        {
+            ["Total"] = total,
+            [Field(thread, "Items")?.ToString() ?? "Items"] = new JsonArray(items.Select(x => x?.DeepClone()).ToArray()),
+        };
+    }
+
+    // A thread's item and the items it replies to, up to the thread's top.
+    static IEnumerable<JsonObject> Lineage(List<JsonNode?> items, JsonNode? item)
+    {
+        for (var seen = 0; item is JsonObject one && seen <= items.Count; seen++)
+        {
+            yield return one;
+            item = Field(one, "ParentId") is JsonValue parent ? items.FirstOrDefault(x => x is JsonObject y && Same(Field(y, "Id"), parent.ToString())) : null;
+        }
     }
 
     // A search's text: the query parameter $searches names, or the sent field of that name.

@@ -18,8 +18,8 @@ namespace Nornetix.UI.Droid.Services
     /// <summary>
     /// INavigationService on Android. A view model opens the activity that names it in
     /// NavigatableActivity, or the fragment that names it in NavigatableFragment, hosted in
-    /// UniversalFragmentHostActivity; parameters travel serialized in the intent. Set and Put start
-    /// a new task in place of the current screens.
+    /// UniversalFragmentHostActivity; parameters travel serialized in the intent. Set starts a new
+    /// task in place of the current screens; Put replaces the current screen.
     /// </summary>
     public class AndroidNavigationService : Java.Lang.Object, INavigationService, Application.IActivityLifecycleCallbacks
     {
@@ -97,7 +97,7 @@ namespace Nornetix.UI.Droid.Services
                 intent.PutExtra("navigation.Type", (int)options.Type);
             }
 
-            if (options?.Type is NavigationType.Set or NavigationType.Put)
+            if (options?.Type is NavigationType.Set)
             {
                 intent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
             }
@@ -107,7 +107,9 @@ namespace Nornetix.UI.Droid.Services
                 intent.AddFlags(ActivityFlags.NoAnimation);
             }
 
+            var replaced = options?.Type == NavigationType.Put ? current : null;
             Context.StartActivity(intent);
+            replaced?.Finish();
         }
 
         public void Navigate<T>(NavOptions options) where T : ViewModel => Navigate(NavItem.Create<T>(), options);

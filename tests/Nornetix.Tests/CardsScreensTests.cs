@@ -279,20 +279,21 @@ public class CardsScreensTests : ScreenJobsHost
     }
 
     [Fact]
-    public void LearningGoals_ShowTheFocusDates_AndAChangedStartDateIsSent()
+    public void LearningGoals_ShowTheFocusDates_AndAChangedStartDateIsSentAndShownWhenThePageComesBack()
     {
         _routes["GET /5/api/learninggoals/contentsettings"] = "{\"Steps\":[1],\"CurrentFocus\":{\"Type\":1,\"Id\":4,\"Title\":\"Knee plan\"," +
             "\"StartDate\":\"2026-12-08T00:00:00\",\"EndDate\":\"2026-12-21T00:00:00\"},\"StudyPlans\":{}}";
 
         var shown = RunInChild(nameof(LearningGoalsStartDate));
 
-        Assert.Equal("12/08/2026 - 12/21/2026 / 12/15/2026", shown);
+        Assert.Equal("12/08/2026 - 12/21/2026 / 12/15/2026 / 12/15/2026 - 12/28/2026", shown);
         Assert.Contains(_requests, x => x.StartsWith("POST /5/api/learninggoals/changestartdate") && x.EndsWith("newStartDate=12%2F15%2F2026+00%3A00%3A00"));
     }
 
     /// <summary>
     /// Learning Goals as the account menu opens it, its plan's dates, then the start date changed
-    /// through its picker and saved: the date shown before saving.
+    /// through its picker and saved: the date shown before saving, and the page's dates once the
+    /// change screen has ended.
     /// </summary>
     internal static async Task<string> LearningGoalsStartDate()
     {
@@ -314,8 +315,16 @@ public class CardsScreensTests : ScreenJobsHost
         change.View.FindViewById<Button>(Resource.Id.save).PerformClick();
         // Saving ends the screen once the change is sent.
         await WaitFor(() => change.Activity?.IsFinishing != false);
+        // The change screen ends, as the device ends a finished activity, and the page comes back.
+        var instrumentation = Instrumentation.Current;
+        instrumentation.CallActivityOnPause(change.Activity);
+        instrumentation.CallActivityOnStop(change.Activity);
+        instrumentation.CallActivityOnDestroy(change.Activity);
+        instrumentation.CallActivityOnRestart(focus.Activity);
+        instrumentation.CallActivityOnStart(focus.Activity);
+        instrumentation.CallActivityOnResume(focus.Activity);
 
-        return $"{before} / {chosen}";
+        return $"{before} / {chosen} / {Dates()}";
     }
 
     [Fact]

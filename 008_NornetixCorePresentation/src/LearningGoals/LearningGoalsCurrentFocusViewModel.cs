@@ -98,10 +98,11 @@ public class LearningGoalsCurrentFocusViewModel : ReactiveViewModel, IStepItemVi
         return Task.CompletedTask;
     }
 
-    protected override void OnStart()
+    protected override void OnStartup()
     {
-        // Registered in OnStart and removed in OnStop, so date changes are only applied while this
-        // step is active.
+        base.OnStartup();
+        // Registered once and kept while the page is stopped beneath the change screen (its own
+        // screen), which answers with this message while the page is stopped.
         messenger.Register<StudyPlanStartDateHasBeenChangedMessage>(this, message =>
         {
             // The plan length is taken before StartDate moves so it can be kept; a 30-day plan
@@ -125,8 +126,9 @@ public class LearningGoalsCurrentFocusViewModel : ReactiveViewModel, IStepItemVi
         set => SetAndRaiseIfChanged(ref studyPlanStartDateHasBeenChanged, value);
     }
 
-    protected override void OnStop()
+    protected override void OnDestroy()
     {
+        base.OnDestroy();
         messenger.Unregister(this);
     }
 }

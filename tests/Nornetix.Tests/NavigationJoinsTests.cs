@@ -2,7 +2,9 @@ using Android.App;
 using AndroidX.Fragment.App;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.Account;
+using Nornetix.Core.BusinessLogic.QBank;
 using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.QBank.TestExecution;
 using Nornetix.CrossCutting;
 using Nornetix.UI.Droid;
 using Xunit;
@@ -65,6 +67,30 @@ public class NavigationJoinsTests
         var activity = (FragmentActivity)Instrumentation.Current.Activities.Last();
         var fragments = activity.SupportFragmentManager;
         return $"{fragments.FindFragmentById(Resource.Id.containerLayout)?.GetType().Name}, left {fragments.FindFragmentById(Resource.Id.left_drawer)?.GetType().Name}, right {fragments.FindFragmentById(Resource.Id.right_drawer)?.GetType().Name}";
+    }
+
+    [Fact]
+    public void Put_ReplacesTheCurrentScreen_WhereASetStartsANewTask()
+    {
+        AnswerSignIn();
+
+        Assert.Equal("SpecialtyFragment, TestRunFragment", ChildProcess.Run(typeof(NavigationJoinsTests), nameof(PutOverAPush), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl }));
+    }
+
+    /// <summary>
+    /// A section set, a screen pushed over it, then a test run put in place of that screen: the
+    /// screens left, as the back key would find them.
+    /// </summary>
+    private static async Task<string> PutOverAPush()
+    {
+        await SignIn();
+        var navigation = ObjectFactory.Instance.Get<INavigationService>();
+        navigation.TopicsSpecialitiesList();
+        navigation.ShowTaggedContent();
+        navigation.Put<TestRunViewModel>(TestKey.ForTestRun("T1"));
+        return string.Join(", ", Instrumentation.Current.Activities.Where(x => !x.IsFinishing)
+            .Select(x => ((FragmentActivity)x).SupportFragmentManager.FindFragmentById(Resource.Id.containerLayout)?.GetType().Name ?? x.GetType().Name));
     }
 
     private static async Task<string> ShowTestReview()

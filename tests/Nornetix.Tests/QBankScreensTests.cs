@@ -110,6 +110,8 @@ public class QBankScreensTests : ScreenJobsHost
         await WaitFor(() => Descendants(master.View).OfType<TextView>().Any(x => x.Text == "Hip basics"));
         Row(master.View, "Hip basics").PerformClick();
         var test = await Next(master);
+        // The master's screen is stopped once the test's shows, before it is brought back.
+        await WaitFor(() => !master.Lifecycle.CurrentState.IsAtLeast(AndroidX.Lifecycle.Lifecycle.State.Started));
 
         test.Activity.Finish();
         EndAndReturn(test.Activity, master.Activity);
@@ -536,7 +538,8 @@ public class QBankScreensTests : ScreenJobsHost
         var manage = await Next(menu);
         var state = manage.View.FindViewById<TextView>(Resource.Id.offline_topics_state);
         var download = manage.View.FindViewById<Button>(Resource.Id.offline_topics_download);
-        await WaitFor(() => state.Text == "No topics downloaded yet");
+        // The state and Download's enabling are set one after the other, as the user's membership loads.
+        await WaitFor(() => state.Text == "No topics downloaded yet" && download.Enabled);
         var before = $"{state.Text}, {download.Text} {(download.Enabled ? "enabled" : "disabled")}";
         download.PerformClick();
 
@@ -556,11 +559,12 @@ public class QBankScreensTests : ScreenJobsHost
         ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<T>().LastOrDefault();
 
     /// <summary>
-    /// The screen that opens over the given one, once it is there.
+    /// The screen that opens over the given one, once it is there: resumed, its view made and
+    /// bound (the app opens it on another thread, where the fragment is listed from its attach).
     /// </summary>
     private static async Task<Fragment> Next(Fragment previous)
     {
-        await WaitFor(() => Top<Fragment>() is { Activity: not null } top && top != previous);
+        await WaitFor(() => Top<Fragment>() is { IsResumed: true } top && top != previous);
         return Top<Fragment>();
     }
 

@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Diagnostics.Metrics;
 using System.Reflection;
 using Android.App;
 using Android.Runtime;
@@ -46,10 +47,24 @@ public static class ChildProcess
 
     public static async Task<int> Main(string[] args)
     {
+        // The app's requests in flight: the process ends once they are answered, as a phone's
+        // process lives on after a screen shows (a click tracked without awaiting reaches the server).
+        long sending = 0;
+        using var requests = new MeterListener
+        {
+            InstrumentPublished = (instrument, listener) =>
+            {
+                if (instrument.Meter.Name == "System.Net.Http" && instrument.Name == "http.client.active_requests")
+                    listener.EnableMeasurementEvents(instrument);
+            },
+        };
+        requests.SetMeasurementEventCallback<long>((_, change, _, _) => Interlocked.Add(ref sending, change));
+        requests.Start();
         var app = new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
         Instrumentation.Current.CallApplicationOnCreate(app);
         var scenario = Type.GetType(args[0])!.GetMethod(args[1], BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)!;
         Console.WriteLine(await (Task<string>)scenario.Invoke(null, null)!);
+        await PresentationFoundationTests.WaitFor(() => Interlocked.Read(ref sending) == 0);
         return 0;
     }
 }

@@ -325,7 +325,8 @@ public class EventScreensTests : ScreenJobsHost
         await SignInToSite();
         ObjectFactory.Instance.Get<INavigationService>().ShowEditCaseForm("12", null);
         var editor = await Shown<CaseLogEditorFragment>();
-        await WaitFor(() => editor.ViewModel.IsLoaded && Descendants(editor.View).OfType<RadioButton>().Any());
+        // The hospitals are added one by one once loaded: the last one there.
+        await WaitFor(() => editor.ViewModel.IsLoaded && Descendants(editor.View).OfType<RadioButton>().Any(x => x.Text == "City Clinic"));
         var title = editor.ViewModel.Title;
         var hospitals = Descendants(editor.View).OfType<RadioButton>().Select(x => x.Text).ToList();
 
@@ -366,7 +367,9 @@ public class EventScreensTests : ScreenJobsHost
     private static async Task<T> Shown<T>() where T : Fragment
     {
         T Find() => (Instrumentation.Current.Activities.LastOrDefault() as FragmentActivity)?.SupportFragmentManager.Fragments.OfType<T>().FirstOrDefault();
-        await WaitFor(() => Find()?.View != null);
+        // Resumed: its view and its child screens' views made and bound (the app opens it on
+        // another thread, where the fragment is listed with its view before they are).
+        await WaitFor(() => Find()?.IsResumed == true);
         return Find() ?? throw new InvalidOperationException($"{typeof(T).Name} is not shown.");
     }
 

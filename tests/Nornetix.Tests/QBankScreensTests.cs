@@ -66,7 +66,8 @@ public class QBankScreensTests : ScreenJobsHost
         Row(home.View, "Create Personal Test").PerformClick();
 
         var filter = await Next(home);
-        await WaitFor(() => Descendants(filter.View).OfType<CheckBox>().Any());
+        // The options are added one by one once loaded: the last one there.
+        await WaitFor(() => Descendants(filter.View).OfType<CheckBox>().Any(x => x.Text == "Sports Medicine"));
         var options = string.Join(" ", Descendants(filter.View).OfType<CheckBox>().Select(x => x.Text));
         Descendants(filter.View).OfType<CheckBox>().Single(x => x.Text == "Orthopaedics").PerformClick();
         var next = Descendants(filter.View).OfType<Button>().Single(x => x.Text == "Next");

@@ -330,6 +330,7 @@ public class QBankScreensTests : ScreenJobsHost
         var total = filter.View.FindViewById<TextView>(Resource.Id.question_filter_total);
         await WaitFor(() => total.Text == "12 Questions");
         var before = total.Text;
+        await WaitFor(() => Descendants(filter.View).OfType<CheckBox>().Any(x => x.Text == "Sports Medicine"));
 
         Descendants(filter.View).OfType<CheckBox>().Single(x => x.Text == "Sports Medicine").PerformClick();
         await WaitFor(() => total.Text != before && total.Text.EndsWith("Questions"));

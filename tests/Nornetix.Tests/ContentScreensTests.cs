@@ -266,13 +266,25 @@ public class ContentScreensTests
             $"{{\"Id\":\"{c.Id}\",\"ParentId\":{(c.Parent == null ? "null" : $"\"{c.Parent}\"")},\"DescendantCount\":{c.Replies}," +
             "\"Rating\":{\"Value\":{\"Score\":4,\"VotesCount\":1}}}")) + "]}";
 
-    private static string[] Describe(CommentThread thread) => thread.Items.ToArray().Select(i => i switch
+    // The items change on the thread a page comes in on (the UI scheduler runs at once there): a
+    // copy taken while they change is taken again.
+    private static string[] Describe(CommentThread thread)
     {
-        CommentItem c => $"{c.Id} {c.Level}",
-        SubthreadItem s => $"subthread {s.Level}",
-        LoaderItem l => $"loader {l.Level}",
-        _ => i.GetType().Name,
-    }).ToArray();
+        try
+        {
+            return thread.Items.ToArray().Select(i => i switch
+            {
+                CommentItem c => $"{c.Id} {c.Level}",
+                SubthreadItem s => $"subthread {s.Level}",
+                LoaderItem l => $"loader {l.Level}",
+                _ => i.GetType().Name,
+            }).ToArray();
+        }
+        catch (Exception e) when (e is ArgumentException or NullReferenceException)
+        {
+            return Describe(thread);
+        }
+    }
 
 
     /// <summary>

@@ -266,9 +266,10 @@ public class CardsScreensTests : ScreenJobsHost
         await SignInToSite();
         ObjectFactory.Instance.Get<INavigationService>().ShowStudyPlanDay(new ObjectLink("4", "Knee plan"), 0, 0, false, null);
         StudyPlanDayViewFragment day = null;
-        // Loaded and its load ended: the day's adapters are set (twice, as its tab and then its
-        // loading are told) before the list is looked at, which lays out its rows.
-        await WaitFor(() => (day = Shown<StudyPlanDayViewFragment>())?.View != null && day.ViewModel.IsLoaded && day.ViewModel.Load.State == Nornetix.Core.Presentation.Common.AsyncOperationState.Waiting);
+        // Its view model is read once the page is resumed (made on the app's thread, where a read
+        // before could make a second one, which loads unseen), then loaded and its load ended: the
+        // day's adapters are set before the list is looked at, which lays out its rows.
+        await WaitFor(() => (day = Shown<StudyPlanDayViewFragment>()) is { IsResumed: true } && day.ViewModel.IsLoaded && day.ViewModel.Load.State == Nornetix.Core.Presentation.Common.AsyncOperationState.Waiting);
         var list = Descendants(day.View).OfType<AndroidX.RecyclerView.Widget.RecyclerView>().Single();
         await WaitFor(() => list.ChildCount == 4);
         var rows = Enumerable.Range(0, list.ChildCount).Select(i => string.Join(" | ", Texts(list.GetChildAt(i)).Where(x => !string.IsNullOrEmpty(x)))).ToList();

@@ -260,8 +260,10 @@ public class CardsScreensTests : ScreenJobsHost
     /// <summary>
     /// The plan's first day as the plan's list opens it, its conference rows, then its chairs row
     /// tapped.
+    /// On the device's main thread: off it, the days pager could make the day's page on the
+    /// plan's loading thread while the screen opened on the test's.
     /// </summary>
-    internal static async Task<string> ConferenceDay()
+    internal static Task<string> ConferenceDay() => MediaScreensTests.OnMainThread(async () =>
     {
         await SignInToSite();
         ObjectFactory.Instance.Get<INavigationService>().ShowStudyPlanDay(new ObjectLink("4", "Knee plan"), 0, 0, false, null);
@@ -279,7 +281,7 @@ public class CardsScreensTests : ScreenJobsHost
 
         var authors = Shown<AuthorsListFragment>();
         return $"{string.Join(" | ", rows)} / {authors?.GetType().Name}: {string.Join(", ", Texts(authors.View).Where(x => !string.IsNullOrEmpty(x)))}";
-    }
+    });
 
     [Fact]
     public void LearningGoals_ShowTheFocusDates_AndAChangedStartDateIsSentAndShownWhenThePageComesBack()

@@ -148,9 +148,10 @@ public class EventScreensTests : ScreenJobsHost
 
     /// <summary>
     /// The event's Polls row, the polls it lists, then the poll opened, its second option chosen
-    /// and voted: the results its page shows.
+    /// and voted: the results its page shows. On the device's main thread: off it, the polls
+    /// listing's start and the event's load ending on another thread could cancel its load.
     /// </summary>
-    internal static async Task<string> EventPollVoted()
+    internal static Task<string> EventPollVoted() => MediaScreensTests.OnMainThread(async () =>
     {
         await SignInToSite();
         ObjectFactory.Instance.Get<INavigationService>().ShowEvent(new ObjectLink("e1", "Spine Summit"));
@@ -176,7 +177,7 @@ public class EventScreensTests : ScreenJobsHost
         await WaitFor(() => (voted = Pages().OfType<Nornetix.UI.Droid.Fragments.Case.Polls.CasePollVotedFragment>().FirstOrDefault()) != null && RowTexts(voted.View).Contains("25%"));
 
         return $"{string.Join(",", menu)} / {string.Join(",", listed)} / {string.Join(",", RowTexts(voted.View))}";
-    }
+    });
 
     [Fact]
     public async Task EventOverview_Register_OpensTheRegistrationPage_AndTracksTheLead()

@@ -215,7 +215,7 @@ public class MediaScreensTests : ScreenJobsHost
     /// A scenario on the device's main thread, as examples/Start runs the app: this thread runs the
     /// main looper's queue, where the app's posted work and awaits go, until the scenario ends.
     /// </summary>
-    private static Task<string> OnMainThread(Func<Task<string>> scenario)
+    internal static Task<string> OnMainThread(Func<Task<string>> scenario)
     {
         Android.OS.Looper.PrepareMainLooper();
         var shown = new TaskCompletionSource<string>();

@@ -154,7 +154,9 @@ public class QBankScreensTests : ScreenJobsHost
         await WaitFor(() => response.Visibility == ViewStates.Visible);
         response.PerformClick();
         var discussion = question.View.FindViewById<TextView>(Resource.Id.question_discussion);
-        await WaitFor(() => discussion.Visibility == ViewStates.Visible && Options()[1].Text.EndsWith("\u2713"));
+        // The explanation shows at once; the answer is sent after it, its reply kept as the question's count.
+        await WaitFor(() => discussion.Visibility == ViewStates.Visible && Options()[1].Text.EndsWith("\u2713")
+            && ((Nornetix.UI.Droid.Features.QBank.StandaloneQuestionFragment)question).ViewModel.QuestionCount != null);
 
         return $"{text} / {before} / {Options()[1].Text} / {discussion.Text} {discussion.Visibility}";
     }

@@ -268,7 +268,9 @@ public class Store
 
     // $joins: a field of the items an answer lists (or of an object in it) is read from the last
     // item (the latest saved) of another list whose fields match theirs, as a take's records'
-    // mastery from the marks saved for their cards: "Records.Mastery": "5/api/selfprogress/Card?id={CardId}#progress".
+    // mastery from the marks saved for their cards: "Records.Mastery": "5/api/selfprogress/Card?id={CardId}#progress";
+    // a route with no filters names its last item, or the one object there (a poll's "5/api/poll/{Id}#Voted"); with no
+    // "#field", the count of the list's items its filters keep (dotted too): "CommentsCount": "5/api/comments?Target.Id={Id}".
     JsonNode? Joined(string path, JsonNode? answer)
     {
         foreach (var (_, at, from) in _joins.Where(x => Matches(x.Route, path)))
@@ -281,7 +283,11 @@ public class Store
                 var source = Fill(JsonValue.Create(from), item, [])!.ToString().Split('#');
                 var route = source[0].Split('?');
                 var filters = HttpUtility.ParseQueryString(route.Length > 1 ? route[1] : "");
-                if (Resolve(route[0], out var node) && Items(node)?.OfType<JsonObject>().LastOrDefault(x => Matched(x, filters)) is { } match && Field(match, source[1]) is { } value)
+                if (!Resolve(route[0], out var node))
+                    continue;
+                var value = source.Length < 2 ? JsonValue.Create(Filter(Items(node), route[0], filters, null, null)?.Count ?? 0)
+                    : (Items(node) is { } listed ? listed.OfType<JsonObject>().LastOrDefault(x => route.Length < 2 || Matched(x, filters)) : node as JsonObject) is { } match ? Field(match, source[1]) : null;
+                if (value != null)
                     item[Name(item, at[(at.LastIndexOf('.') + 1)..])] = value.DeepClone();
             }
         }

@@ -64,7 +64,8 @@ public static class ChildProcess
         Instrumentation.Current.CallApplicationOnCreate(app);
         var scenario = Type.GetType(args[0])!.GetMethod(args[1], BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)!;
         Console.WriteLine(await (Task<string>)scenario.Invoke(null, null)!);
-        await PresentationFoundationTests.WaitFor(() => Interlocked.Read(ref sending) == 0);
+        // Off the main looper, which has ended where the scenario ran on it.
+        Task.Run(() => PresentationFoundationTests.WaitFor(() => Interlocked.Read(ref sending) == 0)).Wait();
         return 0;
     }
 }

@@ -59,13 +59,7 @@ public class QBankScreensTests : ScreenJobsHost
     /// </summary>
     internal static async Task<string> PersonalTest()
     {
-        await SignInToSite();
-        ObjectFactory.Instance.Get<INavigationService>().ShowQBankHome();
-        var home = Top<Fragment>();
-        await WaitFor(() => Descendants(home.View).OfType<TextView>().Any(x => x.Text == "Create Personal Test"));
-        Row(home.View, "Create Personal Test").PerformClick();
-
-        var filter = await Next(home);
+        var filter = await PersonalTestFilter();
         // The options are added one by one once loaded: the last one there.
         await WaitFor(() => Descendants(filter.View).OfType<CheckBox>().Any(x => x.Text == "Sports Medicine"));
         var options = string.Join(" ", Descendants(filter.View).OfType<CheckBox>().Select(x => x.Text));
@@ -83,6 +77,19 @@ public class QBankScreensTests : ScreenJobsHost
         await WaitFor(() => Instrumentation.Current.Activities.Last() is FragmentActivity run && run.SupportFragmentManager.Fragments.LastOrDefault() is { } shown && shown != properties);
 
         return $"{options} / {counted} / {Shown()}";
+    }
+
+    /// <summary>
+    /// Signed in, the QBank home's Create Personal Test touched: the filter screen it opens.
+    /// </summary>
+    private static async Task<Fragment> PersonalTestFilter()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowQBankHome();
+        var home = Top<Fragment>();
+        await WaitFor(() => Descendants(home.View).OfType<TextView>().Any(x => x.Text == "Create Personal Test"));
+        Row(home.View, "Create Personal Test").PerformClick();
+        return await Next(home);
     }
 
     [Fact]
@@ -323,12 +330,7 @@ public class QBankScreensTests : ScreenJobsHost
     /// </summary>
     internal static async Task<string> QuestionFilterCount()
     {
-        await SignInToSite();
-        ObjectFactory.Instance.Get<INavigationService>().ShowQBankHome();
-        var home = Top<Fragment>();
-        await WaitFor(() => Descendants(home.View).OfType<TextView>().Any(x => x.Text == "Create Personal Test"));
-        Row(home.View, "Create Personal Test").PerformClick();
-        var filter = await Next(home);
+        var filter = await PersonalTestFilter();
         var total = filter.View.FindViewById<TextView>(Resource.Id.question_filter_total);
         await WaitFor(() => total.Text == "12 Questions");
         var before = total.Text;
@@ -359,12 +361,7 @@ public class QBankScreensTests : ScreenJobsHost
     /// </summary>
     internal static async Task<string> PracticeScored()
     {
-        await SignInToSite();
-        ObjectFactory.Instance.Get<INavigationService>().ShowQBankHome();
-        var home = Top<Fragment>();
-        await WaitFor(() => Descendants(home.View).OfType<TextView>().Any(x => x.Text == "Create Personal Test"));
-        Row(home.View, "Create Personal Test").PerformClick();
-        var filter = await Next(home);
+        var filter = await PersonalTestFilter();
         var next = Descendants(filter.View).OfType<Button>().Single(x => x.Text == "Next");
         await WaitFor(() => next.Enabled);
         next.PerformClick();

@@ -54,7 +54,7 @@ namespace Nornetix.UI.Droid
                 container.RegisterSingleton<IHttpMessageHandlerFactory, HttpMessageHandlerFactory>();
                 container.RegisterSingleton<IDevice, PushDevice>();
                 container.RegisterSingleton<BaseOfflineContentDirectories, Features.OfflineContent.OfflineContentDirectories>();
-                container.RegisterSingleton<IFileUploadService, DisabledFileUploadService>();
+                container.RegisterSingleton<IFileUploadService, FileUploadService>();
                 container.RegisterInstance<IEngine>(new CompositeEngine(new FirebaseEngine()));
                 container.RegisterSingleton<IOfflineContentDownloadManager, OfflineContentDownloadManager>();
                 container.RegisterSingleton<IRemoteDocuments, RemoteDocuments>();

@@ -1,9 +1,13 @@
 using System.Collections.Generic;
+using System.Reactive.Disposables;
+using Android.Content;
 using Android.Views;
+using Android.Widget;
 using AndroidX.AppCompat.App;
 using AndroidX.AppCompat.Widget;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 using Nornetix.Core.Presentation.Common.Styles;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.CrossCutting.Extensions;
@@ -58,6 +62,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
                                                 new ImagePickerView(activity, host.PickingResults, host.GrantingPermissionsResults, Subscriptions)
                                                     .BindWith(ViewModel.ImagePicker, Subscriptions),
                                                 new ImageMetadataView(Context, ViewModel.ImageMetadata, Subscriptions, ChildFragmentManager),
+                                                new UploadedItemsView(Context, ViewModel.UploadedItems, Subscriptions),
                                             }
                                         }
                                     },
@@ -76,6 +81,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
                                                 new VideoPickerView(activity, host.PickingResults, host.GrantingPermissionsResults, Subscriptions)
                                                     .BindWith(ViewModel.VideoPicker, Subscriptions),
                                                 new VideoMetadataView(Context, ViewModel.VideoMetadata, Subscriptions, ChildFragmentManager),
+                                                new UploadedItemsView(Context, ViewModel.UploadedItems, Subscriptions),
                                             }
                                         }
                                     },
@@ -113,6 +119,48 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
                         .ApplyStyle(ButtonStyle.Primary),
                 }
             };
+
+        /// <summary>
+        /// The images and videos uploaded so far, in a group per procedure stage, each with its
+        /// preview, title, description and Edit (the image's or video's editor).
+        /// </summary>
+        public class UploadedItemsView : VerticalStackView
+        {
+            public UploadedItemsView(Context context, UploadedItemsViewModel viewModel, CompositeDisposable subscriptions) : base(context)
+            {
+                Spacing = 8.Dp();
+                this.BindWith(viewModel.Items, (group, groupScope) => new VerticalStackView(context)
+                    {
+                        Spacing = 8.Dp(),
+                        Items = new View[]
+                        {
+                            new AppCompatTextView(context).ApplyStyle(FormItemStyle.OptionalFieldTitle).BindWith(group.Title),
+                        }
+                    }
+                    .BindWith(group.Items, (item, s) => new VerticalStackView(context)
+                    {
+                        Spacing = 4.Dp(),
+                        Items = new View[]
+                        {
+                            new AppCompatImageView(context)
+                                .Make(x => x.ApplyStyle(UploadedAttachmentStyle.Default.Image))
+                                .Make(x => x.SetScaleType(ImageView.ScaleType.FitCenter))
+                                .BindWith(item.ContentUri, s)
+                                .WithFrame(x => x.WidthOfParent().Height(96.Dp())),
+                            new AppCompatTextView(context)
+                                .ApplyStyle(UploadedAttachmentStyle.Default.Title)
+                                .Make(x => item.Title.OnMainThread().Subscribe(title => x.Text = title).InScopeOf(s)),
+                            new AppCompatTextView(context)
+                                .ApplyStyle(FormItemStyle.FieldSubtitle)
+                                .Make(x => item.Description.OnMainThread().Subscribe(description => x.Text = description).InScopeOf(s)),
+                            new AppCompatButton(context)
+                                .ApplyStyle(ButtonStyle.Secondary)
+                                .BindWith(item.Edit, s)
+                                .BindWith(Localizer.Localize("Edit")),
+                        }
+                    }, groupScope), subscriptions);
+            }
+        }
 
         /// <summary>
         /// The view model is taken from the parent wizard, so this fragment only works when hosted

@@ -1,16 +1,22 @@
 using System.Collections.Generic;
 using Android.Graphics.Drawables;
 using Android.Views;
+using Android.Widget;
+using AndroidX.AppCompat.App;
 using AndroidX.AppCompat.Widget;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Cases.PostNewCase;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Styles;
 using Nornetix.Core.Presentation.Common.Styles;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.ObservablePickerControls;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase.LayoutParameters;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Layouts.CompositeLayoutControls;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase.Styles;
+using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Helpers;
 
 namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
@@ -44,6 +50,20 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
 								Items = new List<View>
 								{
 									8.Dp().OfSpace(Context),
+									// The uploaded video's preview, as the image's editor shows its
+									// picture; a video picked below replaces the uploaded one on Save.
+									new AppCompatImageView(Context)
+										.Make(x => x.ApplyStyle(UploadedAttachmentStyle.Default.Image))
+										.Make(preview =>
+										{
+											preview.SetScaleType(ImageView.ScaleType.FitCenter);
+											preview.BindWith(ViewModel.ContentUri, Subscriptions);
+										})
+										.WithFrame(x => x.WidthOfParent().Height(192.Dp())),
+									new VideoPickerView((AppCompatActivity)Activity, ((IReactiveActivity)Activity).PickingResults,
+											((IReactiveActivity)Activity).GrantingPermissionsResults, Subscriptions)
+										.Make(_ => ViewModel.EditedFile.FolderPath = IPostingCase.CaseVideoFolderPath)
+										.BindWith(ViewModel.EditedFile, Subscriptions),
 									new VideoMetadataView(Context, ViewModel.Metadata, Subscriptions,
 										Activity.SupportFragmentManager),
 									16.Dp().OfSpace(Context)

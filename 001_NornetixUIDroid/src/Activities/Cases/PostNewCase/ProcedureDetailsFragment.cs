@@ -56,6 +56,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
                     Items = new List<View>
                     {
                         new AppCompatButton(Context).ApplyStyle(style.Save).BindWith(ViewModel.SaveButton, Subscriptions),
+                        new AppCompatButton(Context).ApplyStyle(ButtonStyle.Secondary).BindWith(ViewModel.AddOneMore, Subscriptions).BindWith(Localizer.Localize("Add one more procedure")),
                         new AppCompatButton(Context).ApplyStyle(style.Delete).BindWith(ViewModel.DeleteButton, Subscriptions),
                         8.Dp().OfSpace(Context),
                     },

@@ -163,7 +163,8 @@ public class Store
             if (!Resolve(path, out _) && _lists.Any(x => Matches(x, path)))
                 _routes[path] = new JsonArray();
             // A sent list is stored through a template item by item.
-            var stores = _stores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path))
+            // A $stores route may name the one method it is for ("POST 5/api/cases/*/step5").
+            var stores = _stores.Where(x => method is "POST" or "PUT" && (x.Route.Split(' ') is [var only, var route] ? only == method && Matches(route, path) : Matches(x.Route, path)))
                 .SelectMany(x => (x.Template != null && sent is JsonArray many ? many.ToArray() : [sent]).Select(one => (x.Target, x.Route, x.Template, Sent: one))).ToList();
             // A target is filled once the new Id is known, so "{$id}" in it names the created item.
             string Target(string target, string route, JsonNode? one) => Fill(JsonValue.Create(target), one, Wild(route, path))!.ToString();
@@ -260,6 +261,9 @@ public class Store
                     else
                         _routes.Remove(path);
                     return (200, null);
+                case "DELETE" when stores.Count > 0:
+                    // A delete whose $stores ("DELETE route") keep what it undoes (an untagged item).
+                    return (200, null);
                 default:
                     return (404, null);
             }
@@ -286,6 +290,8 @@ public class Store
                 if (!Resolve(route[0], out var node))
                     continue;
                 var value = source.Length < 2 ? JsonValue.Create(Filter(Items(node), route[0], filters, null, null)?.Count ?? 0)
+                    // "#@field": that field of every item its filters keep, as a list (a row's pictures); "#@" the items.
+                    : source[1].StartsWith('@') ? new JsonArray((Items(node)?.OfType<JsonObject>().Where(x => route.Length < 2 || Matched(x, filters)) ?? []).Select(x => (source[1].Length > 1 ? At(x, source[1][1..]) : x)?.DeepClone()).ToArray())
                     : (Items(node) is { } listed ? listed.OfType<JsonObject>().LastOrDefault(x => route.Length < 2 || Matched(x, filters)) : node as JsonObject) is { } match ? Field(match, source[1]) : null;
                 if (value != null)
                     item[Name(item, at[(at.LastIndexOf('.') + 1)..])] = value.DeepClone();

@@ -29,7 +29,7 @@ public class PollOptionViewModel : ReactiveViewModel
 
     public PollOptionViewModel(IApiService api, ITenantProvider tenant, INavigationService navigationService)
     {
-        Tabs = new(x => x.Items.First() ?? x.Items.First())
+        Tabs = new(x => x.Items.FirstOrDefault())
         {
             DataSource = new DataSource<Localizable<Tab>>(null, Array.Empty<Localizable<Tab>>()) { IsLoading = true }
                 .As(out tabsDataSource)
@@ -77,6 +77,8 @@ public class PollOptionViewModel : ReactiveViewModel
         // The tab source starts empty and loading, so the tab control stays idle until the real
         // items exist.
         tabsDataSource.IsLoading = false;
+        // The tabs' default (the first) is taken once they exist; the empty source at the start had none.
+        Tabs.Init(tabsDataSource.Items.FirstOrDefault());
 
         Countries.Init(owner.Id, optionId);
         Experts.Init(owner.Id, optionId);

@@ -162,12 +162,12 @@ namespace Nornetix.UI.Droid.Features.Cases
             diagnosis.Text = ViewModel.Case.Diagnosis;
             description.Adapter = new DescriptionSectionAdapter(Context, ViewModel.Case);
 
-            // Each outcome lists its sections, whose images open the case's media at that item.
+            // Each outcome lists its sections, whose images (a tap gives the image's url) open the case's media at that item.
             var hasOutcomes = ViewModel.Case.Layout?.Outcomes?.Length > 0;
             outcomesTitle.Visibility = outcomes.Visibility = hasOutcomes ? ViewStates.Visible : ViewStates.Gone;
             if (hasOutcomes)
             {
-                var adapter = new OutcomesSectionAdapter(Context, ViewModel) { MediaItemClick = ViewModel.OpenMediaById };
+                var adapter = new OutcomesSectionAdapter(Context, ViewModel) { MediaItemClick = url => ViewModel.OpenMediaById(ViewModel.MediaCollection.Items.FirstOrDefault(x => x.Url == url)?.Id) };
                 outcomesTitle.Text = adapter.SectionName;
                 outcomes.SetAdapter(adapter);
                 for (var i = 0; i < adapter.GroupCount; i++)

@@ -1,6 +1,7 @@
 using Android.OS;
 using Android.Views;
 using Android.Widget;
+using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Comments.Threads;
 using Nornetix.Core.Presentation.Polls;
 using Nornetix.UI.Droid.Adapters.Cases;
@@ -16,6 +17,7 @@ namespace Nornetix.UI.Droid.Features.Polls.Slider;
 public class PollSliderFragment : AndroidX.Fragment.App.Fragment, ICommentsPopupHost
 {
     private LoopViewPager pager;
+    private TextView status;
 
     public PollCollectionViewModel Slides { get; private set; }
 
@@ -36,6 +38,13 @@ public class PollSliderFragment : AndroidX.Fragment.App.Fragment, ICommentsPopup
         pager.Adapter = new CasePollAdapter(ChildFragmentManager, Slides);
         root.AddView(pager, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, 0, 1));
 
+        // Whether a poll still waits for the user's vote, else the votes the slides have taken.
+        status = new TextView(Context) { Gravity = GravityFlags.Center };
+        root.AddView(status, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
+        Slides.WaitingForVote.Changed += Polls_WaitingChanged;
+        Slides.ResponsesTotal.Changed += Polls_TotalChanged;
+        ShowStatus();
+
         var indicators = new LinearLayout(Context) { Orientation = Orientation.Horizontal };
         indicators.SetGravity(GravityFlags.Center);
         root.AddView(indicators, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
@@ -50,6 +59,22 @@ public class PollSliderFragment : AndroidX.Fragment.App.Fragment, ICommentsPopup
         frame.AddView(new FrameLayout(Context) { Id = Resource.Id.poll_vote_popup }, new FrameLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
 
         return frame;
+    }
+
+    public override void OnDestroyView()
+    {
+        Slides.WaitingForVote.Changed -= Polls_WaitingChanged;
+        Slides.ResponsesTotal.Changed -= Polls_TotalChanged;
+        base.OnDestroyView();
+    }
+
+    private void Polls_WaitingChanged(object sender, bool e) => ShowStatus();
+
+    private void Polls_TotalChanged(object sender, int e) => ShowStatus();
+
+    private void ShowStatus()
+    {
+        status.Text = Slides.WaitingForVote.Value ? Localizer.Localize("VotePending") : $"{Slides.ResponsesTotal.Value} {Localizer.Localize("Votes")}";
     }
 
     public CommentsPopupViewModel GetPopupModelFor(CommentsPopupFragment fragment) => Slides.GetCurrent()?.CommentsPopup;

@@ -2,6 +2,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using GalaSoft.MvvmLight.Helpers;
+using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Polls;
 using Nornetix.UI.Droid.Adapters.Cases;
 using Nornetix.UI.Droid.Controls;
@@ -19,6 +20,7 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
         private FrameLayout content;
         private LoopViewPager pager;
         private LinearLayout indicators;
+        private TextView status;
         private bool nested;
 
         public CasePollFragment()
@@ -44,6 +46,10 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
 
             pager = new LoopViewPager(Context) { Id = View.GenerateViewId(), NestedScrollingEnabled = nested };
             root.AddView(pager, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, 0, 1));
+
+            // Whether a poll still waits for the user's vote, else the votes the set has taken.
+            status = new TextView(Context) { Gravity = GravityFlags.Center };
+            root.AddView(status, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
 
             indicators = new LinearLayout(Context) { Orientation = Orientation.Horizontal };
             indicators.SetGravity(GravityFlags.Center);
@@ -72,11 +78,17 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
 
             // Looped positions map onto the real poll by modulo, as the adapter does.
             pager.PageSelected += Pager_PageSelected;
+
+            ViewModel.WaitingForVote.Changed += Polls_WaitingChanged;
+            ViewModel.ResponsesTotal.Changed += Polls_TotalChanged;
+            ShowStatus();
         }
 
         public override void OnDestroyView()
         {
             pager.PageSelected -= Pager_PageSelected;
+            ViewModel.WaitingForVote.Changed -= Polls_WaitingChanged;
+            ViewModel.ResponsesTotal.Changed -= Polls_TotalChanged;
 
             base.OnDestroyView();
         }
@@ -91,6 +103,15 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
             pager.ActiveItem = ViewModel.Current.Value < 0 ? 0 : ViewModel.Current.Value;
             pager.Adapter = new CasePollAdapter(ChildFragmentManager, ViewModel);
             pager.InitLoopIndicators(indicators);
+        }
+
+        private void Polls_WaitingChanged(object sender, bool e) => ShowStatus();
+
+        private void Polls_TotalChanged(object sender, int e) => ShowStatus();
+
+        private void ShowStatus()
+        {
+            status.Text = ViewModel.WaitingForVote.Value ? Localizer.Localize("VotePending") : $"{ViewModel.ResponsesTotal.Value} {Localizer.Localize("Votes")}";
         }
 
         private void Pager_PageSelected(object sender, AndroidX.ViewPager.Widget.ViewPager.PageSelectedEventArgs e)

@@ -9,6 +9,7 @@ using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Polls;
 using Nornetix.UI.Droid.Adapters.Cases;
 using Nornetix.UI.Droid.Controls.ContentPopUps;
+using Nornetix.UI.Droid.Features.Polls.Slider.Details;
 using System;
 
 namespace Nornetix.UI.Droid.Fragments.Case.Polls
@@ -19,11 +20,13 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
     public enum PollVotedPopUps
     {
         None,
-        AnswerEvidence
+        AnswerEvidence,
+        OptionDetails
     }
 
     /// <summary>
-    /// Poll results screen shown after voting; tapping an answer can open its supporting evidence.
+    /// Poll results screen shown after voting; tapping an answer opens its supporting evidence, or,
+    /// where the poll takes no references, the option's details (its evidences and analytics).
     /// </summary>
     public class CasePollVotedFragment : NotPayloadedViewModelFragment<PollViewModel>
     {
@@ -56,7 +59,8 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
             // Pop-ups live in the parent fragment's manager so they can cover more than this
             // fragment's own view.
             popUps = new ContentPopUps<PollVotedPopUps>(ParentFragment.FragmentManager, Resource.Id.poll_vote_popup)
-                .Register(PollVotedPopUps.AnswerEvidence, PrepareMediaAnswerEvidencePopup);
+                .Register(PollVotedPopUps.AnswerEvidence, PrepareMediaAnswerEvidencePopup)
+                .Register(PollVotedPopUps.OptionDetails, PrepareOptionDetailsPopup);
 
             UpdateUI();
 
@@ -69,6 +73,14 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
             // Closing the evidence pop-up returns the pop-up state to None.
             answerFragment.OnClose = () => popUps.Open(PollVotedPopUps.None);
             return answerFragment;
+        }
+
+        private Fragment PrepareOptionDetailsPopup()
+        {
+            var details = new OptionDetailsEvidencesPopupFragment();
+            details.SetOption(ViewModel.ActiveOption);
+            details.OnClose = () => popUps.Open(PollVotedPopUps.None);
+            return details;
         }
 
         private void UpdateUI()
@@ -92,6 +104,12 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
                 popUps.Open(PollVotedPopUps.AnswerEvidence);
                 // Refreshes an evidence fragment that already exists with the newly chosen option.
                 answerFragment.UpdateViewModel(ViewModel.ActiveOption);
+            }
+            else
+            {
+                ViewModel.ActiveOptionId.Value = option.Id;
+                popUps.Open(PollVotedPopUps.None);
+                popUps.Open(PollVotedPopUps.OptionDetails);
             }
         }
 

@@ -68,6 +68,8 @@ namespace Nornetix.UI.Droid.Features.Polls.Slider.Details
                     fragment.SetOption(this.ViewModel.Articles, this.ViewModel);
                     return fragment;
                 }),
+                // The option's analytics, on this popup's option.
+                ITab<Tab>.New(Tab.Analytics, () => new OptionDetailsAnalyticsPopupFragment()),
             }
         }.BehaviorFor(this.ViewModel.Tabs).Apply(Subscriptions);
     }

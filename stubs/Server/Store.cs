@@ -163,8 +163,8 @@ public class Store
             if (!Resolve(path, out _) && _lists.Any(x => Matches(x, path)))
                 _routes[path] = new JsonArray();
             // A sent list is stored through a template item by item.
-            // A $stores route may name the one method it is for ("POST 5/api/cases/*/step5").
-            var stores = _stores.Where(x => method is "POST" or "PUT" && (x.Route.Split(' ') is [var only, var route] ? only == method && Matches(route, path) : Matches(x.Route, path)))
+            // A $stores route may name the one method it is for ("POST 5/api/cases/*/step5", a DELETE too).
+            var stores = _stores.Where(x => x.Route.Split(' ') is [var only, var route] ? only == method && Matches(route, path) : method is "POST" or "PUT" && Matches(x.Route, path))
                 .SelectMany(x => (x.Template != null && sent is JsonArray many ? many.ToArray() : [sent]).Select(one => (x.Target, x.Route, x.Template, Sent: one))).ToList();
             // A target is filled once the new Id is known, so "{$id}" in it names the created item.
             string Target(string target, string route, JsonNode? one) => Fill(JsonValue.Create(target), one, Wild(route, path))!.ToString();

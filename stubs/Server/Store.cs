@@ -162,9 +162,9 @@ public class Store
         {
             if (!Resolve(path, out _) && _lists.Any(x => Matches(x, path)))
                 _routes[path] = new JsonArray();
-            // A sent list is stored through a template item by item.
+            // A sent list of objects is stored through a template item by item; a list of values is kept whole.
             var stores = _stores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path))
-                .SelectMany(x => (x.Template != null && sent is JsonArray many ? many.ToArray() : [sent]).Select(one => (x.Target, x.Route, x.Template, Sent: one))).ToList();
+                .SelectMany(x => (x.Template != null && sent is JsonArray many && many.All(y => y is JsonObject) ? many.ToArray() : [sent]).Select(one => (x.Target, x.Route, x.Template, Sent: one))).ToList();
             // A target is filled once the new Id is known, so "{$id}" in it names the created item.
             string Target(string target, string route, JsonNode? one) => Fill(JsonValue.Create(target), one, Wild(route, path))!.ToString();
             _query = query;
@@ -588,8 +588,8 @@ public class Store
         return (string.IsNullOrEmpty(text) ? items : items.Where(x => Holds(x, text))).ToList();
     }
 
-    // A count's answer: its template with each route named (with "?field=value" filters of its own)
-    // replaced by the count of that list's items that the filters sent (and the search's text) keep;
+    // A count's answer: its template with each route named (with "?field=value" filters of its own,
+    // in place of those sent for the field) replaced by the count of that list's items that the filters sent (and the search's text) keep;
     // a text with "{...}" in it is filled as a $stores template is ("{@route}", "{#route}").
     JsonNode? Counted(JsonNode? template, NameValueCollection query, JsonNode? sent)
     {
@@ -601,8 +601,10 @@ public class Store
             return Fill(template, sent, []);
         var parts = route.Split('?', 2);
         var filters = new NameValueCollection(query);
-        if (parts.Length > 1)
-            filters.Add(HttpUtility.ParseQueryString(parts[1]));
+        // A route's own filter takes the place of the one sent for that field (each type's count among all).
+        if (parts.Length > 1 && HttpUtility.ParseQueryString(parts[1]) is var own)
+            foreach (var field in own.AllKeys.OfType<string>())
+                filters[field] = own[field];
         return JsonValue.Create(Resolve(parts[0], out var node) ? Filter(Items(node), parts[0], filters, sent, _text)?.Count ?? 0 : 0);
     }
 

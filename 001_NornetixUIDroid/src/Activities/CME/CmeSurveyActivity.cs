@@ -21,6 +21,8 @@ namespace Nornetix.UI.Droid.Activities.CME
     {
         private LoopViewPager pager;
         private TextView notReplied;
+        private TextView user;
+        private CheckBox userReviewed;
         private Button save;
         private Button submit;
 
@@ -36,6 +38,10 @@ namespace Nornetix.UI.Droid.Activities.CME
             notReplied = FindViewById<TextView>(Resource.Id.cme_survey_not_replied);
             save = FindViewById<Button>(Resource.Id.cme_survey_save);
             submit = FindViewById<Button>(Resource.Id.cme_survey_submit);
+            user = FindViewById<TextView>(Resource.Id.cme_survey_user);
+            userReviewed = FindViewById<CheckBox>(Resource.Id.cme_survey_user_reviewed);
+            userReviewed.Text = Localizer.Localize("PoclSurveyCheckContacts");
+            userReviewed.Click += (sender, e) => ViewModel.UserInfoReviewed = userReviewed.Checked;
             save.Text = Localizer.Localize("Save");
             submit.Text = Localizer.Localize("Submit");
             save.Click += Save_Click;
@@ -109,6 +115,11 @@ namespace Nornetix.UI.Droid.Activities.CME
 
         private void UpdateState()
         {
+            // The details step: the user's contacts as the survey holds them, to review before submitting.
+            var info = ViewModel.UserInfo;
+            user.Text = info == null ? string.Empty
+                : $"{Localizer.Localize("PoclSurveyUserName")}: {info.FirstName}\n{Localizer.Localize("PoclSurveyUserSurname")}: {info.LastName}\n{Localizer.Localize("PoclSurveyUserDegree")}: {info.Title}";
+            userReviewed.Visibility = info == null ? Android.Views.ViewStates.Gone : Android.Views.ViewStates.Visible;
             notReplied.Text = ViewModel.Loaded
                 ? GetString(Resource.String.cme_survey_not_replied, ViewModel.NotRepliedCount, ViewModel.QuestionsCount)
                 : string.Empty;

@@ -27,6 +27,7 @@ namespace Nornetix.UI.Droid.Activities.CME
         private TextView total;
         private TextView legend;
         private ListView list;
+        private FrameLayout video;
         private PoclTrackerAdapter adapter;
         private IDynamicCollection<PoclActivityItem> items;
 
@@ -44,6 +45,7 @@ namespace Nornetix.UI.Droid.Activities.CME
             total = FindViewById<TextView>(Resource.Id.pocl_tracker_total);
             legend = FindViewById<TextView>(Resource.Id.pocl_tracker_legend);
             list = FindViewById<ListView>(Resource.Id.pocl_tracker_list);
+            video = FindViewById<FrameLayout>(Resource.Id.pocl_tracker_video);
 
             ViewModel.FinishLoad += ViewModel_FinishLoad;
             ViewModel.LoadIfNeeded();
@@ -75,6 +77,15 @@ namespace Nornetix.UI.Droid.Activities.CME
                               $"{Localizer.Localize("PoclLegendComments")} {ViewModel.CommentWithEvidenceCount}, " +
                               $"{Localizer.Localize("PoclLegendCases")} {ViewModel.CaseVoteWithEvidenceLeft}, " +
                               $"{Localizer.Localize("PoclLegendLeft")} {ViewModel.ActivitiesLeft}";
+
+                // The program's intro video, as the SAE tracker shows its own (once).
+                if (ViewModel.IntroVideo != null && video.ChildCount == 0)
+                {
+                    var row = LayoutInflater.Inflate(Resource.Layout.item_video, video, false);
+                    row.Tag = new CmeTrackerVideoViewHolder(ViewModel.IntroVideo.EmbeddedUrl, row);
+                    video.AddView(row);
+                    video.Visibility = ViewStates.Visible;
+                }
 
                 var collection = ViewModel.ActivitiesInfiniteCollection;
                 if (items != collection.Items)

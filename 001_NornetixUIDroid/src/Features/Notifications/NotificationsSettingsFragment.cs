@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
@@ -35,7 +36,12 @@ namespace Nornetix.UI.Droid.Features.Notifications
                 LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent),
             };
             recyclerView.SetLayoutManager(new LinearLayoutManager(container.Context));
-            adapter = new Adapter { OnSwitch = ViewModel.ChangeSubscribeState.Execute };
+            adapter = new Adapter
+            {
+                OnSwitch = ViewModel.ChangeSubscribeState.Execute,
+                OnSubscribe = ViewModel.SubsribeUserToChannel.Execute,
+                OnDailyTime = ViewModel.UpdateStudyplanDailyTime.Execute,
+            };
             recyclerView.SetAdapter(adapter);
             return recyclerView.MakeRelative();
         }
@@ -58,6 +64,10 @@ namespace Nornetix.UI.Droid.Features.Notifications
         private class Adapter : TreeAdapter
         {
             public Action<NotificationChannelInfo> OnSwitch { get; set; }
+
+            public Action<NotificationChannelInfo> OnSubscribe { get; set; }
+
+            public Action<NotificationChannelInfo> OnDailyTime { get; set; }
 
             public override RecyclerView.ViewHolder OnCreateNodeViewHolder(ViewGroup parent, int viewType)
             {
@@ -88,10 +98,36 @@ namespace Nornetix.UI.Droid.Features.Notifications
                     channel.Enabled = toggle(holder).Checked;
                     OnSwitch?.Invoke(channel);
                 };
+                // A channel not subscribed to offers Subscribe; the study plan's daily reminder its time.
+                var subscribe = holder.ItemView.FindViewById<Button>(Resource.Id.subscribe);
+                subscribe.Click += (_, _) =>
+                {
+                    var channel = ChannelAt(holder);
+                    if (channel == null)
+                    {
+                        return;
+                    }
+                    OnSubscribe?.Invoke(channel);
+                    channel.SubscribeIsActive = true;
+                    subscribe.Visibility = ViewStates.Gone;
+                };
+                var time = holder.ItemView.FindViewById<EditText>(Resource.Id.daily_time);
+                time.EditorAction += (_, e) =>
+                {
+                    if (ChannelAt(holder) is { } channel && TimeSpan.TryParse(time.Text, out var sendingTime))
+                    {
+                        channel.NotificationAutoSendingTimes = new[] { sendingTime };
+                        OnDailyTime?.Invoke(channel);
+                    }
+                };
                 return holder;
             }
 
             private static ITreeNodeContent Content(Node node) => node.GetData<ITreeNode>().NodeContent;
+
+            private NotificationChannelInfo ChannelAt(RecyclerView.ViewHolder holder) => holder.BindingAdapterPosition == RecyclerView.NoPosition
+                ? null
+                : Content(Tree.GetNode(holder.BindingAdapterPosition)).GetData<NotificationChannelInfo>();
 
             public override void OnBindNodeViewHolder(RecyclerView.ViewHolder holder, Node node)
             {
@@ -112,6 +148,11 @@ namespace Nornetix.UI.Droid.Features.Notifications
                         };
                         name.Text = channel.DisplayName;
                         toggle.Checked = channel.Enabled;
+                        holder.ItemView.FindViewById(Resource.Id.subscribe).Visibility = channel.SubscribeIsActive ? ViewStates.Gone : ViewStates.Visible;
+                        var time = holder.ItemView.FindViewById<EditText>(Resource.Id.daily_time);
+                        var daily = channel.NotificationChannelId == (short)NotificationChannel.StudyPlanDailyNotifications;
+                        time.Visibility = daily ? ViewStates.Visible : ViewStates.Gone;
+                        time.Text = daily ? channel.NotificationAutoSendingTimes?.FirstOrDefault().ToString(@"hh\:mm") : null;
                         break;
                 }
             }

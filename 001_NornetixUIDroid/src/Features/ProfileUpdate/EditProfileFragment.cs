@@ -4,12 +4,20 @@ using System.Reactive.Linq;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
+using AndroidX.RecyclerView.Widget;
+using System.Reactive.Disposables;
+using Nornetix.Core.Presentation.Cases.PostNewCase.Fields;
+using Nornetix.Core.Presentation.ProfileInfo.ActivityCharts;
+using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
+using Nornetix.UI.Droid.Features.Search.KeywordSearch;
+using Nornetix.UI.Droid.Fragments.Person;
 using Nornetix.Core.Data.Users;
 using Nornetix.Core.DataContracts.Common;
 using Nornetix.Core.Infrastructure.Localization;
 using GalaSoft.MvvmLight.Helpers;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.EditProfile;
+using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments.Base;
@@ -21,7 +29,8 @@ namespace Nornetix.UI.Droid.Features.ProfileUpdate;
 /// <summary>
 /// Update Profile: the signed-in user's profile in sections (MainInfoSectionViewHolder headers),
 /// each with the button of its editor; education and social media rows open the editor of their
-/// kind, a hospital's Remove removes it. The sections are made again when the profile loads or an
+/// kind, a hospital's Remove removes it; the website, the meetings (each opens its event), the
+/// publications and comments with the privacy of each. The sections are made again when the profile loads or an
 /// editor tells of a change.
 /// </summary>
 [NavigatableFragment(typeof(EditProfileViewModel))]
@@ -29,6 +38,10 @@ namespace Nornetix.UI.Droid.Features.ProfileUpdate;
 public class EditProfileFragment : BaseViewModelFragment2<EditProfileViewModel>, INavigationItemHost
 {
     private LinearLayout sections;
+    private RecyclerView publications;
+    private RecyclerView comments;
+    private PersonCommentsAdapter commentsAdapter;
+    private CompositeDisposable shown = new();
 
     public NavigationItem NavigationItem { get; } = new();
 
@@ -71,12 +84,50 @@ public class EditProfileFragment : BaseViewModelFragment2<EditProfileViewModel>,
             Show();
     }
 
+    public override void OnDestroyView()
+    {
+        commentsAdapter?.Destroy();
+        shown.Dispose();
+        base.OnDestroyView();
+    }
+
+    /// <summary>
+    /// The info, publications and comments models take the loaded profile once (each hand-over
+    /// starts their privacy anew), and their lists are made once.
+    /// </summary>
+    private void CreateLists()
+    {
+        ViewModel.SetPersonInfo.Execute(null);
+        ViewModel.SetPublicationsInfo.Execute(null);
+        ViewModel.SetCommentsInfo.Execute(null);
+
+        publications = List(new KeywordSearchDataAdapter(Context, ViewModel.PublicationsV2.SearchPanel) { IsLoaderAlwaysCollapsed = true });
+        ViewModel.PublicationsV2.SearchPanel.Collection.TriggerLoadingIfNeeded();
+        comments = List(commentsAdapter = new PersonCommentsAdapter(ViewModel.Comments.AsInfiniteCollection(), Subscriptions)
+        {
+            OnCommentClick = ViewModel.Comments.ShowComment.Execute
+        });
+        ViewModel.Comments.TriggerLoadingIfNeeded();
+    }
+
+    private RecyclerView List(RecyclerView.Adapter adapter)
+    {
+        var list = new RecyclerView(Context);
+        list.SetLayoutManager(new LinearLayoutManager(Context));
+        list.SetAdapter(adapter);
+        return list;
+    }
+
     private void Show()
     {
         var profile = ViewModel.Profile;
         sections.RemoveAllViews();
+        shown.Dispose();
+        shown = new CompositeDisposable();
         if (profile == null)
             return;
+        if (publications == null)
+            CreateLists();
         var info = profile.UserProfileInfo ?? new ProfileUserInfo();
 
         var photo = new ImageView(Context);
@@ -90,6 +141,8 @@ public class EditProfileFragment : BaseViewModelFragment2<EditProfileViewModel>,
         Row(profile.Specialty);
         Row(profile.AccountEmail);
         Row(string.Join(", ", new[] { profile.City, profile.Country }.Where(x => !string.IsNullOrEmpty(x))));
+        if (!string.IsNullOrEmpty(info.Website))
+            Action(info.Website, () => ViewModel.OpenUrl.Execute(info.Website));
         Action(Localizer.Localize("EditIntro"), () => ViewModel.EditBasicData.Execute(null));
 
         Section(Localizer.Localize("Biography"));
@@ -132,6 +185,41 @@ public class EditProfileFragment : BaseViewModelFragment2<EditProfileViewModel>,
             var link = info.SocialMediaLinks?.FirstOrDefault(x => x.SocialMediaTypeId == (int)type)?.Link;
             Action($"{type}: {link}", () => ViewModel.EditSocialMedia.Execute(type));
         }
+
+        Section(GetString(Resource.String.profile_meetings));
+        foreach (var meeting in ViewModel.PersonInfo.Data?.UserProfileInfo?.Meetings ?? Enumerable.Empty<MeetingInfo>())
+            Action(meeting.Name, () => ViewModel.PersonInfo.ShowMeeting.Execute(meeting));
+
+        Section(GetString(Resource.String.profile_publications));
+        Privacy(ViewModel.PublicationsV2.PrivacyLevel, GetString(Resource.String.profile_publications));
+        sections.AddView(publications);
+
+        Section(Localizer.Localize("Comments"));
+        Privacy(ViewModel.Comments.PrivacyLevel, Localizer.Localize("Comments"));
+        sections.AddView(comments);
+    }
+
+    /// <summary>
+    /// Who sees a tab's items; a choice is sent once picked. Each choice is told apart from the
+    /// other tab's by its description (the tab's name before it).
+    /// </summary>
+    private void Privacy<T>(SelectFieldViewModel<T> level, string tab)
+    {
+        Row(Localizer.Localize("Privacy Level"));
+        var choices = new HorizontalSelectionView(Context, 16.Dp())
+            .ApplyStyle(ActivityChartStyle.Default.Periods)
+            .BehaviorFor(level)
+            .Apply(shown);
+        void Describe(View view)
+        {
+            if (view is TextView text)
+                text.ContentDescription = $"{tab} {text.Text}";
+            else if (view is ViewGroup group)
+                for (var i = 0; i < group.ChildCount; i++)
+                    Describe(group.GetChildAt(i));
+        }
+        Describe(choices);
+        sections.AddView(choices);
     }
 
     private static string EducationTitle(EducationType type) => type switch

@@ -14,7 +14,7 @@ using Nornetix.UI.Droid.Framework.Material;
 namespace Nornetix.UI.Droid.Features.Sponsors;
 
 /// <summary>
-/// The sponsor screen: a row of tabs over a pager of the tab fragments. Each tab fragment takes
+/// The sponsor screen: its website's button, a row of tabs over a pager of the tab fragments. Each tab fragment takes
 /// its view model from this fragment's view model.
 /// </summary>
 [NavigatableFragment(typeof(SponsorViewModel), HostInActivity = true)]
@@ -29,6 +29,11 @@ public class SponsorViewFragment : BaseViewModelFragment2<SponsorViewModel>, INa
     public override View? OnCreateView(LayoutInflater inflater, ViewGroup? container, Bundle? savedInstanceState)
     {
         var root = new LinearLayout(Context) { Orientation = Orientation.Vertical };
+
+        // The sponsor's website opens outside the app.
+        var website = new Button(Context) { Text = GetString(Resource.String.sponsor_website) };
+        website.Click += (sender, e) => ViewModel.OpenWebsite.Execute(null);
+        root.AddView(website, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent));
 
         var tabs = new TabLayout(Context);
         root.AddView(tabs, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));

@@ -2,6 +2,8 @@ using System;
 using System.Reactive.Linq;
 using Android.Views;
 using Android.Widget;
+using AndroidX.AppCompat.Widget;
+using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.ProfileInfo;
@@ -15,8 +17,8 @@ using NavigatableFragmentAttribute = Nornetix.UI.Droid.NavigatableFragmentAttrib
 namespace Nornetix.UI.Droid.Fragments.Person
 {
     /// <summary>
-    /// A member's public profile: the tabs the member's settings allow, above the chosen tab's
-    /// page. The pages are child fragments that take their view models from this fragment's.
+    /// A member's public profile: Send Message, Follow and Website, then the tabs the member's
+    /// settings allow, above the chosen tab's page. The pages are child fragments that take their view models from this fragment's.
     /// </summary>
     [NavigatableFragment(typeof(ProfileInfoViewModel))]
     public class PersonProfileFragment : ReactiveFragment<ProfileInfoViewModel>, INavigationItemHost
@@ -59,12 +61,33 @@ namespace Nornetix.UI.Droid.Fragments.Person
                             .BehaviorFor(ViewModel.Tabs)
                             .Apply(Subscriptions),
                         0);
+                    tabsHolder.InsertItem(CreateActions(), 0);
                     ViewModel.Tabs.Value
                         .Where(tab => tab != null)
                         .Subscribe(tab => ShowPage(tab.Value))
                         .InScopeOf(Subscriptions);
                 })
                 .InScopeOf(Subscriptions);
+        }
+
+        /// <summary>
+        /// Write to the member, follow the member's social media (when there are links) and open
+        /// the member's website (when there is one).
+        /// </summary>
+        private View CreateActions()
+        {
+            var actions = new LinearLayout(Context) { Orientation = Orientation.Horizontal };
+            void Add(string text, bool visible, Action click)
+            {
+                var button = new AppCompatButton(Context) { Text = text, Visibility = visible ? ViewStates.Visible : ViewStates.Gone };
+                button.Click += (sender, e) => click();
+                actions.AddView(button);
+            }
+
+            Add(Localizer.Localize("SendMessage"), true, () => ViewModel.EditMessage.Execute(ViewModel.Profile));
+            Add(GetString(Resource.String.profile_follow), ViewModel.IsFollowButtonVisible, () => ViewModel.Follow.Execute(ViewModel.Profile));
+            Add(GetString(Resource.String.profile_website), ViewModel.IsWebsiteButtonVisible, () => ViewModel.OpenUrl(ViewModel.Profile.UserProfileInfo.Website));
+            return actions;
         }
 
         private void ShowPage(ProfileInfoViewModel.Tab tab)

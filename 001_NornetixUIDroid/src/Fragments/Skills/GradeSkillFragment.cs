@@ -14,7 +14,7 @@ namespace Nornetix.UI.Droid.Fragments.Skills;
 
 /// <summary>
 /// Grading a skill a member asked to be evaluated on: who and which skill, when and where (folded
-/// by a tap on the skill), the three grades, the comment (required for Try Again, its error shown under it), submit and
+/// by a tap on the skill), the visual sign, the three grades, the comment (required for Try Again, its error shown under it), submit and
 /// decline.
 /// </summary>
 [NavigatableFragment(typeof(GradeSkillViewModel))]
@@ -28,6 +28,7 @@ public class GradeSkillFragment : BaseViewModelFragment2<GradeSkillViewModel>, I
     private TextView commentError;
     private Button submit;
     private Button decline;
+    private Button visualSign;
 
     public NavigationItem NavigationItem { get; } = new NavigationItem();
 
@@ -45,6 +46,7 @@ public class GradeSkillFragment : BaseViewModelFragment2<GradeSkillViewModel>, I
         submit.Text = Localizer.Localize("Submit");
         decline = view.FindViewById<Button>(Resource.Id.grade_skill_decline);
         decline.Text = Localizer.Localize("Decline");
+        visualSign = view.FindViewById<Button>(Resource.Id.grade_skill_visual_sign);
         return view;
     }
 
@@ -69,7 +71,7 @@ public class GradeSkillFragment : BaseViewModelFragment2<GradeSkillViewModel>, I
             this.SetBinding(() => ViewModel.WaitingForComment).WhenSourceChanges(ShowCommentError),
             this.SetBinding(() => ViewModel.Expanded).WhenSourceChanges(() => info.Visibility = ViewModel.Expanded ? ViewStates.Visible : ViewStates.Gone));
         // The skill's name folds and unfolds when and where it was performed.
-        Bindings.Add(skill.SetCommandEx(ViewModel.Toggle), submit.SetCommandEx(ViewModel.Submit), decline.SetCommandEx(ViewModel.Decline));
+        Bindings.Add(skill.SetCommandEx(ViewModel.Toggle), submit.SetCommandEx(ViewModel.Submit), decline.SetCommandEx(ViewModel.Decline), visualSign.SetCommandEx(ViewModel.ViewVisualSign));
     }
 
     private void ShowTicket()
@@ -78,6 +80,8 @@ public class GradeSkillFragment : BaseViewModelFragment2<GradeSkillViewModel>, I
         user.Text = ticket?.User?.User?.GetQualifiedName();
         skill.Text = ticket?.Skill?.Title;
         info.Text = ViewModel.GetInfo();
+        // The member's visual sign, when the ticket has one, opens as media.
+        visualSign.Visibility = ViewModel.VisualSign != null ? ViewStates.Visible : ViewStates.Gone;
     }
 
     private void ShowCommentError()

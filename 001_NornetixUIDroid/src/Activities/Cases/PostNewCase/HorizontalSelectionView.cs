@@ -53,7 +53,11 @@ public class HorizontalSelectionView : EquallyDistributedHorizontalStackView
                     view.InsertItem(segment, view.ChildCount);
 
                     vm.Value
-                        .Subscribe(value => segment.ApplyStyle(Equals(value, item) ? view.style.Selected : view.style.Normal))
+                        .Subscribe(value =>
+                        {
+                            segment.Selected = Equals(value, item);
+                            segment.ApplyStyle(segment.Selected ? view.style.Selected : view.style.Normal);
+                        })
                         .InScopeOf(subscriptions);
                     segment.ObserveClick()
                         .Subscribe(_ => vm.Set(item))

@@ -178,7 +178,12 @@ namespace Nornetix.UI.Droid.Services
 
         public void ShowCMEMenu() => Context.StartActivity(new Intent(Context, typeof(Activities.CME.CMEMenuActivity)));
 
-        public void ShowMediaCollectionModal(MediaCollectionModalViewModel model) => Present(new NavItem { Type = model.GetType(), Parameters = model });
+        /// <summary>
+        /// The media in the full-screen media dialog over the current screen, as a case shows its
+        /// media (no screen names the modal's model).
+        /// </summary>
+        public void ShowMediaCollectionModal(MediaCollectionModalViewModel model) =>
+            Fragments.MediaCollectionDialogFragment.Create(model.Media.Items.ToList()).Show(((AndroidX.Fragment.App.FragmentActivity)current).SupportFragmentManager, null);
 
         public void ShowRequestSkillEvaluation(ObjectLink skillLink, string groupId) => PushByReference(ViewModelFactory.Instance.RequestSkillEvaluation(skillLink, groupId));
 

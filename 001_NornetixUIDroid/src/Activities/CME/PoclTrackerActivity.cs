@@ -27,7 +27,7 @@ namespace Nornetix.UI.Droid.Activities.CME
         private TextView total;
         private TextView legend;
         private ListView list;
-        private FrameLayout video;
+        private LinearLayout video;
         private PoclTrackerAdapter adapter;
         private IDynamicCollection<PoclActivityItem> items;
 
@@ -45,7 +45,8 @@ namespace Nornetix.UI.Droid.Activities.CME
             total = FindViewById<TextView>(Resource.Id.pocl_tracker_total);
             legend = FindViewById<TextView>(Resource.Id.pocl_tracker_legend);
             list = FindViewById<ListView>(Resource.Id.pocl_tracker_list);
-            video = FindViewById<FrameLayout>(Resource.Id.pocl_tracker_video);
+            video = FindViewById<LinearLayout>(Resource.Id.pocl_tracker_video);
+            FindViewById<TextView>(Resource.Id.pocl_tracker_video_title).Text = Localizer.Localize("PoclIntroVideo");
 
             ViewModel.FinishLoad += ViewModel_FinishLoad;
             ViewModel.LoadIfNeeded();
@@ -79,7 +80,7 @@ namespace Nornetix.UI.Droid.Activities.CME
                               $"{Localizer.Localize("PoclLegendLeft")} {ViewModel.ActivitiesLeft}";
 
                 // The program's intro video, as the SAE tracker shows its own (once).
-                if (ViewModel.IntroVideo != null && video.ChildCount == 0)
+                if (ViewModel.IntroVideo != null && video.ChildCount == 1)
                 {
                     var row = LayoutInflater.Inflate(Resource.Layout.item_video, video, false);
                     row.Tag = new CmeTrackerVideoViewHolder(ViewModel.IntroVideo.EmbeddedUrl, row);

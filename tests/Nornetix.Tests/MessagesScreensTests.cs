@@ -32,7 +32,7 @@ namespace Nornetix.Tests;
 public class MessagesScreensTests : ScreenJobsHost
 {
     private const string Profile = "{\"Id\":\"u7\",\"FirstName\":\"Ann\",\"LastName\":\"Lee\",\"Title\":\"MD\",\"Country\":\"US\",\"SpecialtyId\":9,\"Specialty\":\"Knee\",\"Position\":\"Attending\",\"AccountEmail\":\"ann@example.com\"," +
-        "\"UserProfileInfo\":{\"Biography\":\"Knee surgeon.\",\"Expertise\":[\"ACL\"],\"PracticeName\":\"Knee Co\",\"OfficeCountry\":\"US\",\"ProfessionalInfo\":{\"ProfessionalPathId\":1}," +
+        "\"UserProfileInfo\":{\"ProfileTabsPrivacySetting\":{\"PublicationsTabSetting\":3,\"CommentsTabSetting\":3},\"Biography\":\"Knee surgeon.\",\"Expertise\":[\"ACL\"],\"PracticeName\":\"Knee Co\",\"OfficeCountry\":\"US\",\"ProfessionalInfo\":{\"ProfessionalPathId\":1}," +
         "\"EducationInfo\":[{\"School\":\"Boston University\",\"EducationType\":1}],\"Affiliations\":[{\"HospitalId\":7,\"HospitalName\":\"Boston General\"}]," +
         "\"SocialMediaLinks\":[{\"SocialMediaLinkId\":3,\"SocialMediaTypeId\":1,\"Link\":\"https://twitter.com/annlee\"}]}}";
 
@@ -40,12 +40,18 @@ public class MessagesScreensTests : ScreenJobsHost
         "\"Countries\":[{\"Id\":1,\"Name\":\"United States\",\"TwoLettersCode\":\"US\",\"States\":[{\"Id\":1,\"Name\":\"Massachusetts\"}]}],\"ProfessionalPaths\":[{\"Id\":1,\"Name\":\"Clinical\"}]," +
         "\"ProfessionalLevels\":[],\"Timezones\":[],\"IndustryTypes\":[\"Pharma\"]}";
 
+    // The user's comments and publications, which Update Profile lists.
+    private const string NoItems = "{\"Total\":0,\"Items\":[],\"SearchHits\":{\"Total\":0,\"Items\":[]},\"ResultsMap\":{},\"TotalResultsCount\":0,\"SortFiltersForResult\":[]}";
+
     public MessagesScreensTests(AppHost host) : base(host)
     {
         // The editors move their results to the app's UI scheduler, which App.Initialize sets up;
         // this host has no main thread, so the work goes on where it ends.
         if (App.Schedulers == null)
             typeof(App).GetProperty(nameof(App.Schedulers))!.SetValue(null, new App.SchedulersImpl { UI = System.Reactive.Concurrency.ImmediateScheduler.Instance, Background = System.Reactive.Concurrency.TaskPoolScheduler.Default });
+        // Update Profile's lists of comments and publications are asked for at the app's host,
+        // which this process has not; their failure is shown as the app shows errors.
+        ExceptionHandler.ErrorPresenter ??= (Nornetix.Core.Infrastructure.Helpers.IAlertPresenter)CompositionRootTests.Nothing.For(typeof(Nornetix.Core.Infrastructure.Helpers.IAlertPresenter));
         var respond = _host.Respond;
         _host.Respond = (request, body) =>
         {
@@ -221,6 +227,7 @@ public class MessagesScreensTests : ScreenJobsHost
     public async Task UpdateProfile_ShowsTheProfilesSections_AndEditBiographyPresentsItsEditor()
     {
         _routes["GET /2/api/users/u7"] = Profile;
+        _routes["GET /2/api/users/comments/u7"] = _routes["GET /5/api/authoredsearch"] = NoItems;
         var fragment = new EditProfileFragment();
         Host(fragment);
         // The sections are made on the load's thread; the social media rows come last.
@@ -542,6 +549,7 @@ public class MessagesScreensTests : ScreenJobsHost
     public void UpdateProfile_ABiographySavedInItsEditor_ShowsOnUpdateProfile()
     {
         _routes["GET /2/api/users/u7"] = Profile;
+        _routes["GET /2/api/users/comments/u7"] = _routes["GET /5/api/authoredsearch"] = NoItems;
 
         // The editors open through the app's navigation, so the screens run in a process started
         // as the app starts.

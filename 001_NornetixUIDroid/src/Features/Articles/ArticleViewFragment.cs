@@ -33,6 +33,8 @@ using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Helpers.ViewHelpers;
+using Nornetix.UI.Droid.Controls;
+using Nornetix.UI.Droid.Controls.PassPeak;
 
 namespace Nornetix.UI.Droid.Features.Articles
 {
@@ -117,6 +119,7 @@ namespace Nornetix.UI.Droid.Features.Articles
 		public override void OnViewCreated(View view, Bundle savedInstanceState)
 		{
 			base.OnViewCreated(view, savedInstanceState);
+			BindTopicPeakAndVoting(view);
 
 			selfProgress.SetProgressType(ProgressType.Self);
 			Bindings.Add(selfProgress.Circle.Bind(ViewModel.SelfProgress));
@@ -343,5 +346,36 @@ namespace Nornetix.UI.Droid.Features.Articles
 			if (ViewModel.IsTagged.Value != e.IsChecked)
 				ViewModel.IsTagged.Value = e.IsChecked;
 		}
+		#region Topic link, PassPeak and voting
+
+		/// <summary>
+		/// The topic the article belongs to (a tap opens it), its PassPeak panel, and its votes once
+		/// loaded with a poll set: their count, or that a vote is pending.
+		/// </summary>
+		private void BindTopicPeakAndVoting(View view)
+		{
+			var topicLink = view.FindViewById<TopicLinkView>(Resource.Id.article_topic_link);
+			var voting = view.FindViewById<TextView>(Resource.Id.article_voting);
+			Bindings.Add(this.SetBinding(() => ViewModel.TopicLink).WhenSourceChanges(() => topicLink.Show(ViewModel.TopicLink)));
+			Bindings.Add(view.FindViewById<PassPeakPanel>(Resource.Id.article_passpeak).Bind(ViewModel.Peak));
+
+			VotingInfo shown = null;
+			void ShowVoting() => voting.Text = shown == null ? null
+				: shown.Voted ? $"{shown.VotesCount} {Localizer.Localize("Votes")}" : Localizer.Localize("VotePending");
+			System.ComponentModel.PropertyChangedEventHandler changed = (_, _) => ShowVoting();
+			Bindings.Add(this.SetBinding(() => ViewModel.Load.State).WhenSourceChanges(() =>
+			{
+				if (shown == null && ViewModel.VotingInfo != null)
+				{
+					shown = ViewModel.VotingInfo;
+					shown.PropertyChanged += changed;
+				}
+				ShowVoting();
+			}));
+			Bindings.Add(new GenericBinding(() => shown?.PropertyChanged -= changed));
+		}
+
+		#endregion
+
 	}
 }

@@ -24,6 +24,8 @@ using Nornetix.UI.Droid.Fragments;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Fragments.Case.Polls;
 using Nornetix.UI.Droid.Helpers.ViewHelpers.BottomBar;
+using Nornetix.UI.Droid.Controls;
+using Nornetix.UI.Droid.Controls.PassPeak;
 
 namespace Nornetix.UI.Droid.Features.Cases
 {
@@ -95,6 +97,7 @@ namespace Nornetix.UI.Droid.Features.Cases
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
+            BindTopicAndPassPeak(view);
 
             commentsButton
                 .CustomBehaviorFor(ViewModel.CommentsButton)
@@ -285,5 +288,19 @@ namespace Nornetix.UI.Droid.Features.Cases
         }
 
         public CommentsPopupViewModel GetPopupModelFor(CommentsPopupFragment fragment) => ViewModel.CommentsPopup;
+        #region Topic link and PassPeak
+
+        /// <summary>
+        /// The topic the case belongs to (a tap opens it) and its PassPeak panel.
+        /// </summary>
+        private void BindTopicAndPassPeak(View view)
+        {
+            var topicLink = view.FindViewById<TopicLinkView>(Resource.Id.case_topic_link);
+            Bindings.Add(this.SetBinding(() => ViewModel.TopicLink).WhenSourceChanges(() => topicLink.Show(ViewModel.TopicLink)));
+            Bindings.Add(view.FindViewById<PassPeakPanel>(Resource.Id.case_passpeak).Bind(ViewModel.PassPeak));
+        }
+
+        #endregion
+
     }
 }

@@ -10,6 +10,7 @@ using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Comments;
 using Nornetix.UI.Droid.Fragments;
 using Nornetix.UI.Droid.Fragments.Base;
+using Nornetix.UI.Droid.Controls;
 
 namespace Nornetix.UI.Droid.Features.Podcasts;
 
@@ -46,6 +47,7 @@ public class PodcastFragment : BaseViewModelFragment2<PodcastViewModel>, INaviga
     public override void OnViewCreated(View view, Bundle? savedInstanceState)
     {
         base.OnViewCreated(view, savedInstanceState);
+        BindTopicLink(view);
 
         Bindings.Add(this.SetBinding(() => ViewModel.Load.State)
             .WhenSourceChanges(() => View!.ShowStateOf(ViewModel.Load)));
@@ -87,4 +89,17 @@ public class PodcastFragment : BaseViewModelFragment2<PodcastViewModel>, INaviga
     {
         ChildFragmentManager.BeginTransaction().Remove(fragment).Commit();
     }
+    #region Topic link
+
+    /// <summary>
+    /// The topic the episode belongs to; a tap opens it.
+    /// </summary>
+    private void BindTopicLink(View view)
+    {
+        var topicLink = view.FindViewById<TopicLinkView>(Resource.Id.podcast_topic_link)!;
+        Bindings.Add(this.SetBinding(() => ViewModel.TopicLink).WhenSourceChanges(() => topicLink.Show(ViewModel.TopicLink)));
+    }
+
+    #endregion
+
 }

@@ -11,6 +11,8 @@ using Nornetix.UI.Droid.Features.Comments;
 using Nornetix.UI.Droid.Fragments;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Helpers;
+using Nornetix.UI.Droid.Controls;
+using Nornetix.UI.Droid.Controls.PassPeak;
 
 namespace Nornetix.UI.Droid.Features.Videos;
 
@@ -44,6 +46,7 @@ public class VideoFragment : BaseViewModelFragment2<VideoViewModel>, INavigation
     public override void OnViewCreated(View view, Bundle? savedInstanceState)
     {
         base.OnViewCreated(view, savedInstanceState);
+        BindTopicAndPassPeak(view);
 
         Bindings.Add(this.SetBinding(() => ViewModel.Load.State)
             .WhenSourceChanges(() => View!.ShowStateOf(ViewModel.Load)));
@@ -107,4 +110,18 @@ public class VideoFragment : BaseViewModelFragment2<VideoViewModel>, INavigation
     }
 
     public CommentsPopupViewModel GetPopupModelFor(CommentsPopupFragment fragment) => ViewModel.CommentsPopup;
+    #region Topic link and PassPeak
+
+    /// <summary>
+    /// The topic the video belongs to (a tap opens it) and its PassPeak panel.
+    /// </summary>
+    private void BindTopicAndPassPeak(View view)
+    {
+        var topicLink = view.FindViewById<TopicLinkView>(Resource.Id.video_topic_link)!;
+        Bindings.Add(this.SetBinding(() => ViewModel.TopicLink).WhenSourceChanges(() => topicLink.Show(ViewModel.TopicLink)));
+        Bindings.Add(view.FindViewById<PassPeakPanel>(Resource.Id.video_passpeak)!.Bind(ViewModel.PassPeak));
+    }
+
+    #endregion
+
 }

@@ -8,6 +8,7 @@ using Nornetix.Core.Presentation.TechniqueGuide;
 using Nornetix.UI.Droid.Adapters.TechniqueGuide;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments.Base;
+using Nornetix.UI.Droid.Controls.PassPeak;
 
 namespace Nornetix.UI.Droid.Fragments.TechniqueGuide;
 
@@ -39,6 +40,7 @@ public class TechniqueGuideFragment : BaseViewModelFragment2<TechniqueGuideViewM
     public override void OnViewCreated(View view, Bundle savedInstanceState)
     {
         base.OnViewCreated(view, savedInstanceState);
+        BindPassPeak(view);
 
         adapter = new TechniqueGuideSectionsAdapter(ViewModel);
         skills.Adapter = adapter;
@@ -64,4 +66,14 @@ public class TechniqueGuideFragment : BaseViewModelFragment2<TechniqueGuideViewM
         target.Text = ViewModel.TargetLabel;
         adapter.NotifyDataSetChanged();
     }
+    #region PassPeak
+
+    /// <summary>
+    /// The technique's PassPeak panel (its patient care mastery).
+    /// </summary>
+    private void BindPassPeak(View view) =>
+        Bindings.Add(view.FindViewById<PassPeakPanel>(Resource.Id.technique_passpeak).Bind(ViewModel.PassPeak));
+
+    #endregion
+
 }

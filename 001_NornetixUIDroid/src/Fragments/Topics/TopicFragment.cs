@@ -6,6 +6,7 @@ using GalaSoft.MvvmLight.Helpers;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Topics;
 using Nornetix.UI.Droid.Adapters.Topics;
+using Nornetix.UI.Droid.Controls.PassPeak;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Framework.Widget;
@@ -74,9 +75,21 @@ namespace Nornetix.UI.Droid.Fragments.Topics
                         questions.SetCurrentItem(ViewModel.Questions.Index, false);
                 }));
 
+            BindPassPeak(view);
+
             // The topic loads once its page shows.
             ViewModel.LoadTopic.ExecuteIfNotRunning();
         }
+
+        #region PassPeak
+
+        /// <summary>
+        /// The topic's PassPeak panel (its content's mastery), as its model shows it.
+        /// </summary>
+        private void BindPassPeak(View view) =>
+            Bindings.Add(view.FindViewById<PassPeakPanel>(Resource.Id.topic_passpeak).Bind(ViewModel.PassPeak));
+
+        #endregion
 
         public override void OnDestroyView()
         {

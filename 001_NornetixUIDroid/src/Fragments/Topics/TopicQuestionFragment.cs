@@ -3,7 +3,9 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using GalaSoft.MvvmLight.Helpers;
+using Nornetix.Core.Presentation.Comments.Threads;
 using Nornetix.Core.Presentation.Topics;
+using Nornetix.UI.Droid.Features.Comments;
 using Nornetix.UI.Droid.Features.QBank;
 using Nornetix.UI.Droid.Fragments.Base;
 
@@ -14,7 +16,7 @@ namespace Nornetix.UI.Droid.Fragments.Topics
     /// topic's questions by the identifier kept in the arguments. The question shows as the test's
     /// questions do (QuestionViewHolder): its options, the chosen answer and its explanation.
     /// </summary>
-    public class TopicQuestionFragment : ParentControlledViewmodelFragment<TopicLinkedQuestionViewModel>
+    public class TopicQuestionFragment : ParentControlledViewmodelFragment<TopicLinkedQuestionViewModel>, ICommentsPopupHost
     {
         private const string IdentifierKey = "question.identifier";
 
@@ -40,7 +42,7 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             progress = view.FindViewById(Resource.Id.progress);
             error = view.FindViewById<TextView>(Resource.Id.error);
             question = view.FindViewById(Resource.Id.question);
-            questionHolder = new QuestionViewHolder(question);
+            questionHolder = new QuestionViewHolder(question, this);
             return view;
         }
 
@@ -56,6 +58,10 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             questionScope.Dispose();
             base.OnStop();
         }
+
+        public CommentsPopupViewModel GetPopupModelFor(CommentsPopupFragment fragment) => ViewModel.GetQuestion().CommentsPopup;
+
+        public void OnClose(CommentsPopupFragment fragment) => ChildFragmentManager.BeginTransaction().Remove(fragment).Commit();
 
         /// <summary>
         /// Until the question is loaded only the progress shows; then either the access error or

@@ -1,0 +1,132 @@
+using Android.App;
+using Android.Views;
+using Android.Widget;
+using AndroidX.Fragment.App;
+using Nornetix.Core.Presentation;
+using Nornetix.CrossCutting;
+using Nornetix.UI.Droid;
+using Nornetix.UI.Droid.Features.QBank;
+using Xunit;
+using static Nornetix.Tests.PresentationFoundationTests;
+
+namespace Nornetix.Tests;
+
+/// <summary>
+/// What a question's screen shows beside its options (issue 45): its image, notes, eliminated
+/// answers and its PassPeak panel, on the standalone question opened through the app's own
+/// navigation, in a process started with the listener's address.
+/// </summary>
+[Collection("App")]
+public class QuestionContentTests : ScreenJobsHost
+{
+    private const string Question = "{\"QuestionReference\":\"q101\",\"Identifier\":101,\"Answer\":2,\"Discussion\":\"A tear of the ACL.\"," +
+        "\"Topic\":{\"Id\":\"t1\",\"Title\":\"ACL\"},\"Speciality\":{\"Id\":\"9\",\"Title\":\"Orthopaedics\"}," +
+        "\"QuestionNotes\":[{\"NoteId\":7,\"IsNote\":true,\"Text\":\"Lachman first.\",\"MobileStartPosition\":0,\"MobileEndPosition\":5}]," +
+        "\"Body\":{\"QuestionText\":\"Which ligament?\",\"Images\":[{\"name\":\"Lachman test\",\"link\":\"https://img.example/lachman.png\"}],\"Videos\":[]," +
+        "\"AnswerOptions\":[{\"OptionNumber\":1,\"OptionText\":\"PCL\"},{\"OptionNumber\":2,\"OptionText\":\"ACL\"}]}}";
+
+    public QuestionContentTests(AppHost host) : base(host)
+    {
+        _routes["GET /5/api/questions/q101"] = Question;
+        _routes["GET /5/api/passpeak/t1"] = "{\"ItemId\":\"t1\",\"MedicalKnowledge\":{\"TopicsProgess\":40,\"QuestionsProgress\":50}," +
+            "\"PassPeakItemAdditionalInfo\":{\"QuestionsAllCount\":2,\"QuestionsFocusCount\":1}}";
+    }
+
+    private string RunChild(string scenario) =>
+        ChildProcess.Run(typeof(QuestionContentTests), scenario, network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+    [Fact]
+    public void Question_ShowsItsImageWhenItsMediaIsOpened_AndItsNote()
+    {
+        var respond = _host.Respond;
+        // The member keeps notes.
+        _host.Respond = (request, body) => request.Url.AbsolutePath == "/5/api/membership"
+            ? (200, "{\"Permissions\":[\"Note\"]}")
+            : respond(request, body);
+
+        var shown = RunChild(nameof(ImageAndNote));
+
+        Assert.Equal("Lachman test 1 of 1 / https://img.example/lachman.png / Lachman first. Visible", shown);
+    }
+
+    /// <summary>
+    /// The question opened by its link, its media opened: the image's title and picture, and the note.
+    /// </summary>
+    internal static async Task<string> ImageAndNote()
+    {
+        var question = await OpenQuestion();
+        question.View.FindViewById(Resource.Id.toggle_media_visibility).PerformClick();
+        var title = question.View.FindViewById<TextView>(Resource.Id.question_media_title);
+        ImageView Picture() => Descendants(question.View.FindViewById(Resource.Id.media_block)).OfType<ImageView>()
+            .FirstOrDefault(x => x.Drawable is Bumptech.Glide.GlideDrawable);
+        await WaitFor(() => Picture() != null);
+        var note = question.View.FindViewById<TextView>(Resource.Id.NoteText);
+        var notes = question.View.FindViewById(Resource.Id.question_notes);
+
+        return $"{title.Text} / {((Bumptech.Glide.GlideDrawable)Picture().Drawable).Url} / {note.Text} {notes.Visibility}";
+    }
+
+    [Fact]
+    public void Question_AnEliminatedAnswerCannotBeChosen_UntilRestored()
+    {
+        var shown = RunChild(nameof(EliminatedAnswer));
+
+        Assert.Equal("A. PCL False Restore / A. PCL True Eliminate", shown);
+    }
+
+    /// <summary>
+    /// The first option eliminated, then brought back.
+    /// </summary>
+    internal static async Task<string> EliminatedAnswer()
+    {
+        var question = await OpenQuestion();
+        var answers = question.View.FindViewById(Resource.Id.question_answers);
+        Button Eliminate() => Descendants(answers).OfType<Button>().First(x => x is not RadioButton);
+        string First()
+        {
+            var option = Descendants(answers).OfType<RadioButton>().First();
+            return $"{option.Text} {option.Enabled} {Eliminate().Text}";
+        }
+
+        Eliminate().PerformClick();
+        await WaitFor(() => First().EndsWith("Restore"));
+        var eliminated = First();
+        Eliminate().PerformClick();
+        await WaitFor(() => First().EndsWith("Eliminate"));
+
+        return $"{eliminated} / {First()}";
+    }
+
+    [Fact]
+    public void Question_ShowsItsTopicsPassPeakPanel()
+    {
+        var shown = RunChild(nameof(PassPeakPanel));
+
+        Assert.Equal("Medical Knowledge | 40% | Topics | 50% | Questions (1 of 2)", shown);
+    }
+
+    /// <summary>
+    /// The question's PassPeak panel once its topic's item is read.
+    /// </summary>
+    internal static async Task<string> PassPeakPanel()
+    {
+        var question = await OpenQuestion();
+        var panel = question.View.FindViewById(Resource.Id.question_passpeak);
+        string Texts() => string.Join(" | ", Descendants(panel).OfType<TextView>().Skip(2).Select(x => x.Text));
+        await WaitFor(() => Texts().Contains("Questions"));
+
+        return Texts();
+    }
+
+    private static async Task<Fragment> OpenQuestion()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowQuestion(new Nornetix.Core.Data.Common.ObjectLink("q101", "QID 101"));
+        Fragment question = null;
+        await WaitFor(() => (question = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments
+            .OfType<StandaloneQuestionFragment>().LastOrDefault()) is { IsResumed: true }
+            && Descendants(question.View).OfType<RadioButton>().Count() == 2);
+        return question;
+    }
+}

@@ -1,6 +1,9 @@
 // Stand-in of Android for this project: android.app.Activity, a screen. Its lifecycle runs when
 // the host calls it (Instrumentation.CallActivityOn...); each step tells the app's activity
-// lifecycle callbacks. Its content view is the root of its window.
+// lifecycle callbacks. Its lifecycle moves as the system moves it: a step the activity has already
+// passed (a pause of a paused or stopped activity, a stop of a stopped one, a start or resume of a
+// resumed one) does nothing, and a stop of a resumed activity pauses it first. Its content view is
+// the root of its window.
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
@@ -12,6 +15,16 @@ namespace Android.App
     public partial class Activity : ContextThemeWrapper
     {
         FrameLayout content;
+        // Created (or stopped), started, resumed or paused, as ActivityThread keeps it.
+        LifecycleState state;
+
+        enum LifecycleState
+        {
+            Stopped,
+            Started,
+            Resumed,
+            Paused,
+        }
 
         public Activity()
         {
@@ -40,6 +53,8 @@ namespace Android.App
         public View CurrentFocus => null;
 
         public bool IsFinishing { get; internal set; }
+
+        internal bool IsResumed => state == LifecycleState.Resumed;
 
         public bool IsDestroyed { get; private set; }
 
@@ -220,14 +235,24 @@ namespace Android.App
 
         internal void PerformStart()
         {
+            if (state != LifecycleState.Stopped)
+                return;
+            state = LifecycleState.Started;
             OnStart();
             Application?.DispatchActivityStarted(this);
         }
 
-        internal void PerformRestart() => OnRestart();
+        internal void PerformRestart()
+        {
+            if (state == LifecycleState.Stopped)
+                OnRestart();
+        }
 
         internal void PerformResume()
         {
+            if (state is not (LifecycleState.Started or LifecycleState.Paused))
+                return;
+            state = LifecycleState.Resumed;
             OnResume();
             Application?.DispatchActivityResumed(this);
             OnPostResume();
@@ -235,12 +260,19 @@ namespace Android.App
 
         internal void PerformPause()
         {
+            if (state != LifecycleState.Resumed)
+                return;
+            state = LifecycleState.Paused;
             OnPause();
             Application?.DispatchActivityPaused(this);
         }
 
         internal void PerformStop()
         {
+            PerformPause();
+            if (state == LifecycleState.Stopped)
+                return;
+            state = LifecycleState.Stopped;
             OnStop();
             Application?.DispatchActivityStopped(this);
         }

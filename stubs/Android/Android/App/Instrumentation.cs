@@ -1,10 +1,11 @@
 // Stand-in of Android for this project: android.app.Instrumentation, what the host calls to run an
-// application's and activities' lifecycles. StartActivity of a screen's class makes that activity
-// and runs it to resumed (the starting one paused and stopped), as the system would; other intents
-// (a browser, a share sheet...) are only kept in StartedIntents, and one started for a result (the
-// gallery, the camera) waits in AwaitedResults for its answer (SendResult). An intent with
-// NewTask | ClearTask starts a new task: the old task's activities are finished and destroyed once
-// the new one shows.
+// application's and activities' lifecycles. StartActivity of a screen's class, or of an action and
+// data that an app's activity declares it takes ([IntentFilter]: a view intent of a site's link),
+// makes that activity and runs it to resumed (the resumed one paused and stopped), as the system
+// would; an activity finished in its OnCreate is not started. Other intents (a browser, a share
+// sheet...) are only kept in StartedIntents, and one started for a result (the gallery, the camera)
+// waits in AwaitedResults for its answer (SendResult). An intent with NewTask | ClearTask starts a
+// new task: the old task's activities are finished and destroyed once the new one shows.
 using Android.Content;
 using Android.OS;
 
@@ -77,6 +78,8 @@ namespace Android.App
         {
             var activity = NewActivity(type, Application.Context, intent);
             CallActivityOnCreate(activity, savedInstanceState);
+            if (activity.IsFinishing)
+                return activity;
             CallActivityOnStart(activity);
             CallActivityOnResume(activity);
             return activity;
@@ -85,6 +88,8 @@ namespace Android.App
         internal void ExecStartActivity(Context who, Intent intent, int requestCode)
         {
             StartedIntents.Add(intent);
+            if (intent.Component == null && Resolve(intent, who) is { } declared)
+                intent.SetComponent(new ComponentName(who, declared));
             var type = intent.Component?.Type;
             if (type == null || !typeof(Activity).IsAssignableFrom(type))
             {
@@ -92,18 +97,31 @@ namespace Android.App
                     AwaitedResults.Add((intent, (resultCode, data) => waiting.DispatchActivityResult(requestCode, resultCode, data)));
                 return;
             }
-            var caller = who as Activity;
+            var covered = Activities.Where(x => x.IsResumed).ToList();
             var cleared = intent.Flags.HasFlag(ActivityFlags.NewTask | ActivityFlags.ClearTask) ? Activities.ToList() : new List<Activity>();
-            if (caller != null && !caller.IsFinishing)
-                CallActivityOnPause(caller);
+            covered.ForEach(CallActivityOnPause);
             Launch(type, intent);
-            if (caller != null)
-                CallActivityOnStop(caller);
+            covered.ForEach(CallActivityOnStop);
             foreach (var old in cleared)
             {
                 old.IsFinishing = true;
                 CallActivityOnDestroy(old);
             }
+        }
+
+        // The app's activity declaring an intent filter that takes the intent (its selector, where
+        // it has one): its action, each of its categories, and its data's scheme, host and path.
+        static Type Resolve(Intent intent, Context who)
+        {
+            var wanted = intent.Selector ?? intent;
+            var data = wanted.Data;
+            return (Application.Context ?? who)?.GetType().Assembly.GetTypes()
+                .FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttributes(typeof(IntentFilterAttribute), false).Cast<IntentFilterAttribute>().Any(f =>
+                    f.Actions.Contains(wanted.Action)
+                    && wanted.Categories.All(c => f.Categories?.Contains(c) == true)
+                    && (data == null || (f.DataSchemes ?? new[] { f.DataScheme }).Contains(data.Scheme)
+                        && (f.DataHost == null && f.DataHosts == null || (f.DataHosts ?? new[] { f.DataHost }).Contains(data.Host))
+                        && (f.DataPathPrefix == null || data.Path?.StartsWith(f.DataPathPrefix) == true))));
         }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in of Android for this project: android.widget.EditText, a TextView whose text is editable.
+// Stand-in of Android for this project: android.widget.EditText, a TextView whose text is editable;
+// clickable, as Android's is (disabled, it takes a touch and does nothing).
 using Android.Content;
 using Android.Runtime;
 using Android.Text;
@@ -32,7 +33,7 @@ namespace Android.Widget
 
         void Init()
         {
-            Focusable = FocusableInTouchMode = true;
+            Focusable = FocusableInTouchMode = Clickable = true;
             SetText(TextFormatted, BufferType.Editable);
         }
 

@@ -1,10 +1,11 @@
 // Does Android's part of the app's start on the stand-in, and no more: creates the Application,
 // runs its OnCreate, starts the launcher activity through its lifecycle, then prints the screen that
 // shows and its texts. Then it plays the device's input: one action a line from standard input
-// (`tap TEXT`, `type LABEL: TEXT`, `enter`, `swipe left|right`, `pick FILE`, `back`), delivered
-// through the views as a touch, typed text, a key or the gallery's answer would be, on the app's one
-// main thread (the main looper, run on this program's thread); once the app's work has settled it
-// prints what shows and what the app opened outside itself. It holds no app logic.
+// (`tap TEXT`, `type LABEL: TEXT`, `enter`, `swipe left|right`, `pick FILE`, `open URL`, `back`),
+// delivered through the views as a touch, typed text, a key, the gallery's answer or a link another
+// app hands on would be, on the app's one main thread (the main looper, run on this program's
+// thread); once the app's work has settled it prints what shows and what the app opened outside
+// itself. It holds no app logic.
 using System.Collections.Concurrent;
 using System.Reflection;
 using Android.App;
@@ -94,12 +95,14 @@ void Act(string action)
         Swipe(action == "swipe left" ? 1 : -1);
     else if (action.StartsWith("pick "))
         Pick(action[5..].Trim());
+    else if (action.StartsWith("open "))
+        Open(action[5..].Trim());
     else if (action.StartsWith("tap "))
         Tap(action[4..].Trim());
     else if (action.StartsWith("type ") && action.IndexOf(':') is var colon and > 0)
         Type(action[5..colon].Trim(), action[(colon + 1)..].Trim());
     else
-        Console.WriteLine("  (actions: tap TEXT, type LABEL: TEXT, enter, swipe left, swipe right, pick FILE, back)");
+        Console.WriteLine("  (actions: tap TEXT, type LABEL: TEXT, enter, swipe left, swipe right, pick FILE, open URL, back)");
 }
 
 // A touch goes to the first shown view that the text names (of several, one that takes clicks, a
@@ -114,6 +117,17 @@ void Tap(string text)
             dropDown.SetSelection(choice);
         dropDown = null;
         return;
+    }
+
+    // A link within a shown text whose link movement answers touches, by the link's text.
+    foreach (var label in Roots().SelectMany(Shown).OfType<TextView>().Where(x => x.MovementMethod is Android.Text.Method.LinkMovementMethod))
+    {
+        if (label.TextFormatted is Android.Text.ISpanned spanned
+            && spanned.GetSpans(0, label.Text.Length, Java.Lang.Class.FromType(typeof(Android.Text.Style.ClickableSpan))).FirstOrDefault(x => Same(text, label.Text[spanned.GetSpanStart(x)..spanned.GetSpanEnd(x)])) is Android.Text.Style.ClickableSpan link)
+        {
+            link.OnClick(label);
+            return;
+        }
     }
 
     foreach (var shown in MatchesByWindow(text, v => true))
@@ -262,6 +276,12 @@ void Pick(string file)
 
     Instrumentation.Current.SendResult(Result.Ok, data);
 }
+
+// A link of a site another app (the browser, mail) hands on, as the device does: a view intent with
+// its address, in a new task; the app's activity that declares it takes the link starts, else the
+// browser opens it.
+void Open(string url) =>
+    Application.Context.StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(url)).AddCategory(Intent.CategoryBrowsable).AddFlags(ActivityFlags.NewTask));
 
 // The back key goes to the window on top: the gallery or camera the app waits on (which answers
 // cancelled), a dialog or pop-up, else an open drawer, else the screen.

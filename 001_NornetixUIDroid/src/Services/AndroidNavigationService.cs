@@ -147,9 +147,19 @@ namespace Nornetix.UI.Droid.Services
             Start(new Intent(Context, typeof(LoginActivity)), options);
         }
 
+        /// <summary>
+        /// A view intent: a site's link comes back to the app's own link activity, unless external,
+        /// which opens it in the browser.
+        /// </summary>
         public void ShowUrl(string url, bool external = false)
         {
-            Context.StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(url)));
+            var intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(url));
+            if (external)
+            {
+                intent.Selector = Intent.MakeMainSelectorActivity(Intent.ActionMain, Intent.CategoryAppBrowser);
+            }
+
+            Context.StartActivity(intent);
         }
 
         public void OpenPdfLink(string url) => ShowUrl(url, true);

@@ -1,5 +1,6 @@
 // Stand-in of Android for this project: the manifest attributes of an app's components
-// ([Activity], [Service], [IntentFilter], [Application]); kept, not read.
+// ([Activity], [Service], [IntentFilter], [Application]); kept, and an activity's intent filters
+// read when an intent names no activity (Instrumentation).
 using Android.Content.PM;
 using Android.Views;
 
@@ -53,7 +54,9 @@ namespace Android.App
         public string[] Actions { get; }
         public string[] Categories { get; set; }
         public string DataScheme { get; set; }
+        public string[] DataSchemes { get; set; }
         public string DataHost { get; set; }
+        public string[] DataHosts { get; set; }
         public string DataPathPrefix { get; set; }
         public string DataMimeType { get; set; }
         public int Priority { get; set; }

@@ -15,6 +15,9 @@ namespace Android.Content
         public const string ActionOpenDocument = "android.intent.action.OPEN_DOCUMENT";
         public const string CategoryOpenable = "android.intent.category.OPENABLE";
         public const string CategoryLauncher = "android.intent.category.LAUNCHER";
+        public const string CategoryDefault = "android.intent.category.DEFAULT";
+        public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
+        public const string CategoryAppBrowser = "android.intent.category.APP_BROWSER";
         public const string ExtraText = "android.intent.extra.TEXT";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
         public const string ExtraEmail = "android.intent.extra.EMAIL";
@@ -49,6 +52,7 @@ namespace Android.Content
             Type = o.Type;
             Component = o.Component;
             Flags = o.Flags;
+            Selector = o.Selector;
             categories.UnionWith(o.categories);
             if (o.extras != null)
                 extras = new Bundle(o.extras);
@@ -63,6 +67,13 @@ namespace Android.Content
         public ComponentName Component { get; private set; }
 
         public ActivityFlags Flags { get; private set; }
+
+        // The intent that picks the activity in this one's place (the browser for a page's address).
+        public Intent Selector { get; set; }
+
+        public string DataString => Data?.ToString();
+
+        public static Intent MakeMainSelectorActivity(string selectorAction, string selectorCategory) => new Intent(selectorAction).AddCategory(selectorCategory);
 
         readonly HashSet<string> categories = new();
 

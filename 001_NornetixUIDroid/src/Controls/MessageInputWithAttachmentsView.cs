@@ -35,6 +35,8 @@ namespace Nornetix.UI.Droid.Controls
 
             form = content ?? new FormWithAttachmentsView(context, attachments: null);
             form.Clickable = true;
+            // The form a tap starts is told apart from its field (disabled until then).
+            form.ContentDescription = context.GetString(Resource.String.comment_form);
             form.AddInto(this, x => x.WidthOfParent().HeightOfParent());
 
             // Starts inactive, which also runs the slide-out animation once at construction.

@@ -15,8 +15,8 @@ using Nornetix.Core.Presentation.Messages.Chat;
 namespace Nornetix.UI.Droid.Controls
 {
     /// <summary>
-    /// Shows one comment or message: its author, date and text; keeps the actions, attachments
-    /// and impression data of the message for the rows that use them.
+    /// Shows one comment or message: its author, date and text, whose web addresses are links;
+    /// keeps the actions, attachments and impression data of the message for the rows that use them.
     /// </summary>
     public class MessageView : LinearLayout
     {
@@ -54,6 +54,8 @@ namespace Nornetix.UI.Droid.Controls
             AddView(authorView = new TextView(context));
             AddView(dateView = new TextView(context));
             AddView(textView = new TextView(context));
+            // Links in the text respond to taps.
+            textView.MovementMethod = Android.Text.Method.LinkMovementMethod.Instance;
         }
 
         public void SetActions(CommentActions actions)
@@ -74,7 +76,9 @@ namespace Nornetix.UI.Droid.Controls
 
             authorView.Text = message.User == null ? string.Empty : $"{message.User.FirstName} {message.User.LastName}".Trim();
             dateView.Text = message.DateTime ?? string.Empty;
-            textView.Text = message.Text ?? string.Empty;
+            // A link opens through the row's handler, else the message's actions, else the comments'
+            // own link handling.
+            textView.TextFormatted = Helpers.TextFormattingUtil.GetMessageFormatted(message.Text, url => (OnLinkClick ?? Actions?.ViewLink ?? CommentLinksHandler.OpenUrl)(url));
         }
 
         public class Message

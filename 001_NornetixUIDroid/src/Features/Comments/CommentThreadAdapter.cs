@@ -216,6 +216,8 @@ public class CommentThreadAdapter : RecyclerAdapter, ISimpleLifecycleObserver
             author = AddText(15f);
             date = AddText(12f);
             text = AddText();
+            // Links in the text respond to taps, opened through the comments' link handling.
+            text.MovementMethod = Android.Text.Method.LinkMovementMethod.Instance;
             score = AddText(12f);
             score.Click += (sender, args) => comment?.Rating?.Rate?.Execute(null);
             sending = AddText(12f);
@@ -254,7 +256,7 @@ public class CommentThreadAdapter : RecyclerAdapter, ISimpleLifecycleObserver
             date.Text = message?.Date.DateTimeString();
             // A comment the user voted down below 3 is hidden.
             text.Visibility = comment.Rating?.Hidden == true ? ViewStates.Gone : ViewStates.Visible;
-            text.Text = message?.Text;
+            text.TextFormatted = Helpers.TextFormattingUtil.GetMessageFormatted(message?.Text, Core.Presentation.Comments.CommentLinksHandler.OpenUrl);
             score.Visibility = comment.Rating == null ? ViewStates.Gone : ViewStates.Visible;
             if (comment.Rating != null)
                 score.Text = $"{comment.Rating.Score.Average:0.#} ({comment.Rating.Score.VotesCount})";

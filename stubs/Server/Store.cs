@@ -212,10 +212,10 @@ public class Store
             if (method == "GET" && _threads.FirstOrDefault(x => Matches(x.Route, path)) is { Thread: { } thread } threaded)
                 return (200, Thread(thread, query, Wild(threaded.Route, path)));
             var (at, asks) = (path, (JsonNode?)null);
-            if (method == "GET" && _reads.TryGetValue(path, out var shows))
+            if (method == "GET" && _reads.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } shows } reading)
             {
-                // A route read may carry "?field=value" filters of its own.
-                var read = Fill(JsonValue.Create(shows), new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x]))), [])!.ToString().Split('?', 2);
+                // A route read may carry "?field=value" filters of its own, and "{1}" its path's "*" segments.
+                var read = Fill(JsonValue.Create(shows), new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x]))), Wild(reading.Key, path))!.ToString().Split('?', 2);
                 (at, query) = (read[0], read.Length > 1 ? new NameValueCollection(query) { HttpUtility.ParseQueryString(read[1]) } : query);
             }
 
@@ -243,6 +243,10 @@ public class Store
                     // An action with nothing sent (start, complete...) answers what it acts on, or
                     // the item its $stores made (a new deck's take).
                     return (200, (created ?? subject).DeepClone());
+                case "PUT" when found && Items(node) is { } list && sent is JsonObject put && list.OfType<JsonObject>().FirstOrDefault(x => Same(Field(x, "Id"), Field(put, "Id")?.ToString() ?? "")) is { } old:
+                    // An item put to its list replaces the one of its Id.
+                    Replace(list, old, sent.DeepClone());
+                    return (200, sent.DeepClone());
                 case "PUT" when !found && Subject(path) is { } subject:
                     // An action's body put under an item (a grade) is stored, and the item answers.
                     _routes[path] = sent?.DeepClone();
@@ -488,7 +492,9 @@ public class Store
         "$guid" => JsonValue.Create(_made.Guid),
         // "{^route}" the first of those items (one looked up by a field sent).
         ['^', .. var first] => Sent(sent, "@" + first, wild) is JsonArray { Count: > 0 } kept ? kept[0]!.DeepClone() : null,
-        ['@' or '#', .. var list] when list.Split(':') is var named && Resolve(named[0], out var node) && Filter(Items(node), named[0], _query, sent, _text) is { } kept =>
+        // A route there may carry "?field=value" filters of its own.
+        ['@' or '#', .. var list] when list.Split(':') is var named && named[0].Split('?', 2) is var asked && Resolve(asked[0], out var node)
+            && Filter(Items(node), asked[0], asked.Length > 1 ? new NameValueCollection(_query) { HttpUtility.ParseQueryString(asked[1]) } : _query, sent, _text) is { } kept =>
             path[0] == '#' ? JsonValue.Create(kept.Count) : new JsonArray(kept.Select(x => (named.Length < 2 ? x : At(x, named[1]))?.DeepClone()).ToArray()),
         _ when int.TryParse(path, out var index) && index > 0 && index <= wild.Length => JsonValue.Create(wild[index - 1]),
         _ => path.Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(sent, (node, name) => node is JsonObject obj ? Field(obj, name) : null),

@@ -22,6 +22,8 @@ namespace Nornetix.UI.Droid.Fragments.TechniqueGuide
             this.viewModel = viewModel;
         }
 
+        public SkillViewModel ViewModel => viewModel;
+
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             var root = new LinearLayout(Context) { Orientation = Orientation.Vertical };
@@ -29,7 +31,7 @@ namespace Nornetix.UI.Droid.Fragments.TechniqueGuide
             var title = new TextView(Context) { Text = viewModel?.Skill?.Name };
             root.AddView(title, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
 
-            var steps = new ListView(Context);
+            var steps = new ListView(Context) { Id = Resource.Id.skill_steps };
             if (viewModel != null)
             {
                 steps.Adapter = new TechniqueGuideSkillAdapter(viewModel);

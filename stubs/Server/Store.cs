@@ -162,8 +162,10 @@ public class Store
         {
             if (!Resolve(path, out _) && _lists.Any(x => Matches(x, path)))
                 _routes[path] = new JsonArray();
-            // A sent list is stored through a template item by item.
-            var stores = _stores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path))
+            // A sent list is stored through a template item by item; a route written "DELETE route"
+            // keeps what a DELETE of it takes off (a tag).
+            var stores = _stores.Select(x => (Route: x.Route.StartsWith("DELETE ") == (method == "DELETE") && method is "POST" or "PUT" or "DELETE" ? x.Route.Replace("DELETE ", "") : null, x.Target, x.Template))
+                .Where(x => x.Route != null && Matches(x.Route, path))
                 .SelectMany(x => (x.Template != null && sent is JsonArray many ? many.ToArray() : [sent]).Select(one => (x.Target, x.Route, x.Template, Sent: one))).ToList();
             // A target is filled once the new Id is known, so "{$id}" in it names the created item.
             string Target(string target, string route, JsonNode? one) => Fill(JsonValue.Create(target), one, Wild(route, path))!.ToString();
@@ -254,7 +256,7 @@ public class Store
                     else
                         _routes[path] = Keep(node, sent);
                     return (200, created ?? sent?.DeepClone());
-                case "DELETE" when found:
+                case "DELETE" when found || stores.Count > 0:
                     if (node?.Parent is JsonArray owner)
                         owner.Remove(node);
                     else
@@ -581,7 +583,8 @@ public class Store
         foreach (var (key, wanted) in filters.Where(x => x.Item2 is JsonValue or JsonArray { Count: > 0 }))
         {
             var field = names.TryGetValue(key, out var renamed) ? renamed : key;
-            if (list.Any(x => At(x, field) != null))
+            // Items carry a field where they hold something there (a grid's rows, lists of lists, carry none).
+            if (list.Any(x => At(x, field) is not (null or JsonArray { Count: 0 })))
                 items = items.Where(x => wanted is JsonArray any ? any.Any(y => Matches(At(x, field), y!.ToString())) : Matches(At(x, field), wanted!.ToString()));
         }
 

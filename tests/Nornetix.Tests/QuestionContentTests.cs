@@ -57,14 +57,20 @@ public class QuestionContentTests : ScreenJobsHost
     {
         var question = await OpenQuestion();
         question.View.FindViewById(Resource.Id.toggle_media_visibility).PerformClick();
-        var title = question.View.FindViewById<TextView>(Resource.Id.question_media_title);
-        ImageView Picture() => Descendants(question.View.FindViewById(Resource.Id.media_block)).OfType<ImageView>()
-            .FirstOrDefault(x => x.Drawable is Bumptech.Glide.GlideDrawable);
-        await WaitFor(() => Picture() != null);
-        var note = question.View.FindViewById<TextView>(Resource.Id.NoteText);
-        var notes = question.View.FindViewById(Resource.Id.question_notes);
+        string Shown()
+        {
+            var title = question.View.FindViewById<TextView>(Resource.Id.question_media_title);
+            var picture = Descendants(question.View.FindViewById(Resource.Id.media_block)).OfType<ImageView>()
+                .Select(x => x.Drawable).OfType<Bumptech.Glide.GlideDrawable>().FirstOrDefault();
+            var note = question.View.FindViewById<TextView>(Resource.Id.NoteText);
+            var notes = question.View.FindViewById(Resource.Id.question_notes);
+            return picture == null || note == null || string.IsNullOrEmpty(title.Text) ? null : $"{title.Text} / {picture.Url} / {note.Text} {notes.Visibility}";
+        }
+        string shown = null;
+        // The picture shows once the media's page is made.
+        await WaitFor(() => (shown = Shown()) != null);
 
-        return $"{title.Text} / {((Bumptech.Glide.GlideDrawable)Picture().Drawable).Url} / {note.Text} {notes.Visibility}";
+        return shown;
     }
 
     [Fact]
@@ -85,17 +91,19 @@ public class QuestionContentTests : ScreenJobsHost
         Button Eliminate() => Descendants(answers).OfType<Button>().First(x => x is not RadioButton);
         string First()
         {
-            var option = Descendants(answers).OfType<RadioButton>().First();
-            return $"{option.Text} {option.Enabled} {Eliminate().Text}";
+            var row = Descendants(answers).OfType<RadioButton>().First().Parent as ViewGroup;
+            var option = Descendants(row).OfType<RadioButton>().Single();
+            return $"{option.Text} {option.Enabled} {Descendants(row).OfType<Button>().Last().Text}";
         }
 
+        // The options are made anew as one is eliminated: each is read once whole.
+        string eliminated = null, restored = null;
         Eliminate().PerformClick();
-        await WaitFor(() => First().EndsWith("Restore"));
-        var eliminated = First();
+        await WaitFor(() => (eliminated = First()).EndsWith("Restore"));
         Eliminate().PerformClick();
-        await WaitFor(() => First().EndsWith("Eliminate"));
+        await WaitFor(() => (restored = First()).EndsWith("Eliminate"));
 
-        return $"{eliminated} / {First()}";
+        return $"{eliminated} / {restored}";
     }
 
     [Fact]
@@ -107,16 +115,17 @@ public class QuestionContentTests : ScreenJobsHost
     }
 
     /// <summary>
-    /// The question's PassPeak panel once its topic's item is read.
+    /// The question's PassPeak panel once its topic's item is read (before, its items show empty).
     /// </summary>
     internal static async Task<string> PassPeakPanel()
     {
         var question = await OpenQuestion();
         var panel = question.View.FindViewById(Resource.Id.question_passpeak);
         string Texts() => string.Join(" | ", Descendants(panel).OfType<TextView>().Skip(2).Select(x => x.Text));
-        await WaitFor(() => Texts().Contains("Questions"));
+        string shown = null;
+        await WaitFor(() => (shown = Texts()).EndsWith("Questions (1 of 2)"));
 
-        return Texts();
+        return shown;
     }
 
     private static async Task<Fragment> OpenQuestion()

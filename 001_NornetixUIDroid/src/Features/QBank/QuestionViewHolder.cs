@@ -193,9 +193,15 @@ namespace Nornetix.UI.Droid.Features.QBank
                 media.ToggleMediaBlock.Rotation = open ? 180 : 0;
                 model.MediaCollection.Active.Value = open;
             }
-            media.ImageViewPager.PageSelected += (_, _) => ShowMediaTitle(media);
-            media.ToggleMediaBlock.Click += (_, _) => ToggleMedia(media.MediaBlock.Visibility != ViewStates.Visible);
-            media.CloseMediaBlockButton.Click += (_, _) => ToggleMedia(false);
+            Observable.FromEventPattern<AndroidX.ViewPager.Widget.ViewPager.PageSelectedEventArgs>(h => media.ImageViewPager.PageSelected += h, h => media.ImageViewPager.PageSelected -= h)
+                .Subscribe(_ => ShowMediaTitle(media))
+                .InScopeOf(scope);
+            Observable.FromEventPattern(h => media.ToggleMediaBlock.Click += h, h => media.ToggleMediaBlock.Click -= h)
+                .Subscribe(_ => ToggleMedia(media.MediaBlock.Visibility != ViewStates.Visible))
+                .InScopeOf(scope);
+            Observable.FromEventPattern(h => media.CloseMediaBlockButton.Click += h, h => media.CloseMediaBlockButton.Click -= h)
+                .Subscribe(_ => ToggleMedia(false))
+                .InScopeOf(scope);
 
             var viewTopic = ItemView.FindViewById<Button>(Resource.Id.question_view_topic);
             viewTopic.Text = context.GetString(Resource.String.question_view_topic);

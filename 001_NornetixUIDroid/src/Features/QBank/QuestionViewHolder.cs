@@ -247,7 +247,7 @@ namespace Nornetix.UI.Droid.Features.QBank
             model.ObserveProperty(m => m.QuestionCount)
                 .Subscribe(summary =>
                 {
-                    count.Text = summary == null ? null : context.GetString(Resource.String.question_count, summary.Count, summary.PercentageCorrect, summary.CorrectInRow);
+                    count.Text = summary == null ? null : context.GetString(Resource.String.question_count, summary.Count, $"{summary.PercentageCorrect}%", summary.CorrectInRow);
                     count.Visibility = summary == null ? ViewStates.Gone : ViewStates.Visible;
                 })
                 .InScopeOf(scope);

@@ -1,0 +1,144 @@
+using Android.App;
+using Android.Views;
+using Android.Webkit;
+using Android.Widget;
+using AndroidX.Fragment.App;
+using Newtonsoft.Json.Linq;
+using Nornetix.Core.Presentation;
+using Nornetix.CrossCutting;
+using Nornetix.UI.Droid;
+using Nornetix.UI.Droid.Fragments.Topics;
+using Xunit;
+using static Nornetix.Tests.PresentationFoundationTests;
+
+namespace Nornetix.Tests;
+
+/// <summary>
+/// A topic's page as the app opens it (its bundle), in a process started with the host's URL: its
+/// content table and comments, and a flash card added from its content page.
+/// </summary>
+[Collection("App")]
+public class TopicContentTests : ScreenJobsHost
+{
+    private const string Topic = "{\"Id\":\"7\",\"Title\":\"ACL\",\"Format\":2,\"PrimaryImages\":[],\"TopicNotes\":[]";
+
+    public TopicContentTests(AppHost host) : base(host)
+    {
+        _routes["GET /5/api/topicmap"] = "{\"Categories\":[{\"Specialty\":{\"Id\":\"9\",\"Title\":\"Orthopaedics\"},\"Sections\":[{\"Title\":\"Knee\"," +
+            "\"Chapters\":[{\"Title\":\"Ligaments\",\"Topics\":[{\"Id\":\"7\",\"Title\":\"ACL\"}]}]}]}]}";
+        _routes["GET /5/api/content/Topic/7/userattributes"] = "{\"Progress\":0}";
+        _routes["GET /5/api/comments/range"] = "{\"Comments\":[{\"Id\":1,\"Text\":\"Which tunnel?\",\"Date\":\"2026-12-03T08:00:00Z\"," +
+            "\"Author\":{\"Id\":\"2\",\"FirstName\":\"Bo\",\"LastName\":\"Ek\"},\"Rating\":{\"Value\":{\"Score\":0}}}],\"Total\":1}";
+    }
+
+    private string RunChild(string scenario) =>
+        ChildProcess.Run(typeof(TopicContentTests), scenario, network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+    [Fact]
+    public void Topic_ShowsItsContentSectionsFromTheStatsItsSettingsAskFor_AndItsComments()
+    {
+        _routes["GET /5/api/topics/7"] = Topic + ",\"BulletsBreakdownUrl\":\"5/api/topics/7/bullets\",\"ContentSettingsUrl\":\"5/api/topics/7/settings\",\"ContentStatsUrl\":\"5/api/topics/7/stats\"}";
+        _routes["GET /5/api/topics/7/bullets"] = "{\"Levels\":[{\"Id\":1,\"Name\":\"Basic\"}],\"Types\":[{\"Id\":1,\"Name\":\"Core\"},{\"Id\":0,\"Name\":\"All\"}],\"Items\":[[{\"Count\":2},{\"Count\":2}],[{\"Count\":2},{\"Count\":2}]]}";
+        _routes["GET /5/api/topics/7/settings"] = "{\"ImportanceLevels\":[{\"Id\":1,\"Name\":\"Core\"}],\"ComplexityLevels\":[{\"Id\":1,\"Name\":\"Basic\"}]," +
+            "\"ContentImportance\":{\"Question\":[1]},\"ContentComplexity\":{\"Question\":[1]}}";
+        _routes["POST /5/api/topics/7/stats"] = "{\"DaysCount\":4,\"Items\":{\"Question\":{\"Count\":30,\"TimePerItem\":\"00:12:00\"}}}";
+        _requests.Clear();
+
+        var shown = RunChild(nameof(TopicSectionsAndComments));
+
+        Assert.Equal("Questions: 30 items, 6h, 90m a day | Cards: 0 items, 0h, 0m a day / Comments (1) / Bo Ek: Which tunnel?", shown);
+        var asked = JObject.Parse(_requests.First(x => x.StartsWith("POST /5/api/topics/7/stats")).Split(' ', 3)[2]);
+        Assert.Equal(new[] { 1, 0 }, asked["ContentImportance"]["Question"].Select(x => (int)x));
+    }
+
+    /// <summary>
+    /// The topic's page once its content table is filled, then its Comments tab.
+    /// </summary>
+    internal static async Task<string> TopicSectionsAndComments()
+    {
+        var page = await OpenTopic();
+        var table = page.View.FindViewById<LinearLayout>(Resource.Id.topic_content_table);
+        string Row(string name) => Descendants(table).OfType<TextView>().Select(x => x.Text).FirstOrDefault(x => x.StartsWith(name));
+        await WaitFor(() => Row("Questions")?.Contains("30") == true);
+        var sections = $"{Row("Questions")} | {Row("Cards")}";
+
+        var comments = page.View.FindViewById<Button>(Resource.Id.topic_comments_button);
+        await WaitFor(() => comments.Text.EndsWith("(1)"));
+        comments.PerformClick();
+        var popup = page.View.FindViewById<ViewGroup>(Resource.Id.topic_comments_popup);
+        await WaitFor(() => Descendants(popup).OfType<TextView>().Any(x => x.Text == "Which tunnel?"));
+        var author = Descendants(popup).OfType<TextView>().First(x => x.Text?.Contains("Bo Ek") == true).Text;
+
+        return $"{sections} / {comments.Text} / {author}: Which tunnel?";
+    }
+
+    [Fact]
+    public void FlashCard_AddedFromABulletOfTheContent_IsSentForTheTopic_AndListedWithItsCards()
+    {
+        _routes["GET /5/api/topics/7"] = Topic + "}";
+        var respond = _host.Respond;
+        _host.Respond = (request, body) =>
+        {
+            var recorded = respond(request, body);
+            if (request.Url.AbsolutePath != "/5/api/flashcards/forTopic/7")
+                return recorded;
+            // The topic's cards, with the one added once it is sent.
+            var added = _requests.Any(x => x.StartsWith("POST /5/api/flashcards/createForTopic"));
+            return (200, "[{\"FlashCardId\":1,\"TopicId\":7,\"Question\":\"Which two bundles?\"}" +
+                (added ? ",{\"FlashCardId\":2,\"TopicId\":7,\"Question\":\"Where is the femoral footprint?\"}]" : "]"));
+        };
+        _routes["POST /5/api/flashcards/createForTopic"] = "{\"FlashCardId\":2,\"TopicId\":7,\"Question\":\"Where is the femoral footprint?\"}";
+        _requests.Clear();
+
+        var shown = RunChild(nameof(FlashCardAdded));
+
+        Assert.Equal("Anatomy / Femoral footprint / Flash cards (2): Which two bundles? | Where is the femoral footprint?", shown);
+        var sent = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/flashcards/createForTopic")).Split(' ', 3)[2]);
+        Assert.Equal(("b2", 7, "Where is the femoral footprint?"), ((string)sent["TopicBulletId"], (int)sent["TopicId"], (string)sent["Question"]));
+    }
+
+    /// <summary>
+    /// The topic's flash cards shown, a bullet's Add flash card called by the content page's
+    /// script, the card's question written and saved; then the topic's Flash cards tab.
+    /// </summary>
+    internal static async Task<string> FlashCardAdded()
+    {
+        var page = await OpenTopic();
+        var cards = page.View.FindViewById<Button>(Resource.Id.topic_cards_button);
+        page.View.FindViewById<CheckBox>(Resource.Id.topic_show_cards).PerformClick();
+        await WaitFor(() => cards.Visibility == ViewStates.Visible && cards.Text.EndsWith("(1)"));
+
+        var script = (TopicContentScript)page.View.FindViewById<WebView>(Resource.Id.topic_content).JavascriptInterfaces[TopicContentScript.Name];
+        var below = page.Activity;
+        script.ShowAddFlashcard("[\"b2\",\"<li>Femoral footprint</li>\",\"Femoral footprint\",\"Anatomy\",\"\",\"\"]");
+        await WaitFor(() => Instrumentation.Current.Activities.Last() != below
+            && ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<CreateTopicFlashCardFragment>().Any(x => x.IsResumed));
+        var create = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<CreateTopicFlashCardFragment>().Single();
+        var shown = create.View.FindViewById<TextView>(Resource.Id.flash_card_section).Text;
+        create.View.FindViewById<EditText>(Resource.Id.flash_card_question).Text = "Where is the femoral footprint?";
+        create.View.FindViewById<Button>(Resource.Id.flash_card_save).PerformClick();
+        await WaitFor(() => create.Activity.IsFinishing);
+        EndAndReturn(create.Activity, below);
+
+        await WaitFor(() => cards.Text.EndsWith("(2)"));
+        cards.PerformClick();
+        var list = page.View.FindViewById<ListView>(Resource.Id.topic_tab_list);
+        await WaitFor(() => Descendants(list).OfType<TextView>().Count() == 2);
+
+        return $"{shown} / {cards.Text}: {string.Join(" | ", Descendants(list).OfType<TextView>().Select(x => x.Text))}";
+    }
+
+    /// <summary>
+    /// Signed in, topic 7 opened as the app opens a topic: its page, once loaded.
+    /// </summary>
+    private static async Task<TopicFragment> OpenTopic()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowTopic(new Nornetix.Core.Data.Common.ObjectLink("7", "ACL"));
+        TopicFragment Page() => ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments
+            .OfType<TopicsBundleFragment>().LastOrDefault()?.ChildFragmentManager.Fragments.OfType<TopicFragment>().FirstOrDefault(x => x.ViewModel?.Topic?.Id == "7");
+        await WaitFor(() => Page() is { IsResumed: true });
+        return Page();
+    }
+}

@@ -80,6 +80,7 @@ namespace Nornetix.UI.Droid.Fragments.Topics
         private Button tabClose;
         private ListView tabList;
         private BreakdownFilter shownFilter;
+        private TopicFilterModel tableFilter;
 
         public NavigationItem NavigationItem { get; } = new NavigationItem();
 
@@ -226,8 +227,9 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             ViewModel.CommentsTotal.CountChanged -= CommentsTotal_CountChanged;
             ViewModel.NoteSet.Notes.Events().CollectionChanged -= Notes_CollectionChanged;
             ViewModel.AfterTopicCardSaved = null;
-            if (ViewModel.Filter != null)
-                ViewModel.Filter.Changed -= Filter_Changed;
+            if (tableFilter != null)
+                tableFilter.Changed -= Filter_Changed;
+            tableFilter = null;
             tagged.CheckedChange -= Tagged_CheckedChange;
             showCards.CheckedChange -= ShowCards_CheckedChange;
             podcastButton.Click -= PodcastButton_Click;
@@ -295,8 +297,15 @@ namespace Nornetix.UI.Droid.Fragments.Topics
                 return;
             }
 
-            filter.Changed -= Filter_Changed;
+            filterPanel.Visibility = ViewStates.Visible;
+            if (filter == tableFilter)
+                return;
+
+            // Apply is enabled while edits are pending.
+            tableFilter = filter;
             filter.Changed += Filter_Changed;
+            filterApply.Enabled = filter.ApplyFilter.CanExecute(null);
+            filter.ApplyFilter.CanExecuteChanged += (_, _) => filterApply.Enabled = filter.ApplyFilter.CanExecute(null);
             contentTable.RemoveAllViews();
             foreach (var section in filter.ContentTable.Sections)
             {
@@ -305,9 +314,23 @@ namespace Nornetix.UI.Droid.Fragments.Topics
                 ShowRow();
                 section.PropertyChanged += (_, _) => ShowRow();
                 contentTable.AddView(row);
-            }
 
-            filterPanel.Visibility = ViewStates.Visible;
+                // The section's importance and complexity levels, each chosen or not.
+                var levels = new LinearLayout(Context) { Orientation = Orientation.Horizontal };
+                void AddLevel(int id, string name, LevelSelection selection)
+                {
+                    var check = new CheckBox(Context) { Text = name, Checked = selection.Selected.Contains(id) };
+                    check.CheckedChange += (_, e) => selection.SetSelected(id, e.IsChecked);
+                    selection.PropertyChanged += (_, _) => check.Checked = selection.Selected.Contains(id);
+                    levels.AddView(check);
+                }
+
+                foreach (var level in filter.ContentTable.ImportanceLevels)
+                    AddLevel(level.Id, level.Name, section.Importance);
+                foreach (var level in filter.ContentTable.ComplexityLevels)
+                    AddLevel(level.Id, level.Name, section.Complexity);
+                contentTable.AddView(levels);
+            }
         }
 
         /// <summary>

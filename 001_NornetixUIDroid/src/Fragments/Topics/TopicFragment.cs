@@ -25,6 +25,7 @@ using Nornetix.CrossCutting;
 using Nornetix.UI.Droid.Adapters.Base;
 using Nornetix.UI.Droid.Adapters.Cases;
 using Nornetix.UI.Droid.Adapters.Topics;
+using Nornetix.UI.Droid.Controls.PassPeak;
 using Nornetix.UI.Droid.Adapters.Video;
 using Nornetix.UI.Droid.Controls.Notes;
 using Nornetix.UI.Droid.Controls.ProgressIndicator;
@@ -216,9 +217,21 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             tabClose.Click += TabClose_Click;
             tabList.ItemClick += TabList_ItemClick;
 
+            BindPassPeak(view);
+
             // The topic loads once its page shows.
             ViewModel.LoadTopic.ExecuteIfNotRunning();
         }
+
+        #region PassPeak
+
+        /// <summary>
+        /// The topic's PassPeak panel (its content's mastery), as its model shows it.
+        /// </summary>
+        private void BindPassPeak(View view) =>
+            Bindings.Add(view.FindViewById<PassPeakPanel>(Resource.Id.topic_passpeak).Bind(ViewModel.PassPeak));
+
+        #endregion
 
         public override void OnDestroyView()
         {

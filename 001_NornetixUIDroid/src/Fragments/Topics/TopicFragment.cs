@@ -132,6 +132,8 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             videosButton.Text = Localizer.Localize("Videos");
             techniquesButton.Text = GetString(Resource.String.topic_techniques);
             tabClose.Text = GetString(Resource.String.case_tab_close);
+            // The filters show once the topic and its questions say they have them.
+            contentFilterButton.Visibility = questionsFilterButton.Visibility = ViewStates.Gone;
             return view;
         }
 
@@ -279,7 +281,13 @@ namespace Nornetix.UI.Droid.Fragments.Topics
 
             var images = new TopicImageRecyclerAdapter(ViewModel.PrimaryImages.Items.Select(x => x.Url).ToList())
             {
-                TopicMediaItemClick = ViewModel.ShowPrimaryImageAt,
+                TopicMediaItemClick = index =>
+                {
+                    // The images open anew, also when their tab is the open one (closed on their own).
+                    if (ViewModel.ActiveTab == TopicTab.PrimaryImages)
+                        ViewModel.OpenTab(TopicTab.None);
+                    ViewModel.ShowPrimaryImageAt(index);
+                },
             };
             primaryImages.SetAdapter(images);
             primaryImages.Visibility = images.ItemCount > 0 ? ViewStates.Visible : ViewStates.Gone;

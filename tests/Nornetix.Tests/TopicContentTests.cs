@@ -55,7 +55,7 @@ public class TopicContentTests : ScreenJobsHost
     /// <summary>
     /// The topic's page once its content table is filled, then its Comments tab.
     /// </summary>
-    internal static async Task<string> TopicSectionsAndComments()
+    internal static Task<string> TopicSectionsAndComments() => MediaScreensTests.OnMainThread(async () =>
     {
         var page = await OpenTopic();
         var table = page.View.FindViewById<LinearLayout>(Resource.Id.topic_content_table);
@@ -71,7 +71,7 @@ public class TopicContentTests : ScreenJobsHost
         var author = Descendants(popup).OfType<TextView>().First(x => x.Text?.Contains("Bo Ek") == true).Text;
 
         return $"{sections} / {comments.Text} / {author}: Which tunnel?";
-    }
+    });
 
     [Fact]
     public void FlashCard_AddedFromABulletOfTheContent_IsSentForTheTopic_AndListedWithItsCards()
@@ -102,7 +102,7 @@ public class TopicContentTests : ScreenJobsHost
     /// The topic's flash cards shown, a bullet's Add flash card called by the content page's
     /// script, the card's question written and saved; then the topic's Flash cards tab.
     /// </summary>
-    internal static async Task<string> FlashCardAdded()
+    internal static Task<string> FlashCardAdded() => MediaScreensTests.OnMainThread(async () =>
     {
         var page = await OpenTopic();
         var cards = page.View.FindViewById<Button>(Resource.Id.topic_cards_button);
@@ -127,7 +127,7 @@ public class TopicContentTests : ScreenJobsHost
         await WaitFor(() => Descendants(list).OfType<TextView>().Count() == 2);
 
         return $"{shown} / {cards.Text}: {string.Join(" | ", Descendants(list).OfType<TextView>().Select(x => x.Text))}";
-    }
+    });
 
     /// <summary>
     /// Signed in, topic 7 opened as the app opens a topic: its page, once loaded.

@@ -196,8 +196,9 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             ShowCommentsTotal();
             ViewModel.NoteSet.Notes.Events().CollectionChanged += Notes_CollectionChanged;
             ShowNotes();
-            // A card saved from the topic's content joins its flash cards.
+            // A card saved from the topic's content joins its flash cards, a deleted one leaves them.
             ViewModel.AfterTopicCardSaved = _ => LoadCards();
+            ViewModel.AfterTopicCardDelete = _ => LoadCards();
 
             // The content page's links, flash cards and images reach the model through its script.
             content.Settings.JavaScriptEnabled = true;
@@ -242,6 +243,7 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             ViewModel.CommentsTotal.CountChanged -= CommentsTotal_CountChanged;
             ViewModel.NoteSet.Notes.Events().CollectionChanged -= Notes_CollectionChanged;
             ViewModel.AfterTopicCardSaved = null;
+            ViewModel.AfterTopicCardDelete = null;
             if (tableFilter != null)
                 tableFilter.Changed -= Filter_Changed;
             tableFilter = null;

@@ -27,7 +27,7 @@ public class EvalmasterScreensTests : ScreenJobsHost
     {
     }
 
-    private const string Guide = "{\"Id\":\"t1\",\"Title\":\"Knee arthroscopy\",\"Speciality\":{\"Id\":\"sp1\",\"Name\":\"Sports\"}," +
+    internal const string Guide = "{\"Id\":\"t1\",\"Title\":\"Knee arthroscopy\",\"Speciality\":{\"Id\":\"sp1\",\"Name\":\"Sports\"}," +
         "\"Sections\":[{\"Name\":\"Portals\",\"Skills\":[" +
         "{\"Id\":\"7\",\"Name\":\"Patient positioning\",\"Symbol\":\"A\",\"Level\":1,\"Steps\":[{\"Index\":1,\"Description\":\"Supine\",\"Pearls\":[],\"Pitfalls\":[]}]}," +
         "{\"Id\":\"8\",\"Name\":\"Portal placement\",\"Symbol\":\"B\",\"Level\":2,\"CanSeeRequestEvaluation\":true,\"Steps\":[" +
@@ -58,7 +58,7 @@ public class EvalmasterScreensTests : ScreenJobsHost
         var specialties = Instrumentation.Current.Activities.Last();
         var list = specialties.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(Resource.Id.list);
         await WaitFor(() => list.ChildCount == 1);
-        var shown = string.Join(" ", Texts(list));
+        var shown = string.Join(" ", Texts(list).Where(x => !string.IsNullOrEmpty(x)));
         list.GetChildAt(0).PerformClick();
 
         var map = Hosted<SpecialtyTechniqueMapFragment>();
@@ -86,16 +86,22 @@ public class EvalmasterScreensTests : ScreenJobsHost
     internal static async Task<string> SkillSteps()
     {
         var (guide, skill) = await OpenSkill();
-        var steps = skill.View.FindViewById<ListView>(Resource.Id.skill_steps);
+        var steps = Steps(skill);
         var rows = Enumerable.Range(0, steps.Adapter.Count).Select(i => steps.Adapter.GetView(i, null, steps))
             .Select(row => $"{row.FindViewById<TextView>(Resource.Id.skill_step_index).Text} {row.FindViewById<TextView>(Resource.Id.skill_step_name).Text}");
         return $"{guide} / {skill.GetType().Name} {skill.View.FindViewById<TextView>(Resource.Id.skill_name).Text}: {string.Join(" | ", rows)}";
     }
 
     /// <summary>
+    /// The steps' list of the skill the skill screen's pager shows.
+    /// </summary>
+    internal static ListView Steps(Fragment skill) => skill.ChildFragmentManager.Fragments.OfType<TechniqueGuideProcedureFragment>()
+        .FirstOrDefault(x => x.ViewModel == ((SkillFragment)skill).Shown)?.View?.FindViewById<ListView>(Resource.Id.skill_steps);
+
+    /// <summary>
     /// Opens the guide (t1 unless told), waits for its rows and taps the second skill's row.
     /// </summary>
-    private static async Task<(string Rows, Fragment Skill)> OpenSkill(string guide = "t1")
+    internal static async Task<(string Rows, Fragment Skill)> OpenSkill(string guide = "t1")
     {
         await SignInToSite();
         ObjectFactory.Instance.Get<INavigationService>().ShowTechniqueGuide(new ObjectLink(guide, "Knee arthroscopy"));
@@ -135,7 +141,7 @@ public class EvalmasterScreensTests : ScreenJobsHost
         return views;
     }
 
-    private static T Hosted<T>() where T : Fragment =>
+    internal static T Hosted<T>() where T : Fragment =>
         ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<T>().Single();
 
     [Fact]
@@ -203,13 +209,13 @@ public class EvalmasterScreensTests : ScreenJobsHost
     internal static async Task<string> ProgressReopened()
     {
         var (_, skill) = await OpenSkill("301");
-        View First(Fragment shown) => shown.View.FindViewById<ListView>(Resource.Id.skill_steps).GetChildAt(0);
+        View First(Fragment shown) => Steps(shown)?.GetChildAt(0);
         string Progress(Fragment shown) => Texts(First(shown)).FirstOrDefault(x => x?.EndsWith('%') == true);
         First(skill).FindViewById(Resource.Id.self_mastery_progress_circle).PerformClick();
         var marked = Progress(skill);
         // The save waits for more taps a moment before it is sent.
         await Task.Delay(600);
-        await WaitFor(() => !((SkillFragment)skill).ViewModel.ChangeSelfProgress.IsRunning.Value);
+        await WaitFor(() => !((SkillFragment)skill).Shown.ChangeSelfProgress.IsRunning.Value);
 
         ObjectFactory.Instance.Get<INavigationService>().ShowTechniqueGuide(new ObjectLink("301", "Knee arthroscopy"));
         var guide = Hosted<TechniqueGuideFragment>();

@@ -229,7 +229,7 @@ public class SkillFragment : BaseViewModelFragment2<SkillViewModel>, INavigation
             row.AddView(new TextView(Context) { Text = $"{step.Index}. {step.Description}" });
 
             var progress = new SelfMasteryCircleProgressIndicator(Context);
-            progress.SetProgressType(ProgressType.Self);
+            progress.Circle.SetProgress(skill.SelfProgress[i].Value, ProgressType.Self);
             bindings.Add(progress.Circle.Bind(skill.SelfProgress[i]));
             bindings.Add(progress.Bind(skill.IsTagged[i]));
             row.AddView(progress);

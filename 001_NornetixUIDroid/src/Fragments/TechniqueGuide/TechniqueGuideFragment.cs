@@ -16,6 +16,7 @@ using Nornetix.UI.Droid.Adapters.TechniqueGuide;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Helpers;
+using Nornetix.UI.Droid.Controls.PassPeak;
 
 namespace Nornetix.UI.Droid.Fragments.TechniqueGuide;
 
@@ -74,6 +75,7 @@ public class TechniqueGuideFragment : BaseViewModelFragment2<TechniqueGuideViewM
     public override void OnViewCreated(View view, Bundle savedInstanceState)
     {
         base.OnViewCreated(view, savedInstanceState);
+        BindPassPeak(view);
 
         adapter = new TechniqueGuideSectionsAdapter(ViewModel);
         skills.Adapter = adapter;
@@ -205,4 +207,15 @@ public class TechniqueGuideFragment : BaseViewModelFragment2<TechniqueGuideViewM
             }
         }
     }
+
+    #region PassPeak
+
+    /// <summary>
+    /// The technique's PassPeak panel (its patient care mastery).
+    /// </summary>
+    private void BindPassPeak(View view) =>
+        Bindings.Add(view.FindViewById<PassPeakPanel>(Resource.Id.technique_passpeak).Bind(ViewModel.PassPeak));
+
+    #endregion
+
 }

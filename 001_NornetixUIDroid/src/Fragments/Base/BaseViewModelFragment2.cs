@@ -30,9 +30,9 @@ namespace Nornetix.UI.Droid.Fragments.Base
 		{
 			base.OnViewCreated(view, savedInstanceState);
 
-			// A modal screen that its activity hosts closes by finishing that activity, unless it
-			// was given a handle.
-			if (ParentFragment == null && Activity is FragmentHostActivity && ViewModel is IModalViewModel { ModalHandle: null } modal)
+			// A modal screen that its activity hosts (itself, or as the body of the dialog it shows)
+			// closes by finishing that activity, unless it was given a handle.
+			if ((ParentFragment == null || ParentFragment is AndroidX.Fragment.App.DialogFragment { ParentFragment: null }) && Activity is FragmentHostActivity && ViewModel is IModalViewModel { ModalHandle: null } modal)
 				modal.ModalHandle = new Core.Presentation.Settings.ActionModalHandle(() => Activity?.Finish());
 
 			// Binding of the screen title to the activity title.

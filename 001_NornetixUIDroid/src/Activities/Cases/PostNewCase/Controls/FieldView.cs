@@ -31,15 +31,15 @@ public class FieldView : FrameLayout
     private View content;
     private ViewStyle style = new();
 
-    public FieldView(Context context) : base(context.SelfOrCurrent())
+    public FieldView(Context context) : this(context, null)
+    {
+    }
+
+    public FieldView(Context context, IAttributeSet attrs) : base(context.SelfOrCurrent(), attrs)
     {
         icon = new AppCompatImageView(Context) { Visibility = ViewStates.Gone };
         icon.SetScaleType(ImageView.ScaleType.Center);
         PlaceIcon();
-    }
-
-    public FieldView(Context context, IAttributeSet attrs) : this(context)
-    {
     }
 
     public FieldView SetStyle(ViewStyle style)

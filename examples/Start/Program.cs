@@ -173,6 +173,13 @@ bool Touch(View view)
 void Type(string label, string text)
 {
     // The field whose hint or id names it, else the first field after the text that labels it.
+    if (Find(label, v => v is RatingBar) is RatingBar stars && float.TryParse(text, System.Globalization.CultureInfo.InvariantCulture, out var rating))
+    {
+        // A finger on the stars: the rating bar takes that many.
+        stars.Rating = rating;
+        return;
+    }
+
     var field = Find(label, v => v is EditText) as EditText;
     if (field == null)
     {
@@ -408,6 +415,7 @@ string Describe(View view)
     {
         EditText edit => $"[{edit.Hint ?? Name(edit)}: {edit.Text}]{state}",
         Spinner spinner => $"[{spinner.ContentDescription ?? Name(spinner)}: {Choices(spinner).ElementAtOrDefault(spinner.SelectedItemPosition)} v]{state}",
+        RatingBar stars => $"[{stars.ContentDescription ?? Name(stars)}: {stars.Rating.ToString(System.Globalization.CultureInfo.InvariantCulture)} stars]{state}",
         CompoundButton check => $"[{(check.Checked ? "x" : " ")}] {check.Text}{state}",
         Button button => $"[{button.Text}]{state}",
         TextView label when !string.IsNullOrWhiteSpace(label.Text) => label.Text.Trim() + state,

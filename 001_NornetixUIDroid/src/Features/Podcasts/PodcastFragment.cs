@@ -4,8 +4,10 @@ using Android.Widget;
 using GalaSoft.MvvmLight.Helpers;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation.Comments.Threads;
+using Nornetix.Core.Presentation.Mastery;
 using Nornetix.Core.Presentation.Media;
 using Nornetix.Core.Presentation.Podcasts;
+using Nornetix.UI.Droid.Controls.ProgressIndicator;
 using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Comments;
 using Nornetix.UI.Droid.Fragments;
@@ -16,7 +18,9 @@ namespace Nornetix.UI.Droid.Features.Podcasts;
 /// <summary>
 /// An episode's screen: the state of loading it, its title and description, the play button
 /// (playing or pausing it through the app's media player) with the time played of its length, and
-/// the comments button, which opens the comments popup over the screen until it is closed.
+/// the comments button, which opens the comments popup over the screen until it is closed. Its self
+/// progress and tag, and its rating: the stars (the average, then the user's vote, which a touch on
+/// them sends) and the average of the ratings.
 /// </summary>
 [NavigatableFragment(typeof(PodcastViewModel))]
 public class PodcastFragment : BaseViewModelFragment2<PodcastViewModel>, INavigationItemHost, ICommentsPopupHost
@@ -26,6 +30,10 @@ public class PodcastFragment : BaseViewModelFragment2<PodcastViewModel>, INaviga
     private TextView time = null!;
     private Button playButton = null!;
     private Button commentsButton = null!;
+    private SelfMasteryCircleProgressIndicator selfProgress = null!;
+    private CheckBox tagged = null!;
+    private RatingBar ratingBar = null!;
+    private TextView ratingScore = null!;
 
     public NavigationItem NavigationItem { get; } = new();
 
@@ -40,6 +48,12 @@ public class PodcastFragment : BaseViewModelFragment2<PodcastViewModel>, INaviga
         commentsButton.Text = Localizer.Localize("Comments");
         playButton.Click += PlayButton_Click;
         commentsButton.Click += CommentsButton_Click;
+
+        selfProgress = view.FindViewById<SelfMasteryCircleProgressIndicator>(Resource.Id.podcast_self_progress)!;
+        tagged = view.FindViewById<CheckBox>(Resource.Id.podcast_tagged)!;
+        tagged.Text = Localizer.Localize("Tag");
+        ratingBar = view.FindViewById<RatingBar>(Resource.Id.podcast_rating_bar)!;
+        ratingScore = view.FindViewById<TextView>(Resource.Id.podcast_rating_score)!;
         return view;
     }
 
@@ -61,12 +75,16 @@ public class PodcastFragment : BaseViewModelFragment2<PodcastViewModel>, INaviga
             .WhenSourceChanges(() => playButton.SetText(ViewModel.Playback.Playing ? Resource.String.podcast_pause : Resource.String.podcast_listen)));
         Bindings.Add(this.SetBinding(() => ViewModel.Playback.Time)
             .WhenSourceChanges(() => time.Text = $"{MediaDuration.Format(ViewModel.Playback.Time.Current)} / {MediaDuration.Format(ViewModel.Playback.Time.Duration)}"));
+
+        BindProgressTagAndRating();
     }
 
     public override void OnDestroyView()
     {
         playButton.Click -= PlayButton_Click;
         commentsButton.Click -= CommentsButton_Click;
+        tagged.CheckedChange -= Tagged_CheckedChange;
+        ratingBar.RatingBarChange -= RatingBar_RatingBarChange;
         base.OnDestroyView();
     }
 
@@ -87,4 +105,39 @@ public class PodcastFragment : BaseViewModelFragment2<PodcastViewModel>, INaviga
     {
         ChildFragmentManager.BeginTransaction().Remove(fragment).Commit();
     }
+
+    #region Self progress, tag and rating
+
+    private void BindProgressTagAndRating()
+    {
+        selfProgress.SetProgressType(ProgressType.Self);
+        Bindings.Add(selfProgress.Circle.Bind(ViewModel.SelfProgress));
+        Bindings.Add(selfProgress.Bind(ViewModel.IsTagged));
+        Bindings.Add(this.SetBinding(() => ViewModel.IsTagged.Value)
+            .WhenSourceChanges(() => tagged.Checked = ViewModel.IsTagged.Value == true));
+        Bindings.Add(this.SetBinding(() => ViewModel.Rating.Value)
+            .WhenSourceChanges(() => ratingBar.Rating = ViewModel.Rating.Value));
+        Bindings.Add(this.SetBinding(() => ViewModel.Rating.ScoreFormatted)
+            .WhenSourceChanges(() => ratingScore.Text = ViewModel.Rating.ScoreFormatted));
+
+        tagged.CheckedChange += Tagged_CheckedChange;
+        ratingBar.RatingBarChange += RatingBar_RatingBarChange;
+    }
+
+    private void Tagged_CheckedChange(object? sender, CompoundButton.CheckedChangeEventArgs e)
+    {
+        if (ViewModel.IsTagged.Value != e.IsChecked)
+            ViewModel.IsTagged.Value = e.IsChecked;
+    }
+
+    /// <summary>
+    /// Stars set apart from the shown value (a touch) are the user's vote.
+    /// </summary>
+    private void RatingBar_RatingBarChange(object? sender, RatingBar.RatingBarChangeEventArgs e)
+    {
+        if (e.Rating != ViewModel.Rating.Value)
+            ViewModel.Rating.Vote((int)e.Rating);
+    }
+
+    #endregion
 }

@@ -14,10 +14,11 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
 {
     /// <summary>
     /// The smart-learning dashboard (the landing for members with smart learning, and the account
-    /// menu's item): the day, the mode chosen in its segments, and the chosen mode's activity
-    /// panels, each with its counts and its View and Take buttons; the Genetic mode shows the day's
-    /// sessions (time spent of the target, the learning goals' prompt, the daily goal and the
-    /// start of a session).
+    /// menu's item): the day, the study plan's track (its title, dates and day, its completion
+    /// against the expected and its mastery, its state, View calendar and Learning goals), the time
+    /// left, the mode chosen in its segments, and the chosen mode's activity panels, each with its
+    /// counts and its View and Take buttons; the Genetic mode shows the day's sessions (time spent
+    /// of the target, the learning goals' prompt, the daily goal and the start of a session).
     /// </summary>
     [NavigatableFragment(typeof(UserDashboardViewModel))]
     public class UserDashboardFragment : BaseViewModelFragment2<UserDashboardViewModel>, INavigationItemHost
@@ -25,6 +26,10 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
         private TextView date;
         private SegmentedControl modes;
         private LinearLayout panels;
+        private LinearLayout plan;
+        private TextView timeLeft;
+        private UserDashboardViewModel.PlanTrack shownPlan;
+        private SessionsWidget shownSessions;
 
         public NavigationItem NavigationItem { get; } = new NavigationItem();
 
@@ -33,6 +38,10 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
             var root = new LinearLayout(Context) { Orientation = Orientation.Vertical };
             date = new TextView(Context);
             root.AddView(date);
+            plan = new LinearLayout(Context) { Orientation = Orientation.Vertical };
+            root.AddView(plan);
+            timeLeft = new TextView(Context);
+            root.AddView(timeLeft);
             modes = new SegmentedControl(Context);
             root.AddView(modes, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
             panels = new LinearLayout(Context) { Orientation = Orientation.Vertical };
@@ -56,7 +65,11 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
                 this.SetBinding(() => ViewModel.SelectedModeIndex)
                     .WhenSourceChanges(() => Activity?.RunOnUiThread(Update)),
                 this.SetBinding(() => ViewModel.Sessions)
-                    .WhenSourceChanges(() => Activity?.RunOnUiThread(Update)));
+                    .WhenSourceChanges(() => Activity?.RunOnUiThread(Update)),
+                this.SetBinding(() => ViewModel.PlanInfo)
+                    .WhenSourceChanges(() => Activity?.RunOnUiThread(ShowPlan)),
+                this.SetBinding(() => ViewModel.Timer.Value)
+                    .WhenSourceChanges(() => Activity?.RunOnUiThread(() => timeLeft.Text = GetString(Resource.String.user_dashboard_time_left, ViewModel.Timer.Value))));
 
             modes.CheckedChange += Modes_CheckedChange;
         }
@@ -64,7 +77,63 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
         public override void OnDestroyView()
         {
             modes.CheckedChange -= Modes_CheckedChange;
+            WatchPlan(null);
+            WatchSessions(null);
             base.OnDestroyView();
+        }
+
+        /// <summary>
+        /// The study plan's track, shown again as it is updated; none shows nothing.
+        /// </summary>
+        private void ShowPlan()
+        {
+            WatchPlan(ViewModel.PlanInfo);
+            plan.RemoveAllViews();
+            var track = ViewModel.PlanInfo;
+            if (track == null)
+            {
+                return;
+            }
+
+            plan.AddView(new TextView(Context) { Text = track.Title });
+            plan.AddView(new TextView(Context) { Text = GetString(Resource.String.user_dashboard_plan_dates, track.StartDate, track.EndDate, track.Timeline.Day, track.Timeline.Total) });
+            plan.AddView(new TextView(Context) { Text = GetString(Resource.String.user_dashboard_plan_progress, track.Completion, track.ExpectedCompletion, track.Mastery) });
+            plan.AddView(new TextView(Context) { Text = track.StateDescription });
+            var calendar = new Button(Context) { Text = GetString(Resource.String.user_dashboard_view_calendar) };
+            calendar.Click += (_, _) => track.ViewCalendar.Execute(null);
+            plan.AddView(calendar);
+            var goals = new Button(Context) { Text = GetString(Resource.String.user_dashboard_learning_goals) };
+            goals.Click += (_, _) => track.ShowLearningGoals.Execute(null);
+            plan.AddView(goals);
+        }
+
+        private void WatchPlan(UserDashboardViewModel.PlanTrack track)
+        {
+            if (shownPlan != null)
+                shownPlan.Updated -= Plan_Updated;
+            shownPlan = track;
+            if (shownPlan != null)
+                shownPlan.Updated += Plan_Updated;
+        }
+
+        private void Plan_Updated(object sender, System.EventArgs e) => Activity?.RunOnUiThread(ShowPlan);
+
+        /// <summary>
+        /// The sessions' panel follows their target and time spent (a daily goal saved).
+        /// </summary>
+        private void WatchSessions(SessionsWidget sessions)
+        {
+            if (shownSessions != null)
+                shownSessions.PropertyChanged -= Sessions_PropertyChanged;
+            shownSessions = sessions;
+            if (shownSessions != null)
+                shownSessions.PropertyChanged += Sessions_PropertyChanged;
+        }
+
+        private void Sessions_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName is nameof(SessionsWidget.TargetTime) or nameof(SessionsWidget.TimeSpent))
+                Activity?.RunOnUiThread(Update);
         }
 
         private void Modes_CheckedChange(object sender, RadioGroup.CheckedChangeEventArgs e)
@@ -84,6 +153,7 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
             modes.CheckedChange += Modes_CheckedChange;
 
             panels.RemoveAllViews();
+            WatchSessions(ViewModel.Sessions);
             if (!ViewModel.IsLoaded)
             {
                 return;

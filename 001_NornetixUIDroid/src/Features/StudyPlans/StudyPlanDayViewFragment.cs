@@ -11,30 +11,44 @@ using Nornetix.Core.Presentation.StudyPlans;
 using Nornetix.CrossCutting.Data;
 using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Extensions;
+using Nornetix.UI.Droid.Features.SmartLearning;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Framework.Recycling;
 
 namespace Nornetix.UI.Droid.Features.StudyPlans
 {
     /// <summary>
-    /// One day of a study plan, a page of the days pager: the day's completion, and either its
-    /// conference sessions (title, chairs, pre-reading, schedule) or its reading, the steps each
-    /// headed by its title and listing its topics, techniques, content and tests; a tap opens the
-    /// item. The Conference/Reading choice shows only on a day with sessions.
+    /// One day of a study plan, a page of the days pager: its number and date, the day's
+    /// completion, its due and done questions and cards (DoneDueView, with their View and Take), and
+    /// either its conference sessions (title, chairs, pre-reading, schedule) or its reading, the
+    /// day's summary then the steps each headed by its title and listing its topics, techniques,
+    /// content and tests; a tap opens the item. The Conference/Reading choice shows only on a day
+    /// with sessions.
     /// </summary>
-    public class StudyPlanDayViewFragment : BaseViewModelFragment2<StudyPlanDayViewModel>
+    public class StudyPlanDayViewFragment : BaseViewModelFragment2<StudyPlanDayViewModel>, IHasDoneDueView
     {
         private RecyclerView list;
         private ArcProgressView completion;
         private SegmentedControl selector;
+        private TextView header;
+
+        public DoneDueView DoneDueCounts { get; set; }
+
+        public ViewGroup GetRootView() => (ViewGroup)View;
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             var root = new LinearLayout(Context) { Orientation = Orientation.Vertical };
 
+            header = new TextView(Context);
+            root.AddView(header);
+
             completion = new ArcProgressView(Context);
             completion.Title.Text = "Completed";
             root.AddView(completion, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent) { Gravity = GravityFlags.CenterHorizontal });
+
+            DoneDueCounts = new DoneDueView(Context);
+            root.AddView(DoneDueCounts, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
 
             selector = new SegmentedControl(Context);
             selector.TintColor = Android.Graphics.Color.ParseColor(Core.Presentation.Common.UITheme.ColorSchema.StateSwitchBackground);
@@ -58,8 +72,10 @@ namespace Nornetix.UI.Droid.Features.StudyPlans
                 {
                     if (ViewModel.IsLoaded)
                     {
+                        header.Text = GetString(Resource.String.study_plan_day_header, ViewModel.DayNumber, ViewModel.DayDate);
                         selector.SetVisibleOrGone(ViewModel.HasConferences);
                         ShowSelectedType();
+                        ShowDoneDue();
                     }
                 }),
                 this.SetBinding(() => ViewModel.SelectedTypeIndex).WhenSourceChanges(() =>
@@ -68,15 +84,32 @@ namespace Nornetix.UI.Droid.Features.StudyPlans
                     ShowSelectedType();
                 }),
                 this.SetBinding(() => ViewModel.Completion).WhenSourceChanges(() => completion.Percent = ViewModel.Completion),
-                this.SetBinding(() => ViewModel.IsBusy).WhenSourceChanges(() => View.SetBusy(ViewModel.IsBusy)));
+                this.SetBinding(() => ViewModel.IsBusy).WhenSourceChanges(() =>
+                {
+                    View.SetBusy(ViewModel.IsBusy);
+                    ShowDoneDue();
+                }));
 
             selector.CheckedChange += Selector_CheckedChange;
+            ViewModel.ProgressChanged += ViewModel_ProgressChanged;
         }
 
         public override void OnDestroyView()
         {
             selector.CheckedChange -= Selector_CheckedChange;
+            ViewModel.ProgressChanged -= ViewModel_ProgressChanged;
             base.OnDestroyView();
+        }
+
+        private void ViewModel_ProgressChanged(object sender, System.EventArgs e) => ShowDoneDue();
+
+        /// <summary>
+        /// The day's questions and cards (cards only on a day that has them), once loaded.
+        /// </summary>
+        private void ShowDoneDue()
+        {
+            if (ViewModel.IsLoaded)
+                DoneDueCounts.Show(ViewModel.IsBusy, ViewModel.Questions, ViewModel.Cards);
         }
 
         private void Selector_CheckedChange(object sender, RadioGroup.CheckedChangeEventArgs e)
@@ -95,7 +128,7 @@ namespace Nornetix.UI.Droid.Features.StudyPlans
             if (ViewModel.HasConferences && ViewModel.SelectedTypeIndex == 0)
                 list.SetAdapter(new ConferenceAdapter(ViewModel.BuildConferenceLayout()));
             else
-                list.SetAdapter(new DayAdapter(ViewModel.BuildLayout()));
+                list.SetAdapter(new DayAdapter(ViewModel.BuildLayout(true)));
         }
 
         private class ConferenceAdapter : TreeAdapter
@@ -215,12 +248,19 @@ namespace Nornetix.UI.Droid.Features.StudyPlans
                         content.OnClick = open;
                         break;
                     case TextViewHolder text:
-                        text.Text.Text = node.NodeType == StudyPlanDayViewModel.DayLayout.StepHeader
-                            ? node.GetData<Step>().Title
-                            : null;
+                        text.Text.Text = node.NodeType switch
+                        {
+                            StudyPlanDayViewModel.DayLayout.StepHeader => node.GetData<Step>().Title,
+                            StudyPlanDayViewModel.DayLayout.Summary => SummaryText(text.Text.Context, node.GetData<DaySummary>()),
+                            _ => null
+                        };
                         break;
                 }
             }
+
+            private static string SummaryText(Android.Content.Context context, DaySummary summary) =>
+                context.GetString(Resource.String.study_plan_day_summary, summary.Specialty?.Title, summary.TopicsCount, summary.QuestionsCount,
+                    summary.TechniquesCount, summary.ArticlesCount, summary.VideosCount, summary.CasesCount, summary.LinksCount);
 
             private static void BindContent(ContentItemHolder holder, Node node)
             {

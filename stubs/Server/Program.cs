@@ -46,7 +46,8 @@ void Answer(HttpListenerContext context)
 
     Console.WriteLine($"{request.HttpMethod} /{path}{request.Url.Query} {(path == "token" ? "" : body)} -> {status}".Replace("  ", " "));
     var file = store.IsFile(path) && answer is JsonValue value && value.TryGetValue<string>(out var text) ? text : null;
-    var bytes = Encoding.UTF8.GetBytes(file ?? answer?.ToJsonString() ?? "");
+    // "{$base}" in a document is the stand-in's own address, as the server's absolute links start.
+    var bytes = Encoding.UTF8.GetBytes((file ?? answer?.ToJsonString() ?? "").Replace("{$base}", $"http://{request.Url.Authority}/"));
     context.Response.StatusCode = status;
     context.Response.ContentType = file != null ? "application/octet-stream" : "application/json; charset=utf-8";
     context.Response.ContentLength64 = bytes.Length;

@@ -13,7 +13,7 @@
 // and their count (a keyword search's hits, in the page within its answer); $fields names, for a
 // list, a filter's item field under another name or nested ("Speciality.Id"), and the sent body's
 // fields, at any depth, it is filtered by (a POST query's or count's lookup); $votes counts a vote sent into its poll's results and marks
-// the poll voted (Vote). A created item (added to a list, by a POST or a $stores template) takes one
+// the poll voted (Vote), and a rating's mean and count where named. A created item (added to a list, by a POST or a $stores template) takes one
 // new Id in every list it joins, and a new Guid where a list's items carry one; a POST whose $stores
 // add to a list answers the added item. Routes of $queries, $stores, $lists, $fields and $votes may
 // hold "*" for any one segment, and "{Field}" in what they name takes the sent field; a $stores
@@ -163,7 +163,8 @@ public class Store
             if (!Resolve(path, out _) && _lists.Any(x => Matches(x, path)))
                 _routes[path] = new JsonArray();
             // A sent list is stored through a template item by item.
-            var stores = _stores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path))
+            // A route named with its method first ("DELETE route") is kept for that method alone.
+            var stores = _stores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path) || Matches(x.Route, $"{method} {path}"))
                 .SelectMany(x => (x.Template != null && sent is JsonArray many ? many.ToArray() : [sent]).Select(one => (x.Target, x.Route, x.Template, Sent: one))).ToList();
             // A target is filled once the new Id is known, so "{$id}" in it names the created item.
             string Target(string target, string route, JsonNode? one) => Fill(JsonValue.Create(target), one, Wild(route, path))!.ToString();
@@ -342,7 +343,7 @@ public class Store
     // Poll names where the poll is (a "*" stands for any stored route's segment), Option the option
     // voted for, Results the path of its results within the poll (entries by OptionId with Count
     // and Total, and IsCurrentUserChoice where they carry it), Voted its flag set true; Answer the
-    // path within the poll that answers, or else the document the poll is found in.
+    // path within the poll that answers ("" the poll itself), or else the document the poll is found in.
     JsonNode? Vote(JsonObject vote, JsonNode? sent, string[] wild)
     {
         JsonNode? answer = null;
@@ -368,7 +369,13 @@ public class Store
                 }
 
                 poll[Name(poll, Field(vote, "Voted")!.ToString())] = true;
-                answer ??= Field(vote, "Answer") is { } part ? At(poll, part.ToString()) : document;
+                // A rating is a vote for its score: "Average" names the poll's field that takes the
+                // results' mean (each OptionId weighed by its Count), "Count" the one taking their total.
+                if (Field(vote, "Average") is { } average)
+                    poll[Name(poll, average.ToString())] = total == 0 ? 0 : results.OfType<JsonObject>().Sum(x => double.Parse(Field(x, "OptionId")!.ToString(), System.Globalization.CultureInfo.InvariantCulture) * (Field(x, "Count")?.GetValue<int>() ?? 0)) / total;
+                if (Field(vote, "Count") is { } count)
+                    poll[Name(poll, count.ToString())] = total;
+                answer ??= Field(vote, "Answer") is { } part ? (part.ToString() == "" ? poll : At(poll, part.ToString())) : document;
             }
         }
 

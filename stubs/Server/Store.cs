@@ -162,9 +162,10 @@ public class Store
         {
             if (!Resolve(path, out _) && _lists.Any(x => Matches(x, path)))
                 _routes[path] = new JsonArray();
-            // A sent list is stored through a template item by item.
-            // A route named with its method first ("DELETE route") is kept for that method alone.
-            var stores = _stores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path) || Matches(x.Route, $"{method} {path}"))
+            // A sent list is stored through a template item by item; a route written "DELETE route"
+            // keeps what a DELETE of it takes off (a tag).
+            var stores = _stores.Select(x => (Route: x.Route.StartsWith("DELETE ") == (method == "DELETE") && method is "POST" or "PUT" or "DELETE" ? x.Route.Replace("DELETE ", "") : null, x.Target, x.Template))
+                .Where(x => x.Route != null && Matches(x.Route, path))
                 .SelectMany(x => (x.Template != null && sent is JsonArray many ? many.ToArray() : [sent]).Select(one => (x.Target, x.Route, x.Template, Sent: one))).ToList();
             // A target is filled once the new Id is known, so "{$id}" in it names the created item.
             string Target(string target, string route, JsonNode? one) => Fill(JsonValue.Create(target), one, Wild(route, path))!.ToString();
@@ -213,10 +214,10 @@ public class Store
             if (method == "GET" && _threads.FirstOrDefault(x => Matches(x.Route, path)) is { Thread: { } thread } threaded)
                 return (200, Thread(thread, query, Wild(threaded.Route, path)));
             var (at, asks) = (path, (JsonNode?)null);
-            if (method == "GET" && _reads.TryGetValue(path, out var shows))
+            if (method == "GET" && _reads.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } shows } reading)
             {
-                // A route read may carry "?field=value" filters of its own.
-                var read = Fill(JsonValue.Create(shows), new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x]))), [])!.ToString().Split('?', 2);
+                // A route read may carry "?field=value" filters of its own, and "{1}" its path's "*" segments.
+                var read = Fill(JsonValue.Create(shows), new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x]))), Wild(reading.Key, path))!.ToString().Split('?', 2);
                 (at, query) = (read[0], read.Length > 1 ? new NameValueCollection(query) { HttpUtility.ParseQueryString(read[1]) } : query);
             }
 
@@ -244,6 +245,10 @@ public class Store
                     // An action with nothing sent (start, complete...) answers what it acts on, or
                     // the item its $stores made (a new deck's take).
                     return (200, (created ?? subject).DeepClone());
+                case "PUT" when found && Items(node) is { } list && sent is JsonObject put && list.OfType<JsonObject>().FirstOrDefault(x => Same(Field(x, "Id"), Field(put, "Id")?.ToString() ?? "")) is { } old:
+                    // An item put to its list replaces the one of its Id.
+                    Replace(list, old, sent.DeepClone());
+                    return (200, sent.DeepClone());
                 case "PUT" when !found && Subject(path) is { } subject:
                     // An action's body put under an item (a grade) is stored, and the item answers.
                     _routes[path] = sent?.DeepClone();
@@ -255,7 +260,7 @@ public class Store
                     else
                         _routes[path] = Keep(node, sent);
                     return (200, created ?? sent?.DeepClone());
-                case "DELETE" when found:
+                case "DELETE" when found || stores.Count > 0:
                     if (node?.Parent is JsonArray owner)
                         owner.Remove(node);
                     else
@@ -495,7 +500,9 @@ public class Store
         "$guid" => JsonValue.Create(_made.Guid),
         // "{^route}" the first of those items (one looked up by a field sent).
         ['^', .. var first] => Sent(sent, "@" + first, wild) is JsonArray { Count: > 0 } kept ? kept[0]!.DeepClone() : null,
-        ['@' or '#', .. var list] when list.Split(':') is var named && Resolve(named[0], out var node) && Filter(Items(node), named[0], _query, sent, _text) is { } kept =>
+        // A route there may carry "?field=value" filters of its own.
+        ['@' or '#', .. var list] when list.Split(':') is var named && named[0].Split('?', 2) is var asked && Resolve(asked[0], out var node)
+            && Filter(Items(node), asked[0], asked.Length > 1 ? new NameValueCollection(_query) { HttpUtility.ParseQueryString(asked[1]) } : _query, sent, _text) is { } kept =>
             path[0] == '#' ? JsonValue.Create(kept.Count) : new JsonArray(kept.Select(x => (named.Length < 2 ? x : At(x, named[1]))?.DeepClone()).ToArray()),
         _ when int.TryParse(path, out var index) && index > 0 && index <= wild.Length => JsonValue.Create(wild[index - 1]),
         _ => path.Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(sent, (node, name) => node is JsonObject obj ? Field(obj, name) : null),
@@ -588,7 +595,8 @@ public class Store
         foreach (var (key, wanted) in filters.Where(x => x.Item2 is JsonValue or JsonArray { Count: > 0 }))
         {
             var field = names.TryGetValue(key, out var renamed) ? renamed : key;
-            if (list.Any(x => At(x, field) != null))
+            // Items carry a field where they hold something there (a grid's rows, lists of lists, carry none).
+            if (list.Any(x => At(x, field) is not (null or JsonArray { Count: 0 })))
                 items = items.Where(x => wanted is JsonArray any ? any.Any(y => Matches(At(x, field), y!.ToString())) : Matches(At(x, field), wanted!.ToString()));
         }
 

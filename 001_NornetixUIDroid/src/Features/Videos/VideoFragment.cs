@@ -15,6 +15,8 @@ using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Fragments.Case.Polls;
 using Nornetix.UI.Droid.Helpers;
 using Nornetix.UI.Droid.Helpers.ViewHelpers.BottomBar;
+using Nornetix.UI.Droid.Controls;
+using Nornetix.UI.Droid.Controls.PassPeak;
 
 namespace Nornetix.UI.Droid.Features.Videos;
 
@@ -66,6 +68,7 @@ public class VideoFragment : BaseViewModelFragment2<VideoViewModel>, INavigation
     public override void OnViewCreated(View view, Bundle? savedInstanceState)
     {
         base.OnViewCreated(view, savedInstanceState);
+        BindTopicAndPassPeak(view);
 
         Bindings.Add(this.SetBinding(() => ViewModel.Load.State)
             .WhenSourceChanges(() => View!.ShowStateOf(ViewModel.Load)));
@@ -197,6 +200,20 @@ public class VideoFragment : BaseViewModelFragment2<VideoViewModel>, INavigation
     private void PollsButton_Click(object? sender, System.EventArgs e) => ViewModel.OpenTab.Execute(VideoTab.Polls);
 
     private void PollsClose_Click(object? sender, System.EventArgs e) => ViewModel.CloseTab.Execute(null);
+
+    #endregion
+
+    #region Topic link and PassPeak
+
+    /// <summary>
+    /// The topic the video belongs to (a tap opens it) and its PassPeak panel.
+    /// </summary>
+    private void BindTopicAndPassPeak(View view)
+    {
+        var topicLink = view.FindViewById<TopicLinkView>(Resource.Id.video_topic_link)!;
+        Bindings.Add(this.SetBinding(() => ViewModel.TopicLink).WhenSourceChanges(() => topicLink.Show(ViewModel.TopicLink)));
+        Bindings.Add(view.FindViewById<PassPeakPanel>(Resource.Id.video_passpeak)!.Bind(ViewModel.PassPeak));
+    }
 
     #endregion
 }

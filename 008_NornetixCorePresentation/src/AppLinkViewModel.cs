@@ -79,11 +79,13 @@ namespace Nornetix.Core.Presentation
                     }
                 }
 
+                // Once: the link's page is opened when first active, not again each time the user
+                // comes back to this screen.
                 WhenBecomeActive(() => _navigation.Navigate(navItem, new NavOptions
                 {
                     Type = navigationType,
                     Animated = false
-                }));
+                }), true);
             }
             else
             {

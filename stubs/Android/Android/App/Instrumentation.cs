@@ -2,7 +2,8 @@
 // application's and activities' lifecycles. StartActivity of a screen's class, or of an action and
 // data that an app's activity declares it takes ([IntentFilter]: a view intent of a site's link),
 // makes that activity and runs it to resumed (the resumed one paused and stopped), as the system
-// would; an activity finished in its OnCreate is not started. Other intents (a browser, a share
+// would; an activity finished in its OnCreate is not started, and one an activity starts while it
+// is being launched starts once that launch is over (resumed), as the system starts it after. Other intents (a browser, a share
 // sheet...) are only kept in StartedIntents, and one started for a result (the gallery, the camera)
 // waits in AwaitedResults for its answer (SendResult). An intent with NewTask | ClearTask starts a
 // new task: the old task's activities are finished and destroyed once the new one shows.
@@ -73,15 +74,30 @@ namespace Android.App
             Activities.Remove(activity);
         }
 
+        int launching;
+        readonly Queue<Action> afterLaunch = new();
+
         // Runs a new activity from created to resumed.
         public Activity Launch(Type type, Intent intent, Bundle savedInstanceState = null)
         {
             var activity = NewActivity(type, Application.Context, intent);
-            CallActivityOnCreate(activity, savedInstanceState);
-            if (activity.IsFinishing)
-                return activity;
-            CallActivityOnStart(activity);
-            CallActivityOnResume(activity);
+            launching++;
+            try
+            {
+                CallActivityOnCreate(activity, savedInstanceState);
+                if (!activity.IsFinishing)
+                {
+                    CallActivityOnStart(activity);
+                    CallActivityOnResume(activity);
+                }
+            }
+            finally
+            {
+                launching--;
+            }
+
+            while (launching == 0 && afterLaunch.TryDequeue(out var start))
+                start();
             return activity;
         }
 
@@ -97,6 +113,17 @@ namespace Android.App
                     AwaitedResults.Add((intent, (resultCode, data) => waiting.DispatchActivityResult(requestCode, resultCode, data)));
                 return;
             }
+            if (launching > 0)
+            {
+                afterLaunch.Enqueue(() => StartNow(type, intent));
+                return;
+            }
+
+            StartNow(type, intent);
+        }
+
+        void StartNow(Type type, Intent intent)
+        {
             var covered = Activities.Where(x => x.IsResumed).ToList();
             var cleared = intent.Flags.HasFlag(ActivityFlags.NewTask | ActivityFlags.ClearTask) ? Activities.ToList() : new List<Activity>();
             covered.ForEach(CallActivityOnPause);

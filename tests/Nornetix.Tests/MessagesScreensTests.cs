@@ -151,7 +151,7 @@ public class MessagesScreensTests : ScreenJobsHost
     }
 
     [Fact]
-    public void Delete_InAThread_DeletesTheMessageItNames()
+    public void Delete_InAThread_DeletesItsConversationAsTheInboxRowDoes()
     {
         _routes["GET /5/api/messagingsystem/messages/thread/desc"] = Thread;
 
@@ -159,7 +159,8 @@ public class MessagesScreensTests : ScreenJobsHost
             new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
 
         Assert.Equal("Thread: Knee clinic / Сonfirm delete / left True", shown);
-        Assert.Contains(_requests, x => x.StartsWith("DELETE /5/api/messagingsystem/messages/2?"));
+        // The thread lists the newest first (2); the conversation is message 1, as the inbox row deletes it.
+        Assert.Contains(_requests, x => x.StartsWith("DELETE /5/api/messagingsystem/messages/1?"));
     }
 
     /// <summary>

@@ -79,10 +79,6 @@ public class MessageViewModel : ReactiveViewModel, ITitleProvider, IScreen, ITra
 
     public bool IsLoaded => Thread.Items.Any();
     public InfiniteCollectionEx<MessageItemViewModel> Thread => messageItems.Thread;
-    /// <summary>
-    /// Throws when the thread has no loaded items, so delete needs at least one loaded message.
-    /// </summary>
-    private Message FirstMessage => messageItems.Thread.Items.First().Data;
     public bool Ready { get; private set; }
     public User CurrentUser { get; set; }
 
@@ -244,11 +240,12 @@ public class MessageViewModel : ReactiveViewModel, ITitleProvider, IScreen, ITra
                     IsBusy = true;
                     try
                     {
-                        // The thread is deleted through the id of its first loaded message.
-                        await messagingSystemService.DeleteMessageAsync(FirstMessage.MessageId, CancellationToken.None);
+                        // The thread is deleted through its conversation's message, as the mailbox's row
+                        // deletes it (the thread lists the newest first).
+                        await messagingSystemService.DeleteMessageAsync(OriginalMessageId.Value, CancellationToken.None);
                         // Tells the mailbox list to drop the message, then leaves the thread
                         // screen; a failed delete stays on the screen and shows the error.
-                        messenger.Send(new MessageDeletedMessage() { MessageId = FirstMessage.MessageId });
+                        messenger.Send(new MessageDeletedMessage() { MessageId = OriginalMessageId.Value });
                         navigation.Back();
                     }
                     catch (Exception e)

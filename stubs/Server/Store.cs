@@ -196,7 +196,7 @@ public class Store
             }
 
             foreach (var (route, test, summaries) in _scores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path)))
-                Score(Fill(JsonValue.Create(test), sent, Wild(route, path))!.ToString(), summaries.Select(x => Fill(x, sent, Wild(route, path))!.ToString()));
+                Score(Fill(JsonValue.Create(test), sent, Wild(route, path))!.ToString(), Fill(summaries, sent, Wild(route, path))!.AsArray());
             if (method == "GET" && _lookups.Contains(path) && Resolve(path, out var looked) && Items(looked) is { } looks && !looks.Any(x => x is JsonObject item && Matched(item, query)))
                 // A lookup ($lookups) that no item answers is not found.
                 return (404, null);
@@ -270,7 +270,10 @@ public class Store
     // item (the latest saved) of another list whose fields match theirs, as a take's records'
     // mastery from the marks saved for their cards: "Records.Mastery": "5/api/selfprogress/Card?id={CardId}#progress";
     // a route with no filters names its last item, or the one object there (a poll's "5/api/poll/{Id}#Voted"); with no
-    // "#field", the count of the list's items its filters keep (dotted too): "CommentsCount": "5/api/comments?Target.Id={Id}".
+    // "#field", the count of the list's items its filters keep (dotted too): "CommentsCount": "5/api/comments?Target.Id={Id}";
+    // "#~path" the mean of the numbers at a dotted path in that item, read as a GET of it answers it
+    // (a deck's mastery from its last take's records: "5/api/cardsettake?CardSet.Id={CardSet.Id}&order=Done#~Records.Mastery",
+    // the last by the order $orders gives "order=Done").
     JsonNode? Joined(string path, JsonNode? answer)
     {
         foreach (var (_, at, from) in _joins.Where(x => Matches(x.Route, path)))
@@ -285,8 +288,13 @@ public class Store
                 var filters = HttpUtility.ParseQueryString(route.Length > 1 ? route[1] : "");
                 if (!Resolve(route[0], out var node))
                     continue;
+                // The last item its filters match (all, where no item carries them), in the order its $orders give.
+                var carried = filters.AllKeys.Any(x => x != null && Items(node)!.Any(y => At(y, x) != null));
+                var match = Items(node) is { } listed ? Ordered(route[0], filters, listed.ToList())!.OfType<JsonObject>().LastOrDefault(x => !carried || Matched(x, filters)) : node as JsonObject;
                 var value = source.Length < 2 ? JsonValue.Create(Filter(Items(node), route[0], filters, null, null)?.Count ?? 0)
-                    : (Items(node) is { } listed ? listed.OfType<JsonObject>().LastOrDefault(x => route.Length < 2 || Matched(x, filters)) : node as JsonObject) is { } match ? Field(match, source[1]) : null;
+                    : match == null ? null : !source[1].StartsWith('~') ? Field(match, source[1])
+                    : At(Joined($"{route[0]}/{Field(match, "Id")}", match.DeepClone()), source[1][1..]) is JsonArray { Count: > 0 } numbers
+                        ? JsonValue.Create((int)Math.Round(numbers.Average(x => double.TryParse(x?.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0))) : null;
                 if (value != null)
                     item[Name(item, at[(at.LastIndexOf('.') + 1)..])] = value.DeepClone();
             }
@@ -302,9 +310,10 @@ public class Store
     {
         foreach (var (_, parameter, orders) in _orders.Where(x => Matches(x.Route, path)))
         {
-            if (items == null || query[parameter] is not { } chosen || !orders.TryGetValue(chosen, out var by))
+            // A parameter "*" orders every answer, by its value "*".
+            if (items == null || (parameter == "*" ? "*" : query[parameter]) is not { } chosen || !orders.TryGetValue(chosen, out var by))
                 continue;
-            var keyed = items.Select(x => (Item: x, Text: At(x, by.TrimStart('-'))?.ToString() ?? "")).Select(x => (x.Item, Number: double.TryParse(x.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : double.MinValue, x.Text));
+            var keyed = items.Select(x => (Item: x, Text: At(x, by.TrimStart('-'))?.ToString().Trim('"') ?? "")).Select(x => (x.Item, Number: double.TryParse(x.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : double.MinValue, x.Text));
             items = (by.StartsWith('-') ? keyed.OrderByDescending(x => (x.Number, x.Text)) : keyed.OrderBy(x => (x.Number, x.Text))).Select(x => x.Item).ToList();
         }
 
@@ -330,7 +339,9 @@ public class Store
         }
         else if (node is JsonObject known && item is JsonObject fields)
             foreach (var (key, value) in fields)
-                known[Name(known, key)] = value?.DeepClone();
+                // "?Field" is set only where the item has none (a test's first start).
+                if (!key.StartsWith('?') || IsUnset(Field(known, key[1..])))
+                    known[Name(known, key.TrimStart('?'))] = value?.DeepClone();
         else if (node?.Parent is { } parent)
             Replace(parent, node, item?.DeepClone());
         else
@@ -391,8 +402,12 @@ public class Store
     }
 
     // A test's score ($scores): its kept answers (the last for each question) counted against its
-    // questions' correct options, set on each summary named.
-    void Score(string test, IEnumerable<string> summaries)
+    // questions' correct options, set on each summary named. A summary named as an object names its
+    // route ("At"), the fields the test must hold ("If") and what each of its fields takes: a count
+    // (Correct, Incorrect, Answered, Unanswered, Total, Percent), added ("+") or taken off ("-"),
+    // "A/B" the percent of its own fields A of B and "A>=B" whether A is at least B, once the others
+    // are set, or a value as it is.
+    void Score(string test, JsonArray summaries)
     {
         if (!Resolve(test, out var node) || node is not JsonObject taken)
             return;
@@ -401,11 +416,28 @@ public class Store
             .ToDictionary(x => x.Key, x => Field(x.Last(), "Answer")?.ToString());
         var answered = questions.Where(x => kept.GetValueOrDefault(Field(x, "QuestionReference")?.ToString() ?? "") is { } answer and not "0").ToList();
         var correct = answered.Count(x => Same(Field(x, "Answer"), kept[Field(x, "QuestionReference")!.ToString()]!));
+        var counts = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["Correct"] = correct, ["Incorrect"] = answered.Count - correct, ["Total"] = questions.Count, ["Unanswered"] = questions.Count - answered.Count,
+            ["Answered"] = answered.Count, ["Percent"] = questions.Count > 0 ? 100 * correct / questions.Count : 0,
+        };
         foreach (var summary in summaries)
-            if (Resolve(summary, out var counts) && counts is JsonObject score)
-                foreach (var (name, count) in new[] { ("Correct", correct), ("Incorrect", answered.Count - correct), ("Total", questions.Count), ("Unanswered", questions.Count - answered.Count) })
-                    score[Name(score, name)] = count;
+        {
+            var fields = summary as JsonObject ?? new JsonObject(counts.Keys.Take(4).Select(x => KeyValuePair.Create(x, (JsonNode?)x)));
+            if (!Resolve((summary is JsonObject ? Field(fields, "At") : summary)?.ToString() ?? "", out var at) || at is not JsonObject score
+                || Field(fields, "If") is JsonObject must && !must.All(x => Same(Field(taken, x.Key), x.Value?.ToString() ?? "")))
+                continue;
+            foreach (var (name, value) in fields.Where(x => x.Key is not ("At" or "If")).OrderBy(x => x.Value?.ToString().IndexOfAny(['/', '>']) >= 0))
+                score[Name(score, name)] = value?.GetValueKind() != System.Text.Json.JsonValueKind.String ? value?.DeepClone()
+                    : value.ToString().Split(">=") is [var least, var than] ? Number(score, least) >= Number(score, than)
+                    : value.ToString().Split('/') is [var of, var by] ? (Number(score, by) > 0 ? (int)(100 * Number(score, of) / Number(score, by)) : 0)
+                    : value.ToString()[0] is '+' or '-' ? (int)Number(score, name) + (value.ToString()[0] == '-' ? -1 : 1) * counts[value.ToString()[1..]]
+                    : counts[value.ToString()];
+        }
     }
+
+    static double Number(JsonObject obj, string name) =>
+        double.TryParse(Field(obj, name)?.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var number) ? number : 0;
 
     // A target "route/**/id" reaches the item whose Id is id at any depth below the route (a
     // guide's step by its complex id); the sent fields are set on it, nothing when none is there.
@@ -448,11 +480,11 @@ public class Store
         return items;
     }
 
-    // An item that each query parameter naming one of its fields matches, at least one.
+    // An item that each query parameter naming one of its fields (dotted too) matches, at least one.
     static bool Matched(JsonObject item, NameValueCollection query)
     {
-        var fields = query.AllKeys.Where(x => x != null && Field(item, x) != null).ToList();
-        return fields.Count > 0 && fields.All(x => Matches(Field(item, x!), query[x]!));
+        var fields = query.AllKeys.Where(x => x != null && At(item, x) != null).ToList();
+        return fields.Count > 0 && fields.All(x => Matches(At(item, x!), query[x]!));
     }
 
     static bool Matches(string route, string path)
@@ -486,6 +518,10 @@ public class Store
         "$now" => JsonValue.Create(DateTime.UtcNow),
         "$id" => _made.Id?.DeepClone(),
         "$guid" => JsonValue.Create(_made.Guid),
+        // "{Field+Nd}" the sent date N days later (a plan's end from its new start).
+        _ when Regex.Match(path, @"^(.+)\+(\d+)d$") is { Success: true } later =>
+            DateTime.TryParse(Sent(sent, later.Groups[1].Value, wild)?.ToString(), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out var date)
+                ? JsonValue.Create(date.AddDays(int.Parse(later.Groups[2].Value))) : null,
         // "{^route}" the first of those items (one looked up by a field sent).
         ['^', .. var first] => Sent(sent, "@" + first, wild) is JsonArray { Count: > 0 } kept ? kept[0]!.DeepClone() : null,
         ['@' or '#', .. var list] when list.Split(':') is var named && Resolve(named[0], out var node) && Filter(Items(node), named[0], _query, sent, _text) is { } kept =>

@@ -21,7 +21,8 @@
 // items of a list its query's fields match (a message read); an $after route answers only the
 // items whose time field is later than the time a query parameter sends.
 // $files names the routes whose text answers as a file; $deletes what a DELETE removes instead of
-// its route (the items its body or kind names); $scores scores a test from its kept answers;
+// its route (the items its body or kind names); $scores scores a test from its kept answers into
+// its summaries (an object one adds the counts to its fields or sets them);
 // $lookups the lists whose GET answers not-found when no item matches the query.
 using System.Collections.Specialized;
 using System.Text.Json.Nodes;

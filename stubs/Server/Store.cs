@@ -535,6 +535,10 @@ public class Store
         ['@' or '#', .. var list] when list.Split(':') is var named && named[0].Split('?', 2) is var asked && Resolve(asked[0], out var node)
             && Filter(Items(node), asked[0], asked.Length > 1 ? new NameValueCollection(_query) { HttpUtility.ParseQueryString(asked[1]) } : _query, sent, _text) is { } kept =>
             path[0] == '#' ? JsonValue.Create(kept.Count) : new JsonArray(kept.Select(x => (named.Length < 2 ? x : At(x, named[1]))?.DeepClone()).ToArray()),
+        // "{A*B}" the product of two numbers (a test's time: its time per question times its questions).
+        _ when path.Split('*') is [var a, var b] && double.TryParse(Sent(sent, a, wild)?.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var times)
+            && double.TryParse(Sent(sent, b, wild)?.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var by) =>
+            JsonValue.Create((long)(times * by)),
         _ when int.TryParse(path, out var index) && index > 0 && index <= wild.Length => JsonValue.Create(wild[index - 1]),
         _ => path.Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(sent, (node, name) => node is JsonObject obj ? Field(obj, name) : null),
     };

@@ -296,7 +296,7 @@ public class Store
                 if (!Resolve(route[0], out var node))
                     continue;
                 // The last item its filters match (all, where no item carries them), in the order its $orders give.
-                var carried = filters.AllKeys.Any(x => x != null && Items(node)!.Any(y => At(y, x) != null));
+                var carried = Items(node) is { } all && filters.AllKeys.Any(x => x != null && all.Any(y => At(y, x) != null));
                 var match = Items(node) is { } listed ? Ordered(route[0], filters, listed.ToList())!.OfType<JsonObject>().LastOrDefault(x => !carried || Matched(x, filters)) : node as JsonObject;
                 var value = source.Length < 2 ? JsonValue.Create(Filter(Items(node), route[0], filters, null, null)?.Count ?? 0)
                     : match == null ? null : !source[1].StartsWith('~') ? Field(match, source[1])
@@ -526,9 +526,9 @@ public class Store
         "$id" => _made.Id?.DeepClone(),
         "$guid" => JsonValue.Create(_made.Guid),
         // "{Field+Nd}" the sent date N days later (a plan's end from its new start).
-        _ when Regex.Match(path, @"^(.+)\+(\d+)d$") is { Success: true } later =>
-            DateTime.TryParse(Sent(sent, later.Groups[1].Value, wild)?.ToString(), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out var date)
-                ? JsonValue.Create(date.AddDays(int.Parse(later.Groups[2].Value))) : null,
+        _ when Regex.Match(path, @"^(.+)\+(\d+)d$") is { Success: true } later
+            && DateTime.TryParse(Sent(sent, later.Groups[1].Value, wild)?.ToString(), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out var date) =>
+            JsonValue.Create(date.AddDays(int.Parse(later.Groups[2].Value))),
         // "{^route}" the first of those items (one looked up by a field sent).
         ['^', .. var first] => Sent(sent, "@" + first, wild) is JsonArray { Count: > 0 } kept ? kept[0]!.DeepClone() : null,
         // A route there may carry "?field=value" filters of its own.

@@ -24,6 +24,8 @@ using Nornetix.UI.Droid.Fragments;
 using Nornetix.UI.Droid.Fragments.Base;
 using Nornetix.UI.Droid.Fragments.Case.Polls;
 using Nornetix.UI.Droid.Helpers.ViewHelpers.BottomBar;
+using Nornetix.UI.Droid.Controls;
+using Nornetix.UI.Droid.Controls.PassPeak;
 
 namespace Nornetix.UI.Droid.Features.Cases
 {
@@ -95,6 +97,7 @@ namespace Nornetix.UI.Droid.Features.Cases
         public override void OnViewCreated(View view, Bundle savedInstanceState)
         {
             base.OnViewCreated(view, savedInstanceState);
+            BindTopicAndPassPeak(view);
 
             commentsButton
                 .CustomBehaviorFor(ViewModel.CommentsButton)
@@ -162,12 +165,12 @@ namespace Nornetix.UI.Droid.Features.Cases
             diagnosis.Text = ViewModel.Case.Diagnosis;
             description.Adapter = new DescriptionSectionAdapter(Context, ViewModel.Case);
 
-            // Each outcome lists its sections, whose images open the case's media at that item.
+            // Each outcome lists its sections, whose images (a tap gives the image's url) open the case's media at that item.
             var hasOutcomes = ViewModel.Case.Layout?.Outcomes?.Length > 0;
             outcomesTitle.Visibility = outcomes.Visibility = hasOutcomes ? ViewStates.Visible : ViewStates.Gone;
             if (hasOutcomes)
             {
-                var adapter = new OutcomesSectionAdapter(Context, ViewModel) { MediaItemClick = ViewModel.OpenMediaById };
+                var adapter = new OutcomesSectionAdapter(Context, ViewModel) { MediaItemClick = url => ViewModel.OpenMediaById(ViewModel.MediaCollection.Items.FirstOrDefault(x => x.Url == url)?.Id) };
                 outcomesTitle.Text = adapter.SectionName;
                 outcomes.SetAdapter(adapter);
                 for (var i = 0; i < adapter.GroupCount; i++)
@@ -285,5 +288,19 @@ namespace Nornetix.UI.Droid.Features.Cases
         }
 
         public CommentsPopupViewModel GetPopupModelFor(CommentsPopupFragment fragment) => ViewModel.CommentsPopup;
+        #region Topic link and PassPeak
+
+        /// <summary>
+        /// The topic the case belongs to (a tap opens it) and its PassPeak panel.
+        /// </summary>
+        private void BindTopicAndPassPeak(View view)
+        {
+            var topicLink = view.FindViewById<TopicLinkView>(Resource.Id.case_topic_link);
+            Bindings.Add(this.SetBinding(() => ViewModel.TopicLink).WhenSourceChanges(() => topicLink.Show(ViewModel.TopicLink)));
+            Bindings.Add(view.FindViewById<PassPeakPanel>(Resource.Id.case_passpeak).Bind(ViewModel.PassPeak));
+        }
+
+        #endregion
+
     }
 }

@@ -146,6 +146,30 @@ public class ProfileContentTests : ScreenJobsHost
     }
 
     [Fact]
+    public void GradeSkill_VisualSign_OpensTheSignInTheMediaDialog()
+    {
+        _routes["GET /5/api/skillevaluations/se1"] = "{\"Id\":\"se1\",\"User\":{\"Id\":\"m3\",\"User\":{\"Id\":\"u3\",\"FirstName\":\"Cy\",\"LastName\":\"Dahl\"}}," +
+            "\"Skill\":{\"Id\":\"s1\",\"Title\":\"Portal placement\"},\"VisualSignUrl\":\"https://media.example.com/signs/se1.png\"}";
+
+        Assert.Equal("MediaCollectionDialogFragment", RunInChild(nameof(VisualSignViewed)));
+    }
+
+    /// <summary>
+    /// The grade of a skill as its to-do ticket opens it, then its Visual sign.
+    /// </summary>
+    internal static async Task<string> VisualSignViewed()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowSkillTicket("se1");
+        var grade = await Top<Nornetix.UI.Droid.Fragments.Skills.GradeSkillFragment>();
+        var sign = grade.View.FindViewById<Button>(Resource.Id.grade_skill_visual_sign);
+        await WaitFor(() => sign.Visibility == ViewStates.Visible);
+        sign.PerformClick();
+
+        return (await Top<Nornetix.UI.Droid.Fragments.MediaCollectionDialogFragment>())?.GetType().Name;
+    }
+
+    [Fact]
     public void SaeTracker_AfterAnExamIsSubmitted_KeepsItsRows_AndShowsTheExamDone()
     {
         const string Tracker = "{\"Id\":501,\"GroupName\":\"Knee SAE 2026\",\"State\":\"Started\",\"HaveSurvey\":false," +

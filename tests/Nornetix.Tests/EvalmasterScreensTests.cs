@@ -86,7 +86,8 @@ public class EvalmasterScreensTests : ScreenJobsHost
     internal static async Task<string> SkillSteps()
     {
         var (guide, skill) = await OpenSkill();
-        var steps = Steps(skill);
+        ListView steps = null;
+        await WaitFor(() => (steps = Steps(skill)) != null);
         var rows = Enumerable.Range(0, steps.Adapter.Count).Select(i => steps.Adapter.GetView(i, null, steps))
             .Select(row => $"{row.FindViewById<TextView>(Resource.Id.skill_step_index).Text} {row.FindViewById<TextView>(Resource.Id.skill_step_name).Text}");
         return $"{guide} / {skill.GetType().Name} {skill.View.FindViewById<TextView>(Resource.Id.skill_name).Text}: {string.Join(" | ", rows)}";
@@ -95,8 +96,19 @@ public class EvalmasterScreensTests : ScreenJobsHost
     /// <summary>
     /// The steps' list of the skill the skill screen's pager shows.
     /// </summary>
-    internal static ListView Steps(Fragment skill) => skill.ChildFragmentManager.Fragments.OfType<TechniqueGuideProcedureFragment>()
-        .FirstOrDefault(x => x.ViewModel == ((SkillFragment)skill).Shown)?.View?.FindViewById<ListView>(Resource.Id.skill_steps);
+    internal static ListView Steps(Fragment skill)
+    {
+        try
+        {
+            return skill.ChildFragmentManager.Fragments.OfType<TechniqueGuideProcedureFragment>()
+                .FirstOrDefault(x => x.ViewModel == ((SkillFragment)skill).Shown)?.View?.FindViewById<ListView>(Resource.Id.skill_steps);
+        }
+        catch (InvalidOperationException)
+        {
+            // The pager's pages are being added on the app's thread: none yet.
+            return null;
+        }
+    }
 
     /// <summary>
     /// Opens the guide (t1 unless told), waits for its rows and taps the second skill's row.

@@ -91,15 +91,15 @@ public class TechniqueGuideContentTests : ScreenJobsHost
     {
         await SignInToSite();
         ObjectFactory.Instance.Get<INavigationService>().ShowTechniqueGuide(new ObjectLink("301", "Knee arthroscopy"));
-        var guide = Hosted<TechniqueGuideFragment>();
-        var logs = guide.View.FindViewById<RecyclerView>(Resource.Id.technique_case_logs);
-        var title = guide.View.FindViewById<TextView>(Resource.Id.technique_case_logs_title);
+        var guide = await Shown<TechniqueGuideFragment>();
+        var logs = await Find<RecyclerView>(guide.View, Resource.Id.technique_case_logs);
+        var title = await Find<TextView>(guide.View, Resource.Id.technique_case_logs_title);
         await WaitFor(() => logs.ChildCount == 1 && title.Text.EndsWith("(1)"));
         var before = $"{title.Text}: {string.Join(", ", Texts(logs))}";
 
-        guide.View.FindViewById<Button>(Resource.Id.technique_log_case).PerformClick();
+        (await Find<Button>(guide.View, Resource.Id.technique_log_case)).PerformClick();
         var editor = await Shown<CaseLogEditorFragment>();
-        await WaitFor(() => editor.ViewModel.IsLoaded && Descendants(editor.View).OfType<RadioButton>().Any());
+        await WaitFor(() => Safely(() => editor.ViewModel.IsLoaded && Descendants(editor.View).OfType<RadioButton>().Any()));
         Descendants(editor.View).OfType<EditText>().Single(x => x.Hint == "Medical record number").Text = "MRN-9";
         Descendants(editor.View).OfType<RadioButton>().Single().PerformClick();
         Descendants(editor.View).OfType<Button>().Single(x => x.Text == "Submit").PerformClick();
@@ -114,8 +114,30 @@ public class TechniqueGuideContentTests : ScreenJobsHost
 
     private static async Task<T> Shown<T>() where T : Fragment
     {
-        await WaitFor(() => (Instrumentation.Current.Activities.Last() as FragmentActivity)?.SupportFragmentManager.Fragments.OfType<T>().Any(x => x.View != null) == true);
+        await WaitFor(() => (Instrumentation.Current.Activities.Last() as FragmentActivity)?.SupportFragmentManager.Fragments.OfType<T>().Any(x => x.IsResumed) == true);
         return Hosted<T>();
+    }
+
+    /// <summary>
+    /// A view of a screen whose views the app's thread may still be adding to.
+    /// </summary>
+    private static async Task<T> Find<T>(View root, int id) where T : View
+    {
+        T found = null;
+        await WaitFor(() => Safely(() => (found = root.FindViewById<T>(id)) != null));
+        return found;
+    }
+
+    private static bool Safely(Func<bool> condition)
+    {
+        try
+        {
+            return condition();
+        }
+        catch (InvalidOperationException)
+        {
+            return false;
+        }
     }
 
     [Fact]
@@ -134,7 +156,7 @@ public class TechniqueGuideContentTests : ScreenJobsHost
     internal static async Task<string> SelfMasteryPopUp()
     {
         var (_, skill) = await OpenSkill("301");
-        var bar = skill.View.FindViewById<RecyclerView>(Resource.Id.skill_bottom_bar);
+        var bar = await Find<RecyclerView>(skill.View, Resource.Id.skill_bottom_bar);
         await WaitFor(() => bar.ChildCount == 3);
         Enumerable.Range(0, bar.ChildCount).Select(bar.GetChildAt).Single(x => Texts(x).Contains("Start Quiz")).PerformClick();
 
@@ -175,8 +197,9 @@ public class TechniqueGuideContentTests : ScreenJobsHost
         await SignInToSite();
         ObjectFactory.Instance.Get<INavigationService>().ShowSkillmasterSpecialitiesList(new ObjectLink("42", "Ortho residency"));
         var specialties = Instrumentation.Current.Activities.Last();
-        var list = specialties.FindViewById<RecyclerView>(Resource.Id.list);
-        await WaitFor(() => list.ChildCount == 1 && Texts(list).Any(x => x?.StartsWith("Patient care") == true));
+        var list = await Find<RecyclerView>(specialties.FindViewById(Resource.Id.containerLayout), Resource.Id.list);
+        // The mastery comes part by part: the tasks last.
+        await WaitFor(() => Safely(() => list.ChildCount == 1 && Texts(list).Any(x => x?.StartsWith("Patient care") == true && x.EndsWith("20/100"))));
         var row = string.Join(" | ", Texts(list).Where(x => !string.IsNullOrEmpty(x)));
 
         Descendants(specialties.FindViewById(Resource.Id.containerLayout)).OfType<Button>().Single(x => x.Text == "Milestone SkillMaster").PerformClick();

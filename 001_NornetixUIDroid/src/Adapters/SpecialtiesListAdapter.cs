@@ -89,6 +89,9 @@ namespace Nornetix.UI.Droid.Adapters
 
             private void Update(object sender, PropertyChangedEventArgs e)
             {
+                // An update tells of its end by its version.
+                if (e != null && e.PropertyName != nameof(Core.Presentation.PassPeak.PatientCare.Version))
+                    return;
                 static string Percent(int? value) => value.HasValue ? $"{value}%" : "-";
                 var context = ItemView.Context;
                 if (item.MedicalKnowledge is { } knowledge)

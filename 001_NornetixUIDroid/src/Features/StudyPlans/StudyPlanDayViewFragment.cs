@@ -19,7 +19,7 @@ namespace Nornetix.UI.Droid.Features.StudyPlans
 {
     /// <summary>
     /// One day of a study plan, a page of the days pager: its number and date, the day's
-    /// completion, its due and done questions and cards (DoneDueView, with their View and Take), and
+    /// completion and its activities done and due, its due and done questions and cards (DoneDueView, with their View and Take), and
     /// either its conference sessions (title, chairs, pre-reading, schedule) or its reading, the
     /// day's summary then the steps each headed by its title and listing its topics, techniques,
     /// content and tests; a tap opens the item. The Conference/Reading choice shows only on a day
@@ -31,6 +31,7 @@ namespace Nornetix.UI.Droid.Features.StudyPlans
         private ArcProgressView completion;
         private SegmentedControl selector;
         private TextView header;
+        private TextView scheduled;
 
         public DoneDueView DoneDueCounts { get; set; }
 
@@ -46,6 +47,9 @@ namespace Nornetix.UI.Droid.Features.StudyPlans
             completion = new ArcProgressView(Context);
             completion.Title.Text = "Completed";
             root.AddView(completion, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent) { Gravity = GravityFlags.CenterHorizontal });
+
+            scheduled = new TextView(Context);
+            root.AddView(scheduled);
 
             DoneDueCounts = new DoneDueView(Context);
             root.AddView(DoneDueCounts, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
@@ -84,6 +88,8 @@ namespace Nornetix.UI.Droid.Features.StudyPlans
                     ShowSelectedType();
                 }),
                 this.SetBinding(() => ViewModel.Completion).WhenSourceChanges(() => completion.Percent = ViewModel.Completion),
+                this.SetBinding(() => ViewModel.Scheduled).WhenSourceChanges(() => scheduled.Text = GetString(Resource.String.study_plan_day_scheduled,
+                    ViewModel.Scheduled.Activities.Done, ViewModel.Scheduled.Activities.Total, ViewModel.Scheduled.Activities.Due)),
                 this.SetBinding(() => ViewModel.IsBusy).WhenSourceChanges(() =>
                 {
                     View.SetBusy(ViewModel.IsBusy);

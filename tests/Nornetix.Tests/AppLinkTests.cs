@@ -12,6 +12,7 @@ using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Features.Articles;
 using Nornetix.UI.Droid.Features.Cards;
 using Nornetix.UI.Droid.Features.Cards.CardDeck;
+using Nornetix.UI.Droid.Fragments;
 using Nornetix.UI.Droid.Fragments.QBank.TestExecution;
 using Xunit;
 using static Nornetix.Tests.PresentationFoundationTests;
@@ -73,18 +74,19 @@ public class AppLinkTests : ScreenJobsHost
     });
 
     [Fact]
-    public void CommentLink_OnTheHomeFeed_OpensItsArticle()
+    public void CommentLink_OnTheHomeFeed_OpensItsArticle_OnceBackComesToTheLinksScreen()
     {
         _routes["GET /5/api/activity/advanced"] = "{\"Total\":1,\"Items\":[{\"Target\":{\"Id\":\"31\",\"Type\":5},\"Date\":\"2026-12-11T08:15:00\"," +
             "\"User\":{\"Id\":\"u3\",\"FirstName\":\"Cy\",\"LastName\":\"Do\"},\"Message\":\"Commented on a case.\"," +
             "\"Comment\":{\"Id\":311,\"Text\":\"Trial https://step2.qbank.example/evidence/31000101 is the one\",\"Date\":\"2026-12-11T08:15:00\"}," +
             "\"Case\":{\"Id\":\"31\",\"Code\":\"C-31\",\"Question\":\"Which graft?\",\"Images\":[]}}]}";
 
-        Assert.Equal("ArticleViewFragment: Hamstring versus patellar tendon grafts", RunInChild(nameof(CommentLinkTapped)));
+        Assert.Equal("ArticleViewFragment: Hamstring versus patellar tendon grafts / back: AppLinkViewFragment", RunInChild(nameof(CommentLinkTapped)));
     }
 
     /// <summary>
-    /// The home feed's comment, its link tapped as the text's link movement answers a touch on it.
+    /// The home feed's comment, its link tapped as the text's link movement answers a touch on it,
+    /// then the back key on the article, as the device ends it: the screen it comes back to.
     /// </summary>
     internal static Task<string> CommentLinkTapped() => MediaScreensTests.OnMainThread(async () =>
     {
@@ -96,7 +98,14 @@ public class AppLinkTests : ScreenJobsHost
         var link = ((ISpanned)text.TextFormatted).GetSpans(0, text.Text.Length, Java.Lang.Class.FromType(typeof(ClickableSpan))).Cast<ClickableSpan>().Single();
 
         link.OnClick(text);
-        return await ArticleShown();
+        var shown = await ArticleShown();
+        var article = Top();
+        article.OnBackPressed();
+        var below = (FragmentActivity)Top();
+        EndAndReturn(article, below);
+        // Once the links' screen is active again, what it does on coming back has been done.
+        await WaitFor(() => below.SupportFragmentManager.Fragments.OfType<AppLinkViewFragment>().Single().ViewModel.IsActive);
+        return $"{shown} / back: {((FragmentActivity)Top()).SupportFragmentManager.Fragments.Last().GetType().Name}";
     });
 
     [Fact]

@@ -81,6 +81,7 @@ namespace Nornetix.UI.Droid.Fragments.Topics
         private Button tabClose;
         private ListView tabList;
         private BreakdownFilter shownFilter;
+        private TopicFilterModel tableFilter;
 
         public NavigationItem NavigationItem { get; } = new NavigationItem();
 
@@ -131,6 +132,8 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             videosButton.Text = Localizer.Localize("Videos");
             techniquesButton.Text = GetString(Resource.String.topic_techniques);
             tabClose.Text = GetString(Resource.String.case_tab_close);
+            // The filters show once the topic and its questions say they have them.
+            contentFilterButton.Visibility = questionsFilterButton.Visibility = ViewStates.Gone;
             return view;
         }
 
@@ -193,8 +196,9 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             ShowCommentsTotal();
             ViewModel.NoteSet.Notes.Events().CollectionChanged += Notes_CollectionChanged;
             ShowNotes();
-            // A card saved from the topic's content joins its flash cards.
+            // A card saved from the topic's content joins its flash cards, a deleted one leaves them.
             ViewModel.AfterTopicCardSaved = _ => LoadCards();
+            ViewModel.AfterTopicCardDelete = _ => LoadCards();
 
             // The content page's links, flash cards and images reach the model through its script.
             content.Settings.JavaScriptEnabled = true;
@@ -239,8 +243,10 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             ViewModel.CommentsTotal.CountChanged -= CommentsTotal_CountChanged;
             ViewModel.NoteSet.Notes.Events().CollectionChanged -= Notes_CollectionChanged;
             ViewModel.AfterTopicCardSaved = null;
-            if (ViewModel.Filter != null)
-                ViewModel.Filter.Changed -= Filter_Changed;
+            ViewModel.AfterTopicCardDelete = null;
+            if (tableFilter != null)
+                tableFilter.Changed -= Filter_Changed;
+            tableFilter = null;
             tagged.CheckedChange -= Tagged_CheckedChange;
             showCards.CheckedChange -= ShowCards_CheckedChange;
             podcastButton.Click -= PodcastButton_Click;
@@ -277,7 +283,13 @@ namespace Nornetix.UI.Droid.Fragments.Topics
 
             var images = new TopicImageRecyclerAdapter(ViewModel.PrimaryImages.Items.Select(x => x.Url).ToList())
             {
-                TopicMediaItemClick = ViewModel.ShowPrimaryImageAt,
+                TopicMediaItemClick = index =>
+                {
+                    // The images open anew, also when their tab is the open one (closed on their own).
+                    if (ViewModel.ActiveTab == TopicTab.PrimaryImages)
+                        ViewModel.OpenTab(TopicTab.None);
+                    ViewModel.ShowPrimaryImageAt(index);
+                },
             };
             primaryImages.SetAdapter(images);
             primaryImages.Visibility = images.ItemCount > 0 ? ViewStates.Visible : ViewStates.Gone;
@@ -308,8 +320,15 @@ namespace Nornetix.UI.Droid.Fragments.Topics
                 return;
             }
 
-            filter.Changed -= Filter_Changed;
+            filterPanel.Visibility = ViewStates.Visible;
+            if (filter == tableFilter)
+                return;
+
+            // Apply is enabled while edits are pending.
+            tableFilter = filter;
             filter.Changed += Filter_Changed;
+            filterApply.Enabled = filter.ApplyFilter.CanExecute(null);
+            filter.ApplyFilter.CanExecuteChanged += (_, _) => filterApply.Enabled = filter.ApplyFilter.CanExecute(null);
             contentTable.RemoveAllViews();
             foreach (var section in filter.ContentTable.Sections)
             {
@@ -318,9 +337,23 @@ namespace Nornetix.UI.Droid.Fragments.Topics
                 ShowRow();
                 section.PropertyChanged += (_, _) => ShowRow();
                 contentTable.AddView(row);
-            }
 
-            filterPanel.Visibility = ViewStates.Visible;
+                // The section's importance and complexity levels, each chosen or not.
+                var levels = new LinearLayout(Context) { Orientation = Orientation.Horizontal };
+                void AddLevel(int id, string name, LevelSelection selection)
+                {
+                    var check = new CheckBox(Context) { Text = name, Checked = selection.Selected.Contains(id) };
+                    check.CheckedChange += (_, e) => selection.SetSelected(id, e.IsChecked);
+                    selection.PropertyChanged += (_, _) => check.Checked = selection.Selected.Contains(id);
+                    levels.AddView(check);
+                }
+
+                foreach (var level in filter.ContentTable.ImportanceLevels)
+                    AddLevel(level.Id, level.Name, section.Importance);
+                foreach (var level in filter.ContentTable.ComplexityLevels)
+                    AddLevel(level.Id, level.Name, section.Complexity);
+                contentTable.AddView(levels);
+            }
         }
 
         /// <summary>

@@ -13,7 +13,7 @@
 // and their count (a keyword search's hits, in the page within its answer); $fields names, for a
 // list, a filter's item field under another name or nested ("Speciality.Id"), and the sent body's
 // fields, at any depth, it is filtered by (a POST query's or count's lookup); $votes counts a vote sent into its poll's results and marks
-// the poll voted (Vote). A created item (added to a list, by a POST or a $stores template) takes one
+// the poll voted (Vote), and a rating's mean and count where named. A created item (added to a list, by a POST or a $stores template) takes one
 // new Id in every list it joins, and a new Guid where a list's items carry one; a POST whose $stores
 // add to a list answers the added item. Routes of $queries, $stores, $lists, $fields and $votes may
 // hold "*" for any one segment, and "{Field}" in what they name takes the sent field; a $stores
@@ -21,7 +21,8 @@
 // items of a list its query's fields match (a message read); an $after route answers only the
 // items whose time field is later than the time a query parameter sends.
 // $files names the routes whose text answers as a file; $deletes what a DELETE removes instead of
-// its route (the items its body or kind names); $scores scores a test from its kept answers;
+// its route (the items its body or kind names); $scores scores a test from its kept answers into
+// its summaries (an object one adds the counts to its fields or sets them);
 // $lookups the lists whose GET answers not-found when no item matches the query.
 using System.Collections.Specialized;
 using System.Text.Json.Nodes;
@@ -162,10 +163,12 @@ public class Store
         {
             if (!Resolve(path, out _) && _lists.Any(x => Matches(x, path)))
                 _routes[path] = new JsonArray();
-            // A sent list is stored through a template item by item.
-            // A $stores route may name the one method it is for ("POST 5/api/cases/*/step5", a DELETE too).
-            var stores = _stores.Where(x => x.Route.Split(' ') is [var only, var route] ? only == method && Matches(route, path) : method is "POST" or "PUT" && Matches(x.Route, path))
-                .SelectMany(x => (x.Template != null && sent is JsonArray many ? many.ToArray() : [sent]).Select(one => (x.Target, x.Route, x.Template, Sent: one))).ToList();
+            // A sent list of objects is stored through a template item by item; a list of values is kept
+            // whole. A $stores route may name the one method it is for ("DELETE route": what a DELETE
+            // takes off, a tag); others are for POST and PUT.
+            var stores = _stores.Select(x => x.Route.Split(' ') is [var only, var route] ? (Route: only == method ? route : null, x.Target, x.Template) : (Route: method is "POST" or "PUT" ? x.Route : null, x.Target, x.Template))
+                .Where(x => x.Route != null && Matches(x.Route, path))
+                .SelectMany(x => (x.Template != null && sent is JsonArray many && many.All(y => y is JsonObject) ? many.ToArray() : [sent]).Select(one => (x.Target, x.Route, x.Template, Sent: one))).ToList();
             // A target is filled once the new Id is known, so "{$id}" in it names the created item.
             string Target(string target, string route, JsonNode? one) => Fill(JsonValue.Create(target), one, Wild(route, path))!.ToString();
             _query = query;
@@ -197,7 +200,7 @@ public class Store
             }
 
             foreach (var (route, test, summaries) in _scores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path)))
-                Score(Fill(JsonValue.Create(test), sent, Wild(route, path))!.ToString(), summaries.Select(x => Fill(x, sent, Wild(route, path))!.ToString()));
+                Score(Fill(JsonValue.Create(test), sent, Wild(route, path))!.ToString(), Fill(summaries, sent, Wild(route, path))!.AsArray());
             if (method == "GET" && _lookups.Contains(path) && Resolve(path, out var looked) && Items(looked) is { } looks && !looks.Any(x => x is JsonObject item && Matched(item, query)))
                 // A lookup ($lookups) that no item answers is not found.
                 return (404, null);
@@ -213,10 +216,10 @@ public class Store
             if (method == "GET" && _threads.FirstOrDefault(x => Matches(x.Route, path)) is { Thread: { } thread } threaded)
                 return (200, Thread(thread, query, Wild(threaded.Route, path)));
             var (at, asks) = (path, (JsonNode?)null);
-            if (method == "GET" && _reads.TryGetValue(path, out var shows))
+            if (method == "GET" && _reads.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } shows } reading)
             {
-                // A route read may carry "?field=value" filters of its own.
-                var read = Fill(JsonValue.Create(shows), new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x]))), [])!.ToString().Split('?', 2);
+                // A route read may carry "?field=value" filters of its own, and "{1}" its path's "*" segments.
+                var read = Fill(JsonValue.Create(shows), new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x]))), Wild(reading.Key, path))!.ToString().Split('?', 2);
                 (at, query) = (read[0], read.Length > 1 ? new NameValueCollection(query) { HttpUtility.ParseQueryString(read[1]) } : query);
             }
 
@@ -244,6 +247,10 @@ public class Store
                     // An action with nothing sent (start, complete...) answers what it acts on, or
                     // the item its $stores made (a new deck's take).
                     return (200, (created ?? subject).DeepClone());
+                case "PUT" when found && Items(node) is { } list && sent is JsonObject put && list.OfType<JsonObject>().FirstOrDefault(x => Same(Field(x, "Id"), Field(put, "Id")?.ToString() ?? "")) is { } old:
+                    // An item put to its list replaces the one of its Id.
+                    Replace(list, old, sent.DeepClone());
+                    return (200, sent.DeepClone());
                 case "PUT" when !found && Subject(path) is { } subject:
                     // An action's body put under an item (a grade) is stored, and the item answers.
                     _routes[path] = sent?.DeepClone();
@@ -255,7 +262,7 @@ public class Store
                     else
                         _routes[path] = Keep(node, sent);
                     return (200, created ?? sent?.DeepClone());
-                case "DELETE" when found:
+                case "DELETE" when found || stores.Count > 0:
                     if (node?.Parent is JsonArray owner)
                         owner.Remove(node);
                     else
@@ -274,7 +281,10 @@ public class Store
     // item (the latest saved) of another list whose fields match theirs, as a take's records'
     // mastery from the marks saved for their cards: "Records.Mastery": "5/api/selfprogress/Card?id={CardId}#progress";
     // a route with no filters names its last item, or the one object there (a poll's "5/api/poll/{Id}#Voted"); with no
-    // "#field", the count of the list's items its filters keep (dotted too): "CommentsCount": "5/api/comments?Target.Id={Id}".
+    // "#field", the count of the list's items its filters keep (dotted too): "CommentsCount": "5/api/comments?Target.Id={Id}";
+    // "#~path" the mean of the numbers at a dotted path in that item, read as a GET of it answers it
+    // (a deck's mastery from its last take's records: "5/api/cardsettake?CardSet.Id={CardSet.Id}&order=Done#~Records.Mastery",
+    // the last by the order $orders gives "order=Done").
     JsonNode? Joined(string path, JsonNode? answer)
     {
         foreach (var (_, at, from) in _joins.Where(x => Matches(x.Route, path)))
@@ -289,10 +299,15 @@ public class Store
                 var filters = HttpUtility.ParseQueryString(route.Length > 1 ? route[1] : "");
                 if (!Resolve(route[0], out var node))
                     continue;
+                // The last item its filters match (all, where no item carries them), in the order its $orders give.
+                var carried = Items(node) is { } all && filters.AllKeys.Any(x => x != null && all.Any(y => At(y, x) != null));
+                var match = Items(node) is { } listed ? Ordered(route[0], filters, listed.ToList())!.OfType<JsonObject>().LastOrDefault(x => !carried || Matched(x, filters)) : node as JsonObject;
                 var value = source.Length < 2 ? JsonValue.Create(Filter(Items(node), route[0], filters, null, null)?.Count ?? 0)
                     // "#@field": that field of every item its filters keep, as a list (a row's pictures); "#@" the items.
                     : source[1].StartsWith('@') ? new JsonArray((Items(node)?.OfType<JsonObject>().Where(x => route.Length < 2 || Matched(x, filters)) ?? []).Select(x => (source[1].Length > 1 ? At(x, source[1][1..]) : x)?.DeepClone()).ToArray())
-                    : (Items(node) is { } listed ? listed.OfType<JsonObject>().LastOrDefault(x => route.Length < 2 || Matched(x, filters)) : node as JsonObject) is { } match ? Field(match, source[1]) : null;
+                    : match == null ? null : !source[1].StartsWith('~') ? Field(match, source[1])
+                    : At(Joined($"{route[0]}/{Field(match, "Id")}", match.DeepClone()), source[1][1..]) is JsonArray { Count: > 0 } numbers
+                        ? JsonValue.Create((int)Math.Round(numbers.Average(x => double.TryParse(x?.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0))) : null;
                 if (value != null)
                     item[Name(item, at[(at.LastIndexOf('.') + 1)..])] = value.DeepClone();
             }
@@ -308,9 +323,10 @@ public class Store
     {
         foreach (var (_, parameter, orders) in _orders.Where(x => Matches(x.Route, path)))
         {
-            if (items == null || query[parameter] is not { } chosen || !orders.TryGetValue(chosen, out var by))
+            // A parameter "*" orders every answer, by its value "*".
+            if (items == null || (parameter == "*" ? "*" : query[parameter]) is not { } chosen || !orders.TryGetValue(chosen, out var by))
                 continue;
-            var keyed = items.Select(x => (Item: x, Text: At(x, by.TrimStart('-'))?.ToString() ?? "")).Select(x => (x.Item, Number: double.TryParse(x.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : double.MinValue, x.Text));
+            var keyed = items.Select(x => (Item: x, Text: At(x, by.TrimStart('-'))?.ToString().Trim('"') ?? "")).Select(x => (x.Item, Number: double.TryParse(x.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : double.MinValue, x.Text));
             items = (by.StartsWith('-') ? keyed.OrderByDescending(x => (x.Number, x.Text)) : keyed.OrderBy(x => (x.Number, x.Text))).Select(x => x.Item).ToList();
         }
 
@@ -336,7 +352,9 @@ public class Store
         }
         else if (node is JsonObject known && item is JsonObject fields)
             foreach (var (key, value) in fields)
-                known[Name(known, key)] = value?.DeepClone();
+                // "?Field" is set only where the item has none (a test's first start).
+                if (!key.StartsWith('?') || IsUnset(Field(known, key[1..])))
+                    known[Name(known, key.TrimStart('?'))] = value?.DeepClone();
         else if (node?.Parent is { } parent)
             Replace(parent, node, item?.DeepClone());
         else
@@ -348,7 +366,7 @@ public class Store
     // Poll names where the poll is (a "*" stands for any stored route's segment), Option the option
     // voted for, Results the path of its results within the poll (entries by OptionId with Count
     // and Total, and IsCurrentUserChoice where they carry it), Voted its flag set true; Answer the
-    // path within the poll that answers, or else the document the poll is found in.
+    // path within the poll that answers ("" the poll itself), or else the document the poll is found in.
     JsonNode? Vote(JsonObject vote, JsonNode? sent, string[] wild)
     {
         JsonNode? answer = null;
@@ -374,7 +392,13 @@ public class Store
                 }
 
                 poll[Name(poll, Field(vote, "Voted")!.ToString())] = true;
-                answer ??= Field(vote, "Answer") is { } part ? At(poll, part.ToString()) : document;
+                // A rating is a vote for its score: "Average" names the poll's field that takes the
+                // results' mean (each OptionId weighed by its Count), "Count" the one taking their total.
+                if (Field(vote, "Average") is { } average)
+                    poll[Name(poll, average.ToString())] = total == 0 ? 0 : results.OfType<JsonObject>().Sum(x => double.Parse(Field(x, "OptionId")!.ToString(), System.Globalization.CultureInfo.InvariantCulture) * (Field(x, "Count")?.GetValue<int>() ?? 0)) / total;
+                if (Field(vote, "Count") is { } count)
+                    poll[Name(poll, count.ToString())] = total;
+                answer ??= Field(vote, "Answer") is { } part ? (part.ToString() == "" ? poll : At(poll, part.ToString())) : document;
             }
         }
 
@@ -397,8 +421,12 @@ public class Store
     }
 
     // A test's score ($scores): its kept answers (the last for each question) counted against its
-    // questions' correct options, set on each summary named.
-    void Score(string test, IEnumerable<string> summaries)
+    // questions' correct options, set on each summary named. A summary named as an object names its
+    // route ("At"), the fields the test must hold ("If") and what each of its fields takes: a count
+    // (Correct, Incorrect, Answered, Unanswered, Total, Percent), added ("+") or taken off ("-"),
+    // "A/B" the percent of its own fields A of B and "A>=B" whether A is at least B, once the others
+    // are set, or a value as it is.
+    void Score(string test, JsonArray summaries)
     {
         if (!Resolve(test, out var node) || node is not JsonObject taken)
             return;
@@ -407,11 +435,28 @@ public class Store
             .ToDictionary(x => x.Key, x => Field(x.Last(), "Answer")?.ToString());
         var answered = questions.Where(x => kept.GetValueOrDefault(Field(x, "QuestionReference")?.ToString() ?? "") is { } answer and not "0").ToList();
         var correct = answered.Count(x => Same(Field(x, "Answer"), kept[Field(x, "QuestionReference")!.ToString()]!));
+        var counts = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["Correct"] = correct, ["Incorrect"] = answered.Count - correct, ["Total"] = questions.Count, ["Unanswered"] = questions.Count - answered.Count,
+            ["Answered"] = answered.Count, ["Percent"] = questions.Count > 0 ? 100 * correct / questions.Count : 0,
+        };
         foreach (var summary in summaries)
-            if (Resolve(summary, out var counts) && counts is JsonObject score)
-                foreach (var (name, count) in new[] { ("Correct", correct), ("Incorrect", answered.Count - correct), ("Total", questions.Count), ("Unanswered", questions.Count - answered.Count) })
-                    score[Name(score, name)] = count;
+        {
+            var fields = summary as JsonObject ?? new JsonObject(counts.Keys.Take(4).Select(x => KeyValuePair.Create(x, (JsonNode?)x)));
+            if (!Resolve((summary is JsonObject ? Field(fields, "At") : summary)?.ToString() ?? "", out var at) || at is not JsonObject score
+                || Field(fields, "If") is JsonObject must && !must.All(x => Same(Field(taken, x.Key), x.Value?.ToString() ?? "")))
+                continue;
+            foreach (var (name, value) in fields.Where(x => x.Key is not ("At" or "If")).OrderBy(x => x.Value?.ToString().IndexOfAny(['/', '>']) >= 0))
+                score[Name(score, name)] = value?.GetValueKind() != System.Text.Json.JsonValueKind.String ? value?.DeepClone()
+                    : value.ToString().Split(">=") is [var least, var than] ? Number(score, least) >= Number(score, than)
+                    : value.ToString().Split('/') is [var of, var by] ? (Number(score, by) > 0 ? (int)(100 * Number(score, of) / Number(score, by)) : 0)
+                    : value.ToString()[0] is '+' or '-' ? (int)Number(score, name) + (value.ToString()[0] == '-' ? -1 : 1) * counts[value.ToString()[1..]]
+                    : counts[value.ToString()];
+        }
     }
+
+    static double Number(JsonObject obj, string name) =>
+        double.TryParse(Field(obj, name)?.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var number) ? number : 0;
 
     // A target "route/**/id" reaches the item whose Id is id at any depth below the route (a
     // guide's step by its complex id); the sent fields are set on it, nothing when none is there.
@@ -454,11 +499,11 @@ public class Store
         return items;
     }
 
-    // An item that each query parameter naming one of its fields matches, at least one.
+    // An item that each query parameter naming one of its fields (dotted too) matches, at least one.
     static bool Matched(JsonObject item, NameValueCollection query)
     {
-        var fields = query.AllKeys.Where(x => x != null && Field(item, x) != null).ToList();
-        return fields.Count > 0 && fields.All(x => Matches(Field(item, x!), query[x]!));
+        var fields = query.AllKeys.Where(x => x != null && At(item, x) != null).ToList();
+        return fields.Count > 0 && fields.All(x => Matches(At(item, x!), query[x]!));
     }
 
     static bool Matches(string route, string path)
@@ -492,10 +537,20 @@ public class Store
         "$now" => JsonValue.Create(DateTime.UtcNow),
         "$id" => _made.Id?.DeepClone(),
         "$guid" => JsonValue.Create(_made.Guid),
+        // "{Field+Nd}" the sent date N days later (a plan's end from its new start).
+        _ when Regex.Match(path, @"^(.+)\+(\d+)d$") is { Success: true } later
+            && DateTime.TryParse(Sent(sent, later.Groups[1].Value, wild)?.ToString(), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out var date) =>
+            JsonValue.Create(date.AddDays(int.Parse(later.Groups[2].Value))),
         // "{^route}" the first of those items (one looked up by a field sent).
         ['^', .. var first] => Sent(sent, "@" + first, wild) is JsonArray { Count: > 0 } kept ? kept[0]!.DeepClone() : null,
-        ['@' or '#', .. var list] when list.Split(':') is var named && Resolve(named[0], out var node) && Filter(Items(node), named[0], _query, sent, _text) is { } kept =>
+        // A route there may carry "?field=value" filters of its own.
+        ['@' or '#', .. var list] when list.Split(':') is var named && named[0].Split('?', 2) is var asked && Resolve(asked[0], out var node)
+            && Filter(Items(node), asked[0], asked.Length > 1 ? new NameValueCollection(_query) { HttpUtility.ParseQueryString(asked[1]) } : _query, sent, _text) is { } kept =>
             path[0] == '#' ? JsonValue.Create(kept.Count) : new JsonArray(kept.Select(x => (named.Length < 2 ? x : At(x, named[1]))?.DeepClone()).ToArray()),
+        // "{A*B}" the product of two numbers (a test's time: its time per question times its questions).
+        _ when path.Split('*') is [var a, var b] && double.TryParse(Sent(sent, a, wild)?.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var times)
+            && double.TryParse(Sent(sent, b, wild)?.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var by) =>
+            JsonValue.Create((long)(times * by)),
         _ when int.TryParse(path, out var index) && index > 0 && index <= wild.Length => JsonValue.Create(wild[index - 1]),
         _ => path.Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(sent, (node, name) => node is JsonObject obj ? Field(obj, name) : null),
     };
@@ -587,15 +642,16 @@ public class Store
         foreach (var (key, wanted) in filters.Where(x => x.Item2 is JsonValue or JsonArray { Count: > 0 }))
         {
             var field = names.TryGetValue(key, out var renamed) ? renamed : key;
-            if (list.Any(x => At(x, field) != null))
+            // Items carry a field where they hold something there (a grid's rows, lists of lists, carry none).
+            if (list.Any(x => At(x, field) is not (null or JsonArray { Count: 0 })))
                 items = items.Where(x => wanted is JsonArray any ? any.Any(y => Matches(At(x, field), y!.ToString())) : Matches(At(x, field), wanted!.ToString()));
         }
 
         return (string.IsNullOrEmpty(text) ? items : items.Where(x => Holds(x, text))).ToList();
     }
 
-    // A count's answer: its template with each route named (with "?field=value" filters of its own)
-    // replaced by the count of that list's items that the filters sent (and the search's text) keep;
+    // A count's answer: its template with each route named (with "?field=value" filters of its own,
+    // in place of those sent for the field) replaced by the count of that list's items that the filters sent (and the search's text) keep;
     // a text with "{...}" in it is filled as a $stores template is ("{@route}", "{#route}").
     JsonNode? Counted(JsonNode? template, NameValueCollection query, JsonNode? sent)
     {
@@ -607,8 +663,10 @@ public class Store
             return Fill(template, sent, []);
         var parts = route.Split('?', 2);
         var filters = new NameValueCollection(query);
-        if (parts.Length > 1)
-            filters.Add(HttpUtility.ParseQueryString(parts[1]));
+        // A route's own filter takes the place of the one sent for that field (each type's count among all).
+        if (parts.Length > 1 && HttpUtility.ParseQueryString(parts[1]) is var own)
+            foreach (var field in own.AllKeys.OfType<string>())
+                filters[field] = own[field];
         return JsonValue.Create(Resolve(parts[0], out var node) ? Filter(Items(node), parts[0], filters, sent, _text)?.Count ?? 0 : 0);
     }
 

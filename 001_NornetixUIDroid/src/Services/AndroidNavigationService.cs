@@ -147,9 +147,19 @@ namespace Nornetix.UI.Droid.Services
             Start(new Intent(Context, typeof(LoginActivity)), options);
         }
 
+        /// <summary>
+        /// A view intent: a site's link comes back to the app's own link activity, unless external,
+        /// which opens it in the browser.
+        /// </summary>
         public void ShowUrl(string url, bool external = false)
         {
-            Context.StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(url)));
+            var intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(url));
+            if (external)
+            {
+                intent.Selector = Intent.MakeMainSelectorActivity(Intent.ActionMain, Intent.CategoryAppBrowser);
+            }
+
+            Context.StartActivity(intent);
         }
 
         public void OpenPdfLink(string url) => ShowUrl(url, true);
@@ -178,7 +188,12 @@ namespace Nornetix.UI.Droid.Services
 
         public void ShowCMEMenu() => Context.StartActivity(new Intent(Context, typeof(Activities.CME.CMEMenuActivity)));
 
-        public void ShowMediaCollectionModal(MediaCollectionModalViewModel model) => Present(new NavItem { Type = model.GetType(), Parameters = model });
+        /// <summary>
+        /// The media in the full-screen media dialog over the current screen, as a case shows its
+        /// media (no screen names the modal's model).
+        /// </summary>
+        public void ShowMediaCollectionModal(MediaCollectionModalViewModel model) =>
+            Fragments.MediaCollectionDialogFragment.Create(model.Media.Items.ToList()).Show(((AndroidX.Fragment.App.FragmentActivity)current).SupportFragmentManager, null);
 
         public void ShowRequestSkillEvaluation(ObjectLink skillLink, string groupId) => PushByReference(ViewModelFactory.Instance.RequestSkillEvaluation(skillLink, groupId));
 

@@ -179,7 +179,8 @@ public class Store
             _joined.Clear();
             foreach (var (target, route, template, one) in stores)
             {
-                var stored = StoreAt(Target(target, route, one), template == null ? sent : Fill(template, one, Wild(route, path)));
+                // A POST's parts take the Ids its added item gives them, in what its $stores keep too.
+                var stored = StoreAt(Target(target, route, one), template == null ? sent : Fill(template, method == "POST" ? Parts(one?.DeepClone()) : one, Wild(route, path)));
                 created ??= stored;
             }
 
@@ -524,6 +525,9 @@ public class Store
     // text its text.
     JsonNode? Fill(JsonNode? template, JsonNode? sent, string[] wild) => template switch
     {
+        // An object whose one key is "{List}" makes each item of that sent list through its value.
+        JsonObject { Count: 1 } each when Regex.Match(each.First().Key, @"^\{([^{}]*)\}$") is { Success: true } list =>
+            new JsonArray((Sent(sent, list.Groups[1].Value, wild) as JsonArray)?.Select(x => Fill(each.First().Value, x, wild)).ToArray() ?? []),
         JsonObject obj => new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Fill(x.Value, sent, wild)))),
         JsonArray array => new JsonArray(array.Select(x => Fill(x, sent, wild)).ToArray()),
         JsonValue value when value.TryGetValue<string>(out var text) && text.Contains('{') =>
@@ -571,12 +575,17 @@ public class Store
             added[Name(added, "Id")] = id;
         if (item is JsonObject guided && list.OfType<JsonObject>().Any(x => Field(x, "Guid") != null) && IsUnset(Field(guided, "Guid")))
             guided[Name(guided, "Guid")] = _made.Guid;
-        // Its parts sent with an unset Id (a poll's options) get theirs too.
+        list.Add(Parts(item));
+        return item.DeepClone();
+    }
+
+    // An item's parts sent with an unset Id (a poll's options) get theirs, numbered within their list.
+    static JsonNode? Parts(JsonNode? item)
+    {
         foreach (var parts in (item as JsonObject)?.Select(x => x.Value).OfType<JsonArray>() ?? [])
             foreach (var part in parts.OfType<JsonObject>().Where(x => x.Any(y => y.Key.Equals("Id", StringComparison.OrdinalIgnoreCase)) && IsUnset(Field(x, "Id"))))
                 part[Name(part, "Id")] = NewId(parts.OfType<JsonObject>().Select(x => Field(x, "Id")).Where(x => !IsUnset(x)).ToList());
-        list.Add(item);
-        return item.DeepClone();
+        return item;
     }
 
     // The document at the longest route that starts the path, then the rest of the path through it:

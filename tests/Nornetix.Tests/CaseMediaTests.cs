@@ -91,7 +91,7 @@ public class CaseMediaTests : ScreenJobsHost
         var before = Texts((View)row.Parent).Single(x => x.StartsWith("Knee"));
 
         row.PerformClick();
-        var editor = await Shown<EditImageFragment>(x => x.View != null);
+        var editor = await Shown<EditImageFragment>(x => x.View != null && x.ViewModel?.Metadata != null);
         editor.ViewModel.Metadata.ContentDescription.Set("Knee, side");
         Descendants(editor.View).OfType<AppCompatButton>().First(x => x.Text == "SAVE").PerformClick();
         await WaitFor(() => Texts((View)row.Parent).Contains("Knee, side"));

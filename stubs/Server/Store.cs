@@ -17,7 +17,8 @@
 // new Id in every list it joins, and a new Guid where a list's items carry one; a POST whose $stores
 // add to a list answers the added item. Routes of $queries, $stores, $lists, $fields and $votes may
 // hold "*" for any one segment, and "{Field}" in what they name takes the sent field; a $stores
-// target's "**" reaches an item by its Id at any depth. A GET of a $marks route sets fields on the
+// target's "**" reaches an item by its Id at any depth, and one no stored route holds takes its "*"
+// for a segment of any, "?field=value" keeping the objects whose fields match. A GET of a $marks route sets fields on the
 // items of a list its query's fields match (a message read); an $after route answers only the
 // items whose time field is later than the time a query parameter sends.
 // $files names the routes whose text answers as a file; $deletes what a DELETE removes instead of
@@ -344,7 +345,12 @@ public class Store
             return null;
         }
 
-        if (!Resolve(target, out var node))
+        if (!Resolve(target, out var node) && target.Contains('*'))
+            // Where no stored route holds it, its "*" stands for a segment of any (each program holding a test).
+            foreach (var reached in Reached(target))
+                foreach (var (key, value) in item as JsonObject ?? [])
+                    reached[Name(reached, key)] = value?.DeepClone();
+        else if (node == null)
             _routes[target] = item?.DeepClone();
         else if (Items(node) is { } list && item is not JsonArray)
         {
@@ -406,6 +412,11 @@ public class Store
         return answer?.DeepClone();
     }
 
+    // The objects a route reaches: the one it resolves to, else, its "*" standing for a segment of any
+    // stored route, each one there whose fields its "?field=value" filters match (a program by its survey's id).
+    IEnumerable<JsonObject> Reached(string route) => Resolve(route, out var node) ? (node is JsonObject one ? [one] : [])
+        : route.Split('?', 2) is var parts ? Polls(parts[0]).Select(x => x.Poll).Where(x => parts.Length < 2 || Matched(x, HttpUtility.ParseQueryString(parts[1]))).ToList() : [];
+
     // The polls a route names, each with the stored document it is found in; a "*" in the route
     // stands for a segment of any stored route.
     IEnumerable<(JsonObject Poll, JsonNode? Document)> Polls(string route)
@@ -444,15 +455,15 @@ public class Store
         foreach (var summary in summaries)
         {
             var fields = summary as JsonObject ?? new JsonObject(counts.Keys.Take(4).Select(x => KeyValuePair.Create(x, (JsonNode?)x)));
-            if (!Resolve((summary is JsonObject ? Field(fields, "At") : summary)?.ToString() ?? "", out var at) || at is not JsonObject score
-                || Field(fields, "If") is JsonObject must && !must.All(x => Same(Field(taken, x.Key), x.Value?.ToString() ?? "")))
+            if (Field(fields, "If") is JsonObject must && !must.All(x => Same(Field(taken, x.Key), x.Value?.ToString() ?? "")))
                 continue;
-            foreach (var (name, value) in fields.Where(x => x.Key is not ("At" or "If")).OrderBy(x => x.Value?.ToString().IndexOfAny(['/', '>']) >= 0))
-                score[Name(score, name)] = value?.GetValueKind() != System.Text.Json.JsonValueKind.String ? value?.DeepClone()
-                    : value.ToString().Split(">=") is [var least, var than] ? Number(score, least) >= Number(score, than)
-                    : value.ToString().Split('/') is [var of, var by] ? (Number(score, by) > 0 ? (int)(100 * Number(score, of) / Number(score, by)) : 0)
-                    : value.ToString()[0] is '+' or '-' ? (int)Number(score, name) + (value.ToString()[0] == '-' ? -1 : 1) * counts[value.ToString()[1..]]
-                    : counts[value.ToString()];
+            foreach (var score in Reached((summary is JsonObject ? Field(fields, "At") : summary)?.ToString() ?? ""))
+                foreach (var (name, value) in fields.Where(x => x.Key is not ("At" or "If")).OrderBy(x => x.Value?.ToString().IndexOfAny(['/', '>']) >= 0))
+                    score[Name(score, name)] = value?.GetValueKind() != System.Text.Json.JsonValueKind.String ? value?.DeepClone()
+                        : value.ToString().Split(">=") is [var least, var than] ? Number(score, least) >= Number(score, than)
+                        : value.ToString().Split('/') is [var of, var by] ? (Number(score, by) > 0 ? (int)(100 * Number(score, of) / Number(score, by)) : 0)
+                        : value.ToString()[0] is '+' or '-' ? (int)Number(score, name) + (value.ToString()[0] == '-' ? -1 : 1) * counts[value.ToString()[1..]]
+                        : counts[value.ToString()];
         }
     }
 

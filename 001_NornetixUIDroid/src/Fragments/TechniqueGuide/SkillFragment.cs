@@ -1,4 +1,3 @@
-using System.Linq;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
@@ -12,7 +11,6 @@ using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Mastery;
 using Nornetix.Core.Presentation.TechniqueGuide;
-using Nornetix.Core.Presentation.Videos;
 using Nornetix.CrossCutting;
 using Nornetix.UI.Droid.Adapters.TechniqueGuide;
 using Nornetix.UI.Droid.Adapters.TechniqueGuide.Procedure;
@@ -25,7 +23,7 @@ namespace Nornetix.UI.Droid.Fragments.TechniqueGuide;
 /// <summary>
 /// A skill of a technique guide among the guide's skills: the top bar of their symbols and the
 /// pager of their steps, moved by either; for the skill shown, its name, the bar of its actions
-/// (each opens its pop-up: the skill's videos, articles, quizzes, or its steps' self mastery and
+/// (the skill's videos' screen, or a pop-up: its articles, quizzes, or its steps' self mastery and
 /// tags), mark as read, whether its history may be seen and, where the skill allows it, the request
 /// of a faculty evaluation. The model comes by reference from the guide's screen, since it shares
 /// the guide's model.
@@ -76,7 +74,6 @@ public class SkillFragment : BaseViewModelFragment2<SkillViewModel>, INavigation
         base.OnViewCreated(view, savedInstanceState);
 
         popUps = new ContentPopUps<ProcedureSkillUserActionTypeEnum>(ChildFragmentManager, Resource.Id.skill_popup)
-            .Register(ProcedureSkillUserActionTypeEnum.WatchVideo, () => PopUp("TGActionVideo", ShowVideos))
             .Register(ProcedureSkillUserActionTypeEnum.ReadArticles, () => PopUp("TGActionArticles", ShowArticles))
             .Register(ProcedureSkillUserActionTypeEnum.TakeQuiz, () => PopUp("TGActionTakeQuiz", ShowQuizzes))
             .Register(ProcedureSkillUserActionTypeEnum.SelfMastery, () => PopUp("SelfMastery", ShowSelfMastery));
@@ -170,28 +167,6 @@ public class SkillFragment : BaseViewModelFragment2<SkillViewModel>, INavigation
         row.Click += (sender, e) => click();
         content.AddView(row);
         return row;
-    }
-
-    /// <summary>
-    /// The skill's videos as its videos' list gives them; a video opens its page.
-    /// </summary>
-    private void ShowVideos(SkillViewModel skill, LinearLayout content, Bindings bindings)
-    {
-        var videos = ViewModelFactory.Instance.Create<TgSkillVideoViewModel>(skill.Skill.Id);
-        void Show(object sender = null, object e = null)
-        {
-            content.RemoveAllViews();
-            foreach (var video in videos.AllVideos.Items.ToList())
-            {
-                Row(content, video.Title, () => ObjectFactory.Instance.Get<INavigationService>().ShowVideo(new ObjectLink(video.Id, video.Title)));
-            }
-        }
-
-        System.EventHandler<CollectionChangeEventArgs> changed = (sender, e) => content.Post(() => Show());
-        videos.AllVideos.Items.Changed += changed;
-        bindings.Add(new GenericBinding(() => videos.AllVideos.Items.Changed -= changed));
-        videos.AllVideos.TriggerLoadingIfNeeded();
-        Show();
     }
 
     /// <summary>

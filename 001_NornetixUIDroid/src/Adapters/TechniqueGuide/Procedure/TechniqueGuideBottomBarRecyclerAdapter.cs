@@ -6,8 +6,10 @@ using AndroidX.RecyclerView.Widget;
 using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.Common;
 using Nornetix.Core.Infrastructure.Localization;
+using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Mastery;
 using Nornetix.Core.Presentation.TechniqueGuide;
+using Nornetix.CrossCutting;
 using Nornetix.UI.Droid.Controls.ContentPopUps;
 using Nornetix.UI.Droid.Helpers;
 
@@ -17,7 +19,7 @@ namespace Nornetix.UI.Droid.Adapters.TechniqueGuide.Procedure
 {
     /// <summary>
     /// Bottom bar of round progress items, one per user action the skill offers, plus a
-    /// self-mastery item; each tap opens the matching pop-up.
+    /// self-mastery item; each tap opens the matching pop-up, the video item the skill's videos.
     /// </summary>
     internal class TechniqueGuideBottomBarRecyclerAdapter : _RecyclerView.Adapter
     {
@@ -58,7 +60,7 @@ namespace Nornetix.UI.Droid.Adapters.TechniqueGuide.Procedure
                         PercentToShow = model.UserHasPermission(UserPermission.ViewVideoSelfMasteryStatus) ? model[ProcedureSkillUserActionTypeEnum.WatchVideo]?.Progress??0 : 0,
                         ProgressType = ProgressType.Tasks,
                         Checked = model.UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) && model[ProcedureSkillUserActionTypeEnum.WatchVideo].Completed,
-                        ClickAction = OpenRespectfulTab(ProcedureSkillUserActionTypeEnum.WatchVideo)
+                        ClickAction = () => ObjectFactory.Instance.Get<INavigationService>().ShowTechniqueGuideSkillVideos(model.Skill.Id)
                     });
 
             if (model[ProcedureSkillUserActionTypeEnum.ReadArticles] != null)

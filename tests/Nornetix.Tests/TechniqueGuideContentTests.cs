@@ -9,6 +9,7 @@ using Nornetix.Core.Data.Common;
 using Nornetix.Core.Presentation;
 using Nornetix.CrossCutting;
 using Nornetix.UI.Droid;
+using Nornetix.UI.Droid.Features.Videos;
 using Nornetix.UI.Droid.Fragments.CaseLogs;
 using Nornetix.UI.Droid.Features.PASS.Fragments.Skillmaster;
 using Nornetix.UI.Droid.Fragments.TechniqueGuide;
@@ -20,7 +21,7 @@ namespace Nornetix.Tests;
 
 /// <summary>
 /// What the technique guide, a skill and the skillmaster specialties show of their models: the
-/// guide's case logs, a skill's bottom bar pop-ups, the milestone procedures' list, each in a
+/// guide's case logs, a skill's bottom bar pop-ups and videos, the milestone procedures' list, each in a
 /// process started as the app starts, the API at the test's listener.
 /// </summary>
 [Collection("App")]
@@ -51,7 +52,7 @@ public class TechniqueGuideContentTests : ScreenJobsHost
     {
         var guide = JObject.Parse(Guide.Replace("{\"Id\":\"t1\"", "{\"Id\":\"301\""));
         foreach (var skill in guide.SelectTokens("Sections[*].Skills[*]").OfType<JObject>())
-            skill["SkillActions"] = JArray.Parse("[{\"ActionType\":1,\"Completed\":true},{\"ActionType\":3,\"Progress\":50},{\"ActionType\":5,\"Progress\":0}]");
+            skill["SkillActions"] = JArray.Parse("[{\"ActionType\":1,\"Completed\":true},{\"ActionType\":2},{\"ActionType\":3,\"Progress\":50},{\"ActionType\":5,\"Progress\":0}]");
         return guide.ToString();
     }
 
@@ -157,7 +158,7 @@ public class TechniqueGuideContentTests : ScreenJobsHost
     {
         var (_, skill) = await OpenSkill("301");
         var bar = await Find<RecyclerView>(skill.View, Resource.Id.skill_bottom_bar);
-        await WaitFor(() => bar.ChildCount == 3);
+        await WaitFor(() => bar.ChildCount == 4);
         Enumerable.Range(0, bar.ChildCount).Select(bar.GetChildAt).Single(x => Texts(x).Contains("Start Quiz")).PerformClick();
 
         var popup = await Popup(skill);
@@ -169,6 +170,32 @@ public class TechniqueGuideContentTests : ScreenJobsHost
         await Task.Delay(300);
         await WaitFor(() => !((SkillFragment)skill).Shown.ChangeTagState.IsRunning.Value);
         return shown;
+    }
+
+    [Fact]
+    public void SkillBottomBar_VideoItem_OpensTheSkillsVideos()
+    {
+        RouteGuide();
+        _routes["GET /5/api/techniqueguides/8/videos"] = "{\"Total\":1,\"Items\":[{\"Id\":\"301\",\"Title\":\"Knee portals\",\"Body\":\"Standard portals.\",\"CreatedOn\":\"2024-05-02T00:00:00\",\"ViewsCount\":12}]}";
+
+        Assert.Equal("Intra-procedure Video: Knee portals | 05/02/2024 | 12 Views | Standard portals.", Run(nameof(SkillVideosOpened)));
+        Assert.Contains(_requests, x => x.StartsWith("GET /5/api/techniqueguides/8/videos?") && x.Contains("take=10"));
+    }
+
+    /// <summary>
+    /// The second skill's bottom bar item of its video: the skill's videos' screen, once its row shows.
+    /// </summary>
+    internal static async Task<string> SkillVideosOpened()
+    {
+        var (_, skill) = await OpenSkill("301");
+        var bar = await Find<RecyclerView>(skill.View, Resource.Id.skill_bottom_bar);
+        await WaitFor(() => bar.ChildCount == 4);
+        Enumerable.Range(0, bar.ChildCount).Select(bar.GetChildAt).Single(x => Texts(x).Contains("Intra-procedure Video")).PerformClick();
+
+        var videos = await Shown<TgSkillVideoFragment>();
+        RecyclerView list = null;
+        await WaitFor(() => Safely(() => (list = Descendants(videos.View).OfType<RecyclerView>().FirstOrDefault())?.ChildCount == 1 && videos.ViewModel.AllVideos.Items.Count == 1));
+        return $"{videos.NavigationItem.Title}: {string.Join(" | ", Texts(list).Where(x => !string.IsNullOrEmpty(x)))}";
     }
 
     private static async Task<SkillPopupFragment> Popup(Fragment skill)

@@ -88,10 +88,16 @@ public class CaseMediaTests : ScreenJobsHost
     {
         var step = await PostPicture();
         var row = Descendants(step.View).OfType<AppCompatButton>().First(x => x.Text == "Edit");
+        await WaitFor(() => Texts((View)row.Parent).Any(x => x.StartsWith("Knee")));
         var before = Texts((View)row.Parent).Single(x => x.StartsWith("Knee"));
 
-        row.PerformClick();
-        var editor = await Shown<EditImageFragment>(x => x.View != null && x.ViewModel?.Metadata != null);
+        // Edit is inert until the picture's upload is answered, so it is tapped again until the editor shows.
+        EditImageFragment editor = null;
+        for (var i = 0; i < 60 && editor == null; i++)
+        {
+            row.PerformClick();
+            editor = await Shown<EditImageFragment>(x => x.View != null && x.ViewModel?.Metadata != null, 25);
+        }
         editor.ViewModel.Metadata.ContentDescription.Set("Knee, side");
         Descendants(editor.View).OfType<AppCompatButton>().First(x => x.Text == "SAVE").PerformClick();
         await WaitFor(() => Texts((View)row.Parent).Contains("Knee, side"));
@@ -264,10 +270,10 @@ public class CaseMediaTests : ScreenJobsHost
         return $"{notes.Text}: {string.Join(" | ", Noted())}";
     }
 
-    private static async Task<T> Shown<T>(Func<T, bool> ready) where T : Fragment
+    private static async Task<T> Shown<T>(Func<T, bool> ready, int tries = 1500) where T : Fragment
     {
         T shown = null;
-        await WaitFor(() => (shown = Instrumentation.Current.Activities.OfType<FragmentActivity>().SelectMany(x => All(x.SupportFragmentManager)).OfType<T>().FirstOrDefault(ready)) != null);
+        await WaitFor(() => (shown = Instrumentation.Current.Activities.OfType<FragmentActivity>().SelectMany(x => All(x.SupportFragmentManager)).OfType<T>().FirstOrDefault(ready)) != null, tries);
         return shown;
     }
 

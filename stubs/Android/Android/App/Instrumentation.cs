@@ -1,12 +1,13 @@
 // Stand-in of Android for this project: android.app.Instrumentation, what the host calls to run an
 // application's and activities' lifecycles. StartActivity of a screen's class, or of an action and
 // data that an app's activity declares it takes ([IntentFilter]: a view intent of a site's link),
-// makes that activity and runs it to resumed (the resumed one paused and stopped), as the system
-// would; an activity finished in its OnCreate is not started, and one an activity starts while it
-// is being launched starts once that launch is over (resumed), as the system starts it after. Other intents (a browser, a share
+// makes that activity and runs it to resumed (the resumed one paused, and stopped once the work that
+// started it is over, as the system stops it when the main thread is idle); an activity finished in
+// its OnCreate is not started, and one an activity starts while it is being launched starts once
+// that launch is over (resumed), as the system starts it after. Other intents (a browser, a share
 // sheet...) are only kept in StartedIntents, and one started for a result (the gallery, the camera)
 // waits in AwaitedResults for its answer (SendResult). An intent with NewTask | ClearTask starts a
-// new task: the old task's activities are finished and destroyed once the new one shows.
+// new task: the old task's activities are finished and destroyed with that stop.
 using Android.Content;
 using Android.OS;
 
@@ -128,12 +129,15 @@ namespace Android.App
             var cleared = intent.Flags.HasFlag(ActivityFlags.NewTask | ActivityFlags.ClearTask) ? Activities.ToList() : new List<Activity>();
             covered.ForEach(CallActivityOnPause);
             Launch(type, intent);
-            covered.ForEach(CallActivityOnStop);
-            foreach (var old in cleared)
+            new Handler(Looper.MainLooper).Post(() =>
             {
-                old.IsFinishing = true;
-                CallActivityOnDestroy(old);
-            }
+                covered.ForEach(CallActivityOnStop);
+                foreach (var old in cleared)
+                {
+                    old.IsFinishing = true;
+                    CallActivityOnDestroy(old);
+                }
+            });
         }
 
         // The app's activity declaring an intent filter that takes the intent (its selector, where

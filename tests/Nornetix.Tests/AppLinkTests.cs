@@ -54,6 +54,27 @@ public class AppLinkTests : ScreenJobsHost
     });
 
     [Fact]
+    public void UnmatchedSiteLink_HandedToTheApp_OpensTheBrowserOverTheStartPage()
+    {
+        Assert.Equal("browser: https://step2.qbank.example/some/unknown/page / over ActivityFragment", RunInChild(nameof(UnmatchedSiteLinkOpened)));
+    }
+
+    /// <summary>
+    /// A link of a site's address that no page of the app takes, handed to the app in a new task:
+    /// the start page is set and the browser opens the link over it.
+    /// </summary>
+    internal static Task<string> UnmatchedSiteLinkOpened() => MediaScreensTests.OnMainThread(async () =>
+    {
+        await SignInToSite();
+        var url = "https://step2.qbank.example/some/unknown/page";
+        Application.Context.StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(url)).AddCategory(Intent.CategoryBrowsable).AddFlags(ActivityFlags.NewTask));
+        Intent browser = null;
+        await WaitFor(() => (browser = Instrumentation.Current.StartedIntents.LastOrDefault(x => x.Data?.ToString() == url && x.Component == null)) != null);
+        var start = (FragmentActivity)Top();
+        return $"{(browser.Selector?.Categories.Contains(Intent.CategoryAppBrowser) == true ? "browser" : "app")}: {browser.Data} / over {start.SupportFragmentManager.Fragments.Last().GetType().Name}";
+    });
+
+    [Fact]
     public void SmartTestLink_ViewedByTheApp_StartsTheSmartTest()
     {
         _routes["POST /5/api/tests/learn"] = "{\"Id\":\"S-1\",\"TestCode\":\"S-1\",\"TestName\":\"Smart test\",\"ExecutionMode\":5,\"QuestionsCount\":0,\"Questions\":[],\"Answers\":[]}";

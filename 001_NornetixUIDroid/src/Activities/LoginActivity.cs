@@ -6,12 +6,15 @@ using Nornetix.Core.BusinessLogic;
 using Nornetix.Core.BusinessLogic.Account;
 using Nornetix.Core.Presentation;
 using Nornetix.CrossCutting;
+using Nornetix.UI.Droid.Extensions;
+using Nornetix.UI.Droid.Services;
 
 namespace Nornetix.UI.Droid.Activities
 {
     /// <summary>
-    /// The sign-in screen: signs the user in through the session and then opens the start page
-    /// as the launch does; Create Account opens the registration.
+    /// The sign-in screen: signs the user in through the session and then opens the page it was
+    /// shown for (ShowLogin's next), else the start page as the launch does; Create Account opens
+    /// the registration.
     /// </summary>
     [Activity(Label = "Sign in")]
     public class LoginActivity : BaseActivity
@@ -33,6 +36,12 @@ namespace Nornetix.UI.Droid.Activities
                 if (!result.Success)
                 {
                     error.Text = result.Error;
+                    return;
+                }
+
+                if (Intent.HasParametersByRef() && ParametersClipboard.Instance.Extract(Intent.GetParametersByRef()) is NavItem page)
+                {
+                    ObjectFactory.Instance.Get<INavigationService>().Navigate(page, NavOptions.ImmediateSet());
                     return;
                 }
 

@@ -144,7 +144,9 @@ namespace Nornetix.UI.Droid.Services
 
         public void ShowLogin(NavOptions options = null, NavItem next = null)
         {
-            Start(new Intent(Context, typeof(LoginActivity)), options);
+            // The page the sign-in is asked for (a link while signed out) opens once signed in.
+            var intent = new Intent(Context, typeof(LoginActivity));
+            Start(next != null ? intent.SetParametersByRef(next) : intent, options);
         }
 
         /// <summary>

@@ -521,8 +521,8 @@ public class Store
     // within it, "{}" the whole body, "{1}" the path's first "*" segment, "{$now}" the time, "{$id}"
     // and "{$guid}" the Id and Guid of the item the request creates, "{@route}" the items of a list
     // that the filters sent (and the search's text, where $searches names the route asked) keep,
-    // "{@route:Field}" their field, "{^route}" the first of them, "{#route}" their count), within a
-    // text its text.
+    // "{@route:Field}" their field, "{^route}" the first of them, "{#route}" their count, "{Field min}"
+    // a number of minutes as a time span), within a text its text.
     JsonNode? Fill(JsonNode? template, JsonNode? sent, string[] wild) => template switch
     {
         // An object whose one key is "{List}" makes each item of that sent list through its value.
@@ -545,6 +545,9 @@ public class Store
         _ when Regex.Match(path, @"^(.+)\+(\d+)d$") is { Success: true } later
             && DateTime.TryParse(Sent(sent, later.Groups[1].Value, wild)?.ToString(), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out var date) =>
             JsonValue.Create(date.AddDays(int.Parse(later.Groups[2].Value))),
+        // "{Field min}" the sent number of minutes as a time span (a daily goal's target time, "01:15:00").
+        _ when path.EndsWith(" min") && double.TryParse(Sent(sent, path[..^4], wild)?.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var minutes) =>
+            JsonValue.Create(TimeSpan.FromMinutes(minutes).ToString()),
         // "{^route}" the first of those items (one looked up by a field sent).
         ['^', .. var first] => Sent(sent, "@" + first, wild) is JsonArray { Count: > 0 } kept ? kept[0]!.DeepClone() : null,
         // A route there may carry "?field=value" filters of its own.

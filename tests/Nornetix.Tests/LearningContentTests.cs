@@ -167,22 +167,31 @@ public class LearningContentTests : ScreenJobsHost
     });
 
     [Fact]
-    public void DailyGoal_ChosenAndSaved_IsSent_AndItsDialogCloses()
+    public void DailyGoal_ChosenAndSaved_IsSent_ItsDialogCloses_AndTheSessionsFollowTheNewTarget()
     {
         _routes["GET /5/api/userdashboard"] = Dashboard.Replace("{base}", _host.BaseUrl);
         _routes["GET /5/api/smartlearning/configuration"] = "{\"DaysPerWeek\":5,\"MinutesPerDay\":30}";
         _routes["POST /5/api/smartlearning/configuration"] = "{\"DaysPerWeek\":5,\"MinutesPerDay\":75}";
+        var respond = _host.Respond;
+        // The goal saved is the sessions' target the dashboard reads again.
+        _host.Respond = (request, body) =>
+        {
+            if (request.HttpMethod == "POST" && request.Url.AbsolutePath == "/5/api/smartlearning/configuration")
+                _routes["GET /5/api/userdashboard"] = Dashboard.Replace("{base}", _host.BaseUrl).Replace("00:30:00", "01:15:00");
+            return respond(request, body);
+        };
         _requests.Clear();
 
         var shown = RunChild(nameof(DailyGoal));
 
-        Assert.Equal("30 min / closed", shown);
+        Assert.Equal("30 min / closed / 06:00 of 75 min today, 8 percent", shown);
         Assert.Contains(_requests, x => x == "POST /5/api/smartlearning/configuration?api-version=2.10 {\"MinutesPerDay\":75}");
     }
 
     /// <summary>
     /// The dashboard's Genetic mode, its Daily goal, the time shown by the goal's selector once
-    /// loaded, then 1 hr 15 min chosen and saved: the dialog's screen ends.
+    /// loaded, then 1 hr 15 min chosen and saved: the dialog's screen ends, and the dashboard's
+    /// sessions show the target read again.
     /// </summary>
     internal static Task<string> DailyGoal() => MediaScreensTests.OnMainThread(async () =>
     {
@@ -206,8 +215,11 @@ public class LearningContentTests : ScreenJobsHost
         Modal().TimePerDay.Set(Modal().TimePerDay.DataSource.Items.First(x => x.Minutes == 75));
         body.View.FindViewById(Resource.Id.textView_positive).PerformClick();
         await WaitFor(() => goals.IsFinishing);
+        EndAndReturn(goals, dashboard.Activity);
+        string sessions = null;
+        await WaitFor(() => (sessions = Texts(dashboard.View).FirstOrDefault(x => x?.Contains(" of 75 min") == true)) != null);
 
-        return $"{time} / closed";
+        return $"{time} / closed / {sessions}";
     });
 
     [Fact]

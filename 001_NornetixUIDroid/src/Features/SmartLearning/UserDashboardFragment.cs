@@ -119,7 +119,7 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
         private void Plan_Updated(object sender, System.EventArgs e) => Activity?.RunOnUiThread(ShowPlan);
 
         /// <summary>
-        /// The sessions' panel follows their target and time spent (a daily goal saved).
+        /// The sessions' panel follows their target, time spent and percent (a daily goal saved).
         /// </summary>
         private void WatchSessions(SessionsWidget sessions)
         {
@@ -132,7 +132,7 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
 
         private void Sessions_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName is nameof(SessionsWidget.TargetTime) or nameof(SessionsWidget.TimeSpent))
+            if (e.PropertyName is nameof(SessionsWidget.TargetTime) or nameof(SessionsWidget.TimeSpent) or nameof(SessionsWidget.PercentComplete))
                 Activity?.RunOnUiThread(Update);
         }
 

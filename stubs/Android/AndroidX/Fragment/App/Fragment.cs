@@ -28,6 +28,9 @@ namespace AndroidX.Fragment.App
 
         internal int State { get; set; } = Initializing;
 
+        // The highest state its manager moves it to (a transaction's SetMaxLifecycle).
+        internal int MaxState { get; set; } = Resumed;
+
         internal Bundle SavedState { get; set; }
 
         public Bundle Arguments { get; set; }

@@ -2,7 +2,8 @@
 // fragments and the back stack, runs a committed transaction later on the main thread (posted to
 // the main looper's handler), or before when its host moves, the back stack pops or the pending
 // ones are run, and moves every fragment to its host's state: attach, create, create the view (put
-// into its container, found by id in the host's views), start, resume, and back down.
+// into its container, found by id in the host's views), start, resume, and back down; a fragment
+// given a max lifecycle goes no higher than it.
 using Android.Content;
 using Android.OS;
 using Android.Views;
@@ -183,8 +184,16 @@ namespace AndroidX.Fragment.App
             return container as ViewGroup ?? throw new Java.Lang.IllegalArgumentException($"No view found for id 0x{id:x} for fragment");
         }
 
+        internal void SetMaxState(Fragment f, int max)
+        {
+            f.MaxState = max;
+            if (added.Contains(f))
+                MoveToState(f, f.IsDetached ? Math.Min(state, Fragment.Created) : state);
+        }
+
         void MoveToState(Fragment f, int target)
         {
+            target = Math.Min(target, f.MaxState);
             while (f.State < target)
             {
                 switch (f.State)

@@ -80,7 +80,13 @@ namespace AndroidX.Fragment.App
 
         public FragmentTransaction SetPrimaryNavigationFragment(Fragment fragment) => this;
 
-        public FragmentTransaction SetMaxLifecycle(Fragment fragment, global::AndroidX.Lifecycle.Lifecycle.State state) => this;
+        internal readonly List<(Fragment Fragment, int State)> MaxStates = new();
+
+        public FragmentTransaction SetMaxLifecycle(Fragment fragment, global::AndroidX.Lifecycle.Lifecycle.State state)
+        {
+            MaxStates.Add((fragment, state.Order >= 4 ? Fragment.Resumed : state.Order == 3 ? Fragment.Started : Fragment.Created));
+            return this;
+        }
 
         public FragmentTransaction RunOnCommit(Action runnable)
         {
@@ -146,6 +152,8 @@ namespace AndroidX.Fragment.App
 
         internal void Run()
         {
+            foreach (var (fragment, max) in MaxStates)
+                manager.SetMaxState(fragment, max);
             foreach (var (cmd, fragment, removed) in Ops)
             {
                 switch (cmd)

@@ -130,6 +130,10 @@ void Tap(string text)
         }
     }
 
+    // An element of a shown web page holding script (its onclick, a javascript: link), by its text.
+    if (Roots().SelectMany(Shown).OfType<Android.Webkit.WebView>().Any(x => x.Tap(text)))
+        return;
+
     foreach (var shown in MatchesByWindow(text, v => true))
         if (shown.Where(TakesClicks).Concat(shown.Where(v => !TakesClicks(v))).Any(Touch))
             return;
@@ -409,7 +413,7 @@ string Show(bool peek = false)
 }
 
 // The views as a person sees them, in their order: texts, fields with their hints, buttons and
-// switches with their states, a list's rows one a line.
+// switches with their states, a list's rows one a line, a web page's text.
 void Print(View root, System.Text.StringBuilder text, string indent = "  ")
 {
     foreach (var view in Children(root))
@@ -424,6 +428,9 @@ void Print(View root, System.Text.StringBuilder text, string indent = "  ")
 
         if (Describe(view) is { } described)
             text.AppendLine(indent + described);
+        if (view is Android.Webkit.WebView page)
+            foreach (var line in page.PageText)
+                text.AppendLine(indent + line);
         Print(view, text, indent);
     }
 }

@@ -1,7 +1,9 @@
 // Stand-in of Android for this project: android.webkit.WebView. There is no browser engine here:
 // it keeps the last URL or data it was asked to load and whether it is paused, the JavaScript
 // interfaces added to it, the scripts it was asked to evaluate, its settings and its client
-// (which it never calls by itself).
+// (which it never calls by itself). The page it loads (an http(s) address fetched in the
+// background, or the data given) shows its text, and a touch on it runs the script the touched
+// element holds (WebPage).
 using Android.Content;
 using Android.Runtime;
 using Android.Util;
@@ -12,6 +14,7 @@ namespace Android.Webkit
     public class WebView : ViewGroup
     {
         readonly Dictionary<string, Java.Lang.Object> javascriptInterfaces = new();
+        WebPage page;
 
         public WebView(Context context) : base(context)
         {
@@ -39,18 +42,32 @@ namespace Android.Webkit
 
         public WebViewClient WebViewClient { get; private set; }
 
+        // The loaded page's text, one piece a line (none while it loads).
+        public IReadOnlyList<string> PageText => page?.Texts ?? Array.Empty<string>();
+
+        // A touch on the page's text TEXT: runs the script of the element showing it (its onclick,
+        // a javascript: link), with the JavaScript interfaces; false when nothing shown is TEXT.
+        public bool Tap(string text) => page?.Tap(text, javascriptInterfaces) == true;
+
         public virtual void SetWebViewClient(WebViewClient client) => WebViewClient = client;
 
         public virtual void LoadUrl(string url)
         {
             Url = url;
             LoadedData = null;
+            page = null;
+            WebPage.LoadAsync(url).ContinueWith(loaded =>
+            {
+                if (Url == url && LoadedData == null)
+                    page = loaded.Result;
+            });
         }
 
         public virtual void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl)
         {
             Url = baseUrl;
             LoadedData = data;
+            page = WebPage.Of(data);
         }
 
         public virtual void OnPause() => IsPaused = true;

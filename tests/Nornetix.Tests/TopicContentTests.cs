@@ -76,7 +76,9 @@ public class TopicContentTests : ScreenJobsHost
     [Fact]
     public void FlashCard_AddedFromABulletOfTheContent_IsSentForTheTopic_AndListedWithItsCards()
     {
-        _routes["GET /5/api/topics/7"] = Topic + "}";
+        _routes["GET /5/api/topics/7"] = Topic + $",\"ContentUrl\":\"{_host.BaseUrl}5/api/topics/7/content\"}}";
+        _routes["GET /5/api/topics/7/content"] = "<html><body><h2>Anatomy</h2><ul><li id=\"b2\">Femoral footprint <button onclick=\"TopicInterface.showAddFlashcard(" +
+            "JSON.stringify(['b2', '&lt;li&gt;Femoral footprint&lt;/li&gt;', 'Femoral footprint', 'Anatomy', '', '']))\">Add flash card</button></li></ul></body></html>";
         var respond = _host.Respond;
         _host.Respond = (request, body) =>
         {
@@ -99,8 +101,8 @@ public class TopicContentTests : ScreenJobsHost
     }
 
     /// <summary>
-    /// The topic's flash cards shown, a bullet's Add flash card called by the content page's
-    /// script, the card's question written and saved; then the topic's Flash cards tab.
+    /// The topic's flash cards shown, a bullet's Add flash card tapped on its content page (whose
+    /// script calls the topic's), the card's question written and saved; then the topic's Flash cards tab.
     /// </summary>
     internal static Task<string> FlashCardAdded() => MediaScreensTests.OnMainThread(async () =>
     {
@@ -109,9 +111,10 @@ public class TopicContentTests : ScreenJobsHost
         page.View.FindViewById<CheckBox>(Resource.Id.topic_show_cards).PerformClick();
         await WaitFor(() => cards.Visibility == ViewStates.Visible && cards.Text.EndsWith("(1)"));
 
-        var script = (TopicContentScript)page.View.FindViewById<WebView>(Resource.Id.topic_content).JavascriptInterfaces[TopicContentScript.Name];
+        var content = page.View.FindViewById<WebView>(Resource.Id.topic_content);
+        await WaitFor(() => content.PageText.Contains("Add flash card"));
         var below = page.Activity;
-        script.ShowAddFlashcard("[\"b2\",\"<li>Femoral footprint</li>\",\"Femoral footprint\",\"Anatomy\",\"\",\"\"]");
+        content.Tap("Add flash card");
         await WaitFor(() => Instrumentation.Current.Activities.Last() != below
             && ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<CreateTopicFlashCardFragment>().Any(x => x.IsResumed));
         var create = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<CreateTopicFlashCardFragment>().Single();

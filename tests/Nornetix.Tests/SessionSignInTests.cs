@@ -201,18 +201,25 @@ public sealed class AppHost : IObjectFactory, IDisposable
                 return;
             }
 
-            var body = await new StreamReader(context.Request.InputStream).ReadToEndAsync();
-            lock (Seen)
+            // A client that ends mid-request (a test's process that crashed) leaves the others served.
+            try
             {
-                Seen.Add($"{context.Request.HttpMethod} {context.Request.Url.AbsolutePath} {context.Request.Headers["Authorization"]}".TrimEnd());
-            }
+                var body = await new StreamReader(context.Request.InputStream).ReadToEndAsync();
+                lock (Seen)
+                {
+                    Seen.Add($"{context.Request.HttpMethod} {context.Request.Url.AbsolutePath} {context.Request.Headers["Authorization"]}".TrimEnd());
+                }
 
-            var (status, json) = Respond(context.Request, body);
-            context.Response.StatusCode = status;
-            context.Response.ContentType = "application/json";
-            var bytes = Encoding.UTF8.GetBytes(json);
-            await context.Response.OutputStream.WriteAsync(bytes);
-            context.Response.Close();
+                var (status, json) = Respond(context.Request, body);
+                context.Response.StatusCode = status;
+                context.Response.ContentType = "application/json";
+                var bytes = Encoding.UTF8.GetBytes(json);
+                await context.Response.OutputStream.WriteAsync(bytes);
+                context.Response.Close();
+            }
+            catch (Exception e) when (e is HttpListenerException or IOException)
+            {
+            }
         }
     }
 

@@ -23,7 +23,8 @@
 // $files names the routes whose text answers as a file; $deletes what a DELETE removes instead of
 // its route (the items its body or kind names); $scores scores a test from its kept answers into
 // its summaries (an object one adds the counts to its fields or sets them);
-// $lookups the lists whose GET answers not-found when no item matches the query.
+// $lookups the lists whose GET answers not-found when no item matches the query; $ids the route below
+// which a route's new Id goes on from the largest stored (a posted poll's, new among all polls).
 using System.Collections.Specialized;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -54,6 +55,8 @@ public class Store
     readonly Dictionary<string, JsonObject> _votes = new(StringComparer.OrdinalIgnoreCase);
     // $drops: what an action of a route takes off a list, the one item its path (filled) names.
     readonly Dictionary<string, string> _drops = new(StringComparer.OrdinalIgnoreCase);
+    // $ids: the route below which a route's new Id goes on from the largest stored (a posted poll's among all polls).
+    readonly Dictionary<string, string> _ids = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonObject> _marks = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonObject> _after = new(StringComparer.OrdinalIgnoreCase);
     readonly object _sync = new();
@@ -78,7 +81,7 @@ public class Store
         var named = new Dictionary<string, Dictionary<string, string>>
         {
             ["$queries"] = store._queries, ["$finds"] = store._finds, ["$reads"] = store._reads, ["$removes"] = store._removes,
-            ["$searches"] = store._searches, ["$drops"] = store._drops,
+            ["$searches"] = store._searches, ["$drops"] = store._drops, ["$ids"] = store._ids,
         };
         foreach (var file in Directory.GetFiles(folder, "*.json").OrderBy(x => x, StringComparer.Ordinal))
         {
@@ -175,6 +178,9 @@ public class Store
             _text = _searches.TryGetValue(path, out var searched) ? Text(searched, query, sent) : null;
             _made = (null, Guid.NewGuid().ToString());
             _made = (stores.Select(x => Target(x.Target, x.Route, x.Sent)).Prepend(path).Select(x => Resolve(x, out var list) ? Items(list) : null).FirstOrDefault(x => x != null) is { } first ? NewId(first) : null, _made.Guid);
+            // A route $ids names goes on from the largest number stored below the route it names, so its Id is new among them all.
+            if (_ids.FirstOrDefault(x => Matches(x.Key, path)).Value is { } below && long.TryParse(_made.Id?.ToString(), out var local))
+                _made.Id = Math.Max(local, _routes.Keys.Where(x => x.StartsWith(below + "/", StringComparison.OrdinalIgnoreCase)).Select(x => long.TryParse(x[(below.Length + 1)..].Split('/')[0], out var n) ? n + 1 : 0).DefaultIfEmpty(0).Max());
             JsonNode? created = null;
             _joined.Clear();
             foreach (var (target, route, template, one) in stores)

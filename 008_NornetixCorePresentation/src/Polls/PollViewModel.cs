@@ -267,8 +267,8 @@ public class PollViewModel : ViewModel {
         public void SyncWith(int pollId, CommentThread thread) {
             this.id = pollId;
             this.comments = thread;
-            // Skip(1) drops the current count so the title changes only on later updates.
-            thread.Total.ObserveProperty(x => x.Count, observeInitialValue: false).Skip(1).Subscribe(count => title.Text = count.ToString()).InScopeOf(scope);
+            // The current count is not observed, so the title changes only on later updates (the fetched count first).
+            thread.Total.ObserveProperty(x => x.Count, observeInitialValue: false).Subscribe(count => title.Text = count.ToString()).InScopeOf(scope);
         }
         /// <summary>
         /// Fire-and-forget. Failures are swallowed and only the loader and log reflect them. It

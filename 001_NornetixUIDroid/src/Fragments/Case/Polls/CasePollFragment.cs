@@ -7,15 +7,16 @@ using Nornetix.Core.Presentation.Polls;
 using Nornetix.UI.Droid.Adapters.Cases;
 using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Extensions;
+using Nornetix.UI.Droid.Features.Comments;
 
 namespace Nornetix.UI.Droid.Fragments.Case.Polls
 {
     /// <summary>
     /// The polls of a poll set, one page each (CasePollPageFragment), swiping round with one dot
     /// per poll. The set loads while the fragment is started; a voted poll opens its answer's
-    /// evidence in the pop-up container over the pages.
+    /// evidence, or the shown poll's comments popup, in the pop-up container over the pages.
     /// </summary>
-    public class CasePollFragment : NotPayloadedViewModelFragment<PollCollectionViewModel>
+    public class CasePollFragment : NotPayloadedViewModelFragment<PollCollectionViewModel>, ICommentsPopupHost
     {
         private FrameLayout content;
         private LoopViewPager pager;
@@ -118,6 +119,10 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
         {
             ViewModel.Current.Value = e.Position % ViewModel.Count;
         }
+
+        public Core.Presentation.Comments.Threads.CommentsPopupViewModel GetPopupModelFor(CommentsPopupFragment fragment) => ViewModel.GetCurrent()?.CommentsPopup;
+
+        public void OnClose(CommentsPopupFragment fragment) => ChildFragmentManager.BeginTransaction().Remove(fragment).Commit();
 
         /// <summary>
         /// Left empty: the poll set comes from the parent screen's model, not from saved state.

@@ -9,6 +9,8 @@ using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Polls;
 using Nornetix.UI.Droid.Adapters.Cases;
 using Nornetix.UI.Droid.Controls.ContentPopUps;
+using Nornetix.UI.Droid.Features.Comments;
+using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.UI.Droid.Features.Polls.Slider.Details;
 using System;
 
@@ -26,13 +28,16 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
 
     /// <summary>
     /// Poll results screen shown after voting; tapping an answer opens its supporting evidence, or,
-    /// where the poll takes no references, the option's details (its evidences and analytics).
+    /// where the poll takes no references, the option's details (its evidences and analytics); its
+    /// comments button, with their count, opens the poll's comments popup.
     /// </summary>
     public class CasePollVotedFragment : NotPayloadedViewModelFragment<PollViewModel>
     {
         private TextView question;
         private TextView positionView;
         private RecyclerView answersList;
+        private Button comments;
+        private IDisposable commentsTitle;
         private ContentPopUps<PollVotedPopUps> popUps;
         private AnswerEvidenceFragment answerFragment;
 
@@ -55,6 +60,10 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
 
             answersList = view.FindViewById<RecyclerView>(Resource.Id.answersList);
             answersList.SetLayoutManager(new LinearLayoutManager(Context));
+
+            comments = view.FindViewById<Button>(Resource.Id.poll_comments);
+            commentsTitle = ViewModel.Comments.Title.TextChanged.Subscribe(count => comments.Text = count.Length == 0 ? Localizer.Localize("Comments") : $"{Localizer.Localize("Comments")} ({count})");
+            comments.Click += Comments_Click;
 
             // Pop-ups live in the parent fragment's manager so they can cover more than this
             // fragment's own view.
@@ -81,6 +90,19 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
             details.SetOption(ViewModel.ActiveOption);
             details.OnClose = () => popUps.Open(PollVotedPopUps.None);
             return details;
+        }
+
+        public override void OnDestroyView()
+        {
+            comments.Click -= Comments_Click;
+            commentsTitle.Dispose();
+            base.OnDestroyView();
+        }
+
+        private void Comments_Click(object sender, EventArgs e)
+        {
+            // The popup opens over the pages, in the poll set's container, which hosts it.
+            ParentFragment.FragmentManager.SetFragment<CommentsPopupFragment>(Resource.Id.poll_vote_popup);
         }
 
         private void UpdateUI()

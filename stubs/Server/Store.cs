@@ -17,7 +17,8 @@
 // new Id in every list it joins, and a new Guid where a list's items carry one; a POST whose $stores
 // add to a list answers the added item. Routes of $queries, $stores, $lists, $fields and $votes may
 // hold "*" for any one segment, and "{Field}" in what they name takes the sent field; a $stores
-// target's "**" reaches an item by its Id at any depth. A GET of a $marks route sets fields on the
+// target's "**" reaches an item by its Id at any depth, and one no stored route holds takes its "*"
+// for a segment of any, "?field=value" keeping the objects whose fields match. A GET of a $marks route sets fields on the
 // items of a list its query's fields match (a message read); an $after route answers only the
 // items whose time field is later than the time a query parameter sends.
 // $files names the routes whose text answers as a file; $deletes what a DELETE removes instead of
@@ -350,7 +351,12 @@ public class Store
             return null;
         }
 
-        if (!Resolve(target, out var node))
+        if (!Resolve(target, out var node) && target.Contains('*'))
+            // Where no stored route holds it, its "*" stands for a segment of any (each program holding a test).
+            foreach (var reached in Reached(target))
+                foreach (var (key, value) in item as JsonObject ?? [])
+                    reached[Name(reached, key)] = value?.DeepClone();
+        else if (node == null)
             _routes[target] = item?.DeepClone();
         else if (Items(node) is { } list && item is not JsonArray)
         {
@@ -412,6 +418,11 @@ public class Store
         return answer?.DeepClone();
     }
 
+    // The objects a route reaches: the one it resolves to, else, its "*" standing for a segment of any
+    // stored route, each one there whose fields its "?field=value" filters match (a program by its survey's id).
+    IEnumerable<JsonObject> Reached(string route) => Resolve(route, out var node) ? (node is JsonObject one ? [one] : [])
+        : route.Split('?', 2) is var parts ? Polls(parts[0]).Select(x => x.Poll).Where(x => parts.Length < 2 || Matched(x, HttpUtility.ParseQueryString(parts[1]))).ToList() : [];
+
     // The polls a route names, each with the stored document it is found in; a "*" in the route
     // stands for a segment of any stored route.
     IEnumerable<(JsonObject Poll, JsonNode? Document)> Polls(string route)
@@ -450,15 +461,15 @@ public class Store
         foreach (var summary in summaries)
         {
             var fields = summary as JsonObject ?? new JsonObject(counts.Keys.Take(4).Select(x => KeyValuePair.Create(x, (JsonNode?)x)));
-            if (!Resolve((summary is JsonObject ? Field(fields, "At") : summary)?.ToString() ?? "", out var at) || at is not JsonObject score
-                || Field(fields, "If") is JsonObject must && !must.All(x => Same(Field(taken, x.Key), x.Value?.ToString() ?? "")))
+            if (Field(fields, "If") is JsonObject must && !must.All(x => Same(Field(taken, x.Key), x.Value?.ToString() ?? "")))
                 continue;
-            foreach (var (name, value) in fields.Where(x => x.Key is not ("At" or "If")).OrderBy(x => x.Value?.ToString().IndexOfAny(['/', '>']) >= 0))
-                score[Name(score, name)] = value?.GetValueKind() != System.Text.Json.JsonValueKind.String ? value?.DeepClone()
-                    : value.ToString().Split(">=") is [var least, var than] ? Number(score, least) >= Number(score, than)
-                    : value.ToString().Split('/') is [var of, var by] ? (Number(score, by) > 0 ? (int)(100 * Number(score, of) / Number(score, by)) : 0)
-                    : value.ToString()[0] is '+' or '-' ? (int)Number(score, name) + (value.ToString()[0] == '-' ? -1 : 1) * counts[value.ToString()[1..]]
-                    : counts[value.ToString()];
+            foreach (var score in Reached((summary is JsonObject ? Field(fields, "At") : summary)?.ToString() ?? ""))
+                foreach (var (name, value) in fields.Where(x => x.Key is not ("At" or "If")).OrderBy(x => x.Value?.ToString().IndexOfAny(['/', '>']) >= 0))
+                    score[Name(score, name)] = value?.GetValueKind() != System.Text.Json.JsonValueKind.String ? value?.DeepClone()
+                        : value.ToString().Split(">=") is [var least, var than] ? Number(score, least) >= Number(score, than)
+                        : value.ToString().Split('/') is [var of, var by] ? (Number(score, by) > 0 ? (int)(100 * Number(score, of) / Number(score, by)) : 0)
+                        : value.ToString()[0] is '+' or '-' ? (int)Number(score, name) + (value.ToString()[0] == '-' ? -1 : 1) * counts[value.ToString()[1..]]
+                        : counts[value.ToString()];
         }
     }
 
@@ -527,8 +538,8 @@ public class Store
     // within it, "{}" the whole body, "{1}" the path's first "*" segment, "{$now}" the time, "{$id}"
     // and "{$guid}" the Id and Guid of the item the request creates, "{@route}" the items of a list
     // that the filters sent (and the search's text, where $searches names the route asked) keep,
-    // "{@route:Field}" their field, "{^route}" the first of them, "{#route}" their count), within a
-    // text its text.
+    // "{@route:Field}" their field, "{^route}" the first of them, "{#route}" their count, "{Field min}"
+    // a number of minutes as a time span), within a text its text.
     JsonNode? Fill(JsonNode? template, JsonNode? sent, string[] wild) => template switch
     {
         // An object whose one key is "{List}" makes each item of that sent list through its value.
@@ -551,6 +562,9 @@ public class Store
         _ when Regex.Match(path, @"^(.+)\+(\d+)d$") is { Success: true } later
             && DateTime.TryParse(Sent(sent, later.Groups[1].Value, wild)?.ToString(), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out var date) =>
             JsonValue.Create(date.AddDays(int.Parse(later.Groups[2].Value))),
+        // "{Field min}" the sent number of minutes as a time span (a daily goal's target time, "01:15:00").
+        _ when path.EndsWith(" min") && double.TryParse(Sent(sent, path[..^4], wild)?.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var minutes) =>
+            JsonValue.Create(TimeSpan.FromMinutes(minutes).ToString()),
         // "{^route}" the first of those items (one looked up by a field sent).
         ['^', .. var first] => Sent(sent, "@" + first, wild) is JsonArray { Count: > 0 } kept ? kept[0]!.DeepClone() : null,
         // A route there may carry "?field=value" filters of its own.

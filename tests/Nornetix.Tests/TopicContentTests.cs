@@ -74,6 +74,29 @@ public class TopicContentTests : ScreenJobsHost
     });
 
     [Fact]
+    public void TopicQuestion_ShowsTheSelfProgressItWasReadWith()
+    {
+        _routes["GET /5/api/topics/7"] = Topic + "}";
+        _routes["GET /5/api/topics/7/questions"] = "{\"Total\":1,\"Items\":[{\"Identifier\":101,\"InScope\":true,\"Question\":{\"QuestionReference\":\"q101\",\"Identifier\":101," +
+            "\"Progress\":60,\"QuestionNotes\":[],\"Body\":{\"QuestionText\":\"Which ligament?\",\"Images\":[],\"Videos\":[],\"AnswerOptions\":[{\"OptionNumber\":1,\"OptionText\":\"ACL\"}]}}}]}";
+
+        Assert.Equal("Which ligament? 60%", RunChild(nameof(QuestionSelfProgress)));
+    }
+
+    /// <summary>
+    /// The topic's question once its page is bound: its text and its self progress.
+    /// </summary>
+    internal static Task<string> QuestionSelfProgress() => MediaScreensTests.OnMainThread(async () =>
+    {
+        var page = await OpenTopic();
+        var questions = page.View.FindViewById(Resource.Id.questions);
+        await WaitFor(() => Descendants(questions).OfType<TextView>().Any(x => x.Text == "Which ligament?"));
+        var progress = Descendants(questions).First(x => x.Id == Resource.Id.question_self_progress);
+
+        return $"Which ligament? {Descendants(progress).OfType<TextView>().Last().Text}";
+    });
+
+    [Fact]
     public void FlashCard_AddedFromABulletOfTheContent_IsSentForTheTopic_AndListedWithItsCards()
     {
         _routes["GET /5/api/topics/7"] = Topic + $",\"ContentUrl\":\"{_host.BaseUrl}5/api/topics/7/content\"}}";

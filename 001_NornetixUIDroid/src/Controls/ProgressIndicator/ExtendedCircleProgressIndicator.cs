@@ -99,6 +99,7 @@ public class ExtendedCircleProgressIndicator : FrameLayout
     public IBinding Bind(SelfProgressModel model)
     {
         Model = model;
+        SetProgress(model.Value, ProgressType);
         PropertyChangedEventHandler handler = (_, args) =>
         {
             if (args.PropertyName == nameof(SelfProgressModel.Value))

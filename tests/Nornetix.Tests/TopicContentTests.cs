@@ -118,14 +118,15 @@ public class TopicContentTests : ScreenJobsHost
 
         var shown = RunChild(nameof(FlashCardAdded));
 
-        Assert.Equal("Anatomy / Femoral footprint / Flash cards (2): Which two bundles? | Where is the femoral footprint?", shown);
+        Assert.Equal("Anatomy / Femoral footprint / Save False / Flash cards (2): Which two bundles? | Where is the femoral footprint?", shown);
         var sent = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/flashcards/createForTopic")).Split(' ', 3)[2]);
         Assert.Equal(("b2", 7, "Where is the femoral footprint?"), ((string)sent["TopicBulletId"], (int)sent["TopicId"], (string)sent["Question"]));
     }
 
     /// <summary>
     /// The topic's flash cards shown, a bullet's Add flash card tapped on its content page (whose
-    /// script calls the topic's), the card's question written and saved; then the topic's Flash cards tab.
+    /// script calls the topic's), the card's question emptied (Save off), written and saved; then the
+    /// topic's Flash cards tab.
     /// </summary>
     internal static Task<string> FlashCardAdded() => MediaScreensTests.OnMainThread(async () =>
     {
@@ -142,8 +143,13 @@ public class TopicContentTests : ScreenJobsHost
             && ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<CreateTopicFlashCardFragment>().Any(x => x.IsResumed));
         var create = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<CreateTopicFlashCardFragment>().Single();
         var shown = create.View.FindViewById<TextView>(Resource.Id.flash_card_section).Text;
-        create.View.FindViewById<EditText>(Resource.Id.flash_card_question).Text = "Where is the femoral footprint?";
-        create.View.FindViewById<Button>(Resource.Id.flash_card_save).PerformClick();
+        var question = create.View.FindViewById<EditText>(Resource.Id.flash_card_question);
+        var save = create.View.FindViewById<Button>(Resource.Id.flash_card_save);
+        // An emptied question is refused: Save stays off until one is written.
+        question.Text = "";
+        shown += $" / Save {save.Enabled}";
+        question.Text = "Where is the femoral footprint?";
+        save.PerformClick();
         await WaitFor(() => create.Activity.IsFinishing);
         EndAndReturn(create.Activity, below);
 

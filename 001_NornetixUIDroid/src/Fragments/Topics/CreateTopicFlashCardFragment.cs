@@ -14,8 +14,8 @@ namespace Nornetix.UI.Droid.Fragments.Topics
 {
     /// <summary>
     /// A flash card made from a topic's bullet: the bullet's section and name, the question
-    /// (prefilled with the bullet's name) and the bullet as the answer; Save sends the card and
-    /// closes the screen, Cancel closes it.
+    /// (prefilled with the bullet's name) and the bullet as the answer; Save, enabled while the
+    /// question passes its rules, sends the card and closes the screen, Cancel closes it.
     /// </summary>
     [NavigatableFragment(typeof(CreateTopicFlashCardViewModel))]
     public class CreateTopicFlashCardFragment : BaseViewModelFragment2<CreateTopicFlashCardViewModel>, INavigationItemHost
@@ -53,15 +53,21 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             // The bullet is shown as its text, without its markup.
             answer.Text = WebUtility.HtmlDecode(Regex.Replace(ViewModel.BulletHtml ?? string.Empty, "<[^>]+>", string.Empty));
             question.Text = ViewModel.Question.CurrentValue;
-            question.TextChanged += (sender, e) => ViewModel.Question.Set(question.Text);
+            question.TextChanged += (sender, e) =>
+            {
+                ViewModel.Question.Set(question.Text);
+                ShowSave();
+            };
 
             cancel.Text = ViewModel.CancelButton.Title;
             save.Text = ViewModel.SaveButton.Title;
             cancel.Click += (sender, e) => ViewModel.CancelButton.Operation.ExecuteIfNotRunning();
             save.Click += (sender, e) => ViewModel.SaveButton.Operation.ExecuteIfNotRunning();
 
+            // Save is enabled while no save runs and the question passes its rules (required, two characters at least).
+            void ShowSave() => save.Enabled = !ViewModel.IsBusy && !ViewModel.Question.CurrentIsInvalid;
             Bindings.Add(this.SetBinding(() => ViewModel.IsBusy)
-                .WhenSourceChanges(() => save.Enabled = !ViewModel.IsBusy));
+                .WhenSourceChanges(ShowSave));
         }
     }
 }

@@ -67,7 +67,9 @@ namespace Nornetix.Core.Presentation
             var (siteId, navItem) = await _appLinks.Resolve(_url);
             if (navItem != null)
             {
-                var navigationType = Root ? NavigationType.Set : NavigationType.Push;
+                // A pushed link's page takes this screen's place, as the redirect screens' pages do,
+                // so back leads to the screen the link was followed from, not this empty one.
+                var navigationType = Root ? NavigationType.Set : NavigationType.Put;
                 if (siteId != null)
                 {
                     // Switching to another site replaces the stack, so pages from the previous
@@ -79,8 +81,7 @@ namespace Nornetix.Core.Presentation
                     }
                 }
 
-                // Once: the link's page is opened when first active, not again each time the user
-                // comes back to this screen.
+                // Once: the link's page is opened when first active, not again.
                 WhenBecomeActive(() => _navigation.Navigate(navItem, new NavOptions
                 {
                     Type = navigationType,

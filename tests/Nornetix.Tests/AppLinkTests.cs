@@ -12,7 +12,7 @@ using Nornetix.UI.Droid.Controls;
 using Nornetix.UI.Droid.Features.Articles;
 using Nornetix.UI.Droid.Features.Cards;
 using Nornetix.UI.Droid.Features.Cards.CardDeck;
-using Nornetix.UI.Droid.Fragments;
+using Nornetix.UI.Droid.Features.Home;
 using Nornetix.UI.Droid.Fragments.QBank.TestExecution;
 using Xunit;
 using static Nornetix.Tests.PresentationFoundationTests;
@@ -95,14 +95,14 @@ public class AppLinkTests : ScreenJobsHost
     });
 
     [Fact]
-    public void CommentLink_OnTheHomeFeed_OpensItsArticle_OnceBackComesToTheLinksScreen()
+    public void CommentLink_OnTheHomeFeed_OpensItsArticle_AndBackComesToTheFeed()
     {
         _routes["GET /5/api/activity/advanced"] = "{\"Total\":1,\"Items\":[{\"Target\":{\"Id\":\"31\",\"Type\":5},\"Date\":\"2026-12-11T08:15:00\"," +
             "\"User\":{\"Id\":\"u3\",\"FirstName\":\"Cy\",\"LastName\":\"Do\"},\"Message\":\"Commented on a case.\"," +
             "\"Comment\":{\"Id\":311,\"Text\":\"Trial https://step2.qbank.example/evidence/31000101 is the one\",\"Date\":\"2026-12-11T08:15:00\"}," +
             "\"Case\":{\"Id\":\"31\",\"Code\":\"C-31\",\"Question\":\"Which graft?\",\"Images\":[]}}]}";
 
-        Assert.Equal("ArticleViewFragment: Hamstring versus patellar tendon grafts / back: AppLinkViewFragment", RunInChild(nameof(CommentLinkTapped)));
+        Assert.Equal("ArticleViewFragment: Hamstring versus patellar tendon grafts / back: ActivityFragment", RunInChild(nameof(CommentLinkTapped)));
     }
 
     /// <summary>
@@ -124,8 +124,8 @@ public class AppLinkTests : ScreenJobsHost
         article.OnBackPressed();
         var below = (FragmentActivity)Top();
         EndAndReturn(article, below);
-        // Once the links' screen is active again, what it does on coming back has been done.
-        await WaitFor(() => below.SupportFragmentManager.Fragments.OfType<AppLinkViewFragment>().Single().ViewModel.IsActive);
+        // The links' screen gave its place to the article, so back comes to the feed.
+        await WaitFor(() => below.SupportFragmentManager.Fragments.OfType<ActivityFragment>().SingleOrDefault()?.ViewModel?.IsActive == true);
         return $"{shown} / back: {((FragmentActivity)Top()).SupportFragmentManager.Fragments.Last().GetType().Name}";
     });
 

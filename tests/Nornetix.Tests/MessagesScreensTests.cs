@@ -368,19 +368,30 @@ public class MessagesScreensTests : ScreenJobsHost
     }
 
     [Fact]
-    public async Task TagsEditor_AddingATagAndSaving_PostsAllTheTags()
+    public async Task TagsEditor_AddingATagAndDeletingOne_ShowsAndPostsTheTagsLeft()
     {
         var fragment = new UpdateTagsFragment();
         fragment.SetParametersReference(Serializer.Current.Deserialize<UserInfo>(Profile));
         Host(fragment);
+        void Click(string tag, string button)
+        {
+            Descendants(fragment.View).OfType<EditText>().Single().Text = tag;
+            Descendants(fragment.View).OfType<Button>().Single(x => x.Text == button).PerformClick();
+        }
 
-        Descendants(fragment.View).OfType<EditText>().Single().Text = "Meniscus";
-        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Add").PerformClick();
+        Click("Meniscus", "Add");
+        var added = Texts(fragment.View).Where(x => x is "ACL" or "Meniscus").ToList();
+        // A tag not listed is not deleted; a listed one's own row goes.
+        Click("Hip", "Delete");
+        Click("ACL", "Delete");
+        var left = Texts(fragment.View).Where(x => x is "ACL" or "Meniscus").ToList();
         Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Save Tags").PerformClick();
         await WaitFor(() => _requests.Any(x => x.StartsWith("POST /2/api/users/updateclinicalspecialities")));
 
         var sent = JArray.Parse(_requests.Single(x => x.StartsWith("POST /2/api/users/updateclinicalspecialities")).Split(' ', 3)[2]);
-        Assert.Equal(new[] { "ACL", "Meniscus" }, sent.Select(x => (string)x));
+        Assert.Equal(new[] { "ACL", "Meniscus" }, added);
+        Assert.Equal(new[] { "Meniscus" }, left);
+        Assert.Equal(new[] { "Meniscus" }, sent.Select(x => (string)x));
     }
 
     /// <summary>

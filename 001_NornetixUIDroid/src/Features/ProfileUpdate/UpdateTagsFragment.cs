@@ -42,7 +42,9 @@ public class UpdateTagsFragment : ProfileEditorFragment<UpdateTagsViewModel>
         var remove = new Button(Context) { Text = Localizer.Localize("Delete") };
         remove.Click += (sender, args) =>
         {
-            ViewModel.Tags.Remove(tag.Text.Trim());
+            // The model's Remove takes a listed tag only (another one throws).
+            if (ViewModel.Tags.Any(x => x.ToLocalizedString() == tag.Text.Trim()))
+                ViewModel.Tags.Remove(tag.Text.Trim());
             tag.Text = string.Empty;
         };
         yield return remove;

@@ -78,7 +78,8 @@ public class TagCollectionViewModel : IReactiveEnumerable<ILocalizable>, IReacti
             if(withReactive)
                 itemAdded.OnNext(new()
                                  {
-                                     Value = item
+                                     Value = item,
+                                     IndexInArray = source.Count - 1
                                  });
         }
     }
@@ -94,12 +95,14 @@ public class TagCollectionViewModel : IReactiveEnumerable<ILocalizable>, IReacti
             // Matches by localized text, so with duplicates only the first is removed.
             var foundItem = source.First(t => t.ToLocalizedString()
                                                .Equals(tag));
+            var index = source.IndexOf(foundItem);
 
             source.Remove(foundItem);
 
             itemRemoved.OnNext(new()
                                {
-                                   Value = foundItem
+                                   Value = foundItem,
+                                   IndexInArray = index
                                });
         }
     }

@@ -299,9 +299,8 @@ public class Store
         foreach (var (_, at, from) in _joins.Where(x => Matches(x.Route, path)))
         {
             var end = Math.Max(at.LastIndexOf('.'), 0);
-            var list = at[..end].Split('.', StringSplitOptions.RemoveEmptyEntries).Aggregate(answer, (node, name) => node is JsonObject obj ? Field(obj, name) : null);
-            // The items of a list there, or the one object there (a take's deck).
-            foreach (var item in list is JsonObject one && Items(one) == null ? [one] : Items(list)?.OfType<JsonObject>() ?? [])
+            // The items of a list there, or the one object there (a take's deck), through lists (a guide's sections' skills).
+            foreach (var item in Reach(answer, at[..end].Split('.', StringSplitOptions.RemoveEmptyEntries)))
             {
                 var source = Fill(JsonValue.Create(from), item, [])!.ToString().Split('#');
                 var route = source[0].Split('?');
@@ -324,6 +323,14 @@ public class Store
 
         return answer;
     }
+
+    // The objects at a dotted path: a list's items or the one object there, through lists on the way.
+    static IEnumerable<JsonObject> Reach(JsonNode? node, string[] names) => names switch
+    {
+        [] => node is JsonObject one && Items(one) == null ? [one] : Items(node)?.OfType<JsonObject>() ?? [],
+        _ when node is JsonArray list => list.SelectMany(x => Reach(x, names)),
+        [var name, .. var rest] => node is JsonObject obj ? Reach(Field(obj, name), rest) : [],
+    };
 
     // $orders: a list ordered by the field that its query's parameter names for the value sent, "-"
     // before it for the largest first (numbers by value, other fields by text, as ISO dates sort):
@@ -755,7 +762,8 @@ public class Store
         path.Split('.').Aggregate(node, (x, name) => x switch
         {
             JsonObject obj => Field(obj, name),
-            JsonArray list => new JsonArray(list.Select(y => y is JsonObject item ? Field(item, name)?.DeepClone() : null).Where(y => y != null).ToArray()),
+            // Through a list of lists too (a guide's skills' steps).
+            JsonArray list => new JsonArray(list.SelectMany(y => y is JsonArray inner ? inner.ToArray() : [y]).Select(y => y is JsonObject item ? Field(item, name)?.DeepClone() : null).Where(y => y != null).ToArray()),
             _ => null,
         });
 

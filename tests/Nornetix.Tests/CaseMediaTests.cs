@@ -16,6 +16,7 @@ using Nornetix.Core.Presentation.Common;
 using Nornetix.CrossCutting;
 using Nornetix.UI.Droid;
 using Nornetix.UI.Droid.Activities.Cases.PostNewCase;
+using Nornetix.UI.Droid.Extensions;
 using Nornetix.UI.Droid.Features.Articles;
 using Nornetix.UI.Droid.Features.Cases;
 using Nornetix.UI.Droid.Features.Polls.Slider.Details;
@@ -149,9 +150,12 @@ public class CaseMediaTests : ScreenJobsHost
     [Fact]
     public void CaseScreen_AnOutcomeImage_OpensTheCasesMediaAtIt()
     {
+        // A heading image first, so the outcome's is the media's second.
+        _routes["GET /5/api/cases/g42"] = _routes["GET /5/api/cases/g42"].Replace("\"Images\":[{", "\"Images\":[{\"Id\":\"6\",\"Url\":\"http://127.0.0.1/6\"},{").Replace("\"Type\":1,\"Images\":[\"7\"]", "\"Type\":1,\"Images\":[\"6\"]");
+
         var shown = Run(nameof(OutcomeImageOpened));
 
-        Assert.Equal("image.7 shown", shown);
+        Assert.Equal("image.7 shown at 1", shown);
     }
 
     internal static async Task<string> OutcomeImageOpened()
@@ -163,10 +167,27 @@ public class CaseMediaTests : ScreenJobsHost
         await WaitFor(() => (image = Descendants(page.View).FirstOrDefault(x => x.Id == Resource.Id.recyclerImageItem)) != null);
 
         image.PerformClick();
-        await Shown<MediaCollectionDialogFragment>(x => true);
+        var dialog = await Shown<MediaCollectionDialogFragment>(x => x.View != null);
 
         var media = page.ViewModel.MediaCollection;
-        return $"{media.Items.ElementAt(media.Current.Value).Id} shown";
+        return $"{media.Items.ElementAt(media.Current.Value).Id} shown at {Descendants(dialog.View).OfType<AndroidX.ViewPager.Widget.ViewPager>().Single().CurrentItem}";
+    }
+
+    [Fact]
+    public async Task AddProcedure_AddOneMore_SavesTheProcedure_AndOpensAnother()
+    {
+        var procedure = ObjectFactory.Instance.Get<IPostingCase>().Procedures.New();
+        var intent = new Android.Content.Intent().SetModelType(typeof(AddNewProcedureViewModel)).SetFragmentType(typeof(AddNewProcedureFragment)).SetParametersByRef(procedure);
+        var activity = Instrumentation.Current.Launch(typeof(UniversalFragmentHostActivity), intent);
+        _activities.Add(activity);
+        var fragment = ((FragmentActivity)activity).SupportFragmentManager.Fragments.OfType<AddNewProcedureFragment>().Single();
+
+        Descendants(fragment.View).OfType<EditText>().First().Text = "Meniscal repair";
+        Descendants(fragment.View).OfType<Android.Widget.Button>().First(x => x.Text == "Add one more procedure").PerformClick();
+        await WaitFor(() => _navigation.Calls.Contains("Present"));
+
+        Assert.True(procedure.IsSaved);
+        Assert.True(activity.IsFinishing);
     }
 
     [Fact]

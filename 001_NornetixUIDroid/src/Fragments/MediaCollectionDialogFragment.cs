@@ -13,15 +13,17 @@ namespace Nornetix.UI.Droid.Fragments
     public class MediaCollectionDialogFragment : AndroidX.Fragment.App.DialogFragment
     {
         private System.Collections.Generic.IList<MediaItem> items;
+        private int current;
 
         /// <summary>
-        /// Creates a dialog that displays the given media items.
+        /// Creates a dialog that displays the given media items, opened at the item at current.
         /// </summary>
-        public static MediaCollectionDialogFragment Create(System.Collections.Generic.IList<MediaItem> items)
+        public static MediaCollectionDialogFragment Create(System.Collections.Generic.IList<MediaItem> items, int current = 0)
         {
             return new MediaCollectionDialogFragment
             {
-                items = items
+                items = items,
+                current = current
             };
         }
 
@@ -40,7 +42,7 @@ namespace Nornetix.UI.Droid.Fragments
             {
                 // Null items give an empty pager instead of an exception. After recreation items
                 // is null, which is why the restored fragment is looked up instead.
-                fragment = new TopicImagePagerFragment(items ?? []);
+                fragment = new TopicImagePagerFragment(items ?? [], current);
                 ChildFragmentManager.BeginTransaction()
                     .Add(Resource.Id.dialog_content, fragment)
                     .Commit();

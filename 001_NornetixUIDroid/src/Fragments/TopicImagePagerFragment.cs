@@ -10,20 +10,22 @@ using Nornetix.UI.Droid.Adapters;
 namespace Nornetix.UI.Droid.Fragments
 {
     /// <summary>
-    /// Pages through media items full screen, one image page each, with a close button over them.
+    /// Pages through media items full screen, one image page each, from the current one, with a close button over them.
     /// The close button asks OnClose, which tells whether the closing was handled.
     /// </summary>
     public class TopicImagePagerFragment : AndroidX.Fragment.App.Fragment
     {
         private readonly IEnumerable<MediaItem> items;
+        private readonly int current;
 
         public TopicImagePagerFragment()
         {
         }
 
-        public TopicImagePagerFragment(IEnumerable<MediaItem> items)
+        public TopicImagePagerFragment(IEnumerable<MediaItem> items, int current = 0)
         {
             this.items = items;
+            this.current = current;
         }
 
         public Func<TopicImagePagerFragment, bool> OnClose { get; set; }
@@ -34,6 +36,7 @@ namespace Nornetix.UI.Droid.Fragments
 
             var pager = new ViewPager(Context) { Id = View.GenerateViewId() };
             pager.Adapter = new ImagePagerAdapter(ChildFragmentManager, items ?? Array.Empty<MediaItem>());
+            pager.CurrentItem = current;
             root.AddView(pager, new FrameLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
 
             var close = new ImageButton(Context);

@@ -240,13 +240,13 @@ namespace Nornetix.UI.Droid.Features.Cases
         }
 
         /// <summary>
-        /// Shows the case's media full screen, or dismisses it.
+        /// Shows the case's media full screen at its current item (an outcome image tapped), or dismisses it.
         /// </summary>
         private void ShowMedia(bool show)
         {
             var dialog = ChildFragmentManager.FindFragmentByTag(MediaTag) as AndroidX.Fragment.App.DialogFragment;
             if (show && dialog == null)
-                MediaCollectionDialogFragment.Create(ViewModel.MediaCollection.Items.ToList()).Show(ChildFragmentManager, MediaTag);
+                MediaCollectionDialogFragment.Create(ViewModel.MediaCollection.Items.ToList(), ViewModel.MediaCollection.Current.Value).Show(ChildFragmentManager, MediaTag);
             else if (!show && dialog != null)
                 dialog.Dismiss();
         }

@@ -38,7 +38,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
 
         /// <summary>
         /// The whole dialog is built in code rather than from a layout: header, swipeable tabs and
-        /// a save footer.
+        /// a footer that saves, or saves and opens another procedure (AddOneMore).
         /// </summary>
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
@@ -70,6 +70,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
                     Items = new List<View>
                     {
                         new AppCompatButton(Context).ApplyStyle(style.Save).BindWith(ViewModel.SaveButton, Subscriptions),
+                        new AppCompatButton(Context).ApplyStyle(ButtonStyle.Secondary).BindWith(ViewModel.AddOneMore, Subscriptions).BindWith(Localizer.Localize("Add one more procedure")),
                         16.Dp().OfSpace(Context),
                     },
                 }

@@ -74,6 +74,29 @@ public class TopicContentTests : ScreenJobsHost
     });
 
     [Fact]
+    public void TopicQuestion_ShowsTheSelfProgressItWasReadWith()
+    {
+        _routes["GET /5/api/topics/7"] = Topic + "}";
+        _routes["GET /5/api/topics/7/questions"] = "{\"Total\":1,\"Items\":[{\"Identifier\":101,\"InScope\":true,\"Question\":{\"QuestionReference\":\"q101\",\"Identifier\":101," +
+            "\"Progress\":60,\"QuestionNotes\":[],\"Body\":{\"QuestionText\":\"Which ligament?\",\"Images\":[],\"Videos\":[],\"AnswerOptions\":[{\"OptionNumber\":1,\"OptionText\":\"ACL\"}]}}}]}";
+
+        Assert.Equal("Which ligament? 60%", RunChild(nameof(QuestionSelfProgress)));
+    }
+
+    /// <summary>
+    /// The topic's question once its page is bound: its text and its self progress.
+    /// </summary>
+    internal static Task<string> QuestionSelfProgress() => MediaScreensTests.OnMainThread(async () =>
+    {
+        var page = await OpenTopic();
+        var questions = page.View.FindViewById(Resource.Id.questions);
+        await WaitFor(() => Descendants(questions).OfType<TextView>().Any(x => x.Text == "Which ligament?"));
+        var progress = Descendants(questions).First(x => x.Id == Resource.Id.question_self_progress);
+
+        return $"Which ligament? {Descendants(progress).OfType<TextView>().Last().Text}";
+    });
+
+    [Fact]
     public void FlashCard_AddedFromABulletOfTheContent_IsSentForTheTopic_AndListedWithItsCards()
     {
         _routes["GET /5/api/topics/7"] = Topic + $",\"ContentUrl\":\"{_host.BaseUrl}5/api/topics/7/content\"}}";
@@ -95,14 +118,15 @@ public class TopicContentTests : ScreenJobsHost
 
         var shown = RunChild(nameof(FlashCardAdded));
 
-        Assert.Equal("Anatomy / Femoral footprint / Flash cards (2): Which two bundles? | Where is the femoral footprint?", shown);
+        Assert.Equal("Anatomy / Femoral footprint / Save False / Flash cards (2): Which two bundles? | Where is the femoral footprint?", shown);
         var sent = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/flashcards/createForTopic")).Split(' ', 3)[2]);
         Assert.Equal(("b2", 7, "Where is the femoral footprint?"), ((string)sent["TopicBulletId"], (int)sent["TopicId"], (string)sent["Question"]));
     }
 
     /// <summary>
     /// The topic's flash cards shown, a bullet's Add flash card tapped on its content page (whose
-    /// script calls the topic's), the card's question written and saved; then the topic's Flash cards tab.
+    /// script calls the topic's), the card's question emptied (Save off), written and saved; then the
+    /// topic's Flash cards tab.
     /// </summary>
     internal static Task<string> FlashCardAdded() => MediaScreensTests.OnMainThread(async () =>
     {
@@ -119,8 +143,13 @@ public class TopicContentTests : ScreenJobsHost
             && ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<CreateTopicFlashCardFragment>().Any(x => x.IsResumed));
         var create = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<CreateTopicFlashCardFragment>().Single();
         var shown = create.View.FindViewById<TextView>(Resource.Id.flash_card_section).Text;
-        create.View.FindViewById<EditText>(Resource.Id.flash_card_question).Text = "Where is the femoral footprint?";
-        create.View.FindViewById<Button>(Resource.Id.flash_card_save).PerformClick();
+        var question = create.View.FindViewById<EditText>(Resource.Id.flash_card_question);
+        var save = create.View.FindViewById<Button>(Resource.Id.flash_card_save);
+        // An emptied question is refused: Save stays off until one is written.
+        question.Text = "";
+        shown += $" / Save {save.Enabled}";
+        question.Text = "Where is the femoral footprint?";
+        save.PerformClick();
         await WaitFor(() => create.Activity.IsFinishing);
         EndAndReturn(create.Activity, below);
 

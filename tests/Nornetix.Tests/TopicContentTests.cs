@@ -164,6 +164,26 @@ public class TopicContentTests : ScreenJobsHost
     /// <summary>
     /// Signed in, topic 7 opened as the app opens a topic: its page, once loaded.
     /// </summary>
+    [Fact]
+    public void PrimaryImage_Tapped_OpensFullScreenAtThatImage()
+    {
+        _routes["GET /5/api/topics/7"] = Topic.Replace("\"PrimaryImages\":[]", "\"PrimaryImages\":[{\"ImageId\":\"i1\",\"Url\":\"http://127.0.0.1/a.png\"},{\"ImageId\":\"i2\",\"Url\":\"http://127.0.0.1/b.png\"}]") + "}";
+
+        Assert.Equal("1", RunChild(nameof(SecondImageShown)));
+    }
+
+    internal static Task<string> SecondImageShown() => MediaScreensTests.OnMainThread(async () =>
+    {
+        var page = await OpenTopic();
+        var images = page.View.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(Resource.Id.topic_primary_images);
+        await WaitFor(() => images.GetAdapter()?.ItemCount == 2);
+        ((Nornetix.UI.Droid.Adapters.Topics.TopicImageRecyclerAdapter)images.GetAdapter()).TopicMediaItemClick(1);
+        Nornetix.UI.Droid.Fragments.MediaCollectionDialogFragment dialog = null;
+        await WaitFor(() => (dialog = page.ChildFragmentManager.Fragments.OfType<Nornetix.UI.Droid.Fragments.MediaCollectionDialogFragment>().FirstOrDefault(x => x.View != null)) != null);
+
+        return Descendants(dialog.View).OfType<AndroidX.ViewPager.Widget.ViewPager>().Single().CurrentItem.ToString();
+    });
+
     private static async Task<TopicFragment> OpenTopic()
     {
         await SignInToSite();

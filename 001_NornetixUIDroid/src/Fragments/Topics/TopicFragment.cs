@@ -518,7 +518,7 @@ namespace Nornetix.UI.Droid.Fragments.Topics
         public void ShowImagePagerModal<T>(T parameters)
         {
             if (parameters is MediaCollection media && ChildFragmentManager.FindFragmentByTag(ImagesTag) == null)
-                MediaCollectionDialogFragment.Create(media.Items.ToList()).Show(ChildFragmentManager, ImagesTag);
+                MediaCollectionDialogFragment.Create(media.Items.ToList(), media.Current.Value).Show(ChildFragmentManager, ImagesTag);
         }
 
         public CommentsPopupViewModel GetPopupModelFor(CommentsPopupFragment fragment) => ViewModel.CommentsPopup;

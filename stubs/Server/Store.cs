@@ -364,10 +364,12 @@ public class Store
             return Add(list, item);
         }
         else if (node is JsonObject known && item is JsonObject fields)
+        {
             foreach (var (key, value) in fields)
                 // "?Field" is set only where the item has none (a test's first start).
                 if (!key.StartsWith('?') || IsUnset(Field(known, key[1..])))
                     known[Name(known, key.TrimStart('?'))] = value?.DeepClone();
+        }
         else if (node?.Parent is { } parent)
             Replace(parent, node, item?.DeepClone());
         else

@@ -199,9 +199,9 @@ public class Store
             if (method == "DELETE" && _deletes.Where(x => Matches(x.Route, path)).ToList() is { Count: > 0 } deletes)
             {
                 // A delete that names its items ($deletes: by its body's fields, or all of a kind)
-                // removes from the list those whose fields hold each of the template's, and only those.
+                // removes from the list (its "{1}" the path's "*" segment) those whose fields hold each of the template's, and only those.
                 foreach (var (route, list, template) in deletes)
-                    if (Resolve(list, out var held) && Items(held) is { } all && Fill(template, sent, Wild(route, path)) is JsonObject named)
+                    if (Resolve(Fill(JsonValue.Create(list), sent, Wild(route, path))!.ToString(), out var held) && Items(held) is { } all && Fill(template, sent, Wild(route, path)) is JsonObject named)
                         foreach (var gone in all.Where(x => x is JsonObject item && named.All(y => y.Value is JsonValue && Same(Field(item, y.Key), y.Value.ToString()))).ToList())
                             all.Remove(gone);
                 return (200, null);

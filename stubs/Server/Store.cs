@@ -272,6 +272,9 @@ public class Store
                         _routes[path] = Keep(node, sent);
                     return (200, created ?? sent?.DeepClone());
                 case "DELETE" when found || stores.Count > 0:
+                    // A delete whose $stores set the item it names (a message moved to Deleted) keeps it so.
+                    if (stores.Any(x => Target(x.Target, x.Route, x.Sent) == path))
+                        return (200, null);
                     if (node?.Parent is JsonArray owner)
                         owner.Remove(node);
                     else

@@ -25,9 +25,17 @@ public class QuestionContentTests : ScreenJobsHost
         "\"Body\":{\"QuestionText\":\"Which ligament?\",\"Images\":[{\"name\":\"Lachman test\",\"link\":\"https://img.example/lachman.png\"}],\"Videos\":[]," +
         "\"AnswerOptions\":[{\"OptionNumber\":1,\"OptionText\":\"PCL\"},{\"OptionNumber\":2,\"OptionText\":\"ACL\"}]}}";
 
+    // At 80% with auto progress the answer is typed (the config's thresholds and windows fill the hints).
+    private const string TypedQuestion = "{\"QuestionReference\":\"q103\",\"Identifier\":103,\"Answer\":2,\"Progress\":80,\"AutoUpdateProgress\":true," +
+        "\"AutoUpdateProgressConfig\":{\"MasteryAdvanceTimeout\":\"12:00:00\",\"Mastery60CorrectResponsesThreshold\":2,\"Mastery60Window\":\"30.00:00:00\",\"Mastery80CorrectResponsesThreshold\":3,\"Mastery80Window\":\"60.00:00:00\"}," +
+        "\"QuestionNotes\":[],\"Body\":{\"QuestionText\":\"Varus stress?\",\"Images\":[],\"Videos\":[]," +
+        "\"AnswerOptions\":[{\"OptionNumber\":1,\"OptionText\":\"Medial collateral\"},{\"OptionNumber\":2,\"OptionText\":\"Lateral collateral\"}]}}";
+
     public QuestionContentTests(AppHost host) : base(host)
     {
         _routes["GET /5/api/questions/q101"] = Question;
+        _routes["GET /5/api/questions/q103"] = TypedQuestion;
+        _routes["PUT /5/api/questions/q103/response"] = "{\"Count\":1,\"CorrectInRow\":0,\"PercentageCorrect\":0,\"History\":[]}";
         _routes["GET /5/api/passpeak/t1"] = "{\"ItemId\":\"t1\",\"MedicalKnowledge\":{\"TopicsProgess\":40,\"QuestionsProgress\":50}," +
             "\"PassPeakItemAdditionalInfo\":{\"QuestionsAllCount\":2,\"QuestionsFocusCount\":1}}";
     }
@@ -128,10 +136,41 @@ public class QuestionContentTests : ScreenJobsHost
         return shown;
     }
 
-    private static async Task<Fragment> OpenQuestion()
+    [Fact]
+    public void Question_AtEightyPercent_TakesItsAnswerTyped()
+    {
+        var shown = RunChild(nameof(TypedAnswer));
+
+        Assert.Equal("Visible Gone Medial collateral", shown);
+        Assert.Contains(_requests, x => x.StartsWith("PUT /5/api/questions/q103/response") && x.EndsWith("{\"answer\":1,\"typed\":true}"));
+    }
+
+    /// <summary>
+    /// The typed text's match chosen, then the response shown, which sends the answer as typed.
+    /// </summary>
+    internal static async Task<string> TypedAnswer()
+    {
+        var question = await OpenQuestion("q103");
+        var typing = question.View.FindViewById(Resource.Id.question_typing);
+        await WaitFor(() => typing.Visibility == ViewStates.Visible);
+        var shown = $"{typing.Visibility} {question.View.FindViewById(Resource.Id.question_answers).Visibility}";
+        question.View.FindViewById<EditText>(Resource.Id.question_typed_answer).Text = "medial";
+        var matches = question.View.FindViewById<LinearLayout>(Resource.Id.question_typed_matches);
+        await WaitFor(() => matches.ChildCount == 1);
+        var match = (Button)matches.GetChildAt(0);
+        match.PerformClick();
+        question.View.FindViewById(Resource.Id.button_response).PerformClick();
+        var model = ((StandaloneQuestionFragment)question).ViewModel;
+        // The response is shown once the answer sent is answered.
+        await WaitFor(() => model.QuestionCount != null);
+
+        return $"{shown} {match.Text}";
+    }
+
+    private static async Task<Fragment> OpenQuestion(string id = "q101")
     {
         await SignInToSite();
-        ObjectFactory.Instance.Get<INavigationService>().ShowQuestion(new Nornetix.Core.Data.Common.ObjectLink("q101", "QID 101"));
+        ObjectFactory.Instance.Get<INavigationService>().ShowQuestion(new Nornetix.Core.Data.Common.ObjectLink(id, "QID"));
         Fragment question = null;
         await WaitFor(() => (question = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments
             .OfType<StandaloneQuestionFragment>().LastOrDefault()) is { IsResumed: true }

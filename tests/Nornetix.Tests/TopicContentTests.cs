@@ -60,7 +60,7 @@ public class TopicContentTests : ScreenJobsHost
         var page = await OpenTopic();
         var table = page.View.FindViewById<LinearLayout>(Resource.Id.topic_content_table);
         string Row(string name) => Descendants(table).OfType<TextView>().Select(x => x.Text).FirstOrDefault(x => x.StartsWith(name));
-        await WaitFor(() => Row("Questions")?.Contains("6h") == true);
+        await WaitFor(() => Row("Questions")?.Contains("6h, 90m") == true);
         var sections = $"{Row("Questions")} | {Row("Cards")}";
 
         var comments = page.View.FindViewById<Button>(Resource.Id.topic_comments_button);

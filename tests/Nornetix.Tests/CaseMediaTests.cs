@@ -269,7 +269,7 @@ public class CaseMediaTests : ScreenJobsHost
         Assert.Equal("Notes (2): Tunnel | Graft size", shown);
     }
 
-    internal static async Task<string> TwoNotesAdded()
+    internal static Task<string> TwoNotesAdded() => MediaScreensTests.OnMainThread(async () =>
     {
         await SignInToSite();
         ObjectFactory.Instance.Get<INavigationService>().Push<ArticleViewModel>(new ArticleViewModel.Params { Id = "77" });
@@ -289,7 +289,7 @@ public class CaseMediaTests : ScreenJobsHost
         await WaitFor(() => Noted().Count() == 2);
 
         return $"{notes.Text}: {string.Join(" | ", Noted())}";
-    }
+    });
 
     private static async Task<T> Shown<T>(Func<T, bool> ready, int tries = 1500) where T : Fragment
     {

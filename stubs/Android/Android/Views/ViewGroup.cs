@@ -169,7 +169,7 @@ namespace Android.Views
             if (base.FindViewTraversal(id) is View self)
                 return self;
             EnsureChildren();
-            foreach (var child in children)
+            foreach (var child in children.ToList())
                 if (child.FindViewTraversal(id) is View found)
                     return found;
             return null;
@@ -180,7 +180,7 @@ namespace Android.Views
             if (base.FindViewWithTagTraversal(tag) is View self)
                 return self;
             EnsureChildren();
-            foreach (var child in children)
+            foreach (var child in children.ToList())
                 if (child.FindViewWithTagTraversal(tag) is View found)
                     return found;
             return null;

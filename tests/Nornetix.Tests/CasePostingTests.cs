@@ -36,7 +36,7 @@ public class CasePostingTests : IDisposable
     private readonly AppHost _host;
     private readonly IObjectFactory _saved;
     private readonly PresentationFoundationTests.Recorder<INavigationService> _navigation = PresentationFoundationTests.Recorder<INavigationService>.Create();
-    private readonly List<string> _requests = new List<string>();
+    private readonly System.Collections.Concurrent.ConcurrentQueue<string> _requests = new();
 
     public CasePostingTests(AppHost host)
     {
@@ -47,7 +47,7 @@ public class CasePostingTests : IDisposable
             var path = request.Url.AbsolutePath;
             if (path.StartsWith("/5/"))
             {
-                lock (_requests) _requests.Add($"{request.HttpMethod} {path} {body}".TrimEnd());
+                _requests.Enqueue($"{request.HttpMethod} {path} {body}".TrimEnd());
             }
 
             return (request.HttpMethod, path) switch

@@ -76,7 +76,7 @@ public class FragmentLifecycleTests
             Assert.True(model.IsActive);
 
             // The first lookup fails: the view shows the error over the screen and nothing opens.
-            await WaitFor(() => model.Redirect.State == AsyncOperationState.Failed && root.FindViewById(Resource.Id.state_overlay) != null);
+            await WaitFor(() => model.Redirect.State == AsyncOperationState.Failed && root.FindViewById<FrameLayout>(Resource.Id.state_overlay)?.GetChildAt(0) != null);
             var overlay = root.FindViewById<FrameLayout>(Resource.Id.state_overlay);
             Assert.IsType<TextView>(overlay.GetChildAt(0));
             Assert.Empty(navigation.Calls);

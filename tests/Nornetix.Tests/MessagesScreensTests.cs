@@ -60,7 +60,7 @@ public class MessagesScreensTests : ScreenJobsHost
                 return respond(request, body);
             if (path != "/2/api/users/u7")
             {
-                lock (_requests) _requests.Add($"{request.HttpMethod} {path}{request.Url.Query} {body}".TrimEnd());
+                _requests.Enqueue($"{request.HttpMethod} {path}{request.Url.Query} {body}".TrimEnd());
             }
 
             // The profile's routes (the signed-in user's among them) answer what the test sets.

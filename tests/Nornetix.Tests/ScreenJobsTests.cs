@@ -59,7 +59,7 @@ public abstract class ScreenJobsHost : IDisposable
     protected readonly AppHost _host;
     protected readonly IObjectFactory _saved;
     protected readonly Dictionary<string, string> _routes = new Dictionary<string, string>();
-    protected readonly List<string> _requests = new List<string>();
+    protected readonly System.Collections.Concurrent.ConcurrentQueue<string> _requests = new();
     protected readonly Recorder<INavigationService> _navigation = Recorder<INavigationService>.Create();
     protected readonly List<Activity> _activities = new List<Activity>();
 
@@ -72,7 +72,7 @@ public abstract class ScreenJobsHost : IDisposable
             var path = request.Url.AbsolutePath;
             if (path.StartsWith("/5/api/") && path != "/5/api/specification" && path != "/5/api/membership" && !path.StartsWith("/5/api/passpeak"))
             {
-                lock (_requests) _requests.Add($"{request.HttpMethod} {path}{request.Url.Query} {body}".TrimEnd());
+                _requests.Enqueue($"{request.HttpMethod} {path}{request.Url.Query} {body}".TrimEnd());
             }
 
             return (request.HttpMethod, path) switch

@@ -100,7 +100,7 @@ public class ProfileContentTests : ScreenJobsHost
         await SignInToSite();
         ObjectFactory.Instance.Get<INavigationService>().ShowProfileInfo(new ObjectLink("101", "Bo Ek"));
         var profile = await Top<PersonProfileFragment>();
-        await WaitFor(() => Texts(profile.View).Contains("Comments"));
+        await WaitFor(() => Texts(profile.View).Count(x => x == "Comments") == 1);
         Descendants(profile.View).OfType<TextView>().Single(x => x.Text == "Comments").PerformClick();
         var comments = await Top<PersonCommentsFragment>();
         await WaitFor(() => Texts(comments.View).Contains("Mind the portal's height."));

@@ -44,6 +44,23 @@ namespace Nornetix.UI.Droid.Fragments
         }
 
         /// <summary>
+        /// Puts a fragment of the given type into the container while it is to show (the one there
+        /// is kept), or takes out the one there.
+        /// </summary>
+        public static void ShowFragment<TFragment>(this FragmentManager fragmentManager, int containerId, bool show)
+            where TFragment : Fragment, new()
+        {
+            if (show)
+            {
+                fragmentManager.SetFragment<TFragment>(containerId);
+            }
+            else if (fragmentManager.FindFragmentById(containerId) is Fragment shown)
+            {
+                fragmentManager.PopOut(shown);
+            }
+        }
+
+        /// <summary>
         /// The fragment's own view model helper creates its <typeparamref name="TViewModel"/>.
         /// </summary>
         public static TFragment SetFragment<TFragment, TViewModel>(this FragmentManager fragmentManager, int containerId)

@@ -225,19 +225,7 @@ namespace Nornetix.UI.Droid.Features.Cases
         /// <summary>
         /// Opens the comments popup in its container over the screen, or removes it.
         /// </summary>
-        private void ShowComments(bool show)
-        {
-            var popup = ChildFragmentManager.FindFragmentById(Resource.Id.case_comments_popup);
-            if (show)
-            {
-                if (popup is not CaseCommentsPopupFragment)
-                    ChildFragmentManager.SetFragment<CaseCommentsPopupFragment>(Resource.Id.case_comments_popup);
-            }
-            else if (popup != null)
-            {
-                ChildFragmentManager.BeginTransaction().Remove(popup).Commit();
-            }
-        }
+        private void ShowComments(bool show) => ChildFragmentManager.ShowFragment<CaseCommentsPopupFragment>(Resource.Id.case_comments_popup, show);
 
         /// <summary>
         /// Shows the case's media full screen at its current item (an outcome image tapped), or dismisses it.

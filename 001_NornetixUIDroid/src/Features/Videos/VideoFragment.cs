@@ -120,19 +120,7 @@ public class VideoFragment : BaseViewModelFragment2<VideoViewModel>, INavigation
     /// <summary>
     /// Opens the comments popup in its container over the screen, or removes it.
     /// </summary>
-    private void ShowComments(bool show)
-    {
-        var popup = ChildFragmentManager.FindFragmentById(Resource.Id.video_comments_popup);
-        if (show)
-        {
-            if (popup is not CommentsPopupFragment)
-                ChildFragmentManager.SetFragment<CommentsPopupFragment>(Resource.Id.video_comments_popup);
-        }
-        else if (popup != null)
-        {
-            ChildFragmentManager.BeginTransaction().Remove(popup).Commit();
-        }
-    }
+    private void ShowComments(bool show) => ChildFragmentManager.ShowFragment<CommentsPopupFragment>(Resource.Id.video_comments_popup, show);
 
     public CommentsPopupViewModel GetPopupModelFor(CommentsPopupFragment fragment) => ViewModel.CommentsPopup;
 

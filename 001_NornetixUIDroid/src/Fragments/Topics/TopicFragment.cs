@@ -496,19 +496,7 @@ namespace Nornetix.UI.Droid.Fragments.Topics
         /// <summary>
         /// Opens the comments popup in its container over the screen, or removes it.
         /// </summary>
-        private void ShowComments(bool show)
-        {
-            var popup = ChildFragmentManager.FindFragmentById(Resource.Id.topic_comments_popup);
-            if (show)
-            {
-                if (popup is not CommentsPopupFragment)
-                    ChildFragmentManager.SetFragment<CommentsPopupFragment>(Resource.Id.topic_comments_popup);
-            }
-            else if (popup != null)
-            {
-                ChildFragmentManager.BeginTransaction().Remove(popup).Commit();
-            }
-        }
+        private void ShowComments(bool show) => ChildFragmentManager.ShowFragment<CommentsPopupFragment>(Resource.Id.topic_comments_popup, show);
 
         public bool ImagePagerlWillShow => ViewModel.ActiveTab is TopicTab.PrimaryImages or TopicTab.EmbeddedImages;
 

@@ -174,6 +174,28 @@ public class CaseMediaTests : ScreenJobsHost
     }
 
     [Fact]
+    public void CaseScreen_AnOutcomeImage_OpensAgainAfterItsMediaIsClosedWithBack()
+    {
+        var shown = Run(nameof(OutcomeImageOpenedTwice));
+
+        Assert.Equal("image.7 shown at 0 > closed > shown again", shown);
+    }
+
+    internal static async Task<string> OutcomeImageOpenedTwice()
+    {
+        var once = await OutcomeImageOpened();
+        var page = await Shown<CaseDetailsFragment>(x => true);
+        var first = await Shown<MediaCollectionDialogFragment>(x => x.View != null);
+
+        first.Dialog.OnBackPressed();
+        await WaitFor(() => !first.IsAdded);
+        Descendants(page.View).First(x => x.Id == Resource.Id.recyclerImageItem).PerformClick();
+        var again = await Shown<MediaCollectionDialogFragment>(x => x.View != null && x != first, 250);
+
+        return $"{once} > {(first.IsAdded ? "open" : "closed")} > {(again?.Dialog.IsShowing == true ? "shown again" : "nothing")}";
+    }
+
+    [Fact]
     public async Task AddProcedure_AddOneMore_SavesTheProcedure_AndOpensAnother()
     {
         var procedure = ObjectFactory.Instance.Get<IPostingCase>().Procedures.New();

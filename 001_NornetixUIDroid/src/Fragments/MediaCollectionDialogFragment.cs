@@ -16,6 +16,11 @@ namespace Nornetix.UI.Droid.Fragments
         private int current;
 
         /// <summary>
+        /// Called once the dialog is closed (back, its close button or Dismiss).
+        /// </summary>
+        public System.Action Dismissed { get; set; }
+
+        /// <summary>
         /// Creates a dialog that displays the given media items, opened at the item at current.
         /// </summary>
         public static MediaCollectionDialogFragment Create(System.Collections.Generic.IList<MediaItem> items, int current = 0)
@@ -81,6 +86,13 @@ namespace Nornetix.UI.Droid.Fragments
             };
 
             return dialog;
+        }
+
+        /// <inheritdoc/>
+        public override void OnDismiss(Android.Content.IDialogInterface dialog)
+        {
+            base.OnDismiss(dialog);
+            Dismissed?.Invoke();
         }
 
         /// <inheritdoc/>

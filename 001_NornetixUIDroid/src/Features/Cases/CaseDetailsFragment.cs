@@ -191,8 +191,7 @@ namespace Nornetix.UI.Droid.Features.Cases
         }
 
         /// <summary>
-        /// A tab's button opens its tab anew, also when it is the open one (its media dialog may
-        /// have been closed on its own).
+        /// A tab's button opens its tab anew, also when it is the open one.
         /// </summary>
         private void Open(CaseTab tab)
         {
@@ -229,12 +228,17 @@ namespace Nornetix.UI.Droid.Features.Cases
 
         /// <summary>
         /// Shows the case's media full screen at its current item (an outcome image tapped), or dismisses it.
+        /// Closing the dialog closes the Media tab (still open), so an outcome image opens it again.
         /// </summary>
         private void ShowMedia(bool show)
         {
             var dialog = ChildFragmentManager.FindFragmentByTag(MediaTag) as AndroidX.Fragment.App.DialogFragment;
             if (show && dialog == null)
-                MediaCollectionDialogFragment.Create(ViewModel.MediaCollection.Items.ToList(), ViewModel.MediaCollection.Current.Value).Show(ChildFragmentManager, MediaTag);
+            {
+                var media = MediaCollectionDialogFragment.Create(ViewModel.MediaCollection.Items.ToList(), ViewModel.MediaCollection.Current.Value);
+                media.Dismissed = () => { if (ViewModel.ActiveTab.Value == CaseTab.Media) ViewModel.CloseTab.Execute(null); };
+                media.Show(ChildFragmentManager, MediaTag);
+            }
             else if (!show && dialog != null)
                 dialog.Dismiss();
         }

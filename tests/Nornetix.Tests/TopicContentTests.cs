@@ -184,6 +184,27 @@ public class TopicContentTests : ScreenJobsHost
         return Descendants(dialog.View).OfType<AndroidX.ViewPager.Widget.ViewPager>().Single().CurrentItem.ToString();
     });
 
+    [Fact]
+    public void PrimaryImage_FullScreen_ShowsItsTitle()
+    {
+        _routes["GET /5/api/topics/7"] = Topic.Replace("\"PrimaryImages\":[]", "\"PrimaryImages\":[{\"ImageId\":\"i1\",\"Title\":\"ACL graft tunnels\",\"Url\":\"http://127.0.0.1/a.png\"}]") + "}";
+
+        Assert.Equal("ACL graft tunnels", RunChild(nameof(ImageTitleShown)));
+    }
+
+    internal static Task<string> ImageTitleShown() => MediaScreensTests.OnMainThread(async () =>
+    {
+        var page = await OpenTopic();
+        var images = page.View.FindViewById<AndroidX.RecyclerView.Widget.RecyclerView>(Resource.Id.topic_primary_images);
+        await WaitFor(() => images.GetAdapter()?.ItemCount == 1);
+        ((Nornetix.UI.Droid.Adapters.Topics.TopicImageRecyclerAdapter)images.GetAdapter()).TopicMediaItemClick(0);
+        TextView title = null;
+        await WaitFor(() => (title = page.ChildFragmentManager.Fragments.OfType<Nornetix.UI.Droid.Fragments.MediaCollectionDialogFragment>()
+            .Select(x => x.View?.FindViewById<TextView>(Resource.Id.imgTitle)).FirstOrDefault(x => x?.Visibility == ViewStates.Visible)) != null, 250);
+
+        return title?.Text;
+    });
+
     private static async Task<TopicFragment> OpenTopic()
     {
         await SignInToSite();

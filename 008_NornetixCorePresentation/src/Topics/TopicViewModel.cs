@@ -374,13 +374,13 @@ namespace Nornetix.Core.Presentation.Topics
                 Format = offlineTopicInfo.Format
             };
 
-            // Offline LinkedImage entries only set Url, so the "Title" property here carries
+            // Offline LinkedImage entries only set Url, so the "Description" property here carries
             // whatever default Title has.
             PrimaryImages.SetItems(Topic.PrimaryImages.Select(x => new MediaItem
             {
                 Type = MediaItemType.Image,
                 Url = x.Url,
-            }.SetProperty("Title", x.Title)));
+            }.SetProperty("Description", x.Title)));
 
             await Task.CompletedTask;
         }
@@ -427,7 +427,7 @@ namespace Nornetix.Core.Presentation.Topics
             {
                 Type = MediaItemType.Image,
                 Url = x.Url,
-            }.SetProperty("Title", x.Title)));
+            }.SetProperty("Description", x.Title)));
 
             // Don't hold up main display waiting for these
             CommentsPopup.Thread.Warmup();
@@ -585,7 +585,7 @@ namespace Nornetix.Core.Presentation.Topics
             {
                 Type = MediaItemType.Image,
                 Url = x.Url,
-            }.SetProperty("Title", x.Title)));
+            }.SetProperty("Description", x.Title)));
         }
 
         public void ShowPrimaryImageAt(int index)

@@ -25,7 +25,8 @@
 // its route (the items its body or kind names); $scores scores a test from its kept answers into
 // its summaries (an object one adds the counts to its fields or sets them);
 // $lookups the lists whose GET answers not-found when no item matches the query; $ids the route below
-// which a route's new Id goes on from the largest stored (a posted poll's, new among all polls).
+// which a route's new Id goes on from the largest stored (a posted poll's, new among all polls);
+// $whens what the objects a route reaches set, as $stores templates, once their fields hold its "?field=value" (a program completed).
 using System.Collections.Specialized;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -43,6 +44,8 @@ public class Store
     readonly Dictionary<string, string> _finds = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _reads = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, string Target, JsonNode? Template)> _stores = new();
+    // $whens: the objects a route reaches ("?field=value" what they must all hold), and what each then sets, as $stores do.
+    readonly List<(string Route, string Target, JsonNode? Template)> _whens = new();
     readonly List<string> _lists = new();
     readonly Dictionary<string, string> _removes = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, string List, JsonNode? Template)> _deletes = new();
@@ -100,10 +103,10 @@ public class Store
                         names[route] = name!.GetValue<string>();
                 else if (key == "$lists")
                     store._lists.AddRange(value!.AsArray().Select(x => x!.GetValue<string>()));
-                else if (key == "$stores")
+                else if (key is "$stores" or "$whens")
                     foreach (var (route, targets) in value!.AsObject())
                         foreach (var (target, template) in targets!.AsObject())
-                            store._stores.Add((route, target, template?.DeepClone()));
+                            (key == "$stores" ? store._stores : store._whens).Add((route, target, template?.DeepClone()));
                 else if (key == "$scores")
                     foreach (var (route, tests) in value!.AsObject())
                         foreach (var (test, summaries) in tests!.AsObject())
@@ -210,6 +213,7 @@ public class Store
 
             foreach (var (route, test, summaries) in _scores.Where(x => method is "POST" or "PUT" && Matches(x.Route, path)))
                 Score(Fill(JsonValue.Create(test), sent, Wild(route, path))!.ToString(), Fill(summaries, sent, Wild(route, path))!.AsArray());
+            Settle();
             if (method == "GET" && _lookups.Contains(path) && Resolve(path, out var looked) && Items(looked) is { } looks && !looks.Any(x => x is JsonObject item && Matched(item, query)))
                 // A lookup ($lookups) that no item answers is not found.
                 return (404, null);
@@ -484,6 +488,17 @@ public class Store
                         : value.ToString()[0] is '+' or '-' ? (int)Number(score, name) + (value.ToString()[0] == '-' ? -1 : 1) * counts[value.ToString()[1..]]
                         : counts[value.ToString()];
         }
+    }
+
+    // $whens: each object a route reaches (its "*" a segment of any stored route) whose fields hold every
+    // "?field=value" of it (dotted, through a list each item's: a program's tests all passed) sets what
+    // its targets, filled from it, name, as a $stores template does (the program completed, in its lists too).
+    void Settle()
+    {
+        foreach (var (route, target, template) in _whens)
+            foreach (var item in Reached(route.Split('?')[0]).Where(x => HttpUtility.ParseQueryString(route.Split('?', 2) is [_, var ifs] ? ifs : "") is var must
+                && must.AllKeys.All(y => At(x, y!) is JsonArray all ? all.Count > 0 && all.All(z => Same(z, must[y]!)) : Same(At(x, y!), must[y]!))).ToList())
+                StoreAt(Fill(JsonValue.Create(target), item, [])!.ToString(), Fill(template, item, []));
     }
 
     static double Number(JsonObject obj, string name) =>

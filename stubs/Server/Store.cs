@@ -23,7 +23,9 @@
 // items whose time field is later than the time a query parameter sends.
 // $files names the routes whose text answers as a file; $deletes what a DELETE removes instead of
 // its route (the items its body or kind names); $scores scores a test from its kept answers into
-// its summaries (an object one adds the counts to its fields or sets them);
+// its summaries (an object one adds the counts to its fields or sets them); $joins sets an answer's
+// items' fields from another list (its last match's field, mean or sum, or the count its filters keep),
+// and a $counts template's object whose one key is "{@route}" makes each of those items in its shape;
 // $lookups the lists whose GET answers not-found when no item matches the query; $ids the route below
 // which a route's new Id goes on from the largest stored (a posted poll's, new among all polls).
 using System.Collections.Specialized;
@@ -296,7 +298,8 @@ public class Store
     // "#field", the count of the list's items its filters keep (dotted too): "CommentsCount": "5/api/comments?Target.Id={Id}";
     // "#~path" the mean of the numbers at a dotted path in that item, read as a GET of it answers it
     // (a deck's mastery from its last take's records: "5/api/cardsettake?CardSet.Id={CardSet.Id}&order=Done#~Records.Mastery",
-    // the last by the order $orders gives "order=Done").
+    // the last by the order $orders gives "order=Done"); "#+path" the sum of the numbers or time spans at a path
+    // through all the items its filters keep (the sessions' time: "4/api/smartlearning/sessions#+Responses.TimeSpent.Duration").
     JsonNode? Joined(string path, JsonNode? answer)
     {
         foreach (var (_, at, from) in _joins.Where(x => Matches(x.Route, path)))
@@ -316,6 +319,8 @@ public class Store
                 var value = source.Length < 2 ? JsonValue.Create(Filter(Items(node), route[0], filters, null, null)?.Count ?? 0)
                     // "#@field": that field of every item its filters keep, as a list (a row's pictures); "#@" the items.
                     : source[1].StartsWith('@') ? new JsonArray((Items(node)?.OfType<JsonObject>().Where(x => route.Length < 2 || Matched(x, filters)) ?? []).Select(x => (source[1].Length > 1 ? At(x, source[1][1..]) : x)?.DeepClone()).ToArray())
+                    // "#+path": the sum of the numbers, or time spans, at a path through every item its filters keep (the sessions' time spent).
+                    : source[1].StartsWith('+') ? Sum(At(new JsonArray(Filter(Items(node), route[0], filters, null, null)?.Select(x => x?.DeepClone()).ToArray() ?? []), source[1][1..]))
                     : match == null ? null : !source[1].StartsWith('~') ? Field(match, source[1])
                     : At(Joined($"{route[0]}/{Field(match, "Id")}", match.DeepClone()), source[1][1..]) is JsonArray { Count: > 0 } numbers
                         ? JsonValue.Create((int)Math.Round(numbers.Average(x => double.TryParse(x?.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0))) : null;
@@ -326,6 +331,11 @@ public class Store
 
         return answer;
     }
+
+    // The sum of a list's numbers, or of its time spans ("00:04:05.5"), as a time span; none where the list holds none.
+    static JsonNode? Sum(JsonNode? values) => values is not JsonArray { Count: > 0 } all ? null
+        : all.All(x => x?.ToString().Contains(':') == true) ? JsonValue.Create(new TimeSpan(all.Sum(x => TimeSpan.TryParse(x!.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var span) ? span.Ticks : 0)).ToString())
+        : JsonValue.Create(all.Sum(x => double.TryParse(x?.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0));
 
     // The objects at a dotted path: a list's items or the one object there, through lists on the way.
     static IEnumerable<JsonObject> Reach(JsonNode? node, string[] names) => names switch
@@ -694,9 +704,11 @@ public class Store
 
     // A count's answer: its template with each route named (with "?field=value" filters of its own,
     // in place of those sent for the field) replaced by the count of that list's items that the filters sent (and the search's text) keep;
-    // a text with "{...}" in it is filled as a $stores template is ("{@route}", "{#route}").
+    // a text with "{...}" in it, or an object whose one key is "{List}", is filled as a $stores template is ("{@route}", "{#route}").
     JsonNode? Counted(JsonNode? template, NameValueCollection query, JsonNode? sent)
     {
+        if (template is JsonObject { Count: 1 } each && Regex.IsMatch(each.First().Key, @"^\{[^{}]*\}$"))
+            return Fill(template, sent, []);
         if (template is JsonObject obj)
             return new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Counted(x.Value, query, sent))));
         if (template is not JsonValue value || !value.TryGetValue<string>(out var route))

@@ -252,4 +252,48 @@ public class LearningContentTests : ScreenJobsHost
 
         return $"{panel} / {Instrumentation.Current.Activities.Last().GetType().Name} > {Top<Fragment>().GetType().Name}";
     });
+
+    [Fact]
+    public void Dashboard_ComingBackFromTheSmartTest_ShowsItsPanelsCountsReadAgain()
+    {
+        _routes["GET /5/api/userdashboard"] = Dashboard.Replace("{base}", _host.BaseUrl);
+        var respond = _host.Respond;
+        // The question answered in the test is a done activity of the dashboard read again.
+        _host.Respond = (request, body) =>
+        {
+            if (request.HttpMethod == "POST" && request.Url.AbsolutePath == "/5/api/tests/SL-1/start")
+                _routes["GET /5/api/userdashboard"] = Dashboard.Replace("{base}", _host.BaseUrl).Replace("\"CompletedActivitiesCount\":0", "\"CompletedActivitiesCount\":1");
+            return respond(request, body);
+        };
+
+        var shown = RunChild(nameof(DashboardBackFromTest));
+
+        Assert.Equal("0 of 2 done, 2 due / 1 of 2 done, 1 due", shown);
+    }
+
+    /// <summary>
+    /// The dashboard's Normal mode, its learning panel's counts, its Take, and the test's screen left
+    /// as the back key leaves it: the panel's counts once the dashboard is back in front.
+    /// </summary>
+    internal static Task<string> DashboardBackFromTest() => MediaScreensTests.OnMainThread(async () =>
+    {
+        await SignInToSite();
+        (await NavigationServiceExtensions.ResolveLandingPageNavigation())(ObjectFactory.Instance.Get<INavigationService>());
+        UserDashboardFragment dashboard = null;
+        await WaitFor(() => (dashboard = Top<UserDashboardFragment>()) is { IsResumed: true } && dashboard.ViewModel.IsLoaded && Descendants(dashboard.View).OfType<RadioButton>().Any(x => x.Text == "Normal"));
+        Descendants(dashboard.View).OfType<RadioButton>().First(x => x.Text == "Normal").PerformClick();
+        await WaitFor(() => ButtonOf(dashboard.View, "Take") != null);
+        var before = Texts(dashboard.View).First(x => x?.Contains(" done, ") == true);
+
+        ButtonOf(dashboard.View, "Take").PerformClick();
+        Fragment test = null;
+        await WaitFor(() => (test = Top<Fragment>()) is Nornetix.UI.Droid.Fragments.QBank.TestExecution.TestRunFragment { IsResumed: true }
+            && !dashboard.Lifecycle.CurrentState.IsAtLeast(AndroidX.Lifecycle.Lifecycle.State.Started));
+        test.Activity.Finish();
+        EndAndReturn(test.Activity, dashboard.Activity);
+        string after = null;
+        await WaitFor(() => (after = Texts(dashboard.View).FirstOrDefault(x => x?.Contains(" done, ") == true)) != before);
+
+        return $"{before} / {after}";
+    });
 }

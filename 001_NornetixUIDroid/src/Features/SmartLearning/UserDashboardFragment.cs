@@ -30,6 +30,7 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
         private TextView timeLeft;
         private UserDashboardViewModel.PlanTrack shownPlan;
         private SessionsWidget shownSessions;
+        private readonly List<Core.Presentation.SmartLearning.Activities> shownPanels = new List<Core.Presentation.SmartLearning.Activities>();
 
         public NavigationItem NavigationItem { get; } = new NavigationItem();
 
@@ -79,6 +80,7 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
             modes.CheckedChange -= Modes_CheckedChange;
             WatchPlan(null);
             WatchSessions(null);
+            WatchPanels();
             base.OnDestroyView();
         }
 
@@ -136,6 +138,26 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
                 Activity?.RunOnUiThread(Update);
         }
 
+        /// <summary>
+        /// The panels shown follow their counts read again (the dashboard refreshed on coming back
+        /// from a test or a deck).
+        /// </summary>
+        private void WatchPanels(params Core.Presentation.SmartLearning.Activities[] activities)
+        {
+            foreach (var panel in shownPanels)
+                panel.PropertyChanged -= Panel_PropertyChanged;
+            shownPanels.Clear();
+            shownPanels.AddRange(activities.Where(x => x != null));
+            foreach (var panel in shownPanels)
+                panel.PropertyChanged += Panel_PropertyChanged;
+        }
+
+        private void Panel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(Core.Presentation.SmartLearning.Activities.UpdatedAt))
+                Activity?.RunOnUiThread(Update);
+        }
+
         private void Modes_CheckedChange(object sender, RadioGroup.CheckedChangeEventArgs e)
         {
             if (modes.SelectedIndex >= 0)
@@ -154,6 +176,7 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
 
             panels.RemoveAllViews();
             WatchSessions(ViewModel.Sessions);
+            WatchPanels();
             if (!ViewModel.IsLoaded)
             {
                 return;
@@ -200,6 +223,7 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
 
         private void AddPanels(params Core.Presentation.SmartLearning.Activities[] activities)
         {
+            WatchPanels(activities);
             foreach (var panel in activities)
             {
                 if (panel == null)

@@ -26,9 +26,13 @@ void Answer(HttpListenerContext context)
     var request = context.Request;
     var path = Uri.UnescapeDataString(request.Url!.AbsolutePath).Trim('/');
     var query = HttpUtility.ParseQueryString(request.Url.Query);
-    var body = new StreamReader(request.InputStream, request.ContentEncoding).ReadToEnd();
+    // The body's bytes, for a file uploaded in it, and its text.
+    using var raw = new MemoryStream();
+    request.InputStream.CopyTo(raw);
+    var body = request.ContentEncoding.GetString(raw.ToArray());
     int status;
     JsonNode? answer;
+    byte[]? upload = null;
     try
     {
         var sent = Body.Read(body, request.ContentType);
@@ -36,6 +40,8 @@ void Answer(HttpListenerContext context)
             (status, answer) = tokens.Grant(sent as JsonObject ?? new JsonObject());
         else if (!store.IsPublic(path) && !tokens.IsGiven(request.Headers["Authorization"]))
             (status, answer) = (401, new JsonObject { ["Message"] = "Authorization has been denied for this request." });
+        else if ((upload = store.Upload(request.HttpMethod, path, request.ContentType, raw.ToArray())) != null)
+            (status, answer) = (200, null);
         else
             (status, answer) = store.Answer(request.HttpMethod, path, query, sent);
     }
@@ -47,9 +53,9 @@ void Answer(HttpListenerContext context)
     Console.WriteLine($"{request.HttpMethod} /{path}{request.Url.Query} {(path == "token" ? "" : body)} -> {status}".Replace("  ", " "));
     var file = store.IsFile(path) && answer is JsonValue value && value.TryGetValue<string>(out var text) ? text : null;
     // "{$base}" in a document is the stand-in's own address, as the server's absolute links start.
-    var bytes = Encoding.UTF8.GetBytes((file ?? answer?.ToJsonString() ?? "").Replace("{$base}", $"http://{request.Url.Authority}/"));
+    var bytes = upload ?? Encoding.UTF8.GetBytes((file ?? answer?.ToJsonString() ?? "").Replace("{$base}", $"http://{request.Url.Authority}/"));
     context.Response.StatusCode = status;
-    context.Response.ContentType = file != null ? "application/octet-stream" : "application/json; charset=utf-8";
+    context.Response.ContentType = file != null || upload != null ? "application/octet-stream" : "application/json; charset=utf-8";
     context.Response.ContentLength64 = bytes.Length;
     context.Response.OutputStream.Write(bytes);
     context.Response.Close();

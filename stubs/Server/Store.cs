@@ -21,7 +21,9 @@
 // for a segment of any, "?field=value" keeping the objects whose fields match. A GET of a $marks route sets fields on the
 // items of a list its query's fields match (a message read); an $after route answers only the
 // items whose time field is later than the time a query parameter sends.
-// $files names the routes whose text answers as a file; $deletes what a DELETE removes instead of
+// $files names the routes whose text answers as a file, $uploads those a file is uploaded to (a
+// multipart POST's file part), whose bytes their GET answers; "{$base}" in a template stays for the
+// stand-in's address; $deletes what a DELETE removes instead of
 // its route (the items its body or kind names); $scores scores a test from its kept answers into
 // its summaries (an object one adds the counts to its fields or sets them);
 // $lookups the lists whose GET answers not-found when no item matches the query; $ids the route below
@@ -39,6 +41,9 @@ public class Store
     readonly Dictionary<string, JsonNode?> _routes = new(StringComparer.OrdinalIgnoreCase);
     readonly HashSet<string> _public = new(StringComparer.OrdinalIgnoreCase);
     readonly HashSet<string> _files = new(StringComparer.OrdinalIgnoreCase);
+    // $uploads: the routes a file is uploaded to, and the bytes kept at each path uploaded to.
+    readonly List<string> _uploads = new();
+    readonly Dictionary<string, byte[]> _uploaded = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _queries = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _finds = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _reads = new(StringComparer.OrdinalIgnoreCase);
@@ -98,6 +103,8 @@ public class Store
                 else if (named.TryGetValue(key, out var names))
                     foreach (var (route, name) in value!.AsObject())
                         names[route] = name!.GetValue<string>();
+                else if (key == "$uploads")
+                    store._uploads.AddRange(value!.AsArray().Select(x => x!.GetValue<string>()));
                 else if (key == "$lists")
                     store._lists.AddRange(value!.AsArray().Select(x => x!.GetValue<string>()));
                 else if (key == "$stores")
@@ -161,6 +168,23 @@ public class Store
     // A file's route ($files) answers its text document as the file's bytes, not as JSON.
     public bool IsFile(string path) => _files.Contains(path);
 
+    // A file uploaded to a route $uploads names (the file part of a multipart POST) is kept as its
+    // bytes, which a GET of that path answers (a case's picture at its Url) and a DELETE takes off.
+    public byte[]? Upload(string method, string path, string? type, byte[] body)
+    {
+        lock (_sync)
+        {
+            if (!_uploads.Any(x => Matches(x, path)))
+                return null;
+            if (method == "POST" && Regex.Match(type ?? "", "^multipart/.*boundary=\"?([^\";]+)") is { Success: true } multipart
+                && Regex.Match(System.Text.Encoding.Latin1.GetString(body), "filename=[^\r\n]*\r\n(?:[^\r\n]+\r\n)*\r\n(.*?)\r\n--" + Regex.Escape(multipart.Groups[1].Value), RegexOptions.Singleline) is { Success: true } file)
+                _uploaded[path] = System.Text.Encoding.Latin1.GetBytes(file.Groups[1].Value);
+            if (method == "DELETE")
+                _uploaded.Remove(path);
+            return method == "GET" ? _uploaded.GetValueOrDefault(path) : null;
+        }
+    }
+
     public (int, JsonNode?) Answer(string method, string path, NameValueCollection query, JsonNode? sent)
     {
         lock (_sync)
@@ -186,8 +210,8 @@ public class Store
             _joined.Clear();
             foreach (var (target, route, template, one) in stores)
             {
-                // A POST's parts take the Ids its added item gives them, in what its $stores keep too.
-                var stored = StoreAt(Target(target, route, one), template == null ? sent : Fill(template, method == "POST" ? Parts(one?.DeepClone()) : one, Wild(route, path)));
+                // A POST's parts take the Ids its added item gives them, in what its $stores keep too (a PUT's new parts too: a case's procedure added on Edit).
+                var stored = StoreAt(Target(target, route, one), template == null ? sent : Fill(template, method is "POST" or "PUT" ? Parts(one?.DeepClone()) : one, Wild(route, path)));
                 created ??= stored;
             }
 
@@ -571,6 +595,7 @@ public class Store
         "$now" => JsonValue.Create(DateTime.UtcNow),
         "$id" => _made.Id?.DeepClone(),
         "$guid" => JsonValue.Create(_made.Guid),
+        "$base" => JsonValue.Create("{$base}"),
         // "{Field+Nd}" the sent date N days later (a plan's end from its new start).
         _ when Regex.Match(path, @"^(.+)\+(\d+)d$") is { Success: true } later
             && DateTime.TryParse(Sent(sent, later.Groups[1].Value, wild)?.ToString(), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out var date) =>
@@ -714,16 +739,18 @@ public class Store
 
     // A comment thread's range: the items of its kept list ("List") whose fields, by dotted paths,
     // hold the values "Match" fills from the path's "*" segments and the query (the target a
-    // comment was sent for); a subthread ("root" names its comment) keeps that comment and its
+    // comment was sent for), or from the item "Of" names (a case by its Id or Guid), a list of values
+    // any of them (its Id and Guid: one thread whichever the path names); a subthread ("root" names its comment) keeps that comment and its
     // replies (by "ParentId"); the newest first where asked; a later page ("below" names the last item shown) the items after
     // it, so the page below the last one holds none; at most "take". Answered as the range, its
     // items under the name "Items" gives, with the thread's Total.
     JsonNode Thread(JsonObject thread, NameValueCollection query, string[] wild)
     {
         var asked = new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x])));
-        var match = Fill(Field(thread, "Match"), asked, wild) as JsonObject ?? new JsonObject();
+        var of = Field(thread, "Of") is { } owner && Resolve(Fill(owner, asked, wild)!.ToString(), out var item) ? item : asked;
+        var match = Fill(Field(thread, "Match"), of, wild) as JsonObject ?? new JsonObject();
         var items = (Resolve(Field(thread, "List")!.ToString(), out var list) ? Items(list) : null)?
-            .Where(x => match.All(m => Matches(At(x, m.Key), m.Value?.ToString() ?? ""))).ToList() ?? [];
+            .Where(x => match.All(m => (m.Value as JsonArray ?? [m.Value?.DeepClone()]).Any(y => Matches(At(x, m.Key), y?.ToString() ?? "")))).ToList() ?? [];
         if (query["root"] is { Length: > 0 } root)
             items = items.Where(x => Lineage(items, x).Any(y => Same(Field(y, "Id"), root))).ToList();
         // Asked for the newest first ("Newest" names the query that asks it): the latest comments

@@ -468,7 +468,7 @@ namespace Nornetix.Core.Presentation.Topics
             }
         }
 
-        internal static TopicNoteContainer CreateNoteContainer(Topic topic, ITopicNote note)
+        public static TopicNoteContainer CreateNoteContainer(Topic topic, ITopicNote note)
         {
             var container = new TopicNoteContainer((BusinessLogic.Topics.Models.TopicNote)note);
             if (note.IsNote == true)

@@ -44,7 +44,7 @@ namespace Nornetix.UI.Droid.Features.Articles
 	/// set, its polls (ArticlePollsFragment, which takes this screen's view model) with the
 	/// evidence footprint's legend (FootprintLegendView); the cases related to it; its questions, a
 	/// page shown as a standalone question is (QuestionViewHolder) with its media bar
-	/// (MediaBarHelper); its notes in the notes panel (NoteView cards in a
+	/// (MediaBarHelper); its notes in the notes panel (NotesPanel's NoteView cards in a
 	/// SwipeableNotesViewContainer sliding in by NotesViewSheetBehavior, and closing by
 	/// NotesViewResizeAnimation), where a tapped note shows its files and images and a note is added.
 	/// The comments button opens the article's comments as a popup over the screen, closing it
@@ -70,11 +70,7 @@ namespace Nornetix.UI.Droid.Features.Articles
 		private Button notesButton;
 		private SwipeableNotesViewContainer notesPanel;
 		private NotesViewSheetBehavior notesBehavior;
-		private LinearLayout notesList;
-		private ListView noteFiles;
-		private RecyclerView noteImages;
-		private EditText noteText;
-		private Button addNote;
+		private NotesPanel notes;
 		private QuestionPage questionPage;
 
 		public NavigationItem NavigationItem { get; } = new NavigationItem();
@@ -101,14 +97,6 @@ namespace Nornetix.UI.Droid.Features.Articles
 			mediaPager = view.FindViewById<ViewPager>(Resource.Id.article_media_pager);
 			notesButton = view.FindViewById<Button>(Resource.Id.article_notes_button);
 			notesPanel = view.FindViewById<SwipeableNotesViewContainer>(Resource.Id.article_notes_panel);
-			notesList = view.FindViewById<LinearLayout>(Resource.Id.article_notes_list);
-			noteFiles = view.FindViewById<ListView>(Resource.Id.article_note_files);
-			noteImages = view.FindViewById<RecyclerView>(Resource.Id.article_note_images);
-			noteImages.SetLayoutManager(new LinearLayoutManager(Context, LinearLayoutManager.Horizontal, false));
-			noteText = view.FindViewById<EditText>(Resource.Id.article_note_text);
-			noteText.Hint = GetString(Resource.String.article_note_hint);
-			addNote = view.FindViewById<Button>(Resource.Id.article_add_note);
-			addNote.Text = Localizer.Localize("Add");
 
 			// The notes panel slides in from the side over the article.
 			notesBehavior = new NotesViewSheetBehavior();
@@ -149,12 +137,14 @@ namespace Nornetix.UI.Droid.Features.Articles
 				.WhenSourceChanges(() => casesTitle.Text = $"{Localizer.Localize("Cases")} ({ViewModel.Cases.Total.Value ?? 0})"));
 
 			notesButton.Visibility = ViewModel.NotesEnabled ? ViewStates.Visible : ViewStates.Gone;
+			notes = new NotesPanel(ViewModel.NoteSet, view.FindViewById<LinearLayout>(Resource.Id.article_notes_list),
+				view.FindViewById<ListView>(Resource.Id.article_note_files), view.FindViewById<RecyclerView>(Resource.Id.article_note_images),
+				view.FindViewById<EditText>(Resource.Id.article_note_text), view.FindViewById<Button>(Resource.Id.article_add_note), NewNote);
 			ViewModel.NoteSet.Notes.Events().CollectionChanged += Notes_CollectionChanged;
-			ShowNotes();
+			ShowNotesCount();
 
 			tagged.CheckedChange += Tagged_CheckedChange;
 			notesButton.Click += NotesButton_Click;
-			addNote.Click += AddNote_Click;
 		}
 
 		public override void OnDestroyView()
@@ -162,7 +152,7 @@ namespace Nornetix.UI.Droid.Features.Articles
 			commentsButton.Click -= CommentsButton_Click;
 			tagged.CheckedChange -= Tagged_CheckedChange;
 			notesButton.Click -= NotesButton_Click;
-			addNote.Click -= AddNote_Click;
+			notes.Dispose();
 			ViewModel.NoteSet.Notes.Events().CollectionChanged -= Notes_CollectionChanged;
 			base.OnDestroyView();
 		}
@@ -255,41 +245,12 @@ namespace Nornetix.UI.Droid.Features.Articles
 			questionPage.Load.ExecuteIfNotRunning();
 		}
 
-		private void Notes_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) => ShowNotes();
+		private void Notes_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) => ShowNotesCount();
 
 		/// <summary>
-		/// A card per note, in the notes panel.
+		/// The count of notes on the notes button; their cards are the notes panel's.
 		/// </summary>
-		private void ShowNotes()
-		{
-			notesButton.Text = GetString(Resource.String.article_notes, ViewModel.NoteSet.Notes.Count);
-			notesList.RemoveAllViews();
-			var position = 0;
-			foreach (var note in ViewModel.NoteSet.Notes)
-			{
-				var card = new NoteView(Context, note, View.GenerateViewId(), position++);
-				card.Click += (_, _) => SelectNote(card);
-				notesList.AddView(card);
-			}
-		}
-
-		/// <summary>
-		/// The tapped note is marked, and its files and images listed; a tap on one opens it.
-		/// </summary>
-		private void SelectNote(NoteView card)
-		{
-			foreach (var other in Descendants(notesList).OfType<NoteView>())
-			{
-				other.SetSelectState(other == card, Android.Graphics.Color.ParseColor("#4571A7"));
-			}
-
-			var payload = new NoteActionResultPayload { NoteContainer = card.NoteModel };
-			noteFiles.Adapter = new NoteAttachmentsAdapter(Context, payload) { ViewAttachmentAction = ViewModel.NoteSet.ShowDocument.Execute };
-			noteImages.SetAdapter(new NoteImageAttachmentsAdapter(Context, payload) { ViewAttachmentAction = ViewModel.NoteSet.ShowDocument.Execute });
-		}
-
-		private static System.Collections.Generic.IEnumerable<View> Descendants(ViewGroup group) =>
-			Enumerable.Range(0, group.ChildCount).Select(group.GetChildAt);
+		private void ShowNotesCount() => notesButton.Text = GetString(Resource.String.article_notes, ViewModel.NoteSet.Notes.Count);
 
 		private void NotesButton_Click(object sender, EventArgs e)
 		{
@@ -315,20 +276,20 @@ namespace Nornetix.UI.Droid.Features.Articles
 		}
 
 		/// <summary>
-		/// A note typed in the panel is added to the article's notes, as a note on the article.
+		/// A note typed in the panel, as a note on the article, once it is loaded.
 		/// </summary>
-		private void AddNote_Click(object sender, EventArgs e)
+		private NoteContainer NewNote(string text)
 		{
 			var article = ViewModel.Article;
-			if (article == null || string.IsNullOrWhiteSpace(noteText.Text))
+			if (article == null)
 			{
-				return;
+				return null;
 			}
 
 			var note = new ArticleNote
 			{
 				PostId = int.Parse(article.Id),
-				Text = noteText.Text,
+				Text = text,
 				IsNote = true,
 				IsHighlight = false,
 				ActionDate = DateTime.Now,
@@ -336,9 +297,7 @@ namespace Nornetix.UI.Droid.Features.Articles
 				MobileStartPosition = 0,
 				MobileEndPosition = 0,
 			};
-			ViewModel.NoteSet.AddNoteOrHighlightCommand.Execute(
-				new ArticleNoteContainer(note).WithPath(article.Specialty, article.Topic?.Title, "PMID: " + article.PMID));
-			noteText.Text = string.Empty;
+			return new ArticleNoteContainer(note).WithPath(article.Specialty, article.Topic?.Title, "PMID: " + article.PMID);
 		}
 
 		private void Tagged_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)

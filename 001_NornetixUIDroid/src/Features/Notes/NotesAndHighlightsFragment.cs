@@ -13,7 +13,8 @@ namespace Nornetix.UI.Droid.Features.Notes
 {
     /// <summary>
     /// The user's notes or highlights (the selector switches the kind), their count, Remove all,
-    /// and the list of NotesAndHighlightsAdapter, paged as it scrolls.
+    /// and the list of NotesAndHighlightsAdapter, paged as it scrolls, where a note's text is edited
+    /// (UpdateNoteCommand).
     /// </summary>
     [NavigatableFragment(typeof(NotesAndHighlightsViewModel))]
     public class NotesAndHighlightsFragment : BaseViewModelFragment2<NotesAndHighlightsViewModel>, INavigationItemHost
@@ -42,7 +43,8 @@ namespace Nornetix.UI.Droid.Features.Notes
         {
             base.OnViewCreated(view, savedInstanceState);
 
-            adapter = new NotesAndHighlightsAdapter(ViewModel);
+            // A note's text edited in its row is saved by the model.
+            adapter = new NotesAndHighlightsAdapter(ViewModel) { UpdateNoteAction = ViewModel.UpdateNoteCommand.Execute };
             list.SetAdapter(adapter);
 
             Bindings.Add(this.SetBinding(() => ViewModel.SelectedTypeIndex)

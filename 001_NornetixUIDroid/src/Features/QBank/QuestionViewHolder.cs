@@ -6,12 +6,14 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
+using Nornetix.Core.BusinessLogic.TestQuestionsNotes.Models;
 using Nornetix.Core.Infrastructure.Localization;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Comments.Threads;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Extensions;
 using Nornetix.Core.Presentation.Mastery;
+using Nornetix.Core.Presentation.Notes;
 using Nornetix.Core.Presentation.QBank.Questions;
 using Nornetix.CrossCutting.Extensions;
 using Nornetix.UI.Droid.Adapters.QBank.TestExecution;
@@ -32,7 +34,8 @@ namespace Nornetix.UI.Droid.Features.QBank
     /// toolbar (QuestionMediaToolbarViewHolder over MediaPagerAdapter's pages), its self progress
     /// and tag and the comments button (RightBar), the typed answer where one is required
     /// (AnswerTyping, Give up), the response count, the inline topic link (ViewTopic), its notes
-    /// (NoteView cards, where notes are enabled), its comments inline (CommentThread with the
+    /// (NotesPanel's NoteView cards, where a tapped note shows its files and images, and a note is
+    /// added, where notes are enabled), its comments inline (CommentThread with the
     /// CommentInputForm, expanded by CommentsExpanded) and, where the owner hosts it, the
     /// comments pop-up (CommentsPopup); a question denied for the test's access offers Purchase.
     /// </summary>
@@ -254,6 +257,9 @@ namespace Nornetix.UI.Droid.Features.QBank
 
             model.NoteSet.Notes.Events().CollectionChanged += Notes_CollectionChanged;
             scope.Add(Disposable.Create(() => model.NoteSet.Notes.Events().CollectionChanged -= Notes_CollectionChanged));
+            scope.Add(new NotesPanel(model.NoteSet, ItemView.FindViewById<LinearLayout>(Resource.Id.question_notes),
+                ItemView.FindViewById<ListView>(Resource.Id.question_note_files), ItemView.FindViewById<RecyclerView>(Resource.Id.question_note_images),
+                ItemView.FindViewById<EditText>(Resource.Id.question_note_text), ItemView.FindViewById<Button>(Resource.Id.question_add_note), NewNote));
         }
 
         private static void Add(CompositeDisposable scope, IBinding binding) => scope.Add(Disposable.Create(binding.Detach));
@@ -346,18 +352,38 @@ namespace Nornetix.UI.Droid.Features.QBank
         private void Notes_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) => ShowNotes();
 
         /// <summary>
-        /// A card per note, where the user's notes are enabled.
+        /// The notes' cards show where the user's notes are enabled and the question has some; a
+        /// note is added where they are enabled.
         /// </summary>
         private void ShowNotes()
         {
-            var notes = ItemView.FindViewById<LinearLayout>(Resource.Id.question_notes);
-            notes.RemoveAllViews();
-            notes.Visibility = model.NotesEnabled && model.NoteSet.Notes.Count > 0 ? ViewStates.Visible : ViewStates.Gone;
-            var position = 0;
-            foreach (var note in model.NoteSet.Notes)
+            ItemView.FindViewById(Resource.Id.question_notes).Visibility = model.NotesEnabled && model.NoteSet.Notes.Count > 0 ? ViewStates.Visible : ViewStates.Gone;
+            ItemView.FindViewById(Resource.Id.question_note_input).Visibility = model.NotesEnabled ? ViewStates.Visible : ViewStates.Gone;
+        }
+
+        /// <summary>
+        /// A note typed under the question's notes, as a note on the question.
+        /// </summary>
+        private NoteContainer NewNote(string text)
+        {
+            var question = model.Question;
+            if (question?.Identifier == null)
             {
-                notes.AddView(new NoteView(ItemView.Context, note, View.GenerateViewId(), position++));
+                return null;
             }
+
+            var note = new QuestionNote
+            {
+                TestQuestionId = question.Identifier.Value,
+                Text = text,
+                IsNote = true,
+                IsHighlight = false,
+                ActionDate = DateTime.Now,
+                SpecialtyId = int.TryParse(question.Speciality?.Id, out var specialty) ? specialty : 0,
+                MobileStartPosition = 0,
+                MobileEndPosition = 0,
+            };
+            return new QuestionNoteContainer(note).WithPath(question.Speciality, question.Topic?.Title, $"QID {question.Identifier}");
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ using AndroidX.RecyclerView.Widget;
 using AndroidX.ViewPager2.Widget;
 using GalaSoft.MvvmLight.Helpers;
 using Newtonsoft.Json;
+using Nornetix.Core.BusinessLogic.Topics.Models;
 using Nornetix.Core.Data.Cases;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Data.Videos;
@@ -18,6 +19,7 @@ using Nornetix.Core.Presentation.Articles;
 using Nornetix.Core.Presentation.Comments.Threads;
 using Nornetix.Core.Presentation.Common;
 using Nornetix.Core.Presentation.Mastery;
+using Nornetix.Core.Presentation.Notes;
 using Nornetix.Core.Presentation.TechniqueGuide;
 using Nornetix.Core.Presentation.Topics;
 using Nornetix.Core.Presentation.Topics.Html;
@@ -40,7 +42,8 @@ namespace Nornetix.UI.Droid.Fragments.Topics
 {
     /// <summary>
     /// One topic of a bundle: its title, the load state of LoadTopic, its self progress and tag, the
-    /// podcast and notes buttons (the notes as NoteView cards), its primary images
+    /// podcast and notes buttons (the notes as NotesPanel's NoteView cards, where a tapped note shows its
+    /// files and images, and a note is added), its primary images
     /// (TopicImageRecyclerAdapter; a tap opens them full screen through IModalImagePagerHost), the
     /// content filter (the bullets filter in BreakdownFilterDialogFragment, the content table's
     /// sections, Apply and Revert), its content page (with TopicContentScript for the page's links,
@@ -62,7 +65,9 @@ namespace Nornetix.UI.Droid.Fragments.Topics
         private CheckBox tagged;
         private Button podcastButton;
         private Button notesButton;
-        private LinearLayout notesList;
+        private View notesPanel;
+        private View noteInput;
+        private NotesPanel notes;
         private RecyclerView primaryImages;
         private Button contentFilterButton;
         private Button questionsFilterButton;
@@ -101,7 +106,8 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             tagged = view.FindViewById<CheckBox>(Resource.Id.topic_tagged);
             podcastButton = view.FindViewById<Button>(Resource.Id.topic_podcast_button);
             notesButton = view.FindViewById<Button>(Resource.Id.topic_notes_button);
-            notesList = view.FindViewById<LinearLayout>(Resource.Id.topic_notes_list);
+            notesPanel = view.FindViewById(Resource.Id.topic_notes_panel);
+            noteInput = view.FindViewById(Resource.Id.topic_note_input);
             primaryImages = view.FindViewById<RecyclerView>(Resource.Id.topic_primary_images);
             primaryImages.SetLayoutManager(new LinearLayoutManager(Context, LinearLayoutManager.Horizontal, false));
             contentFilterButton = view.FindViewById<Button>(Resource.Id.topic_content_filter_button);
@@ -194,8 +200,9 @@ namespace Nornetix.UI.Droid.Fragments.Topics
 
             ViewModel.CommentsTotal.CountChanged += CommentsTotal_CountChanged;
             ShowCommentsTotal();
-            ViewModel.NoteSet.Notes.Events().CollectionChanged += Notes_CollectionChanged;
-            ShowNotes();
+            notes = new NotesPanel(ViewModel.NoteSet, view.FindViewById<LinearLayout>(Resource.Id.topic_notes_list),
+                view.FindViewById<ListView>(Resource.Id.topic_note_files), view.FindViewById<RecyclerView>(Resource.Id.topic_note_images),
+                view.FindViewById<EditText>(Resource.Id.topic_note_text), view.FindViewById<Button>(Resource.Id.topic_add_note), NewNote);
             // A card saved from the topic's content joins its flash cards, a deleted one leaves them.
             ViewModel.AfterTopicCardSaved = _ => LoadCards();
             ViewModel.AfterTopicCardDelete = _ => LoadCards();
@@ -241,7 +248,7 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             ViewModel.Questions.Loaded -= OnQuestionsChanged;
             ViewModel.Questions.Updated -= OnQuestionsChanged;
             ViewModel.CommentsTotal.CountChanged -= CommentsTotal_CountChanged;
-            ViewModel.NoteSet.Notes.Events().CollectionChanged -= Notes_CollectionChanged;
+            notes.Dispose();
             ViewModel.AfterTopicCardSaved = null;
             ViewModel.AfterTopicCardDelete = null;
             if (tableFilter != null)
@@ -301,6 +308,7 @@ namespace Nornetix.UI.Droid.Fragments.Topics
             videosButton.Visibility = topic.VideosCount > 0 ? ViewStates.Visible : ViewStates.Gone;
             techniquesButton.Visibility = topic.TechniquesCount > 0 ? ViewStates.Visible : ViewStates.Gone;
             notesButton.Visibility = ViewModel.NotesEnabled && ViewModel.NotesButton.Visible ? ViewStates.Visible : ViewStates.Gone;
+            noteInput.Visibility = ViewModel.NotesEnabled ? ViewStates.Visible : ViewStates.Gone;
 
             ShowFilter();
             ShowCards();
@@ -403,19 +411,27 @@ namespace Nornetix.UI.Droid.Fragments.Topics
 
         private void ShowCommentsTotal() => commentsButton.Text = $"{Localizer.Localize("Comments")} ({ViewModel.CommentsTotal.Count})";
 
-        private void Notes_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e) => ShowNotes();
-
         /// <summary>
-        /// A card per note, under the notes button.
+        /// A note typed under the notes, as a note on the loaded topic.
         /// </summary>
-        private void ShowNotes()
+        private NoteContainer NewNote(string text)
         {
-            notesList.RemoveAllViews();
-            var position = 0;
-            foreach (var note in ViewModel.NoteSet.Notes)
+            var topic = ViewModel.Topic;
+            if (topic == null)
             {
-                notesList.AddView(new NoteView(Context, note, View.GenerateViewId(), position++));
+                return null;
             }
+
+            var note = new TopicNote
+            {
+                TopicId = int.Parse(topic.Id),
+                Text = text,
+                IsNote = true,
+                IsHighlight = false,
+                ActionDate = System.DateTime.Now,
+                SpecialtyId = int.TryParse(topic.Speciality?.Id, out var specialty) ? specialty : 0,
+            };
+            return TopicViewModel.CreateNoteContainer(topic, note);
         }
 
         /// <summary>
@@ -530,7 +546,7 @@ namespace Nornetix.UI.Droid.Fragments.Topics
         private void PodcastButton_Click(object sender, System.EventArgs e) => ViewModel.PodcastButton.Click();
 
         private void NotesButton_Click(object sender, System.EventArgs e) =>
-            notesList.Visibility = notesList.Visibility == ViewStates.Visible ? ViewStates.Gone : ViewStates.Visible;
+            notesPanel.Visibility = notesPanel.Visibility == ViewStates.Visible ? ViewStates.Gone : ViewStates.Visible;
 
         private void ContentFilterButton_Click(object sender, System.EventArgs e) => ShowFilterDialog(ViewModel.Filter.BulletsFilter);
 

@@ -461,6 +461,53 @@ public class QBankScreensTests : ScreenJobsHost
     }
 
     [Fact]
+    public void NoteEdited_InItsRow_SavesItsTextAsANoteOfItsKind_AndTheRowShowsIt()
+    {
+        const string Note = "\"NoteId\":11,\"TopicNoteId\":11,\"TopicId\":1,\"IsNote\":true,\"NoteType\":1,\"SubSpecialtyName\":\"Knee\",\"TopicTitle\":\"ACL\",\"Text\":\"Check the graft\",\"ActionDate\":\"2026-11-02T10:00:00Z\"";
+        var respond = _host.Respond;
+        _host.Respond = (request, body) =>
+        {
+            var recorded = respond(request, body);
+            return request.Url.AbsolutePath switch
+            {
+                "/5/api/notesandhighlights" => (200, $"{{\"Total\":1,\"Items\":[{{{Note}}}]}}"),
+                // The topic's note, read before it is saved.
+                "/5/api/topicnote/11" => (200, $"{{{Note}}}"),
+                _ => recorded,
+            };
+        };
+        _requests.Clear();
+
+        var shown = RunChild(nameof(NoteEdited));
+
+        Assert.Equal("Check the graft Gone / Check the graft size Visible / Check the graft size Gone", shown);
+        var saved = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/topicnote/update")).Split(' ', 3)[2]);
+        Assert.Equal((11, 1, "Check the graft size"), ((int)saved["TopicNoteId"], (int)saved["TopicId"], (string)saved["Text"]));
+    }
+
+    /// <summary>
+    /// Notes and highlights as the account menu opens them, the note's text edited in its row and saved.
+    /// </summary>
+    internal static async Task<string> NoteEdited()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowNotesAndHighlights();
+        var notes = Top<Fragment>();
+        var list = notes.View.FindViewById<RecyclerView>(Resource.Id.notes_list);
+        EditText Text() => Descendants(list).OfType<EditText>().FirstOrDefault(x => x.Id == Resource.Id.note_text);
+        string Row() => $"{Text().Text} {((View)Text().Parent).FindViewById(Resource.Id.note_save).Visibility}";
+        await WaitFor(() => Text()?.Text == "Check the graft");
+        var before = Row();
+
+        Text().Text = "Check the graft size";
+        var edited = Row();
+        ((View)Text().Parent).FindViewById(Resource.Id.note_save).PerformClick();
+        await WaitFor(() => Row().EndsWith("Gone"));
+
+        return $"{before} / {edited} / {Row()}";
+    }
+
+    [Fact]
     public void SmartLearningSession_StartedFromTheDashboard_OpensTheSessionRun()
     {
         _routes["GET /5/api/userdashboard"] = "{\"Questions\":{\"ScheduledActivitiesCount\":5,\"CompletedActivitiesCount\":1},\"GeneticSessions\":{\"Statistics\":{\"TargetTime\":\"00:30:00\",\"TimeSpent\":\"00:06:00\"}}}";

@@ -161,6 +161,63 @@ public class TopicContentTests : ScreenJobsHost
         return $"{shown} / {cards.Text}: {string.Join(" | ", Descendants(list).OfType<TextView>().Select(x => x.Text))}";
     });
 
+    [Fact]
+    public void Note_AddedOnTheTopic_ShowsAsItsNote_AndIsReadBackInNotesAndHighlights()
+    {
+        _routes["GET /5/api/topics/7"] = Topic + "}";
+        var respond = _host.Respond;
+        // The member keeps notes: the one created is read back by its id, and listed with the notes, with the text sent.
+        _host.Respond = (request, body) =>
+        {
+            var recorded = respond(request, body);
+            var text = _requests.Where(x => x.StartsWith("POST /5/api/topicnote/create")).Select(x => (string)JObject.Parse(x.Split(' ', 3)[2])["Text"]).FirstOrDefault();
+            var note = new JObject { ["NoteId"] = 21, ["TopicNoteId"] = 21, ["TopicId"] = 7, ["IsNote"] = true, ["NoteType"] = 1, ["SubSpecialtyName"] = "Knee", ["TopicTitle"] = "ACL", ["Text"] = text, ["ActionDate"] = "2026-12-14T00:00:00Z" };
+            return (request.HttpMethod, request.Url.AbsolutePath) switch
+            {
+                (_, "/5/api/membership") => (200, "{\"Permissions\":[\"Note\"]}"),
+                ("POST", "/5/api/topicnote/create") => (200, "{\"Id\":\"21\"}"),
+                ("GET", "/5/api/topicnote/21") => (200, note.ToString()),
+                ("GET", "/5/api/notesandhighlights") => (200, new JObject { ["Total"] = text == null ? 0 : 1, ["Items"] = text == null ? new JArray() : new JArray(note) }.ToString()),
+                _ => recorded,
+            };
+        };
+        _requests.Clear();
+
+        var shown = RunChild(nameof(TopicNoteAdded));
+
+        Assert.Equal("Notes (1): Tunnel at 10 o'clock / 1: Knee / ACL Tunnel at 10 o'clock", shown);
+        var sent = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/topicnote/create")).Split(' ', 3)[2]);
+        Assert.Equal((7, "Tunnel at 10 o'clock", true), ((int)sent["TopicId"], (string)sent["Text"], (bool)sent["IsNote"]));
+    }
+
+    /// <summary>
+    /// A note typed under the topic's notes and added: the topic's notes; then Notes & Highlights,
+    /// as the account menu opens it.
+    /// </summary>
+    internal static Task<string> TopicNoteAdded() => MediaScreensTests.OnMainThread(async () =>
+    {
+        var page = await OpenTopic();
+        var input = page.View.FindViewById(Resource.Id.topic_note_input);
+        await WaitFor(() => input.Visibility == ViewStates.Visible);
+        page.View.FindViewById<EditText>(Resource.Id.topic_note_text).Text = "Tunnel at 10 o'clock";
+        page.View.FindViewById<Button>(Resource.Id.topic_add_note).PerformClick();
+        var notesButton = page.View.FindViewById<Button>(Resource.Id.topic_notes_button);
+        IEnumerable<string> Cards() => Descendants(page.View.FindViewById(Resource.Id.topic_notes_list)).OfType<TextView>()
+            .Where(x => x.Id == Resource.Id.NoteText).Select(x => x.Text);
+        await WaitFor(() => Cards().Any() && notesButton.Visibility == ViewStates.Visible);
+        var shown = $"{notesButton.Text}: {string.Join(" | ", Cards())}";
+
+        ObjectFactory.Instance.Get<INavigationService>().ShowNotesAndHighlights();
+        Nornetix.UI.Droid.Features.Notes.NotesAndHighlightsFragment notes = null;
+        await WaitFor(() => (notes = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments
+            .OfType<Nornetix.UI.Droid.Features.Notes.NotesAndHighlightsFragment>().LastOrDefault(x => x.View != null)) != null);
+        var count = notes.View.FindViewById<TextView>(Resource.Id.notes_count);
+        var rows = Descendants(notes.View.FindViewById(Resource.Id.notes_list)).Where(x => x.Id == Resource.Id.note_path);
+        await WaitFor(() => count.Text == "1" && rows.Any());
+
+        return $"{shown} / {count.Text}: {string.Join(" | ", rows.Select(x => $"{((TextView)x).Text} {((View)x.Parent).FindViewById<TextView>(Resource.Id.note_text).Text}"))}";
+    });
+
     /// <summary>
     /// Signed in, topic 7 opened as the app opens a topic: its page, once loaded.
     /// </summary>

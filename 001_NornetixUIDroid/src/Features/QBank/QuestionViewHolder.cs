@@ -383,7 +383,7 @@ namespace Nornetix.UI.Droid.Features.QBank
                 MobileStartPosition = 0,
                 MobileEndPosition = 0,
             };
-            return new QuestionNoteContainer(note).WithPath(question.Speciality, question.Topic?.Title, $"QID {question.Identifier}");
+            return QuestionViewModel.CreateNoteContainer(question, note);
         }
 
         /// <summary>

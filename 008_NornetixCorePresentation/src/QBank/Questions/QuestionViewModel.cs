@@ -434,7 +434,7 @@ public abstract class QuestionViewModel : ViewModel
         return Question?.Body?.ErrorStatus != "NO_NBS_QUESTION_OUT_OF_TEST_ACCESS";
     }
 
-    internal static QuestionNoteContainer CreateNoteContainer(Question question, QuestionNote note)
+    public static QuestionNoteContainer CreateNoteContainer(Question question, QuestionNote note)
     {
         var container = new QuestionNoteContainer(note);
         // Only real notes get a speciality/topic/QID path; highlights and a null flag keep no

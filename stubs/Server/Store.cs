@@ -283,9 +283,9 @@ public class Store
                     // A route holding its result (a count, a created test's code) answers it.
                     return (200, node.DeepClone());
                 case "POST" when sent == null && Subject(path) is { } subject:
-                    // An action with nothing sent (start, complete...) answers what it acts on, or
-                    // the item its $stores made (a new deck's take).
-                    return (200, (created ?? subject).DeepClone());
+                    // An action with nothing sent (start, complete...) answers what it acts on, as its
+                    // GET does ($joins), or the item its $stores made (a new deck's take).
+                    return (200, created?.DeepClone() ?? Joined(path[..path.LastIndexOf('/')], subject.DeepClone()));
                 case "PUT" when found && Items(node) is { } list && sent is JsonObject put && list.OfType<JsonObject>().FirstOrDefault(x => Same(Field(x, "Id"), Field(put, "Id")?.ToString() ?? "")) is { } old:
                     // An item put to its list replaces the one of its Id.
                     Replace(list, old, sent.DeepClone());

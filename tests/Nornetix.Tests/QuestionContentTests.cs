@@ -2,10 +2,13 @@ using Android.App;
 using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
+using Newtonsoft.Json.Linq;
 using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.QBank.TestExecution;
 using Nornetix.CrossCutting;
 using Nornetix.UI.Droid;
 using Nornetix.UI.Droid.Features.QBank;
+using Nornetix.UI.Droid.Fragments.QBank.TestExecution;
 using Xunit;
 using static Nornetix.Tests.PresentationFoundationTests;
 
@@ -14,7 +17,8 @@ namespace Nornetix.Tests;
 /// <summary>
 /// What a question's screen shows beside its options (issue 45): its image, notes, eliminated
 /// answers and its PassPeak panel, on the standalone question opened through the app's own
-/// navigation, in a process started with the listener's address.
+/// navigation, in a process started with the listener's address; and a note added on a question
+/// in a test run (issue 54).
 /// </summary>
 [Collection("App")]
 public class QuestionContentTests : ScreenJobsHost
@@ -79,6 +83,46 @@ public class QuestionContentTests : ScreenJobsHost
         await WaitFor(() => (shown = Shown()) != null);
 
         return shown;
+    }
+
+    [Fact]
+    public void Note_AddedOnAQuestionInATestRun_IsSentWithItsId_AndShowsAsItsNote()
+    {
+        _routes["GET /5/api/tests/P-7"] = "{\"TestCode\":\"P-7\",\"TestName\":\"Knee\",\"StartedOn\":\"2026-12-14T08:00:00Z\",\"Questions\":[" + Question + "],\"Answers\":[]}";
+        _routes["POST /5/api/testquestionnote/create"] = "{\"Id\":\"21\"}";
+        _routes["GET /5/api/testquestionnote/21"] = "{\"NoteId\":21,\"IsNote\":true,\"ActionDate\":\"2026-12-14T08:05:00Z\"}";
+        var respond = _host.Respond;
+        // The member keeps notes.
+        _host.Respond = (request, body) => request.Url.AbsolutePath == "/5/api/membership"
+            ? (200, "{\"Permissions\":[\"Note\"]}")
+            : respond(request, body);
+        _requests.Clear();
+
+        var shown = RunChild(nameof(TestRunNote));
+
+        Assert.Equal("Lachman first. | Pivot shift too", shown);
+        var sent = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/testquestionnote/create")).Split(' ', 3)[2]);
+        Assert.Equal((101, "Pivot shift too"), ((int)sent["TestQuestionId"], (string)sent["Text"]));
+    }
+
+    /// <summary>
+    /// The test run opened at its question, a note typed under its notes and added: the question's note cards.
+    /// </summary>
+    internal static async Task<string> TestRunNote()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().Push<TestRunViewModel>(TestRunViewModel.GetTestKey("P-7"));
+        TestRunFragment run = null;
+        // The question's page is made in the run's pager once the test is loaded.
+        await WaitFor(() => (run = ((FragmentActivity)Instrumentation.Current.Activities.Last()).SupportFragmentManager.Fragments.OfType<TestRunFragment>().LastOrDefault()) is { IsResumed: true }
+            && run.View.FindViewById(Resource.Id.question_note_input)?.Visibility == ViewStates.Visible);
+        run.View.FindViewById<EditText>(Resource.Id.question_note_text).Text = "Pivot shift too";
+        run.View.FindViewById<Button>(Resource.Id.question_add_note).PerformClick();
+        IEnumerable<string> Cards() => Descendants(run.View.FindViewById(Resource.Id.question_notes)).OfType<Nornetix.UI.Droid.Controls.Notes.NoteView>()
+            .Select(x => x.FindViewById<TextView>(Resource.Id.NoteText).Text);
+        await WaitFor(() => Cards().Count() == 2);
+
+        return string.Join(" | ", Cards());
     }
 
     [Fact]

@@ -38,7 +38,7 @@ void Answer(HttpListenerContext context)
         var sent = Body.Read(body, request.ContentType);
         if (path == "token")
             (status, answer) = tokens.Grant(sent as JsonObject ?? new JsonObject());
-        else if (!store.IsPublic(path) && !tokens.IsGiven(request.Headers["Authorization"]))
+        else if (!store.IsPublic(request.HttpMethod, path) && !tokens.IsGiven(request.Headers["Authorization"]))
             (status, answer) = (401, new JsonObject { ["Message"] = "Authorization has been denied for this request." });
         else if ((upload = store.Upload(request.HttpMethod, path, request.ContentType, raw.ToArray())) != null)
             (status, answer) = (200, null);

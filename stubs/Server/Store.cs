@@ -22,8 +22,9 @@
 // items of a list its query's fields match (a message read); an $after route answers only the
 // items whose time field is later than the time a query parameter sends.
 // $files names the routes whose text answers as a file, $uploads those a file is uploaded to (a
-// multipart POST's file part), whose bytes their GET answers; "{$base}" in a template stays for the
-// stand-in's address; $deletes what a DELETE removes instead of
+// multipart POST's file part), whose bytes their GET answers (with no token where $public names
+// "GET route"); "{$base}" in a template stays for the stand-in's address; $deletes what a DELETE
+// removes instead of
 // its route (the items its body or kind names); $scores scores a test from its kept answers into
 // its summaries (an object one adds the counts to its fields or sets them); $joins sets an answer's
 // items' fields from another list (its last match's field, mean or sum, or the count its filters keep),
@@ -168,13 +169,16 @@ public class Store
             _routes[route] = value;
     }
 
-    public bool IsPublic(string path) => _public.Contains(path);
+    // A $public route may hold "*" for one segment, and begin with the one method it is public for
+    // ("GET route": the bytes uploaded there, as an image or video loader fetches them, with no token).
+    public bool IsPublic(string method, string path) =>
+        _public.Any(x => x.Split(' ') is [var only, var route] ? only == method && Matches(route, path) : Matches(x, path));
 
     // A file's route ($files) answers its text document as the file's bytes, not as JSON.
     public bool IsFile(string path) => _files.Contains(path);
 
     // A file uploaded to a route $uploads names (the file part of a multipart POST) is kept as its
-    // bytes, which a GET of that path answers (a case's picture at its Url) and a DELETE takes off.
+    // bytes, which a GET of that path answers (a case's picture or video at its Url) and a DELETE takes off.
     public byte[]? Upload(string method, string path, string? type, byte[] body)
     {
         lock (_sync)

@@ -93,14 +93,14 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
         public IObservable<IStepViewModel> Current => current;
 
         /// <summary>
-        /// A new case starts from an empty draft; a case id loads that case and fills the steps
-        /// from it.
+        /// Each screen starts from an empty draft (the draft is one for the whole run); a case id
+        /// then loads that case and fills the steps from it.
         /// </summary>
         public void Initialize(Parameters parameters)
         {
+            postingCase.BeginCaseCreation();
             if (parameters.Id is not { } caseId)
             {
-                postingCase.BeginCaseCreation();
                 return;
             }
 

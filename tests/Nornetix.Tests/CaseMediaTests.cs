@@ -28,7 +28,7 @@ using static Nornetix.Tests.PresentationFoundationTests;
 namespace Nornetix.Tests;
 
 /// <summary>
-/// A case's media and polls and an article's notes on 001's screens, each run in a process started
+/// A case's media, polls and Edit and an article's notes on 001's screens, each run in a process started
 /// as the app starts (its composition root, with the device's upload service), the API at the
 /// test's listener.
 /// </summary>
@@ -194,6 +194,38 @@ public class CaseMediaTests : ScreenJobsHost
 
         return $"{once} > {(first.IsAdded ? "open" : "closed")} > {(again?.Dialog.IsShowing == true ? "shown again" : "nothing")}";
     }
+
+    [Fact]
+    public void CaseScreen_EditedTwice_ShowsTheCasesProcedureEachTime()
+    {
+        _routes["GET /5/api/cases/42/draft"] = "{\"PatientInfo\":{\"Id\":42,\"Guid\":\"g42\",\"Diagnosis\":\"Meniscal tear\",\"Gender\":\"Male\",\"Age\":36,\"ChiefComplaint\":\"Locking\"," +
+            "\"Procedures\":[{\"Id\":1,\"Description\":\"Meniscal repair\"}]},\"Images\":[],\"Videos\":[]}";
+
+        Assert.Equal("Meniscal repair > Meniscal repair", Run(nameof(CaseEditedTwice)));
+    }
+
+    /// <summary>
+    /// The case page's Edit, back from the posting screen, and Edit again: the procedure each showed.
+    /// </summary>
+    internal static Task<string> CaseEditedTwice() => MediaScreensTests.OnMainThread(async () =>
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowCase(new ObjectLink("g42", "C42"));
+        var page = await Shown<CaseDetailsFragment>(x => x.ViewModel.Case != null && x.ViewModel.Load.State != AsyncOperationState.Running);
+        var shown = new List<string>();
+        PostNewCaseFragment edit = null;
+        for (var i = 0; i < 2; i++)
+        {
+            Descendants(page.View).OfType<Android.Widget.Button>().First(x => x.Text == "Edit").PerformClick();
+            edit = await Shown<PostNewCaseFragment>(x => x != edit && x.View != null && Texts(x.View).Contains("Locking"));
+            await WaitFor(() => Texts(edit.View).Contains("Meniscal repair"), 250);
+            shown.Add(Texts(edit.View).Contains("Meniscal repair") ? "Meniscal repair" : "Procedure pending");
+            edit.Activity.OnBackPressed();
+            EndAndReturn(edit.Activity, page.Activity);
+        }
+
+        return string.Join(" > ", shown);
+    });
 
     [Fact]
     public async Task AddProcedure_AddOneMore_SavesTheProcedure_AndOpensAnother()

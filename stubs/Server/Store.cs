@@ -25,7 +25,7 @@
 // multipart POST's file part), whose bytes their GET answers (with no token where $public names
 // "GET route"); "{$base}" in a template stays for the stand-in's address; $deletes what a DELETE
 // removes instead of
-// its route (the items its body or kind names); $scores scores a test from its kept answers into
+// its route (the items its body or kind names, from each list a "*" reaches); $scores scores a test from its kept answers into
 // its summaries (an object one adds the counts to its fields or sets them); $joins sets an answer's
 // items' fields from another list (its last match's field, mean or sum, or the count its filters keep),
 // and a $counts template's object whose one key is "{@route}" makes each of those items in its shape;
@@ -233,11 +233,13 @@ public class Store
             {
                 // A delete that names its items ($deletes: by its body's fields, or all of a kind)
                 // removes from the list those whose fields hold each of the template's, and only those;
-                // the list's "{1}" takes the route's "*" (a test's answers: its results deleted, the test kept).
+                // the list's "{1}" takes the route's "*" (a test's answers: its results deleted, the test kept),
+                // a "*" left in it each item there (every topic's notes).
                 foreach (var (route, list, template) in deletes)
-                    if (Resolve(Fill(JsonValue.Create(list), sent, Wild(route, path))!.ToString(), out var held) && Items(held) is { } all && Fill(template, sent, Wild(route, path)) is JsonObject named)
-                        foreach (var gone in all.Where(x => x is JsonObject item && named.All(y => y.Value is JsonValue && Same(Field(item, y.Key), y.Value.ToString()))).ToList())
-                            all.Remove(gone);
+                    foreach (var all in Every(Fill(JsonValue.Create(list), sent, Wild(route, path))!.ToString()))
+                        if (Fill(template, sent, Wild(route, path)) is JsonObject named)
+                            foreach (var gone in all.Where(x => x is JsonObject item && named.All(y => y.Value is JsonValue && Same(Field(item, y.Key), y.Value.ToString()))).ToList())
+                                all.Remove(gone);
                 return (200, null);
             }
 
@@ -690,6 +692,21 @@ public class Store
 
         return false;
     }
+
+    // The lists a route reaches, as Resolve finds them, its "*" segments going through every item there (or property).
+    IEnumerable<JsonArray> Every(string route)
+    {
+        var segments = route.Split('/');
+        var length = Enumerable.Range(1, segments.Length).LastOrDefault(x => _routes.ContainsKey(string.Join('/', segments.Take(x))));
+        return length == 0 ? [] : All(_routes[string.Join('/', segments.Take(length))], segments[length..]).Select(Items).OfType<JsonArray>().ToList();
+    }
+
+    static IEnumerable<JsonNode?> All(JsonNode? node, string[] segments) => segments switch
+    {
+        [] => [node],
+        ["*", .. var rest] => (Items(node) ?? (node as JsonObject)?.Select(x => x.Value) ?? []).SelectMany(x => All(x, rest)),
+        [var name, .. var rest] => All(Walk(node, [name]), rest),
+    };
 
     static JsonNode? Walk(JsonNode? node, string[] segments)
     {

@@ -27,7 +27,7 @@
 // removes instead of
 // its route (the items its body or kind names, from each list a "*" reaches); $scores scores a test from its kept answers into
 // its summaries (an object one adds the counts to its fields or sets them); $joins sets an answer's
-// items' fields from another list (its last match's field, mean or sum, or the count its filters keep),
+// items' fields from another list (its last match's field, mean or sum, or the count its filters keep; several summed),
 // and a $counts template's object whose one key is "{@route}" makes each of those items in its shape;
 // $lookups the lists whose GET answers not-found when no item matches the query; $ids the route below
 // which a route's new Id goes on from the largest stored (a posted poll's, new among all polls);
@@ -62,7 +62,7 @@ public class Store
     readonly Dictionary<string, string> _searches = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonNode?> _counts = new(StringComparer.OrdinalIgnoreCase);
     readonly List<(string Route, Dictionary<string, string> Fields)> _fields = new();
-    readonly List<(string Route, string At, string From)> _joins = new();
+    readonly List<(string Route, string At, string[] From)> _joins = new();
     readonly List<(string Route, string Parameter, Dictionary<string, string> Orders)> _orders = new();
     readonly Dictionary<string, JsonObject> _votes = new(StringComparer.OrdinalIgnoreCase);
     // $drops: what an action of a route takes off a list, the one item its path (filled) names.
@@ -142,7 +142,7 @@ public class Store
                 else if (key == "$joins")
                     foreach (var (route, joins) in value!.AsObject())
                         foreach (var (at, from) in joins!.AsObject())
-                            store._joins.Add((route, at, from!.GetValue<string>()));
+                            store._joins.Add((route, at, from is JsonArray many ? many.Select(x => x!.GetValue<string>()).ToArray() : [from!.GetValue<string>()]));
                 else if (key == "$orders")
                     foreach (var (route, parameters) in value!.AsObject())
                         foreach (var (parameter, orders) in parameters!.AsObject())
@@ -334,36 +334,69 @@ public class Store
     // (a deck's mastery from its last take's records: "5/api/cardsettake?CardSet.Id={CardSet.Id}&order=Done#~Records.Mastery",
     // the last by the order $orders gives "order=Done"); "#+path" the sum of the numbers or time spans at a path
     // through all the items its filters keep (the sessions' time: "4/api/smartlearning/sessions#+Responses.TimeSpent.Duration").
+    // "{..field}" is read from the objects holding the item, in the answer and above it where it is stored (a day's progress
+    // reads its day's topics); a field reaching several values (through a list) names a source for each, and the values
+    // of several sources (a list of them too: a day's activities, its questions and cards) are summed; an object counts as one item;
+    // "{A}/{B}" is the percent of two of its fields (a day's completion, "{CompletedActivitiesCount}/{ScheduledActivitiesCount}").
     JsonNode? Joined(string path, JsonNode? answer)
     {
+        Resolve(path, out var stored);
         foreach (var (_, at, from) in _joins.Where(x => Matches(x.Route, path)))
         {
             var end = Math.Max(at.LastIndexOf('.'), 0);
             // The items of a list there, or the one object there (a take's deck), through lists (a guide's sections' skills).
             foreach (var item in Reach(answer, at[..end].Split('.', StringSplitOptions.RemoveEmptyEntries)))
             {
-                var source = Fill(JsonValue.Create(from), item, [])!.ToString().Split('#');
-                var route = source[0].Split('?');
-                var filters = HttpUtility.ParseQueryString(route.Length > 1 ? route[1] : "");
-                if (!Resolve(route[0], out var node))
-                    continue;
-                // The last item its filters match (all, where no item carries them), in the order its $orders give.
-                var carried = Items(node) is { } all && filters.AllKeys.Any(x => x != null && all.Any(y => At(y, x) != null));
-                var match = Items(node) is { } listed ? Ordered(route[0], filters, listed.ToList())!.OfType<JsonObject>().LastOrDefault(x => !carried || Matched(x, filters)) : node as JsonObject;
-                var value = source.Length < 2 ? JsonValue.Create(Filter(Items(node), route[0], filters, null, null)?.Count ?? 0)
-                    // "#@field": that field of every item its filters keep, as a list (a row's pictures); "#@" the items.
-                    : source[1].StartsWith('@') ? new JsonArray((Items(node)?.OfType<JsonObject>().Where(x => route.Length < 2 || Matched(x, filters)) ?? []).Select(x => (source[1].Length > 1 ? At(x, source[1][1..]) : x)?.DeepClone()).ToArray())
-                    // "#+path": the sum of the numbers, or time spans, at a path through every item its filters keep (the sessions' time spent).
-                    : source[1].StartsWith('+') ? Sum(At(new JsonArray(Filter(Items(node), route[0], filters, null, null)?.Select(x => x?.DeepClone()).ToArray() ?? []), source[1][1..]))
-                    : match == null ? null : !source[1].StartsWith('~') ? Field(match, source[1])
-                    : At(Joined($"{route[0]}/{Field(match, "Id")}", match.DeepClone()), source[1][1..]) is JsonArray { Count: > 0 } numbers
-                        ? JsonValue.Create((int)Math.Round(numbers.Average(x => double.TryParse(x?.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0))) : null;
+                var holders = Up(item).Concat(Up(stored?.Parent)).OfType<JsonObject>().ToList();
+                var values = from.SelectMany(x => Named(x, holders)).Select(Value).Where(x => x != null).ToList();
+                var value = values.Count == 1 ? values[0] : Sum(new JsonArray(values.Select(x => x!.DeepClone()).ToArray()));
                 if (value != null)
                     item[Name(item, at[(at.LastIndexOf('.') + 1)..])] = value.DeepClone();
             }
         }
 
         return answer;
+
+        JsonNode? Value(string named)
+        {
+            // Two numbers "A/B" (the item's own fields filled in): A's percent of B (a day's completion).
+            if (Regex.Match(named, @"^(\d+)/(\d+)$") is { Success: true } of)
+                return JsonValue.Create(int.Parse(of.Groups[2].Value) > 0 ? 100 * int.Parse(of.Groups[1].Value) / int.Parse(of.Groups[2].Value) : 0);
+            var source = named.Split('#');
+            var route = source[0].Split('?');
+            var filters = HttpUtility.ParseQueryString(route.Length > 1 ? route[1] : "");
+            if (!Resolve(route[0], out var node))
+                return null;
+            // The last item its filters match (all, where no item carries them), in the order its $orders give.
+            var carried = Items(node) is { } all && filters.AllKeys.Any(x => x != null && all.Any(y => At(y, x) != null));
+            var match = Items(node) is { } listed ? Ordered(route[0], filters, listed.ToList())!.OfType<JsonObject>().LastOrDefault(x => !carried || Matched(x, filters)) : node as JsonObject;
+            var value = source.Length < 2 ? JsonValue.Create(Filter(Items(node) ?? (node is JsonObject one ? [one.DeepClone()] : null), route[0], filters, null, null)?.Count ?? 0)
+                // "#@field": that field of every item its filters keep, as a list (a row's pictures); "#@" the items.
+                : source[1].StartsWith('@') ? new JsonArray((Items(node)?.OfType<JsonObject>().Where(x => route.Length < 2 || Matched(x, filters)) ?? []).Select(x => (source[1].Length > 1 ? At(x, source[1][1..]) : x)?.DeepClone()).ToArray())
+                // "#+path": the sum of the numbers, or time spans, at a path through every item its filters keep (the sessions' time spent).
+                : source[1].StartsWith('+') ? Sum(At(new JsonArray(Filter(Items(node), route[0], filters, null, null)?.Select(x => x?.DeepClone()).ToArray() ?? []), source[1][1..]))
+                : match == null ? null : !source[1].StartsWith('~') ? Field(match, source[1])
+                : At(Joined($"{route[0]}/{Field(match, "Id")}", match.DeepClone()), source[1][1..]) is JsonArray { Count: > 0 } numbers
+                    ? JsonValue.Create((int)Math.Round(numbers.Average(x => double.TryParse(x?.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0))) : null;
+            return value;
+        }
+    }
+
+    static IEnumerable<JsonNode> Up(JsonNode? node)
+    {
+        for (; node != null; node = node.Parent)
+            yield return node;
+    }
+
+    // A join's source with each "{field}" filled from the item, "{..field}" from the first object holding it that reaches it;
+    // a list of values names a source for each (none for an empty one), nothing found fills nothing.
+    static IEnumerable<string> Named(string source, List<JsonObject> holders)
+    {
+        if (Regex.Match(source, @"\{(\.\.)?([^{}]*)\}") is not { Success: true } field)
+            return [source];
+        var value = (field.Groups[1].Success ? holders.Skip(1) : holders.Take(1)).Select(x => At(x, field.Groups[2].Value)).FirstOrDefault(x => x != null);
+        return (value is JsonArray many ? many.Select(x => x?.ToString()) : [value?.ToString()])
+            .SelectMany(x => Named(source[..field.Index] + x + source[(field.Index + field.Length)..], holders));
     }
 
     // The sum of a list's numbers, or of its time spans ("00:04:05.5"), as a time span; none where the list holds none.

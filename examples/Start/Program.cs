@@ -4,8 +4,8 @@
 // (`tap TEXT`, `type LABEL: TEXT`, `enter`, `swipe left|right`, `pick FILE`, `open URL`, `back`),
 // delivered through the views as a touch, typed text, a key, the gallery's answer or a link another
 // app hands on would be, on the app's one main thread (the main looper, run on this program's
-// thread); once the app's work has settled it prints what shows and what the app opened outside
-// itself. It holds no app logic.
+// thread); once the app's work has settled it prints what shows, what the app opened outside
+// itself and the scripts it ran in a shown page. It holds no app logic.
 using System.Collections.Concurrent;
 using System.Reflection;
 using Android.App;
@@ -40,6 +40,7 @@ var errors = new ConcurrentQueue<Exception>();
 var started = new HashSet<Activity>();
 var toasts = 0;
 var opened = 0;
+var ran = new Dictionary<Android.Webkit.WebView, int>();
 Spinner dropDown = null;
 EditText typedInto = null;
 
@@ -405,6 +406,13 @@ string Show(bool peek = false)
         foreach (var intent in Instrumentation.Current.StartedIntents.Skip(opened).Where(x => x.Component == null).ToList())
             text.AppendLine($"Opens: {intent.Data?.ToString() ?? string.Join(" ", intent.Action, intent.Type).Trim()}");
         opened = Instrumentation.Current.StartedIntents.Count;
+        // The scripts the app ran in a shown page since, one a line.
+        foreach (var page in Roots().SelectMany(Shown).OfType<Android.Webkit.WebView>())
+        {
+            foreach (var script in page.EvaluatedScripts.Skip(ran.GetValueOrDefault(page)))
+                text.AppendLine($"Runs: {System.Text.RegularExpressions.Regex.Replace(script, @"\s+", " ").Trim()}");
+            ran[page] = page.EvaluatedScripts.Count;
+        }
         while (errors.TryDequeue(out var error))
             text.AppendLine($"Error: {error.GetType().FullName}: {error.Message}");
     }

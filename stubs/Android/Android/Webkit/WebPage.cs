@@ -27,14 +27,16 @@ namespace Android.Webkit
 
         public static WebPage Of(string markup) => new(markup);
 
-        // A page at an http(s) address, as the device fetches it (null where it can't be had).
+        // A page at an http(s) address, as the device fetches it, an error status's page too (null
+        // where it can't be had).
         public static async Task<WebPage> LoadAsync(string url)
         {
             if (!Uri.TryCreate(url, UriKind.Absolute, out var address) || address.Scheme is not ("http" or "https"))
                 return null;
             try
             {
-                return new WebPage(await Http.GetStringAsync(address));
+                using var answer = await Http.GetAsync(address);
+                return new WebPage(await answer.Content.ReadAsStringAsync());
             }
             catch (Exception e) when (e is HttpRequestException or TaskCanceledException)
             {

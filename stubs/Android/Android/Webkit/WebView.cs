@@ -1,10 +1,12 @@
 // Stand-in of Android for this project: android.webkit.WebView. There is no browser engine here:
 // it keeps the last URL or data it was asked to load and whether it is paused, the JavaScript
-// interfaces added to it, the scripts it was asked to evaluate, its settings and its client
-// (which it never calls by itself). The page it loads (an http(s) address fetched in the
-// background, or the data given) shows its text, and a touch on it runs the script the touched
-// element holds (WebPage).
+// interfaces added to it, the scripts it was asked to evaluate (a javascript: address's too), its
+// settings and its client. The page it loads (an http(s) address fetched in the background, or the
+// data given) shows its text, and a touch on it runs the script the touched element holds
+// (WebPage). As a device's, a page loaded from an address tells the client it started, then, on
+// the main thread once fetched, that it finished (where it can't be had, its error first).
 using Android.Content;
+using Android.OS;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
@@ -53,14 +55,26 @@ namespace Android.Webkit
 
         public virtual void LoadUrl(string url)
         {
+            if (url.StartsWith("javascript:", StringComparison.OrdinalIgnoreCase))
+            {
+                EvaluatedScripts.Add(Uri.UnescapeDataString(url["javascript:".Length..]));
+                return;
+            }
+
             Url = url;
             LoadedData = null;
             page = null;
-            WebPage.LoadAsync(url).ContinueWith(loaded =>
+            var main = new Handler(Looper.MainLooper);
+            main.Post(() => WebViewClient?.OnPageStarted(this, url, null));
+            WebPage.LoadAsync(url).ContinueWith(loaded => main.Post(() =>
             {
-                if (Url == url && LoadedData == null)
-                    page = loaded.Result;
-            });
+                if (Url != url || LoadedData != null)
+                    return;
+                page = loaded.Result;
+                if (page == null)
+                    WebViewClient?.OnReceivedError(this, new MainFrameRequest(url), new WebResourceError(-1, "net::ERR_FAILED"));
+                WebViewClient?.OnPageFinished(this, url);
+            }));
         }
 
         public virtual void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl)
@@ -82,6 +96,15 @@ namespace Android.Webkit
         {
             EvaluatedScripts.Add(script);
             resultCallback?.OnReceiveValue(null);
+        }
+
+        sealed class MainFrameRequest : Java.Lang.Object, IWebResourceRequest
+        {
+            public MainFrameRequest(string url) => Url = Android.Net.Uri.Parse(url);
+
+            public Android.Net.Uri Url { get; }
+
+            public bool IsForMainFrame => true;
         }
     }
 

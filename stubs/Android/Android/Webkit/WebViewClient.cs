@@ -1,6 +1,5 @@
 // Stand-in of Android for this project: android.webkit.WebViewClient, WebResourceRequest and
-// WebResourceError. There is no browser engine here, so a WebView never calls its client by itself;
-// the host calls these methods to play a page starting, finishing or failing.
+// WebResourceError. The WebView calls its client as a page it loads starts, fails and finishes.
 using Android.Graphics;
 
 namespace Android.Webkit

@@ -20,7 +20,8 @@
 // target's "**" reaches an item by its Id at any depth, and one no stored route holds takes its "*"
 // for a segment of any, "?field=value" keeping the objects whose fields match. A GET of a $marks route sets fields on the
 // items of a list its query's fields match (a message read); an $after route answers only the
-// items whose time field is later than the time a query parameter sends.
+// items whose time field is later than the time a query parameter sends; a $within route's tables
+// keep the rows whose first cell's date falls between the times two query parameters send.
 // $files names the routes whose text answers as a file, $uploads those a file is uploaded to (a
 // multipart POST's file part), whose bytes their GET answers; "{$base}" in a template stays for the
 // stand-in's address; $deletes what a DELETE removes instead of
@@ -70,6 +71,7 @@ public class Store
     readonly Dictionary<string, string> _ids = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonObject> _marks = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonObject> _after = new(StringComparer.OrdinalIgnoreCase);
+    readonly Dictionary<string, JsonArray> _within = new(StringComparer.OrdinalIgnoreCase);
     readonly object _sync = new();
     // The request's own: its query, and the Id and Guid an item it creates takes in every list.
     NameValueCollection _query = new();
@@ -149,6 +151,9 @@ public class Store
                 else if (key is "$marks" or "$after")
                     foreach (var (route, named2) in value!.AsObject())
                         (key == "$marks" ? store._marks : store._after)[route] = named2!.AsObject();
+                else if (key == "$within")
+                    foreach (var (route, bounds) in value!.AsObject())
+                        store._within[route] = bounds!.AsArray();
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }
@@ -271,7 +276,7 @@ public class Store
                     // A lookup by one field answers the first item that has it.
                     return Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, by), wanted)) is { } one ? (200, one.DeepClone()) : (404, null);
                 case "GET":
-                    return found ? (200, Joined(path, Page(node, After(path, query, Ordered(path, query, Filter(Items(node), at, query, asks, _text))), query))) : (404, null);
+                    return found ? (200, Within(path, query, Joined(path, Page(node, After(path, query, Ordered(path, query, Filter(Items(node), at, query, asks, _text))), query)))) : (404, null);
                 case "POST" when found && Items(node) is { } list && _joined.Contains(list):
                     // Its $stores template made the item it adds.
                     return (200, created);
@@ -577,6 +582,18 @@ public class Store
                 items = items.Where(x => x is JsonObject item && Field(item, field!.ToString()) is JsonValue value
                     && DateTimeOffset.TryParse(value.ToJsonString().Trim('"'), out var time) && time > since).ToList();
         return items;
+    }
+
+    // $within: each table of the answer (a list of rows, or one of its object's) keeps the rows whose
+    // first cell is a date between the times of the two query parameters named (a chart's window);
+    // a row of labels stays.
+    JsonNode? Within(string route, NameValueCollection query, JsonNode? answer)
+    {
+        if (_within.TryGetValue(route, out var bounds) && DateTime.TryParse(query[bounds[0]!.ToString()], out var from) && DateTime.TryParse(query[bounds[1]!.ToString()], out var to))
+            foreach (var table in ((answer as JsonObject)?.Select(x => x.Value) ?? [answer]).OfType<JsonArray>())
+                foreach (var row in table.OfType<JsonArray>().Where(x => DateTime.TryParse(x.FirstOrDefault()?.ToString(), out var day) && (day < from.Date || day > to)).ToList())
+                    table.Remove(row);
+        return answer;
     }
 
     // An item that each query parameter naming one of its fields (dotted too) matches, at least one.

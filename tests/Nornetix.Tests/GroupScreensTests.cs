@@ -394,6 +394,29 @@ public class GroupScreensTests : ScreenJobsHost
         Assert.Equal(windows[0].Item1.Date, windows[1].Item2.Date);
     }
 
+    [Fact]
+    public void DailyGoalsCharts_EachChartIsHandedItsDataOnceItsPageLoads()
+    {
+        _routes["GET /5/api/passanalytics/42/daily_goals/charts"] = "{\"Overall\":[[\"Day\",\"Met\"],[\"Dec 6\",3]],\"Learning\":[[\"Day\",\"Cards\"],[\"Dec 6\",20]],\"Reinforcement\":[[\"Day\",\"Questions\"],[\"Dec 6\",10]]}";
+
+        Assert.Equal("Met 3 | Cards 20 | Questions 10", RunInChild(nameof(ChartScripts)));
+    }
+
+    /// <summary>
+    /// Daily Goals' charts as View charts opens them: what the scripts each chart's page ran hand
+    /// the chart (its column and value).
+    /// </summary>
+    internal static async Task<string> ChartScripts()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().Push<DailyGoalsChartsViewModel>(new DailyGoalsChartsViewModel.Parameters { PassGroupId = 42, PassName = "Residents 2026" });
+        var pages = Descendants(Shown<DailyGoalsChartsFragment>().View).OfType<Android.Webkit.WebView>().ToList();
+        await WaitFor(() => pages.All(x => x.EvaluatedScripts.Count > 0));
+
+        return string.Join(" | ", pages.Select(x => System.Text.RegularExpressions.Regex.Match(string.Concat(x.EvaluatedScripts), @"""Day"",\s*""(\w+)""\s*\],\s*\[\s*""Dec 6"",\s*(\d+)"))
+            .Select(x => $"{x.Groups[1]} {x.Groups[2]}"));
+    }
+
     /// <summary>
     /// The screen of the view model an action opens: the new activity's, or the one no screen
     /// shows yet.

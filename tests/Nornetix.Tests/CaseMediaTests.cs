@@ -201,11 +201,11 @@ public class CaseMediaTests : ScreenJobsHost
         _routes["GET /5/api/cases/42/draft"] = "{\"PatientInfo\":{\"Id\":42,\"Guid\":\"g42\",\"Diagnosis\":\"Meniscal tear\",\"Gender\":\"Male\",\"Age\":36,\"ChiefComplaint\":\"Locking\"," +
             "\"Procedures\":[{\"Id\":1,\"Description\":\"Meniscal repair\"}]},\"Images\":[],\"Videos\":[]}";
 
-        Assert.Equal("Meniscal repair > Meniscal repair", Run(nameof(CaseEditedTwice)));
+        Assert.Equal("PROCEDURE 1: Meniscal repair > PROCEDURE 1: Meniscal repair", Run(nameof(CaseEditedTwice)));
     }
 
     /// <summary>
-    /// The case page's Edit, back from the posting screen, and Edit again: the procedure each showed.
+    /// The case page's Edit, back from the posting screen, and Edit again: the procedure each showed, with its title.
     /// </summary>
     internal static Task<string> CaseEditedTwice() => MediaScreensTests.OnMainThread(async () =>
     {
@@ -219,7 +219,7 @@ public class CaseMediaTests : ScreenJobsHost
             Descendants(page.View).OfType<Android.Widget.Button>().First(x => x.Text == "Edit").PerformClick();
             edit = await Shown<PostNewCaseFragment>(x => x != edit && x.View != null && Texts(x.View).Contains("Locking"));
             await WaitFor(() => Texts(edit.View).Contains("Meniscal repair"), 250);
-            shown.Add(Texts(edit.View).Contains("Meniscal repair") ? "Meniscal repair" : "Procedure pending");
+            shown.Add(Texts(edit.View).Contains("Meniscal repair") ? string.Join(": ", Texts(edit.View).SkipWhile(x => !x.StartsWith("PROCEDURE")).Take(2)) : "Procedure pending");
             edit.Activity.OnBackPressed();
             EndAndReturn(edit.Activity, page.Activity);
         }

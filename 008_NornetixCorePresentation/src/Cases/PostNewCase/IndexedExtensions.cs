@@ -5,9 +5,9 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase;
 public static class IndexedExtensions
 {
     /// <summary>
-    /// Numbers the items by their position, the first getting shift, and returns them.
+    /// Numbers the items by their position, the first getting shift (1, as a procedure's title counts), and returns them.
     /// </summary>
-    public static IEnumerable<T> Reindex<T>(this IEnumerable<T> items, int shift = 0) where T : IIndexed
+    public static IEnumerable<T> Reindex<T>(this IEnumerable<T> items, int shift = 1) where T : IIndexed
     {
         var list = items.ToList();
         for (var i = 0; i < list.Count; i++)

@@ -235,9 +235,9 @@ public class LearningContentTests : ScreenJobsHost
     }
 
     /// <summary>
-    /// The dashboard's Normal mode, its learning panel's Take.
+    /// The landing dashboard, signed in, in its Normal mode once its learning panel offers Take.
     /// </summary>
-    internal static Task<string> DashboardTake() => MediaScreensTests.OnMainThread(async () =>
+    static async Task<UserDashboardFragment> NormalDashboard()
     {
         await SignInToSite();
         (await NavigationServiceExtensions.ResolveLandingPageNavigation())(ObjectFactory.Instance.Get<INavigationService>());
@@ -245,6 +245,15 @@ public class LearningContentTests : ScreenJobsHost
         await WaitFor(() => (dashboard = Top<UserDashboardFragment>()) is { IsResumed: true } && dashboard.ViewModel.IsLoaded && Descendants(dashboard.View).OfType<RadioButton>().Any(x => x.Text == "Normal"));
         Descendants(dashboard.View).OfType<RadioButton>().First(x => x.Text == "Normal").PerformClick();
         await WaitFor(() => ButtonOf(dashboard.View, "Take") != null);
+        return dashboard;
+    }
+
+    /// <summary>
+    /// The dashboard's Normal mode, its learning panel's Take.
+    /// </summary>
+    internal static Task<string> DashboardTake() => MediaScreensTests.OnMainThread(async () =>
+    {
+        var dashboard = await NormalDashboard();
         var panel = Texts(dashboard.View).First(x => x?.StartsWith("Learn") == true);
 
         ButtonOf(dashboard.View, "Take").PerformClick();
@@ -277,12 +286,7 @@ public class LearningContentTests : ScreenJobsHost
     /// </summary>
     internal static Task<string> DashboardBackFromTest() => MediaScreensTests.OnMainThread(async () =>
     {
-        await SignInToSite();
-        (await NavigationServiceExtensions.ResolveLandingPageNavigation())(ObjectFactory.Instance.Get<INavigationService>());
-        UserDashboardFragment dashboard = null;
-        await WaitFor(() => (dashboard = Top<UserDashboardFragment>()) is { IsResumed: true } && dashboard.ViewModel.IsLoaded && Descendants(dashboard.View).OfType<RadioButton>().Any(x => x.Text == "Normal"));
-        Descendants(dashboard.View).OfType<RadioButton>().First(x => x.Text == "Normal").PerformClick();
-        await WaitFor(() => ButtonOf(dashboard.View, "Take") != null);
+        var dashboard = await NormalDashboard();
         var before = Texts(dashboard.View).First(x => x?.Contains(" done, ") == true);
 
         ButtonOf(dashboard.View, "Take").PerformClick();

@@ -57,7 +57,7 @@ public class QBankScreensTests : ScreenJobsHost
     /// The QBank home's Create Personal Test, Orthopaedics picked, Next; then the test's name and
     /// Testing Mode, Create; and the screen that opens.
     /// </summary>
-    internal static async Task<string> PersonalTest()
+    internal static Task<string> PersonalTest() => MediaScreensTests.OnMainThread(async () =>
     {
         var filter = await PersonalTestFilter();
         // The options are added one by one once loaded: the last one there.
@@ -77,7 +77,7 @@ public class QBankScreensTests : ScreenJobsHost
         await WaitFor(() => Instrumentation.Current.Activities.Last() is FragmentActivity run && run.SupportFragmentManager.Fragments.LastOrDefault() is { } shown && shown != properties);
 
         return $"{options} / {counted} / {Shown()}";
-    }
+    });
 
     /// <summary>
     /// Signed in, the QBank home's Create Personal Test touched: the filter screen it opens.

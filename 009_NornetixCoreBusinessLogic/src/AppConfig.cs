@@ -52,7 +52,9 @@ public static class AppConfig
 		// environment suffix.
 		Environment = string.Empty;
 
-		// The "BaseUrl" setting, when present, points the app at another server.
+		// The "BaseUrl" setting, when present, points the app at another server, and "BaseSiteUrl" at
+		// another site (the pages the app shows from it, such as a member's activity charts).
 		BaseUrl = Settings.Instance.Get("BaseUrl", BaseUrl);
+		BaseSiteUrl = Settings.Instance.Get("BaseSiteUrl", BaseSiteUrl);
 	}
 }

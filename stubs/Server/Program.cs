@@ -51,7 +51,7 @@ void Answer(HttpListenerContext context)
     }
 
     Console.WriteLine($"{request.HttpMethod} /{path}{request.Url.Query} {(path == "token" ? "" : body)} -> {status}".Replace("  ", " "));
-    var file = store.IsFile(path) && answer is JsonValue value && value.TryGetValue<string>(out var text) ? text : null;
+    var file = store.AsFile(path, answer);
     // "{$base}" in a document is the stand-in's own address, as the server's absolute links start.
     var bytes = upload ?? Encoding.UTF8.GetBytes((file ?? answer?.ToJsonString() ?? "").Replace("{$base}", $"http://{request.Url.Authority}/"));
     context.Response.StatusCode = status;

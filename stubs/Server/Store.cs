@@ -21,9 +21,10 @@
 // for a segment of any, "?field=value" keeping the objects whose fields match. A GET of a $marks route sets fields on the
 // items of a list its query's fields match (a message read); an $after route answers only the
 // items whose time field is later than the time a query parameter sends; a $within route's tables
-// keep the rows whose first cell's date falls between the times two query parameters send.
-// $files names the routes whose text answers as a file, $uploads those a file is uploaded to (a
-// multipart POST's file part), whose bytes their GET answers (with no token where $public names
+// keep the rows whose first cell's date falls between the times two query parameters send; a $periods
+// route's table answers a row per period of the kind its query names, each the sum of its dated rows.
+// $files names the routes whose text answers as a file (a table as a plain page's), $uploads those a
+// file is uploaded to (a multipart POST's file part), whose bytes their GET answers (with no token where $public names
 // "GET route"); "{$base}" in a template stays for the stand-in's address; $deletes what a DELETE
 // removes instead of
 // its route (the items its body or kind names, from each list a "*" reaches); $scores scores a test from its kept answers into
@@ -34,6 +35,7 @@
 // which a route's new Id goes on from the largest stored (a posted poll's, new among all polls);
 // $whens what the objects a route reaches set, as $stores templates, once their fields hold its "?field=value" (a program completed).
 using System.Collections.Specialized;
+using System.Net;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using System.Web;
@@ -73,6 +75,8 @@ public class Store
     readonly Dictionary<string, JsonObject> _marks = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonObject> _after = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonArray> _within = new(StringComparer.OrdinalIgnoreCase);
+    // $periods: the query parameters whose values name a table's period or the column it keeps.
+    readonly Dictionary<string, JsonObject> _periods = new(StringComparer.OrdinalIgnoreCase);
     readonly object _sync = new();
     // The request's own: its query, and the Id and Guid an item it creates takes in every list.
     NameValueCollection _query = new();
@@ -155,6 +159,9 @@ public class Store
                 else if (key == "$within")
                     foreach (var (route, bounds) in value!.AsObject())
                         store._within[route] = bounds!.AsArray();
+                else if (key == "$periods")
+                    foreach (var (route, named2) in value!.AsObject())
+                        store._periods[route] = named2!.AsObject();
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }
@@ -179,8 +186,13 @@ public class Store
     public bool IsPublic(string method, string path) =>
         _public.Any(x => x.Split(' ') is [var only, var route] ? only == method && Matches(route, path) : Matches(x, path));
 
-    // A file's route ($files) answers its text document as the file's bytes, not as JSON.
-    public bool IsFile(string path) => _files.Contains(path);
+    // A file's route ($files, "*" for one segment) answers its text document as the file's bytes, not as
+    // JSON, and a table (rows of cells under a row of labels) as a plain page holding it.
+    public string? AsFile(string path, JsonNode? answer) => !_files.Any(x => Matches(x, path)) ? null
+        : answer is JsonValue value && value.TryGetValue<string>(out var text) ? text
+        : answer is JsonArray rows ? "<!DOCTYPE html><html><body><table>" + string.Concat(rows.OfType<JsonArray>().Select((row, i) => "<tr>"
+            + string.Concat(row.Select(x => i == 0 ? $"<th>{WebUtility.HtmlEncode(x?.ToString())}</th>" : $"<td>{WebUtility.HtmlEncode(x?.ToString())}</td>")) + "</tr>")) + "</table></body></html>"
+        : null;
 
     // A file uploaded to a route $uploads names (the file part of a multipart POST) is kept as its
     // bytes, which a GET of that path answers (a case's picture or video at its Url) and a DELETE takes off.
@@ -281,6 +293,8 @@ public class Store
                 case "GET" when found && _finds.TryGetValue(path, out var by) && query[by] is { } wanted:
                     // A lookup by one field answers the first item that has it.
                     return Items(node)?.FirstOrDefault(x => x is JsonObject item && Same(Field(item, by), wanted)) is { } one ? (200, one.DeepClone()) : (404, null);
+                case "GET" when found && _periods.FirstOrDefault(x => Matches(x.Key, path)).Value is { } periods:
+                    return (200, Periods(periods, query, node));
                 case "GET":
                     return found ? (200, Within(path, query, Joined(path, Page(node, After(path, query, Ordered(path, query, Filter(Items(node), at, query, asks, _text))), query)))) : (404, null);
                 case "POST" when found && Items(node) is { } list && _joined.Contains(list):
@@ -633,6 +647,34 @@ public class Store
                 foreach (var row in table.OfType<JsonArray>().Where(x => DateTime.TryParse(x.FirstOrDefault()?.ToString(), out var day) && (day < from.Date || day > to)).ToList())
                     table.Remove(row);
         return answer;
+    }
+
+    // $periods: the table (dated rows under a row of labels) answers a row per period of the kind that a query
+    // parameter named names by its value (day, week, month, quarter, year, all: a week from its Monday, all as
+    // its first and last days), each cell the sum of its rows', the latest "take" periods after "skip", oldest
+    // first; the column whose label another parameter's value names is the one kept.
+    static JsonNode Periods(JsonObject named, NameValueCollection query, JsonNode? node)
+    {
+        var chosen = named.Select(x => query[x.Key] is { } sent && x.Value is JsonObject names ? Field(names, sent)?.ToString() : null).OfType<string>().ToList();
+        var kind = chosen.FirstOrDefault(x => x is "day" or "week" or "month" or "quarter" or "year" or "all");
+        var rows = (node as JsonArray ?? []).OfType<JsonArray>().ToList();
+        var labels = rows.FirstOrDefault()?.Select(x => x?.ToString() ?? "").ToList() ?? [];
+        var columns = Enumerable.Range(1, Math.Max(labels.Count - 1, 0)).Where(x => !chosen.Any(labels.Contains) || chosen.Contains(labels[x])).ToList();
+        string Period(DateTime day) => kind switch
+        {
+            "week" => day.AddDays(-(((int)day.DayOfWeek + 6) % 7)).ToString("yyyy-MM-dd"),
+            "month" => day.ToString("yyyy-MM"),
+            "quarter" => $"{day.Year} Q{(day.Month + 2) / 3}",
+            "year" => day.ToString("yyyy"),
+            "all" => "",
+            _ => day.ToString("yyyy-MM-dd"),
+        };
+        var periods = rows.Skip(1).Select(x => (Day: DateTime.TryParse(x.FirstOrDefault()?.ToString(), out var day) ? day : DateTime.MinValue, Row: x))
+            .GroupBy(x => Period(x.Day)).OrderByDescending(x => x.Max(y => y.Day))
+            .Skip(int.TryParse(query["skip"], out var skip) ? skip : 0).Take(int.TryParse(query["take"], out var take) && take > 0 ? take : int.MaxValue).Reverse();
+        return new JsonArray(periods.Select(x => (JsonNode?)new JsonArray(columns.Select(i => (JsonNode?)x.Sum(y => double.TryParse(y.Row.ElementAtOrDefault(i)?.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0))
+                .Prepend(x.Key.Length > 0 ? x.Key : $"{x.Min(y => y.Day):yyyy-MM-dd}/{x.Max(y => y.Day):yyyy-MM-dd}").ToArray()))
+            .Prepend(new JsonArray(columns.Select(i => (JsonNode?)labels[i]).Prepend(labels.FirstOrDefault()).ToArray())).ToArray());
     }
 
     // An item that each query parameter naming one of its fields (dotted too) matches, at least one.

@@ -44,7 +44,7 @@ public class ProfileContentTests : ScreenJobsHost
     }
 
     private string RunInChild(string scenario) =>
-        ChildProcess.Run(typeof(ProfileContentTests), scenario, network: true, new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+        ChildProcess.Run(typeof(ProfileContentTests), scenario, network: true, new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl, ["BaseSiteUrl"] = _host.BaseUrl });
 
     private static async Task<T> Top<T>() where T : Fragment
     {
@@ -109,6 +109,32 @@ public class ProfileContentTests : ScreenJobsHost
         await WaitFor(() => Instrumentation.Current.Activities.OfType<FragmentActivity>().Last().SupportFragmentManager.Fragments.Any(x => x.GetType().Name == "VideoFragment"));
 
         return Instrumentation.Current.Activities.OfType<FragmentActivity>().Last().SupportFragmentManager.Fragments.Last().GetType().Name;
+    }
+
+    [Fact]
+    public void MemberProfile_LearnActivity_LoadsItsChartFromTheSiteSet()
+    {
+        _routes["GET /2/api/users/101"] = Member.Replace("\"ShouldShowCommentsTab\"", "\"ShouldShowLearningTab\"");
+        _routes["GET /5/api/statistics/101/rank"] = "{\"Rank\":12,\"TotalRanksCount\":240,\"PreviousRank\":15,\"TotalCountForPreviousRank\":230}";
+        _routes["GET /mobile/userActivityCharts/learn/101"] = "<html><body><table><tr><td>2026-12</td><td>6</td></tr></table></body></html>";
+
+        Assert.Equal($"{_host.BaseUrl}mobile/userActivityCharts/learn/101?pointsType=0&period=6&take=7&width=390 2026-12 6", RunInChild(nameof(LearnChartShown)));
+    }
+
+    /// <summary>
+    /// The member's profile, its Learn Activity tab, then the chart page's address and text once shown.
+    /// </summary>
+    internal static async Task<string> LearnChartShown()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowProfileInfo(new ObjectLink("101", "Bo Ek"));
+        var profile = await Top<PersonProfileFragment>();
+        await WaitFor(() => Texts(profile.View).Contains("Learn Activity"));
+        Descendants(profile.View).OfType<TextView>().Single(x => x.Text == "Learn Activity").PerformClick();
+        Android.Webkit.WebView Chart() => Descendants(profile.View).OfType<Android.Webkit.WebView>().FirstOrDefault(x => x.PageText.Count > 0);
+        await WaitFor(() => Chart() != null);
+
+        return $"{Chart().Url} {string.Join(" ", Chart().PageText)}";
     }
 
     [Fact]

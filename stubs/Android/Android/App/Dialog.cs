@@ -113,6 +113,7 @@ namespace Android.App
             WindowManagerGlobal.Instance.Add(this);
             Content.IsWindowRoot = true;
             Content.DispatchAttachedToWindow();
+            Content.RequestLayout();
             OnStart();
             showListener?.OnShow(this);
             ShowEvent?.Invoke(this, EventArgs.Empty);

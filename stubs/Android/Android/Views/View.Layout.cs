@@ -1,5 +1,6 @@
 // Stand-in of Android for this project: android.view.View's size, padding, measuring, layout and
-// drawing. Measure and Layout run the view's callbacks when called (by the code or the host).
+// drawing. Measure and Layout run the view's callbacks when called (by the code, or by the layout
+// pass of the window the view is in: ViewGroup.Layout.cs).
 using Android.Graphics;
 
 namespace Android.Views

@@ -1,7 +1,7 @@
 // Stand-in of Android for this project: android.view.View. A view keeps what is set on it (id,
 // visibility, tags, padding, layout values) and raises its events when code or the host calls it
-// (PerformClick, DispatchTouchEvent, Layout...). There is no drawing pass; Measure and Layout run
-// only when called.
+// (PerformClick, DispatchTouchEvent, Layout...). There is no drawing pass; a view in a window is
+// measured and laid out by its window's layout pass when it asks for layout (ViewGroup.Layout.cs).
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
@@ -17,6 +17,8 @@ namespace Android.Views
         Dictionary<int, Java.Lang.Object> keyedTags;
         ViewTreeObserver viewTreeObserver;
         Drawable background;
+        ViewStates visibility;
+        ViewGroup.LayoutParams layoutParameters;
 
         public View(Context context)
         {
@@ -59,7 +61,18 @@ namespace Android.Views
 
         public virtual int Id { get; set; } = NoId;
 
-        public virtual ViewStates Visibility { get; set; }
+        // Gone, or back from gone, the view is laid out anew.
+        public virtual ViewStates Visibility
+        {
+            get => visibility;
+            set
+            {
+                var wasGone = visibility == ViewStates.Gone;
+                visibility = value;
+                if (wasGone != (value == ViewStates.Gone))
+                    RequestLayout();
+            }
+        }
 
         public virtual bool Enabled { get; set; } = true;
 
@@ -89,7 +102,15 @@ namespace Android.Views
 
         public IViewParent Parent { get; internal set; }
 
-        public ViewGroup.LayoutParams LayoutParameters { get; set; }
+        public ViewGroup.LayoutParams LayoutParameters
+        {
+            get => layoutParameters;
+            set
+            {
+                layoutParameters = value;
+                RequestLayout();
+            }
+        }
 
         public virtual Drawable Background
         {
@@ -191,9 +212,8 @@ namespace Android.Views
         {
         }
 
-        public virtual void RequestLayout()
-        {
-        }
+        // The window the view is in lays its views out (on the main looper).
+        public virtual void RequestLayout() => (RootView as ViewGroup)?.RequestWindowLayout();
 
         public virtual bool RequestFocus()
         {

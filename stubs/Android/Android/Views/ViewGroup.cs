@@ -87,6 +87,7 @@ namespace Android.Views
             OnViewAdded(child);
             if (IsAttachedToWindow)
                 child.DispatchAttachedToWindow();
+            RequestLayout();
         }
 
         public virtual void RemoveView(View view)
@@ -112,9 +113,11 @@ namespace Android.Views
             OnViewRemoved(view);
             if (attached)
                 view.DispatchDetachedFromWindow();
+            RequestLayout();
         }
 
-        // The root of a window's views (an activity's or dialog's content).
+        // The root of a window's views (an activity's or dialog's content); its layout pass is in
+        // ViewGroup.Layout.cs.
         internal bool IsWindowRoot { get; set; }
 
         internal override void DispatchAttachedToWindow()

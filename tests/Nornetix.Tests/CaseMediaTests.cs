@@ -245,15 +245,26 @@ public class CaseMediaTests : ScreenJobsHost
     }
 
     [Fact]
-    public void VotedPoll_AnOptionsEvidenceAndAnalytics_Open()
+    public void VotedPoll_AnOptionsEvidenceAndAnalytics_Open_ItsCountriesMapAskedAtTheWidthItIsLaidOutTo()
     {
         _routes["GET /5/api/polls/9/options/2/countries"] = "{\"Count\":4}";
         _routes["GET /5/api/polls/9/options/2/experts"] = "{\"Experts\":[{\"Id\":\"101\",\"FirstName\":\"Bo\",\"LastName\":\"Ek\"}]}";
+        var maps = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        var respond = _host.Respond;
+        _host.Respond = (request, body) =>
+        {
+            if (request.Url.AbsolutePath.StartsWith("/mobile/maps/"))
+                maps.Enqueue(request.Url.PathAndQuery);
+            return respond(request, body);
+        };
 
-        var shown = Run(nameof(OptionDetailsOpened));
+        var shown = Run(nameof(OptionDetailsOpened)).Split(" / map ");
 
-        Assert.Equal("VOTE EVIDENCES: Allo / VOTE ANALYTICS: 4 Countries", shown);
+        Assert.Equal("VOTE EVIDENCES: Allo / VOTE ANALYTICS: 4 Countries", shown[0]);
         Assert.Contains(_requests, x => x.StartsWith("GET /5/api/polls/9/options/2/experts"));
+        // The map's width is the one its view was laid out to in the window, in dp.
+        Assert.True(int.Parse(shown[1]) > 0);
+        Assert.Equal($"/mobile/maps/polls/9/options/2/countries?width={shown[1]}&height=300&zoom=0.4", Assert.Single(maps));
     }
 
     internal static async Task<string> OptionDetailsOpened()
@@ -273,8 +284,12 @@ public class CaseMediaTests : ScreenJobsHost
         // The pager lays out its page as it is looked at; the option's countries counted once fetched.
         await WaitFor(() => Texts(details.View).Contains("VOTE ANALYTICS") && Texts(details.View).Contains("4"));
         var analytics = Texts(details.View);
+        var map = Descendants(Descendants(details.View).OfType<CountriesView>().Single()).OfType<WebControl>().Single();
+        var web = Descendants(map).OfType<Android.Webkit.WebView>().Single();
+        await WaitFor(() => web.Url != null);
 
-        return $"{evidences.First()}: {evidences.Single(x => x == "Allo")} / {analytics.First(x => x.StartsWith("VOTE A"))}: {analytics.Single(x => x == "4")} {analytics.Single(x => x == "Countries")}";
+        return $"{evidences.First()}: {evidences.Single(x => x == "Allo")} / {analytics.First(x => x.StartsWith("VOTE A"))}: {analytics.Single(x => x == "4")} {analytics.Single(x => x == "Countries")}" +
+            $" / map {(int)(map.Width / map.Resources.DisplayMetrics.Density)}";
     }
 
     [Fact]

@@ -118,7 +118,7 @@ public class ProfileContentTests : ScreenJobsHost
         _routes["GET /5/api/statistics/101/rank"] = "{\"Rank\":12,\"TotalRanksCount\":240,\"PreviousRank\":15,\"TotalCountForPreviousRank\":230}";
         _routes["GET /mobile/userActivityCharts/learn/101"] = "<html><body><table><tr><td>2026-12</td><td>6</td></tr></table></body></html>";
 
-        Assert.Equal($"{_host.BaseUrl}mobile/userActivityCharts/learn/101?pointsType=0&period=6&take=7&width=390 2026-12 6", RunInChild(nameof(LearnChartShown)));
+        Assert.Equal($"{_host.BaseUrl}mobile/userActivityCharts/learn/101?pointsType=0&period=6&take=7&width=1080 2026-12 6", RunInChild(nameof(LearnChartShown)));
     }
 
     /// <summary>

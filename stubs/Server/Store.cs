@@ -28,7 +28,8 @@
 // removes instead of
 // its route (the items its body or kind names, from each list a "*" reaches); $scores scores a test from its kept answers into
 // its summaries (an object one adds the counts to its fields or sets them); $joins sets an answer's
-// items' fields from another list (its last match's field, mean or sum, or the count its filters keep; several summed),
+// items' fields from another list (its last match's field, mean or sum, or the count its filters keep; several summed;
+// an object keyed by a field's values, "Map.{field}"),
 // and a $counts template's object whose one key is "{@route}" makes each of those items in its shape;
 // $lookups the lists whose GET answers not-found when no item matches the query; $ids the route below
 // which a route's new Id goes on from the largest stored (a posted poll's, new among all polls);
@@ -342,31 +343,64 @@ public class Store
     // "{..field}" is read from the objects holding the item, in the answer and above it where it is stored (a day's progress
     // reads its day's topics); a field reaching several values (through a list) names a source for each, and the values
     // of several sources (a list of them too: a day's activities, its questions and cards) are summed; an object counts as one item;
-    // "{A}/{B}" is the percent of two of its fields (a day's completion, "{CompletedActivitiesCount}/{ScheduledActivitiesCount}").
+    // "{A}/{B}" is the percent of two of its fields, at most 100 (a day's completion, "{CompletedActivitiesCount}/{ScheduledActivitiesCount}"),
+    // and "{A}..{B}" the days from date A through date B, none before A (a plan's days to now, "{..StartDate}..{$now}").
+    // A target "Map.{field}" (".Name" after it) is an object keyed by each value "{field}" reaches, each key's value (or its
+    // object's Name) read from the sources with that value for "{field}" (a day's videos' progress by Id,
+    // "Progress.Videos.{..Videos.Video.Id}": "5/api/content/Video/{..Videos.Video.Id}/userattributes#Progress");
+    // an object a "#field" names, and the items "#+" sums, are read as their own GET answers them (a plan's days' counts).
     JsonNode? Joined(string path, JsonNode? answer)
     {
         Resolve(path, out var stored);
         foreach (var (_, at, from) in _joins.Where(x => Matches(x.Route, path)))
         {
+            if (Regex.Match(at, @"^(?:(.*?)\.)?([^.{}]+)\.(\{[^{}]*\})(?:\.([^.{}]+))?$") is { Success: true } keyed)
+            {
+                foreach (var owner in Reach(answer, keyed.Groups[1].Value.Split('.', StringSplitOptions.RemoveEmptyEntries)))
+                    Keyed(owner, keyed.Groups, from, Up(owner).Concat(Up(stored?.Parent)).OfType<JsonObject>().ToList());
+                continue;
+            }
+
             var end = Math.Max(at.LastIndexOf('.'), 0);
             // The items of a list there, or the one object there (a take's deck), through lists (a guide's sections' skills).
             foreach (var item in Reach(answer, at[..end].Split('.', StringSplitOptions.RemoveEmptyEntries)))
-            {
-                var holders = Up(item).Concat(Up(stored?.Parent)).OfType<JsonObject>().ToList();
-                var values = from.SelectMany(x => Named(x, holders)).Select(Value).Where(x => x != null).ToList();
-                var value = values.Count == 1 ? values[0] : Sum(new JsonArray(values.Select(x => x!.DeepClone()).ToArray()));
-                if (value != null)
-                    item[Name(item, at[(at.LastIndexOf('.') + 1)..])] = value.DeepClone();
-            }
+                Set(item, at[(at.LastIndexOf('.') + 1)..], from, Up(item).Concat(Up(stored?.Parent)).OfType<JsonObject>().ToList());
         }
 
         return answer;
 
+        void Set(JsonObject item, string field, IEnumerable<string> from, List<JsonObject> holders)
+        {
+            var values = from.SelectMany(x => Named(x, holders)).Select(Value).Where(x => x != null).ToList();
+            var value = values.Count == 1 ? values[0] : Sum(new JsonArray(values.Select(x => x!.DeepClone()).ToArray()));
+            if (value != null)
+                item[Name(item, field)] = value.DeepClone();
+        }
+
+        // "Map.{field}": the map's key for each value "{field}" reaches, with its value, or with an object whose Name is set.
+        void Keyed(JsonObject owner, GroupCollection target, string[] from, List<JsonObject> holders)
+        {
+            if (Field(owner, target[2].Value) is not JsonObject keys)
+                owner[Name(owner, target[2].Value)] = keys = new JsonObject();
+            foreach (var key in Named(target[3].Value, holders).Where(x => x != "").Distinct())
+            {
+                var into = keys;
+                if (target[4].Success && (into = Field(keys, key) as JsonObject) == null)
+                    keys[key] = into = new JsonObject();
+                Set(into, target[4].Success ? target[4].Value : key, from.Select(x => x.Replace(target[3].Value, key)), target[4].Success ? holders.Prepend(into).ToList() : holders);
+            }
+        }
+
         JsonNode? Value(string named)
         {
-            // Two numbers "A/B" (the item's own fields filled in): A's percent of B (a day's completion).
+            // Two numbers "A/B" (the item's own fields filled in): A's percent of B, at most 100 (a day's completion).
             if (Regex.Match(named, @"^(\d+)/(\d+)$") is { Success: true } of)
-                return JsonValue.Create(int.Parse(of.Groups[2].Value) > 0 ? 100 * int.Parse(of.Groups[1].Value) / int.Parse(of.Groups[2].Value) : 0);
+                return JsonValue.Create(int.Parse(of.Groups[2].Value) > 0 ? Math.Min(100, 100 * int.Parse(of.Groups[1].Value) / int.Parse(of.Groups[2].Value)) : 0);
+            // Two dates "A..B": the days from A through B, none where B is before A (a plan's days up to now).
+            if (Regex.Match(named, @"^(.+?)\.\.(.+)$") is { Success: true } range
+                && DateTime.TryParse(range.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out var first)
+                && DateTime.TryParse(range.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out var last))
+                return JsonValue.Create(Math.Max(0, (last.Date - first.Date).Days + 1));
             var source = named.Split('#');
             var route = source[0].Split('?');
             var filters = HttpUtility.ParseQueryString(route.Length > 1 ? route[1] : "");
@@ -379,8 +413,8 @@ public class Store
                 // "#@field": that field of every item its filters keep, as a list (a row's pictures); "#@" the items.
                 : source[1].StartsWith('@') ? new JsonArray((Items(node)?.OfType<JsonObject>().Where(x => route.Length < 2 || Matched(x, filters)) ?? []).Select(x => (source[1].Length > 1 ? At(x, source[1][1..]) : x)?.DeepClone()).ToArray())
                 // "#+path": the sum of the numbers, or time spans, at a path through every item its filters keep (the sessions' time spent).
-                : source[1].StartsWith('+') ? Sum(At(new JsonArray(Filter(Items(node), route[0], filters, null, null)?.Select(x => x?.DeepClone()).ToArray() ?? []), source[1][1..]))
-                : match == null ? null : !source[1].StartsWith('~') ? Field(match, source[1])
+                : source[1].StartsWith('+') ? Sum(At(new JsonArray(Filter(Items(node), route[0], filters, null, null)?.Select(x => x is JsonObject row ? Joined($"{route[0]}/{Field(row, "Id")}", row.DeepClone()) : x?.DeepClone()).ToArray() ?? []), source[1][1..]))
+                : match == null ? null : !source[1].StartsWith('~') ? Field(Items(node) == null ? (JsonObject)Joined(route[0], match.DeepClone())! : match, source[1])
                 : At(Joined($"{route[0]}/{Field(match, "Id")}", match.DeepClone()), source[1][1..]) is JsonArray { Count: > 0 } numbers
                     ? JsonValue.Create((int)Math.Round(numbers.Average(x => double.TryParse(x?.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0))) : null;
             return value;
@@ -393,13 +427,14 @@ public class Store
             yield return node;
     }
 
-    // A join's source with each "{field}" filled from the item, "{..field}" from the first object holding it that reaches it;
-    // a list of values names a source for each (none for an empty one), nothing found fills nothing.
+    // A join's source with each "{field}" filled from the item, "{..field}" from the first object holding it that reaches it
+    // ("{$now}" the time); a list of values names a source for each (none for an empty one), nothing found fills nothing.
     static IEnumerable<string> Named(string source, List<JsonObject> holders)
     {
         if (Regex.Match(source, @"\{(\.\.)?([^{}]*)\}") is not { Success: true } field)
             return [source];
-        var value = (field.Groups[1].Success ? holders.Skip(1) : holders.Take(1)).Select(x => At(x, field.Groups[2].Value)).FirstOrDefault(x => x != null);
+        var value = field.Groups[2].Value == "$now" ? JsonValue.Create(DateTime.UtcNow.ToString("o"))
+            : (field.Groups[1].Success ? holders.Skip(1) : holders.Take(1)).Select(x => At(x, field.Groups[2].Value)).FirstOrDefault(x => x != null);
         return (value is JsonArray many ? many.Select(x => x?.ToString()) : [value?.ToString()])
             .SelectMany(x => Named(source[..field.Index] + x + source[(field.Index + field.Length)..], holders));
     }

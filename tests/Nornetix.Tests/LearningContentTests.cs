@@ -167,6 +167,46 @@ public class LearningContentTests : ScreenJobsHost
     });
 
     [Fact]
+    public void StudyPlanDay_ItsVideoRowFollowsTheDaysProgressReadAgain_OnComingBackFromTheVideo()
+    {
+        _routes["GET /5/api/userstudyplans/4/info"] = "{\"Id\":\"4\",\"Title\":\"Knee plan\",\"StartDate\":\"2026-12-14\",\"Duration\":1}";
+        _routes["GET /5/api/userstudyplans/4/days/1"] = "{\"Id\":1,\"PrimarySpecialty\":{\"Id\":\"9\",\"Title\":\"Knee\"}," +
+            "\"Videos\":[{\"Video\":{\"Id\":\"301\",\"Title\":\"Knee portals\"}}],\"Progress\":{\"ScheduledVideosCount\":1,\"Videos\":{\"301\":0}}}";
+        _routes["GET /5/api/userstudyplans/4/days/1/progress"] = "{\"ScheduledVideosCount\":1,\"CompletedVideosCount\":1,\"Videos\":{\"301\":100}}";
+        _routes["GET /5/api/videos/301"] = "{\"Id\":\"301\",\"Title\":\"Knee portals\",\"Content\":{\"EmbeddedUrl\":\"https://video.example.com/embed/301\"}}";
+
+        var shown = RunChild(nameof(DayVideoRowBack));
+
+        Assert.Equal("Knee portals | 0% / Knee portals | 100%", shown);
+    }
+
+    /// <summary>
+    /// The plan's first day, its video row once laid out, the row tapped, and the video's screen
+    /// left as the back key leaves it: the row once the day is back in front.
+    /// </summary>
+    internal static Task<string> DayVideoRowBack() => MediaScreensTests.OnMainThread(async () =>
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowStudyPlanDay(new ObjectLink("4", "Knee plan"), 0, 0, false, null);
+        StudyPlanDayViewFragment day = null;
+        await WaitFor(() => (day = Within<StudyPlanDayViewFragment>()) is { IsResumed: true } && day.ViewModel.IsLoaded && day.ViewModel.Load.State == Nornetix.Core.Presentation.Common.AsyncOperationState.Waiting);
+        var list = Descendants(day.View).OfType<AndroidX.RecyclerView.Widget.RecyclerView>().Single();
+        Android.Views.View Video() => Enumerable.Range(0, list.ChildCount).Select(list.GetChildAt).FirstOrDefault(x => Texts(x).Contains("Knee portals"));
+        string Row() => string.Join(" | ", Texts(Video()).Where(x => x is "Knee portals" || x?.EndsWith("%") == true));
+        await WaitFor(() => Video() != null);
+        var before = Row();
+
+        Video().FindViewById(Resource.Id.front).PerformClick();
+        VideoFragment video = null;
+        await WaitFor(() => (video = Top<VideoFragment>()) is { IsResumed: true } && !day.Lifecycle.CurrentState.IsAtLeast(AndroidX.Lifecycle.Lifecycle.State.Started));
+        video.Activity.Finish();
+        EndAndReturn(video.Activity, day.Activity);
+        await WaitFor(() => Row() != before);
+
+        return $"{before} / {Row()}";
+    });
+
+    [Fact]
     public void DailyGoal_ChosenAndSaved_IsSent_ItsDialogCloses_AndTheSessionsFollowTheNewTarget()
     {
         _routes["GET /5/api/userdashboard"] = Dashboard.Replace("{base}", _host.BaseUrl);

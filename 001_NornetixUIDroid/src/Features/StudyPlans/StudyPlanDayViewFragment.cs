@@ -107,7 +107,14 @@ namespace Nornetix.UI.Droid.Features.StudyPlans
             base.OnDestroyView();
         }
 
-        private void ViewModel_ProgressChanged(object sender, System.EventArgs e) => ShowDoneDue();
+        /// <summary>
+        /// The day's progress read again (coming back to it): its panels, and its rows their items' progress.
+        /// </summary>
+        private void ViewModel_ProgressChanged(object sender, System.EventArgs e)
+        {
+            ShowDoneDue();
+            list.GetAdapter()?.NotifyDataSetChanged();
+        }
 
         /// <summary>
         /// The day's questions and cards (cards only on a day that has them), once loaded.

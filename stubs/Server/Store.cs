@@ -1,8 +1,9 @@
 // The plain stand-in of the app's server: its state, the documents of data/*.json keyed by the
 // routes the app calls. GET answers a document (a list filtered by the query's item fields and
 // sliced by skip/take); POST adds to a list, answers the result a route holds, or stores an
-// action's body where none is; PUT replaces, DELETE removes. A query sent as a POST or PUT ($queries)
-// answers as a GET of the route it reads, as a GET of a route ($reads) does, filled from its query;
+// action's body where none is; PUT replaces (one with nothing sent keeps it), DELETE removes. A query sent as a POST or PUT ($queries)
+// answers as a GET of the route it reads, as a GET of a route ($reads) does, filled from its query
+// (a $reads template, {"route": template}, makes a path keeping no document of its own from the one read);
 // a lookup ($finds) answers the item its field names; what a route is sent is also stored where
 // another route reads it ($stores), and a DELETE also removes from another route's list the items
 // its query's fields match ($removes); $lists names the routes below items that hold a list, empty
@@ -73,6 +74,8 @@ public class Store
     readonly Dictionary<string, JsonObject> _marks = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonObject> _after = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, JsonArray> _within = new(StringComparer.OrdinalIgnoreCase);
+    // $reads made through a template ({"route": template}): a path keeping no document of its own, made from the one read.
+    readonly Dictionary<string, JsonObject> _shaped = new(StringComparer.OrdinalIgnoreCase);
     readonly object _sync = new();
     // The request's own: its query, and the Id and Guid an item it creates takes in every list.
     NameValueCollection _query = new();
@@ -110,7 +113,10 @@ public class Store
                     store._files.UnionWith(value!.AsArray().Select(x => x!.GetValue<string>()));
                 else if (named.TryGetValue(key, out var names))
                     foreach (var (route, name) in value!.AsObject())
-                        names[route] = name!.GetValue<string>();
+                        if (key == "$reads" && name is JsonObject { Count: 1 } shaped)
+                            store._shaped[route] = shaped.DeepClone().AsObject();
+                        else
+                            names[route] = name!.GetValue<string>();
                 else if (key == "$uploads")
                     store._uploads.AddRange(value!.AsArray().Select(x => x!.GetValue<string>()));
                 else if (key == "$lists")
@@ -265,6 +271,11 @@ public class Store
                 return (200, Counted(counted, query, sent));
             if (method == "GET" && _threads.FirstOrDefault(x => Matches(x.Route, path)) is { Thread: { } thread } threaded)
                 return (200, Thread(thread, query, Wild(threaded.Route, path)));
+            // A $reads template makes a path that keeps no document of its own from the document its route reads,
+            // filled in as a $stores template is (a case's draft from its page, until a draft is kept).
+            if (method == "GET" && _shaped.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } shape } shaping && !Resolve(path, out _)
+                && Resolve(Fill(JsonValue.Create(shape.First().Key), null, Wild(shaping.Key, path))!.ToString(), out var source) && source != null)
+                return (200, Joined(path, Fill(shape.First().Value, source, Wild(shaping.Key, path))));
             var (at, asks) = (path, (JsonNode?)null);
             if (method == "GET" && _reads.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } shows } reading)
             {
@@ -305,6 +316,9 @@ public class Store
                     // An action's body put under an item (a grade) is stored, and the item answers.
                     _routes[path] = sent?.DeepClone();
                     return (200, subject.DeepClone());
+                case "PUT" when found && sent == null:
+                    // A PUT with nothing sent (a case's topic linked again) keeps what it names, and answers it.
+                    return (200, node?.DeepClone());
                 case "POST":
                 case "PUT":
                     if (found && node?.Parent is { } parent)

@@ -55,7 +55,8 @@ void Answer(HttpListenerContext context)
     // "{$base}" in a document is the stand-in's own address, as the server's absolute links start.
     var bytes = upload ?? Encoding.UTF8.GetBytes((file ?? answer?.ToJsonString() ?? "").Replace("{$base}", $"http://{request.Url.Authority}/"));
     context.Response.StatusCode = status;
-    context.Response.ContentType = file != null || upload != null ? "application/octet-stream" : "application/json; charset=utf-8";
+    // A file uploaded is answered with the type it was uploaded with.
+    context.Response.ContentType = upload != null ? store.UploadedType(path) ?? "application/octet-stream" : file != null ? "application/octet-stream" : "application/json; charset=utf-8";
     context.Response.ContentLength64 = bytes.Length;
     context.Response.OutputStream.Write(bytes);
     context.Response.Close();

@@ -24,8 +24,8 @@
 // items whose time field is later than the time a query parameter sends; a $within route's tables
 // keep the rows whose first cell's date falls between the times two query parameters send.
 // $files names the routes whose text answers as a file, $uploads those a file is uploaded to (a
-// multipart POST's file part), whose bytes their GET answers (with no token where $public names
-// "GET route"); "{$base}" in a template stays for the stand-in's address; $deletes what a DELETE
+// multipart POST's file part), whose bytes their GET answers with the type they were uploaded with (the
+// part's Content-Type; with no token where $public names "GET route"); "{$base}" in a template stays for the stand-in's address; $deletes what a DELETE
 // removes instead of
 // its route (the items its body or kind names, from each list a "*" reaches); $scores scores a test from its kept answers into
 // its summaries (an object one adds the counts to its fields or sets them); $joins sets an answer's
@@ -50,6 +50,8 @@ public class Store
     // $uploads: the routes a file is uploaded to, and the bytes kept at each path uploaded to.
     readonly List<string> _uploads = new();
     readonly Dictionary<string, byte[]> _uploaded = new(StringComparer.OrdinalIgnoreCase);
+    // The type each was uploaded with: its multipart part's Content-Type.
+    readonly Dictionary<string, string> _uploadedTypes = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _queries = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _finds = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _reads = new(StringComparer.OrdinalIgnoreCase);
@@ -197,12 +199,30 @@ public class Store
             if (!_uploads.Any(x => Matches(x, path)))
                 return null;
             if (method == "POST" && Regex.Match(type ?? "", "^multipart/.*boundary=\"?([^\";]+)") is { Success: true } multipart
-                && Regex.Match(System.Text.Encoding.Latin1.GetString(body), "filename=[^\r\n]*\r\n(?:[^\r\n]+\r\n)*\r\n(.*?)\r\n--" + Regex.Escape(multipart.Groups[1].Value), RegexOptions.Singleline) is { Success: true } file)
-                _uploaded[path] = System.Text.Encoding.Latin1.GetBytes(file.Groups[1].Value);
+                && Regex.Match(System.Text.Encoding.Latin1.GetString(body), "--" + Regex.Escape(multipart.Groups[1].Value) + "\r\n((?:[^\r\n]+\r\n)*?[^\r\n]*filename=[^\r\n]*\r\n(?:[^\r\n]+\r\n)*)\r\n(.*?)\r\n--" + Regex.Escape(multipart.Groups[1].Value), RegexOptions.Singleline) is { Success: true } file)
+            {
+                _uploaded[path] = System.Text.Encoding.Latin1.GetBytes(file.Groups[2].Value);
+                if (Regex.Match(file.Groups[1].Value, @"^Content-Type:\s*([^\r\n]+)", RegexOptions.Multiline | RegexOptions.IgnoreCase) is { Success: true } uploaded)
+                    _uploadedTypes[path] = uploaded.Groups[1].Value.Trim();
+                else
+                    _uploadedTypes.Remove(path);
+            }
+
             if (method == "DELETE")
+            {
                 _uploaded.Remove(path);
+                _uploadedTypes.Remove(path);
+            }
+
             return method == "GET" ? _uploaded.GetValueOrDefault(path) : null;
         }
+    }
+
+    // The type a file kept at the path was uploaded with, none where its part named none.
+    public string? UploadedType(string path)
+    {
+        lock (_sync)
+            return _uploadedTypes.GetValueOrDefault(path);
     }
 
     public (int, JsonNode?) Answer(string method, string path, NameValueCollection query, JsonNode? sent)

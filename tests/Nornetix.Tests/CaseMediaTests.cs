@@ -60,6 +60,7 @@ public class CaseMediaTests : ScreenJobsHost
         var upload = _requests.Single(x => x.StartsWith("POST /5/api/cases/42/images/7 "));
         Assert.Contains("filename=", upload);
         Assert.Contains("PNG", upload);
+        Assert.Contains("Content-Type: image/png", upload);
     }
 
     internal static async Task<string> PictureUploadedAndShown()

@@ -35,6 +35,14 @@ namespace Nornetix.UI.Droid.Services
                 using (var content = new MultipartFormDataContent())
                 using (var file = new StreamContent(File.OpenRead(filePath)))
                 {
+                    // The part carries the picture's type, as its codec reads the file (a video goes without one).
+                    using (var codec = SKCodec.Create(filePath))
+                    {
+                        if (codec != null)
+                        {
+                            file.Headers.ContentType = new MediaTypeHeaderValue("image/" + codec.EncodedFormat.ToString().ToLowerInvariant());
+                        }
+                    }
                     content.Add(file, "file", Path.GetFileName(filePath));
                     var request = new HttpRequestMessage(HttpMethod.Post, resourceUri) { Content = content };
                     request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", await authenticator.GetToken());

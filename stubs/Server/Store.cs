@@ -1,8 +1,9 @@
 // The plain stand-in of the app's server: its state, the documents of data/*.json keyed by the
 // routes the app calls. GET answers a document (a list filtered by the query's item fields and
 // sliced by skip/take); POST adds to a list, answers the result a route holds, or stores an
-// action's body where none is; PUT replaces, DELETE removes. A query sent as a POST or PUT ($queries)
-// answers as a GET of the route it reads, as a GET of a route ($reads) does, filled from its query;
+// action's body where none is; PUT replaces (one with nothing sent keeps it), DELETE removes. A query sent as a POST or PUT ($queries)
+// answers as a GET of the route it reads, as a GET of a route ($reads) does, filled from its query
+// (a $reads template, {"route": template}, makes a path keeping no document of its own from the one read);
 // a lookup ($finds) answers the item its field names; what a route is sent is also stored where
 // another route reads it ($stores), and a DELETE also removes from another route's list the items
 // its query's fields match ($removes); $lists names the routes below items that hold a list, empty
@@ -24,8 +25,8 @@
 // keep the rows whose first cell's date falls between the times two query parameters send; a $periods
 // route's table answers a row per period of the kind its query names, each the sum of its dated rows.
 // $files names the routes whose text answers as a file (a table as a plain page's), $uploads those a
-// file is uploaded to (a multipart POST's file part), whose bytes their GET answers (with no token where $public names
-// "GET route"); "{$base}" in a template stays for the stand-in's address; $deletes what a DELETE
+// file is uploaded to (a multipart POST's file part), whose bytes their GET answers with the type they were uploaded with (the
+// part's Content-Type; with no token where $public names "GET route"); "{$base}" in a template stays for the stand-in's address; $deletes what a DELETE
 // removes instead of
 // its route (the items its body or kind names, from each list a "*" reaches); $scores scores a test from its kept answers into
 // its summaries (an object one adds the counts to its fields or sets them); $joins sets an answer's
@@ -52,6 +53,8 @@ public class Store
     // $uploads: the routes a file is uploaded to, and the bytes kept at each path uploaded to.
     readonly List<string> _uploads = new();
     readonly Dictionary<string, byte[]> _uploaded = new(StringComparer.OrdinalIgnoreCase);
+    // The type each was uploaded with: its multipart part's Content-Type.
+    readonly Dictionary<string, string> _uploadedTypes = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _queries = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _finds = new(StringComparer.OrdinalIgnoreCase);
     readonly Dictionary<string, string> _reads = new(StringComparer.OrdinalIgnoreCase);
@@ -78,6 +81,8 @@ public class Store
     readonly Dictionary<string, JsonArray> _within = new(StringComparer.OrdinalIgnoreCase);
     // $periods: the query parameters whose values name a table's period or the column it keeps.
     readonly Dictionary<string, JsonObject> _periods = new(StringComparer.OrdinalIgnoreCase);
+    // $reads made through a template ({"route": template}): a path keeping no document of its own, made from the one read.
+    readonly Dictionary<string, JsonObject> _shaped = new(StringComparer.OrdinalIgnoreCase);
     readonly object _sync = new();
     // The request's own: its query, and the Id and Guid an item it creates takes in every list.
     NameValueCollection _query = new();
@@ -115,7 +120,10 @@ public class Store
                     store._files.UnionWith(value!.AsArray().Select(x => x!.GetValue<string>()));
                 else if (named.TryGetValue(key, out var names))
                     foreach (var (route, name) in value!.AsObject())
-                        names[route] = name!.GetValue<string>();
+                        if (key == "$reads" && name is JsonObject { Count: 1 } shaped)
+                            store._shaped[route] = shaped.DeepClone().AsObject();
+                        else
+                            names[route] = name!.GetValue<string>();
                 else if (key == "$uploads")
                     store._uploads.AddRange(value!.AsArray().Select(x => x!.GetValue<string>()));
                 else if (key == "$lists")
@@ -204,12 +212,30 @@ public class Store
             if (!_uploads.Any(x => Matches(x, path)))
                 return null;
             if (method == "POST" && Regex.Match(type ?? "", "^multipart/.*boundary=\"?([^\";]+)") is { Success: true } multipart
-                && Regex.Match(System.Text.Encoding.Latin1.GetString(body), "filename=[^\r\n]*\r\n(?:[^\r\n]+\r\n)*\r\n(.*?)\r\n--" + Regex.Escape(multipart.Groups[1].Value), RegexOptions.Singleline) is { Success: true } file)
-                _uploaded[path] = System.Text.Encoding.Latin1.GetBytes(file.Groups[1].Value);
+                && Regex.Match(System.Text.Encoding.Latin1.GetString(body), "--" + Regex.Escape(multipart.Groups[1].Value) + "\r\n((?:[^\r\n]+\r\n)*?[^\r\n]*filename=[^\r\n]*\r\n(?:[^\r\n]+\r\n)*)\r\n(.*?)\r\n--" + Regex.Escape(multipart.Groups[1].Value), RegexOptions.Singleline) is { Success: true } file)
+            {
+                _uploaded[path] = System.Text.Encoding.Latin1.GetBytes(file.Groups[2].Value);
+                if (Regex.Match(file.Groups[1].Value, @"^Content-Type:\s*([^\r\n]+)", RegexOptions.Multiline | RegexOptions.IgnoreCase) is { Success: true } uploaded)
+                    _uploadedTypes[path] = uploaded.Groups[1].Value.Trim();
+                else
+                    _uploadedTypes.Remove(path);
+            }
+
             if (method == "DELETE")
+            {
                 _uploaded.Remove(path);
+                _uploadedTypes.Remove(path);
+            }
+
             return method == "GET" ? _uploaded.GetValueOrDefault(path) : null;
         }
+    }
+
+    // The type a file kept at the path was uploaded with, none where its part named none.
+    public string? UploadedType(string path)
+    {
+        lock (_sync)
+            return _uploadedTypes.GetValueOrDefault(path);
     }
 
     public (int, JsonNode?) Answer(string method, string path, NameValueCollection query, JsonNode? sent)
@@ -278,6 +304,11 @@ public class Store
                 return (200, Counted(counted, query, sent));
             if (method == "GET" && _threads.FirstOrDefault(x => Matches(x.Route, path)) is { Thread: { } thread } threaded)
                 return (200, Thread(thread, query, Wild(threaded.Route, path)));
+            // A $reads template makes a path that keeps no document of its own from the document its route reads,
+            // filled in as a $stores template is (a case's draft from its page, until a draft is kept).
+            if (method == "GET" && _shaped.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } shape } shaping && !Resolve(path, out _)
+                && Resolve(Fill(JsonValue.Create(shape.First().Key), null, Wild(shaping.Key, path))!.ToString(), out var source) && source != null)
+                return (200, Joined(path, Fill(shape.First().Value, source, Wild(shaping.Key, path))));
             var (at, asks) = (path, (JsonNode?)null);
             if (method == "GET" && _reads.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } shows } reading)
             {
@@ -320,6 +351,9 @@ public class Store
                     // An action's body put under an item (a grade) is stored, and the item answers.
                     _routes[path] = sent?.DeepClone();
                     return (200, subject.DeepClone());
+                case "PUT" when found && sent == null:
+                    // A PUT with nothing sent (a case's topic linked again) keeps what it names, and answers it.
+                    return (200, node?.DeepClone());
                 case "POST":
                 case "PUT":
                     if (found && node?.Parent is { } parent)

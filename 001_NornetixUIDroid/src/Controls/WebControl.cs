@@ -113,10 +113,16 @@ namespace Nornetix.UI.Droid
             AddView(overlay, new LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
         }
 
+        /// <summary>
+        /// Covers the control with the busy indicator; a failed page keeps its retry overlay instead,
+        /// until it is tapped.
+        /// </summary>
         public void SetBusy(View indicator)
         {
-            RemoveReloadOverlay();
-            ViewStateExtensions.SetBusy(this, indicator);
+            if (reloadOverlay == null)
+            {
+                ViewStateExtensions.SetBusy(this, indicator);
+            }
         }
 
         public void SetNormal()

@@ -421,7 +421,8 @@ string Show(bool peek = false)
 }
 
 // The views as a person sees them, in their order: texts, fields with their hints, buttons and
-// switches with their states, a list's rows one a line, a web page's text.
+// switches with their states, a list's rows one a line, a web page's text
+// (a page that is not text, a video, by its type and size).
 void Print(View root, System.Text.StringBuilder text, string indent = "  ")
 {
     foreach (var view in Children(root))
@@ -436,7 +437,9 @@ void Print(View root, System.Text.StringBuilder text, string indent = "  ")
 
         if (Describe(view) is { } described)
             text.AppendLine(indent + described);
-        if (view is Android.Webkit.WebView page)
+        if (view is Android.Webkit.WebView { PageMedia: { } media })
+            text.AppendLine($"{indent}[{media.Type}, {media.Size} bytes]");
+        else if (view is Android.Webkit.WebView page)
             foreach (var line in page.PageText)
                 text.AppendLine(indent + line);
         Print(view, text, indent);

@@ -27,8 +27,13 @@ namespace Android.Webkit
 
         public static WebPage Of(string markup) => new(markup);
 
+        // A page that is not text (a video, a picture): its type and size, as the device holds it;
+        // it has no text.
+        public (string Type, long Size)? Media { get; private init; }
+
         // A page at an http(s) address, as the device fetches it, an error status's page too (null
-        // where it can't be had).
+        // where it can't be had). Its bytes are text unless its first ones hold a control character
+        // no text holds (as a browser's sniffing tells binary from text).
         public static async Task<WebPage> LoadAsync(string url)
         {
             if (!Uri.TryCreate(url, UriKind.Absolute, out var address) || address.Scheme is not ("http" or "https"))
@@ -36,6 +41,9 @@ namespace Android.Webkit
             try
             {
                 using var answer = await Http.GetAsync(address);
+                var bytes = await answer.Content.ReadAsByteArrayAsync();
+                if (bytes.Take(512).Any(x => x is <= 0x08 or 0x0B or (>= 0x0E and <= 0x1A) or (>= 0x1C and <= 0x1F)))
+                    return new WebPage(null) { Media = (answer.Content.Headers.ContentType?.MediaType, bytes.LongLength) };
                 return new WebPage(await answer.Content.ReadAsStringAsync());
             }
             catch (Exception e) when (e is HttpRequestException or TaskCanceledException)

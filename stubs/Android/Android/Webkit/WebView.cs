@@ -2,9 +2,10 @@
 // it keeps the last URL or data it was asked to load and whether it is paused, the JavaScript
 // interfaces added to it, the scripts it was asked to evaluate (a javascript: address's too), its
 // settings and its client. The page it loads (an http(s) address fetched in the background, or the
-// data given) shows its text, and a touch on it runs the script the touched element holds
-// (WebPage). As a device's, a page loaded from an address tells the client it started, then, on
-// the main thread once fetched, that it finished (where it can't be had, its error first).
+// data given) shows its text (a page that is not text, a video, its type and size), and a touch on
+// it runs the script the touched element holds (WebPage). As a device's, a page loaded from an
+// address tells the client it started, then, on the main thread once fetched, that it finished
+// (where it can't be had, its error first).
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
@@ -46,6 +47,9 @@ namespace Android.Webkit
 
         // The loaded page's text, one piece a line (none while it loads).
         public IReadOnlyList<string> PageText => page?.Texts ?? Array.Empty<string>();
+
+        // A loaded page that is not text (a video, a picture): its type and size, not its bytes.
+        public (string Type, long Size)? PageMedia => page?.Media;
 
         // A touch on the page's text TEXT: runs the script of the element showing it (its onclick,
         // a javascript: link), with the JavaScript interfaces; false when nothing shown is TEXT.

@@ -413,9 +413,61 @@ public class GroupScreensTests : ScreenJobsHost
         var pages = Descendants(Shown<DailyGoalsChartsFragment>().View).OfType<Android.Webkit.WebView>().ToList();
         await WaitFor(() => pages.All(x => x.EvaluatedScripts.Count > 0));
 
-        return string.Join(" | ", pages.Select(x => System.Text.RegularExpressions.Regex.Match(string.Concat(x.EvaluatedScripts), @"""Day"",\s*""(\w+)""\s*\],\s*\[\s*""Dec 6"",\s*(\d+)"))
-            .Select(x => $"{x.Groups[1]} {x.Groups[2]}"));
+        return Handed(pages);
     }
+
+    [Fact]
+    public void DailyGoalsCharts_AFailedPage_KeepsItsRetryWhileItsReportLoads_AndOnceTappedIsHandedTheLatestData()
+    {
+        const string route = "GET /5/api/passanalytics/42/daily_goals/charts";
+        _routes[route] = "{\"Overall\":[[\"Day\",\"Met\"],[\"Dec 6\",3]],\"Learning\":[[\"Day\",\"Cards\"],[\"Dec 6\",20]],\"Reinforcement\":[[\"Day\",\"Questions\"],[\"Dec 6\",10]]}";
+        // Each chart's page is not answered the first time (the connection drops); the previous
+        // period holds other rows.
+        var respond = _host.Respond;
+        var dropped = 0;
+        _host.Respond = (request, body) =>
+        {
+            if (request.Url.AbsolutePath == "/charts/pass_analytics" && Interlocked.Increment(ref dropped) <= 3)
+                return (0, null);
+            var answer = respond(request, body);
+            if (request.Url.AbsolutePath.EndsWith("/daily_goals/charts"))
+                _routes[route] = "{\"Overall\":[[\"Day\",\"Met\"],[\"Nov 29\",2]],\"Learning\":[[\"Day\",\"Cards\"],[\"Nov 29\",12]],\"Reinforcement\":[[\"Day\",\"Questions\"],[\"Nov 29\",6]]}";
+            return answer;
+        };
+
+        Assert.Equal("3 Retry / Met 2 | Cards 12 | Questions 6", RunInChild(nameof(ChartsRetried)));
+    }
+
+    /// <summary>
+    /// Daily Goals' charts as View charts opens them, their pages failing: the Retry each chart
+    /// offers once the previous period's report has loaded, then what the scripts its page ran once
+    /// Retry was tapped hand the chart.
+    /// </summary>
+    internal static Task<string> ChartsRetried() => MediaScreensTests.OnMainThread(async () =>
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().Push<DailyGoalsChartsViewModel>(new DailyGoalsChartsViewModel.Parameters { PassGroupId = 42, PassName = "Residents 2026" });
+        var charts = Shown<DailyGoalsChartsFragment>();
+        var report = "";
+        charts.ViewModel.Overall.Info.Subscribe(x => report = Newtonsoft.Json.JsonConvert.SerializeObject(x.Data));
+        List<TextView> Retries() => Descendants(charts.View).OfType<TextView>().Where(x => x.Text == "Retry").ToList();
+        await WaitFor(() => report.Contains("Dec 6") && Retries().Count == 3);
+        Descendants(charts.View).OfType<AppCompatButton>().Single(x => x.Text == "< Previous Period ").PerformClick();
+        await WaitFor(() => report.Contains("Nov 29"));
+        var offered = Retries();
+
+        offered.ForEach(x => x.PerformClick());
+        var pages = Descendants(charts.View).OfType<Android.Webkit.WebView>().ToList();
+        await WaitFor(() => pages.All(x => x.EvaluatedScripts.Count > 0));
+        return $"{offered.Count} Retry / {Handed(pages)}";
+    });
+
+    /// <summary>
+    /// What the scripts each chart's page ran hand the chart: its column and first value.
+    /// </summary>
+    private static string Handed(IEnumerable<Android.Webkit.WebView> pages) =>
+        string.Join(" | ", pages.Select(x => System.Text.RegularExpressions.Regex.Match(string.Concat(x.EvaluatedScripts), @"""Day"",\s*""(\w+)""\s*\],\s*\[\s*""[^""]+"",\s*(\d+)"))
+            .Select(x => $"{x.Groups[1]} {x.Groups[2]}"));
 
     /// <summary>
     /// The screen of the view model an action opens: the new activity's, or the one no screen

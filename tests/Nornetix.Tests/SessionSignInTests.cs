@@ -211,6 +211,14 @@ public sealed class AppHost : IObjectFactory, IDisposable
                 }
 
                 var (status, json) = Respond(context.Request, body);
+                // Status 0: the connection drops before the answer is whole, as a server that goes.
+                if (status == 0)
+                {
+                    context.Response.ContentLength64 = 1;
+                    context.Response.Abort();
+                    continue;
+                }
+
                 context.Response.StatusCode = status;
                 context.Response.ContentType = "application/json";
                 var bytes = Encoding.UTF8.GetBytes(json);

@@ -530,7 +530,7 @@ public class QBankScreensTests : ScreenJobsHost
     /// <summary>
     /// The landing of a member with smart learning, its Genetic mode chosen and a session started.
     /// </summary>
-    internal static async Task<string> SmartLearningSession()
+    internal static Task<string> SmartLearningSession() => MediaScreensTests.OnMainThread(async () =>
     {
         await SignInToSite();
         (await NavigationServiceExtensions.ResolveLandingPageNavigation())(ObjectFactory.Instance.Get<INavigationService>());
@@ -546,7 +546,7 @@ public class QBankScreensTests : ScreenJobsHost
         await WaitFor(() => run.ViewModel?.CurrentItem != null);
 
         return $"{time} / {Shown()}";
-    }
+    });
 
     [Fact]
     public void OfflineTopics_FromTheOfflineContentMenu_DownloadConfirmed_KeepsThePacksTopicsOffline()

@@ -237,7 +237,7 @@ public class StartPathScreensTests : ScreenJobsHost
     /// The landing page a member with smart learning gets, once its dashboard is loaded: the mode
     /// chosen and its panels.
     /// </summary>
-    internal static async Task<string> SmartLearningLanding()
+    internal static Task<string> SmartLearningLanding() => MediaScreensTests.OnMainThread(async () =>
     {
         await SignInToSite();
         (await NavigationServiceExtensions.ResolveLandingPageNavigation())(ObjectFactory.Instance.Get<INavigationService>());
@@ -247,7 +247,7 @@ public class StartPathScreensTests : ScreenJobsHost
         var modes = Descendants(dashboard.View).OfType<RadioButton>().ToList();
         var panels = Texts(dashboard.View).SkipWhile(x => x != modes.Last().Text).Skip(1);
         return $"{modes.Single(x => x.Checked).Text}: {string.Join(" | ", panels)}";
-    }
+    });
 
     [Fact]
     public async Task FeatureNotAvailable_ShowsItsMessage_AndOkClosesItsScreen()

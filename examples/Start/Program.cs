@@ -421,8 +421,8 @@ string Show(bool peek = false)
 }
 
 // The views as a person sees them, in their order: texts, fields with their hints, buttons and
-// switches with their states, a list's rows one a line, a web page's text
-// (a page that is not text, a video, by its type and size).
+// switches with their states, a list's rows one a line, a web page's text (a page in a row under
+// the row's line; a page that is not text, a video, by its type and size).
 void Print(View root, System.Text.StringBuilder text, string indent = "  ")
 {
     foreach (var view in Children(root))
@@ -430,21 +430,28 @@ void Print(View root, System.Text.StringBuilder text, string indent = "  ")
         if (view is AdapterView and not Spinner or RecyclerView)
         {
             foreach (var row in Children(view))
+            {
                 if (string.Join(" | ", Shown(row).Select(Describe).Where(x => x != null)) is { Length: > 0 } line)
                     text.AppendLine($"{indent}- {line}");
+                // A web page in the row prints under the row's line.
+                foreach (var piece in Shown(row).OfType<Android.Webkit.WebView>().SelectMany(PageLines))
+                    text.AppendLine($"{indent}  {piece}");
+            }
             continue;
         }
 
         if (Describe(view) is { } described)
             text.AppendLine(indent + described);
-        if (view is Android.Webkit.WebView { PageMedia: { } media })
-            text.AppendLine($"{indent}[{media.Type}, {media.Size} bytes]");
-        else if (view is Android.Webkit.WebView page)
-            foreach (var line in page.PageText)
+        if (view is Android.Webkit.WebView page)
+            foreach (var line in PageLines(page))
                 text.AppendLine(indent + line);
         Print(view, text, indent);
     }
 }
+
+// A web page's text, one piece a line; a page that is not text, a video, by its type and size.
+static IEnumerable<string> PageLines(Android.Webkit.WebView page) =>
+    page.PageMedia is { } media ? new[] { $"[{media.Type}, {media.Size} bytes]" } : page.PageText;
 
 string Describe(View view)
 {

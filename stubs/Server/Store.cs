@@ -3,7 +3,7 @@
 // sliced by skip/take); POST adds to a list, answers the result a route holds, or stores an
 // action's body where none is; PUT replaces (one with nothing sent keeps it), DELETE removes. A query sent as a POST or PUT ($queries)
 // answers as a GET of the route it reads, as a GET of a route ($reads) does, filled from its query
-// (a $reads template, {"route": template}, makes a path keeping no document of its own from the one read);
+// (a $reads template, {"route": template}, makes a path keeping no document of its own, and the paths below it, from the one read);
 // a lookup ($finds) answers the item its field names; what a route is sent is also stored where
 // another route reads it ($stores), and a DELETE also removes from another route's list the items
 // its query's fields match ($removes); $lists names the routes below items that hold a list, empty
@@ -304,11 +304,6 @@ public class Store
                 return (200, Counted(counted, query, sent));
             if (method == "GET" && _threads.FirstOrDefault(x => Matches(x.Route, path)) is { Thread: { } thread } threaded)
                 return (200, Thread(thread, query, Wild(threaded.Route, path)));
-            // A $reads template makes a path that keeps no document of its own from the document its route reads,
-            // filled in as a $stores template is (a case's draft from its page, until a draft is kept).
-            if (method == "GET" && _shaped.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } shape } shaping && !Resolve(path, out _)
-                && Resolve(Fill(JsonValue.Create(shape.First().Key), null, Wild(shaping.Key, path))!.ToString(), out var source) && source != null)
-                return (200, Joined(path, Fill(shape.First().Value, source, Wild(shaping.Key, path))));
             var (at, asks) = (path, (JsonNode?)null);
             if (method == "GET" && _reads.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } shows } reading)
             {
@@ -316,6 +311,10 @@ public class Store
                 var read = Fill(JsonValue.Create(shows), new JsonObject(query.AllKeys.OfType<string>().Select(x => KeyValuePair.Create(x, (JsonNode?)query[x]))), Wild(reading.Key, path))!.ToString().Split('?', 2);
                 (at, query) = (read[0], read.Length > 1 ? new NameValueCollection(query) { HttpUtility.ParseQueryString(read[1]) } : query);
             }
+
+            // A $reads template makes a path that keeps no document of its own (the one asked, or the route a $reads names for it).
+            if (method == "GET" && Shaped(at) is { } shaped)
+                return (200, shaped);
 
             if (method is "POST" or "PUT" && _queries.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } reads } asked)
                 (method, at, asks) = ("GET", Fill(JsonValue.Create(reads), sent, Wild(asked.Key, path))!.ToString(), sent);
@@ -377,6 +376,22 @@ public class Store
                     return (404, null);
             }
         }
+    }
+
+    // A $reads template ({"route": template}) makes a path that keeps no document of its own from the document its route
+    // reads, filled in as a $stores template is (a case's draft from its page, until a draft is kept), and a path below
+    // it through what it makes (a case's polls from its page's linked polls, one of them by its Id).
+    JsonNode? Shaped(string path)
+    {
+        var segments = path.Split('/');
+        foreach (var (route, shape) in _shaped)
+        {
+            var made = string.Join('/', segments.Take(route.Split('/').Length));
+            if (Matches(route, made) && !Resolve(made, out _) && Resolve(Fill(JsonValue.Create(shape.First().Key), null, Wild(route, made))!.ToString(), out var source) && source != null)
+                return Walk(Joined(made, Fill(shape.First().Value, source, Wild(route, made))), segments[route.Split('/').Length..]);
+        }
+
+        return null;
     }
 
     // $joins: a field of the items an answer lists (or of an object in it) is read from the last
@@ -771,9 +786,11 @@ public class Store
     // a number of minutes as a time span), within a text its text.
     JsonNode? Fill(JsonNode? template, JsonNode? sent, string[] wild) => template switch
     {
-        // An object whose one key is "{List}" makes each item of that sent list through its value.
+        // An object whose one key is "{List}" makes each item of that sent list through its value; of a field holding one
+        // value, its entry keyed by that value (a page's picture stage as a draft's: {"{OperationType}": {"1": 0, "3": 2}}).
         JsonObject { Count: 1 } each when Regex.Match(each.First().Key, @"^\{([^{}]*)\}$") is { Success: true } list =>
-            new JsonArray((Sent(sent, list.Groups[1].Value, wild) as JsonArray)?.Select(x => Fill(each.First().Value, x, wild)).ToArray() ?? []),
+            Sent(sent, list.Groups[1].Value, wild) is JsonValue one && each.First().Value is JsonObject entries ? Fill(Field(entries, one.ToString()), sent, wild)
+            : new JsonArray((Sent(sent, list.Groups[1].Value, wild) as JsonArray)?.Select(x => Fill(each.First().Value, x, wild)).ToArray() ?? []),
         JsonObject obj => new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Fill(x.Value, sent, wild)))),
         JsonArray array => new JsonArray(array.Select(x => Fill(x, sent, wild)).ToArray()),
         JsonValue value when value.TryGetValue<string>(out var text) && text.Contains('{') =>

@@ -386,9 +386,10 @@ public class Store
         var segments = path.Split('/');
         foreach (var (route, shape) in _shaped)
         {
-            var made = string.Join('/', segments.Take(route.Split('/').Length));
+            var depth = route.Split('/').Length;
+            var made = string.Join('/', segments.Take(depth));
             if (Matches(route, made) && !Resolve(made, out _) && Resolve(Fill(JsonValue.Create(shape.First().Key), null, Wild(route, made))!.ToString(), out var source) && source != null)
-                return Walk(Joined(made, Fill(shape.First().Value, source, Wild(route, made))), segments[route.Split('/').Length..]);
+                return Walk(Joined(made, Fill(shape.First().Value, source, Wild(route, made))), segments[depth..]);
         }
 
         return null;

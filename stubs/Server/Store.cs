@@ -30,7 +30,7 @@
 // removes instead of
 // its route (the items its body or kind names, from each list a "*" reaches); $scores scores a test from its kept answers into
 // its summaries (an object one adds the counts to its fields or sets them); $joins sets an answer's
-// items' fields from another list (its last match's field, mean or sum, or the count its filters keep; several summed;
+// items' fields from another list, or a path a $reads template makes (its last match's field, mean or sum, or the count its filters keep; several summed;
 // an object keyed by a field's values, "Map.{field}"),
 // and a $counts template's object whose one key is "{@route}" makes each of those items in its shape;
 // $lookups the lists whose GET answers not-found when no item matches the query; $ids the route below
@@ -412,7 +412,8 @@ public class Store
     // A target "Map.{field}" (".Name" after it) is an object keyed by each value "{field}" reaches, each key's value (or its
     // object's Name) read from the sources with that value for "{field}" (a day's videos' progress by Id,
     // "Progress.Videos.{..Videos.Video.Id}": "5/api/content/Video/{..Videos.Video.Id}/userattributes#Progress");
-    // an object a "#field" names, and the items "#+" sums, are read as their own GET answers them (a plan's days' counts).
+    // an object a "#field" names, and the items "#+" sums, are read as their own GET answers them (a plan's days' counts),
+    // as is a source a $reads template makes (a plan's days as its plan lists them, "Plan.Days": "4/api/userstudyplans/{..Id}/Plan/Days#@").
     JsonNode? Joined(string path, JsonNode? answer)
     {
         Resolve(path, out var stored);
@@ -468,7 +469,8 @@ public class Store
             var source = named.Split('#');
             var route = source[0].Split('?');
             var filters = HttpUtility.ParseQueryString(route.Length > 1 ? route[1] : "");
-            if (!Resolve(route[0], out var node))
+            // A path a $reads template makes (a plan's days as its plan lists them) is read as its GET answers it.
+            if (!Resolve(route[0], out var node) && (node = Shaped(route[0])) == null)
                 return null;
             // The last item its filters match (all, where no item carries them), in the order its $orders give.
             var carried = Items(node) is { } all && filters.AllKeys.Any(x => x != null && all.Any(y => At(y, x) != null));

@@ -22,7 +22,7 @@
 // for a segment of any, "?field=value" keeping the objects whose fields match. A GET of a $marks route sets fields on the
 // items of a list its query's fields match (a message read); an $after route answers only the
 // items whose time field is later than the time a query parameter sends; a $within route's tables
-// keep the rows whose first cell's date falls between the times two query parameters send; a $periods
+// keep the rows whose first cell's date is after the time one query parameter sends and not after another's; a $periods
 // route's table answers a row per period of the kind its query names, each the sum of its dated rows.
 // $files names the routes whose text answers as a file (a table as a plain page's), $uploads those a
 // file is uploaded to (a multipart POST's file part), whose bytes their GET answers with the type they were uploaded with (the
@@ -725,13 +725,13 @@ public class Store
     }
 
     // $within: each table of the answer (a list of rows, or one of its object's) keeps the rows whose
-    // first cell is a date between the times of the two query parameters named (a chart's window);
-    // a row of labels stays.
+    // first cell is a date after the time of the first query parameter named and not after the second's
+    // (a chart's window: a day's row, at its midnight, falls in one of two windows that meet); a row of labels stays.
     JsonNode? Within(string route, NameValueCollection query, JsonNode? answer)
     {
         if (_within.TryGetValue(route, out var bounds) && DateTime.TryParse(query[bounds[0]!.ToString()], out var from) && DateTime.TryParse(query[bounds[1]!.ToString()], out var to))
             foreach (var table in ((answer as JsonObject)?.Select(x => x.Value) ?? [answer]).OfType<JsonArray>())
-                foreach (var row in table.OfType<JsonArray>().Where(x => DateTime.TryParse(x.FirstOrDefault()?.ToString(), out var day) && (day < from.Date || day > to)).ToList())
+                foreach (var row in table.OfType<JsonArray>().Where(x => DateTime.TryParse(x.FirstOrDefault()?.ToString(), out var day) && (day <= from || day > to)).ToList())
                     table.Remove(row);
         return answer;
     }

@@ -36,6 +36,9 @@
 // $lookups the lists whose GET answers not-found when no item matches the query; $ids the route below
 // which a route's new Id goes on from the largest stored (a posted poll's, new among all polls);
 // $whens what the objects a route reaches set, as $stores templates, once their fields hold its "?field=value" (a program completed).
+// The data are written as of one day ($asof): as they load, every date in them (yyyy-MM-dd, alone or a date-time's day,
+// in documents, declarations and templates) moves by the days from that day to the day the stand-in starts, so the app meets
+// them on any day as it did on that day; dates sent and "{$now}" are not moved.
 using System.Collections.Specialized;
 using System.Net;
 using System.Text.Json.Nodes;
@@ -107,9 +110,11 @@ public class Store
             ["$queries"] = store._queries, ["$finds"] = store._finds, ["$reads"] = store._reads, ["$removes"] = store._removes,
             ["$searches"] = store._searches, ["$drops"] = store._drops, ["$ids"] = store._ids,
         };
+        // The data are written as of one day ($asof), and their dates move to today (Moved).
+        var days = Days(folder);
         foreach (var file in Directory.GetFiles(folder, "*.json").OrderBy(x => x, StringComparer.Ordinal))
         {
-            foreach (var (key, value) in JsonNode.Parse(File.ReadAllText(file))!.AsObject())
+            foreach (var (key, value) in JsonNode.Parse(Moved(File.ReadAllText(file), days))!.AsObject())
             {
                 if (key == "$users")
                     foreach (var user in value!.AsArray())
@@ -178,6 +183,19 @@ public class Store
 
         return store;
     }
+
+    // The data are written as of one day, "$asof" in a data file: the days from it to the day the stand-in
+    // starts, which every date in the data (documents, declarations and templates) moves by as they load,
+    // so the app, reading its clock, meets them on any day as it did on that day.
+    static int Days(string folder) =>
+        Directory.GetFiles(folder, "*.json").Select(x => JsonNode.Parse(File.ReadAllText(x))!["$asof"]?.GetValue<string>()).FirstOrDefault(x => x != null) is { } asof
+            ? (DateTime.Today - DateTime.ParseExact(asof, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture)).Days : 0;
+
+    // Each date (yyyy-MM-dd, alone or a date-time's day, its time and zone kept) moved by whole days;
+    // what only looks like one (not a real day, within a word or number) stays. Dates sent and "{$now}" are not moved.
+    static string Moved(string text, int days) => days == 0 ? text
+        : Regex.Replace(text, @"(?<![\w-])\d{4}-\d{2}-\d{2}(?!\d)", x => DateTime.TryParseExact(x.Value, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var day)
+            ? day.AddDays(days).ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture) : x.Value);
 
     // Two areas' lists at one route join (arrays, or the Items of objects), in the files' order;
     // another document replaces.

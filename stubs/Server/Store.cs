@@ -23,7 +23,9 @@
 // items of a list its query's fields match (a message read); an $after route answers only the
 // items whose time field is later than the time a query parameter sends; a $within route's tables
 // keep the rows whose first cell's date falls between the times two query parameters send; a $periods
-// route's table answers a row per period of the kind its query names, each the sum of its dated rows.
+// route's table answers a row per period of the kind its query names, each the sum of its dated rows; a $tallies route answers
+// a list's items its filters keep (filled from the path) counted by a field's value: a table of value/count rows under its
+// labels, or the number of values (a poll option's voters' countries: their map and count).
 // $files names the routes whose text answers as a file (a table as a plain page's), $uploads those a
 // file is uploaded to (a multipart POST's file part), whose bytes their GET answers with the type they were uploaded with (the
 // part's Content-Type; with no token where $public names "GET route"); "{$base}" in a template stays for the stand-in's address; $deletes what a DELETE
@@ -72,6 +74,8 @@ public class Store
     readonly List<(string Route, string At, string[] From)> _joins = new();
     readonly List<(string Route, string Parameter, Dictionary<string, string> Orders)> _orders = new();
     readonly Dictionary<string, JsonObject> _votes = new(StringComparer.OrdinalIgnoreCase);
+    // $tallies: a list's items counted by a field's value, as a table or the number of values.
+    readonly Dictionary<string, JsonObject> _tallies = new(StringComparer.OrdinalIgnoreCase);
     // $drops: what an action of a route takes off a list, the one item its path (filled) names.
     readonly Dictionary<string, string> _drops = new(StringComparer.OrdinalIgnoreCase);
     // $ids: the route below which a route's new Id goes on from the largest stored (a posted poll's among all polls).
@@ -145,9 +149,9 @@ public class Store
                 else if (key == "$counts")
                     foreach (var (route, template) in value!.AsObject())
                         store._counts[route] = template?.DeepClone();
-                else if (key == "$votes")
+                else if (key is "$votes" or "$tallies")
                     foreach (var (route, vote) in value!.AsObject())
-                        store._votes[route] = vote!.DeepClone().AsObject();
+                        (key == "$votes" ? store._votes : store._tallies)[route] = vote!.DeepClone().AsObject();
                 else if (key == "$fields")
                     foreach (var (route, fields) in value!.AsObject())
                         store._fields.Add((route, fields!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
@@ -302,6 +306,8 @@ public class Store
                 Mark(marks, query);
             if (_counts.TryGetValue(path, out var counted))
                 return (200, Counted(counted, query, sent));
+            if (method == "GET" && _tallies.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } tally } tallied)
+                return (200, Tally(tally, Wild(tallied.Key, path)));
             if (method == "GET" && _threads.FirstOrDefault(x => Matches(x.Route, path)) is { Thread: { } thread } threaded)
                 return (200, Thread(thread, query, Wild(threaded.Route, path)));
             var (at, asks) = (path, (JsonNode?)null);
@@ -782,7 +788,7 @@ public class Store
     // A template with the sent fields in: "{Field}" alone takes the field's value (a dotted path one
     // within it, "{}" the whole body, "{1}" the path's first "*" segment, "{$now}" the time, "{$id}"
     // and "{$guid}" the Id and Guid of the item the request creates, "{@route}" the items of a list
-    // that the filters sent (and the search's text, where $searches names the route asked) keep,
+    // that the filters sent (and the search's text, where $searches names the route asked) keep (an object's route, that object),
     // "{@route:Field}" their field, "{^route}" the first of them, "{#route}" their count, "{Field min}"
     // a number of minutes as a time span), within a text its text.
     JsonNode? Fill(JsonNode? template, JsonNode? sent, string[] wild) => template switch
@@ -815,9 +821,9 @@ public class Store
             JsonValue.Create(TimeSpan.FromMinutes(minutes).ToString()),
         // "{^route}" the first of those items (one looked up by a field sent).
         ['^', .. var first] => Sent(sent, "@" + first, wild) is JsonArray { Count: > 0 } kept ? kept[0]!.DeepClone() : null,
-        // A route there may carry "?field=value" filters of its own.
+        // A route there may carry "?field=value" filters of its own; one naming an object, not a list, that one item (a profile).
         ['@' or '#', .. var list] when list.Split(':') is var named && named[0].Split('?', 2) is var asked && Resolve(asked[0], out var node)
-            && Filter(Items(node), asked[0], asked.Length > 1 ? new NameValueCollection(_query) { HttpUtility.ParseQueryString(asked[1]) } : _query, sent, _text) is { } kept =>
+            && Filter(Items(node) ?? (node is JsonObject one ? [one.DeepClone()] : null), asked[0], asked.Length > 1 ? new NameValueCollection(_query) { HttpUtility.ParseQueryString(asked[1]) } : _query, sent, _text) is { } kept =>
             path[0] == '#' ? JsonValue.Create(kept.Count) : new JsonArray(kept.Select(x => (named.Length < 2 ? x : At(x, named[1]))?.DeepClone()).ToArray()),
         // "{A*B}" the product of two numbers (a test's time: its time per question times its questions).
         _ when path.Split('*') is [var a, var b] && double.TryParse(Sent(sent, a, wild)?.ToString(), System.Globalization.CultureInfo.InvariantCulture, out var times)
@@ -962,6 +968,24 @@ public class Store
             foreach (var field in own.AllKeys.OfType<string>())
                 filters[field] = own[field];
         return JsonValue.Create(Resolve(parts[0], out var node) ? Filter(Items(node), parts[0], filters, sent, _text)?.Count ?? 0 : 0);
+    }
+
+    // $tallies: a route answered by the tally of a list's items ("List", with "?field=value" filters of its own, "{1}" its
+    // path's "*" segments), as its own GET answers them ($joins), by the value at a dotted path ("By"): a table, under the row
+    // of "Labels", a row of each value and the count of the items holding it, in the values' order; or, where "Count" names a
+    // field, an object whose field holds the number of those values (a poll option's voters' countries and their map).
+    JsonNode Tally(JsonObject tally, string[] wild)
+    {
+        var list = Fill(Field(tally, "List"), null, wild)!.ToString().Split('?', 2);
+        var kept = Resolve(list[0], out var node) ? Filter(Items(node), list[0], HttpUtility.ParseQueryString(list.Length > 1 ? list[1] : ""), null, null) : null;
+        var values = Joined(list[0], new JsonArray(kept?.Select(x => x?.DeepClone()).ToArray() ?? []))!.AsArray().Select(x => At(x, Field(tally, "By")!.ToString())).OfType<JsonValue>()
+            .GroupBy(x => x.ToString(), StringComparer.OrdinalIgnoreCase).OrderBy(x => x.Key, StringComparer.OrdinalIgnoreCase).ToList();
+        if (Field(tally, "Count") is { } count)
+            return new JsonObject { [count.ToString()] = values.Count };
+        var table = new JsonArray(values.Select(x => (JsonNode?)new JsonArray(JsonValue.Create(x.Key), JsonValue.Create(x.Count()))).ToArray());
+        if (Field(tally, "Labels") is { } labels)
+            table.Insert(0, labels.DeepClone());
+        return table;
     }
 
     // A comment thread's range: the items of its kept list ("List") whose fields, by dotted paths,

@@ -19,7 +19,9 @@
 // add to a list answers the added item. Routes of $queries, $stores, $lists, $fields and $votes may
 // hold "*" for any one segment, and "{Field}" in what they name takes the sent field; a $stores
 // target's "**" reaches an item by its Id at any depth, and one no stored route holds takes its "*"
-// for a segment of any, "?field=value" keeping the objects whose fields match. A GET of a $marks route sets fields on the
+// for a segment of any, "?field=value" keeping the objects whose fields match; a target's segment "field=value" reaches the item
+// of the list there whose field holds the value (as the target's last, a new one where none does), and a template keyed by a
+// sent field's value ({"{Field}": {value: ...}}) with no entry for the value sent keeps nothing. A GET of a $marks route sets fields on the
 // items of a list its query's fields match (a message read); an $after route answers only the
 // items whose time field is later than the time a query parameter sends; a $within route's tables
 // keep the rows whose first cell's date falls between the times two query parameters send; a $periods
@@ -28,7 +30,7 @@
 // file is uploaded to (a multipart POST's file part), whose bytes their GET answers with the type they were uploaded with (the
 // part's Content-Type; with no token where $public names "GET route"); "{$base}" in a template stays for the stand-in's address; $deletes what a DELETE
 // removes instead of
-// its route (the items its body or kind names, from each list a "*" reaches); $scores scores a test from its kept answers into
+// its route (the items its body or kind names, or the one value it names from a list of values, from each list a "*" reaches); $scores scores a test from its kept answers into
 // its summaries (an object one adds the counts to its fields or sets them); $joins sets an answer's
 // items' fields from another list (its last match's field, mean or sum, or the count its filters keep; several summed;
 // an object keyed by a field's values, "Map.{field}"),
@@ -264,7 +266,11 @@ public class Store
             foreach (var (target, route, template, one) in stores)
             {
                 // A POST's parts take the Ids its added item gives them, in what its $stores keep too (a PUT's new parts too: a case's procedure added on Edit).
-                var stored = StoreAt(Target(target, route, one), template == null ? sent : Fill(template, method is "POST" or "PUT" ? Parts(one?.DeepClone()) : one, Wild(route, path)));
+                var filled = template == null ? sent : Fill(template, method is "POST" or "PUT" ? Parts(one?.DeepClone()) : one, Wild(route, path));
+                // A template keyed by a sent field's value with no entry for the value sent keeps nothing (a picture filed by its stage).
+                if (filled == null && template is JsonObject { Count: 1 } keyed && Regex.IsMatch(keyed.First().Key, @"^\{[^{}]*\}$"))
+                    continue;
+                var stored = StoreAt(Target(target, route, one), filled);
                 created ??= stored;
             }
 
@@ -279,10 +285,14 @@ public class Store
                 // removes from the list those whose fields hold each of the template's, and only those;
                 // the list's "{1}" takes the route's "*" (a test's answers: its results deleted, the test kept),
                 // a "*" left in it each item there (every topic's notes).
+                // A template that is one value removes that value from a list of values (a picture's id from its page's sections).
                 foreach (var (route, list, template) in deletes)
                     foreach (var all in Every(Fill(JsonValue.Create(list), sent, Wild(route, path))!.ToString()))
                         if (Fill(template, sent, Wild(route, path)) is JsonObject named)
                             foreach (var gone in all.Where(x => x is JsonObject item && named.All(y => y.Value is JsonValue && Same(Field(item, y.Key), y.Value.ToString()))).ToList())
+                                all.Remove(gone);
+                        else if (Fill(template, sent, Wild(route, path)) is JsonValue value)
+                            foreach (var gone in all.Where(x => x is JsonValue && Same(x, value.ToString())).ToList())
                                 all.Remove(gone);
                 return (200, null);
             }
@@ -543,7 +553,12 @@ public class Store
             return null;
         }
 
-        if (!Resolve(target, out var node) && target.Contains('*'))
+        // A segment "field=value" reaches the item of the list there whose field holds the value, and nothing is kept where the path reaches nothing.
+        var chosen = target.Split('?')[0].Split('/').Any(x => x.Contains('='));
+        JsonNode? node = null;
+        if (chosen && !Chosen(target, out node))
+            return null;
+        if (!chosen && !Resolve(target, out node) && target.Contains('*'))
             // Where no stored route holds it, its "*" stands for a segment of any (each program holding a test).
             foreach (var reached in Reached(target))
                 foreach (var (key, value) in item as JsonObject ?? [])
@@ -567,6 +582,29 @@ public class Store
         else
             _routes[target] = item?.DeepClone();
         return null;
+    }
+
+    // A target's segments "field=value" (the value filled from what was sent) each reach the item of the list there whose
+    // field holds the value; as the target's last, a new item {field: value} is added where none does (a page's section of a
+    // picture's stage, made when missing). False where the path reaches nothing.
+    bool Chosen(string target, out JsonNode? node)
+    {
+        var segments = target.Split('/');
+        var length = Enumerable.Range(1, segments.Length).LastOrDefault(x => _routes.ContainsKey(string.Join('/', segments.Take(x))));
+        node = length == 0 ? null : _routes[string.Join('/', segments.Take(length))];
+        for (var i = length; i < segments.Length && node != null; i++)
+        {
+            if (segments[i].Split('=', 2) is [var field, var value] && Items(node) is { } list)
+            {
+                node = list.OfType<JsonObject>().FirstOrDefault(x => Same(Field(x, field), value));
+                if (node == null && i == segments.Length - 1)
+                    list.Add(node = new JsonObject { [field] = long.TryParse(value, out var number) ? JsonValue.Create(number) : JsonValue.Create(value) });
+            }
+            else
+                node = Walk(node, [segments[i]]);
+        }
+
+        return length > 0 && node != null;
     }
 
     // A vote sent (one, or a list of them) is counted into its poll's results: the declaration's

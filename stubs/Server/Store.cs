@@ -852,7 +852,7 @@ public class Store
     JsonNode? Fill(JsonNode? template, JsonNode? sent, string[] wild) => template switch
     {
         // An object whose one key is "{List}" makes each item of that sent list through its value; of a field holding one
-        // value, its entry keyed by that value (a page's picture stage as a draft's: {"{OperationType}": {"1": 0, "3": 2}}).
+        // value, its entry keyed by that value (a posted picture's stage as its page's: {"{OperationType.TimeReference}": {"0": 1, "2": 3}}).
         JsonObject { Count: 1 } each when Regex.Match(each.First().Key, @"^\{([^{}]*)\}$") is { Success: true } list =>
             Sent(sent, list.Groups[1].Value, wild) is JsonValue one && each.First().Value is JsonObject entries ? Fill(Field(entries, one.ToString()), sent, wild)
             : new JsonArray((Sent(sent, list.Groups[1].Value, wild) as JsonArray)?.Select(x => Fill(each.First().Value, x, wild)).ToArray() ?? []),

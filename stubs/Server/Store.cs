@@ -25,7 +25,8 @@
 // items of a list its query's fields match (a message read); an $after route answers only the
 // items whose time field is later than the time a query parameter sends; a $within route's tables
 // keep the rows whose first cell's date is after the time one query parameter sends and not after another's; a $periods
-// route's table answers a row per period of the kind its query names, each the sum of its dated rows; a $tallies route answers
+// route's table answers a row per period of the kind its query names, each the sum of its dated rows (its "$" settings: the
+// periods ending at today's, labels, a text after each sum, pages of the size a parameter sends, a template around them); a $tallies route answers
 // a list's items its filters keep (filled from the path) counted by a field's value: a table of value/count rows under its
 // labels, or the number of values (a poll option's voters' countries: their map and count).
 // $files names the routes whose text answers as a file (a table as a plain page's), $uploads those a
@@ -801,29 +802,53 @@ public class Store
     // $periods: the table (dated rows under a row of labels) answers a row per period of the kind that a query
     // parameter named names by its value (day, week, month, quarter, year, all: a week from its Monday, all as
     // its first and last days), each cell the sum of its rows', the latest "take" periods after "skip", oldest
-    // first; the column whose label another parameter's value names is the one kept.
-    static JsonNode Periods(JsonObject named, NameValueCollection query, JsonNode? node)
+    // first; the column whose label another parameter's value names is the one kept. Its settings ("$" keys):
+    // "$today" the latest periods end at today's, one holding no rows at 0; "$labels" each kind's label, a format
+    // of the period's first day {0}, last day {1} and quarter {2} ("{0:MMM d}-{1:%d}"); "$cells" a text after each
+    // sum, a template of it ("{} min"); "$pages" the parameter whose value splits the rows, newest first, into pages
+    // of that many (page 0 the newest, each oldest first, no row of labels); "$answer" a template around what it
+    // answers ("{}").
+    JsonNode? Periods(JsonObject named, NameValueCollection query, JsonNode? node)
     {
         var chosen = named.Select(x => query[x.Key] is { } sent && x.Value is JsonObject names ? Field(names, sent)?.ToString() : null).OfType<string>().ToList();
         var kind = chosen.FirstOrDefault(x => x is "day" or "week" or "month" or "quarter" or "year" or "all");
         var rows = (node as JsonArray ?? []).OfType<JsonArray>().ToList();
         var labels = rows.FirstOrDefault()?.Select(x => x?.ToString() ?? "").ToList() ?? [];
         var columns = Enumerable.Range(1, Math.Max(labels.Count - 1, 0)).Where(x => !chosen.Any(labels.Contains) || chosen.Contains(labels[x])).ToList();
+        DateTime First(DateTime day) => kind switch
+        {
+            "week" => day.AddDays(-(((int)day.DayOfWeek + 6) % 7)),
+            "month" => new DateTime(day.Year, day.Month, 1),
+            "quarter" => new DateTime(day.Year, (day.Month - 1) / 3 * 3 + 1, 1),
+            "year" => new DateTime(day.Year, 1, 1),
+            _ => day.Date,
+        };
+        DateTime Step(DateTime day, int n) => kind switch { "week" => day.AddDays(7 * n), "month" => day.AddMonths(n), "quarter" => day.AddMonths(3 * n), "year" => day.AddYears(n), _ => day.AddDays(n) };
         string Period(DateTime day) => kind switch
         {
-            "week" => day.AddDays(-(((int)day.DayOfWeek + 6) % 7)).ToString("yyyy-MM-dd"),
+            "week" => First(day).ToString("yyyy-MM-dd"),
             "month" => day.ToString("yyyy-MM"),
             "quarter" => $"{day.Year} Q{(day.Month + 2) / 3}",
             "year" => day.ToString("yyyy"),
             "all" => "",
             _ => day.ToString("yyyy-MM-dd"),
         };
-        var periods = rows.Skip(1).Select(x => (Day: DateTime.TryParse(x.FirstOrDefault()?.ToString(), out var day) ? day : DateTime.MinValue, Row: x))
-            .GroupBy(x => Period(x.Day)).OrderByDescending(x => x.Max(y => y.Day))
-            .Skip(int.TryParse(query["skip"], out var skip) ? skip : 0).Take(int.TryParse(query["take"], out var take) && take > 0 ? take : int.MaxValue).Reverse();
-        return new JsonArray(periods.Select(x => (JsonNode?)new JsonArray(columns.Select(i => (JsonNode?)x.Sum(y => double.TryParse(y.Row.ElementAtOrDefault(i)?.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0))
-                .Prepend(x.Key.Length > 0 ? x.Key : $"{x.Min(y => y.Day):yyyy-MM-dd}/{x.Max(y => y.Day):yyyy-MM-dd}").ToArray()))
-            .Prepend(new JsonArray(columns.Select(i => (JsonNode?)labels[i]).Prepend(labels.FirstOrDefault()).ToArray())).ToArray());
+        var dated = rows.Skip(1).Select(x => (Day: DateTime.TryParse(x.FirstOrDefault()?.ToString(), out var day) ? day : DateTime.MinValue, Row: x)).ToList();
+        var (skip, take) = (int.TryParse(query["skip"], out var s) ? s : 0, int.TryParse(query["take"], out var t) && t > 0 ? t : int.MaxValue);
+        // Each period by one of its days, the newest first: those holding rows, or ("$today") each back from today's.
+        var periods = (named["$today"] is JsonValue
+                ? Enumerable.Range(0, int.MaxValue).Select(x => Step(DateTime.Today, -x)).TakeWhile((x, i) => take < int.MaxValue ? i < skip + take : dated.Any(y => y.Day >= First(x))).DistinctBy(Period)
+                : dated.GroupBy(x => Period(x.Day)).OrderByDescending(x => x.Max(y => y.Day)).Select(x => x.First().Day))
+            .Skip(skip).Take(take).Select(x => (Day: x, Rows: dated.Where(y => Period(y.Day) == Period(x)).ToList())).ToList();
+        string Label(DateTime day, List<(DateTime Day, JsonArray Row)> kept) =>
+            named["$labels"]?[kind ?? "day"]?.ToString() is { } format ? string.Format(System.Globalization.CultureInfo.InvariantCulture, format, First(day), Step(First(day), 1).AddDays(-1), (day.Month + 2) / 3)
+            : Period(day) is { Length: > 0 } key ? key : $"{kept.Min(y => y.Day):yyyy-MM-dd}/{kept.Max(y => y.Day):yyyy-MM-dd}";
+        JsonNode Row((DateTime Day, List<(DateTime Day, JsonArray Row)> Rows) x) => new JsonArray(columns.Select(i => JsonValue.Create(x.Rows.Sum(y => double.TryParse(y.Row.ElementAtOrDefault(i)?.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0)))
+            .SelectMany(x => named["$cells"] is { } cell ? new[] { (JsonNode?)x, Fill(cell, x, []) } : [x]).Prepend(Label(x.Day, x.Rows)).ToArray());
+        var answer = named["$pages"] is { } pages
+            ? new JsonArray(periods.Chunk(int.TryParse(query[pages.ToString()], out var size) && size > 0 ? size : int.MaxValue).Select(x => (JsonNode?)new JsonArray(x.Reverse().Select(Row).ToArray())).ToArray())
+            : new JsonArray(periods.AsEnumerable().Reverse().Select(Row).Prepend(new JsonArray(columns.Select(i => (JsonNode?)labels[i]).Prepend(labels.FirstOrDefault()).ToArray())).ToArray());
+        return named["$answer"] is { } template ? Fill(template, answer, []) : answer;
     }
 
     // An item that each query parameter naming one of its fields (dotted too) matches, at least one.

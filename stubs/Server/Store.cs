@@ -34,7 +34,7 @@
 // part's Content-Type; with no token where $public names "GET route"); "{$base}" in a template stays for the stand-in's address; $deletes what a DELETE
 // removes instead of
 // its route (the items its body or kind names, or the one value it names from a list of values, from each list a "*" reaches); $scores scores a test from its kept answers into
-// its summaries (an object one adds the counts to its fields or sets them); $joins sets an answer's
+// its summaries (an object one adds the counts to its fields or sets them, "Each" one per question, on its own answer); $joins sets an answer's
 // items' fields from another list, or a path a $reads template makes (its last match's field, mean or sum, or the count its filters keep; several summed;
 // an object keyed by a field's values, "Map.{field}"),
 // and a $counts template's object whose one key is "{@route}" makes each of those items in its shape;
@@ -701,8 +701,9 @@ public class Store
     // questions' correct options, set on each summary named. A summary named as an object names its
     // route ("At"), the fields the test must hold ("If") and what each of its fields takes: a count
     // (Correct, Incorrect, Answered, Unanswered, Total, Percent), added ("+") or taken off ("-"),
-    // "A/B" the percent of its own fields A of B and "A>=B" whether A is at least B, once the others
-    // are set, or a value as it is.
+    // "+A|B" added, or back to 0 where B counts (a run of correct answers), "A/B" the percent of its own fields A of B
+    // and "A>=B" whether A is at least B, once the others are set, or a value as it is; "Each" names the questions' field
+    // that its At's "*" stands for: each of the test's questions has its summary, counted on its own answer alone.
     void Score(string test, JsonArray summaries)
     {
         if (!Resolve(test, out var node) || node is not JsonObject taken)
@@ -710,24 +711,32 @@ public class Store
         var questions = Items(Field(taken, "Questions"))?.OfType<JsonObject>().ToList() ?? [];
         var kept = (Items(Field(taken, "Answers")) ?? []).OfType<JsonObject>().GroupBy(x => Field(x, "QuestionReference")?.ToString() ?? "")
             .ToDictionary(x => x.Key, x => Field(x.Last(), "Answer")?.ToString());
-        var answered = questions.Where(x => kept.GetValueOrDefault(Field(x, "QuestionReference")?.ToString() ?? "") is { } answer and not "0").ToList();
-        var correct = answered.Count(x => Same(Field(x, "Answer"), kept[Field(x, "QuestionReference")!.ToString()]!));
-        var counts = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase)
+        Dictionary<string, int> Counts(List<JsonObject> these)
         {
-            ["Correct"] = correct, ["Incorrect"] = answered.Count - correct, ["Total"] = questions.Count, ["Unanswered"] = questions.Count - answered.Count,
-            ["Answered"] = answered.Count, ["Percent"] = questions.Count > 0 ? 100 * correct / questions.Count : 0,
-        };
+            var answered = these.Where(x => kept.GetValueOrDefault(Field(x, "QuestionReference")?.ToString() ?? "") is { } answer and not "0").ToList();
+            var correct = answered.Count(x => Same(Field(x, "Answer"), kept[Field(x, "QuestionReference")!.ToString()]!));
+            return new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase)
+            {
+                ["Correct"] = correct, ["Incorrect"] = answered.Count - correct, ["Total"] = these.Count, ["Unanswered"] = these.Count - answered.Count,
+                ["Answered"] = answered.Count, ["Percent"] = these.Count > 0 ? 100 * correct / these.Count : 0,
+            };
+        }
+
         foreach (var summary in summaries)
         {
-            var fields = summary as JsonObject ?? new JsonObject(counts.Keys.Take(4).Select(x => KeyValuePair.Create(x, (JsonNode?)x)));
+            var fields = summary as JsonObject ?? new JsonObject(Counts(questions).Keys.Take(4).Select(x => KeyValuePair.Create(x, (JsonNode?)x)));
             if (Field(fields, "If") is JsonObject must && !must.All(x => Same(Field(taken, x.Key), x.Value?.ToString() ?? "")))
                 continue;
-            foreach (var score in Reached((summary is JsonObject ? Field(fields, "At") : summary)?.ToString() ?? ""))
-                foreach (var (name, value) in fields.Where(x => x.Key is not ("At" or "If")).OrderBy(x => x.Value?.ToString().IndexOfAny(['/', '>']) >= 0))
+            var at = (summary is JsonObject ? Field(fields, "At") : summary)?.ToString() ?? "";
+            // "Each": every question's own summary, its At's "*" the question's field, counted on the question alone.
+            foreach (var (score, counts) in (Field(fields, "Each") is { } each ? questions.Select(x => (At: at.Replace("*", Field(x, each.ToString())?.ToString()), Counts: Counts([x])))
+                : [(At: at, Counts: Counts(questions))]).SelectMany(x => Reached(x.At).Select(y => (y, x.Counts))))
+                foreach (var (name, value) in fields.Where(x => x.Key is not ("At" or "If" or "Each")).OrderBy(x => x.Value?.ToString().IndexOfAny(['/', '>']) >= 0))
                     score[Name(score, name)] = value?.GetValueKind() != System.Text.Json.JsonValueKind.String ? value?.DeepClone()
                         : value.ToString().Split(">=") is [var least, var than] ? Number(score, least) >= Number(score, than)
                         : value.ToString().Split('/') is [var of, var by] ? (Number(score, by) > 0 ? (int)(100 * Number(score, of) / Number(score, by)) : 0)
-                        : value.ToString()[0] is '+' or '-' ? (int)Number(score, name) + (value.ToString()[0] == '-' ? -1 : 1) * counts[value.ToString()[1..]]
+                        : value.ToString()[0] is '+' or '-' && value.ToString()[1..].Split('|') is [var count, .. var resets]
+                            ? (resets.Any(x => counts[x] > 0) ? 0 : (int)Number(score, name) + (value.ToString()[0] == '-' ? -1 : 1) * counts[count])
                         : counts[value.ToString()];
         }
     }

@@ -7,6 +7,8 @@ using Newtonsoft.Json.Linq;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Presentation;
 using Nornetix.Core.Presentation.Cards;
+using Nornetix.Core.Presentation.Common;
+using Nornetix.Core.Presentation.ProfileInfo;
 using Nornetix.Core.Presentation.StudyPlans;
 using Nornetix.Core.Serialization;
 using Nornetix.CrossCutting;
@@ -282,6 +284,37 @@ public class CardsScreensTests : ScreenJobsHost
         var authors = Shown<AuthorsListFragment>();
         return $"{string.Join(" | ", rows)} / {authors?.GetType().Name}: {string.Join(", ", Texts(authors.View).Where(x => !string.IsNullOrEmpty(x)))}";
     });
+
+    [Fact]
+    public void AuthorsList_AfterAFullGarbageCollection_ARowStillOpensTheTappedUsersProfile()
+    {
+        var authors = OpenAuthorsList();
+
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+        GC.Collect();
+        authors.ShowUser.Execute(authors.Users[1]);
+
+        var (method, args) = Assert.Single(_navigation.Received);
+        Assert.Equal(("Push", typeof(ProfileInfoViewModel), "102", "Cy Do"),
+            (method.Name, method.GetGenericArguments().Single(), ((ObjectLink)args[0]).Id, ((ObjectLink)args[0]).Title));
+    }
+
+    /// <summary>
+    /// The chairs' list as the app's navigation builds it (the composition root's model, then its
+    /// parameters), in a frame of its own, so nothing of this test holds what the model made.
+    /// </summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private static AuthorsListViewModel OpenAuthorsList() =>
+        (AuthorsListViewModel)ViewModelFactory.Instance.Create(typeof(AuthorsListViewModel), new AuthorsListViewModel.Params
+        {
+            ParentLink = new ObjectLink("11", "Knee rounds"),
+            Users = new List<Nornetix.Core.Data.UserBrief>
+            {
+                new Nornetix.Core.Data.UserBrief { Id = "101", FirstName = "Bo", LastName = "Ek" },
+                new Nornetix.Core.Data.UserBrief { Id = "102", FirstName = "Cy", LastName = "Do" },
+            },
+        });
 
     [Fact]
     public void LearningGoals_ShowTheFocusDates_AndAChangedStartDateIsSentAndShownWhenThePageComesBack()

@@ -149,17 +149,23 @@ public class PresentationFoundationTests
     }
 
     /// <summary>
-    /// Records the names of the interface's methods called on it.
+    /// Records the names of the interface's methods called on it, and each call's arguments.
     /// </summary>
     public class Recorder<T> : DispatchProxy
     {
         public List<string> Calls { get; } = new List<string>();
+
+        /// <summary>
+        /// Each call's method (with its type arguments) and arguments, in order.
+        /// </summary>
+        public List<(MethodInfo Method, object[] Args)> Received { get; } = new();
 
         public static Recorder<T> Create() => (Recorder<T>)(object)DispatchProxy.Create<T, Recorder<T>>();
 
         protected override object Invoke(MethodInfo targetMethod, object[] args)
         {
             Calls.Add(targetMethod.Name);
+            Received.Add((targetMethod, args));
             return null;
         }
     }

@@ -24,7 +24,7 @@ namespace Nornetix.Core.Presentation.Common
 
         public AuthorsListViewModel(INavigationService navigation)
         {
-            ShowUser = new RelayCommand<Data.UserBrief>(user => navigation.ShowProfileInfo(user.AsObjectLink()));
+            ShowUser = new RelayCommand<Data.UserBrief>(user => navigation.ShowProfileInfo(user.AsObjectLink()), true);
         }
 
         public void Initialize(Params parameters)

@@ -15,8 +15,9 @@
 // list, a filter's item field under another name or nested ("Speciality.Id"), and the sent body's
 // fields, at any depth, it is filtered by (a POST query's or count's lookup); $votes counts a vote sent into its poll's results and marks
 // the poll voted (Vote), and a rating's mean and count where named. A created item (added to a list, by a POST or a $stores template) takes one
-// new Id in every list it joins, and a new Guid where a list's items carry one; a POST whose $stores
-// add to a list answers the added item. Routes of $queries, $stores, $lists, $fields and $votes may
+// new Id in every list it joins, and a new Guid where a list's items carry one (its parts sent with an unset Id theirs, a PUT's
+// too); a POST whose $stores add to a list answers the added item; a $stores "?Field" is set where the item has none, or adds
+// to the list there the sent items it lacks. Routes of $queries, $stores, $lists, $fields and $votes may
 // hold "*" for any one segment, and "{Field}" in what they name takes the sent field; a $stores
 // target's "**" reaches an item by its Id at any depth, and one no stored route holds takes its "*"
 // for a segment of any, "?field=value" keeping the objects whose fields match; a target's segment "field=value" reaches the item
@@ -353,6 +354,9 @@ public class Store
 
             if (method is "POST" or "PUT" && _queries.FirstOrDefault(x => Matches(x.Key, path)) is { Value: { } reads } asked)
                 (method, at, asks) = ("GET", Fill(JsonValue.Create(reads), sent, Wild(asked.Key, path))!.ToString(), sent);
+            // A PUT's parts sent with an unset Id get theirs in what it keeps and answers too, as in its $stores (an option added on a poll's Edit).
+            if (method == "PUT")
+                Parts(sent);
             var found = Resolve(at, out var node);
             switch (method)
             {
@@ -588,8 +592,7 @@ public class Store
         if (!chosen && !Resolve(target, out node) && target.Contains('*'))
             // Where no stored route holds it, its "*" stands for a segment of any (each program holding a test).
             foreach (var reached in Reached(target))
-                foreach (var (key, value) in item as JsonObject ?? [])
-                    reached[Name(reached, key)] = value?.DeepClone();
+                Set(reached, item as JsonObject ?? []);
         else if (node == null)
             _routes[target] = item?.DeepClone();
         else if (Items(node) is { } list && item is not JsonArray)
@@ -598,17 +601,24 @@ public class Store
             return Add(list, item);
         }
         else if (node is JsonObject known && item is JsonObject fields)
-        {
-            foreach (var (key, value) in fields)
-                // "?Field" is set only where the item has none (a test's first start).
-                if (!key.StartsWith('?') || IsUnset(Field(known, key[1..])))
-                    known[Name(known, key.TrimStart('?'))] = value?.DeepClone();
-        }
+            Set(known, fields);
         else if (node?.Parent is { } parent)
             Replace(parent, node, item?.DeepClone());
         else
             _routes[target] = item?.DeepClone();
         return null;
+    }
+
+    // Fields set on a stored item: "?Field" only where the item has none (a test's first start), or, where it holds a list, the
+    // sent items whose first field's value none of its items holds (a poll's results, an entry for an option added on Edit).
+    static void Set(JsonObject known, JsonObject fields)
+    {
+        foreach (var (key, value) in fields)
+            if (!key.StartsWith('?') || IsUnset(Field(known, key[1..])))
+                known[Name(known, key.TrimStart('?'))] = value?.DeepClone();
+            else if (Field(known, key[1..]) is JsonArray list && value is JsonArray sent)
+                foreach (var one in sent.OfType<JsonObject>().Where(x => x.FirstOrDefault() is var first && !list.OfType<JsonObject>().Any(y => Same(Field(y, first.Key), first.Value?.ToString() ?? ""))))
+                    list.Add(one.DeepClone());
     }
 
     // A target's segments "field=value" (the value filled from what was sent) each reach the item of the list there whose
@@ -883,6 +893,9 @@ public class Store
             : new JsonArray((Sent(sent, list.Groups[1].Value, wild) as JsonArray)?.Select(x => Fill(each.First().Value, x, wild)).ToArray() ?? []),
         JsonObject obj => new JsonObject(obj.Select(x => KeyValuePair.Create(x.Key, Fill(x.Value, sent, wild)))),
         JsonArray array => new JsonArray(array.Select(x => Fill(x, sent, wild)).ToArray()),
+        // A route within "{@route}", "{#route}" or "{^route}" may hold the path's "*" segments ("{1}"), filled first.
+        JsonValue value when value.TryGetValue<string>(out var nested) && Regex.IsMatch(nested, @"\{[@#^][^{}]*\{\d+\}") =>
+            Fill(JsonValue.Create(Regex.Replace(nested, @"(?<=\{[@#^][^{}]*)\{(\d+)\}", x => Sent(sent, x.Groups[1].Value, wild)?.ToString() ?? "")), sent, wild),
         JsonValue value when value.TryGetValue<string>(out var text) && text.Contains('{') =>
             Regex.Match(text, @"^\{([^{}]*)\}$") is { Success: true } whole ? Sent(sent, whole.Groups[1].Value, wild)?.DeepClone()
                 : JsonValue.Create(Regex.Replace(text, @"\{([^{}]*)\}", x => Sent(sent, x.Groups[1].Value, wild)?.ToString() ?? "")),

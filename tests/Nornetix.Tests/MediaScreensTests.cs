@@ -157,9 +157,10 @@ public class MediaScreensTests : ScreenJobsHost
 
     /// <summary>
     /// The videos dashboard opened as the video specialities open it, its card's title, then the
-    /// video screen the card's tap opens, once loaded: its title, text and its player's page.
+    /// video screen the card's tap opens, once loaded: its title, text and its player's page, on the
+    /// device's main thread, so the list's rows are read between the app's updates of them.
     /// </summary>
-    internal static async Task<string> VideoPlayer()
+    internal static Task<string> VideoPlayer() => OnMainThread(async () =>
     {
         await SignInToSite();
         ObjectFactory.Instance.Get<INavigationService>().ShowVideoDashboard(new ObjectLink("9", "Knee"));
@@ -176,7 +177,7 @@ public class MediaScreensTests : ScreenJobsHost
         await WaitFor(() => player.Url != null);
 
         return $"{title} / {video.NavigationItem.Title}: {video.View.FindViewById<TextView>(Resource.Id.video_body).Text} / {player.Url}";
-    }
+    });
 
     [Fact]
     public void Video_CommentsPopup_OpensAndCloses()

@@ -246,6 +246,26 @@ public class CaseMediaTests : ScreenJobsHost
     }
 
     [Fact]
+    public async Task Polls_AnAnswerAddedToASavedPoll_ShowsItsTextInThePollsDetails()
+    {
+        _routes["POST /5/api/cases/42/polls"] = "{\"Id\":7,\"Question\":\"Cast or boot?\",\"Options\":[{\"Id\":1,\"Description\":\"Short cast\"},{\"Id\":2,\"Description\":\"Walking boot\"}]}";
+        _routes["PUT /5/api/cases/42/polls/7"] = _routes["POST /5/api/cases/42/polls"].Replace("}]}", "},{\"Id\":3,\"Description\":\"Splint only\"}]}");
+        ObjectFactory.Instance.Get<IPostingCase>().PatientInfo.ReadDataFrom(new Nornetix.Core.Data.Cases.PostNewCase.CasePatientInfo { Id = 42 });
+        var polls = ObjectFactory.Instance.Get<PostNewCaseViewModel>().Polls;
+        var editor = polls.EditablePolls.Single();
+        editor.Question.Set("Cast or boot?");
+        editor.Options.ElementAt(0).Set("Short cast");
+        editor.Options.ElementAt(1).Set("Walking boot");
+        await editor.Save.Run();
+        var details = polls.DetailedPolls.Single();
+
+        editor.AddOption("Splint only");
+        await editor.Save.Run();
+
+        Assert.Equal(new[] { "Short cast", "Walking boot", "Splint only" }, details.Options.Select(x => x.Description.Value));
+    }
+
+    [Fact]
     public void VotedPoll_AnOptionsEvidenceAndAnalytics_Open_ItsCountriesMapAskedAtTheWidthItIsLaidOutTo()
     {
         _routes["GET /5/api/polls/9/options/2/countries"] = "{\"Count\":4}";

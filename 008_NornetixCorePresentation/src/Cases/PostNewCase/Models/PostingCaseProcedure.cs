@@ -270,7 +270,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
             {
                 From = Options,
                 To = pollViewModel.Options,
-                NewItem = pollViewModel.NewOption,
+                NewItem = (s, i) => pollViewModel.NewOption(s, i).Make(s.WriteDataInto),
                 UpdateItem = (s, t) => s.WriteDataInto(t),
                 Set = (t) => t.IsVoted.OnNext(value.IsAnswered)
             }.Invoke();

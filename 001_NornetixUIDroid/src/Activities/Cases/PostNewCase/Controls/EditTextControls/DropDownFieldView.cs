@@ -89,7 +89,7 @@ public class DropDownWithDescriptionView<T> : LinearLayout
 
         // The description sits 3dp above the drop-down and is bound to the same view model.
         new DropDownFieldView(context, dropDownStyle)
-            .BindWith(vm, subscriptions)
+            .BindWith(vm, subscriptions, (context as FragmentActivity)?.SupportFragmentManager)
             .AddInto(this, x => x.WidthOfParent().HeightOfSelf().MarginTop(3.Dp()));
     }
 }

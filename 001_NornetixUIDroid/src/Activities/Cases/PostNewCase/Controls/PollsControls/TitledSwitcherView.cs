@@ -38,11 +38,11 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls
 
             this.SetMinimumHeight(32.Dp().Px);
 
-            // Unlike the checkbox row, a tap here toggles the switch without checking whether the
-            // field is enabled.
+            // As in the checkbox row, a tap here toggles the switch only while the field is
+            // enabled.
             this
                 .ObserveClick()
-                .Subscribe(_ => input.Toggle())
+                .Subscribe(_ => { if (input.Enabled) input.Toggle(); })
                 .InScopeOf(subscriptions);
         }
 

@@ -22,14 +22,14 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls
 		public SingleLineBlockLoadingView(Context context, LabelStyle style = null) : base(context)
 		{
 			Background = new ColorDrawable(Color.White);
-			// The spinner goes into this inner box, which is centered in the panel.
+			// The spinner and its caption go into this inner box, which is centered in the panel.
 			var box = new RelativeLayout(Context)
 				.AddInto(this, x => x.WidthOfSelf().HeightOfSelf().CenterInParent());
 
 			// The default caption and LoaderTitle style apply when no style is passed.
 			text = new AppCompatTextView(Context) { Text = "Preparing the data..." }
 				.ApplyStyle(style ?? LabelStyle.LoaderTitle)
-				.AddInto(this, x => x.WidthOfSelf().HeightOfSelf().CenterHorizontal().AtRightOfParent());
+				.AddInto(box, x => x.WidthOfSelf().HeightOfSelf().CenterHorizontal().AtRightOfParent());
 
 			// The spinner is not stored in a field; only the caption stays reachable after
 			// construction.

@@ -111,30 +111,19 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
             }
 
             /// <summary>
-            /// One cached fragment per step type. The same instance is returned every time its step
-            /// is requested, instead of a new one per page.
-            /// </summary>
-            private AttachmentsFragment attachments;
-            private PatientInfoFragment patientInfo;
-            private PollsFragment polls;
-            private PostFragment post;
-            private ReferencesFragment references;
-            private ShareFragment share;
-
-            /// <summary>
-            /// Throws for any step view model with no case below. A new step type needs both a
-            /// fragment here and a cache field above.
+            /// A new fragment every time its step is requested, one per page. Throws for any step
+            /// view model with no case below; a new step type needs a fragment here.
             /// </summary>
             public AndroidX.Fragment.App.Fragment CreateFragmentBy(IStepViewModel viewModel)
             {
                 return viewModel switch
                 {
-                    AttachmentsViewModel _ => attachments ??= new AttachmentsFragment(),
-                    PatientInfoViewModel _ => patientInfo ??= new PatientInfoFragment(),
-                    PollsViewModel _ => polls ??= new PollsFragment(),
-                    PostViewModel _ => post ??= new PostFragment(),
-                    ReferencesViewModel _ => references ??= new ReferencesFragment(),
-                    ShareViewModel _ => share ??= new ShareFragment(),
+                    AttachmentsViewModel _ => new AttachmentsFragment(),
+                    PatientInfoViewModel _ => new PatientInfoFragment(),
+                    PollsViewModel _ => new PollsFragment(),
+                    PostViewModel _ => new PostFragment(),
+                    ReferencesViewModel _ => new ReferencesFragment(),
+                    ShareViewModel _ => new ShareFragment(),
                     _ => throw new RalvatiaException("no matches"),
                 };
             }

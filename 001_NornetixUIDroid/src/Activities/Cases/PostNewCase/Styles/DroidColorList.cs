@@ -44,14 +44,14 @@ public class DroidColorList
     {
         var states = new[]
         {
-            new[] {Android.Resource.Attribute.StateEnabled},
-            new[] {Android.Resource.Attribute.StatePressed}
+            new[] {Android.Resource.Attribute.StatePressed},
+            new[] {Android.Resource.Attribute.StateEnabled}
         };
 
         var colors = new[]
         {
-            (int) normalState.AndroidColor(),
-            (int) pressedState.AndroidColor()
+            (int) pressedState.AndroidColor(),
+            (int) normalState.AndroidColor()
         };
 
         return new ColorStateList(states, colors);

@@ -23,7 +23,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase.VideoEditor.RenderingEn
             // Each channel is divided by 255 to reach the 0..1 range shaders expect, so 255 gives
             // 1 and 128 gives about 0.502.
             return
-                $"vec4({color.R.ToFloat() / 255.0f}, {color.G.ToFloat() / 255.0f}, {color.B.ToFloat() / 255.0f}, {color.A.ToFloat() / 255.0f})";
+                System.FormattableString.Invariant($"vec4({color.R.ToFloat() / 255.0f}, {color.G.ToFloat() / 255.0f}, {color.B.ToFloat() / 255.0f}, {color.A.ToFloat() / 255.0f})");
         }
     }
 }

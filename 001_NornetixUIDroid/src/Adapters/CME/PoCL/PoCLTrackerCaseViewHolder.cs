@@ -59,11 +59,15 @@ namespace Nornetix.UI.Droid.Adapters.CME.PoCL
             SetSpecialtyColor(this.typedModel.CaseSpecialty?.Id);
             SetHeaderIcon(ItemType.Case);
 
-            // When there is no evidence, the evidence view keeps whatever a previous binding left
-            // in it.
+            // When there is no evidence, the evidence view is hidden.
             if (typedModel.Evidences != null && typedModel.Evidences.Any())
             {
+                evidenceViewHolder.mainView.Visibility = ViewStates.Visible;
                 evidenceViewHolder.UpdateData(this.typedModel.Evidences.FirstOrDefault());
+            }
+            else
+            {
+                evidenceViewHolder.mainView.Visibility = ViewStates.Gone;
             }
 
             var voting = typedModel.Poll?.Voting?.Votes?.FirstOrDefault();   

@@ -29,16 +29,16 @@ namespace Nornetix.UI.Droid.Adapters.Cases
         }
 
         /// <summary>
-        /// A single poll reports a count of one so there is nothing to swipe through.
+        /// No poll or a single poll reports its own count, so there is nothing to swipe through.
         /// </summary>
-        public override int Count => RealCount == 1 ? RealCount : MaxCount;
+        public override int Count => RealCount <= 1 ? RealCount : MaxCount;
 
         public int RealCount => polls.Count;
 
         public override Fragment GetItem(int position)
         {
-            // Example: with 3 polls, position 1000 shows poll 1000 % 3 = 1. Zero polls make the
-            // modulo divide by zero.
+            // Example: with 3 polls, position 1000 shows poll 1000 % 3 = 1. Zero polls report no
+            // pages, so no position reaches here.
             return new CasePollPageFragment(polls[position % RealCount]);
         }
     }

@@ -88,9 +88,8 @@ namespace Nornetix.UI.Droid.Adapters.PASS.Skillmaster
             // empty.
             foreach (var entry in _model.Sections.SelfOrEmpty().SelectMany(x => _model.GetChapters(x).SelfOrEmpty()))
             {
-                // Expanded is left at its default here, unlike BuildRegularTree, which restores it
-                // from the entry.
-                var node = new Node { Data = entry };
+                // Expanded is restored from the entry, as in BuildRegularTree.
+                var node = new Node { Data = entry, Expanded = entry.Expanded };
                 foreach (var technique in _model.GetTopics(entry).SelfOrEmpty())
                 {
                     var itemNode = new Node {Data = technique};

@@ -67,16 +67,24 @@ public class VideoViewHolder : Java.Lang.Object, IViewHolder<VideoBrief>
         viewsLabel.Text = string.Format(Localizer.Localize("N_Views"), model.ViewsCount);
         descripionLabel.Text = model.Body;
 
-        // A null Rating leaves the bar at whatever score the recycled view last showed.
+        // A null Rating empties the bar so the recycled view shows no earlier score.
         if (model.Rating != null)
         {
             ratingBar.Rating = (float)model.Rating.Score;
         }
+        else
+        {
+            ratingBar.Rating = 0f;
+        }
 
-        // With no thumbnail URL the preview keeps the previous image of the recycled view.
+        // With no thumbnail URL the preview is cleared, along with any pending load.
         if (model.Content?.ThumbnailUrl != null)
         {
             SetImageByUrl(model.Content.ThumbnailUrl);
+        }
+        else
+        {
+            Glide.With(videoPreview).Clear(videoPreview);
         }
 
         if (bindClick)

@@ -58,7 +58,7 @@ public class AndroidAlertPresenter : Java.Lang.Object, IAlertPresenter, Applicat
             builder.SetOnCancelListener(new DialogCancelListener(() => { handler(string.Empty); }));
 
             return builder.Create();
-        });
+        }, () => { handler(string.Empty); });
     }
 
     public Task<string> ConfirmAsync(string message, params string[] buttons)
@@ -71,12 +71,14 @@ public class AndroidAlertPresenter : Java.Lang.Object, IAlertPresenter, Applicat
         return completionSource.Task;
     }
 
-    private void ShowAlertDialog(Func<Context, AlertDialog> build)
+    private void ShowAlertDialog(Func<Context, AlertDialog> build, Action? onDropped = null)
     {
-        // Dialogs requested before any activity starts, or before Init, are logged and dropped.
+        // Dialogs requested before any activity starts, or before Init, are logged and dropped;
+        // onDropped then answers for the dialog (a confirm reports it as cancelled).
         if (activeActivity is null)
         {
             ErrorWatcher.LogMessage("No active activity to show dialog.");
+            onDropped?.Invoke();
             return;
         }
 
@@ -89,7 +91,10 @@ public class AndroidAlertPresenter : Java.Lang.Object, IAlertPresenter, Applicat
             // A dialog on a finishing or destroyed activity would fail, so it is dropped and
             // logged instead.
             if (!ValidateActivity(context))
+            {
+                onDropped?.Invoke();
                 return;
+            }
 
             try
             {
@@ -98,6 +103,7 @@ public class AndroidAlertPresenter : Java.Lang.Object, IAlertPresenter, Applicat
             catch (Android.Views.WindowManagerBadTokenException ex)
             {
                 ErrorWatcher.TrackError(ex);
+                onDropped?.Invoke();
             }
         });
     }

@@ -37,7 +37,6 @@ namespace Nornetix.UI.Droid.Controls.ExpandableRecyclerView
         {
             ViewModel = viewModel;
 
-            // Only this constructor sets LayoutInflater; the other two leave it null.
             LayoutInflater = LayoutInflater.FromContext(context);
             // The adapter listens to itself so the library callbacks turn into OnExpand and
             // OnCollapse events.
@@ -48,6 +47,7 @@ namespace Nornetix.UI.Droid.Controls.ExpandableRecyclerView
             base(context, parentItemList, customParentAnimationViewId)
         {
             ViewModel = viewModel;
+            LayoutInflater = LayoutInflater.FromContext(context);
             AddExpandCollapseListener(this);
         }
 
@@ -55,6 +55,7 @@ namespace Nornetix.UI.Droid.Controls.ExpandableRecyclerView
             base(context, parentItemList, customParentAnimationViewId, animationDuration)
         {
             ViewModel = viewModel;
+            LayoutInflater = LayoutInflater.FromContext(context);
             AddExpandCollapseListener(this);
         }
 
@@ -157,9 +158,9 @@ namespace Nornetix.UI.Droid.Controls.ExpandableRecyclerView
                 // Null when the row is off screen, so the calls below allow for it.
                 var holder = (TParentViewHolder)RecyclerView.FindViewHolderForAdapterPosition(position);
 
-                // An already expanded holder is about to collapse... its line is hidden here;
-                // otherwise it is about to expand and the line is shown.
-                if (holder is { Expanded: true })
+                // A collapsed holder is about to expand... its line is hidden here;
+                // otherwise it is about to collapse and the line is shown.
+                if (holder is { Expanded: false })
                 {
                     holder.HideBottomLine();
                 }

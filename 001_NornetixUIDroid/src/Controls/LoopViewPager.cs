@@ -88,10 +88,10 @@ namespace Nornetix.UI.Droid.Controls
 
         void SetActiveIndicator(int position)
         {
-            if (loopAdapter != null)
+            if (loopAdapter != null && loopAdapter.RealCount > 0)
             {
                 // Maps a looped position to its real page, e.g. position 1003 with RealCount 5
-                // gives dot 3. A RealCount of zero would throw here.
+                // gives dot 3. A RealCount of zero leaves no dots to highlight.
                 position %= loopAdapter.RealCount;
 
                 activeIndicator?.SetBackgroundResource(Resource.Drawable.shape_circle_white);
@@ -112,7 +112,8 @@ namespace Nornetix.UI.Droid.Controls
                     // multiple of RealCount so page 0 lines up with dot 0. E.g. Count 1000,
                     // RealCount 3: 500 becomes 498, plus ActiveItem.
                     StartItem = loopAdapter.Count / 2;
-                    StartItem -= StartItem % loopAdapter.RealCount;
+                    if (loopAdapter.RealCount > 0)
+                        StartItem -= StartItem % loopAdapter.RealCount;
                     StartItem += ActiveItem ?? 0;
                 }
 

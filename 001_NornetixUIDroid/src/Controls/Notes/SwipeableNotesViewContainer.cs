@@ -50,6 +50,11 @@ namespace Nornetix.UI.Droid.Controls.Notes
         public SwipeableNotesViewContainer(Context context, IAttributeSet attrs, int defStyleAttr)
             : base(context, attrs, defStyleAttr)
         {
+            _detector = new GestureDetector(context, this)
+            {
+                IsLongpressEnabled = false
+            };
+            _touchSlop = ViewConfiguration.Get(context).ScaledTouchSlop;
         }
 
         protected SwipeableNotesViewContainer(IntPtr javaReference, JniHandleOwnership transfer)
@@ -59,6 +64,11 @@ namespace Nornetix.UI.Droid.Controls.Notes
 
         public SwipeableNotesViewContainer(Context context) : base(context)
         {
+            _detector = new GestureDetector(context, this)
+            {
+                IsLongpressEnabled = false
+            };
+            _touchSlop = ViewConfiguration.Get(context).ScaledTouchSlop;
         }
         /// <summary>
         /// Returning true from OnDown lets the detector keep tracking the gesture and later report

@@ -24,6 +24,10 @@ public class BottomNumberPickerFragment : BottomSheetDialogFragment
     private int currentIndex;
     private NumberPicker picker;
 	
+	public BottomNumberPickerFragment()
+	{
+	}
+
 	public BottomNumberPickerFragment(CardPageViewModel viewModel)
 	{
         this.viewModel = viewModel;
@@ -32,6 +36,9 @@ public class BottomNumberPickerFragment : BottomSheetDialogFragment
     public override void OnCreate(Bundle savedInstanceState)
     {
         base.OnCreate(savedInstanceState);
+        // A sheet re-created by the framework has no view model, so it closes instead.
+        if (viewModel == null)
+            DismissAllowingStateLoss();
     }
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -44,6 +51,9 @@ public class BottomNumberPickerFragment : BottomSheetDialogFragment
         base.OnViewCreated(view, savedInstanceState);
 
         picker = view.FindViewById<NumberPicker>(Resource.Id.picker);
+
+        if (viewModel == null)
+            return;
 
         InitNumberPicker();
     }

@@ -102,16 +102,25 @@ namespace Nornetix.UI.Droid.Features.Events.Exams
         }
 
         /// <summary>
-        /// No try/finally surrounds the call, so if RunOrView throws, the overlay stays shown and
-        /// the list stays invisible.
+        /// A try/finally surrounds the call, so if RunOrView throws, the overlay still hides and
+        /// the list shows again.
         /// </summary>
         private async Task OnListItemClick(Test test)
         {
             ShowLoadingIndicator();
 
-            await ViewModel.RunOrView(test.TestCode);
-
-            HideLoadingIndicator();
+            try
+            {
+                await ViewModel.RunOrView(test.TestCode);
+            }
+            catch (Exception e)
+            {
+                ExceptionHandler.Handle(e, true);
+            }
+            finally
+            {
+                HideLoadingIndicator();
+            }
         }
 
         #region Nested Types

@@ -84,21 +84,21 @@ namespace Nornetix.UI.Droid.Features.Media
 
 		public void Pause()
 		{
-			controller.GetTransportControls().Pause();
+			controller?.GetTransportControls().Pause();
 		}
 
 		public void Play()
 		{
-			controller.GetTransportControls().Play();
+			controller?.GetTransportControls().Play();
 		}
 
 		public void SeekTo(double time, Action callback = null)
 		{
 			var position = (long)(time * 1000);
-			var duration = controller.Metadata?.GetLong(MediaMetadataCompat.MetadataKeyDuration) ?? 0;
+			var duration = controller?.Metadata?.GetLong(MediaMetadataCompat.MetadataKeyDuration) ?? 0;
 			Log.Debug(Tag, $"{nameof(SeekTo)}: {position}/{duration} ms");
 
-			controller.GetTransportControls().SeekTo(position);
+			controller?.GetTransportControls().SeekTo(position);
 
 			callback?.Invoke();
 		}
@@ -111,8 +111,8 @@ namespace Nornetix.UI.Droid.Features.Media
 				bundle.PutString("item.json", JsonConvert.SerializeObject(item));
 				// Set first: the controller may tell the new item's metadata before PlayFromMediaId returns.
 				next = item;
-				controller.GetTransportControls().Stop();
-				controller.GetTransportControls().PlayFromMediaId(item.Id, bundle);
+				controller?.GetTransportControls().Stop();
+				controller?.GetTransportControls().PlayFromMediaId(item.Id, bundle);
 			}
 		}
 
@@ -136,7 +136,7 @@ namespace Nornetix.UI.Droid.Features.Media
 
 		private void UpdateCurrentItem()
 		{
-			var mediaId = controller.Metadata.Description.MediaId;
+			var mediaId = controller.Metadata?.Description.MediaId;
 			if (next != null && next.Id == mediaId)
 			{
 				currentItem.OnNext(next);

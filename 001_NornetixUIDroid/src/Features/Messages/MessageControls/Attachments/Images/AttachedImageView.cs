@@ -80,6 +80,11 @@ public class AttachedImageView : RelativeLayout
                     
                     image.SetImageBitmap(b);
                 } 
+                catch (Exception)
+                {
+                    // An unreadable image leaves the view empty instead of ending the app.
+                    image.SetImageDrawable(new ColorDrawable(Color.Transparent));
+                }
                 finally
                 {
                     // Hides the loader even when decoding throws, so a failed image never leaves

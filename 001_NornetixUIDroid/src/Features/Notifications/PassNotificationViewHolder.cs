@@ -57,8 +57,12 @@ namespace Nornetix.UI.Droid.Features.Notifications
             // The label image is loaded only when the notification carries a label URL.
             if (model != null && !string.IsNullOrEmpty(model.NotificationLabel))
             {
-                // A recycled row with no label keeps whatever image it showed before.
                 Label.GetImageBitmapFromUrl(model.NotificationLabel, null);
+            }
+            else
+            {
+                // A recycled row with no label has the image it showed before cleared.
+                Label.SetImageDrawable(null);
             }
         }
     }

@@ -78,7 +78,7 @@ public class CenterTopCropImageView : AppCompatImageView
             ? (int) Math.Round((bm.Width - width) / 2.0)
             : 0;
 
-        var src = new RectF(left, 0, square - left, square);
+        var src = new RectF(left, 0, left + square, square);
         var dst = new RectF(0, 0, width, height);
 
         // ScaleToFit.Start pins the scaled source to the top-left, which keeps the top of the

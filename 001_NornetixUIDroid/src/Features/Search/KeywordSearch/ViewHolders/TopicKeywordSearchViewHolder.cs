@@ -54,14 +54,18 @@ namespace Nornetix.UI.Droid.Features.Search.KeywordSearch.ViewHolders
             _mainView.Visibility = ViewStates.Visible;
             ShowImages(model.TopicHit.Images.Select(x => x.Url).ToList());
 
-            // The placeholder is only ever made visible here, never hidden, so a recycled card
-            // that showed it for an imageless topic keeps it.
+            // The placeholder is shown for an imageless topic and hidden otherwise, so a recycled
+            // card does not keep it.
             if (!model.TopicHit.Images.Any())
             {
                 _emptyTopicView.Visibility = ViewStates.Visible;
                 var color = Color.ParseColor(UITheme.ColorSchema.Current.GetSpecialtyColor(_currentModel.TopicHit.SubspecialtyId.ToString()));
                 _emptyTopicIcon.SetColorFilter(color);
                 _emptyTopicLabel.SetTextColor(color);
+            }
+            else
+            {
+                _emptyTopicView.Visibility = ViewStates.Gone;
             }
         }
     }

@@ -54,11 +54,14 @@ namespace Nornetix.UI.Droid.Features.Search.KeywordSearch.ViewHolders
             _userIcon.SetColorFilter(Color.White);
             _userIcon.SetImageResource(Resource.Drawable.user_icon);
 
-            // No picture leaves the previous image in place on a recycled view, since nothing
-            // clears it.
+            // No picture clears the previous image on a recycled view.
             if (!string.IsNullOrEmpty(userInfo.ProfilePicture))
             {
                 _profilePicture.GetImageBitmapFromUrl(userInfo.ProfilePicture);
+            }
+            else
+            {
+                _profilePicture.SetImageDrawable(null);
             }
         }
     }

@@ -161,6 +161,13 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
                 return;
             }
 
+            if (ViewModel != null)
+            {
+                ViewModel.Evidence.LoadChart.Done -= LoadChart_Done;
+                ViewModel.Evidence.Collection.Refresh.Start -= ViewModel_LoadingStarted;
+                ViewModel.Evidence.Collection.Refresh.Done -= ViewModel_LoadingEnded;
+            }
+
             ViewModel = viewModel;
 
             UpdateData();
@@ -187,8 +194,10 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
                 chartLoadingIndicator.HideLoadingIndicator();
             }
 
-            // These are added on every UpdateData but removed only on destroy, so repeated updates
-            // show and hide the indicator more than once per load.
+            // Any earlier copies are removed first, so each handler is attached once per view
+            // model.
+            ViewModel.Evidence.Collection.Refresh.Start -= ViewModel_LoadingStarted;
+            ViewModel.Evidence.Collection.Refresh.Done -= ViewModel_LoadingEnded;
             ViewModel.Evidence.Collection.Refresh.Start += ViewModel_LoadingStarted;
             ViewModel.Evidence.Collection.Refresh.Done += ViewModel_LoadingEnded;
 
@@ -291,7 +300,7 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
 
         private void CloseView_Click(object sender, EventArgs e)
         {
-            parentFragmentManager
+            (parentFragmentManager ?? ParentFragmentManager)
                 .BeginTransaction()
                 .SetCustomAnimations(Resource.Animation.slide_right_in, Resource.Animation.slide_left_out)
                 .Remove(this)

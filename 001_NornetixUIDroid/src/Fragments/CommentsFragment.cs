@@ -28,6 +28,7 @@ namespace Nornetix.UI.Droid.Fragments
 		TextView toolbarCountView;
 
 		CommentsListAdapter commentsAdapter;
+		bool loadMoreEndBound;
 
 		protected override ViewModel modelForGA => CommentsCollection;
 
@@ -81,8 +82,8 @@ namespace Nornetix.UI.Droid.Fragments
 
 			commentsAdapter = new CommentsListAdapter(CommentsCollection);
 			list.Adapter = commentsAdapter;
-			// The adapter and the scroll handler are attached on every resume, so each resume adds
-			// another Scroll subscription.
+			// The adapter and the scroll handler are attached on every resume; the Scroll
+			// subscription is removed again on pause.
 			list.Scroll += List_Scroll;
 
 			// A null total shows as "(0)" here, while Total_Changed prints the raw value and shows
@@ -93,6 +94,7 @@ namespace Nornetix.UI.Droid.Fragments
 		public override void OnPause()
 		{
 			inputView?.HideKeyboard();
+			list.Scroll -= List_Scroll;
 
 			base.OnPause();
 		}
@@ -110,9 +112,13 @@ namespace Nornetix.UI.Droid.Fragments
 			// total, e.g. rows 10 to 19 of 20 with a total of 35.
 			if (e.TotalItemCount != CommentsCollection.Total.Value && (e.FirstVisibleItem + e.VisibleItemCount) == e.TotalItemCount)
 			{
-				// Each trigger adds another End handler, so one completed load can refresh the
-				// adapter several times.
-				CommentsCollection.LoadMore.End += (s, args) => commentsAdapter.NotifyDataSetChanged();
+				// The End handler is added once per fragment, so one completed load refreshes the
+				// adapter once.
+				if (loadMoreEndBound == false)
+				{
+					loadMoreEndBound = true;
+					CommentsCollection.LoadMore.End += (s, args) => commentsAdapter.NotifyDataSetChanged();
+				}
 				CommentsCollection.LoadMore.Execute();
 			}
 		}
@@ -159,8 +165,7 @@ namespace Nornetix.UI.Droid.Fragments
 			if (string.IsNullOrEmpty(value) == false)
 			{
 				await CommentsCollection.Post(value);
-				// The text is cleared only after Post completes; if Post throws, the input and
-				// send button stay disabled.
+				// The text is cleared once Post completes; Post reports a failed send itself.
 				inputView.TextInput.Text = string.Empty;
 			}
 

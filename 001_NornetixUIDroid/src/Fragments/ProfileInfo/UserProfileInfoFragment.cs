@@ -130,7 +130,7 @@ namespace Nornetix.UI.Droid.Fragments.ProfileInfo
         /// </summary>
         public void OnClose(UserPublicCommentsFragmentBase fragment)
         {
-            this.ChildFragmentManager
+            this.Activity.SupportFragmentManager
                 .BeginTransaction()
                 .SetCustomAnimations(Resource.Animation.select_group_enter, Resource.Animation.select_group_exit)
                 .Remove(fragment)

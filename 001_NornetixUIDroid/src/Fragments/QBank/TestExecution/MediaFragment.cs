@@ -55,11 +55,10 @@ namespace Nornetix.UI.Droid.Fragments.QBank.TestExecution
             if (Image != null || savedInstanceState != null && savedInstanceState.ContainsKey(BundleFragmentImageKey))
             {
                 // After re-creation Image is null, so the JSON written by OnSaveInstanceState is
-                // read back. If Image is set but has no Link and there is no saved state,
-                // savedInstanceState is null at the next line.
+                // read back; with no saved state there is nothing to read.
                 if (Image?.Link == null)
                 {
-                    string imageFragmentJson = savedInstanceState.GetString(BundleFragmentImageKey);
+                    string imageFragmentJson = savedInstanceState?.GetString(BundleFragmentImageKey);
 
                     if (!string.IsNullOrEmpty(imageFragmentJson))
                     {
@@ -77,7 +76,7 @@ namespace Nornetix.UI.Droid.Fragments.QBank.TestExecution
                 // missing link.
                 if (Video?.VideoContent?.ThumbnailUrl == null)
                 {
-                    string videoFragmentJson = savedInstanceState.GetString(BundleFragmentVideoKey);
+                    string videoFragmentJson = savedInstanceState?.GetString(BundleFragmentVideoKey);
 
                     if (!string.IsNullOrEmpty(videoFragmentJson))
                     {

@@ -21,6 +21,8 @@ namespace Nornetix.UI.Droid.Fragments.UserPublicComments
 
 		UserPublicCommentsListAdapter _userPublicCommentsListAdapter;
 
+		bool _loadMoreEndBound;
+
 		protected abstract void Close();
 
 		protected abstract UserPublicCommentsViewModel GetCommentsCollection();
@@ -58,7 +60,8 @@ namespace Nornetix.UI.Droid.Fragments.UserPublicComments
 			this._userPublicCommentsListAdapter = new UserPublicCommentsListAdapter(this.Activity, this.CommentsCollection);
 
 			CommentsList.Adapter = this._userPublicCommentsListAdapter;
-			// Each resume adds another Scroll subscription, since it is never removed.
+			// Removed first so repeated resumes keep a single Scroll subscription.
+			CommentsList.Scroll -= List_Scroll;
 			CommentsList.Scroll += List_Scroll;
 		}
 
@@ -75,8 +78,12 @@ namespace Nornetix.UI.Droid.Fragments.UserPublicComments
 			// total are loaded.
 			if (e.TotalItemCount != CommentsCollection.Total.Value && (e.FirstVisibleItem + e.VisibleItemCount) == e.TotalItemCount)
 			{
-				// Every trigger adds a new End handler, so refreshes pile up across loads.
-				CommentsCollection.LoadMore.End += (s, args) => _userPublicCommentsListAdapter.NotifyDataSetChanged();
+				// The End handler is added once and refreshes the current adapter.
+				if (!_loadMoreEndBound)
+				{
+					CommentsCollection.LoadMore.End += (s, args) => _userPublicCommentsListAdapter.NotifyDataSetChanged();
+					_loadMoreEndBound = true;
+				}
 				CommentsCollection.LoadMore.Execute();
 			}
 		}

@@ -19,6 +19,10 @@ namespace Nornetix.UI.Droid.Framework.Recycling
             attachListener = new AttachListener(this);
             this.recyclerView.SetTag(Resource.Id.item_click_support, this);
             this.recyclerView.AddOnChildAttachStateChangeListener(attachListener);
+            for (var i = 0; i < this.recyclerView.ChildCount; i++)
+            {
+                attachListener.OnChildViewAttachedToWindow(this.recyclerView.GetChildAt(i));
+            }
         }
 
         public event EventHandler<ItemClickEventArgs> ItemClick;
@@ -41,6 +45,10 @@ namespace Nornetix.UI.Droid.Framework.Recycling
         private void Detach(RecyclerView recyclerView)
         {
             recyclerView.RemoveOnChildAttachStateChangeListener(attachListener);
+            for (var i = 0; i < recyclerView.ChildCount; i++)
+            {
+                attachListener.OnChildViewDetachedFromWindow(recyclerView.GetChildAt(i));
+            }
             recyclerView.SetTag(Resource.Id.item_click_support, null);
         }
 

@@ -81,7 +81,7 @@ namespace Nornetix.UI.Droid.Framework.Views
 
                 // Only horizontal centering changes alignment; every other gravity draws as normal
                 // alignment.
-                if ((gravity & GravityFlags.CenterHorizontal) == GravityFlags.CenterHorizontal)
+                if ((gravity & GravityFlags.HorizontalGravityMask) == GravityFlags.CenterHorizontal)
                 {
                     alignment = Android.Text.Layout.Alignment.AlignCenter;
                 }
@@ -199,6 +199,7 @@ namespace Nornetix.UI.Droid.Framework.Views
             if (heightMode == MeasureSpecMode.Exactly)
             {
                 height = heightSize;
+                layout = MakeLayout(width - PaddingLeft - PaddingRight);
             }
             else
             {
@@ -223,7 +224,7 @@ namespace Nornetix.UI.Droid.Framework.Views
         {
             base.OnDraw(canvas);
 
-            // With an exact height, measure never builds a layout, so it is built here from the
+            // If measure has not built a layout yet, it is built here from the
             // current width.
             if (layout == null)
             {

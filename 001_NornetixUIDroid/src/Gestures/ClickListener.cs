@@ -9,7 +9,7 @@ namespace Nornetix.UI.Droid.Gestures
     /// Derives from Java.Lang.Object so the class can implement the Java IOnClickListener
     /// interface.
     /// </summary>
-    public class ClickListener : Object, View.IOnClickListener
+    public class ClickListener : Java.Lang.Object, View.IOnClickListener
     {
         private readonly Action<View> _clickAction;
 

@@ -47,9 +47,10 @@ namespace Nornetix.UI.Droid.Helpers
                 // A Label attribute becomes a prefix such as "Methods: "; without one the label is
                 // null.
                 string label = labelAtrr != null ? string.Format("{0}: ", labelAtrr.Value) : null;
-                // Only the first child node is taken as text, and each element ends with a line
-                // break.
-                string text = ((XText)element.FirstNode).Value + "\r\n";
+                // Only the first child node is taken as text, and only when it is text (an empty
+                // element or one that begins with markup gives none); each element ends with a
+                // line break.
+                string text = (element.FirstNode as XText)?.Value + "\r\n";
 
                 riList.Add(new AbstractElement() { Label = label, Text = text });
             }

@@ -29,7 +29,7 @@ namespace Nornetix.UI.Droid.Helpers.Anim
                 var newHeight = (int)(mFromHeight + (mToHeight - mFromHeight) * interpolatedTime);
 
                 mView.LayoutParameters.Height = newHeight;
-                mView.Invalidate();
+                mView.RequestLayout();
             }
         }
         public override void Initialize(int width, int height, int parentWidth, int parentHeight)

@@ -40,10 +40,10 @@ namespace Nornetix.UI.Droid.Helpers
 
             if (e.Type == CollectionChangeType.Remove)
             {
-                // Removals are reported as starting at the first item position, whatever indexes
-                // were removed.
+                // Removals are reported as one contiguous range starting at the first affected
+                // index.
                 var count = e.AffectedItems.Count();
-                this.adapter.NotifyItemRangeRemoved(this.GetItemPositionAt(0), count);
+                this.adapter.NotifyItemRangeRemoved(this.GetItemPositionAt(e.AffectedItems.FirstOrDefault()), count);
                 return;
             }
 

@@ -35,6 +35,7 @@ namespace Nornetix.Core.HttpServices.Services.OfflineContent
             var response = await client
                 .GetAsync(new Uri(tenant.Url("api/datatoofflineusage/topicspackinfo")), ct)
                 .ConfigureAwait(false);
+            response.EnsureSuccessStatusCode();
 
             // The body is read as bytes and decoded as UTF-8 before JSON parsing, whatever charset
             // the response declares.

@@ -379,7 +379,7 @@ namespace Nornetix.Core.Http.Resources
 
         /// <summary>
         /// The query is appended to the address exactly as passed. The same holds for the other
-        /// search methods below.
+        /// search methods below, except the vimeo link, which is escaped first.
         /// </summary>
         public async Task<IEnumerable<VideoBrief>> SearchForOrthoVideo(string tenant, string query, CancellationToken ct)
         {
@@ -400,7 +400,7 @@ namespace Nornetix.Core.Http.Resources
         /// </summary>
         public async Task<IEnumerable<ExternalVideoDetails>> SearchForVimeoVideo(string tenant, string link, CancellationToken ct)
         {
-            var request = new RestSharp.Portable.RestRequest(tenant + "/api/cases/videos/vimeo?link=" + link, HttpMethod.Get);
+            var request = new RestSharp.Portable.RestRequest(tenant + "/api/cases/videos/vimeo?link=" + System.Uri.EscapeDataString(link), HttpMethod.Get);
 
             return (await client.ExecuteRequestToProtectedUrl<ExternalVideoDetails[]>(request, ct).ConfigureAwait(false)).Data;
         }

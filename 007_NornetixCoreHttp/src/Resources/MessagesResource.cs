@@ -36,14 +36,14 @@ public class MessagesResource : IMessagesResource
 
 	/// <summary>
 	/// The start time is written with the "O" round-trip format, so fractional seconds and the
-	/// offset or Kind marker are kept. It is interpolated as-is, so any "+" in an offset is not
-	/// escaped and reaches the server unencoded.
+	/// offset or Kind marker are kept. It is escaped before interpolation, so any "+" in an offset
+	/// reaches the server encoded.
 	/// </summary>
 	public async Task<TakeResult<Message>> GetMessageThreadPartAsync(string tenant, int originMessageId, DateTime startingFrom, CancellationToken ct)
 	{
 		// This request sets no method, unlike its neighbours, so it relies on the library's
 		// default verb.
-		var request = new RestRequest($"{tenant}/api/messagingsystem/messages/thread/desc/part?messageId={originMessageId}&startingFrom={startingFrom:O}");
+		var request = new RestRequest($"{tenant}/api/messagingsystem/messages/thread/desc/part?messageId={originMessageId}&startingFrom={Uri.EscapeDataString(startingFrom.ToString("O"))}");
 
 		return (await client.ExecuteRequestToProtectedUrl<TakeResult<Message>>(request, ct)).Data;
 	}

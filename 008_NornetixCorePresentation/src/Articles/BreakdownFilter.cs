@@ -59,6 +59,7 @@ namespace Nornetix.Core.Presentation.Articles
             // as is, so its "all" column must already be in it.
             BreakdownSelection.SetSize(Breakdown.Levels.Count + 1, Breakdown.Types.Count);
 
+            TargetOnly = false;
             SelectTargetSegments();
         }
 
@@ -221,9 +222,11 @@ namespace Nornetix.Core.Presentation.Articles
 
         public void Commit()
         {
-            // The snapshot array is sized once at the first commit and reused; later commits copy
-            // into that same array.
-            if (committedState == null)
+            // The snapshot array is sized at the first commit and again whenever the grid size
+            // changes; otherwise later commits copy into that same array.
+            if (committedState == null
+                || committedState.Selection.GetLength(0) != BreakdownSelection.Rows
+                || committedState.Selection.GetLength(1) != BreakdownSelection.Columns)
             {
                 committedState = new BreakdownState()
                 {
@@ -258,9 +261,9 @@ namespace Nornetix.Core.Presentation.Articles
 
             BreakdownSelection.BeginUpdates();
 
-            for (var row = 0; row < committedState.Selection.GetLength(0); row++)
+            for (var row = 0; row < Math.Min(committedState.Selection.GetLength(0), BreakdownSelection.Rows); row++)
             {
-                for (var column = 0; column < committedState.Selection.GetLength(1); column++)
+                for (var column = 0; column < Math.Min(committedState.Selection.GetLength(1), BreakdownSelection.Columns); column++)
                 {
                     BreakdownSelection[row, column] = committedState.Selection[row, column];
                 }

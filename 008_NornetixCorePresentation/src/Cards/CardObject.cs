@@ -99,8 +99,8 @@ namespace Nornetix.Core.Presentation.Cards
                             if (code == HttpStatusCode.OK)
                             {
                                 IsBusy = false;
-                                // This reads Card.Topic, so it needs Load to have finished.
-                                AfterDeletingCard?.Invoke(new TopicCardDeletedMessage(){ CardId = Id, TopicId = Convert.ToInt32(Card.Topic.Id) });
+                                // This reads Card.Topic; a missing card or topic gives a topic id of 0.
+                                AfterDeletingCard?.Invoke(new TopicCardDeletedMessage(){ CardId = Id, TopicId = Convert.ToInt32(Card?.Topic?.Id) });
                             }
                         }, ex =>
                         {

@@ -343,57 +343,66 @@ namespace Nornetix.Core.Presentation.Cases
         private async Task LoadCase(CancellationToken ct)
         {
             // This guard makes loading a one-time operation for each view model. Once Case is set,
-            // running Load again does nothing, even if the run was started again.
+            // running Load again does nothing, even if the run was started again; a failing step
+            // after the fetch clears Case, so a later Load tries again.
             if (Case is null)
             {
                 Case = await _service.GetCase(Link.Id, ct);
-                ObjectFactory.Instance.Get<ILogger>().Debug(JsonConvert.SerializeObject(Case));
-                var attributes = await _contentService.GetAttibutes(ItemType.Case, Case.Id, ct);
-                // ReadOnly starts out true and is only ever cleared here. An owner flag passed in,
-                // or an author id that matches the session user, enables editing. If both ids are
-                // null, the comparison also counts as a match.
-                if (definitelyOwner)
+                try
                 {
-                    ReadOnly.Value = false;
+                    ObjectFactory.Instance.Get<ILogger>().Debug(JsonConvert.SerializeObject(Case));
+                    var attributes = await _contentService.GetAttibutes(ItemType.Case, Case.Id, ct);
+                    // ReadOnly starts out true and is only ever cleared here. An owner flag passed in,
+                    // or an author id that matches the session user, enables editing. If both ids are
+                    // null, the comparison also counts as a match.
+                    if (definitelyOwner)
+                    {
+                        ReadOnly.Value = false;
+                    }
+                    else if (Case.Author?.Id == App.Session?.User?.Id)
+                    {
+                        ReadOnly.Value = false;
+                    }
+                    TopicLink = new TopicLink
+                    {
+                        Speciality = Case.Speciality,
+                        Topic = Case.Topic,
+                    };
+
+                    // All media must be collected before the collection is filled, so that
+                    // ShowMediaItem and OpenMediaById can find items by id.
+                    MediaCollection.SetItems(GetAllMedia());
+
+                    LinkedVideos.SetTotal(Case.VideosLink?.GetCount() ?? 0);
+
+                    // Each comment counter is seeded with the count from the case. After that,
+                    // SyncWith updates the button's title from live changes to the thread total.
+                    CommentThread.Total.SetDefaultCount(Case.CommentsCount);
+                    CommentsButton.Set(Case.CommentsCount);
+                    CommentsPopup.Thread.Total.SetDefaultCount(Case.CommentsCount);
+
+                    Polls.SetPolls(Case.LinkedPolls);
+
+                    // The evidence target id falls back to the default of its type when the case code
+                    // yields no id.
+                    EvidencesCollection = ViewModelFactory.Instance.RelatedEvidenceViewModel(new Core.BusinessLogic.Evidence.EvidenceTarget {
+                        Id = new ItemCode(Case.Code).Id.GetValueOrDefault(),
+                        Type = Core.BusinessLogic.Evidence.EFootprintType.Case
+                    }, 10, true);
+                    EvidencesCollection.PreLoad(Core.BusinessLogic.Evidence.EvidenceDisplayMode.Compact, Core.Data.Articles.SortMode.Evidence);
+
+                    SelfProgress.SetValue(attributes.Progress.GetValueOrDefault());
+                    IsTagged.SetValue(attributes.IsTagged.GetValueOrDefault());
+
+                    PassPeak.HasTitle = true;
+                    PassPeak.Specialty = Case.Speciality;
+                    PassPeak.SetTopic(Case.Topic);
                 }
-                else if (Case.Author?.Id == App.Session?.User?.Id)
+                catch
                 {
-                    ReadOnly.Value = false;
+                    Case = null;
+                    throw;
                 }
-                TopicLink = new TopicLink
-                {
-                    Speciality = Case.Speciality,
-                    Topic = Case.Topic,
-                };
-
-                // All media must be collected before the collection is filled, so that
-                // ShowMediaItem and OpenMediaById can find items by id.
-                MediaCollection.SetItems(GetAllMedia());
-
-                LinkedVideos.SetTotal(Case.VideosLink?.GetCount() ?? 0);
-
-                // Each comment counter is seeded with the count from the case. After that,
-                // SyncWith updates the button's title from live changes to the thread total.
-                CommentThread.Total.SetDefaultCount(Case.CommentsCount);
-                CommentsButton.Set(Case.CommentsCount);
-                CommentsPopup.Thread.Total.SetDefaultCount(Case.CommentsCount);
-
-                Polls.SetPolls(Case.LinkedPolls);
-
-                // The evidence target id falls back to the default of its type when the case code
-                // yields no id.
-                EvidencesCollection = ViewModelFactory.Instance.RelatedEvidenceViewModel(new Core.BusinessLogic.Evidence.EvidenceTarget {
-                    Id = new ItemCode(Case.Code).Id.GetValueOrDefault(),
-                    Type = Core.BusinessLogic.Evidence.EFootprintType.Case
-                }, 10, true);
-                EvidencesCollection.PreLoad(Core.BusinessLogic.Evidence.EvidenceDisplayMode.Compact, Core.Data.Articles.SortMode.Evidence);
-
-                SelfProgress.SetValue(attributes.Progress.GetValueOrDefault());
-                IsTagged.SetValue(attributes.IsTagged.GetValueOrDefault());
-
-                PassPeak.HasTitle = true;
-                PassPeak.Specialty = Case.Speciality;
-                PassPeak.SetTopic(Case.Topic);
 
                 // Loaded is raised before the property notifications, so handlers see Case already
                 // set while bindings are still catching up.

@@ -40,13 +40,14 @@ public class CaseViewModelTracker : IScreenTracker
             
         if (_model.ActiveTab.Value == CaseTab.Media)
         {
-            // An empty media tab sends no screen event at all, not even the plain case screen.
+            // An empty media tab falls back to the plain case screen.
             if (_model.MediaCollection.Items.Count > 0)
             {
                 _tracker.TrackScreen(ScreenBuilder.CaseMediaItem(_model));
                 return;
             }
 
+            _tracker.TrackScreen(ScreenBuilder.Case(_model));
             return;
         }
         else if (_model.ActiveTab.Value == CaseTab.Evidence)

@@ -69,7 +69,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
             this.postingImage = this.postingCase.Images.New();
             this.postingVideo = this.postingCase.Videos.New();
 
-            ImagePicker = new FilePickerWithEditingViewModel(Subscriptions, fileUploadService, navigationService) {
+            ImagePicker = new FilePickerWithEditingViewModel(Subscriptions, fileUploadService, this.navigationService) {
                 Title = Localizer.Localize("Upload Images"),
                 Note = Localizer.Localize("Choose Image First"),
                 FolderPath = IPostingCase.CaseImageFolderPath,
@@ -77,7 +77,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
                     new FieldIsRequiredRule()
                 }
             };
-            VideoPicker = new FilePickerWithEditingViewModel(Subscriptions, fileUploadService, navigationService) {
+            VideoPicker = new FilePickerWithEditingViewModel(Subscriptions, fileUploadService, this.navigationService) {
                 Title = Localizer.Localize("Upload Videos"),
                 Note = Localizer.Localize("Choose Video First"),
                 FolderPath = IPostingCase.CaseVideoFolderPath,
@@ -93,7 +93,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
 
             // isCompleted starts false and is set to true by this helper once the patient info is
             // submitted, or through Complete().
-            new MarkStepCompletedIfPatientInfoIsSubmitted(postingCase, isCompleted)
+            new MarkStepCompletedIfPatientInfoIsSubmitted(this.postingCase, isCompleted)
                 .InScopeOf(Subscriptions);
 
             // Each tab validates and resets its picker together with its metadata form. The

@@ -15,11 +15,12 @@ public class DateOfBirthFromPatientInfo
     {
         get
         {
-            // Day, month and year are each validated alone, so a combination such as day 31 in a
-            // 30-day month still reaches the constructor and throws.
+            // Day, month and year are each validated alone, so the day is also checked against
+            // the length of the chosen month before the constructor is reached.
             if (vm.DayOfBirth.ValidationRules.IsValid(vm.DayOfBirth.CurrentValue) &&
                 vm.MonthOfBirth.ValidationRules.IsValid(vm.MonthOfBirth.CurrentValue) &&
-                vm.YearOfBirth.ValidationRules.IsValid(vm.YearOfBirth.CurrentValue))
+                vm.YearOfBirth.ValidationRules.IsValid(vm.YearOfBirth.CurrentValue) &&
+                vm.DayOfBirth.CurrentInt <= System.DateTime.DaysInMonth(vm.YearOfBirth.CurrentInt, vm.MonthOfBirth.CurrentInt))
             {
                 return new System.DateTime(vm.YearOfBirth.CurrentInt,
                     vm.MonthOfBirth.CurrentInt, vm.DayOfBirth.CurrentInt);

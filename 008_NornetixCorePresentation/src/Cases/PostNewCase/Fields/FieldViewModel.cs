@@ -60,10 +60,24 @@ public abstract class FieldViewModel : IValidatable
     /// </summary>
     public IObservable<bool> Visible => visible;
 
+    private Trigger validationMode = Trigger.OnChange | Trigger.OnFinishEditing;
+
     /// <summary>
     /// Gets or sets a validation mode for the field.
     /// </summary>
-    public Trigger ValidationMode { get; init; } = Trigger.OnChange | Trigger.OnFinishEditing;
+    public Trigger ValidationMode
+    {
+        get => validationMode;
+        init
+        {
+            validationMode = value;
+
+            if (value.HasFlag(Trigger.OnInit))
+            {
+                Validate();
+            }
+        }
+    }
 
     /// <summary>
     /// Gets or sets a value indicating whether the field is enabled.

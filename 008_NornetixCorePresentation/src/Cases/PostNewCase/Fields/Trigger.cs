@@ -12,6 +12,6 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Fields
         OnInit = 0x1,
         OnChange = 0x2,
         OnFinishEditing = 0x4,
-        All = 0x111
+        All = 0x7
     }
 }

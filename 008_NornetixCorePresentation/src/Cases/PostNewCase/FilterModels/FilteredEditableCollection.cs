@@ -51,6 +51,11 @@ public class FilteredEditableCollection<T> : IEditableCollection<T>, IDisposable
             )
             .ToList();
 
+        foreach (var initial in items)
+        {
+            Track(initial);
+        }
+
         source.ItemAdded.Subscribe(x =>
         {
             var item = new Filterable<T>
@@ -120,7 +125,7 @@ public class FilteredEditableCollection<T> : IEditableCollection<T>, IDisposable
             var item = items[x.IndexInArray];
             items.RemoveAt(x.IndexInArray);
 
-            if (filter.IsApplicable(result.Value))
+            if (item.IsApplicable)
             {
                 itemRemoved.OnNext(result);
             }
@@ -130,6 +135,23 @@ public class FilteredEditableCollection<T> : IEditableCollection<T>, IDisposable
                 item.ApplicabilityChanged?.Dispose();
             }
         }).InScopeOf(subscriptions);
+    }
+
+    private void Track(Filterable<T> item)
+    {
+        if (filter is not IObservableFilter<T> observable) return;
+        item.ApplicabilityChanged = observable.TrackApplicabilityChangedFor(item.Value)
+            .Subscribe(changedValue =>
+            {
+                var applicable = filter.IsApplicable(changedValue);
+                if (applicable == item.IsApplicable) return;
+                var result = new CollectionItem<T> { Value = item.Value };
+                // Visible while the index is taken: after showing, or before hiding.
+                if (applicable) item.IsApplicable = true;
+                result.IndexInArray = GetTranslatedIndexFor(item.Value);
+                item.IsApplicable = applicable;
+                (applicable ? itemAdded : itemRemoved).OnNext(result);
+            });
     }
 
     private int GetTranslatedIndexFor(T value)

@@ -18,8 +18,20 @@ public class FullYears : IYears
     }
 
     /// <summary>
-    /// Days divided by 365 ignore leap days: a birth date 18 years back at 6574 days gives 6574/365
-    /// = 18.01, yet a day short of the birthday can already count as the next year.
+    /// Calendar years between birth date and now: the count goes up on the birthday itself,
+    /// leap days included.
     /// </summary>
-    public int Amount => (int) ((now.DateTime - birthDate).TotalDays / 365);
+    public int Amount
+    {
+        get
+        {
+            var today = now.DateTime;
+            var years = today.Year - birthDate.Year;
+            if (today.Month < birthDate.Month || (today.Month == birthDate.Month && today.Day < birthDate.Day))
+            {
+                years--;
+            }
+            return years;
+        }
+    }
 }

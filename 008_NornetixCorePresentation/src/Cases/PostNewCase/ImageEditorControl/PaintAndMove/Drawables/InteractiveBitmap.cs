@@ -116,7 +116,10 @@ public class InteractiveBitmap : IDrawOnCanvas, IInteractive, IInvalidatable
     public void UndoRotate()
     {
         if (origin != null)
+        {
             Bitmap = origin;
+            ResetMatrix();
+        }
     }
 
     public void BeginTransaction()

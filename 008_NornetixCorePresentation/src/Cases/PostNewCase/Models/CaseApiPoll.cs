@@ -23,7 +23,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
         private bool isSaved = false;
 
         /// <summary>
-        /// Never assigned in this class, so Delete always sends a poll id of 0.
+        /// Never assigned in this class; Delete sends it only when the poll has no id.
         /// </summary>
         private int pollId = 0;
         private readonly ILogger logger = ObjectFactory.Instance.Get<ILogger>();
@@ -87,7 +87,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
                         throw new RalvatiaException("Case is not attached.");
                     }
 
-                    await api.Cases.DeletePoll(tenantProvider.Current.Id, caseId().Value, pollId, ct);
+                    await api.Cases.DeletePoll(tenantProvider.Current.Id, caseId().Value, value.Id ?? pollId, ct);
                 });
 
             // The log text reads the imported flag and pollId when Delete is called, not when the

@@ -48,9 +48,9 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
         public PostingPoll(IApiPoll poll, PostingOptionCollection options, PostingCaseRelatedQuestionCollection relatedQuestions, IActivationStatus activationStatus)
         {
             apiPoll = poll;
-            RelatedQuestions = new PostingCaseRelatedQuestionCollection(() => new(new NotSupportedApiRelatedQuestion()));
-            Options = new PostingOptionCollection(() => new(new PostingEvidenceCollection((o) => new(new NotSupportedApiPostingEvidence(), o.Item1, o.Item3)), new AttacheableVideoCollection(_ => new NotSupportedEvidenceVideo(), _ => new NotSupportedEvidenceVideo(), _ => new NotSupportedEvidenceVideo(), _ => new NotSupportedEvidenceVideo())));
-            ActivationStatus = new NotSupportedActivationStatus();
+            RelatedQuestions = relatedQuestions;
+            Options = options;
+            ActivationStatus = activationStatus;
         }
         public Poll Data
         {

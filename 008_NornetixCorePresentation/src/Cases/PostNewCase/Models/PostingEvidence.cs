@@ -117,10 +117,20 @@ public class PostingEvidence : INotifySave<PostingEvidence>, INotifyAttach<Posti
 			return;
 		}
 
-		await apiData.FetchEvidence()
-			.As<IAsyncMethod<EvidenceItem>>(out var fetchEvidence)
-			.Log(() => "Fetching evidence")
-			.InvokeAsync();
+		IAsyncMethod<EvidenceItem> fetchEvidence;
+		try
+		{
+			await apiData.FetchEvidence()
+				.As<IAsyncMethod<EvidenceItem>>(out fetchEvidence)
+				.Log(() => "Fetching evidence")
+				.InvokeAsync();
+		}
+		catch (Exception ex)
+		{
+			logger.Debug($"Fetching evidence with PubmedId [{pubmedId}] failed: {ex.Message}");
+			item.ShowError($"No preview for article. PMID: {pubmedId}");
+			return;
+		}
 		evidence = fetchEvidence.Result;
 		if (evidence == null)
 		{

@@ -108,13 +108,22 @@ public class PostingEvidenceUploadableVideo : INotifySave<IAttacheableVideo>, IN
 					tenantProvider));
 
 				// The upload runs fire-and-forget, so Save completes before the bytes are sent.
-				// Saved fires 15 seconds after the upload finishes; an upload failure is never
-				// seen here and the item never reaches saved.
+				// Saved fires 15 seconds after the upload finishes; an upload failure raises
+				// deleted instead and the item never reaches saved.
 				var _ = Task.Run(async () =>
 				{
-					await uploadingTask;
-					await TimeSpanExtensions.Seconds(15)
-						.Delay();
+					try
+					{
+						await uploadingTask;
+						await TimeSpanExtensions.Seconds(15)
+							.Delay();
+					}
+					catch (Exception uploadError)
+					{
+						logger.Debug($"Cannot upload {this}: {uploadError}");
+						deleted.OnNext(this);
+						return;
+					}
 					this.saved.OnNext(this);
 					alreadySaved = true;
 				});

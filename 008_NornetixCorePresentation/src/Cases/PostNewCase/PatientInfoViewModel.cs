@@ -58,11 +58,11 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
 			// Procedure subscriptions are set up before allFields is assigned. The Changed handler
 			// calls allFields.Invalidate, so an event fired during subscription would hit a null
 			// field.
-			postingCase.Procedures.Added
+			this.postingCase.Procedures.Added
 				.Subscribe(
 					(procedure) =>
 					{
-						procedures.Add(new(procedure, Subscriptions, navigationService));
+						procedures.Add(new(procedure, Subscriptions, this.navigationService));
 						// Reindex after every add or remove, so that each procedure's Index
 						// follows its position in the list.
 						procedures.Reindex();
@@ -70,7 +70,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
 				)
 				.InScopeOf(Subscriptions);
 
-			postingCase.Procedures.Removed
+			this.postingCase.Procedures.Removed
 				.Subscribe(
 					(procedure) =>
 					{
@@ -82,9 +82,9 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
 				)
 				.InScopeOf(Subscriptions);
 
-			postingCase.Procedures.ItemChanged
+			this.postingCase.Procedures.ItemChanged
 				.Select(x => Unit.Default)
-				.Merge(postingCase.Procedures.Changed)
+				.Merge(this.postingCase.Procedures.Changed)
 				.Subscribe(_ => allFields.Invalidate())
 				.InScopeOf(Subscriptions);
 
@@ -154,7 +154,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
 					Title = ("Delete this case").ToUpper(),
 					Operation = Delete
 				}
-					.Make(deleteButton => postingCase.PatientInfo.State
+					.Make(deleteButton => this.postingCase.PatientInfo.State
 						.Subscribe(x => deleteButton.IsVisible.OnNext(x == EntityState.Saved))
 						.InScopeOf(Subscriptions)
 					),

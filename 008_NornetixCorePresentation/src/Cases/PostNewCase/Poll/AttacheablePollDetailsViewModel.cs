@@ -33,7 +33,7 @@ public class AttacheablePollDetailsViewModel : IRemovable, IUploadable
                 details.Submit.IsVisible.OnNext(false);
         }
 
-        public ISubject<UploadingState> State { get; } = new BehaviorSubject<UploadingState>(UploadingState.Idle);
+        public ISubject<UploadingState> State => state;
 
         [BlurForStates(UploadingState.Idle, UploadingState.Error)]
         public PollDetailsViewModel Details { get; }

@@ -74,7 +74,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
                 .InScopeOf(Subscriptions);
 
             // Can set isCompleted on this step from the posting case's patient info.
-            new MarkStepCompletedIfPatientInfoIsSubmitted(postingCase, isCompleted).InScopeOf(Subscriptions);
+            new MarkStepCompletedIfPatientInfoIsSubmitted(this.postingCase, isCompleted).InScopeOf(Subscriptions);
 
             fields = new ValidatableCollection(EditablePolls);
 

@@ -79,7 +79,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
             {
                 // Unlike the image, no case id check here; ApiVideo throws inside Put or Post if
                 // the draft is missing.
-                this.attachmentUploaded = !this.fileToAttach.IsNullOrEmpty();
+                this.attachmentUploaded = this.fileToAttach.IsNullOrEmpty();
 
                 var metadata = this.value with
                 {
@@ -124,13 +124,23 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
                 var uploadingTask = this.apiData.UploadAttachments();
                 Task.Run(async () =>
                 {
-                    await uploadingTask;
-                    // Uploaded is signalled 15 seconds after the upload completes, so the preview
-                    // shows only after that pause.
-                    await Task.Delay(15.Seconds());
-                    this.fileToAttach = IFile.Empty;
-                    this.attachmentUploaded = true;
-                    this.uploaded.OnNext(this);
+                    try
+                    {
+                        await uploadingTask;
+                        // Uploaded is signalled 15 seconds after the upload completes, so the preview
+                        // shows only after that pause.
+                        await Task.Delay(15.Seconds());
+                        this.fileToAttach = IFile.Empty;
+                        this.attachmentUploaded = true;
+                        this.uploaded.OnNext(this);
+                    }
+                    catch (Exception ex)
+                    {
+                        // A failed upload still ends the busy state; the file stays attached and
+                        // unmarked as uploaded, so no preview shows and the next Save sends it again.
+                        this.logger.Debug($"Video upload failed: {ex}");
+                        this.uploaded.OnNext(this);
+                    }
                 });
             });
         }

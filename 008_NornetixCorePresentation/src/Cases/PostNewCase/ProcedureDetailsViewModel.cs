@@ -106,9 +106,9 @@ public class ProcedureDetailsViewModel : ReactiveViewModel, IScreen,
         Delete = new AsyncOperation(async ct =>
         {
             await IAsyncMethod
-                .Create(() =>
+                .Create(async () =>
                 {
-                    this.procedure!.Delete().InvokeAsync();
+                    await this.procedure!.Delete().InvokeAsync();
 
                     // The view model may already be off screen by the time the prompt answer
                     // arrives, so Close is skipped unless it is still active.

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,9 +51,15 @@ public class SemicolonSeparatedStringFromArray : ISemicolonSeparatedString
         if (obj is null) return false;
         if (ReferenceEquals(this, obj)) return true;
 
-        // Equality compares the trimmed sequences, yet GetHashCode is not overridden, so equal
-        // values may hash differently.
+        // Equality compares the trimmed sequences, and GetHashCode hashes the same trimmed items.
         return obj is ISemicolonSeparatedString first && first.SequenceEqual(this);
+    }
+
+    public override int GetHashCode()
+    {
+        var hash = new HashCode();
+        foreach (var item in this) hash.Add(item);
+        return hash.ToHashCode();
     }
 }
 
@@ -81,5 +88,12 @@ public class SemicolonSeparatedString : ISemicolonSeparatedString
         if (ReferenceEquals(this, obj)) return true;
 
         return obj is ISemicolonSeparatedString other && other.SequenceEqual(this);
+    }
+
+    public override int GetHashCode()
+    {
+        var hash = new HashCode();
+        foreach (var item in this) hash.Add(item);
+        return hash.ToHashCode();
     }
 }

@@ -111,7 +111,7 @@ namespace Nornetix.Core.Presentation.Comments.Threads
             // Both prompts retry through SendComment, which reuses the transaction that is still
             // open.
             AttachmentsErrorPrompt = new(this, alertPresenter, retry: () => SendComment());
-            PublishingErrorPrompt = new(alertPresenter, retry: () => SendComment());
+            PublishingErrorPrompt = new(alertPresenter, retry: () => SendComment(), cancel: () => postingTransaction.End());
 
             postingTransaction.State.Subscribe((executionState) =>
             {
@@ -377,8 +377,8 @@ namespace Nornetix.Core.Presentation.Comments.Threads
             Attachments.ClearAttachments();
 
             Message.ResetValidation();
-            SendButton.Enability.IsEnabled = false;
             postingTransaction.End();
+            SendButton.Enability.IsEnabled = false;
         }
 
         private void OnReplyRequest(ReplyRequest reply)
@@ -398,12 +398,20 @@ namespace Nornetix.Core.Presentation.Comments.Threads
             public PublishCommentErrorPrompt(
                 IAlertPresenter alertPresenter,
                 Action retry)
+                : this(alertPresenter, retry, () => {})
+            {
+            }
+
+            internal PublishCommentErrorPrompt(
+                IAlertPresenter alertPresenter,
+                Action retry,
+                Action cancel)
             {
                 this.alertPresenter = alertPresenter;
 
                 Prompt = new PromptWithChoices("Message was not sent due to some attachments were not sent.",
                     new Button(TryAgain, () => retry()),
-                    new Button(Cancel, () => {}));
+                    new Button(Cancel, () => cancel()));
             }
 
             public PromptWithChoices Prompt { get; }

@@ -599,7 +599,7 @@ public partial class CommentThread : IDisposable
         var result = new TreeOperationResult
         {
             Removed  = removed,
-            Inserted = addNodes.Select(n => this.tree.GetPlainIndex(n)).Where(i => i != -3).ToArray()
+            Inserted = addNodes.Select(n => this.tree.GetPlainIndex(n)).Where(i => i >= 0).ToArray()
         };
         this.Apply(result);
         schedulers.UI.Schedule(() =>

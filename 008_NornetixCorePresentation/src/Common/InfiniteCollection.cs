@@ -112,6 +112,7 @@ public class InfiniteCollection<T> : PayloadedObject<InfiniteCollection<T>.Paylo
     /// </summary>
     public void Reset()
     {
+        _loading.Cancel();
         _engine.Reset();
         _items.Clear();
         _total.Set(null);

@@ -21,14 +21,17 @@ namespace Nornetix.Core.Presentation.Common.Network
 		public InternetConnectionMonitor(IApplicationLifecycle applicationState = null)
 		{
 			this.applicationState = applicationState.SelfOrResolve();
-			// Each switch to Foreground starts another polling loop on a pool thread, reading
-			// connectivity every MonitorInterval seconds.
+			// Each switch to Foreground starts a polling loop on a pool thread, reading
+			// connectivity every MonitorInterval seconds; any other state change stops it.
 			this.applicationState.Changed.Subscribe(currentApplicationState => {
+				pollingCancellation?.Cancel();
+				pollingCancellation = null;
 				if (currentApplicationState == IApplicationLifecycle.State.Foreground) {
+					var cancellation = new System.Threading.CancellationTokenSource();
+					pollingCancellation = cancellation;
 					var task = Nornetix.Core.Presentation.Common.Methods.AsyncMethodExtensions.InvokeAsync(IAsyncMethod.Create(async () => {
 						await System.Threading.Tasks.Task.Run(() => {
-							while (true) {
-								System.Threading.Thread.Sleep(Convert.ToInt32(TimeSpan.FromSeconds(MonitorInterval).TotalMilliseconds));
+							while (!cancellation.Token.WaitHandle.WaitOne(Convert.ToInt32(TimeSpan.FromSeconds(MonitorInterval).TotalMilliseconds))) {
 								ChangeTo(Connectivity.NetworkAccess);
 							}
 
@@ -41,10 +44,11 @@ namespace Nornetix.Core.Presentation.Common.Network
 		}
 
 		/// <summary>
-		/// Given in seconds; 5 becomes 5000 ms for Thread.Sleep.
+		/// Given in seconds; 5 becomes a 5000 ms wait between polls.
 		/// </summary>
 		public const int MonitorInterval = 5;
 		private readonly IApplicationLifecycle applicationState = null;
+		private System.Threading.CancellationTokenSource pollingCancellation;
 
 		private void Timer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
 		{

@@ -60,7 +60,7 @@ namespace Nornetix.Core.Presentation.Common.Selections
 				// Intersect keeps the order of Items, not selection order, and drops selected
 				// values absent from Items: Items [A, B, C] with {C, A} selected previews "A, C".
 				// Null Items yields an empty string.
-				var selected = Items?.Intersect(Engine.FilterForPreview(_selected));
+				var selected = Items?.Intersect(Engine.FilterForPreview(_selected), _selected.Comparer);
 				if (selected is null) return string.Empty;
 				// Items whose preview is null or empty are skipped, so no stray separators appear.
 				return string.Join(", ", selected

@@ -329,9 +329,9 @@ namespace Nornetix.Core.Presentation.EditProfile
         }
 
         /// <summary>
-        /// Does nothing if any field is invalid. The Finally block runs on success and on error
-        /// alike, so the update message is always sent and the modal always closes, even if the
-        /// server rejected the change.
+        /// Does nothing if any field is invalid. The update message is sent only on success. The
+        /// Finally block runs on success and on error alike, so the modal always closes, even if
+        /// the server rejected the change.
         /// </summary>
         private void ExecuteUpdateBasicData()
         {
@@ -347,17 +347,13 @@ namespace Nornetix.Core.Presentation.EditProfile
                     .Finally(() =>
                     {
                         IsBusy = false;
-                        // Profile has already been changed in memory by UpdateBasicDataAsync
-                        // before the request, so listeners get the edited values even when the
-                        // call failed.
-                        _messenger.Send(new BasicProfileDataHasBeenUpdatedMessage
-                        {
-                            Profile = Profile
-                        });
                         CloseModel();
                     })
                     .Subscribe(
-                        _ => { },
+                        _ => _messenger.Send(new BasicProfileDataHasBeenUpdatedMessage
+                        {
+                            Profile = Profile
+                        }),
                         e => ExceptionHandler.Handle(e, false)
                     );
             }
@@ -366,7 +362,11 @@ namespace Nornetix.Core.Presentation.EditProfile
         private async Task UpdateBasicDataAsync()
         {
             // Each chained assignment writes the value into both the request and the shared
-            // Profile object. Profile is therefore updated before the server responds.
+            // Profile object. The previous values are restored if the request fails.
+            var saved = (Profile.FirstName, Profile.LastName, Profile.MiddleName, Profile.InformalName,
+                Profile.AccountEmail, Profile.City, Profile.UserProfileInfo.Website, Profile.UserProfileInfo.TimeZoneId,
+                Profile.Title, Profile.SpecialtyId, Profile.Specialty, Profile.Position,
+                Profile.UserProfileInfo.ProfessionalInfo, Profile.UserProfileInfo.IndustryType, Profile.Country);
             var task = _api.Users.UpdateBasicData(new UserBasicInfo
             {
                 FirstName = Profile.FirstName = FirstName.CurrentValue,
@@ -389,7 +389,29 @@ namespace Nornetix.Core.Presentation.EditProfile
                 Country = Profile.Country = Country.CurrentValue.Code
             }, CancellationToken.None);
             
-            await task;
+            try
+            {
+                await task;
+            }
+            catch
+            {
+                Profile.FirstName = saved.Item1;
+                Profile.LastName = saved.Item2;
+                Profile.MiddleName = saved.Item3;
+                Profile.InformalName = saved.Item4;
+                Profile.AccountEmail = saved.Item5;
+                Profile.City = saved.Item6;
+                Profile.UserProfileInfo.Website = saved.Item7;
+                Profile.UserProfileInfo.TimeZoneId = saved.Item8;
+                Profile.Title = saved.Item9;
+                Profile.SpecialtyId = saved.Item10;
+                Profile.Specialty = saved.Item11;
+                Profile.Position = saved.Item12;
+                Profile.UserProfileInfo.ProfessionalInfo = saved.Item13;
+                Profile.UserProfileInfo.IndustryType = saved.Item14;
+                Profile.Country = saved.Item15;
+                throw;
+            }
         }
 
         public void Initialize(UserInfo parameters)

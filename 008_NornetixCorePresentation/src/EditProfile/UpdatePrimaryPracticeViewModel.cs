@@ -141,15 +141,16 @@ namespace Nornetix.Core.Presentation.EditProfile
                 .Finally(() =>
                 {
                     IsBusy = false;
-
-                    // Runs in Finally, so the cached logo is cleared, the update message is sent
-                    // and the modal is closed even when the request or the upload failed.
+                })
+                .Subscribe(_ =>
+                {
+                    // Runs only after the request and the upload succeeded, so the cached logo is
+                    // cleared, the update message is sent and the modal is closed on success alone.
                     _profile.UserProfileInfo.PracticeLogo = string.Empty;
                     _messenger.Send(new PrimaryPracticeHasBeenUpdatedMessage
                         { FileUrl = _selectedPrimaryPracticeLogoUrl });
                     CloseModel();
-                })
-                .Subscribe(_ => { }, e => ExceptionHandler.Handle(e));
+                }, e => ExceptionHandler.Handle(e));
         }
 
         async Task UpdateUpdatePrimaryPracticeAsync()
@@ -247,12 +248,18 @@ namespace Nornetix.Core.Presentation.EditProfile
                     else
                     {
                         PrimaryPracticeState.DataSource = unerfinedSource;
+                        (PrimaryPracticeState.DataSource as LocalizableSource<AdapterToLocalizable<CountryState>>).Set(
+                            new List<AdapterToLocalizable<CountryState>>());
+                        PrimaryPracticeState.Init(PrimaryPracticeState.DataSource.Undefined);
                         PrimaryPracticeState.CurrentEnabled = false;
                     }
                 }
                 else
                 {
                     PrimaryPracticeState.DataSource = unerfinedSource;
+                    (PrimaryPracticeState.DataSource as LocalizableSource<AdapterToLocalizable<CountryState>>).Set(
+                        new List<AdapterToLocalizable<CountryState>>());
+                    PrimaryPracticeState.Init(PrimaryPracticeState.DataSource.Undefined);
                     PrimaryPracticeState.CurrentEnabled = false;
                 }
             }).InScopeOf(Subscriptions);

@@ -95,9 +95,9 @@ namespace Nornetix.Core.Presentation.EditProfile
                 ExecuteUpdateImageAsync(ImagePicker.CurrentValue)
                     .ToObservable()
                     .ObserveOn(Schedulers.UI)
-                    .Finally(() =>
+                    .Finally(() => IsBusy = false)
+                    .Subscribe(_ =>
                     {
-                        IsBusy = false;
                         switch (_imageType)
                         {
                             case ImageType.ProfilePhoto:
@@ -117,8 +117,7 @@ namespace Nornetix.Core.Presentation.EditProfile
                         }
 
                         CloseModel();
-                    })
-                    .Subscribe(_ => { }, e => ExceptionHandler.Handle(e));
+                    }, e => ExceptionHandler.Handle(e));
             }
         }
 

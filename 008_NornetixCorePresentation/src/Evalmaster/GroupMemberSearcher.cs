@@ -203,6 +203,7 @@ namespace Nornetix.Core.Presentation.Evalmaster
             private IObservable<GroupMemberSearcher.Page> GetPages(string term, IObservable<Unit> next)
             {
                 var loaded = new Subject<Int32>();
+                var failures = 0;
 
                 // The next page is one past the last page that returned data. A load-more before
                 // any page has loaded emits nothing, as WithLatestFrom has no value yet.
@@ -212,7 +213,7 @@ namespace Nornetix.Core.Presentation.Evalmaster
 
                 // DistinctUntilChanged stops repeated load-more taps from requesting the same page
                 // twice while it is still loading.
-                var pages = loadedMore.StartWith(0).DistinctUntilChanged()
+                var pages = loadedMore.StartWith(0).DistinctUntilChanged(number => Tuple.Create(number, failures))
                     .Do(number => { System.Diagnostics.Debug.WriteLine($"page requested : {number}"); })
                     .SelectMany(number =>
                     {
@@ -228,6 +229,7 @@ namespace Nornetix.Core.Presentation.Evalmaster
                             .Catch((Exception e) =>
                             {
                                 _state.OnNext(string.Format("page load error: term '{0}'; page: {1}", term, number));
+                                Interlocked.Increment(ref failures);
 
                                 return Observable.Return(new GroupMemberSearcher.Page(number, e));
                             })

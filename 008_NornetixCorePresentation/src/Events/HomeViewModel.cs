@@ -123,10 +123,17 @@ namespace Nornetix.Core.Presentation.Events
                 // Only the first group returned is shown. An empty result adds no CME row.
                 if (data.CmeGroupId.HasValue)
                 {
-                    var cmes = await cmeService.GetMyCmeGroup(Tenant.Current, data.CmeGroupId.Value, ct);
-                    if (cmes.Any())
+                    try
                     {
-                        cme = cmes.First();
+                        var cmes = await cmeService.GetMyCmeGroup(Tenant.Current, data.CmeGroupId.Value, ct);
+                        if (cmes.Any())
+                        {
+                            cme = cmes.First();
+                        }
+                    }
+                    catch (WellKnownServiceException cmeEx) when (cmeEx.StatusCode == HttpStatusCode.Forbidden)
+                    {
+                        // A refused CME lookup adds no CME row; the rest of the menu still loads.
                     }
                 }
             }

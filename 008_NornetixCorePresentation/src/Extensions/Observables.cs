@@ -20,13 +20,14 @@ public static class Observables
             bool t1IsSet = false;
             T2 t2 = default;
             bool t2IsSet = false;
+            int completedCount = 0;
             self.Subscribe(x1 =>
             {
                 t1 = x1;
                 t1IsSet = true;
 
                 CheckAndEmitIfPossible();
-            }).InScopeOf(scope);
+            }, x.OnError, OnSourceCompleted).InScopeOf(scope);
 
             another.Subscribe(x2 =>
             {
@@ -34,7 +35,7 @@ public static class Observables
                 t2IsSet = true;
 
                 CheckAndEmitIfPossible();
-            }).InScopeOf(scope);
+            }, x.OnError, OnSourceCompleted).InScopeOf(scope);
 
             void CheckAndEmitIfPossible()
             {
@@ -44,6 +45,14 @@ public static class Observables
                 }
 
                 x.OnNext((t1, t2));
+            }
+
+            void OnSourceCompleted()
+            {
+                if (++completedCount == 2)
+                {
+                    x.OnCompleted();
+                }
             }
 
             return scope;

@@ -36,10 +36,9 @@ namespace Nornetix.Core.Presentation.Formatting.Html
             var defaultFont = font ?? new FontDescriptor { Size = 16f, Bold = false, Italic = false };
 
             var context = new Context(builder, defaultFont);
+            // Text and list markers get the current font as they are appended, so the default
+            // font covers only text added by this call and styled fonts are kept.
             ProcessNode(context, new Element(htmlDoc.DocumentNode));
-            // The default font is applied over the whole builder after the walk, including any
-            // text that was already in the builder before this call.
-            builder.SetFont(defaultFont, 0, builder.Length);
         }
 
         /// <summary>
@@ -362,6 +361,7 @@ namespace Nornetix.Core.Presentation.Formatting.Html
             // Numbering follows the innermost list even when this li's own parent is not that
             // list.
             int itemIndex = ++list.ItemIndex;
+            var markerStart = builder.Length;
 
             if (node.ParentNode.Name == "ol")
             {
@@ -377,6 +377,7 @@ namespace Nornetix.Core.Presentation.Formatting.Html
 
             builder.Append(' ');
             builder.Append(STX);
+            builder.SetFont(ctx.CurrentFont, markerStart, builder.Length - markerStart);
             return false;
         }
 
@@ -521,7 +522,9 @@ namespace Nornetix.Core.Presentation.Formatting.Html
             }
             if (!String.IsNullOrEmpty(content))
             {
+                var start = builder.Length;
                 builder.Append(content);
+                builder.SetFont(context.CurrentFont, start, content.Length);
             }
             return false;
         }

@@ -1019,6 +1019,9 @@ namespace Nornetix.Core.Presentation.GlobalEvents
 			/// <summary>The action that executed when the message is sent.</summary>
 			private Action<TMessage> _action;
 
+			/// <summary>The method of an action bound to the recipient itself.</summary>
+			private MethodInfo _method;
+
 			/// <summary>
 			/// Gets whether the instance that calls the action is disposed.</summary>
 			public override bool Disposed
@@ -1040,7 +1043,12 @@ namespace Nornetix.Core.Presentation.GlobalEvents
 			public Handler(object recipient, bool receiveDerivedMessagesToo, Action<TMessage> action)
 				: base(recipient, receiveDerivedMessagesToo)
 			{
-				this._action = action;
+				// An action bound to the recipient itself is kept as its method only, so the
+				// recipient stays collectable.
+				if (action != null && action.Target != null && ReferenceEquals(action.Target, recipient))
+					this._method = action.GetMethodInfo();
+				else
+					this._action = action;
 			}
 
 			/// <summary>
@@ -1085,10 +1093,14 @@ namespace Nornetix.Core.Presentation.GlobalEvents
 			/// <exception cref="ObjectDisposedException">If the instance a are disposed.</exception>
 			private Action<TMessage> GetAction()
 			{
-				object instance;
+				object instance = null;
 				if (this._recipient != null && !this._recipient.TryGetTarget(out instance))
 				{
 					throw new ObjectDisposedException("Object instance");
+				}
+				if (this._method != null && instance != null)
+				{
+					return (Action<TMessage>)this._method.CreateDelegate(typeof(Action<TMessage>), instance);
 				}
 				return this._action;
 			}
@@ -1165,15 +1177,15 @@ namespace Nornetix.Core.Presentation.GlobalEvents
 				// handlers and stores that opted into derived messages.
 				bool sameType = message.GetType() == this._msgType;
 
+				List<Handler> targets;
 				this._sync.EnterReadLock();
 				try
 				{
-					// Online messages
-					foreach(var h in this._handlers.Where(x => !x.Value.Disposed))
-					{
-						if (h.Value.ReceiveDerivedMessagesToo || sameType)
-							h.Value.Send(message);
-					}
+					// Online messages are collected here and sent after the lock is released, so a
+					// handler may call back into the hub.
+					targets = this._handlers.Values
+						.Where(x => !x.Disposed && (x.ReceiveDerivedMessagesToo || sameType))
+						.ToList();
 
 					// Offline messages.
 					foreach(var h in this._offlineRegistration.Where(x => !this._handlers.ContainsKey(x.Key) || this._handlers[x.Key].Disposed))
@@ -1185,6 +1197,11 @@ namespace Nornetix.Core.Presentation.GlobalEvents
 				finally
 				{
 					this._sync.ExitReadLock();
+				}
+
+				foreach (var h in targets)
+				{
+					h.Send(message);
 				}
 			}
 
@@ -1199,18 +1216,19 @@ namespace Nornetix.Core.Presentation.GlobalEvents
 				this.CheckArg(message);
 				bool sameType = message.GetType() == this._msgType;
 
+				List<Handler> targets;
 				this._sync.EnterReadLock();
 				try
 				{
 					//search for associated instances
 					var filter = HandlerKey.GetTypeSearcher<TTarget>();
 
-					// Online messages
-					foreach (var h in this._handlers.Where(x => filter(x.Key)))
-					{
-						if (h.Value.ReceiveDerivedMessagesToo || sameType)
-							h.Value.Send(message);
-					}
+					// Online messages are collected here and sent after the lock is released, so a
+					// handler may call back into the hub.
+					targets = this._handlers
+						.Where(x => !x.Value.Disposed && filter(x.Key) && (x.Value.ReceiveDerivedMessagesToo || sameType))
+						.Select(x => x.Value)
+						.ToList();
 
 					// Offline messages.
 					foreach (var h in this._offlineRegistration.Where(x => !this._handlers.ContainsKey(x.Key) && filter(x.Key)))
@@ -1222,6 +1240,11 @@ namespace Nornetix.Core.Presentation.GlobalEvents
 				finally
 				{
 					this._sync.ExitReadLock();
+				}
+
+				foreach (var h in targets)
+				{
+					h.Send(message);
 				}
 			}
 
@@ -1340,19 +1363,22 @@ namespace Nornetix.Core.Presentation.GlobalEvents
 					// the recipient is already gone.
 					var offlineKey = handler.GetOfflineKey();
 					var onlineKey = handler.GetOnlineKey();
-					// When an offline store exists, the handler is stored under the offline key.
+					// When an offline store exists and no live handler of another recipient holds
+					// the offline key, the handler is stored under the offline key.
 					// This is what links it to the queue, and what stops recording while it lives.
 					// Dettach has to make the same choice to find it again.
-					bool useOfflineKey = this._offlineRegistration.ContainsKey(offlineKey);
-					// A handler already under that key is kept. The new one is dropped, so its
-					// action never runs.
-					if (!this._handlers.ContainsKey(useOfflineKey ? offlineKey : onlineKey))
+					bool useOfflineKey = this._offlineRegistration.ContainsKey(offlineKey)
+						&& (!this._handlers.TryGetValue(offlineKey, out Handler held) || held.Disposed || held.GetOnlineKey().Equals(onlineKey));
+					// A live handler already under that key is kept and the new one is dropped. A
+					// handler whose recipient was collected is replaced.
+					if (!this._handlers.TryGetValue(useOfflineKey ? offlineKey : onlineKey, out Handler existing) || existing.Disposed)
 					{
 						// Add the handler.
 						this._sync.EnterWriteLock();
 						try
 						{
 							//Attach new action.
+							this._handlers.Remove(useOfflineKey ? offlineKey : onlineKey);
 							this._handlers.Add(useOfflineKey ? offlineKey : onlineKey, handler);
 
 							//Deliver all offline messages.
@@ -1405,8 +1431,11 @@ namespace Nornetix.Core.Presentation.GlobalEvents
 				{
 					var offlineKey = handler.GetOfflineKey();
 					var onlineKey = handler.GetOnlineKey();
-					// Uses the same rule as Attach to find the key the handler was stored under.
-					bool useOfflineKey = this._offlineRegistration.ContainsKey(offlineKey);
+					// Uses the offline key only when the handler stored there belongs to this
+					// recipient and action, matching the choice made by Attach.
+					bool useOfflineKey = this._offlineRegistration.ContainsKey(offlineKey)
+						&& this._handlers.TryGetValue(offlineKey, out Handler held)
+						&& !held.Disposed && held.GetOnlineKey().Equals(onlineKey);
 					if (this._handlers.ContainsKey(useOfflineKey ? offlineKey : onlineKey))
 					{
 						//Find unused actions.

@@ -71,6 +71,7 @@ public class ActivityByDateStatisticsViewModel : ReactiveViewModel, IHasInitiali
 
             // This array fixes the menu order; a type the server returns but is not listed here is
             // never shown.
+            reports.Clear();
             new[]
                 {
                     DailyActivityReportType.AverageActivitySummary,

@@ -39,9 +39,9 @@ namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.ActivityByDateAnaly
         public DailyActivityTimeReportViewModel(int groupId, int pageSize, int totalItems, IApiService api,
             ITenantProvider tenant, System.Reactive.Disposables.CompositeDisposable subscriptions)
         {
-            // Last reachable page index. With 30 items and page size 7 this is floor(30 / 7) - 1 =
-            // 3, so pages 0..3 are reachable.
-            maxPageIndex = (int)Math.Floor(totalItems.ToFloat() / pageSize.ToFloat()) - 1;
+            // Last reachable page index. With 30 items and page size 7 this is ceil(30 / 7) - 1 =
+            // 4, so pages 0..4 are reachable.
+            maxPageIndex = (int)Math.Ceiling(totalItems.ToFloat() / pageSize.ToFloat()) - 1;
             // Results are keyed by time period, so switching back to a grouping already shown
             // reuses its data instead of calling the service again.
             cache = new Cache<TimePeriod, Nornetix.Core.Data.PassStatistics.ActivityByDateGraphSinglePeriodData>(

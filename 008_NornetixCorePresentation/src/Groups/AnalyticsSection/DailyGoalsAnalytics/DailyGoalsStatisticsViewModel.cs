@@ -47,8 +47,7 @@ public class DailyGoalsStatisticsViewModel : ReactiveViewModel, ILoadable, IRelo
         this.reportFor = reportFor;
         this.periods = periods;
         // Cache keyed by (audience, period). For two all-time keys only the audience must match,
-        // otherwise only the period is compared, so the same period for another audience counts as
-        // the same entry.
+        // otherwise both the audience and the period must match.
         requestWithCaching = new Cache<(int, TimePeriod), DailyReadingReport>(
             (x, ct) => api.PassAnalytics.GetDailyReadingReport(
                 tenant.Current.Id,
@@ -58,7 +57,7 @@ public class DailyGoalsStatisticsViewModel : ReactiveViewModel, ILoadable, IRelo
                 ct),
             (x, y) => x.Item2 == TimePeriod.AllTime && y.Item2 == TimePeriod.AllTime
                 ? x.Item1 == y.Item1
-                : x.Item2 == y.Item2);
+                : x.Item1 == y.Item1 && x.Item2 == y.Item2);
         categories = new AvailablePassCategoryDetails(navigation, Subscriptions);
         RemainingTime = new RemainingTimeViewModel(now, backgroundNotification, mainThread, Started, Scope);
         Cards = DoubleProgressViewModel.Cards(Subscriptions);

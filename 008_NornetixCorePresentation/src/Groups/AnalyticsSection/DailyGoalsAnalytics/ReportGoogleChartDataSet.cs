@@ -50,7 +50,7 @@ public class ReportGoogleChartDataSet : IReportGoogleChartDataSet
     public ReportGoogleChartDataSet(object data)
     {
         root = data.CastTo<ArrayList>();
-        descriptions = new FulfilledDataFromGoogleChartDataSet(root).Description;
+        descriptions = new FulfilledDataFromGoogleChartDataSet(root).Description ?? new JArray();
     }
 
     public IEnumerable<string> GetDescriptions(ChartRowDescription[] columns)

@@ -22,8 +22,7 @@ namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.SymeraAIAnalytics
             Summary = new PassCategoryAverageReportViewModel();
             SendMessage = new TextButtonViewModelV2("Send a Group Message", () =>
             {
-                // Recipients come from the last Set, even after Clear, since Clear leaves data
-                // unchanged.
+                // Recipients come from the last Set; after Clear there are none.
                 if (data != null)
                 {
                     navigation.Present<SendMessageDialogViewModel>(new SendMessageDialogViewModel.Parameters()
@@ -54,7 +53,9 @@ namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.SymeraAIAnalytics
 
         public void Clear()
         {
+            data = null!;
             items.Clear();
+            Summary.Set(Array.Empty<SymeraResidentInfo>());
         }
     }
 }

@@ -174,7 +174,7 @@ namespace Nornetix.Core.Presentation.Groups
 
 		private string GetFormattedDecimal(decimal number)
 		{
-			var tail = Math.Ceiling(TotalPclCme) == TotalPclCme ? "0" : "0.0";
+			var tail = Math.Ceiling(number) == number ? "0" : "0.0";
 
 			// "0" prints whole numbers only, e.g. 12 gives "12"; "0.0" keeps one decimal, e.g.
 			// 12.34 gives "12.3".

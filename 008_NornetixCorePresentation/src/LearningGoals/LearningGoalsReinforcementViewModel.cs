@@ -109,9 +109,14 @@ public class LearningGoalsReinforcementViewModel : ReactiveViewModel, IStepItemV
     {
         IsBusy = true;
 
-        await UpdateReinforcementAsync(ct);
-
-        IsBusy = false;
+        try
+        {
+            await UpdateReinforcementAsync(ct);
+        }
+        finally
+        {
+            IsBusy = false;
+        }
 
         parent.Next();
     }
@@ -135,7 +140,11 @@ public class LearningGoalsReinforcementViewModel : ReactiveViewModel, IStepItemV
                 {
                     IsBusy = false;
                 },
-                e => ExceptionHandler.Handle(e, false));
+                e =>
+                {
+                    IsBusy = false;
+                    ExceptionHandler.Handle(e, false);
+                });
     }
 
     private void ExecuteRestartStartDayCards()
@@ -151,7 +160,11 @@ public class LearningGoalsReinforcementViewModel : ReactiveViewModel, IStepItemV
                 {
                     IsBusy = false;
                 },
-                e => ExceptionHandler.Handle(e, false));
+                e =>
+                {
+                    IsBusy = false;
+                    ExceptionHandler.Handle(e, false);
+                });
     }
 
     /// <summary>

@@ -106,16 +106,21 @@ public class LearningGoalsRigorViewModel : ReactiveViewModel, IStepItemViewModel
     {
         IsBusy = true;
 
-        //Get the new information by passing back the modified ImportanceSettings and ComplexitySettings
-        await UpdateLearningScopeAsync(new GetUpdatedLearningScopeRequest
+        try
         {
-            ImportanceSettings = LearningScope.ImportanceSettings,
-            ComplexitySettings = LearningScope.ComplexitySettings,
-        });
+            //Get the new information by passing back the modified ImportanceSettings and ComplexitySettings
+            await UpdateLearningScopeAsync(new GetUpdatedLearningScopeRequest
+            {
+                ImportanceSettings = LearningScope.ImportanceSettings,
+                ComplexitySettings = LearningScope.ComplexitySettings,
+            });
 
-        await SaveLearningScopeAsync(ct);
-
-        IsBusy = false;
+            await SaveLearningScopeAsync(ct);
+        }
+        finally
+        {
+            IsBusy = false;
+        }
 
         parent.Next();
     }
@@ -124,15 +129,20 @@ public class LearningGoalsRigorViewModel : ReactiveViewModel, IStepItemViewModel
     {
         IsBusy = true;
 
-        var defaultLearningScope = await learningGoalsService.SetDefaultLearningScopeAsync(ct);
+        try
+        {
+            var defaultLearningScope = await learningGoalsService.SetDefaultLearningScopeAsync(ct);
 
-        // The flag is set before Set so it is already true when the LearningScope change is
-        // raised.
-        HasBeenSetToDefault = true;
+            // The flag is set before Set so it is already true when the LearningScope change is
+            // raised.
+            HasBeenSetToDefault = true;
 
-        Set(defaultLearningScope);
-
-        IsBusy = false;
+            Set(defaultLearningScope);
+        }
+        finally
+        {
+            IsBusy = false;
+        }
     }
 
     private async Task SaveLearningScopeAsync(CancellationToken ct)
@@ -156,7 +166,11 @@ public class LearningGoalsRigorViewModel : ReactiveViewModel, IStepItemViewModel
                 {
                     IsBusy = false;
                 },
-                e => ExceptionHandler.Handle(e, false));
+                e =>
+                {
+                    IsBusy = false;
+                    ExceptionHandler.Handle(e, false);
+                });
     }
 
     /// <summary>

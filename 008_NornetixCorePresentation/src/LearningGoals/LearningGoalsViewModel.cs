@@ -114,12 +114,13 @@ namespace Nornetix.Core.Presentation.LearningGoals
             Next();
         }
         /// <summary>
-        /// Throws if no step has the Rigor subtitle. This creates a new subject, so only code that
-        /// reads Current after this call observes it. currentStep is left unchanged.
+        /// Falls back to the first step if no step has the Rigor subtitle. The step is pushed
+        /// through the existing subject, so current subscribers observe it, and becomes currentStep.
         /// </summary>
         private void StartWithRigorStep()
         {
-            current = new BehaviorSubject<IStepItemViewModel>(steps.First(x => x.Description.Subtitle == LearningGoalsHelper.RigorTitle));
+            currentStep = steps.FirstOrDefault(x => x.Description.Subtitle == LearningGoalsHelper.RigorTitle) ?? steps.First();
+            current.OnNext(currentStep);
         }
         /// <summary>
         /// Values are pushed only into steps the settings list. The order of ContentSettings.Steps
@@ -165,8 +166,8 @@ namespace Nornetix.Core.Presentation.LearningGoals
             LearningGoalsRigor.Set(ContentSettings.LearningScope);
         }
         /// <summary>
-        /// Re-fetches the settings and rebuilds the steps, then resumes at the Rigor step rather
-        /// than the first one. Only CurrentFocus is reassigned here; StudyPlans keeps the value
+        /// Re-fetches the settings and rebuilds the steps, then resumes at the Rigor step when it
+        /// exists, else the first one. Only CurrentFocus is reassigned here; StudyPlans keeps the value
         /// from the first load.
         /// </summary>
         async Task ResetLearningGoals()

@@ -39,10 +39,10 @@ internal class Aggregation
 
     public int? SelfProgress => _selfProgressAggregation.Average();
     /// <summary>
-    /// Averaging returns an int, so a fractional achieved level such as 2.4 and 2.7 becomes 3, not
-    /// 2.55.
+    /// Averaged without rounding, so fractional achieved levels such as 2.4 and 2.7 give 2.55, not
+    /// 3.
     /// </summary>
-    public float? AchievedLevel => _achievedLevelAggregation.Average();
+    public float? AchievedLevel => _achievedLevelAggregation.Count > 0 ? (float?)(_achievedLevelAggregation.Total / _achievedLevelAggregation.Count) : null;
 
     private ValueAggregation _topicsProgressAggregation;
     private ValueAggregation _questionsProgressAggregation;

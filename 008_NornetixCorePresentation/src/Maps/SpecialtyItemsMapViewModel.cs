@@ -76,6 +76,7 @@ public abstract class SpecialtyItemsMapViewModel : ViewModel, ITree<Section, Cha
         public PassPeakInfo PatientCare { get; } = PassPeakInfo.Default();
         private readonly IOfflineContentProcessService offlineContentProcessService;
         private Dictionary<string, IDisposable> subscriptions = new();
+        private IDisposable _offlineTopicSubscription;
         private readonly IInternetConnectionMonitor internetConnectionMonitor;
 
         protected SpecialtyItemsMapViewModel(IPassPeakService passPeak, IInternetConnectionMonitor internetConnectionMonitor,
@@ -224,7 +225,7 @@ public abstract class SpecialtyItemsMapViewModel : ViewModel, ITree<Section, Cha
             if (HasPassPeakData)
             {
 
-                var data = await _passPeak.GetItems(_map.Items.Keys).ToTask().ConfigureAwait(false);
+                var data = await _passPeak.GetItems(_map.Items.Keys).ObserveOn(App.Schedulers.UI).ToTask();
 
                 Update(data);
 
@@ -232,8 +233,9 @@ public abstract class SpecialtyItemsMapViewModel : ViewModel, ITree<Section, Cha
                 // arrive on top of the initial values.
                 WatchUpdates();
             }
-            // This subscription is not added to any container, so it stays active after OnStop.
-            offlineContentProcessService.OfflineTopicMapChanged.ObserveOn(App.Schedulers.UI)
+            // This subscription is not added to any container, so it stays active after OnStop
+            // and is released at destroy.
+            _offlineTopicSubscription = offlineContentProcessService.OfflineTopicMapChanged.ObserveOn(App.Schedulers.UI)
                 .Subscribe(OnOfflineTopicMapChanged);
         }
 
@@ -251,9 +253,13 @@ public abstract class SpecialtyItemsMapViewModel : ViewModel, ITree<Section, Cha
                     // entries.
                     if (offlineTopicMap.Select(t=> t.Id).Contains(item.Id))
                     {
-                        // Items listed offline are marked by permission; items not in a non-empty
-                        // list keep their previous flag.
+                        // Items listed offline are marked by permission; items not in the list
+                        // are cleared.
                         item.IsAvailableWhenOffline = CanUseOfflineTopics;
+                    }
+                    else
+                    {
+                        item.IsAvailableWhenOffline = false;
                     }
                 }
             }
@@ -337,6 +343,7 @@ public abstract class SpecialtyItemsMapViewModel : ViewModel, ITree<Section, Cha
                 }
             }
             subscriptions.Clear();
+            _offlineTopicSubscription?.Dispose();
             base.OnDestroy();
         }
 }

@@ -181,8 +181,12 @@ public class MessageItemViewModelCollection
             options: options,
             ct: ct);
 
-        // This stamp becomes the "since" point for the next partial fetch.
-        lastUpdateTime = Now.DateTime;
+        // A first page (the first load or a refresh) sets the "since" point for the next partial
+        // fetch; later pages are older and leave it as it is.
+        if (options.Skip == 0 || lastUpdateTime is null)
+        {
+            lastUpdateTime = Now.DateTime;
+        }
         dataLoaded.OnNext(result.Items);
 
         return result.ConvertTakeResult(x => new MessageItemViewModel(originId, x, currentUser, scope, apiService, tenantProvider, mainThread));

@@ -34,7 +34,7 @@ public class MessageImageResourceReference : IResourceReference
         }
 
         public Uri GetAssociatedUri() =>
-                new($"{AppConfig.BaseUrl}{this.tenantProvider.SelfOrResolve().Current.Id}/api/messagingsystem/messages/draft/{messageId}/attachments/{commentId}/images");
+                new($"{AppConfig.BaseUrl}{this.tenantProvider.SelfOrResolve().Current.Id}/api/messagingsystem/messages/draft/{messageId}/attachments/{commentId}/images/{imageId}");
 
 
         /// <summary>

@@ -38,12 +38,12 @@ public class AttachImages : IAsyncMethod
     public async Task InvokeAsync(CancellationToken ct)
     {
         var notUploadedModels = viewModel.Images.SelfOrEmpty()
-            .Where(x => x.State.GetOrDefault() != UploadingState.Done).ToArray();
+            .Select((image, index) => (image, index))
+            .Where(x => x.image.State.GetOrDefault() != UploadingState.Done).ToArray();
 
-        // The index counts only the pending images in this run, not their position in the full
-        // list; on a retry after images 0 and 2 succeeded, the remaining image goes out with index
-        // 0.
-        foreach (var uploadableImage in notUploadedModels.Indexed())
+        // The index is the image's position in the full list, so a retry keeps each image's
+        // original index.
+        foreach (var uploadableImage in notUploadedModels)
         {
             var (image, imageIndex) = uploadableImage;
 

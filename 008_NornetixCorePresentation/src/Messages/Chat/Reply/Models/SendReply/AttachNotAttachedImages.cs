@@ -31,14 +31,14 @@ public class AttachNotAttachedImages : IAsyncMethod
     {
         var notUploadedImages =
             viewModel.Images.SelfOrEmpty()
-                .Where(x => x.State.GetOrDefault() != UploadingState.Done)
+                .Select((x, i) => (x, i))
+                .Where(x => x.x.State.GetOrDefault() != UploadingState.Done)
                 .ToArray();
 
-        // The index is the image's position among the images not yet uploaded, not among all
-        // images. For example, if image 0 is already Done and images 1 and 2 are not, they are
-        // uploaded with indexes 0 and 1. So on a retry the same image can be sent under a
-        // different index.
-        foreach (var (image, index) in notUploadedImages.Indexed())
+        // The index is the image's position among all images. For example, if image 0 is
+        // already Done and images 1 and 2 are not, they are uploaded with indexes 1 and 2.
+        // So on a retry the same image is sent under the same index.
+        foreach (var (image, index) in notUploadedImages)
         {
             var file = fileUploadService.PrepareForUploading(image.Image.Value, bufferFolder);
             try

@@ -31,8 +31,14 @@ public class PublishReply : IAsyncMethod
     {
         // Publishing comes first. If the reload afterwards throws, the reply is already published.
         await api.Messages.PublishAsync(tenantProvider.Current.Id, tokens.MessageId, ct);
-        // If this throws, the caller's catch still runs and tokens are not cleared, so a retry
-        // would publish the same message id again.
-        await thread.TryLoadRemains(true);
+        // A failed reload is not reported to the caller, so the published reply is treated as sent
+        // and its tokens are cleared rather than reused.
+        try
+        {
+            await thread.TryLoadRemains(true);
+        }
+        catch (Exception)
+        {
+        }
     }
 }

@@ -121,9 +121,14 @@ namespace Nornetix.Core.Presentation.Notes
         {
             IsBusy = true;
 
-            // Deleting from the edit view takes the matching list item by NoteId; First() throws
+            // Deleting from the edit view takes the matching list item by NoteId; nothing is done
             // if it is missing.
-            var noteRelayItem = NotesAndHighlights.Items.First(n => n.NoteId == noteContainer.Note.NoteId);
+            var noteRelayItem = NotesAndHighlights.Items.FirstOrDefault(n => n.NoteId == noteContainer.Note.NoteId);
+            if (noteRelayItem == null)
+            {
+                IsBusy = false;
+                return;
+            }
             // IsBusy is reset only on success. On error the busy state stays on, although
             // DeleteNoteOrHighlight already catches service failures.
             DeleteNoteOrHighlight(noteRelayItem)

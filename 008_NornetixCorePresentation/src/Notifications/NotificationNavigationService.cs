@@ -39,10 +39,10 @@ namespace Nornetix.Core.Presentation.Notifications
         public bool ShowEventPolls(IDictionary<string, string> pushData)
         {
             //event poll
-            if (pushData.ContainsKey(NotificationKeys.EventId))
+            if (pushData.ContainsKey(NotificationKeys.EventId) &&
+                pushData.ContainsKey(NotificationKeys.VoteId))
             {
-                // Only the event id is checked; indexing the vote id throws KeyNotFoundException
-                // when a push has an event id but no vote id.
+                // Both the event id and the vote id must be present before navigating.
                 var param = new PollRedirectViewModel.Params
                 {
                     EventId = pushData[NotificationKeys.EventId],

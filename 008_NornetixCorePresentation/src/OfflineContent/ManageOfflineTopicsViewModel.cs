@@ -76,7 +76,14 @@ public class ManageOfflineTopicsViewModel :
                 {
                     // IsInProgress must have run before this, because Init reads
                     // AllTopicsHasBeenLoaded, which IsInProgress sets.
-                    await this.Init(result);
+                    try
+                    {
+                        await this.Init(result);
+                    }
+                    catch (Exception ex)
+                    {
+                        ExceptionHandler.Handle(ex);
+                    }
 
                     this
                         .offlineTopicsManager.StateChanged

@@ -46,7 +46,7 @@ namespace Nornetix.Core.Presentation.Poll
         {
             get
             {
-                if(_poll.CanVote)
+                if(_poll == null || _poll.CanVote)
                 {
                     if(_poll?.Polls == null)
                     {

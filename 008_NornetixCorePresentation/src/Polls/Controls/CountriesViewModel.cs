@@ -12,6 +12,7 @@ using Nornetix.Core.Presentation.Groups.AnalyticsSection.UniversalCharts;
 using Nornetix.CrossCutting.Data.Primitives;
 using Nornetix.CrossCutting.Extensions;
 using System;
+using System.Globalization;
 using System.Reactive.Disposables;
 using System.Reactive.Subjects;
 
@@ -94,7 +95,7 @@ public class CountriesViewModel : ReactiveViewModel, IWithContentFromUrl, IWithR
             // mobile/maps/polls/7/options/2/countries?width=360&height=300&zoom=0.4.
             this.width.Changed.WhenAll(this.height.Changed).Subscribe(x => {
                 var (width, height) = x;
-                this.endpoint.OnNext(new RelativeUri($"mobile/maps/polls/{pollId}/options/{optionId}/countries?width={width}&height={height}&zoom={zoom}"));
+                this.endpoint.OnNext(new RelativeUri($"mobile/maps/polls/{pollId}/options/{optionId}/countries?width={width}&height={height}&zoom={zoom.ToString(CultureInfo.InvariantCulture)}"));
             })
             .InScopeOf(scope);
         }

@@ -73,14 +73,15 @@ namespace Nornetix.Core.Presentation.Polls
         public EvidenceDisplayMode DisplayMode
         {
             get => _mode;
-            // Only a real change of mode reloads, and only the chart is reloaded here, not the
-            // item list.
+            // Only a real change of mode reloads, and both the chart and the item list are
+            // reloaded here.
             set
             {
                 if (_mode != value)
                 {
                     _mode = value;
                     LoadChart.ReExecute();
+                    _collection.Refresh.ReExecute();
                 }
             }
         }

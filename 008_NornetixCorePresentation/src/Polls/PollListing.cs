@@ -54,6 +54,7 @@ public class PollListing : ObservableObject, ILifecycleObserver
     {
         this.listingUrl = listingUrl;
         this.Load.Cancel();
+        this.Refresh.Cancel();
         this.polls.Clear();
         this.loaded = false;
         if (active)

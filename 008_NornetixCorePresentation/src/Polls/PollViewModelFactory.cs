@@ -30,9 +30,11 @@ public class PollViewModelFactory {
 
     public PollViewModel Create(CompositeDisposable scope) {
         // The watch is added to the caller's scope, so releasing that scope is reported. Every
-        // resource the view model registers lives in the same scope.
+        // resource the view model registers lives in its own scope, nested in the caller's.
         new ScopeReleaseWatch(() => "poll owner scope released").InScopeOf(scope);
+        var modelScope = new CompositeDisposable();
+        scope.Add(modelScope);
         
-        return new PollViewModel(this.service, this.api, this.tenantProvider, this.navigationService, this.threads, this.permissionManager, scope);
+        return new PollViewModel(this.service, this.api, this.tenantProvider, this.navigationService, this.threads, this.permissionManager, modelScope);
     }
 }

@@ -116,7 +116,7 @@ namespace Nornetix.Core.Presentation.ProfileInfo.ActivityCharts.ActivityStatisti
                     if (rank.PreviousRank <= 0 && rank.Rank > 0)
                         trend.OnNext(IActivityStatisticsRecordViewModel.Trends.Up);
                     else if (rank.PreviousRank > 0 && (rank.PreviousRank > rank.Rank || rank.PreviousRank < rank.Rank))
-                        trend.OnNext(rank.PreviousRank < rank.Rank ? IActivityStatisticsRecordViewModel.Trends.Down : IActivityStatisticsRecordViewModel.Trends.Up);
+                        trend.OnNext(rank.PreviousRank < rank.Rank || rank.Rank <= 0 ? IActivityStatisticsRecordViewModel.Trends.Down : IActivityStatisticsRecordViewModel.Trends.Up);
                     else
                         trend.OnNext(IActivityStatisticsRecordViewModel.Trends.None);
 

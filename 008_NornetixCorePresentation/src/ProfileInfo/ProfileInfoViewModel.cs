@@ -71,9 +71,9 @@ public class ProfileInfoViewModel : ReactiveViewModel, IScreen, IHasInitializer<
             tabs.Init(profile);
             Tabs.ResetToDefault();
             
-            // A null links list counts as none and hides the button. Here UserProfileInfo is not
-            // null-guarded, unlike the website check below.
-            IsFollowButtonVisible = profile.UserProfileInfo.SocialMediaLinks.SelfOrEmpty().Any();
+            // A null links list counts as none and hides the button. A missing UserProfileInfo
+            // counts as none too, like the website check below.
+            IsFollowButtonVisible = (profile.UserProfileInfo?.SocialMediaLinks).SelfOrEmpty().Any();
             IsWebsiteButtonVisible = !string.IsNullOrEmpty(profile.UserProfileInfo?.Website);
             Profile = profile;
             // IsLoaded has a private setter that raises no notification, so the change is
@@ -109,7 +109,7 @@ public class ProfileInfoViewModel : ReactiveViewModel, IScreen, IHasInitializer<
 
         public void Init(UserInfo info)
         {
-            var accessibility = info.UserProfileInfo.ProfileTabsAccessibilitySettings;
+            var accessibility = info.UserProfileInfo?.ProfileTabsAccessibilitySettings;
 
             // Info is always the first tab. The other tabs keep this fixed order and appear only
             // when the member's accessibility settings allow them.
@@ -117,17 +117,17 @@ public class ProfileInfoViewModel : ReactiveViewModel, IScreen, IHasInitializer<
                 [
                     ConditionalEnumerableExtensions.Always(new Localizable<Tab>(Tab.Info, "Info")),
                     new Localizable<Tab>(Tab.Publications, "Publications")
-                        .If(() => accessibility.ShouldShowPublicationsTab),
+                        .If(() => accessibility?.ShouldShowPublicationsTab == true),
                     new Localizable<Tab>(Tab.Comments, "Comments")
-                        .If(() => accessibility.ShouldShowCommentsTab),
+                        .If(() => accessibility?.ShouldShowCommentsTab == true),
                     new Localizable<Tab>(Tab.Learn, "Learn Activity")
-                        .If(() => accessibility.ShouldShowLearningTab),
+                        .If(() => accessibility?.ShouldShowLearningTab == true),
                     new Localizable<Tab>(Tab.Share, "Share Activity")
-                        .If(() => accessibility.ShouldShowTeachingTab),
+                        .If(() => accessibility?.ShouldShowTeachingTab == true),
                     new Localizable<Tab>(Tab.Care, "Care Activity")
-                        .If(() => accessibility.ShouldShowCareTab),
+                        .If(() => accessibility?.ShouldShowCareTab == true),
                     new Localizable<Tab>(Tab.Edit, "Editorial Activity")
-                        .If(() => accessibility.ShouldShowEditorialTab)
+                        .If(() => accessibility?.ShouldShowEditorialTab == true)
                 ]).ToArray();
             
             isBusy.OnNext(false);

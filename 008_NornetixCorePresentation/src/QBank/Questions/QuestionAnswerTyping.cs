@@ -53,11 +53,11 @@ namespace Nornetix.Core.Presentation.QBank.Questions
 
         internal void SetOptions(IEnumerable<AnswerOption> options)
         {
-            this.options.Clear();
-            this.options.AddRange(options);
             // Clearing the index makes the next search rebuild it from the new options.
             lock (indexLock)
             {
+                this.options.Clear();
+                this.options.AddRange(options);
                 index = null;
             }
         }
@@ -70,7 +70,8 @@ namespace Nornetix.Core.Presentation.QBank.Questions
         private IList<AnswerOption> GetMatchingOptions(string term)
         {
             // Double-checked locking, so concurrent searches build the index only once.
-            if (index == null)
+            var current = index;
+            if (current == null)
             {
                 lock (indexLock)
                 {
@@ -79,12 +80,13 @@ namespace Nornetix.Core.Presentation.QBank.Questions
                         index = new AnswersIndex();
                         index.AddOptions(options);
                     }
+                    current = index;
                 }
             }
 
-            // The index is read outside the lock. SetOptions can null the field after the check,
-            // so this line relies on it staying set.
-            return index.GetMatches(term);
+            // The index is read once into a local, so SetOptions clearing the field afterwards
+            // does not affect this search.
+            return current.GetMatches(term);
         }
     }
 }

@@ -73,6 +73,10 @@ namespace Nornetix.Core.Presentation.QBank.Questions
                     Error = e.Error?.Message;
                     OnPropertyChanged(nameof(Error));
                 }
+                finally
+                {
+                    OnLoading = false;
+                }
 
                 if (data != null)
                 {

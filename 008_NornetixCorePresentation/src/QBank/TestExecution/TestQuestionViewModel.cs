@@ -104,6 +104,7 @@ public class TestQuestionViewModel : QuestionViewModel
         // and shows the links. It also turns on PassPeak.
         Toolbar.TimeLeftVisible = !_responseExpanded.Value;
         Toolbar.TopicLinksVisible = ResponseExpanded.Value;
+        PassPeak.Enabled = _responseExpanded.Value;
         _responseExpanded.Changed += (object sender, bool expanded) =>
         {
             RightBar.CommentsButtonVisible = expanded; 

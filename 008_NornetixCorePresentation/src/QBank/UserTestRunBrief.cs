@@ -68,8 +68,9 @@ namespace Nornetix.Core.Presentation.QBank
             get
             {
                 var kind = TestInfo.Kind;
-                // Needs TestRun and its StateSnapshot to be set. There is no null check here,
-                // unlike Score.
+                // Needs TestRun and its StateSnapshot to be set. Like Score, returns the default
+                // when either is missing.
+                if (TestRun?.StateSnapshot == null) return default(TestAction);
                 var state = TestRun.StateSnapshot.State;
                 return TestActionResolver.GetExamAction(kind, state);
             }

@@ -117,7 +117,7 @@ public class ContentFilter
         string? contentType = null;
         if (!this.SearchContentTypes.First().Selected)
         {
-            if (SearchContentTypes.Select(f => f.Selected).Any())
+            if (SearchContentTypes.Any(f => f.Selected))
             {
                 contentType = SearchContentTypes.First(cf => cf.Selected).TypeId != 50
                     ? SearchContentTypes.First(cf => cf.Selected).TypeId.ToString()

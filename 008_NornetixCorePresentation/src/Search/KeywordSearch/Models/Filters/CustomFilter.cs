@@ -209,7 +209,7 @@ namespace Nornetix.Core.Presentation.Search.KeywordSearch.Models.Filters
                             Enums.FilterSection.Complexity => ((int)_complexityFilters.FirstOrDefault(i => i.Value.ComplexityLevel.Name == k.Key).Key).ToString("d"),
                             Enums.FilterSection.Tier => ((int)_tierFilters.FirstOrDefault(i => i.Value.Name == k.Key).Key).ToString("d"),
                             Enums.FilterSection.Rating => k.Key,
-                            Enums.FilterSection.DateRangeFrom or Enums.FilterSection.DateRangeTo => k.Key,
+                            Enums.FilterSection.DateRangeFrom or Enums.FilterSection.DateRangeTo => k.Key.Trim(),
                             Enums.FilterSection.Mastery => k.Key.Substring(0, k.Key.Length - 1),
                             Enums.FilterSection.Tagged => (k.Key == "Tagged").ToString(),
                             _ => string.Empty
@@ -240,7 +240,7 @@ namespace Nornetix.Core.Presentation.Search.KeywordSearch.Models.Filters
         }
 
         /// <summary>
-        /// Each date that is not null replaces the stored value and toggles that end's Selected
+        /// Each date that is not null replaces the stored value and sets that end's Selected
         /// flag. A null argument leaves that end of the range unchanged.
         /// </summary>
         public void ChangeDataRangeFilter(DateTime? dateTimeFromFilter, DateTime? dateTimeToFilter)
@@ -248,30 +248,30 @@ namespace Nornetix.Core.Presentation.Search.KeywordSearch.Models.Filters
             if (dateTimeFromFilter != null)
             {
                 _dateTimeFromFilter.DateFrom = (DateTime)dateTimeFromFilter;
-                _dateTimeFromFilter.Selected = !_dateTimeFromFilter.Selected;
+                _dateTimeFromFilter.Selected = true;
             }
 
             if (dateTimeToFilter != null)
             {
                 _dateTimeToFilter.DateTo = (DateTime)dateTimeToFilter;
-                _dateTimeToFilter.Selected = !_dateTimeToFilter.Selected;
+                _dateTimeToFilter.Selected = true;
             }
         }
 
         public void ClearDateFromFilter()
         {
-            // Setting this to null makes the selected and applied lists skip the start date.
-            _dateTimeFromFilter = null;
+            // A fresh unselected filter makes the selected and applied lists skip the start date.
+            _dateTimeFromFilter = new DateFromFilter { Applied = false, Selected = false };
         }
 
         public void ClearDateToFilter()
         {
-            _dateTimeToFilter = null;
+            _dateTimeToFilter = new DateToFilter { Applied = false, Selected = false };
         }
         
         /// <summary>
-        /// A value sets Selected and Tagged together. Null removes the tagged filter object
-        /// entirely, so later reads through the null checks skip it.
+        /// A value sets Selected and Tagged together. Null replaces the tagged filter with an
+        /// unselected, unapplied one, so later reads skip it.
         /// </summary>
         public void ChangeTaggedFilter(bool? tagged)
         {
@@ -281,7 +281,7 @@ namespace Nornetix.Core.Presentation.Search.KeywordSearch.Models.Filters
             }
             else
             {
-                _taggedFilter = null;
+                _taggedFilter = new TaggedFilter { Tagged = false, Applied = false, Selected = false };
             }
         }
 
@@ -356,7 +356,8 @@ namespace Nornetix.Core.Presentation.Search.KeywordSearch.Models.Filters
                     case Enums.FilterSection.DateRangeTo:
                         if (_dateTimeToFilter != null && _dateTimeToFilter.Selected)
                         {
-                            filter.Add(_dateTimeToFilter.DateTo.ToShortDateString(), Enums.FilterSection.DateRangeTo);
+                            var dateToLabel = _dateTimeToFilter.DateTo.ToShortDateString();
+                            filter.Add(filter.ContainsKey(dateToLabel) ? dateToLabel + " " : dateToLabel, Enums.FilterSection.DateRangeTo);
                         }
 
                         break;
@@ -427,7 +428,8 @@ namespace Nornetix.Core.Presentation.Search.KeywordSearch.Models.Filters
                     case Enums.FilterSection.DateRangeTo:
                         if (_dateTimeToFilter != null && _dateTimeToFilter.Applied)
                         {
-                            filter.Add(_dateTimeToFilter.DateTo.ToShortDateString(), Enums.FilterSection.DateRangeTo);
+                            var dateToLabel = _dateTimeToFilter.DateTo.ToShortDateString();
+                            filter.Add(filter.ContainsKey(dateToLabel) ? dateToLabel + " " : dateToLabel, Enums.FilterSection.DateRangeTo);
                         }
 
                         break;

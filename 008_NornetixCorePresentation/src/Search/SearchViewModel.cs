@@ -154,10 +154,10 @@ namespace Nornetix.Core.Presentation.Search
 						};
 					}).ToList();
 
-					// The total passed is the count of all offline topics, not of matches, so it
-					// can exceed the number of hits.
+					// The total passed is the count of offline topics whose titles match the
+					// query.
 					return TakeResult
-							.For(searchHits, options, topics.Count)
+							.For(searchHits, options, topics.Count(x => !string.IsNullOrEmpty(x.Title) && x.Title.ToLower().Contains(query.ToLower())))
 							.ConvertTakeResult(item => new SearchItem(navigation, item));
 				}
 

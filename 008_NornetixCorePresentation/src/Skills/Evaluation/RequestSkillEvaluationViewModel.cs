@@ -85,7 +85,7 @@ public class RequestSkillEvaluationViewModel : ViewModel, IViewModelWithOptionsA
             // title.
             Options.Add(new List<IViewModelOption>()
             {
-                new GenericOption<DateTime>("DATE", () => Date, v => Date = v).BindPicker(new SimpleChoisePicker<DateTime>(new[]{DateTime.UtcNow.Date.AddDays(-1), DateTime.UtcNow.Date, DateTime.UtcNow.Date.AddDays(1), DateTime.UtcNow.Date.AddDays(2)}, d => d.ToString("ddd, MMMM d"), (d,c) => d.ToString("ddd, MMMM d") == (string) c)),
+                new GenericOption<DateTime>("DATE", () => Date, v => Date = v).BindPicker(new SimpleChoisePicker<DateTime>(new[]{DateTime.Today.AddDays(-1), DateTime.Today, DateTime.Today.AddDays(1), DateTime.Today.AddDays(2)}, d => d.ToString("ddd, MMMM d"), (d,c) => d.ToString("ddd, MMMM d") == (string) c)),
                 new GenericOption<GroupMemberBrief>("FACULTY", "SURGEON", () => Faculty, v => Faculty = v)  .BindPicker(new SimpleChoisePicker<GroupMemberBrief>(() => _options.Groups.SelectMany(x => x.Members).OrderBy(x => x.User.LastName).ThenBy(x => x.User.FirstName).Distinct(new GroupMemberBrief.ByIdComparer()), x => x,            (i,t) => string.Equals(i.User.Id, ((GroupMemberBrief) t).User.Id))),  
                 new GenericOption<ObjectLink>("LOCATION", () => Location, v => Location = v).BindPicker(new SimpleChoisePicker<ObjectLink>(() => _options.Groups.SelectMany(x => x.Locations).OrderBy(x => x.Title).Distinct(new ObjectLinkComparer()),   x => x?.Title,      (i,t) => string.Equals(i?.Title, (string)t)))              
             });

@@ -72,14 +72,16 @@ public class TimeReporter
                 lock (gate)
                 {
                     // After a failure with nothing new queued, the loop stops and keeps the data
-                    // for the next report; if more arrived, it falls through, drops the failed
-                    // snapshot and continues.
+                    // for the next report; if more arrived, it keeps the failed snapshot queued
+                    // and retries with everything pending.
                     if (data.Length == this.pending.Count)
                     {
                         this.syncing = false;
                         break;
                     }
                 }
+
+                continue;
             }
 
             lock (gate)

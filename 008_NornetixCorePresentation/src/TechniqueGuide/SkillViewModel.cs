@@ -87,7 +87,7 @@ public class SkillViewModel : ViewModel, IScreen, ITrackable
     
     public bool ShowSelfProgress => UserHasPermission(UserPermission.ViewTechinqueGuideSelfMasteryStatus);
     
-    public bool ShowTaskProgress => UserHasPermission(UserPermission.ViewTechinqueGuideSelfMasteryStatus);
+    public bool ShowTaskProgress => UserHasPermission(UserPermission.ViewOwnTaskProgressStatus);
 
     /// <summary>
     /// Throws when steps exist but the index is out of range; only a missing skill or step list
@@ -194,10 +194,14 @@ public class SkillViewModel : ViewModel, IScreen, ITrackable
                 try
                 {
                     // Steps are saved one at a time in queue order, and cancellation stops between
-                    // saves; steps not yet saved are dropped from the queue.
+                    // saves; steps not yet saved are put back in the queue.
                     foreach (var step in indeces)
                     {
-                        if (ct.IsCancellationRequested) break;
+                        if (ct.IsCancellationRequested)
+                        {
+                            _changeProgressQueue.AddRange(indeces.SkipWhile(x => x != step));
+                            break;
+                        }
                         await SaveProgress(step, ct);
                     }
 
@@ -231,7 +235,11 @@ public class SkillViewModel : ViewModel, IScreen, ITrackable
                 {
                     foreach (var step in indeces)
                     {
-                        if (ct.IsCancellationRequested) break;
+                        if (ct.IsCancellationRequested)
+                        {
+                            _changeTagQueue.AddRange(indeces.SkipWhile(x => x != step));
+                            break;
+                        }
                         await SaveTag(step, ct);
                     }
                 }

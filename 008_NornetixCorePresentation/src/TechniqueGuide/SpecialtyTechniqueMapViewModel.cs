@@ -35,9 +35,9 @@ public class SpecialtyTechniqueMapViewModel : SpecialtyItemsMapViewModel, IScree
 
         // An unknown specialty id or missing sections gives an empty sequence, so the map stays
         // empty instead of throwing.
-        foreach (var section in (await reqMap).SubSpecialities
+        foreach (var section in ((await reqMap).SubSpecialities
             .FirstOrDefault(x => x.SubSpeciality.Id == Specialty.Id)
-            ?.Sections.SelfOrEmpty())
+            ?.Sections).SelfOrEmpty())
         {
             var mapSection = new Section
             {

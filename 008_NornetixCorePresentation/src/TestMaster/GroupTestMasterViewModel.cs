@@ -45,9 +45,7 @@ public class GroupTestMasterViewModel : ViewModel, IScreen, ITrackable, IHasInit
             if (!HideCompletedTests)
                 return _pureTestSuite;
 
-            // The filtered suite is built once and cached until a new suite is assigned; loading
-            // through LoadTestSuite writes the field directly and leaves any earlier cache in
-            // place.
+            // The filtered suite is built once and cached until a new suite is assigned.
             return _completedTestsSkippedTestSuite ?? (_completedTestsSkippedTestSuite = RemoveCompletedTests(_pureTestSuite));
         }
         set
@@ -99,7 +97,7 @@ public class GroupTestMasterViewModel : ViewModel, IScreen, ITrackable, IHasInit
         // already be set by Initialize, or PassGroup.Id throws.
         var memberId = Session.GetCurrentUser(true).Id;
 
-        _pureTestSuite = await _groupTestMasterService.LoadTestSuite(PassGroup.Id, memberId);
+        TestSuite = await _groupTestMasterService.LoadTestSuite(PassGroup.Id, memberId);
     }
 
     public async Task LoadQuestionsSummary(KnowledgeCalculationType knowledgeCalculationType)

@@ -58,7 +58,7 @@ namespace Nornetix.Core.Presentation.Topics
             TopicsCollection = new InfiniteCollectionEx<HighYieldTopicItem>(
                 async (options, ct) =>
                 {
-                    var data = await topics.GetHighYieldTopics(this.Specialty.Id, options, ct).ConfigureAwait(false);
+                    var data = await topics.GetHighYieldTopics(this.Specialty.Id, options, ct);
 
                     // Index is absolute across pages, so the first item of a page at Skip 20 gets
                     // Index 21.
@@ -168,9 +168,10 @@ namespace Nornetix.Core.Presentation.Topics
         {
             foreach (var (key, value) in data)
             {
-                // Throws if an update arrives for an Id no longer in the dictionary, for example
+                // Skips an update that arrives for an Id no longer in the dictionary, for example
                 // after a reload cleared it.
-                var target = _items[key];
+                if (!_items.TryGetValue(key, out var target))
+                    continue;
                 target.MedicalKnowledge?.Update(value.MedicalKnowledge);
                 target.PatientCare?.Update(value.PatientCare);
             }

@@ -42,6 +42,9 @@ namespace Nornetix.Core.Presentation.Topics
 
         public void SetPodcast(String tenant, String id)
         {
+            if (this.tenant != tenant || this.id != id)
+                mediaItem = null;
+
             this.tenant = tenant;
             this.id = id;
 

@@ -35,8 +35,8 @@ namespace Nornetix.Core.Presentation.Topics
         
         protected override async Task ExecuteRedirect(CancellationToken token)
         {
-            // Stays empty if the parent lookup fails, so the navigation step below falls through
-            // to "Not supported".
+            // Stays empty until the parent lookup succeeds; a failed lookup returns before the
+            // navigation step below.
             var iD = ObjectId.Empty; 
             try
             {
@@ -46,9 +46,10 @@ namespace Nornetix.Core.Presentation.Topics
             }
             catch (NotFoundException)
             {
-                // After "Poll not found" the code still reaches the navigation step below, which
-                // can show a second alert.
+                // After "Poll not found" the code returns without reaching the navigation step
+                // below.
                 WhenBecomeActive(() => alerts.ShowMessage("Poll not found", navigation.Back), true);
+                return;
             }
 
             WhenBecomeActive(()  =>

@@ -14,6 +14,7 @@ namespace Nornetix.Core.Presentation.Topics
 		private RelayCommand _revert;
 
 		private bool showCards;
+		private bool committedShowCards;
 
 		public TopicFilterModel( BreakdownFilter bulletsFilter, ContentTableModel contentTable )
 		{
@@ -65,6 +66,7 @@ namespace Nornetix.Core.Presentation.Topics
 
 			BulletsFilter.Commit();
 			ContentTable.Commit();
+			committedShowCards = showCards;
 
 			MarkDirty( false );
 			Changed?.Invoke( this , EventArgs.Empty );
@@ -80,6 +82,7 @@ namespace Nornetix.Core.Presentation.Topics
 			// reset below.
 			BulletsFilter.Revert();
 			ContentTable.Revert();
+			ShowCards = committedShowCards;
 
 			MarkDirty( false );
 		}

@@ -64,9 +64,10 @@ public class TopicQuestionsViewModel : ViewModel, IHasPayload2
             foreach (var kvp in _models)
             {
                 var id = kvp.Key;
-                // Throws if a model was requested for an identifier that is not among the loaded
-                // questions.
-                kvp.Value.SetQuestion(_questionsMap[id]);
+                // A model requested for an identifier that is not among the loaded questions stays
+                // empty.
+                if (_questionsMap.TryGetValue(id, out var question))
+                    kvp.Value.SetQuestion(question);
             }
 
             if (breakdown != null)

@@ -225,7 +225,7 @@ namespace Nornetix.Core.Presentation
             }
             else
             {
-                RunRefresh(false, CancellationToken.None);
+                ObserveFailure(RunRefresh(false, CancellationToken.None));
             }
                 
 
@@ -259,8 +259,22 @@ namespace Nornetix.Core.Presentation
         {
             async Task Run()
             {
-                var screen = await api.UserDashboard.Get(Tenant.Current.Id, date, ct);
-                UpdateWith(screen);
+                try
+                {
+                    var screen = await api.UserDashboard.Get(Tenant.Current.Id, date, ct);
+                    UpdateWith(screen);
+                }
+                catch
+                {
+                    reinforcement.Loading = false;
+                    learning.Loading = false;
+                    cardsLearning.Loading = false;
+                    cardsReinforcement.Loading = false;
+                    cards.Loading = false;
+                    questions.Loading = false;
+                    sessions.Loading = false;
+                    throw;
+                }
             }
 
             // A visible refresh marks every panel as loading. Each Update* method below clears its
@@ -282,6 +296,11 @@ namespace Nornetix.Core.Presentation
             }
 
             return refreshing;
+        }
+
+        private static void ObserveFailure(Task task)
+        {
+            task.ContinueWith(t => t.Exception, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
@@ -601,7 +620,7 @@ namespace Nornetix.Core.Presentation
 
         void IRecipient<ConfigurationUpdatedMessage>.Receive(ConfigurationUpdatedMessage message)
         {
-            RunRefresh(false, CancellationToken.None);
+            ObserveFailure(RunRefresh(false, CancellationToken.None));
         }
 
         public Screen GetScreenInfo()

@@ -15,6 +15,7 @@ namespace Nornetix.Core.BusinessLogic.Content
     {
         private readonly IHttpContentService _service;
         private readonly Subject<ItemTag> tagNotifications;
+        private readonly ISubject<ItemTag> syncedTagNotifications;
 
         public ContentService(IHttpContentService service)
         {
@@ -22,6 +23,7 @@ namespace Nornetix.Core.BusinessLogic.Content
             // One subject per service instance, so only changes made through this instance are
             // reported.
             tagNotifications = new Subject<ItemTag>();
+            syncedTagNotifications = Subject.Synchronize(tagNotifications);
         }
 
         public Task<ContentUserAttributes> GetAttibutes(ItemType itemType, string itemId, CancellationToken ct)
@@ -64,7 +66,7 @@ namespace Nornetix.Core.BusinessLogic.Content
         {
             // Synchronize serializes notifications from the different threads that continue after
             // ConfigureAwait(false).
-            return Subject.Synchronize(tagNotifications);
+            return syncedTagNotifications;
         }
 
         private void Notify(string itemId, ItemType itemType, bool isTagged)
@@ -74,7 +76,7 @@ namespace Nornetix.Core.BusinessLogic.Content
             if (this.tagNotifications.HasObservers)
             {
                 var notification = new ItemTag(itemId, itemType, isTagged);
-                tagNotifications.OnNext(notification);
+                syncedTagNotifications.OnNext(notification);
             }
         }
     }

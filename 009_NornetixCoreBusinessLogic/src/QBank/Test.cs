@@ -62,18 +62,18 @@ namespace Nornetix.Core.BusinessLogic.QBank
         }
 
         public Test(
-            string testCode,
-            string testName,
+            [JsonProperty(PropertyName = "code")] string testCode,
+            [JsonProperty(PropertyName = "name")] string testName,
             int? timeAllowed,
             int? questionsCount,
-            DateTime? createdOn,
-            DateTime? startedOn,
-            DateTime? completedOn,
+            [JsonProperty(PropertyName = "createdDate")] DateTime? createdOn,
+            [JsonProperty(PropertyName = "startedAt")] DateTime? startedOn,
+            [JsonProperty(PropertyName = "completedAt")] DateTime? completedOn,
             TestSummary summary,
             TestExamType? examType,
             TestKind? kind,
             TestExecutionMode executionMode,
-            UserTestStateSnapshot stateSnapshot)
+            [JsonProperty(PropertyName = "state")] UserTestStateSnapshot stateSnapshot)
         {
             TestCode = testCode;
             TestName = testName;

@@ -188,6 +188,7 @@ namespace Nornetix.Core.BusinessLogic
             User = null;
             Membership = null;
             Site = null;
+            OnSiteChange();
             ActiveTest = null;
 
             // reset create test preferences

@@ -23,14 +23,13 @@ namespace Nornetix.Core.BusinessLogic.Topics
         {
             this.path = path;
 
-            // Tables are created first and flags seeded afterwards; the ContinueWith returns a
-            // nested task, so awaiting init waits only for table creation, not for flag seeding.
-            init = Task.Factory.StartNew(Init)
-                .ContinueWith(async t => { await InitFlags(); });
-
-            // Assigned after init has been started, but Invoke awaits init before it takes the
-            // lock.
+            // Assigned before init is started, since flag seeding takes the lock while init runs.
             locker = new AsyncLock();
+
+            // Tables are created first and flags seeded afterwards; Unwrap makes awaiting init
+            // wait for flag seeding as well, and errors from either step surface through init.
+            init = Task.Factory.StartNew(Init)
+                .ContinueWith(async t => { await t; await InitFlags(); }).Unwrap();
         }
 
         private void Init()
@@ -157,7 +156,7 @@ namespace Nornetix.Core.BusinessLogic.Topics
         /// </summary>
         private Task AddFlag(string name, bool isActive = false)
         {
-            return Invoke(c =>
+            return InvokeImpl(c =>
             {
                 var record = c.Table<RepositoryFlag>().FirstOrDefault(r => r.Name == name);
                 if (record == null)

@@ -103,13 +103,14 @@ public class TopicsService : ITopicsService
 
     /// <summary>
     /// The entry is cleared before it is written again, with -1 passed as the lifetime. The
-    /// in-memory copy is not reset, so reads can return the previous map for up to an hour.
+    /// in-memory copy is reset, so the next read loads the stored map.
     /// </summary>
     public void SetOfflineTopicFullMap(TopicMap map, string siteId)
     {
         siteId ??= App.Session.Site?.SiteId;
         _cache.ClearCache(ApplicationCaches.Keys.GetOfflineTopicFullMapFile(siteId));
         _cache.Set(ApplicationCaches.Keys.GetOfflineTopicFullMapFile(siteId), map, -1);
+        _cachedOffline = null;
     }
 
     public void SetOfflineTopicMap(System.Collections.Generic.List<ObjectLink> map, string siteId)
@@ -117,6 +118,7 @@ public class TopicsService : ITopicsService
         siteId ??= App.Session.Site?.SiteId;
         _cache.ClearCache(ApplicationCaches.Keys.GetOfflineTopicMapFile(siteId));
         _cache.Set(ApplicationCaches.Keys.GetOfflineTopicMapFile(siteId), map, -1);
+        _cached = null;
     }
 
     public void ClearOfflineTopicFullMap(string siteId)

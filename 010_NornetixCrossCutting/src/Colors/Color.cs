@@ -229,11 +229,15 @@ public partial struct Color
 			throw new FormatException("String '" + value + "' is not of expected format: #RRGGBB or #RRGGBBAA.");
 		}
 		// The repeated group keeps every capture in order: red, green, then blue. Values above 255
-		// make Convert.ToByte throw OverflowException even from the Try methods.
+		// make Convert.ToByte throw OverflowException from the throwing methods; the Try methods return false.
+		if (!throws && Enumerable.Any(Enumerable.OfType<Capture>(match.Groups[1].Captures), (Capture c) => !byte.TryParse(c.Value, out _)))
+		{
+			return false;
+		}
 		byte red = System.Convert.ToByte(match.Groups[1].Captures[0].Value, 10);
 		byte green = System.Convert.ToByte(match.Groups[1].Captures[1].Value, 10);
 		byte blue = System.Convert.ToByte(match.Groups[1].Captures[2].Value, 10);
-		byte alpha = (byte)(255.0 * System.Convert.ToDouble(match.Groups[2].Captures[0].Value));
+		byte alpha = (byte)(255.0 * System.Convert.ToDouble(match.Groups[2].Captures[0].Value, System.Globalization.CultureInfo.InvariantCulture));
 		color = new Color(red, green, blue, alpha);
 		return true;
 	}
@@ -307,7 +311,7 @@ public partial struct Color
 		return System.Math.Min(1f, System.Math.Max(0f, background * (1f - alpha) + color * alpha));
 	}
 
-	[GeneratedRegex("^#([0-9a-zA-z]{2}){3,4}$")]
+	[GeneratedRegex("^#([0-9a-fA-F]{2}){3,4}$")]
 	private static partial Regex HtmlHexColorPattern();
 
 	[GeneratedRegex("^rgba\\((?:(\\d+)\\s*,\\s*){3}([0|1](?:.\\d+)?)\\)$")]

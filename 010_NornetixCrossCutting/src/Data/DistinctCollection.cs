@@ -80,8 +80,9 @@ public class DistinctCollection<T> : IEnumerable<T>, ISimpleList<T>
     /// </summary>
     public void Insert(int index, T item)
     {
+        var count = items.Count;
         items.RemoveAll(x => compare(x, item));
-        items.Insert(index, item);
+        items.Insert(index <= count ? System.Math.Min(index, items.Count) : index, item);
     }
 
     public void RemoveAt(int index)

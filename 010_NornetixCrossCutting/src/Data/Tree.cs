@@ -174,7 +174,8 @@ public class Tree : Node
             .Select(n => new
             {
                 Node = n,
-                PlainIndex = GetPlainIndex(n)
+                PlainIndex = GetPlainIndex(n),
+                DescendantsCount = n.GetDescendantsCount()
             })
             .OrderByDescending(e => e.PlainIndex);
             
@@ -187,7 +188,7 @@ public class Tree : Node
             if (e.PlainIndex >= 0)
             {
                 removed.Add(e.PlainIndex);
-                removed.AddRange(Enumerable.Range(e.PlainIndex + 1, e.Node.GetDescendantsCount()));
+                removed.AddRange(Enumerable.Range(e.PlainIndex + 1, e.DescendantsCount));
             }
 
             parent.Children.RemoveNode(node);

@@ -144,7 +144,7 @@ public class CubicSpline : ISpline
         int i1 = GetInfoIndex(x1);
         int i2 = GetInfoIndex(x2);
         var result = new List<float>();
-        float xmin = i1 <= 0 ? x1 : _splines![i1 - 1].x;
+        float xmin = x1;
         for (int i = i1; i <= i2; ++i)
         {
             result.AddRange(GetKeyPoints(_splines![i], xmin, x2 > _splines[i].x && i != i2 ? _splines[i].x : x2));

@@ -62,6 +62,10 @@ public class FormatStringParser
                             paramStartIndex = index - 1;
                             state = 2;
                         }
+                        else
+                        {
+                            state = 0;
+                        }
                     }
                 },
                 {

@@ -541,11 +541,14 @@ namespace Nornetix.UI.Droid.Fragments.ProfileInfo
             {
                 var userInfo = node.GetData<UserInfo>();
 
-                // Without a picture URL the image view keeps whatever a recycled holder last
-                // showed.
+                // Without a picture URL the image a recycled holder last showed is cleared.
                 if (!String.IsNullOrEmpty(userInfo.ProfilePicture))
                 {
                     ImageViewExtensions.GetImageBitmapFromUrl(headerHolder.ProfilePicture, userInfo.ProfilePicture);
+                }
+                else
+                {
+                    headerHolder.ProfilePicture.SetImageDrawable(null);
                 }
                 
                 // Header text comes from the model's Profile, not the node data; both are the same
@@ -608,10 +611,14 @@ namespace Nornetix.UI.Droid.Fragments.ProfileInfo
                 educationHolder.EducationType.Text = educationType;
                 educationHolder.EducationSpecialty.Text = item.EducationInfo.Specialty;
 
-                // A missing logo leaves the previous image from a recycled holder.
+                // A missing logo clears the previous image from a recycled holder.
                 if (!string.IsNullOrEmpty(item.EducationInfo.LogoUrl))
                 {
                     ImageViewExtensions.GetImageBitmapFromUrl(educationHolder.EducationLogo, item.EducationInfo.LogoUrl);
+                }
+                else
+                {
+                    educationHolder.EducationLogo.SetImageDrawable(null);
                 }
             }
 
@@ -625,6 +632,10 @@ namespace Nornetix.UI.Droid.Fragments.ProfileInfo
                 if (!string.IsNullOrEmpty(item.Affiliation.HospitalPhoto))
                 {
                     ImageViewExtensions.GetImageBitmapFromUrl(affilationHolder.AffiliationLogo, item.Affiliation.HospitalPhoto);
+                }
+                else
+                {
+                    affilationHolder.AffiliationLogo.SetImageDrawable(null);
                 }
             }
 

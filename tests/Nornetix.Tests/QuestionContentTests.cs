@@ -86,6 +86,40 @@ public class QuestionContentTests : ScreenJobsHost
     }
 
     [Fact]
+    public void Question_ShowsItsVideoWhenItsMediaIsOpened()
+    {
+        // A video with no thumbnail: the media page has no saved state to read one from.
+        _routes["GET /5/api/questions/q105"] = "{\"QuestionReference\":\"q105\",\"Identifier\":105,\"Answer\":2,\"QuestionNotes\":[]," +
+            "\"Body\":{\"QuestionText\":\"Which ligament?\",\"Images\":[],\"Videos\":[{\"name\":\"Pivot shift\",\"video\":{\"Link\":\"" + _host.BaseUrl + "videos/pivot\"}}]," +
+            "\"AnswerOptions\":[{\"OptionNumber\":1,\"OptionText\":\"PCL\"},{\"OptionNumber\":2,\"OptionText\":\"ACL\"}]}}";
+
+        var shown = RunChild(nameof(QuestionVideo));
+
+        Assert.Equal($"Pivot shift 1 of 1 / {_host.BaseUrl}videos/pivot", shown);
+    }
+
+    /// <summary>
+    /// The question opened by its link, its media opened: the video's title and the address its page loads.
+    /// </summary>
+    internal static async Task<string> QuestionVideo()
+    {
+        var question = await OpenQuestion("q105");
+        question.View.FindViewById(Resource.Id.toggle_media_visibility).PerformClick();
+        string Shown()
+        {
+            var title = question.View.FindViewById<TextView>(Resource.Id.question_media_title);
+            var video = Descendants(question.View.FindViewById(Resource.Id.media_block)).OfType<Android.Webkit.WebView>()
+                .FirstOrDefault(x => x.Url != null);
+            return video == null || string.IsNullOrEmpty(title.Text) ? null : $"{title.Text} / {video.Url}";
+        }
+        string shown = null;
+        // The video's page loads once the media's page is made.
+        await WaitFor(() => (shown = Shown()) != null);
+
+        return shown;
+    }
+
+    [Fact]
     public void Note_AddedOnAQuestionInATestRun_IsSentWithItsId_AndShowsAsItsNote()
     {
         _routes["GET /5/api/tests/P-7"] = "{\"TestCode\":\"P-7\",\"TestName\":\"Knee\",\"StartedOn\":\"2026-12-14T08:00:00Z\",\"Questions\":[" + Question + "],\"Answers\":[]}";

@@ -83,11 +83,13 @@ namespace Nornetix.Core.BusinessLogic.SelfMastery
     {
         private readonly ISelfMasteryHttpService _service;
         private readonly Subject<ItemProgress> notifications;
+        private readonly ISubject<ItemProgress> syncedNotifications;
 
         public SelfMasteryService(ISelfMasteryHttpService service)
         {
             _service = service;
             notifications = new Subject<ItemProgress>();
+            syncedNotifications = Subject.Synchronize(notifications);
         }
 
         /// <summary>
@@ -173,7 +175,7 @@ namespace Nornetix.Core.BusinessLogic.SelfMastery
         /// </summary>
         public IObservable<ItemProgress> Watch()
         {
-            return Subject.Synchronize(notifications);
+            return syncedNotifications;
         }
 
         /// <summary>
@@ -197,7 +199,7 @@ namespace Nornetix.Core.BusinessLogic.SelfMastery
             if (notifications.HasObservers)
             {
                 var progress = new ItemProgress(data.Id, data.Type, data.Progress);
-                notifications.OnNext(progress);
+                syncedNotifications.OnNext(progress);
             }
 
             // Runs after every successful save, whether or not anyone is watching.

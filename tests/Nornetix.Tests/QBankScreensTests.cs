@@ -570,6 +570,19 @@ public class QBankScreensTests : ScreenJobsHost
         Assert.Contains(_requests, x => x.StartsWith("POST /5/api/topics/trackOfflineTopicsLoad/1"));
     }
 
+    [Fact]
+    public async Task OfflineTopicsStore_AskedAtOnceAfterItIsMade_AnswersItsSeededFlags()
+    {
+        var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
+        var store = new Nornetix.Core.BusinessLogic.Topics.OfflineTopicsRepository(path);
+
+        // The manager asks at once whether all topics are loaded; the flags are seeded as inactive.
+        var loaded = await store.IsFlagActive(Nornetix.Core.BusinessLogic.Topics.OfflineTopicsRepository.AllTopicsHasBeenLoadedFlag);
+
+        File.Delete(path);
+        Assert.False(loaded);
+    }
+
     /// <summary>
     /// The offline content menu as the account menu opens it, its topics' row, Download, and Yes
     /// on the confirmation; it ends once the pack is unpacked (the app is in the foreground).

@@ -123,6 +123,20 @@ public class HttpClientJobsTests : IDisposable
         Assert.IsType<EFootprintItem>(page.Items[1]);
     }
 
+    [Fact]
+    public async Task VimeoSearch_ALinkWithItsOwnQuery_ReachesTheServerWhole()
+    {
+        string sent = null;
+        _respond = (request, _) => { sent = request.QueryString["link"]; return (200, "[]"); };
+        var storage = new InMemoryTokensStorage();
+        storage.Set(new TokenSet { AccessToken = "a1", RefreshToken = "r1" });
+        var client = new Client(_baseUrl) { Authenticator = new Authenticator(new AuthService(_baseUrl), storage) };
+
+        await new ApiService(client).Cases.SearchForVimeoVideo("5", "https://vimeo.com/76979871?h=8b1f2e&share=copy", CancellationToken.None);
+
+        Assert.Equal("https://vimeo.com/76979871?h=8b1f2e&share=copy", sent);
+    }
+
     private async Task<ContentSettings> AnonymousContentSettings()
     {
         var response = await new Client(_baseUrl)

@@ -209,6 +209,30 @@ public class ContentScreensTests
             ChildProcess.Run(typeof(ContentScreensTests), nameof(TopicSpecialties), network: false));
     }
 
+    [Fact]
+    public async Task OfflineTopicMap_StoredAgainForTheSite_IsWhatTheNextReadGives()
+    {
+        _host.Respond = (request, body) => request.Url.AbsolutePath switch
+        {
+            "/token" => (200, "{\"access_token\":\"a1\",\"refresh_token\":\"r1\",\"user_id\":\"u7\"}"),
+            "/2/api/users/u7" => (200, "{\"Id\":\"u7\",\"FirstName\":\"Ann\"}"),
+            "/5/api/specification" => (200, "{\"Specialties\":[]}"),
+            "/5/api/membership" => (200, "{\"Permissions\":[]}"),
+            _ => (404, ""),
+        };
+        await App.Session.Login(new Credentials { Username = "ann", Password = "secret" });
+        await App.Session.SetSite("5");
+        var topics = new TopicsService(null, _host.Get<IApiService>(), _host.Get<Nornetix.Core.BusinessLogic.Cache.IApplicationCacheManager>());
+        TopicMap Map(string specialty) => new TopicMap(new List<SpecialityEntry> { new SpecialityEntry("9", specialty, new List<SectionEntry>()) });
+
+        // A pack unpacked, its map read, then a newer pack unpacked.
+        topics.SetOfflineTopicFullMap(Map("Knee"), "5");
+        await topics.GetOfflineTopicFullMap("5");
+        topics.SetOfflineTopicFullMap(Map("Shoulder"), "5");
+
+        Assert.Equal("Shoulder", (await topics.GetOfflineTopicFullMap("5")).Specialities.Single().Title);
+    }
+
     /// <summary>
     /// Signed in to site 5, an article screen as the app builds it, loaded: its notes' ranges.
     /// </summary>

@@ -84,7 +84,7 @@ public class LearningScreensTests : IDisposable
         ObjectFactory.Instance = _saved;
         ViewModelFactory.Init(_saved);
         App.Session.Logout().Wait();
-        // Logout leaves the site's PassPeak service in place; Renew without tokens drops it.
+        // Logout drops the site's PassPeak service; Renew without tokens restores none.
         App.Session.Renew();
     }
 

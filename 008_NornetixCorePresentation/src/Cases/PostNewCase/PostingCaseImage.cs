@@ -95,7 +95,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
 
                 // Marked not uploaded as soon as a file is attached, so the preview stays hidden
                 // until the background upload ends.
-                this.attachmentUploaded = !this.fileToAttach.IsNullOrEmpty();
+                this.attachmentUploaded = this.fileToAttach.IsNullOrEmpty();
 
                 // A new file gets a fresh random file name; without one the existing name is kept,
                 // so metadata-only edits do not rename.
@@ -141,12 +141,22 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
                 // an upload failure is not passed back to the caller.
                 Task.Run(async () =>
                 {
-                    await uploadingTask;
-                    // The file is cleared after upload so a later Save does not send it again or
-                    // rename it.
-                    this.fileToAttach = IFile.Empty;
-                    this.attachmentUploaded = true;
-                    this.uploaded.OnNext(this);
+                    try
+                    {
+                        await uploadingTask;
+                        // The file is cleared after upload so a later Save does not send it again or
+                        // rename it.
+                        this.fileToAttach = IFile.Empty;
+                        this.attachmentUploaded = true;
+                        this.uploaded.OnNext(this);
+                    }
+                    catch (Exception ex)
+                    {
+                        // A failed upload still ends the busy state; the file stays attached and
+                        // unmarked as uploaded, so no preview shows and the next Save sends it again.
+                        this.logger.Debug($"Image upload failed: {ex}");
+                        this.uploaded.OnNext(this);
+                    }
                 });
             });
         }

@@ -109,6 +109,36 @@ public class CasePostingTests : IDisposable
     }
 
     [Fact]
+    public void PatientForm_DateOfBirth_TwoDaysBeforeTheBirthday_GivesTheYearsAlreadyFull()
+    {
+        var patient = NewScreen().PatientInfo;
+        var birth = DateTime.Today.AddYears(-18).AddDays(2);
+
+        patient.DayOfBirth.Set(birth.Day.ToString());
+        patient.MonthOfBirth.Set(birth.Month.ToString());
+        patient.YearOfBirth.Set(birth.Year.ToString());
+
+        Assert.Equal("17", patient.Age.CurrentValue);
+        Assert.False(patient.Age.CurrentEnabled);
+    }
+
+    [Fact]
+    public void PatientForm_DateOfBirth_ADayTheMonthLacks_LeavesAgeToBeTyped()
+    {
+        var patient = NewScreen().PatientInfo;
+
+        patient.DayOfBirth.Set("31");
+        patient.MonthOfBirth.Set("4");
+        patient.YearOfBirth.Set("1985");
+
+        Assert.True(patient.Age.CurrentEnabled);
+
+        patient.DayOfBirth.Set("30");
+        Assert.Equal(new FullYears(new DateTime(1985, 4, 30)).Amount.ToString(), patient.Age.CurrentValue);
+        Assert.False(patient.Age.CurrentEnabled);
+    }
+
+    [Fact]
     public void PatientForm_TextField_WritesWhatTheUserTypesIntoItsField_ShowsTheFieldsValue_UntilUnbound()
     {
         var patient = NewScreen().PatientInfo;

@@ -34,8 +34,7 @@ namespace Nornetix.Core.Presentation.Groups.AnalyticsSection.SymeraAIAnalytics
                 }
                 else
                 {
-                    // Clear empties the resident list only; the summary and message recipients
-                    // keep the previous report's values.
+                    // Clear empties the resident list, the summary and the message recipients.
                     item.Clear();
                 }
             }

@@ -81,17 +81,17 @@ public class UpdateBiographyViewModel : ReactiveViewModel, ITrackable, IHasIniti
                     () =>
                         {
                             IsBusy = false;
-                            messenger.Send(new BioHasBeenUpdatedMessage
-                                                {
-                                                    Profile = this.Profile,
-                                                }
-                            );
-                            CloseModel();
                         }
                 )
             .Subscribe(
                          _ =>
                              {
+                                 messenger.Send(new BioHasBeenUpdatedMessage
+                                                     {
+                                                         Profile = this.Profile,
+                                                     }
+                                 );
+                                 CloseModel();
                              }, e =>
                                     {
                                         ExceptionHandler.Handle(e);
@@ -101,10 +101,9 @@ public class UpdateBiographyViewModel : ReactiveViewModel, ITrackable, IHasIniti
 
     private async Task UpdateBiographyAsync()
     {
-        // The local profile is updated before the API call. If the call fails, the edit stays in
-        // memory and other screens are told of it anyway.
-        Profile.UserProfileInfo.Biography = Biography.CurrentValue;
+        // The local profile is updated only after the API call succeeded.
         await api.Users.UpdateBiography( Biography.CurrentValue , new System.Threading.CancellationToken() );
+        Profile.UserProfileInfo.Biography = Biography.CurrentValue;
     }
 
     public void InitBiography()

@@ -213,13 +213,13 @@ public class UpdateEducationViewModel : ReactiveViewModel, ITrackable, IHasIniti
                     () =>
                         {
                             IsBusy = false;
-                            messenger.Send(new EducationHasBeenUpdatedMessage());
-                            CloseModel();
                         }
                 )
             .Subscribe(
                          _ =>
                              {
+                                 messenger.Send(new EducationHasBeenUpdatedMessage());
+                                 CloseModel();
                              }, e =>
                                     {
                                         ExceptionHandler.Handle(e);

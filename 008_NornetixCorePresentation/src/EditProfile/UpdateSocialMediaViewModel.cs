@@ -84,11 +84,12 @@ namespace Nornetix.Core.Presentation.EditProfile
                 .Finally(() =>
                 {
                     IsBusy = false;
-
+                })
+                .Subscribe(_ =>
+                {
                     _messenger.Send(new SocialMediaHasBeenUpdatedMessage());
                     CloseModel();
-                })
-                .Subscribe(_ => { }, e => ExceptionHandler.Handle(e));
+                }, e => ExceptionHandler.Handle(e));
         }
 
         async Task SaveSocialMediaLinkAsync()

@@ -72,8 +72,8 @@ public class UpdateTagsViewModel : ReactiveViewModel, IScreen, ITrackable, IHasI
     });
     
     /// <summary>
-    /// Finally runs after success and after failure, so the update message is always sent and the
-    /// modal always closes; errors reach ExceptionHandler without showing a dialog flag.
+    /// The update message is sent and the modal closes only after success; errors reach
+    /// ExceptionHandler without showing a dialog flag.
     /// </summary>
     private void ExecuteUpdateClinicalSpecialties()
     {
@@ -84,20 +84,21 @@ public class UpdateTagsViewModel : ReactiveViewModel, IScreen, ITrackable, IHasI
             .Finally(() =>
             {
                 IsBusy = false;
-                messenger.Send(new TagsHasBeenUpdatedMessage { Profile = Profile });
-                CloseModel();
             })
-            .Subscribe(_ => { },
+            .Subscribe(_ =>
+                {
+                    messenger.Send(new TagsHasBeenUpdatedMessage { Profile = Profile });
+                    CloseModel();
+                },
                 e => ExceptionHandler.Handle(e, false)
             );
     }
 
     private async Task UpdateClinicalSpecialitiesAsync()
     {
-        // Expertise on the shared profile is replaced before the request, so
-        // TagsHasBeenUpdatedMessage carries the edited tags even when the request throws.
-        Profile.UserProfileInfo.Expertise = Tags.Select(t => t.ToLocalizedString()).ToArray();
+        // Expertise on the shared profile is replaced only after the request succeeded.
         await api.Users.UpdateClinicalSpecialities(Tags.Select(t => t.ToLocalizedString()).ToList(), CancellationToken.None);
+        Profile.UserProfileInfo.Expertise = Tags.Select(t => t.ToLocalizedString()).ToArray();
     }
 
     public void InitTags()

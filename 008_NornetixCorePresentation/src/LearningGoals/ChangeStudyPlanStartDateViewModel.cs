@@ -73,15 +73,16 @@ public class ChangeStudyPlanStartDateViewModel : ReactiveViewModel, IScreen, ITr
                 .Finally(() =>
                 {
                     IsBusy = false;
-                    // The message and close happen in Finally, so they also run after a failed
-                    // save, sending the chosen date even though it may not be stored.
+                })
+                .Subscribe(_ =>
+                {
+                    // The message and close happen only after the save succeeded.
                     messenger.Send(new StudyPlanStartDateHasBeenChangedMessage()
                     {
                         NewStartDate = StartDate.CurrentValue.Value
                     });
                     CloseModel();
-                })
-                .Subscribe(_ => { }, e => ExceptionHandler.Handle(e));
+                }, e => ExceptionHandler.Handle(e));
         }
 
         private async Task SaveChangesAsync()

@@ -128,11 +128,16 @@ public class LearningGoalsOrderViewModel : ReactiveViewModel, IStepItemViewModel
     {
         IsBusy = true;
 
-        ApplyReordering();
-        await learningGoalsService.UpdateCustomizationAsync(
-            CurrentCustomization.Select(x => x.Customization).ToList(), ct);
-
-        IsBusy = false;
+        try
+        {
+            ApplyReordering();
+            await learningGoalsService.UpdateCustomizationAsync(
+                CurrentCustomization.Select(x => x.Customization).ToList(), ct);
+        }
+        finally
+        {
+            IsBusy = false;
+        }
 
         parent.Next();
     }
@@ -141,19 +146,29 @@ public class LearningGoalsOrderViewModel : ReactiveViewModel, IStepItemViewModel
     {
         IsBusy = true;
 
-        Set(await learningGoalsService.ResetCustomizationToDefaultAsync(ct));
-
-        IsBusy = false;
+        try
+        {
+            Set(await learningGoalsService.ResetCustomizationToDefaultAsync(ct));
+        }
+        finally
+        {
+            IsBusy = false;
+        }
     }
 
     private async Task ExecuteCustomizeBy(CancellationToken ct)
     {
         IsBusy = true;
 
-        var newType = Customization.CustomizationType == WeeklyFocusType ? SpecialtyType : WeeklyFocusType;
-        Set(await learningGoalsService.UpdateCustomizationTypeAsync(newType, ct));
-
-        IsBusy = false;
+        try
+        {
+            var newType = Customization.CustomizationType == WeeklyFocusType ? SpecialtyType : WeeklyFocusType;
+            Set(await learningGoalsService.UpdateCustomizationTypeAsync(newType, ct));
+        }
+        finally
+        {
+            IsBusy = false;
+        }
     }
 
     /// <summary>

@@ -180,12 +180,17 @@ public class LearningGoalsReinforcementViewModel : ReactiveViewModel, IStepItemV
     {
         IsBusy = true;
 
-        // The service returns the default settings, and Set replaces the whole Reinforcement
-        // object, so any unsaved edits on screen are dropped.
-        var updatedReinforcement = await learningGoalsService.ResetReinforcementAsync(ct);
-        Set(updatedReinforcement);
-
-        IsBusy = false;
+        try
+        {
+            // The service returns the default settings, and Set replaces the whole Reinforcement
+            // object, so any unsaved edits on screen are dropped.
+            var updatedReinforcement = await learningGoalsService.ResetReinforcementAsync(ct);
+            Set(updatedReinforcement);
+        }
+        finally
+        {
+            IsBusy = false;
+        }
     }
 
     private async Task UpdateReinforcementAsync(CancellationToken ct)

@@ -329,9 +329,8 @@ namespace Nornetix.Core.Presentation.EditProfile
         }
 
         /// <summary>
-        /// Does nothing if any field is invalid. The update message is sent only on success. The
-        /// Finally block runs on success and on error alike, so the modal always closes, even if
-        /// the server rejected the change.
+        /// Does nothing if any field is invalid. The update message is sent and the modal closes
+        /// only on success, so a rejected change keeps the edits on screen.
         /// </summary>
         private void ExecuteUpdateBasicData()
         {
@@ -341,19 +340,22 @@ namespace Nornetix.Core.Presentation.EditProfile
                 IsBusy = true;
 
                 // Work starts on Subscribe. Results are moved to the UI scheduler because Finally
-                // touches IsBusy and closes the modal.
+                // touches IsBusy and the success handler closes the modal.
                 UpdateBasicDataAsync().ToObservable()
                     .ObserveOn(App.Schedulers.UI)
                     .Finally(() =>
                     {
                         IsBusy = false;
-                        CloseModel();
                     })
                     .Subscribe(
-                        _ => _messenger.Send(new BasicProfileDataHasBeenUpdatedMessage
+                        _ =>
                         {
-                            Profile = Profile
-                        }),
+                            _messenger.Send(new BasicProfileDataHasBeenUpdatedMessage
+                            {
+                                Profile = Profile
+                            });
+                            CloseModel();
+                        },
                         e => ExceptionHandler.Handle(e, false)
                     );
             }

@@ -352,6 +352,27 @@ public class MessagesScreensTests : ScreenJobsHost
     }
 
     [Fact]
+    public async Task PrimaryPracticeEditor_ASaveTheServerRefuses_KeepsTheEditorOpen()
+    {
+        _routes["GET /2/api/users/userbasicdatadictionaries"] = Dictionaries;
+        var respond = _host.Respond;
+        _host.Respond = (request, body) => request.Url.AbsolutePath == "/2/api/users/updateuserpractice"
+            ? (500, "{\"Message\":\"Not saved\"}")
+            : respond(request, body);
+        var fragment = new UpdatePrimaryPracticeFragment();
+        fragment.SetParametersReference(Serializer.Current.Deserialize<UserInfo>(Profile));
+        Host(fragment);
+        await WaitFor(() => Texts(fragment.View).Contains("Enter Practice Name"));
+
+        Field(fragment.View, "Enter Practice Name").Text = "Knee Clinic";
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Save").PerformClick();
+        await Task.Delay(500);
+
+        Assert.False(fragment.Activity.IsFinishing);
+        Assert.Equal("Knee Clinic", Field(fragment.View, "Enter Practice Name").Text);
+    }
+
+    [Fact]
     public async Task SocialMediaEditor_SavingTheLink_PostsTheLinkOfItsKind()
     {
         _routes["POST /2/api/users/savesocialmedialink"] = "{}";

@@ -83,6 +83,27 @@ public class ProfileContentTests : ScreenJobsHost
     }
 
     [Fact]
+    public void MemberProfile_WithNoProfileDetails_LoadsWithItsInfoTab_AndNoFollow()
+    {
+        _routes["GET /2/api/users/101"] = "{\"Id\":\"101\",\"FirstName\":\"Bo\",\"LastName\":\"Ek\",\"Title\":\"MD\"}";
+
+        Assert.Equal("Info / Follow Gone", RunInChild(nameof(ProfileWithoutDetailsShown)));
+    }
+
+    /// <summary>
+    /// The member's profile, once loaded: its tabs and its Follow's visibility.
+    /// </summary>
+    internal static async Task<string> ProfileWithoutDetailsShown()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowProfileInfo(new ObjectLink("101", "Bo Ek"));
+        var profile = await Top<PersonProfileFragment>();
+        await WaitFor(() => profile.ViewModel.IsLoaded && Descendants(profile.View).OfType<Button>().Any(x => x.Text == "Follow"));
+
+        return $"{string.Join(" ", profile.ViewModel.Tabs.DataSource.Items.Select(x => x.Value))} / Follow {Button(profile.View, "Follow").Visibility}";
+    }
+
+    [Fact]
     public void MemberProfile_ACommentRow_OpensTheVideoItWasWrittenOn()
     {
         _routes["GET /2/api/users/101"] = Member;

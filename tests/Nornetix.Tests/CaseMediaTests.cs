@@ -288,6 +288,34 @@ public class CaseMediaTests : ScreenJobsHost
         Assert.Equal($"/mobile/maps/polls/9/options/2/countries?width={shown[1]}&height=300&zoom=0.4", Assert.Single(maps));
     }
 
+    [Fact]
+    public void VotedPoll_TheCountriesMap_OnADeviceWritingDecimalsWithAComma_IsAskedWithTheZoomWrittenWithADot()
+    {
+        _routes["GET /5/api/polls/9/options/2/countries"] = "{\"Count\":4}";
+        _routes["GET /5/api/polls/9/options/2/experts"] = "{\"Experts\":[{\"Id\":\"101\",\"FirstName\":\"Bo\",\"LastName\":\"Ek\"}]}";
+        var maps = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        var respond = _host.Respond;
+        _host.Respond = (request, body) =>
+        {
+            if (request.Url.AbsolutePath.StartsWith("/mobile/maps/"))
+                maps.Enqueue(request.Url.PathAndQuery);
+            return respond(request, body);
+        };
+
+        var shown = Run(nameof(OptionDetailsOpenedInGerman)).Split(" / map ");
+
+        Assert.Equal($"/mobile/maps/polls/9/options/2/countries?width={shown[1]}&height=300&zoom=0.4", Assert.Single(maps));
+    }
+
+    /// <summary>
+    /// The option's details as above, on a device set to German, whose numbers take a decimal comma.
+    /// </summary>
+    internal static Task<string> OptionDetailsOpenedInGerman()
+    {
+        System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        return OptionDetailsOpened();
+    }
+
     internal static async Task<string> OptionDetailsOpened()
     {
         await SignInToSite();

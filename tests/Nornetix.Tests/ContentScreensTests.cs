@@ -155,6 +155,28 @@ public class ContentScreensTests
     }
 
     [Fact]
+    public async Task KeywordSearch_ADateRangeOfOneDay_SendsThatDayAsBothStartAndEnd()
+    {
+        var search = SearchRecorder.Create();
+        var screen = new KeywordSearchViewModel((ISearchService)(object)search,
+            (INavigationService)Nothing.For(typeof(INavigationService)),
+            (IMediaPlayer)Nothing.For(typeof(IMediaPlayer)),
+            (IPodcastPlaybackContext)Nothing.For(typeof(IPodcastPlaybackContext)));
+        screen.Initialize(new KeywordSearchViewModel.Params { SearchQuery = "acl" });
+        var parameters = screen.SearchPanel.SearchParameters;
+        var strategy = new SearchWithCustomFilterStrategy((ISearchService)(object)search);
+        var filters = parameters.CustomFilterParameters;
+        var day = new DateTime(2026, 12, 14);
+
+        filters.ChangeDataRangeFilter(day, day);
+        filters.ApplySelectedFilters();
+        await strategy.GetResults(parameters, new TakeOptions { Take = 8 }, CancellationToken.None);
+
+        var (_, custom, _) = search.Sent.Single();
+        Assert.Equal(new[] { $"fdate={day.ToShortDateString()}", $"tdate={day.ToShortDateString()}" }, custom.Select(p => $"{p.Key}={string.Join(",", p.Value)}"));
+    }
+
+    [Fact]
     public void NotesSet_SplitsNotesFromHighlights_ANoteWithoutIsNoteCountsAsAHighlight()
     {
         var set = new NotesCollection((NotesCollection.IEngine)Nothing.For(typeof(NotesCollection.IEngine)),

@@ -1,7 +1,7 @@
 namespace Nornetix.Core.Presentation.Skia.Interaction.Transformations;
 
 /// <summary>
-/// Marker interface with no members.
+/// A touch transformation; its one member, Matrix, is in ITransformation.Matrix.cs.
 /// </summary>
 public partial interface ITransformation
 {

@@ -33,9 +33,9 @@ namespace Nornetix.Tests;
 /// More of 001's screens on the Android stand-in, hosted as ScreenJobsHost hosts them.
 /// </summary>
 [Collection("App")]
-public class ScreenJobsTests2 : ScreenJobsHost
+public class PollCommentProfileTestAndReportScreensTests : ScreenJobsHost
 {
-    public ScreenJobsTests2(AppHost host) : base(host)
+    public PollCommentProfileTestAndReportScreensTests(AppHost host) : base(host)
     {
     }
 
@@ -64,7 +64,7 @@ public class ScreenJobsTests2 : ScreenJobsHost
 
         // The poll service builds the site's URLs from the app's host setting, so the screen runs
         // in a process started with it.
-        var shown = ChildProcess.Run(typeof(ScreenJobsTests2), nameof(EvidencePoll), network: true,
+        var shown = ChildProcess.Run(typeof(PollCommentProfileTestAndReportScreensTests), nameof(EvidencePoll), network: true,
             new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
 
         Assert.Equal("Allo Auto Graft? / Brace? No Yes / results Visible EvidencePollResultFragment / pages 3 of 2000, after a move 3", shown);
@@ -124,7 +124,7 @@ public class ScreenJobsTests2 : ScreenJobsHost
 
         // The cases' service builds the site's URLs from the app's host setting, so the screen runs
         // in a process started with it.
-        var shown = ChildProcess.Run(typeof(ScreenJobsTests2), nameof(CaseDetails), network: true,
+        var shown = ChildProcess.Run(typeof(PollCommentProfileTestAndReportScreensTests), nameof(CaseDetails), network: true,
             new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
 
         Assert.Equal("ACL tear / comments 4 / CaseCommentsPopupFragment", shown);
@@ -169,7 +169,7 @@ public class ScreenJobsTests2 : ScreenJobsHost
 
         // The comments' service builds the site's URLs from the app's host setting, so the screen
         // runs in a process started with it.
-        var shown = ChildProcess.Run(typeof(ScreenJobsTests2), nameof(CommentSubthread), network: true,
+        var shown = ChildProcess.Run(typeof(PollCommentProfileTestAndReportScreensTests), nameof(CommentSubthread), network: true,
             new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
 
         Assert.Equal("SEND enabled True / input emptied True", shown);
@@ -236,7 +236,7 @@ public class ScreenJobsTests2 : ScreenJobsHost
 
         // The tests' service builds the site's URLs from the app's host setting, so the screen
         // runs in a process started with it.
-        var shown = ChildProcess.Run(typeof(ScreenJobsTests2), nameof(TestVersions), network: true,
+        var shown = ChildProcess.Run(typeof(PollCommentProfileTestAndReportScreensTests), nameof(TestVersions), network: true,
             new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
 
         Assert.Equal("T2 / UniversalFragmentHostActivity > TestRunFragment > TestRunViewModel", shown);

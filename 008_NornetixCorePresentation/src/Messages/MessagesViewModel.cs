@@ -38,7 +38,7 @@ public class MessagesViewModel : ViewModel, ITitleProvider, IScreen, ITrackable,
     private readonly IAlertPresenter _alerts;
     private readonly IMessenger _messenger;
     private bool _isBusy;
-    private MessageReceiver<MessageDeletedMessage> _receiver1;
+    private MessageReceiver<MessageDeletedMessage> _messageDeletedReceiver;
     public IAsyncOperation LoadMore => Messages.LoadMore;
     public IAsyncOperation Refresh => Messages.Refresh;
     public bool IsLoaded => Messages.Items.Any();
@@ -144,8 +144,8 @@ public class MessagesViewModel : ViewModel, ITitleProvider, IScreen, ITrackable,
     {
         // Listens for deletions made in the thread screen so the deleted message also leaves this
         // list.
-        _receiver1 = new MessageReceiver<MessageDeletedMessage>(this, HandleMessage);
-        _messenger.Register(_receiver1);
+        _messageDeletedReceiver = new MessageReceiver<MessageDeletedMessage>(this, HandleMessage);
+        _messenger.Register(_messageDeletedReceiver);
     }
 
     private void HandleMessage(MessageDeletedMessage message)

@@ -42,7 +42,7 @@ public abstract class QuestionViewModel : ViewModel
     private readonly ICommentInputFormFactory inputForms;
     private readonly ISelfMasteryService selfMastery;
     private readonly IMessenger _messenger;
-    private MessageReceiver<HighlightAddedOnSelfMasteryParticipantMessage> _receiver1;
+    private MessageReceiver<HighlightAddedOnSelfMasteryParticipantMessage> _highlightAddedReceiver;
     private QuestionMediaCollectionViewModel _media;
     private bool _canpurchase;
     private Question _question;
@@ -85,7 +85,7 @@ public abstract class QuestionViewModel : ViewModel
         this.api = api;
         this.inputForms = inputForms;
 
-        _receiver1 = new MessageReceiver<HighlightAddedOnSelfMasteryParticipantMessage>(this, HandleMessage);
+        _highlightAddedReceiver = new MessageReceiver<HighlightAddedOnSelfMasteryParticipantMessage>(this, HandleMessage);
 
         Purchase = new RelayCommand(PurchaseVc, CanPurchaseVc);
 
@@ -135,12 +135,12 @@ public abstract class QuestionViewModel : ViewModel
 
     protected override void OnStartup()
     {
-        _messenger.Register(_receiver1, MessengerChannelToken);
+        _messenger.Register(_highlightAddedReceiver, MessengerChannelToken);
     }
 
     protected override void OnDestroy()
     {
-        _messenger.Unregister(_receiver1);
+        _messenger.Unregister(_highlightAddedReceiver);
     }
 
     /// <summary>
@@ -177,7 +177,7 @@ public abstract class QuestionViewModel : ViewModel
             // gives "QID_123"; OnStartup registers again with the same token, so it must be set
             // before startup runs to take effect there.
             MessengerChannelToken = $"QID_{question.Identifier}";
-            _messenger.Register(_receiver1, MessengerChannelToken);
+            _messenger.Register(_highlightAddedReceiver, MessengerChannelToken);
             // The participant count is the question's references plus one, the question itself
             // counting as the extra participant registered just below with NoteType.TestQuestion.
             HighlightsSelfMasteryManager = new NotesAndHighlightsSelfMasteryManager(question.ReferencesCount + 1);

@@ -24,8 +24,8 @@ namespace Nornetix.Core.Presentation
         private TicketSortMode _sortMode;
         
         private readonly SimpleDynamicCollection<Ticket> _collection = new();
-        private MessageReceiver<EvaluationActionMessage> _receiver1;
-        private MessageReceiver<GradeSkillEvaluationMessage> _receiver2;
+        private MessageReceiver<EvaluationActionMessage> _evaluationActionReceiver;
+        private MessageReceiver<GradeSkillEvaluationMessage> _gradeSkillEvaluationReceiver;
 
         public TodoListExViewModel(
             ITicketsService service,
@@ -106,11 +106,11 @@ namespace Nornetix.Core.Presentation
         protected override void OnStartup()
         {
             // Receivers are kept in fields so the same instances can be unregistered in OnDestroy.
-            _receiver1 = new MessageReceiver<EvaluationActionMessage>(this, m => HandleMessage(m));
-            _messenger.Register(_receiver1);
+            _evaluationActionReceiver = new MessageReceiver<EvaluationActionMessage>(this, m => HandleMessage(m));
+            _messenger.Register(_evaluationActionReceiver);
             
-            _receiver2 = new MessageReceiver<GradeSkillEvaluationMessage>(this, m => HandleMessage(m));
-            _messenger.Register(_receiver2);
+            _gradeSkillEvaluationReceiver = new MessageReceiver<GradeSkillEvaluationMessage>(this, m => HandleMessage(m));
+            _messenger.Register(_gradeSkillEvaluationReceiver);
         }
 
         protected override void OnStart()
@@ -123,8 +123,8 @@ namespace Nornetix.Core.Presentation
 
         protected override void OnDestroy()
         {
-            _messenger.Unregister(_receiver1);
-            _messenger.Unregister(_receiver2);
+            _messenger.Unregister(_evaluationActionReceiver);
+            _messenger.Unregister(_gradeSkillEvaluationReceiver);
         }
 
         public void OpenTicket(Ticket ticket)

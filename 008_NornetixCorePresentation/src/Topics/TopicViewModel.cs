@@ -78,8 +78,8 @@ namespace Nornetix.Core.Presentation.Topics
         private readonly BaseOfflineContentDirectories offlineContentDirectories;
 
         private TopicTab _activeTab;
-        private MessageReceiver<TopicCardSavedMessage> _receiver1;
-        private MessageReceiver<TopicCardDeletedMessage> _receiver2;
+        private MessageReceiver<TopicCardSavedMessage> _cardSavedReceiver;
+        private MessageReceiver<TopicCardDeletedMessage> _cardDeletedReceiver;
         private TopicTab? startupTab;
 
         #region IHasInitializer
@@ -224,11 +224,11 @@ namespace Nornetix.Core.Presentation.Topics
 
         protected override void OnStartup()
         {
-            _receiver1 = new MessageReceiver<TopicCardSavedMessage>(this, HandleMessage);
-            _messenger.Register(_receiver1);
+            _cardSavedReceiver = new MessageReceiver<TopicCardSavedMessage>(this, HandleMessage);
+            _messenger.Register(_cardSavedReceiver);
 
-            _receiver2 = new MessageReceiver<TopicCardDeletedMessage>(this, HandleDeletedMessage);
-            _messenger.Register(_receiver2);
+            _cardDeletedReceiver = new MessageReceiver<TopicCardDeletedMessage>(this, HandleDeletedMessage);
+            _messenger.Register(_cardDeletedReceiver);
         }
 
         private void HandleMessage(TopicCardSavedMessage message)

@@ -17,14 +17,14 @@ namespace Nornetix.Core.Presentation.QBank
         /// </summary>
         public static string GetDisplayName(this Test test)
         {
-            string nameE = null, nameC = null;
+            string testCode = null, testName = null;
             if (test != null)
             {
-                nameC = !string.IsNullOrEmpty(test.TestName) ? test.TestName : null;
-                nameE = !string.IsNullOrEmpty(test.TestCode) ? test.TestCode : null;
+                testName = !string.IsNullOrEmpty(test.TestName) ? test.TestName : null;
+                testCode = !string.IsNullOrEmpty(test.TestCode) ? test.TestCode : null;
             }
             
-            return nameC ?? nameE;
+            return testName ?? testCode;
         }
     }
 

@@ -79,9 +79,9 @@ public class SpecialtySkillmasterViewModel : SpecialtyListViewModel<MapSpecialit
 	public override List<MapChapterEntry> GetChapters(MapSectionEntry section)
 	{
 		// Figures the user may not view become -1, matching PassSpeciality's hidden marker.
-		Func<int, int> smfunc = UserHasPermission(UserPermission.ViewTechinqueGuideSelfMasteryStatus) ? x => x : x => -1;
-		Func<int, int> tpfunc = UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) ? x => x : x => -1;
-		Func<decimal, decimal> lvlfunc = UserHasPermission(UserPermission.ViewOwnFacultyMseStatus) ? x => x : x => -1;
+		Func<int, int> selfMasteryOrHidden = UserHasPermission(UserPermission.ViewTechinqueGuideSelfMasteryStatus) ? x => x : x => -1;
+		Func<int, int> taskProgressOrHidden = UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) ? x => x : x => -1;
+		Func<decimal, decimal> levelOrHidden = UserHasPermission(UserPermission.ViewOwnFacultyMseStatus) ? x => x : x => -1;
 
 		// A null section gives null rather than an empty list.
 		return section?.Chapters.Select(x => new MapChapterEntry
@@ -89,34 +89,34 @@ public class SpecialtySkillmasterViewModel : SpecialtyListViewModel<MapSpecialit
 			Id = x.Id,
 			Title = x.Title,
 			Topics = x.Topics,
-			AverageLevel = lvlfunc(x.AverageLevel),
-			SmProgress = smfunc(x.SmProgress),
-			TaskProgress = tpfunc(x.TaskProgress)
+			AverageLevel = levelOrHidden(x.AverageLevel),
+			SmProgress = selfMasteryOrHidden(x.SmProgress),
+			TaskProgress = taskProgressOrHidden(x.TaskProgress)
 		}).ToList();
 	}
 
 	public override List<ObjectLink> GetTopics(MapChapterEntry chapter)
 	{
-		Func<int, int> smfunc = UserHasPermission(UserPermission.ViewTechinqueGuideSelfMasteryStatus) ? x => x : x => -1;
-		Func<int, int> tpfunc = UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) ? x => x : x => -1;
-		Func<decimal, decimal> lvlfunc = UserHasPermission(UserPermission.ViewOwnFacultyMseStatus) ? x => x : x => -1;
+		Func<int, int> selfMasteryOrHidden = UserHasPermission(UserPermission.ViewTechinqueGuideSelfMasteryStatus) ? x => x : x => -1;
+		Func<int, int> taskProgressOrHidden = UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) ? x => x : x => -1;
+		Func<decimal, decimal> levelOrHidden = UserHasPermission(UserPermission.ViewOwnFacultyMseStatus) ? x => x : x => -1;
 
 		// A chapter without topics yields an empty list, never null.
 		return chapter.Topics?.Select(x => new TechniqueGuideLink
 		{
 			Id = x.Id,
 			Title = x.Title,
-			Level = lvlfunc(x.Level),
-			SmProgress = smfunc(x.SmProgress),
-			TaskProgress = tpfunc(x.TaskProgress)
+			Level = levelOrHidden(x.Level),
+			SmProgress = selfMasteryOrHidden(x.SmProgress),
+			TaskProgress = taskProgressOrHidden(x.TaskProgress)
 		}).Cast<ObjectLink>().ToList() ?? new List<ObjectLink>();
 	}
 
 	public override ObjectLink GetChapterLink(MapChapterEntry chapter)
 	{
-		Func<int, int> smfunc = UserHasPermission(UserPermission.ViewTechinqueGuideSelfMasteryStatus) ? x => x : x => -1;
-		Func<int, int> tpfunc = UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) ? x => x : x => -1;
-		Func<decimal, decimal> lvlfunc = UserHasPermission(UserPermission.ViewOwnFacultyMseStatus) ? x => x : x => -1;
+		Func<int, int> selfMasteryOrHidden = UserHasPermission(UserPermission.ViewTechinqueGuideSelfMasteryStatus) ? x => x : x => -1;
+		Func<int, int> taskProgressOrHidden = UserHasPermission(UserPermission.ViewOwnTaskProgressStatus) ? x => x : x => -1;
+		Func<decimal, decimal> levelOrHidden = UserHasPermission(UserPermission.ViewOwnFacultyMseStatus) ? x => x : x => -1;
 
 		// Only a milestone chapter without topics links directly as a topic; other chapters return
 		// null and expand instead.
@@ -125,9 +125,9 @@ public class SpecialtySkillmasterViewModel : SpecialtyListViewModel<MapSpecialit
 		{
 			Id = chapter.Id,
 			Title = chapter.Title,
-			Level = lvlfunc(chapter.AverageLevel),
-			SmProgress = smfunc(chapter.SmProgress),
-			TaskProgress = tpfunc(chapter.TaskProgress),
+			Level = levelOrHidden(chapter.AverageLevel),
+			SmProgress = selfMasteryOrHidden(chapter.SmProgress),
+			TaskProgress = taskProgressOrHidden(chapter.TaskProgress),
 		} : null;
 	}
 

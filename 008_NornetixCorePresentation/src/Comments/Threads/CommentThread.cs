@@ -562,8 +562,8 @@ public partial class CommentThread : IDisposable
                 var comment = this.CreateCommentNode(record, CommentNode, p.Level + 1);
                 // New comments go after the last comment child, keeping loader and subthread nodes
                 // after all comments of that branch.
-                int p_new = p.Children.LastOrDefault(n => n.NodeType == CommentNode)?.Index ?? -1;
-                p.Children.InsertNode(p_new + 1, comment);
+                int lastCommentIndex = p.Children.LastOrDefault(n => n.NodeType == CommentNode)?.Index ?? -1;
+                p.Children.InsertNode(lastCommentIndex + 1, comment);
                 invalidateNodes.Add(p);
                 invalidateNodes.Add(comment);
                 addNodes.Add(comment);

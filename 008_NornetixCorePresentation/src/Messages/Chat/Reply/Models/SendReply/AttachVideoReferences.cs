@@ -50,7 +50,7 @@ public class AttachVideoReferences : IAsyncMethod
             {
                 // The references are split by provider, and entries with no reference for a
                 // provider are dropped from that list.
-                var toA = new AttachedVideoReferences()
+                var references = new AttachedVideoReferences()
                 {
                     Quatavia = videoReferences
                         .Select(x => x.Video.QuataviaVideo)
@@ -71,7 +71,7 @@ public class AttachVideoReferences : IAsyncMethod
                     tenantProvider.Current.Id,
                     tokens.MessageId,
                     tokens.CommentId,
-                    toA,
+                    references,
                     ct
                 );
 

@@ -18,11 +18,11 @@ public class OperationsDataSource : IDataSource<OperationType>, IDisposable
         // Before patient info arrives the list holds only Preoperative.
         Items = GetOperations(new List<Nornetix.Core.Data.Cases.PostNewCase.CaseProcedure>()).ToArray();
 
-        postingCase.PatientInfo.Value.Subscribe(step1 =>
+        postingCase.PatientInfo.Value.Subscribe(patientInfo =>
         {
             // Items is replaced wholesale whenever step one changes; earlier arrays are not
             // updated.
-            Items = GetOperations(step1.Procedures).ToArray();
+            Items = GetOperations(patientInfo.Procedures).ToArray();
         }).InScopeOf(subscriptions);
     }
 

@@ -33,9 +33,9 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
 
                 image.AttachBinaries(EditedFile.CurrentValue);
                 image.ReadDataFrom(Metadata);
-                await IAsyncMethod.Create(async ct2 =>
+                await IAsyncMethod.Create(async saveCt =>
                 {
-                    await image.Save().InvokeAsync(ct2);
+                    await image.Save().InvokeAsync(saveCt);
 
                     if (IsActive)
                         navigationService.Back();
@@ -44,7 +44,7 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase
             TriggerDelete = new AsyncOperation(async ct => DeletePrompt.Show(alertPresenter));
             Delete = new AsyncOperation(async ct =>
             {
-                await IAsyncMethod.Create(async ct4 =>
+                await IAsyncMethod.Create(async deleteCt =>
                 {
                     await image.Delete().InvokeAsync();
 

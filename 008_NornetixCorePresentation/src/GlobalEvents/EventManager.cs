@@ -1510,9 +1510,9 @@ namespace Nornetix.Core.Presentation.GlobalEvents
 				this._msgTypeInfo = null;
 
 				this._sync = null;
-				foreach (var offlc in this._offlineRegistration.Values)
+				foreach (var offlineStore in this._offlineRegistration.Values)
 				{
-					offlc.Dispose();
+					offlineStore.Dispose();
 				}
 				this._offlineRegistration.Clear();
 				this._offlineRegistration = null;

@@ -109,11 +109,11 @@ namespace Nornetix.Core.Presentation.QBank.Questions
 
                             SetLoadedQuestion(loadedQuestion, state);
                         }
-                        catch (WellKnownServiceException wkex) when (wkex.StatusCode == HttpStatusCode.Forbidden)
+                        catch (WellKnownServiceException ex) when (ex.StatusCode == HttpStatusCode.Forbidden)
                         {
                             // Only a Forbidden response is handled here; any other failure
                             // propagates out of the operation.
-                            SetAccessDenied(QuestionLink.Id, wkex.ErrorCode);
+                            SetAccessDenied(QuestionLink.Id, ex.ErrorCode);
 
                             // Tag progress and comments are hidden because there is no question
                             // content to show them against.

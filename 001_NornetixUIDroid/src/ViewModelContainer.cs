@@ -32,7 +32,7 @@ namespace Nornetix.UI.Droid
         {
             Model = model;
 
-            if (model is IHasPayload2 modelWithPayload)
+            if (model is IHasTypedPayload modelWithPayload)
             {
                 // The parcelable keeps a live reference and serializes only when the state is
                 // written, so it captures the payload at save time, not at SetModel.
@@ -64,11 +64,11 @@ namespace Nornetix.UI.Droid
         
         private class PayloadParcelable : Java.Lang.Object, IParcelable
         {
-            private IHasPayload2 model;
+            private IHasTypedPayload model;
 
             private string json;
 
-            public PayloadParcelable(IHasPayload2 model)
+            public PayloadParcelable(IHasTypedPayload model)
             {
                 this.model = model;
             }

@@ -135,7 +135,7 @@ namespace Nornetix.UI.Droid
 
                             // The payload is applied only to freshly created models, restoring
                             // state saved before process death.
-                            if (model is IHasPayload2 modelWithPayload)
+                            if (model is IHasTypedPayload modelWithPayload)
                             {
                                 var payload = container.GetModelPayload();
                                 if (payload != null)

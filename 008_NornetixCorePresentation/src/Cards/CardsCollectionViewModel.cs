@@ -18,7 +18,7 @@ namespace Nornetix.Core.Presentation.Cards
     /// View model for a card collection, with an optional content-breakdown filter and a slider
     /// position. Initialize must run before Load, since Load reads the URLs that Initialize sets.
     /// </summary>
-    public class CardsCollectionViewModel : ViewModel, IHasInitializer<CardsCollectionViewModel.Params>, IHasPayload2
+    public class CardsCollectionViewModel : ViewModel, IHasInitializer<CardsCollectionViewModel.Params>, IHasTypedPayload
     {
         private readonly IMessenger messenger;
         private string tenant;

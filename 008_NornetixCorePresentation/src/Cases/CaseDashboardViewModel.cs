@@ -18,7 +18,7 @@ namespace Nornetix.Core.Presentation.Cases;
 /// <summary>
 /// Case list filtered by a shared criteria object; every filter change resets paging and reloads.
 /// </summary>
-public class CaseDashboardViewModel : ViewModel, IHasInitializer<ObjectLink>, ITrackable, IHasPayload2
+public class CaseDashboardViewModel : ViewModel, IHasInitializer<ObjectLink>, ITrackable, IHasTypedPayload
 {
   private readonly ICasesService _service;
   private readonly INavigationService _navigation;

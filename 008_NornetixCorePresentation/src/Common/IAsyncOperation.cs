@@ -104,13 +104,13 @@ public interface IHasInitializer<in T> : IHasInitializer
 [System.Obsolete]
 public interface IHasPayload { object GetPayload(); void SetPayload(object payload); Type PayloadType { get; } }
 /// <summary>
-/// Saved state of a screen, handed back to it through IHasPayload2.SetPayload.
+/// Saved state of a screen, handed back to it through IHasTypedPayload.SetPayload.
 /// </summary>
 public interface IPayload { }
 /// <summary>
 /// Typed replacement for IHasPayload.
 /// </summary>
-public interface IHasPayload2
+public interface IHasTypedPayload
 {
     IPayload GetPayload();
     void SetPayload(IPayload payload); 

@@ -25,7 +25,7 @@ using Nornetix.Core.Infrastructure.Localization;
 
 namespace Nornetix.Core.Presentation.TechniqueGuide;
 
-public class TechniqueGuideViewModel : ViewModel, IHasInitializer<TechniqueGuideViewModel.Params>, IHasPayload2, IScreen
+public class TechniqueGuideViewModel : ViewModel, IHasInitializer<TechniqueGuideViewModel.Params>, IHasTypedPayload, IScreen
 {
     public sealed class ModelLoadedMessageArgs
     {
@@ -514,7 +514,7 @@ public class TechniqueGuideViewModel : ViewModel, IHasInitializer<TechniqueGuide
         }
     }
 
-    #region IHasPayload2 Members
+    #region IHasTypedPayload Members
     private class Payload : IPayload
     {
         public string TargetSkillId { get; set; }

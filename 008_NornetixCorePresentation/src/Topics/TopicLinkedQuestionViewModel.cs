@@ -16,7 +16,7 @@ namespace Nornetix.Core.Presentation.Topics
 	/// <summary>
 	/// Wraps one question linked to a topic; its payload survives recreation.
 	/// </summary>
-	public class TopicLinkedQuestionViewModel : ViewModel, IHasPayload2
+	public class TopicLinkedQuestionViewModel : ViewModel, IHasTypedPayload
 	{
 		private BusinessLogic.QBank.LinkedQuestion _linkedQuestion;
 		private TopicQuestionViewModel _model;

@@ -20,7 +20,7 @@ namespace Nornetix.Core.Presentation.Topics;
 /// Holds a topic's linked questions, a filtered index map over them and lazily created per-question
 /// view models that survive filter changes.
 /// </summary>
-public class TopicQuestionsViewModel : ViewModel, IHasPayload2
+public class TopicQuestionsViewModel : ViewModel, IHasTypedPayload
 {
     private Dictionary<int, TopicLinkedQuestionViewModel> _models;
     private readonly List<LinkedQuestion> _questions = new();

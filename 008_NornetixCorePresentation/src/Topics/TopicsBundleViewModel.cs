@@ -11,7 +11,7 @@ namespace Nornetix.Core.Presentation.Topics;
 /// Pages through topics related to the initial topic, keeping the title in step with the current
 /// one.
 /// </summary>
-public class TopicsBundleViewModel : ViewModel, IHasPayload2, IHasInitializer<TopicsBundleViewModel.Params>
+public class TopicsBundleViewModel : ViewModel, IHasTypedPayload, IHasInitializer<TopicsBundleViewModel.Params>
 {
     private ObjectLink _current;
     private string _title;

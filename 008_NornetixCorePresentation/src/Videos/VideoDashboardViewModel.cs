@@ -13,7 +13,7 @@ namespace Nornetix.Core.Presentation.Videos
     public class VideoDashboardViewModel : ViewModel, 
         IHasInitializer<ObjectLink>, 
         IScreen,
-        IHasPayload2
+        IHasTypedPayload
     {
         private readonly IVideoService _service;
         private readonly VideoSearchCriteria _criteria = new VideoSearchCriteria();

@@ -16,7 +16,7 @@ namespace Nornetix.UI.Droid.Activities.Base
     /// </summary>
     public abstract class BaseInfiniteDashboardActivity<T, TItemModel, TViewHolder> :
         BaseDynamicCollectionDashboardActivity<T>
-        where T : ViewModel, IHasPayload2
+        where T : ViewModel, IHasTypedPayload
         where TItemModel : class
         where TViewHolder : Java.Lang.Object, IViewHolder<TItemModel>, new()
     {

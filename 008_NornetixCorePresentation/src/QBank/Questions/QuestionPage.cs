@@ -17,7 +17,7 @@ namespace Nornetix.Core.Presentation.QBank.Questions
     /// A standalone question page. It loads by link or restores from a saved payload, and keeps the
     /// answer and elimination state in memory.
     /// </summary>
-    public class QuestionPage : QuestionViewModel, IHasInitializer<ObjectLink>, IHasInitializer, IHasPayload2
+    public class QuestionPage : QuestionViewModel, IHasInitializer<ObjectLink>, IHasInitializer, IHasTypedPayload
     {
         private ObjectLink link;
         private PersistedValue<int?> _selectedAnswer;

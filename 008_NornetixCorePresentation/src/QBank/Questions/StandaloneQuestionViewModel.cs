@@ -21,7 +21,7 @@ namespace Nornetix.Core.Presentation.QBank.Questions
         IScreen,
         ITrackable,
         IHasInitializer<StandaloneQuestionViewModel.Params>,
-        IHasPayload2,
+        IHasTypedPayload,
         ITitleProvider
     {
         #region Parameters and load

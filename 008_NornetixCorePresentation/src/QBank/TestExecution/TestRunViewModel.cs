@@ -25,7 +25,7 @@ namespace Nornetix.Core.Presentation.QBank.TestExecution
     /// Initialize only decides where the test model comes from: the session's active test or a
     /// fresh load by key.
     /// </summary>
-    public class TestRunViewModel : ViewModel, IHasInitializer<TestKey>, IHasInitializer, IHasPayload2, ITitleProvider
+    public class TestRunViewModel : ViewModel, IHasInitializer<TestKey>, IHasInitializer, IHasTypedPayload, ITitleProvider
     {
         private readonly IQBankService service;
         private readonly INavigationService navigation;

@@ -20,10 +20,10 @@ namespace Nornetix.UI.Droid.Adapters.QBank.TestExecution
         private readonly QuestionVideo[] videos;
         private readonly QuestionVideo[] responseVideos;
 
-        private int i1;
-        private int i2;
-        private int i3;
-        private int i4;
+        private int imagesEnd;
+        private int videosEnd;
+        private int responseImagesEnd;
+        private int responseVideosEnd;
 
         public MediaPagerAdapter(FragmentManager fm, QuestionImage[] images, QuestionImage[] responseImages, QuestionVideo[] videos, QuestionVideo[] responseVideos) : base(fm)
         {
@@ -34,10 +34,10 @@ namespace Nornetix.UI.Droid.Adapters.QBank.TestExecution
 
             // A null array counts as zero pages, so its range is empty and GetItem never indexes
             // it.
-            i1 = GetCount(images);
-            i2 = i1 + GetCount(videos);
-            i3 = i2 + GetCount(responseImages);
-            i4 = i3 + GetCount(responseVideos);
+            imagesEnd = GetCount(images);
+            videosEnd = imagesEnd + GetCount(videos);
+            responseImagesEnd = videosEnd + GetCount(responseImages);
+            responseVideosEnd = responseImagesEnd + GetCount(responseVideos);
         }
 
         public override int Count
@@ -46,31 +46,31 @@ namespace Nornetix.UI.Droid.Adapters.QBank.TestExecution
             {
                 if (ResponseExpand)
                 {
-                    return i4;
+                    return responseVideosEnd;
                 }
 
-                return i2;
+                return videosEnd;
             }
         }
 
         public override Fragment GetItem(int position)
         {
-            if (position < i1)
+            if (position < imagesEnd)
             {
                 return new MediaFragment(images[position]);
             }
 
-            if (position < i2)
+            if (position < videosEnd)
             {
-                return new MediaFragment(videos[position - i1]);
+                return new MediaFragment(videos[position - imagesEnd]);
             }
 
-            if (position < i3)
+            if (position < responseImagesEnd)
             {
-                return new MediaFragment(responseImages[position - i2]);
+                return new MediaFragment(responseImages[position - videosEnd]);
             }
 
-            return new MediaFragment(responseVideos[position - i3]);
+            return new MediaFragment(responseVideos[position - responseImagesEnd]);
         }
 
         /// <summary>

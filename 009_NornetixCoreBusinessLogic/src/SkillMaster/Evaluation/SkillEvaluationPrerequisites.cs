@@ -23,8 +23,8 @@ namespace Nornetix.Core.BusinessLogic.SkillMaster.Evaluation
 		/// </summary>
 		public static bool PrerequisitesMet(SkillEvaluationPrerequisites prerequisites, Skill skill)
 		{
-			var b1 = skill.TaskProgress >= prerequisites.TaskProgress.GetValueOrDefault();
-			var b2 = skill.SmProgress >= prerequisites.SelfProgress.GetValueOrDefault();
+			var taskProgressMet = skill.TaskProgress >= prerequisites.TaskProgress.GetValueOrDefault();
+			var selfProgressMet = skill.SmProgress >= prerequisites.SelfProgress.GetValueOrDefault();
 
 			var checks = new List<bool>();
 			// A null action list on the skill is treated as empty.
@@ -47,7 +47,7 @@ namespace Nornetix.Core.BusinessLogic.SkillMaster.Evaluation
 
 			// An empty checks list passes, so only the two progress thresholds then decide the
 			// result.
-			return b1 && b2 && checks.All(x => x);
+			return taskProgressMet && selfProgressMet && checks.All(x => x);
 		}
 	}
 }

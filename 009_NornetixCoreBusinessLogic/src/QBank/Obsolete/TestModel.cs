@@ -138,8 +138,8 @@ namespace Nornetix.Core.BusinessLogic.QBank.Obsolete
 
         public async Task WasSubmitted()
         {
-            var qbanksvc = ObjectFactory.Instance.Get<IQBankService>();
-            var test = await qbanksvc.LoadTest(Test.TestCode);
+            var qbankService = ObjectFactory.Instance.Get<IQBankService>();
+            var test = await qbankService.LoadTest(Test.TestCode);
             _engine = new TakenTestExecutionEngine(test.Answers);
             Fetch(test);
             App.Session.ActiveTest = null;
@@ -277,11 +277,11 @@ namespace Nornetix.Core.BusinessLogic.QBank.Obsolete
 
         public static async Task<TestModel> Testing(string testcode)
         {
-            var qbanksvc = ObjectFactory.Instance.Get<IQBankService>();
+            var qbankService = ObjectFactory.Instance.Get<IQBankService>();
             // Nothing is loaded here; the caller must call Start before using Test or Questions.
             return await Task.FromResult(new TestModel(
                 key: TestKey.ForTestRun(testCode: testcode),
-                engine: new RemoteExecutionEngine(qbanksvc, testcode: testcode)));
+                engine: new RemoteExecutionEngine(qbankService, testcode: testcode)));
         }
 
         public static async Task<TestModel> Practice(string testName, int? timePerQuestion, IEnumerable<Question> questions)
@@ -293,9 +293,9 @@ namespace Nornetix.Core.BusinessLogic.QBank.Obsolete
 
         public static async Task<TestModel> Review(string testcode)
         {
-            var qbanksvc = ObjectFactory.Instance.Get<IQBankService>();
+            var qbankService = ObjectFactory.Instance.Get<IQBankService>();
             // Review loads the taken test at once and reads answers from it instead of the server.
-            UserTest data = await qbanksvc.LoadTest(testcode);
+            UserTest data = await qbankService.LoadTest(testcode);
 
             var model = new TestModel(
                 key: TestKey.ForTestRun(testCode: testcode),
@@ -307,29 +307,29 @@ namespace Nornetix.Core.BusinessLogic.QBank.Obsolete
 
         public static async Task<TestModel> DryRun(string testcode, TestDryRunOptions options)
         {
-            var qbankSvc = ObjectFactory.Instance.Get<IQBankService>();
+            var qbankService = ObjectFactory.Instance.Get<IQBankService>();
             return await Task.FromResult(new TestModel(
                 key: TestKey.ForDryRun(testCode: testcode, options: options),
                 engine: new DryRunExecutionEngine(
-                    service: qbankSvc, 
+                    service: qbankService, 
                     testcode: testcode,
                     options: options)));
         }
 
         public static async Task<TestModel> Load(string testcode)
         {
-            var qbanksvc = ObjectFactory.Instance.Get<IQBankService>();
-            var data = await qbanksvc.LoadTest(testcode);
+            var qbankService = ObjectFactory.Instance.Get<IQBankService>();
+            var data = await qbankService.LoadTest(testcode);
             return Running(data);
         }
 
         public static TestModel Running(UserTest data)
         {
-            var svc = ObjectFactory.Instance.Get<IQBankService>();
+            var qbankService = ObjectFactory.Instance.Get<IQBankService>();
             // Completed tests get a taken-test engine; running ones keep talking to the service.
             var test = new TestModel(TestKey.ForTestRun(data.Test.TestCode), data.Test.IsCompleted 
                 ? (ITestExecutionEngine) new TakenTestExecutionEngine(data.Answers) 
-                : (ITestExecutionEngine) new RemoteExecutionEngine(svc, data.Test.TestCode));
+                : (ITestExecutionEngine) new RemoteExecutionEngine(qbankService, data.Test.TestCode));
             test.Fetch(data);
 
             return test;

@@ -46,8 +46,8 @@ namespace Nornetix.UI.Droid.Adapters.CME.PoCL
             answerPercentage = view.FindViewById<TextView>(Resource.Id.AnswerPercentage);
             evidenceViewHolder = new EvidenceViewHolder();
             evidenceViewHolder.Initialize(view.FindViewById(Resource.Id.Evidence));
-            evidenceViewHolder.mainView.Click += View_Click;
-            view.Click += View_Click1;
+            evidenceViewHolder.mainView.Click += Evidence_Click;
+            view.Click += Case_Click;
         }
 
         public override void UpdateData(PoclActivityItem model)
@@ -92,16 +92,16 @@ namespace Nornetix.UI.Droid.Adapters.CME.PoCL
         {
             // Only the evidence click is unhooked; the row click handler on the view stays
             // attached.
-            this.evidenceViewHolder.mainView.Click -= View_Click;
+            this.evidenceViewHolder.mainView.Click -= Evidence_Click;
             base.Dispose(disposing);
         }
 
-        private void View_Click(object sender, EventArgs e)
+        private void Evidence_Click(object sender, EventArgs e)
         {
             this.navigationService.ShowArticle(this.evidenceViewHolder.Model);
         }
 
-        private void View_Click1(object sender, EventArgs e)
+        private void Case_Click(object sender, EventArgs e)
         {
             this.navigationService.ShowCase(new ObjectLink(this.typedModel.CaseGuid, this.typedModel.CaseTitle));
         }

@@ -176,14 +176,14 @@ public class Store
                         foreach (var (parameter, orders) in parameters!.AsObject())
                             store._orders.Add((route, parameter, orders!.AsObject().ToDictionary(x => x.Key, x => x.Value!.GetValue<string>(), StringComparer.OrdinalIgnoreCase)));
                 else if (key is "$marks" or "$after")
-                    foreach (var (route, named2) in value!.AsObject())
-                        (key == "$marks" ? store._marks : store._after)[route] = named2!.AsObject();
+                    foreach (var (route, marks) in value!.AsObject())
+                        (key == "$marks" ? store._marks : store._after)[route] = marks!.AsObject();
                 else if (key == "$within")
                     foreach (var (route, bounds) in value!.AsObject())
                         store._within[route] = bounds!.AsArray();
                 else if (key == "$periods")
-                    foreach (var (route, named2) in value!.AsObject())
-                        store._periods[route] = named2!.AsObject();
+                    foreach (var (route, periods) in value!.AsObject())
+                        store._periods[route] = periods!.AsObject();
                 else if (!key.StartsWith('$'))
                     store.Add(key.Trim('/'), value?.DeepClone());
             }

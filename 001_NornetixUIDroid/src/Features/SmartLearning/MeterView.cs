@@ -25,7 +25,7 @@ using Math = System.Math;
 namespace Nornetix.UI.Droid.Features.SmartLearning
 {
     /// <summary>
-    /// Ring meter with an outer bar (bar1) and an inner bar (bar2) drawn as arcs, two stacked
+    /// Ring meter with an outer bar and an inner bar drawn as arcs, two stacked
     /// percentage labels centred in the rings, and a spinner that replaces the labels while
     /// loading.
     /// </summary>
@@ -38,10 +38,10 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
         private int barLineWidth;
         private int barSpacing;
 
-        private ProgressBar bar1;
-        private ProgressBar bar2;
-        private AppCompatTextView label1;
-        private AppCompatTextView label2;
+        private ProgressBar outerBar;
+        private ProgressBar innerBar;
+        private AppCompatTextView outerLabel;
+        private AppCompatTextView innerLabel;
         private ProgressBar loader;
 
         public MeterView(Android.Content.Context context) : base(context)
@@ -54,13 +54,13 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
             Initialize(context, attrs);
         }
 
-        public ProgressBar Bar1 => bar1;
+        public ProgressBar OuterBar => outerBar;
 
-        public ProgressBar Bar2 => bar2;
+        public ProgressBar InnerBar => innerBar;
 
-        public AppCompatTextView Label1 => label1;
+        public AppCompatTextView OuterLabel => outerLabel;
 
-        public AppCompatTextView Label2 => label2;
+        public AppCompatTextView InnerLabel => innerLabel;
 
         public int Size
         {
@@ -78,8 +78,8 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
             set
             {
                 barLineWidth = value;
-                SetBarLineWidth(bar1, barLineWidth);
-                SetBarLineWidth(bar2, barLineWidth);
+                SetBarLineWidth(outerBar, barLineWidth);
+                SetBarLineWidth(innerBar, barLineWidth);
                 RequestLayout();
             }
         }
@@ -99,7 +99,7 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
             // Read the custom attributes before any child is built, because CreateBarDrawable uses
             // barLineWidth when it creates the arcs.
             TypedArray attributes = context.Theme.ObtainStyledAttributes(attrs, Resource.Styleable.MeterView, 0, 0);
-            int label1Size, label2Size;
+            int outerLabelSize, innerLabelSize;
             try
             {
                 size = attributes.GetDimensionPixelSize(Resource.Styleable.MeterView_mvSize, context.GetPx(DefaultSizeDp));
@@ -107,8 +107,8 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
                 // Spacing between the rings defaults to the line width, so with the 9dp default
                 // the gap matches one ring's thickness.
                 barSpacing = attributes.GetDimensionPixelSize(Resource.Styleable.MeterView_mvBarSpacing, barLineWidth);
-                label1Size = attributes.GetDimensionPixelSize(Resource.Styleable.MeterView_mvLabel1Size, context.GetPx(28));
-                label2Size = attributes.GetDimensionPixelSize(Resource.Styleable.MeterView_mvLabel2Size, context.GetPx(18));
+                outerLabelSize = attributes.GetDimensionPixelSize(Resource.Styleable.MeterView_mvLabel1Size, context.GetPx(28));
+                innerLabelSize = attributes.GetDimensionPixelSize(Resource.Styleable.MeterView_mvLabel2Size, context.GetPx(18));
             }
             finally
             {
@@ -116,31 +116,31 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
                 attributes.Recycle();
             }
 
-            bar1 = new ProgressBar(context, null, Android.Resource.Style.WidgetProgressBarHorizontal);
-            bar2 = new ProgressBar(context, null, Android.Resource.Style.WidgetProgressBarHorizontal);
+            outerBar = new ProgressBar(context, null, Android.Resource.Style.WidgetProgressBarHorizontal);
+            innerBar = new ProgressBar(context, null, Android.Resource.Style.WidgetProgressBarHorizontal);
 
             // Each bar needs a LayerDrawable with Background and Progress ids so that SetColor and
             // SetBarLineWidth can find the arc layers later.
-            bar1.ProgressDrawable = CreateBarDrawable(Color.ParseColor("#544aa6"));
-            bar2.ProgressDrawable = CreateBarDrawable(Color.ParseColor("#79c969"));
+            outerBar.ProgressDrawable = CreateBarDrawable(Color.ParseColor("#544aa6"));
+            innerBar.ProgressDrawable = CreateBarDrawable(Color.ParseColor("#79c969"));
 
-            AddView(bar1);
-            AddView(bar2);
+            AddView(outerBar);
+            AddView(innerBar);
 
             var typeface = ResourcesCompat.GetFont(Context, Resource.Font.slackey);
 
-            label1 = new AppCompatTextView(context);
-            label1.SetTypeface(typeface, TypefaceStyle.Normal);
-            label1.SetIncludeFontPadding(false);
-            label1.SetTextSize(ComplexUnitType.Px, label1Size);
+            outerLabel = new AppCompatTextView(context);
+            outerLabel.SetTypeface(typeface, TypefaceStyle.Normal);
+            outerLabel.SetIncludeFontPadding(false);
+            outerLabel.SetTextSize(ComplexUnitType.Px, outerLabelSize);
 
-            label2 = new AppCompatTextView(context);
-            label2.SetTypeface(typeface, TypefaceStyle.Normal);
-            label2.SetIncludeFontPadding(false);
-            label2.SetTextSize(ComplexUnitType.Px, label2Size);
+            innerLabel = new AppCompatTextView(context);
+            innerLabel.SetTypeface(typeface, TypefaceStyle.Normal);
+            innerLabel.SetIncludeFontPadding(false);
+            innerLabel.SetTextSize(ComplexUnitType.Px, innerLabelSize);
 
-            AddView(label1);
-            AddView(label2);
+            AddView(outerLabel);
+            AddView(innerLabel);
 
             loader = new ProgressBar(Context);
             AddView(loader);
@@ -148,32 +148,32 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
             SetLoading(false);
         }
 
-        public void SetValue1(int value, bool animated)
+        public void SetOuterValue(int value, bool animated)
         {
-            SetValue(bar1, label1, value, animated);
+            SetValue(outerBar, outerLabel, value, animated);
         }
 
-        public void SetValue2(int value, bool animated)
+        public void SetInnerValue(int value, bool animated)
         {
-            SetValue(bar2, label2, value, animated);
+            SetValue(innerBar, innerLabel, value, animated);
         }
 
-        public void SetColor1(Color color)
+        public void SetOuterColor(Color color)
         {
-           SetColor(bar1, label1, color);   
+           SetColor(outerBar, outerLabel, color);   
         }
 
-        public void SetColor2(Color color)
+        public void SetInnerColor(Color color)
         {
-            SetColor(bar2, label2, color);
+            SetColor(innerBar, innerLabel, color);
         }
 
         public void SetLoading(bool loading)
         {
             // Labels are hidden but keep their size, so the layout does not shift when loading
             // ends. The spinner, unlike the labels, is removed from layout.
-            label1.SetVisible(!loading);
-            label2.SetVisible(!loading);
+            outerLabel.SetVisible(!loading);
+            innerLabel.SetVisible(!loading);
             loader.SetVisibleOrGone(loading);
         }
 
@@ -278,21 +278,21 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
             int barSize = r - l;
             int height = b - t;
 
-            bar1.Layout(0, 0, barSize, barSize);
+            outerBar.Layout(0, 0, barSize, barSize);
             // The inner ring is inset by one line width plus the spacing on every side. With 9px
             // width and 9px spacing, a 166px view gives an inner ring from 18 to 148.
             int offset = barLineWidth + barSpacing;
-            bar2.Layout(offset, offset, barSize - offset, barSize - offset);
+            innerBar.Layout(offset, offset, barSize - offset, barSize - offset);
 
-            var x = (barSize - label1.MeasuredWidth) / 2;
-            // The two labels are centred vertically as a stack, with label2 placed right below
-            // label1.
-            var y = (height - label1.MeasuredHeight - label2.MeasuredHeight) / 2;
-            label1.Layout(x, y, x + label1.MeasuredWidth, y + label1.MeasuredHeight);
+            var x = (barSize - outerLabel.MeasuredWidth) / 2;
+            // The two labels are centred vertically as a stack, with innerLabel placed right below
+            // outerLabel.
+            var y = (height - outerLabel.MeasuredHeight - innerLabel.MeasuredHeight) / 2;
+            outerLabel.Layout(x, y, x + outerLabel.MeasuredWidth, y + outerLabel.MeasuredHeight);
 
-            x = (barSize - label2.MeasuredWidth) / 2;
-            y += label1.MeasuredHeight;
-            label2.Layout(x, y, x + label2.MeasuredWidth, y + label2.MeasuredHeight);
+            x = (barSize - innerLabel.MeasuredWidth) / 2;
+            y += outerLabel.MeasuredHeight;
+            innerLabel.Layout(x, y, x + innerLabel.MeasuredWidth, y + innerLabel.MeasuredHeight);
 
             var cx = (barSize - loader.MeasuredWidth) / 2;
             var cy = (barSize - loader.MeasuredHeight) / 2;
@@ -340,20 +340,20 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
                 BarSpacing = 3.Dp().Px;
             }
 
-            ApplyStyle(Bar1, style.Outer);
-            ApplyStyle(Bar2, style.Inner);
+            ApplyStyle(OuterBar, style.Outer);
+            ApplyStyle(InnerBar, style.Inner);
 
             RequestLayout();
 
-            Label1.ApplyStyle(style.Outer.Label);
-            Label2.ApplyStyle(style.Inner.Label);
+            OuterLabel.ApplyStyle(style.Outer.Label);
+            InnerLabel.ApplyStyle(style.Inner.Label);
 
             return this;
         }
 
         public ProgressBar ApplyStyle(ProgressBar progressBar, CircularProgressStyle style)
         {
-            // Replacing the drawable drops any colour set earlier by SetColor1 or SetColor2, so
+            // Replacing the drawable drops any colour set earlier by SetOuterColor or SetInnerColor, so
             // colour the view after styling it.
             progressBar.ProgressDrawable = CreateBarDrawable(
                 color: style.Arc.Selected.BackgroundColor.AndroidColorOrTransparent(),

@@ -15,16 +15,16 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
     {
         public static MeterView AsLearning(this MeterView view)
         {
-            // The outer ring colour matches the default colour set for bar1 in MeterView.
-            view.SetColor1(Color.ParseColor("#544aa6"));
-            view.SetColor2(Color.ParseColor("#79c969"));
+            // The outer ring colour matches the default colour set for outerBar in MeterView.
+            view.SetOuterColor(Color.ParseColor("#544aa6"));
+            view.SetInnerColor(Color.ParseColor("#79c969"));
             return view;
         }
 
         public static MeterView AsReinforcement(this MeterView view)
         {
-            view.SetColor1(Color.ParseColor("#49a5e5"));
-            view.SetColor2(Color.ParseColor("#79c969"));
+            view.SetOuterColor(Color.ParseColor("#49a5e5"));
+            view.SetInnerColor(Color.ParseColor("#79c969"));
             return view;
         }
 
@@ -51,8 +51,8 @@ namespace Nornetix.UI.Droid.Features.SmartLearning
                 inner = new Binding[]
                 {
                     this.SetBinding(() => Model.Loading).WhenSourceChanges(() => View.SetLoading(Model.Loading)),
-                    this.SetBinding(() => Model.Completion).WhenSourceChanges(() => View.SetValue1(Model.Completion, true)),
-                    this.SetBinding(() => Model.Total).WhenSourceChanges(() => View.SetValue2(Model.Total, true))
+                    this.SetBinding(() => Model.Completion).WhenSourceChanges(() => View.SetOuterValue(Model.Completion, true)),
+                    this.SetBinding(() => Model.Total).WhenSourceChanges(() => View.SetInnerValue(Model.Total, true))
                 };
             }
 

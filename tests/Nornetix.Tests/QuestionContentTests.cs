@@ -15,10 +15,10 @@ using static Nornetix.Tests.PresentationFoundationTests;
 namespace Nornetix.Tests;
 
 /// <summary>
-/// What a question's screen shows beside its options (issue 45): its image, notes, eliminated
+/// What a question's screen shows beside its options: its image, notes, eliminated
 /// answers and its PassPeak panel, on the standalone question opened through the app's own
 /// navigation, in a process started with the listener's address; and a note added on a question
-/// in a test run (issue 54).
+/// in a test run.
 /// </summary>
 [Collection("App")]
 public class QuestionContentTests : ScreenJobsHost

@@ -70,40 +70,40 @@ namespace Nornetix.Core.Presentation.StudyPlans
                 // constants; unlisted types do nothing on tap.
                 switch (node.NodeType)
                 {
-                    case 4:
+                    case (int)ConferenceItemType.Topic:
                         var topic =
                             item.NodeContent.GetData<EventTopicWithProgress>().LinkedTopic.Topic.AsObjectLink();
                         Parent.ShowTopic.Execute(topic);
                         break;
-                    case 14:
+                    case (int)ConferenceItemType.Technique:
                         var technique = item.NodeContent.GetData<LinkedTechnique>().Technique.AsObjectLink();
                         Parent.ShowTechnique.Execute(technique);
                         break;
-                    case 5:
+                    case (int)ConferenceItemType.Case:
                         var @case = item.NodeContent.GetData<LinkedCase>().Case;
                         Parent.ShowCase.Execute(@case.GetLink());
                         break;
-                    case 7:
+                    case (int)ConferenceItemType.Article:
                         var article = item.NodeContent.GetData<LinkedArticle>().Article;
                         Parent.ShowArticle.Execute(new ObjectLink(((EvidenceItem)article).Id.ToString(), article.Title));
                         break;
-                    case 8:
+                    case (int)ConferenceItemType.Exam:
                         var testcode = item.NodeContent.GetData<KeyValuePair<LinkedTest, TestRunInfo>>().Key.TestInfo.TestCode;
                         Parent.ShowExam.Execute(testcode);
                         break;
-                    case 6:
+                    case (int)ConferenceItemType.Video:
                         var video = item.NodeContent.GetData<LinkedVideo>().Video;
                         Parent.ShowVideo.Execute(video.GetLink());
                         break;
-                    case 2:
+                    case (int)ConferenceItemType.CourseChair:
                         var model = item.NodeContent.GetData<ConferenceModeratorsModel>();
                         Parent.ShowModeratorsList.Execute(model);
                         break;
-                    case 9:
+                    case (int)ConferenceItemType.Document:
                         var file = item.NodeContent.GetData<File>();
                         Parent.ShowDocument.Execute(file);
                         break;
-                    case 13:
+                    case (int)ConferenceItemType.Link:
                         var url = item.NodeContent.GetData<ExternalLink>();
                         Parent.OpenLink.Execute(url);
                         break;

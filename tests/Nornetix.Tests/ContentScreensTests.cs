@@ -144,7 +144,7 @@ public class ContentScreensTests
         var types = parameters.ContentFilterParameters.SearchContentTypes;
         Assert.Equal(new[] { "All 10", "Topics 4", "Events 5" }, types.Select(t => $"{t.ContentName} {t.NumberOfItems}"));
         var picker = new Nornetix.Core.Presentation.Search.KeywordSearch.Models.SelectContentFilterViewModel(types, new CompositeDisposable());
-        picker.Init(picker.DataSource.Items.Single(i => i.Origin.TypeId == 50));
+        picker.Init(picker.DataSource.Items.Single(i => i.Origin.TypeId == (int)ItemType.Event));
 
         await strategy.GetResults(parameters, new TakeOptions { Take = 8 }, CancellationToken.None);
 

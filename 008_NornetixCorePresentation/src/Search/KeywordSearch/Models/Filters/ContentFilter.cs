@@ -40,13 +40,13 @@ public class ContentFilter
     public void Set(Dictionary<int, long> contentMap)
     {
         var cMap = contentMap;
-        // Keys 50 and 60 are merged into one entry under 50, e.g. 50→3 and 60→2 give 50→5.
-        long events = contentMap.Where(e => e.Key is 50 or 60).Sum(e => e.Value);
+        // Event and Webinar keys are merged into one entry under Event, e.g. 50→3 and 60→2 give 50→5.
+        long events = contentMap.Where(e => e.Key is (int)ItemType.Event or (int)ItemType.Webinar).Sum(e => e.Value);
         if (events > 0)
         {
-            cMap = contentMap.Where(e => e.Key != 50 && e.Key != 60)
+            cMap = contentMap.Where(e => e.Key != (int)ItemType.Event && e.Key != (int)ItemType.Webinar)
                 .ToDictionary(k => k.Key, v => v.Value);
-            cMap.Add(50, events);
+            cMap.Add((int)ItemType.Event, events);
         }
         
 
@@ -109,7 +109,7 @@ public class ContentFilter
     }
 
     /// <summary>
-    /// Null means "All"; a selected 50 expands to the Event and Webinar ids together, matching the
+    /// Null means "All"; a selected Event expands to the Event and Webinar ids together, matching the
     /// merge in Set.
     /// </summary>
     public string? Get()
@@ -119,7 +119,7 @@ public class ContentFilter
         {
             if (SearchContentTypes.Any(f => f.Selected))
             {
-                contentType = SearchContentTypes.First(cf => cf.Selected).TypeId != 50
+                contentType = SearchContentTypes.First(cf => cf.Selected).TypeId != (int)ItemType.Event
                     ? SearchContentTypes.First(cf => cf.Selected).TypeId.ToString()
                     : $"{Data.Common.ItemType.Event:d},{Data.Common.ItemType.Webinar:d}";
             }

@@ -39,19 +39,19 @@ public class ContentFilter
 
     public void Set(Dictionary<int, long> contentMap)
     {
-        var cMap = contentMap;
+        var counts = contentMap;
         // Event and Webinar keys are merged into one entry under Event, e.g. 50→3 and 60→2 give 50→5.
         long events = contentMap.Where(e => e.Key is (int)ItemType.Event or (int)ItemType.Webinar).Sum(e => e.Value);
         if (events > 0)
         {
-            cMap = contentMap.Where(e => e.Key != (int)ItemType.Event && e.Key != (int)ItemType.Webinar)
+            counts = contentMap.Where(e => e.Key != (int)ItemType.Event && e.Key != (int)ItemType.Webinar)
                 .ToDictionary(k => k.Key, v => v.Value);
-            cMap.Add((int)ItemType.Event, events);
+            counts.Add((int)ItemType.Event, events);
         }
         
 
         // Types with no display name are dropped from the list.
-        var filterList = cMap.Where(cn => ContentFiltersNames.ContainsKey((ItemType) cn.Key))
+        var filterList = counts.Where(cn => ContentFiltersNames.ContainsKey((ItemType) cn.Key))
             .Select(v =>
             {
                 // Keeps a type selected across refreshes if it was selected before.

@@ -89,12 +89,10 @@ namespace Nornetix.UI.Droid.Features.Cards.CardDeck
 		{
 			switch (viewType)
 			{
-				// These literals must stay equal to the item base view type and base plus one used
-				// by GetNodeViewType.
-				case 2:
+				case CardsFilterItemViewType:
 					return CardsOptionFilterItemViewHolder.Create(parent);
 				
-				case 3:
+				case CardsFilterItemViewType + 1:
 					return CardsSpecialtyOptionFilterItemViewHolder.Create(parent);
 				
 				default:

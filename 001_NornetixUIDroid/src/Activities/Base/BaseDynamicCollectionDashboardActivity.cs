@@ -77,13 +77,13 @@ namespace Nornetix.UI.Droid.Activities.Base
         }
 
         /// <summary>
-        /// Only navigation type 1 shows the toolbar menu; a missing extra reads as -1 and hides it.
+        /// Only a Set navigation shows the toolbar menu; a missing extra reads as -1 and hides it.
         /// </summary>
         protected override void OnResume()
         {
             base.OnResume();
             var navigationType = Intent.GetIntExtra("navigation.Type", -1);
-            CustomToolbar.SetMenuVisible(navigationType == 1);
+            CustomToolbar.SetMenuVisible(navigationType == (int)NavigationType.Set);
             segmentedControl.SelectedIndex = GetSelectedSegmentIndex();
             segmentedControl.TintColor = Color.ParseColor(Core.Presentation.Common.UITheme.ColorSchema.StateSwitchBackground);
         }

@@ -31,14 +31,12 @@ namespace Nornetix.Core.BusinessLogic.ArticleNotes.ArticleNotesService.Implement
 
             // The created id is returned as a string and converted here; a non-numeric id throws
             // FormatException.
-            int result = Convert.ToInt32(res.Id);
-            return result;
+            return Convert.ToInt32(res.Id);
         }
 
         public async Task<ArticleNote> GetArticleNoteAsync(int noteId, CancellationToken ct)
         {
-            var result = await _articleNotesHttpService.GetArticleNoteAsync(Tenant.Current, noteId, ct);
-            return result;
+            return await _articleNotesHttpService.GetArticleNoteAsync(Tenant.Current, noteId, ct);
         }
 
         public async Task RemoveArticleNoteAsync(int articleNoteId, CancellationToken ct)
@@ -74,15 +72,13 @@ namespace Nornetix.Core.BusinessLogic.ArticleNotes.ArticleNotesService.Implement
 
         public async Task<ArticleNote> ReinforceArticleNoteAsync(int noteId, CancellationToken ct)
         {
-            var result = await _articleNotesHttpService.ReinforceArticleNoteAsync(Tenant.Current, noteId, ct);
-            return result;
+            return await _articleNotesHttpService.ReinforceArticleNoteAsync(Tenant.Current, noteId, ct);
         }
 
 
         public async Task<List<ArticleNoteFile>> GetNoteAttachmentsAsync(int noteId, CancellationToken ct)
         {
-            var result = await _articleNotesHttpService.GetNoteAttachmentsAsync(Tenant.Current, noteId, ct);
-            return result;
+            return await _articleNotesHttpService.GetNoteAttachmentsAsync(Tenant.Current, noteId, ct);
         }
     }
 }

@@ -31,14 +31,12 @@ namespace Nornetix.Core.BusinessLogic.Messages.Service.Implementation
         /// </summary>
         public async Task<TakeResult<Message>> GetMessagesAsync(byte messageType, TakeOptions options, CancellationToken ct)
         {
-            var result = await _messagingSystemHttpService.GetMessagesAsync(Tenant.Current, messageType, options, ct);
-            return result;
+            return await _messagingSystemHttpService.GetMessagesAsync(Tenant.Current, messageType, options, ct);
         }
 
         public async Task<TakeResult<Message>> GetMessageThreadAsync(int messageId, TakeOptions options, CancellationToken ct)
         {
-            var result = await _messagingSystemHttpService.GetMessageThreadAsync(Tenant.Current, messageId, options, ct);
-            return result;
+            return await _messagingSystemHttpService.GetMessageThreadAsync(Tenant.Current, messageId, options, ct);
         }
 
         /// <summary>
@@ -46,15 +44,13 @@ namespace Nornetix.Core.BusinessLogic.Messages.Service.Implementation
         /// </summary>
         public async Task<TakeResult<Data.Users.UserInfo>> GetReceiversAsync(string query, TakeOptions options, CancellationToken ct)
         {
-            var result = await _messagingSystemHttpService.GetReceiversAsync(Tenant.Current, query, options, ct);
-            return result;
+            return await _messagingSystemHttpService.GetReceiversAsync(Tenant.Current, query, options, ct);
         }
 
 
         public async Task<int> GetUnreadMessagesCountAsync(CancellationToken ct)
         {
-            var result = await _messagingSystemHttpService.GetUnreadMessagesCountAsync(Tenant.Current, ct);
-            return result;
+            return await _messagingSystemHttpService.GetUnreadMessagesCountAsync(Tenant.Current, ct);
         }
 
         /// <summary>

@@ -150,8 +150,7 @@ namespace Nornetix.Core.Presentation
         }
 
         public static NotificationsSettingsViewModel NotificationsSettings(this IViewModelFactory factory) {
-            var result = factory.Create<NotificationsSettingsViewModel>();
-            return result;
+            return factory.Create<NotificationsSettingsViewModel>();
         }
 
         public static FacultyListViewModel Faculty(this IViewModelFactory factory) {

@@ -26,8 +26,7 @@ namespace Nornetix.UI.Droid.Adapters
             var topicBundle = model.Bundle[position];
             // The topic the bundle was opened with gets the initial parameters; every other
             // position gets position-based parameters.
-            var fragment = TopicFragment.New(model.Topic.Id == topicBundle.Id ? model.GetIntialTopicParameters() : model.GetTopicParameters(position));
-            return fragment;
+            return TopicFragment.New(model.Topic.Id == topicBundle.Id ? model.GetIntialTopicParameters() : model.GetTopicParameters(position));
         }
     }
 }

@@ -482,8 +482,7 @@ public static class ObservableExtensions
         {
             EventHandler handler = (_, _) => x.OnNext(Unit.Default);
             self.EndReached += handler;
-            var subscription = Disposable.Create(() => self.EndReached -= handler);
-            return subscription;
+            return Disposable.Create(() => self.EndReached -= handler);
         });
 
     public static IObservable<CollectionChangeEventArgs> ObserveItemsChanged<T>(this InfiniteCollectionEx<T> self) =>
@@ -491,8 +490,7 @@ public static class ObservableExtensions
         {
             EventHandler<CollectionChangeEventArgs> handler = (_, eventArgs) => x.OnNext(eventArgs);
             self.Items.Changed += handler;
-            var result = Disposable.Create(() => self.Items.Changed -= handler);
-            return result;
+            return Disposable.Create(() => self.Items.Changed -= handler);
         });
 
     /// <summary>

@@ -15,8 +15,7 @@ public class VideosTabViewModel : ViewModel
         {
             if (link != null)
             {
-                var result = await videoService.List(link, options, ct).ConfigureAwait(false);
-                return result;
+                return await videoService.List(link, options, ct).ConfigureAwait(false);
             }
             else
             {

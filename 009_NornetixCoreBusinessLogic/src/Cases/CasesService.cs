@@ -53,8 +53,7 @@ namespace Nornetix.Core.BusinessLogic.Cases
         /// </summary>
         public async Task<TakeResult<CaseBrief>> List(IResourceLink link, TakeOptions options, CancellationToken ct)
         {
-            var caseBriefs = await _api.Cases.List(link.Url, options, ct).ConfigureAwait(false);
-            return caseBriefs;
+            return await _api.Cases.List(link.Url, options, ct).ConfigureAwait(false);
         }
 
         public ResourceLink GroupCasesLink(string groupId)

@@ -13,8 +13,7 @@ namespace Nornetix.CrossCutting.AsyncHelpers
         {
             // A null argument is replaced by a resolved service, so callers may omit it.
             var service = delayService.SelfOrResolve();
-            var task = service.DelayAsync(timeSpan);
-            return task;
+            return service.DelayAsync(timeSpan);
         }
     }
 }

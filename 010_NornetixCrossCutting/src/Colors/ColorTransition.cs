@@ -50,8 +50,7 @@ namespace Nornetix.CrossCutting.Colors
 
             // All four channels, alpha included, share one progress value, so transparency fades
             // together with hue.
-            var color = new Color(r, g, b, a);
-            return color;
+            return new Color(r, g, b, a);
         }
 
         private static byte GetInterimValue(

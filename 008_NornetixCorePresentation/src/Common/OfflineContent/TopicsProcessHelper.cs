@@ -126,8 +126,7 @@ namespace Nornetix.Core.Presentation.Common.OfflineContent
 		{
 			var folderName = $"Topic_{topicId}";
 			var storagePath = Path.Combine(this.offlineContentDirectories.TopicsStorageDirectory, folderName);
-			var imagesPath = Path.Combine(storagePath, this.offlineContentDirectories.ImagesDirectory);
-			return imagesPath;
+			return Path.Combine(storagePath, this.offlineContentDirectories.ImagesDirectory);
 		}
 
 		private string GetImagePath(int topicId, string url)

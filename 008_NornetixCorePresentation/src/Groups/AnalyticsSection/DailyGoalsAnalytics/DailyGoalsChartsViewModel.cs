@@ -49,8 +49,7 @@ public class DailyGoalsChartsViewModel : ReactiveViewModel, IHasInitializer<Dail
                 {
                     // Requires Initialize to have run before the first fetch, since parameters is
                     // used with a null-forgiving operator.
-                    var result = await cache.Execute(new RequestParameters{ GroupId = parameters!.PassGroupId, Offset = offset.Int }, ct);
-                    return result;
+                    return await cache.Execute(new RequestParameters{ GroupId = parameters!.PassGroupId, Offset = offset.Int }, ct);
                 })
                 .As<IAsyncMethod<DailyReadingChartData>>(out var data)
                 .WithLoadingIndication()

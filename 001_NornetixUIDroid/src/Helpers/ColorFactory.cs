@@ -13,7 +13,7 @@ namespace Nornetix.UI.Droid.Helpers
             // Disabled color is the luminance-weighted gray (0.3 R, 0.59 G, 0.11 B) of the same
             // color. Example: pure red 255 gives gray 76.
             int uncheckedValue =
-                (int)(((float)color.R) * 0.3f + ((float)color.G) * 0.59f + ((float)color.B) * 0.11f);
+                (int)(color.R * 0.3f + color.G * 0.59f + color.B * 0.11f);
 
             var uncheckedButtonColor =
                 new Android.Graphics.Color(uncheckedValue, uncheckedValue, uncheckedValue, color.A);

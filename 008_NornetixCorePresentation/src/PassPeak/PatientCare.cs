@@ -34,7 +34,7 @@ namespace Nornetix.Core.Presentation.PassPeak
             _total = total;
             // Rounds half away from zero, so 1 of 8 (12.5%) gives 13 and 2 of 3 (66.67%) gives 67.
             // A total of zero yields null rather than dividing by zero.
-            TaskProgress = total != 0 ? (int)Math.Round(100 * (decimal)(_completed) / (decimal)_total, MidpointRounding.AwayFromZero) : null;
+            TaskProgress = total != 0 ? (int)Math.Round(100 * (decimal)(_completed) / _total, MidpointRounding.AwayFromZero) : null;
         }
 
         internal void Update(Core.Data.PassPeak.PatientCare? data)

@@ -144,7 +144,7 @@ public class StudyPlanHomeViewModel : ViewModel, IScreen, ITrackable, IHasInitia
         // no Today entry.
         if (diff.Days >= 0 && diff.Days < _studyPlanInfo.Duration)
         {
-            var dayIndex = (int)diff.Days;
+            var dayIndex = diff.Days;
             items.Insert(0, new ListItem("Today", () => _navigationService.Push<StudyPlanDaysViewModel>(StudyPlanDaysViewModel.Parameters(_plan, dayIndex, _passGroupId, _isCustomStudyPlan))).AsNode());
         }
         

@@ -65,7 +65,7 @@ namespace Nornetix.Core.Presentation.Common.OfflineContent
                 filesStream.Seek(position, SeekOrigin.Begin);
                 filesStream.Read(array, 0, array.Length);
                 SaveFile(fileInfo.Path, array, fileInfo.WithEncoding);
-                position += (long)fileInfo.Size;
+                position += fileInfo.Size;
             }
         }
 

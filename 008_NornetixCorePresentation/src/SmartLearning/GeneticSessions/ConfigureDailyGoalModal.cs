@@ -68,7 +68,7 @@ public class ConfigureDailyGoalModal : ViewModel, IHasInitializer<ConfigureDaily
             // With no configuration the lookup gets 0 minutes. No option equals 0, so the first
             // option (5 min) is selected. A saved value not in the list, such as 25, also becomes
             // 5 min.
-            TimePerDay.Set(GetTimePerDayValue((int?)config?.MinutesPerDay ?? 0));
+            TimePerDay.Set(GetTimePerDayValue(config?.MinutesPerDay ?? 0));
             Loaded = true;
             OnPropertyChanged(nameof(Loaded));
             OnPropertyChanged(nameof(Message));

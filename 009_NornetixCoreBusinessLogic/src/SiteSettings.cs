@@ -19,13 +19,13 @@ namespace Nornetix.Core.BusinessLogic
         public string DefaultHomeSpecialty
         {
             // Null means no default has been saved.
-            get => settings.Get(homeSpecialityKey, (string)null);
+            get => settings.Get(homeSpecialityKey, null);
             set => settings.Set(homeSpecialityKey, value);
         }
 
         public string DefaultCasesSpecialty
         {
-            get => settings.Get(casesSpecialityKey, (string)null);
+            get => settings.Get(casesSpecialityKey, null);
             set => settings.Set(casesSpecialityKey, value);
         }
     }

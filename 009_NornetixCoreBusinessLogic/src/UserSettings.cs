@@ -29,7 +29,7 @@ namespace Nornetix.Core.BusinessLogic
         public string SelectedSelectedFacultyId
         {
             // With no settings store, reads fall back to the defaults and writes are dropped.
-            get { return _settings?.Get(SelectedFacultyKey, (string)null); }
+            get { return _settings?.Get(SelectedFacultyKey, null); }
             set { _settings?.Set(SelectedFacultyKey, value); }
         }
 

@@ -84,9 +84,9 @@ namespace Nornetix.Core.HttpServices.Services.SkillMaster
       CancellationToken ct)
     {
       RestRequest request = new RestRequest(tenant.Url("api/technique/map/milestone"), HttpMethod.Get);
-      request.AddQueryParameter("groupId", (object) groupId);
+      request.AddQueryParameter("groupId", groupId);
 
-      return (await this.ExecuteRequestToProtectedUrl<Pass.TechniqueGuideMap>((IRestRequest) request, ct)).Data;
+      return (await this.ExecuteRequestToProtectedUrl<Pass.TechniqueGuideMap>(request, ct)).Data;
     }
 
     public async Task<Pass.TechniqueGuideMap> GetMilestoneMapInSection(
@@ -96,7 +96,7 @@ namespace Nornetix.Core.HttpServices.Services.SkillMaster
     {
       // Same milestone endpoint as GetMilestoneMap, with inrootsection=true added to limit the map
       // to the root section.
-      IRestRequest request = new RestRequest(tenant.Url("api/technique/map/milestone"), HttpMethod.Get).AddQueryParameter("groupId", (object) groupId).AddQueryParameter("inrootsection", (object) true);
+      IRestRequest request = new RestRequest(tenant.Url("api/technique/map/milestone"), HttpMethod.Get).AddQueryParameter("groupId", groupId).AddQueryParameter("inrootsection", true);
 
         return (await this.ExecuteRequestToProtectedUrl<Pass.TechniqueGuideMap>(request, ct)).Data;
     }
@@ -108,7 +108,7 @@ namespace Nornetix.Core.HttpServices.Services.SkillMaster
     {
       // A null specialty means no specialty filter, given the non-default check in the overload
       // below.
-      return this.GetAllProceduresMap(tenant, groupId, (string) null, ct);
+      return this.GetAllProceduresMap(tenant, groupId, null, ct);
     }
 
     public async Task<Pass.TechniqueGuideMap> GetAllProceduresMap(
@@ -117,7 +117,7 @@ namespace Nornetix.Core.HttpServices.Services.SkillMaster
       string specialtyId,
       CancellationToken ct)
     {
-      IRestRequest request = (new RestRequest(tenant.Url("api/technique/map/all"), HttpMethod.Get)).AddQueryParameter("groupId", (object) groupId);
+      IRestRequest request = (new RestRequest(tenant.Url("api/technique/map/all"), HttpMethod.Get)).AddQueryParameter("groupId", groupId);
         // Sent only when specialtyId differs from its default, so null leaves the map unfiltered.
         request.AddNonDefaultParameter("specialtyId", specialtyId);
 

@@ -85,7 +85,7 @@ namespace Nornetix.Core.Presentation.StudyPlans
                         break;
                     case (int)ConferenceItemType.Article:
                         var article = item.NodeContent.GetData<LinkedArticle>().Article;
-                        Parent.ShowArticle.Execute(new ObjectLink(((EvidenceItem)article).Id.ToString(), article.Title));
+                        Parent.ShowArticle.Execute(new ObjectLink(article.Id.ToString(), article.Title));
                         break;
                     case (int)ConferenceItemType.Exam:
                         var testcode = item.NodeContent.GetData<KeyValuePair<LinkedTest, TestRunInfo>>().Key.TestInfo.TestCode;

@@ -46,7 +46,7 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
                         BottomMargin = 16.Dp(),
                         Item = new AppCompatButton(Context)
                             .ApplyStyle(ButtonStyle.Primary)
-                            .BindWith(ViewModel.NextButton, Subscriptions as System.Reactive.Disposables.CompositeDisposable)
+                            .BindWith(ViewModel.NextButton, Subscriptions)
                     },
                     new FullScreen
                     {

@@ -127,11 +127,11 @@ namespace Nornetix.UI.Droid.Activities.Cases.PostNewCase
                             Items = new List<Android.Views.View>
                             {
                                 new AppCompatButton(Context).ApplyStyle(ButtonStyle.Secondary)
-                                    .BindWith(ViewModel.Share, Subscriptions as CompositeDisposable)
+                                    .BindWith(ViewModel.Share, Subscriptions)
                                     .BindWith(Core.Infrastructure.Localization.Localizer.Localize("Share"))
                                     .AllCaps(),
                                 new AppCompatButton(Context).ApplyStyle(ButtonStyle.Primary)
-                                    .BindWith(ViewModel.Complete, Subscriptions as CompositeDisposable)
+                                    .BindWith(ViewModel.Complete, Subscriptions)
                                     .BindWith(Core.Infrastructure.Localization.Localizer.Localize("Complete"))
                                     .AllCaps(),
                                 Layouts.LinearLayoutExtensions.OfSpace(8.Dp(), Context),

@@ -268,18 +268,7 @@ public class CaseMediaTests : ScreenJobsHost
     [Fact]
     public void VotedPoll_AnOptionsEvidenceAndAnalytics_Open_ItsCountriesMapAskedAtTheWidthItIsLaidOutTo()
     {
-        _routes["GET /5/api/polls/9/options/2/countries"] = "{\"Count\":4}";
-        _routes["GET /5/api/polls/9/options/2/experts"] = "{\"Experts\":[{\"Id\":\"101\",\"FirstName\":\"Bo\",\"LastName\":\"Ek\"}]}";
-        var maps = new System.Collections.Concurrent.ConcurrentQueue<string>();
-        var respond = _host.Respond;
-        _host.Respond = (request, body) =>
-        {
-            if (request.Url.AbsolutePath.StartsWith("/mobile/maps/"))
-                maps.Enqueue(request.Url.PathAndQuery);
-            return respond(request, body);
-        };
-
-        var shown = Run(nameof(OptionDetailsOpened)).Split(" / map ");
+        var (shown, maps) = MapsAskedWhen(nameof(OptionDetailsOpened));
 
         Assert.Equal("VOTE EVIDENCES: Allo / VOTE ANALYTICS: 4 Countries", shown[0]);
         Assert.Contains(_requests, x => x.StartsWith("GET /5/api/polls/9/options/2/experts"));
@@ -290,6 +279,17 @@ public class CaseMediaTests : ScreenJobsHost
 
     [Fact]
     public void VotedPoll_TheCountriesMap_OnADeviceWritingDecimalsWithAComma_IsAskedWithTheZoomWrittenWithADot()
+    {
+        var (shown, maps) = MapsAskedWhen(nameof(OptionDetailsOpenedInGerman));
+
+        Assert.Equal($"/mobile/maps/polls/9/options/2/countries?width={shown[1]}&height=300&zoom=0.4", Assert.Single(maps));
+    }
+
+    /// <summary>
+    /// Runs the scenario on poll 9's option 2 (its countries and experts), and gives what it shows and the
+    /// countries map addresses it asked.
+    /// </summary>
+    private (string[] Shown, System.Collections.Concurrent.ConcurrentQueue<string> Maps) MapsAskedWhen(string scenario)
     {
         _routes["GET /5/api/polls/9/options/2/countries"] = "{\"Count\":4}";
         _routes["GET /5/api/polls/9/options/2/experts"] = "{\"Experts\":[{\"Id\":\"101\",\"FirstName\":\"Bo\",\"LastName\":\"Ek\"}]}";
@@ -302,9 +302,7 @@ public class CaseMediaTests : ScreenJobsHost
             return respond(request, body);
         };
 
-        var shown = Run(nameof(OptionDetailsOpenedInGerman)).Split(" / map ");
-
-        Assert.Equal($"/mobile/maps/polls/9/options/2/countries?width={shown[1]}&height=300&zoom=0.4", Assert.Single(maps));
+        return (Run(scenario).Split(" / map "), maps);
     }
 
     /// <summary>

@@ -121,8 +121,10 @@ public class ContentScreensTests
         Assert.Equal(0, thread.Total.Count);
     }
 
-    [Fact]
-    public async Task KeywordSearch_SendsOnlyAppliedFilters_AndTheChosenEventsTypeWithItsMergedType()
+    /// <summary>
+    /// The keyword search screen on "acl", its search parameters and the strategy that sends them to a recorder.
+    /// </summary>
+    private static (SearchRecorder Search, Nornetix.Core.Presentation.Search.KeywordSearch.Models.KeywordSearchParameters Parameters, SearchWithCustomFilterStrategy Strategy) KeywordSearchOfAcl()
     {
         var search = SearchRecorder.Create();
         var screen = new KeywordSearchViewModel((ISearchService)(object)search,
@@ -132,6 +134,13 @@ public class ContentScreensTests
         screen.Initialize(new KeywordSearchViewModel.Params { SearchQuery = "acl" });
         var parameters = screen.SearchPanel.SearchParameters;
         var strategy = new SearchWithCustomFilterStrategy((ISearchService)(object)search);
+        return (search, parameters, strategy);
+    }
+
+    [Fact]
+    public async Task KeywordSearch_SendsOnlyAppliedFilters_AndTheChosenEventsTypeWithItsMergedType()
+    {
+        var (search, parameters, strategy) = KeywordSearchOfAcl();
         var filters = parameters.CustomFilterParameters;
 
         filters.ChangeSubspecialtyFilter("Knee & Sports");
@@ -157,14 +166,7 @@ public class ContentScreensTests
     [Fact]
     public async Task KeywordSearch_ADateRangeOfOneDay_SendsThatDayAsBothStartAndEnd()
     {
-        var search = SearchRecorder.Create();
-        var screen = new KeywordSearchViewModel((ISearchService)(object)search,
-            (INavigationService)Nothing.For(typeof(INavigationService)),
-            (IMediaPlayer)Nothing.For(typeof(IMediaPlayer)),
-            (IPodcastPlaybackContext)Nothing.For(typeof(IPodcastPlaybackContext)));
-        screen.Initialize(new KeywordSearchViewModel.Params { SearchQuery = "acl" });
-        var parameters = screen.SearchPanel.SearchParameters;
-        var strategy = new SearchWithCustomFilterStrategy((ISearchService)(object)search);
+        var (search, parameters, strategy) = KeywordSearchOfAcl();
         var filters = parameters.CustomFilterParameters;
         var day = new DateTime(2026, 12, 14);
 

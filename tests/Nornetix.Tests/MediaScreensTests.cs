@@ -219,6 +219,9 @@ public class MediaScreensTests : ScreenJobsHost
     internal static Task<string> OnMainThread(Func<Task<string>> scenario)
     {
         Android.OS.Looper.PrepareMainLooper();
+        // The app's UI work runs on this looper, as the start's does (the app was made off it).
+        ((Nornetix.Core.BusinessLogic.App.SchedulersImpl)Nornetix.Core.BusinessLogic.App.Schedulers).UI =
+            new System.Reactive.Concurrency.SynchronizationContextScheduler(SynchronizationContext.Current);
         var shown = new TaskCompletionSource<string>();
         new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(async () =>
         {

@@ -316,6 +316,27 @@ public class MessagesScreensTests : ScreenJobsHost
     }
 
     [Fact]
+    public async Task EducationEditor_ASaveTheServerRefuses_LeavesTheProfileAsItWas()
+    {
+        var respond = _host.Respond;
+        _host.Respond = (request, body) => request.Url.AbsolutePath == "/2/api/users/updateusereducation"
+            ? (500, "{\"Message\":\"Not saved\"}")
+            : respond(request, body);
+        var profile = Serializer.Current.Deserialize<UserInfo>(Profile);
+        var fragment = new UpdateEducationFragment();
+        fragment.SetParametersReference(new UpdateEducationViewModel.InitParameters { Profile = profile, EducationType = EducationType.Undergraduate });
+        Host(fragment);
+
+        Descendants(fragment.View).OfType<Nornetix.UI.Droid.Activities.Cases.PostNewCase.Controls.PollsControls.TitledCheckboxView>().Single().PerformClick();
+        Field(fragment.View, "Undergraduate").Text = "Tufts University";
+        Descendants(fragment.View).OfType<Button>().Single(x => x.Text == "Save").PerformClick();
+        await Task.Delay(500);
+
+        Assert.False(fragment.Activity.IsFinishing);
+        Assert.Equal("Boston University", profile.UserProfileInfo.EducationInfo.Single().School);
+    }
+
+    [Fact]
     public async Task HospitalEditor_SearchingByName_ListsTheHospitals_AndTappingOneAddsIt()
     {
         _routes["GET /2/api/users/hospitals"] = "[{\"HospitalId\":8,\"HospitalName\":\"Mass Children's\"}]";

@@ -162,6 +162,15 @@ public class UpdateEducationViewModel : ReactiveViewModel, ITrackable, IHasIniti
             }
         }
 
+        var data = new UserEducationalTypeInfo
+        {
+            Type = educationType,
+            ShowFromNewSystem = EducationFromNewSystem.CurrentValue,
+            Title = education,
+            ItemId = id == -1 ? 0 : id,
+            YearOfGraduationFromMedicalSchool = YearOfGraduation.CurrentValue.ToLocalizedString(),
+        };
+        await api.Users.UpdateEducation( data, CancellationToken.None );
         
         // -1 is the Id of the empty placeholder each search field is built with, so an entry left
         // unpicked and unnamed deletes the existing entry of this type.
@@ -169,8 +178,7 @@ public class UpdateEducationViewModel : ReactiveViewModel, ITrackable, IHasIniti
         {
             if (currentEducation != -1)
             {
-                // The local profile is changed before the API call. If the call fails, the
-                // in-memory profile already shows the edit.
+                // The local profile is changed only after the API call succeeded.
                 Profile.UserProfileInfo.EducationInfo.RemoveAt(currentEducation);
             }
         }
@@ -190,16 +198,6 @@ public class UpdateEducationViewModel : ReactiveViewModel, ITrackable, IHasIniti
                 EducationType = educationType,
             });
         }
-
-        var data = new UserEducationalTypeInfo
-        {
-            Type = educationType,
-            ShowFromNewSystem = EducationFromNewSystem.CurrentValue,
-            Title = education,
-            ItemId = id == -1 ? 0 : id,
-            YearOfGraduationFromMedicalSchool = YearOfGraduation.CurrentValue.ToLocalizedString(),
-        };
-        await api.Users.UpdateEducation( data, CancellationToken.None );
     }
 
     private void ExecuteUpdateEducation()

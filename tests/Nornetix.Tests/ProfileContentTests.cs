@@ -5,6 +5,7 @@ using AndroidX.Fragment.App;
 using Microsoft.Toolkit.Mvvm.Messaging;
 using Nornetix.Core.Data.Common;
 using Nornetix.Core.Presentation;
+using Nornetix.Core.Presentation.Account.Badges;
 using Nornetix.Core.Presentation.EditProfile;
 using Nornetix.Core.Presentation.QBank.TestExecution;
 using Nornetix.CrossCutting;
@@ -55,6 +56,14 @@ public class ProfileContentTests : ScreenJobsHost
     }
 
     private static Button Button(View view, string text) => Descendants(view).OfType<Button>().First(x => x.Text == text);
+
+    [Fact]
+    public void ProfileBadges_ShareAndCare_TakeTheirBlueAndRedStyles()
+    {
+        var badges = new BadgesViewModel(new Nornetix.Core.Data.Users.UserInfo { UserProfileInfo = new() { Badges = new() { new() { BadgeType = Nornetix.Core.Data.Users.BadgeType.Teaching }, new() { BadgeType = Nornetix.Core.Data.Users.BadgeType.PatientCare } } } });
+
+        Assert.Equal(new[] { BadgeStyle.Share, BadgeStyle.Care }, badges.Items.Select(BadgeStyle.GetBy));
+    }
 
     [Fact]
     public void MemberProfile_Follow_OpensTheSocialMediaScreen_WhoseFollowOpensTheMembersLink()

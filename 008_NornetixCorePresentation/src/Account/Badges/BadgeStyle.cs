@@ -76,6 +76,8 @@ namespace Nornetix.Core.Presentation.Account.Badges
     public static BadgeStyle GetBy(BadgeType badge)
       => badge switch
       {
+        BadgeType.Teaching => Share,
+        BadgeType.PatientCare => Care,
         BadgeType.Progress => Learn,
         BadgeType.ApplicationStreak => Learn,
         BadgeType.TopContributor => Share,

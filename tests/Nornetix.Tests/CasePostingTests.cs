@@ -55,6 +55,7 @@ public class CasePostingTests : IDisposable
                 (_, "/token") => (200, "{\"access_token\":\"a1\",\"refresh_token\":\"r1\",\"user_id\":\"u7\"}"),
                 (_, "/2/api/users/u7") => (200, "{\"Id\":\"u7\",\"FirstName\":\"Ann\",\"LastName\":\"Lee\"}"),
                 ("POST", "/5/api/cases") => (200, "{\"Id\":42,\"Guid\":\"g42\",\"Procedures\":[]}"),
+                ("POST", "/5/api/cases/42/polls/9/relatedQuestions") => (200, body),
                 _ => (200, "null"),
             };
         };
@@ -255,6 +256,19 @@ public class CasePostingTests : IDisposable
         Assert.True(screen.Post.Author.CurrentIsInvalid);
         Assert.DoesNotContain(_requests, x => x.Contains("/step5"));
         Assert.Empty(_navigation.Calls);
+    }
+
+    [Fact]
+    public async Task RelatedQuestion_PickedForAPoll_IsLinkedWithItsIdAndTitle()
+    {
+        var question = new PostingCaseRelatedQuestion(() => 42, () => 9, ObjectFactory.Instance.Get<IApiService>(), new SiteFive());
+        question.ReadDataFrom(new RelatedQuestionViewModel { Id = 302, Title = "ACL reconstruction" });
+
+        await question.Save().InvokeAsync(CancellationToken.None);
+
+        var linked = JObject.Parse(_requests.Single(x => x.StartsWith("POST /5/api/cases/42/polls/9/relatedQuestions ")).Split(' ', 3)[2]);
+        Assert.Equal(302, (int)linked["id"]);
+        Assert.Equal("ACL reconstruction", (string)linked["title"]);
     }
 
     private PostNewCaseViewModel NewScreen()

@@ -11,8 +11,8 @@ using Nornetix.Core.Presentation.Common.Methods;
 namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
 {
     /// <summary>
-    /// A related question of a poll. It keeps its own data, which is separate from the data the api
-    /// wrapper saves.
+    /// A related question of a poll. It keeps its own data and hands it to the api wrapper when
+    /// saved.
     /// </summary>
     public class PostingCaseRelatedQuestion : INotifySave<PostingCaseRelatedQuestion>
     {
@@ -44,12 +44,13 @@ namespace Nornetix.Core.Presentation.Cases.PostNewCase.Models
             {
                 // Saved is raised only after the api save completes; if it throws, no notification
                 // is sent.
+                apiData.Data = data;
                 await apiData.Save().InvokeAsync(ct);
                 saved.OnNext(this);
             });
 
         /// <summary>
-        /// Only local data is set; the api wrapper's Data is not updated here.
+        /// Only local data is set; Save hands it to the api wrapper.
         /// </summary>
         public void ReadDataFrom(RelatedQuestion relatedQuestion) => data = relatedQuestion;
 

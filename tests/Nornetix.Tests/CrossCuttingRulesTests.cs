@@ -31,4 +31,13 @@ public class CrossCuttingRulesTests
         Assert.Equal(12, entries[1].ParameterIndex);
         Assert.Throws<ArgumentNullException>(() => FormatStringParser.Parse(null));
     }
+
+    [Fact]
+    public void FormatStringParser_ReadsTheIndexBeforeAnAlignmentOrFormat()
+    {
+        var entries = FormatStringParser.Parse("{0,5} costs {1:N2}");
+
+        Assert.Equal(new[] { 0, 1 }, entries.Select(e => e.ParameterIndex));
+        Assert.Equal("{1:N2}", entries[1].Value);
+    }
 }

@@ -75,9 +75,10 @@ public class FormatStringParser
                         if (next == '}')
                         {
                             var str = format.Substring(paramStartIndex, index - paramStartIndex + 1);
-                            // The braces are stripped before parsing; int.Parse throws if the
-                            // inner text is not an integer that fits in an int.
-                            var paramIndex = int.Parse(str.Substring(1, str.Length - 2));
+                            // The braces are stripped and an alignment (",5") or format (":N2")
+                            // after the index is cut off before parsing; int.Parse throws if the
+                            // index is not an integer that fits in an int.
+                            var paramIndex = int.Parse(str.Substring(1, str.Length - 2).Split(',', ':')[0]);
 
                             var entry = new ParamEntry
                             {

@@ -179,6 +179,19 @@ public class ContentScreensTests
     }
 
     [Fact]
+    public async Task KeywordSearch_UntaggedChosen_SendsTaggedFalse()
+    {
+        var (search, parameters, strategy) = KeywordSearchOfAcl();
+
+        parameters.CustomFilterParameters.ChangeTaggedFilter(false);
+        parameters.CustomFilterParameters.ApplySelectedFilters();
+        await strategy.GetResults(parameters, new TakeOptions { Take = 8 }, CancellationToken.None);
+
+        var (_, custom, _) = search.Sent.Single();
+        Assert.Equal(new[] { "tagged=False" }, custom.Select(p => $"{p.Key}={string.Join(",", p.Value)}"));
+    }
+
+    [Fact]
     public void NotesSet_SplitsNotesFromHighlights_ANoteWithoutIsNoteCountsAsAHighlight()
     {
         var set = new NotesCollection((NotesCollection.IEngine)Nothing.For(typeof(NotesCollection.IEngine)),

@@ -270,14 +270,15 @@ namespace Nornetix.Core.Presentation.Search.KeywordSearch.Models.Filters
         }
         
         /// <summary>
-        /// A value sets Selected and Tagged together. Null replaces the tagged filter with an
-        /// unselected, unapplied one, so later reads skip it.
+        /// A value selects the filter and sets Tagged to it, false meaning untagged items. Null
+        /// replaces the tagged filter with an unselected, unapplied one, so later reads skip it.
         /// </summary>
         public void ChangeTaggedFilter(bool? tagged)
         {
             if (tagged.HasValue)
             {
-                _taggedFilter.Selected = _taggedFilter.Tagged = tagged.Value;
+                _taggedFilter.Tagged = tagged.Value;
+                _taggedFilter.Selected = true;
             }
             else
             {
@@ -369,7 +370,7 @@ namespace Nornetix.Core.Presentation.Search.KeywordSearch.Models.Filters
                     case Enums.FilterSection.Tagged:
                         if (_taggedFilter != null && _taggedFilter.Selected)
                         {
-                            filter.Add(_taggedFilter.Selected  ? "Tagged" : "Not tagged", Enums.FilterSection.Tagged);
+                            filter.Add(_taggedFilter.Tagged ? "Tagged" : "Not tagged", Enums.FilterSection.Tagged);
                         }
                         break;
 
@@ -441,7 +442,7 @@ namespace Nornetix.Core.Presentation.Search.KeywordSearch.Models.Filters
                     case Enums.FilterSection.Tagged:
                         if (_taggedFilter != null && _taggedFilter.Applied)
                         {
-                            filter.Add(_taggedFilter.Applied ? "Tagged" : "Not tagged", Enums.FilterSection.Tagged);
+                            filter.Add(_taggedFilter.Tagged ? "Tagged" : "Not tagged", Enums.FilterSection.Tagged);
                         }
                         break;
 

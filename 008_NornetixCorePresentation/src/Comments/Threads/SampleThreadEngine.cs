@@ -135,15 +135,15 @@ public class SampleThreadEngine : ICommentThreadEngine
     int.TryParse(root, out var rootId); ;
     int.TryParse(below, out var belowId);
 
-    var context = new RangeContext(comments, sort);
-    // Paths sort children right after their parent, so this flat order is a depth-first walk of
-    // the thread.
-    var all = comments.OrderBy(c => context.GetPath(c)).ToList();
-
     var result = Task.Run(() =>
     {
       lock (sync)
       {
+        var context = new RangeContext(comments, sort);
+        // Paths sort children right after their parent, so this flat order is a depth-first walk
+        // of the thread.
+        var all = comments.OrderBy(c => context.GetPath(c)).ToList();
+
         // Starting at -1 makes Skip(0) begin from the first comment when no anchor is given.
         var belowIndex = belowId > 0 ? context.IndexOf(belowId) : -1; // returns -1 for root
         var r = all.Skip(belowIndex + 1);

@@ -276,7 +276,7 @@ public class StartPathScreensTests : ScreenJobsHost
             if (request.Url.AbsolutePath.TrimEnd('/') == "/5/api/notificationsystem/changesubscribestate")
                 enabled = (string)Newtonsoft.Json.Linq.JObject.Parse(body)["Enabled"] == "False" ? "false" : "true";
             return request.Url.AbsolutePath == "/5/api/notificationsystem/notificationsourcesinfo"
-                ? (200, "[{\"Name\":\"Cases\",\"SourceChannelsInfo\":[{\"NotificationChannelId\":10,\"DisplayName\":\"Votes on my cases\",\"Enabled\":" + enabled + "}]}]")
+                ? (200, Channels(enabled))
                 : recorded;
         };
 
@@ -294,12 +294,7 @@ public class StartPathScreensTests : ScreenJobsHost
     /// </summary>
     internal static async Task<string> NotificationSettingTurnedOff()
     {
-        await SignInToSite();
-        ObjectFactory.Instance.Get<INavigationService>().ShowNotifications();
-        var notifications = Shown<Nornetix.UI.Droid.Features.Notifications.NotificationsFragment>();
-        Descendants(notifications.View).OfType<Button>().Single(x => x.Text == "Settings").PerformClick();
-        var settings = Shown<Nornetix.UI.Droid.Features.Notifications.NotificationsSettingsFragment>();
-        await WaitFor(() => Texts(settings.View).Contains("Votes on my cases"));
+        var (notifications, settings) = await OpenNotificationSettings();
         var toggle = Descendants(settings.View).OfType<AndroidX.AppCompat.Widget.SwitchCompat>().Single();
         var before = toggle.Checked;
         toggle.PerformClick();
@@ -313,6 +308,56 @@ public class StartPathScreensTests : ScreenJobsHost
         await WaitFor(() => reopened != settings && Texts(reopened.View).Contains("Votes on my cases"));
         var after = Descendants(reopened.View).OfType<AndroidX.AppCompat.Widget.SwitchCompat>().Single().Checked;
         return $"Votes on my cases: {(before ? "on" : "off")} / {(after ? "on" : "off")} after reopening";
+    }
+
+    [Fact]
+    public void NotificationSettings_AChannelChangeTheServerRefuses_ShowsItsError()
+    {
+        // The notifications' list is empty, so the only message shown is the refused change's.
+        _routes["GET /5/api/notificationsystem/activenotifications"] = "{\"Total\":0,\"Items\":[]}";
+        var respond = _host.Respond;
+        _host.Respond = (request, body) => (respond(request, body), request.Url.AbsolutePath.TrimEnd('/')) switch
+        {
+            (_, "/5/api/notificationsystem/notificationsourcesinfo") => (200, Channels("true")),
+            (_, "/5/api/notificationsystem/changesubscribestate") => (500, "null"),
+            (var recorded, _) => recorded,
+        };
+
+        var shown = ChildProcess.Run(typeof(StartPathScreensTests), nameof(NotificationSettingRefused), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        // The app's message for a refused request shows, over the settings.
+        Assert.NotEmpty(shown);
+    }
+
+    /// <summary>
+    /// The channel's switch tapped, then the message the app shows once the server refuses it.
+    /// </summary>
+    internal static async Task<string> NotificationSettingRefused()
+    {
+        var (_, settings) = await OpenNotificationSettings();
+        Descendants(settings.View).OfType<AndroidX.AppCompat.Widget.SwitchCompat>().Single().PerformClick();
+        AndroidX.AppCompat.App.AlertDialog Alert() => WindowManagerGlobal.Instance.Windows.OfType<AndroidX.AppCompat.App.AlertDialog>().LastOrDefault();
+        await WaitFor(() => Alert() != null);
+        return Alert().Message;
+    }
+
+    private static string Channels(string enabled) =>
+        "[{\"Name\":\"Cases\",\"SourceChannelsInfo\":[{\"NotificationChannelId\":10,\"DisplayName\":\"Votes on my cases\",\"Enabled\":" + enabled + "}]}]";
+
+    /// <summary>
+    /// The notifications' settings opened from the notifications' Settings button, once they show
+    /// the channel.
+    /// </summary>
+    private static async Task<(Fragment, Fragment)> OpenNotificationSettings()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowNotifications();
+        var notifications = Shown<Nornetix.UI.Droid.Features.Notifications.NotificationsFragment>();
+        Descendants(notifications.View).OfType<Button>().Single(x => x.Text == "Settings").PerformClick();
+        var settings = Shown<Nornetix.UI.Droid.Features.Notifications.NotificationsSettingsFragment>();
+        await WaitFor(() => Texts(settings.View).Contains("Votes on my cases"));
+        return (notifications, settings);
     }
 
     [Fact]

@@ -75,8 +75,8 @@ namespace Nornetix.Core.Presentation.Notifications.NotificationsSettings
         /// </summary>
         private void ExecuteUpdateStudyplanDailyTime(NotificationChannelInfo obj)
         {
-            // Fire-and-forget: the returned task is not awaited, so errors stay inside it and the
-            // command returns at once.
+            // Fire-and-forget: the returned task is not awaited, so the command returns at once; a
+            // failed request is shown to the user.
             Task.Factory.StartNew(async () =>
             {
                 var updateRequest = new UpdateStudyplanDailyTimeRequest()
@@ -85,7 +85,14 @@ namespace Nornetix.Core.Presentation.Notifications.NotificationsSettings
                     SendingTime = obj.NotificationAutoSendingTimes.First()
                 };
 
-                await _notificationSystemService.UpdateStudyplanDailyTime(updateRequest, CancellationToken.None);
+                try
+                {
+                    await _notificationSystemService.UpdateStudyplanDailyTime(updateRequest, CancellationToken.None);
+                }
+                catch (Exception e)
+                {
+                    ExceptionHandler.Handle(e);
+                }
             });
         }
 
@@ -101,7 +108,14 @@ namespace Nornetix.Core.Presentation.Notifications.NotificationsSettings
                 };
 
                 // CancellationToken.None means leaving the screen never cancels this request.
-                await _notificationSystemService.ChangeSubscribeStateAsync(request, CancellationToken.None);
+                try
+                {
+                    await _notificationSystemService.ChangeSubscribeStateAsync(request, CancellationToken.None);
+                }
+                catch (Exception e)
+                {
+                    ExceptionHandler.Handle(e);
+                }
             });
         }
 
@@ -114,7 +128,14 @@ namespace Nornetix.Core.Presentation.Notifications.NotificationsSettings
                     NotificationsChannelId = obj.NotificationChannelId
                 };
 
-                await _notificationSystemService.SubsribeUserToChannelAsync(request, CancellationToken.None);
+                try
+                {
+                    await _notificationSystemService.SubsribeUserToChannelAsync(request, CancellationToken.None);
+                }
+                catch (Exception e)
+                {
+                    ExceptionHandler.Handle(e);
+                }
             });
         }
 

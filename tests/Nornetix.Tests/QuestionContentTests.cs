@@ -44,6 +44,14 @@ public class QuestionContentTests : ScreenJobsHost
             "\"PassPeakItemAdditionalInfo\":{\"QuestionsAllCount\":2,\"QuestionsFocusCount\":1}}";
     }
 
+    private void Grant(string permission)
+    {
+        var respond = _host.Respond;
+        _host.Respond = (request, body) => request.Url.AbsolutePath == "/5/api/membership"
+            ? (200, "{\"Permissions\":[\"" + permission + "\"]}")
+            : respond(request, body);
+    }
+
     private string RunChild(string scenario) =>
         ChildProcess.Run(typeof(QuestionContentTests), scenario, network: true,
             new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
@@ -51,11 +59,8 @@ public class QuestionContentTests : ScreenJobsHost
     [Fact]
     public void Question_ShowsItsImageWhenItsMediaIsOpened_AndItsNote()
     {
-        var respond = _host.Respond;
         // The member keeps notes.
-        _host.Respond = (request, body) => request.Url.AbsolutePath == "/5/api/membership"
-            ? (200, "{\"Permissions\":[\"Note\"]}")
-            : respond(request, body);
+        Grant("Note");
 
         var shown = RunChild(nameof(ImageAndNote));
 
@@ -125,11 +130,8 @@ public class QuestionContentTests : ScreenJobsHost
         _routes["GET /5/api/tests/P-7"] = "{\"TestCode\":\"P-7\",\"TestName\":\"Knee\",\"StartedOn\":\"2026-12-14T08:00:00Z\",\"Questions\":[" + Question + "],\"Answers\":[]}";
         _routes["POST /5/api/testquestionnote/create"] = "{\"Id\":\"21\"}";
         _routes["GET /5/api/testquestionnote/21"] = "{\"NoteId\":21,\"IsNote\":true,\"ActionDate\":\"2026-12-14T08:05:00Z\"}";
-        var respond = _host.Respond;
         // The member keeps notes.
-        _host.Respond = (request, body) => request.Url.AbsolutePath == "/5/api/membership"
-            ? (200, "{\"Permissions\":[\"Note\"]}")
-            : respond(request, body);
+        Grant("Note");
         _requests.Clear();
 
         var shown = RunChild(nameof(TestRunNote));
@@ -190,6 +192,29 @@ public class QuestionContentTests : ScreenJobsHost
         await WaitFor(() => (restored = First()).EndsWith("Eliminate"));
 
         return $"{eliminated} / {restored}";
+    }
+
+    [Fact]
+    public void Question_WithoutAnIdentifier_KeepsItsProgress_AndSavesNoneUnderAnotherItem()
+    {
+        _routes["GET /5/api/questions/q106"] = Question.Replace("\"q101\",\"Identifier\":101", "\"q106\"");
+        Grant("QuestionsSelfTracking");
+
+        Assert.Equal("20%", RunChild(nameof(ProgressWithoutIdentifier)));
+        Assert.DoesNotContain(_requests, x => x.StartsWith("POST /5/api/selfprogress"));
+    }
+
+    /// <summary>
+    /// The question's progress tapped once, then read once its change is done.
+    /// </summary>
+    internal static async Task<string> ProgressWithoutIdentifier()
+    {
+        var question = await OpenQuestion("q106");
+        var model = ((StandaloneQuestionFragment)question).ViewModel;
+        question.View.FindViewById(Resource.Id.question_self_progress).PerformClick();
+        await WaitFor(() => model.Question.Progress == 20);
+
+        return $"{model.SelfProgress.Value}%";
     }
 
     [Fact]

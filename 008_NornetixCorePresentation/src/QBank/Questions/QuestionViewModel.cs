@@ -114,9 +114,13 @@ public abstract class QuestionViewModel : ViewModel
         };
         SelfProgress = new SelfProgressModel(new StandardProgressValueIterator(), new ProgressValueSyncCallback(async (value, ct) =>
         {
-            // A missing identifier saves under 0; the local Progress is updated only after the
-            // save completes, so a failed save leaves it unchanged.
-            await selfMastery.Save(Question.Identifier.GetValueOrDefault(), ItemType.Question, value, ct);
+            // Progress is saved under the question's identifier; one without an identifier has no
+            // item to save it under. The local Progress is updated only after the save completes,
+            // so a failed save leaves it unchanged.
+            if (Question.Identifier is { } identifier)
+            {
+                await selfMastery.Save(identifier, ItemType.Question, value, ct);
+            }
             Question.Progress = value;
         }))
         {

@@ -104,6 +104,31 @@ public class ProfileContentTests : ScreenJobsHost
     }
 
     [Fact]
+    public void MemberProfile_AnAffiliationRow_ShowsItsHospitalAndItsPhone()
+    {
+        _routes["GET /2/api/users/101"] = Member.Replace("\"Affiliations\":[]",
+            "\"Affiliations\":[{\"HospitalId\":7,\"HospitalName\":\"Boston General\",\"City\":\"Boston\",\"State\":\"MA\",\"Country\":\"US\",\"PhoneNumber\":\"617-555-0100\"}]");
+
+        Assert.Equal("Boston General | Boston, MA, US | 617-555-0100", RunInChild(nameof(AffiliationShown)));
+    }
+
+    /// <summary>
+    /// The member's Info tab, its affiliations' section opened, then its row's texts.
+    /// </summary>
+    internal static async Task<string> AffiliationShown()
+    {
+        await SignInToSite();
+        ObjectFactory.Instance.Get<INavigationService>().ShowProfileInfo(new ObjectLink("101", "Bo Ek"));
+        var info = await Top<PersonInfoFragment>();
+        var list = Descendants(info.View).OfType<AndroidX.RecyclerView.Widget.RecyclerView>().Single();
+        await WaitFor(() => Texts(list).Contains("AFFILATIONS"));
+        Descendants(list).First(x => x.Parent == list && Texts(x).Contains("AFFILATIONS")).PerformClick();
+        await WaitFor(() => Texts(list).Contains("Boston, MA, US"));
+
+        return string.Join(" | ", Texts(Descendants(list).First(x => x.Parent == list && Texts(x).Contains("Boston, MA, US"))));
+    }
+
+    [Fact]
     public void MemberProfile_ACommentRow_OpensTheVideoItWasWrittenOn()
     {
         _routes["GET /2/api/users/101"] = Member;

@@ -627,7 +627,7 @@ namespace Nornetix.UI.Droid.Fragments.ProfileInfo
                 Core.Presentation.ProfileInfo.ProfileInfoModel.ProfileInfoItems.Impl.ProfileAffilationItem item = node.GetData<Core.Presentation.ProfileInfo.ProfileInfoModel.ProfileInfoItems.Impl.ProfileAffilationItem>();
                 affilationHolder.AffiliationTitle.Text = item.Affiliation.HospitalName;
                 affilationHolder.AffiliationLocation.Text = item.Affiliation.City+", "+item.Affiliation.State+", "+item.Affiliation.Country;
-                affilationHolder.AffiliationTitle.Text = item.Affiliation.PhoneNumber;
+                affilationHolder.AffiliationPhone.Text = item.Affiliation.PhoneNumber;
 
                 if (!string.IsNullOrEmpty(item.Affiliation.HospitalPhoto))
                 {

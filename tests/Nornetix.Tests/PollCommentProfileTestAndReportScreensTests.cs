@@ -155,6 +155,47 @@ public class PollCommentProfileTestAndReportScreensTests : ScreenJobsHost
     }
 
     [Fact]
+    public void CommentsPopup_ClosedAfterItsListLoadedMore_IsNoLongerHeldByItsComments()
+    {
+        var shown = ChildProcess.Run(typeof(PollCommentProfileTestAndReportScreensTests), nameof(CommentsPopupClosed), network: true,
+            new Dictionary<string, string> { ["BaseUrl"] = _host.BaseUrl });
+
+        Assert.Equal("collected", shown);
+    }
+
+    /// <summary>
+    /// A comments popup scrolled to its end, which loads more of its comments, then closed; then
+    /// whether the popup is collected while its comments live on.
+    /// </summary>
+    internal static async Task<string> CommentsPopupClosed()
+    {
+        await SignInToSite();
+        var comments = ObjectFactory.Instance.Get<Nornetix.Core.Presentation.Comments.CommentsViewModel>();
+        var popup = await ClosedAfterLoadingMore(comments);
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+        GC.Collect();
+        GC.KeepAlive(comments);
+
+        return popup.IsAlive ? "held" : "collected";
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private static async Task<WeakReference> ClosedAfterLoadingMore(Nornetix.Core.Presentation.Comments.CommentsViewModel comments)
+    {
+        var popup = new CommentsPopup(comments);
+        var activity = (FragmentActivity)Instrumentation.Current.Launch(typeof(FragmentActivity), new Intent());
+        activity.SupportFragmentManager.BeginTransaction().Add(Android.Resource.Id.Content, popup).Commit();
+        await WaitFor(() => popup.IsResumed);
+        Descendants(popup.View).OfType<ListView>().Single().DispatchScroll(ScrollState.Idle);
+        await WaitFor(() => comments.LoadMore.State != AsyncOperationState.Running);
+        popup.View.FindViewById(Resource.Id.closeView).PerformClick();
+        await WaitFor(() => popup.View == null);
+
+        return new WeakReference(popup);
+    }
+
+    [Fact]
     public void CommentSubthread_TypingACommentAndSending_PostsIt()
     {
         _routes["GET /5/api/comments/range"] = "{\"Comments\":[],\"Total\":0}";

@@ -112,12 +112,12 @@ namespace Nornetix.UI.Droid.Fragments
 			// total, e.g. rows 10 to 19 of 20 with a total of 35.
 			if (e.TotalItemCount != CommentsCollection.Total.Value && (e.FirstVisibleItem + e.VisibleItemCount) == e.TotalItemCount)
 			{
-				// The End handler is added once per fragment, so one completed load refreshes the
-				// adapter once.
+				// The End handler is added once per view and removed with it in UnbindEvents, so one
+				// completed load refreshes the adapter once.
 				if (loadMoreEndBound == false)
 				{
 					loadMoreEndBound = true;
-					CommentsCollection.LoadMore.End += (s, args) => commentsAdapter.NotifyDataSetChanged();
+					CommentsCollection.LoadMore.End += LoadMore_End;
 				}
 				CommentsCollection.LoadMore.Execute();
 			}
@@ -134,12 +134,19 @@ namespace Nornetix.UI.Droid.Fragments
 		{
 			closeView.Click -= CloseView_Click;
 			CommentsCollection.Total.Changed -= Total_Changed;
+			CommentsCollection.LoadMore.End -= LoadMore_End;
+			loadMoreEndBound = false;
 		}
 
 		void BindEvents()
 		{
 			closeView.Click += CloseView_Click;
 			CommentsCollection.Total.Changed += Total_Changed;
+		}
+
+		void LoadMore_End(object sender, AsyncOperationArgs e)
+		{
+			commentsAdapter.NotifyDataSetChanged();
 		}
 
 		void Total_Changed(object sender, int? e)

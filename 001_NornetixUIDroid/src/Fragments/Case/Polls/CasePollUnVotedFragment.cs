@@ -111,6 +111,8 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
         private void UnbindEvents()
         {
             voteButtonLayout.Click -= VoteButtonLayout_Click;
+            ViewModel.Vote.Start -= Vote_Start;
+            ViewModel.Vote.End -= Vote_End;
         }
 
         private void UpdateUI()
@@ -134,8 +136,8 @@ namespace Nornetix.UI.Droid.Fragments.Case.Polls
             // Voting without a selected option does nothing.
             if (ViewModel.SelectedOptionId.Value.HasValue)
             {
-                // Handlers are attached per vote and removed in Vote_End, so repeated taps before
-                // the end add duplicate handlers.
+                // Handlers are attached per vote and removed in Vote_End, or when the fragment is
+                // destroyed first, so repeated taps before the end add duplicate handlers.
                 ViewModel.Vote.Start += Vote_Start;
                 ViewModel.Vote.End += Vote_End;
                 ViewModel.Vote.Execute(true);

@@ -248,6 +248,30 @@ public class QuestionContentTests : ScreenJobsHost
         Assert.Contains(_requests, x => x.StartsWith("PUT /5/api/questions/q103/response") && x.EndsWith("{\"answer\":1,\"typed\":true}"));
     }
 
+    [Fact]
+    public void Question_WithoutAnIdentifier_AnsweredWithAutoProgress_SavesNoneUnderAnotherItem()
+    {
+        _routes["GET /5/api/questions/q107"] = TypedQuestion.Replace("\"q103\",\"Identifier\":103,\"Answer\":2,\"Progress\":80", "\"q107\",\"Answer\":2,\"Progress\":0");
+        _routes["PUT /5/api/questions/q107/response"] = "{\"Count\":1,\"History\":[{\"Date\":\"2026-12-14T08:00:00Z\",\"IsCorrect\":false}]}";
+
+        Assert.Equal("20%", RunChild(nameof(WrongAnswerWithoutIdentifier)));
+        Assert.DoesNotContain(_requests, x => x.StartsWith("POST /5/api/selfprogress"));
+    }
+
+    /// <summary>
+    /// A wrong answer chosen and its response shown, which lifts auto progress from 0 to 20.
+    /// </summary>
+    internal static async Task<string> WrongAnswerWithoutIdentifier()
+    {
+        var question = await OpenQuestion("q107");
+        var model = ((StandaloneQuestionFragment)question).ViewModel;
+        Descendants(question.View).OfType<RadioButton>().First().PerformClick();
+        question.View.FindViewById(Resource.Id.button_response).PerformClick();
+        await WaitFor(() => model.SelfProgress.Value == 20);
+
+        return $"{model.SelfProgress.Value}%";
+    }
+
     /// <summary>
     /// The typed text's match chosen, then the response shown, which sends the answer as typed.
     /// </summary>

@@ -303,9 +303,17 @@ namespace Nornetix.Core.Presentation.QBank.Questions
                 return;
             }
 
+            // A question without an identifier has no item to save it under, so only its local
+            // value changes.
+            if (target.Question.Identifier is not { } identifier)
+            {
+                NotifyProgressUpdated(value, message);
+                return;
+            }
+
             // The local value changes only after the server update succeeds, back on the UI
             // scheduler. On failure it keeps its old value.
-            masteryService.AutoUpdate(target.Question.Identifier.GetValueOrDefault(), ItemType.Question, value)
+            masteryService.AutoUpdate(identifier, ItemType.Question, value)
                           .ToObservable()
                           .ObserveOn(Schedulers.UI)
                           .Subscribe(data => { NotifyProgressUpdated(value, message); },
